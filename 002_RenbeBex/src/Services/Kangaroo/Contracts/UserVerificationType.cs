@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace RenbeBex.Services.Kangaroo.Contracts
+{
+    /// <summary>
+    /// Members named by digit, 0 to 7. This one shares the name UserVerificationType with other
+    /// enums but lives in Services.Kangaroo.Contracts.
+    /// </summary>
+    public enum UserVerificationType
+    {
+        [EnumMember(Value = @"0")]
+        _0 = 0,
+
+        [EnumMember(Value = @"1")]
+        _1 = 1,
+
+        [EnumMember(Value = @"2")]
+        _2 = 2,
+
+        [EnumMember(Value = @"3")]
+        _3 = 3,
+
+        [EnumMember(Value = @"4")]
+        _4 = 4,
+
+        [EnumMember(Value = @"5")]
+        _5 = 5,
+
+        [EnumMember(Value = @"6")]
+        _6 = 6,
+
+        [EnumMember(Value = @"7")]
+        _7 = 7,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RenbeBex.Views.Bebras
+{
+	public partial class StartRegistrationView : global::Xamarin.Forms.ContentPage
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using RenbeBex.Helper.UXDesign;
+using RenbeBex.Services.API;
+using RenbeBex.ViewModels.Bebras;
+using RenbeBex.ViewModels.Service;
+using RenbeBex.Views.Service;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenbeBex.Views.Bebras.StudentRegistration
+{
+    public class StudentRegistrationView : NewWizardContainerView
+    {
+        /// <summary>
+        /// Passes the registration view model unchanged to the wizard container base.
+        /// </summary>
+        public StudentRegistrationView(BebrasRegistrationVm vm) : base(vm) { }
+    }
+}

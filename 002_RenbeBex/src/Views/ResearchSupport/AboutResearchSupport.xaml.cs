@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using RenbeBex.Services;
+using RenbeBex.Common;
+using RenbeBex.Manager;
+
+namespace RenbeBex.Views.ResearchSupport
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AboutResearchSupport : ContentPage
+    {
+        public AboutResearchSupport()
+        {
+            // Loads the layout compiled from the XAML; all page content is declared there.
+            InitializeComponent();
+        }
+    }
+}

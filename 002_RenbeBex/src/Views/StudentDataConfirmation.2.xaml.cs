@@ -1,0 +1,27 @@
+using FFImageLoading.Svg.Forms;
+using RenbeBex.InternalServices.EmployeeServices;
+using RenbeBex.InternalServices.EmployeeServices.Requests;
+using Xamarin.Forms;
+using RenbeBex.ApiServices.School.Responses;
+
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenbeBex.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class StudentDataConfirmation : ContentPage
+    {
+        /// <summary>
+        /// Takes no arguments and returns nothing, so handlers receive no student data.
+        /// </summary>
+        public delegate void DataConfimred();
+
+        /// <summary>
+        /// Same parameterless void shape as DataConfimred.
+        /// </summary>
+        public delegate void DataEditRequeteded();
+
+    }
+}

@@ -1,0 +1,18 @@
+using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
+using RenbeBex.UserControls;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenbeBex.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class StudentDataEditStart : ContentPage
+    {
+        /// <summary>
+        /// Handler signature for the confirmation notice; it takes no arguments and returns
+        /// nothing.
+        /// </summary>
+        public delegate void DataConfimred();
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenbeBex.Views.Training.BrowseCourses
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class _CoursesList : Grid
+    {
+        public _CoursesList()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// Does nothing unless the binding context is a NavigableVm; MoveToNext always receives a
+        /// null parameter.
+        /// </summary>
+        private void ShowCourseDetails(object sender, EventArgs e)
+        {
+            (BindingContext as ViewModels.NavigableVm)?.MoveToNext.Execute(null);
+        }
+    }
+}
