@@ -1,5 +1,4 @@
 using RenbeBex.MarkupExtension;
-using NotifyPropertyChanged;
 
 namespace RenbeBex.Models
 {

@@ -1,7 +1,7 @@
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views;
 using RenbeBex.Views.ResearchSupport;
 using SlideOverKit;

@@ -1,4 +1,4 @@
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.Views.Tamyouz.Registration;
 using System.Windows.Input;

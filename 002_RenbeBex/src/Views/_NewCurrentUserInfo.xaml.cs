@@ -1,4 +1,4 @@
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -8,7 +8,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.IbdaService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.UserInformation.Contracts;
 using RenbeBex.ViewModels;
 using Newtonsoft.Json;

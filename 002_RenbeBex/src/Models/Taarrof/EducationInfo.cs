@@ -5,11 +5,10 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TaarrofService;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Taarrof;
-using NotifyPropertyChanged;
 using Xamarin.Forms;
 
 namespace RenbeBex.Models.Taarrof

@@ -1,6 +1,5 @@
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.SharedStatuses;
-using NotifyPropertyChanged;
+using static RenbeBex.Services.SharedStatuses;
 
 namespace RenbeBex.Models.Taarrof
 {

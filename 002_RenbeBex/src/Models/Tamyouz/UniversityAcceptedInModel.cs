@@ -1,4 +1,3 @@
-using NotifyPropertyChanged;
 
 namespace RenbeBex.Models.Tamyouz
 {

@@ -4,7 +4,7 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.IbdaService;
 using RenbeBex.Services.IbdaService.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Ibda.Arbitration;
 using PubSub;
 using System;

@@ -4,7 +4,7 @@ using RenbeBex.Pages.ResearchSupport;
 using RenbeBex.Popup_Pages.Contribution;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;

@@ -5,7 +5,7 @@ using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
 using RenbeBex.Services.LookupService.Client;
 using RenbeBex.Services.ScholarshipConsultationService.Client;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Newtonsoft.Json;
 using System;
 using System.Text;

@@ -7,7 +7,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TaarrofService;
 using RenbeBex.UserControls;
 using RenbeBex.Views;

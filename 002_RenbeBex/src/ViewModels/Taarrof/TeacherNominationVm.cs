@@ -4,7 +4,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Taarrof.Contracts;
 using RenbeBex.Views;
 using RenbeBex.Views.Taarrof;

@@ -8,7 +8,7 @@ using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.General.LockUpTables.Contracts;
 using RenbeBex.Services.General.LockUpTables.Service;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;

@@ -9,7 +9,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.Ibda;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
 using RenbeBex.UserControls;

@@ -1,5 +1,5 @@
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TrainingService.Contracts;
 using Xamarin.Forms;
 using static RenbeBex.Services.SharedStatuses.Ibda;

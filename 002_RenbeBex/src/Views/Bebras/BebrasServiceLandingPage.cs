@@ -3,7 +3,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.Bebras;
 using RenbeBex.Services.Ibda;
 using RenbeBex.Services.Kangaroo.Client;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Bebras;
 using RenbeBex.Views.LandingView;

@@ -1,6 +1,6 @@
 using RenbeBex.Optimizer;
 using RenbeBex.Services;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.Bebras;
 using System;

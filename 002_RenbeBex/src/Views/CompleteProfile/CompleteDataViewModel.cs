@@ -8,7 +8,7 @@ using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.Services.UserProfileService.Client;

@@ -8,7 +8,7 @@ using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 
 namespace RenbeBex.Views.CompleteProfile
 {

@@ -8,7 +8,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.General;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.CompleteProfile;
 using Xamarin.Forms;

@@ -6,7 +6,7 @@ using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.CompleteProfile.GradesAnnouncement.ServiceClient;
 using RenbeBex.Views.CompleteProfile.GradesAnnouncement.ServiceClient.Models;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using System;
 using RenbeBex.Helpers;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

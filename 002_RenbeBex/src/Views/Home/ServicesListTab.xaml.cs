@@ -5,7 +5,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
 using RenbeBex.Services.ContentsService.Contracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses.Taarrof;
+using static RenbeBex.Services.SharedStatuses.Taarrof;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.InternationalPrograms.Followups.NewDesign;
 using RenbeBex.Views.InternationalPrograms.RegistrationViews;
 using RenbeBex.Views.InternationalPrograms.WishesViews;

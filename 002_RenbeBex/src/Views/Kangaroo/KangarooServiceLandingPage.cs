@@ -10,7 +10,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.Kangaroo.Client;
 using RenbeBex.Services.Kangaroo.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.Kangaroo;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Service;

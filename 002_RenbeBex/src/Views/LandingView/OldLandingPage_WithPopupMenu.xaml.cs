@@ -4,7 +4,7 @@ using RenbeBex.Services.Client.ContentsService;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.ContentsService.Contracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Taarrof;
 using System;
 using System.Collections.Generic;

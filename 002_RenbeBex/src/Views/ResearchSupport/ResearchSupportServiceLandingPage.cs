@@ -8,7 +8,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static RenbeBex.MarkupExtension.TranslateExtension;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Laboratory.ServiceProxies;
 using RenbeBex.Models.Laboratory;
 using RenbeBex.Pages;

@@ -1,5 +1,5 @@
 using System;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using RenbeBex.Helpers;
 using RenbeBex.Services.ContentsService.Contracts;
-using RenbeBex.Services.SharedStatuses.Ibda;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using RenbeBex.UserControls;
 using RenbeBex.Services;
 

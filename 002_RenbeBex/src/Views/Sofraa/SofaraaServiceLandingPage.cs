@@ -5,7 +5,7 @@ using RenbeBex.Models;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
 using RenbeBex.Services.Sharepoint;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Sofraa;
 using RenbeBex.Views.InternationalPrograms.Followups.NewDesign;
 using RenbeBex.Views.InternationalPrograms.MyRequests;

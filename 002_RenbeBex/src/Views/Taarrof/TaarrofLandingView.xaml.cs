@@ -5,7 +5,7 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services;
 using RenbeBex.Services.General;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Qiyas;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

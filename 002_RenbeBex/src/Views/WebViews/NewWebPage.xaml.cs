@@ -1,4 +1,4 @@
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,7 +1,7 @@
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.CompleteProfileService.Contracts;
 using RenbeBex.Services;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

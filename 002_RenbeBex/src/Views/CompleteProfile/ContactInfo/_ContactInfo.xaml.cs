@@ -4,7 +4,7 @@ using Acr.UserDialogs;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
 using Newtonsoft.Json;
 using Xamarin.Forms;

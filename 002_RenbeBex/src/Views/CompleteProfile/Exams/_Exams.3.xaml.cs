@@ -5,7 +5,7 @@ using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
 using PubSub;
 using Xamanimation;

@@ -1,5 +1,5 @@
 using System;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.CompleteProfile.Followups.Activities;
 using RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation;
 using RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills;

@@ -2,7 +2,7 @@ using RenbeBex.Helpers;
 using RenbeBex.Resources.Languages;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.CompleteProfileService.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;

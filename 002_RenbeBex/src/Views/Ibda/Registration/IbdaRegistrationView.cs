@@ -1,5 +1,5 @@
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Ibda;
 using RenbeBex.Views.Ibda.Registration.RegistrationSteps;

@@ -8,7 +8,7 @@ using RenbeBex.Models.Ibda;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.IbdaService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -10,7 +10,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
 using RenbeBex.Services.Sofraa;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

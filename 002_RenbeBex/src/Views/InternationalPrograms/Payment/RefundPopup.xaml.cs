@@ -6,7 +6,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Sofraa;
 using RenbeBex.UserControls;
 using Rg.Plugins.Popup.Services;

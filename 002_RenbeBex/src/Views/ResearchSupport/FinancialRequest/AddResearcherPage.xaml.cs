@@ -1,5 +1,5 @@
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.ResearchSupport;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using RenbeBex.Services.General.Client;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.ResearchSupportService.Client;
 using RenbeBex.Services.ResearchSupportService.Contracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Utils;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.ResearchSupport;

@@ -5,7 +5,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.Scholarship.Client;
 using RenbeBex.Services.Scholarship.Contracts;
-using RenbeBex.Services.SharedStatuses.Ibda;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using System;
 using System.Collections.Generic;
 using System.Linq;

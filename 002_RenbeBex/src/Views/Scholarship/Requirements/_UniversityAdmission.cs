@@ -10,7 +10,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.Scholarship.Client;
 using RenbeBex.Services.Scholarship.Contracts;
-using RenbeBex.Services.SharedStatuses.Ibda;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,7 @@
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.ShawerService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.SharedStatuses.Brivovik;
 using Newtonsoft.Json.Linq;
 using System;

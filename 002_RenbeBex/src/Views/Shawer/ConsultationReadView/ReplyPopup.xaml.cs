@@ -6,7 +6,7 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.ShawerService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms.Xaml;

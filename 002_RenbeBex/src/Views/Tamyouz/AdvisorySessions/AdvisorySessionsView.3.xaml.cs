@@ -1,5 +1,5 @@
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.SharedStatuses.Ibda;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,7 +1,7 @@
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;

@@ -7,7 +7,7 @@ using RenbeBex.Helpers;
 using RenbeBex.HelperViewModels;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.TamayuzService;
 using RenbeBex.Services.TamayuzService.Client;

@@ -13,7 +13,7 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Popups;
 using RenbeBex.Services;
 using RenbeBex.Services.General;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;

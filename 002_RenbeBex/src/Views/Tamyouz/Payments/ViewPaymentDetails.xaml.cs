@@ -6,7 +6,7 @@ using RenbeBex.Helpers;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.Common;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;

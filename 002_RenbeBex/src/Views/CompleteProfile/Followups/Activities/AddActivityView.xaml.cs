@@ -10,7 +10,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.DataTransferObjects;
 using RenbeBex.Services.General;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;

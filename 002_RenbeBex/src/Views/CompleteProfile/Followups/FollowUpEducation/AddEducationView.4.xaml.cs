@@ -4,7 +4,7 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;

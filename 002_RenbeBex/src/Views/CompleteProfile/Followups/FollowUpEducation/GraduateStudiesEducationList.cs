@@ -2,7 +2,7 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
 using System;
 using System.Collections.ObjectModel;

@@ -10,7 +10,7 @@ using RenbeBex.Localization;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.ResearchSupportService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.ResearchSupport.DetailsPage;
 
 using System.Collections.ObjectModel;

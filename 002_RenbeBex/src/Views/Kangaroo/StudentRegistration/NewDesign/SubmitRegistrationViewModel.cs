@@ -11,7 +11,7 @@ using RenbeBex.Services.General.Surveys;
 using RenbeBex.Services.Kangaroo.Client;
 using RenbeBex.Services.Kangaroo.Contracts;
 using RenbeBex.Services.ServicesProviders.JobsLabService;
-using RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.WebViews.Payment;
