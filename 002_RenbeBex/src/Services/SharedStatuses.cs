@@ -20,7 +20,7 @@ using RenbeBex.Common;
 
 namespace RenbeBex.Services
 {
-    public class SharedStatuses
+    public partial class SharedStatuses
     {
         public long CurrentUserID { get; set; }
         public long IsSaudi { get; set; }
@@ -46,7 +46,6 @@ namespace RenbeBex.Services
         public static _TabsContainer TabsContainer { get; set; }
 
 
-        public static HttpClient HttpClient = new HttpClient();
         private static string _token;
         private static int _i;
         public static async Task<bool> SetAuthenticationHeader()

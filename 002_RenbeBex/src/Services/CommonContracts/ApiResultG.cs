@@ -1,0 +1,77 @@
+// Some files name the untyped result APIResult; it is the same class.
+global using APIResult = RenbeBex.Services.CommonContracts.ApiResult;
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace RenbeBex.Services.CommonContracts
+{
+    /// <summary>
+    /// The portal's answer: a code ("RES00", "OPP00", "ERR..."), a message and the object.
+    /// ResultCode is null when the call failed without an answer from the portal.
+    /// </summary>
+    public class ApiResult
+    {
+        public string ResultCode { get; set; }
+        public string ResultMessage { get; set; }
+        public object ResultObject { get; set; }
+    }
+
+    /// <summary>
+    /// Typed answer. ResultObject is stored in the untyped base, so the result keeps its object
+    /// when it is read as an ApiResult.
+    /// </summary>
+    public class ApiResultG<T> : ApiResult
+    {
+        public new T ResultObject
+        {
+            get => base.ResultObject is T t ? t : default;
+            set => base.ResultObject = value;
+        }
+    }
+
+    /// <summary>
+    /// A contract that keeps the JSON members it does not declare, so that one value can be read
+    /// under several names (ArabicName, Name, Value, ...).
+    /// </summary>
+    public class ApiObject
+    {
+        [JsonExtensionData]
+        public IDictionary<string, JToken> ExtendedProperties { get; } = new Dictionary<string, JToken>();
+
+        /// <summary>The value of the first of the names that is present, else default(T).</summary>
+        protected T GetExtendedProp<T>(params string[] names)
+        {
+            foreach (var name in names)
+                if (ExtendedProperties.TryGetValue(name, out var token) && token != null && token.Type != JTokenType.Null)
+                    return token.ToObject<T>();
+            return default;
+        }
+
+        /// <summary>Sets the first of the names that is present, else the first name.</summary>
+        protected void SetExtendedProp(object value, params string[] names)
+        {
+            var name = names.FirstOrDefault(ExtendedProperties.ContainsKey) ?? names[0];
+            ExtendedProperties[name] = value == null ? JValue.CreateNull() : JToken.FromObject(value);
+        }
+    }
+
+    /// <summary>An unexpected HTTP answer from the portal.</summary>
+    public class ApiException : Exception
+    {
+        public int StatusCode { get; }
+        public string Response { get; }
+        public IReadOnlyDictionary<string, IEnumerable<string>> Headers { get; }
+
+        public ApiException(string message, int statusCode, string response, IReadOnlyDictionary<string, IEnumerable<string>> headers, Exception innerException)
+            : base(message + "\n\nStatus: " + statusCode + "\nResponse: \n" + (response == null ? "(null)" : response.Substring(0, Math.Min(response.Length, 512))), innerException)
+        {
+            StatusCode = statusCode;
+            Response = response;
+            Headers = headers;
+        }
+    }
+}
