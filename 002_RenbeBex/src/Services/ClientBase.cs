@@ -20,6 +20,9 @@ namespace RenbeBex.Services
     /// </summary>
     public abstract class ClientBase
     {
+        // A null in the answer leaves the member at its default (e.g. a null ResultObject for an int).
+        private static readonly JsonSerializer Reader = JsonSerializer.Create(new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+
         /// <summary>https://api.portal.example/ and the service's segment of the namespace
         /// (RenbeBex.Services.Sofraa.RequestsClient -> https://api.portal.example/Sofraa).</summary>
         protected virtual string BaseUrl => "https://api.portal.example/" + (GetType().Namespace ?? "").Split('.').ElementAtOrDefault(2);
@@ -41,7 +44,7 @@ namespace RenbeBex.Services
         {
             var (status, text, json) = await RequestAsync(method, path, body, token, queryParams).ConfigureAwait(false);
             if (json)
-                return JsonConvert.DeserializeObject<TResult>(text);
+                return Parse(text).ToObject<TResult>(Reader);
             if (status >= 200 && status < 300 && string.IsNullOrWhiteSpace(text))
                 return default;
             throw new ApiException("The HTTP status code of the response was not expected (" + status + ").", status, text, null, null);
@@ -54,11 +57,11 @@ namespace RenbeBex.Services
                 var (status, text, json) = await RequestAsync(method, path, body, token, queryParams).ConfigureAwait(false);
                 if (json)
                 {
-                    var token_ = JToken.Parse(text);
+                    var token_ = Parse(text);
                     if (token_ is JObject o && (o.ContainsKey("ResultCode") || o.ContainsKey("ResultObject")))
-                        return o.ToObject<ApiResultG<T>>();
+                        return o.ToObject<ApiResultG<T>>(Reader);
                     if (status >= 200 && status < 300)
-                        return new ApiResultG<T> { ResultObject = token_.ToObject<T>() };
+                        return new ApiResultG<T> { ResultObject = token_.ToObject<T>(Reader) };
                 }
                 return new ApiResultG<T> { ResultMessage = string.IsNullOrWhiteSpace(text) ? "HTTP " + status : text };
             }
@@ -95,6 +98,9 @@ namespace RenbeBex.Services
                 }
             }
         }
+
+        // Dates stay text until a member asks for a DateTime.
+        private static JToken Parse(string text) => JToken.ReadFrom(new JsonTextReader(new System.IO.StringReader(text)) { DateParseHandling = DateParseHandling.None });
 
         private static string ToQueryValue(object v)
         {
