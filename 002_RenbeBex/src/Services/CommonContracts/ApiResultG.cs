@@ -10,27 +10,21 @@ using Newtonsoft.Json.Linq;
 namespace RenbeBex.Services.CommonContracts
 {
     /// <summary>
-    /// The portal's answer: a code ("RES00", "OPP00", "ERR..."), a message and the object.
-    /// ResultCode is null when the call failed without an answer from the portal.
+    /// The portal's answer: a code ("RES00", "OPP00", "ERR..."), a message, the object and, for
+    /// some calls, more details (a number or flag given back). ResultCode is null when the call
+    /// failed without an answer from the portal.
     /// </summary>
-    public class ApiResult
+    public class ApiResultG<T>
     {
         public string ResultCode { get; set; }
         public string ResultMessage { get; set; }
-        public object ResultObject { get; set; }
+        public T ResultObject { get; set; }
+        public string MoreDetails { get; set; }
     }
 
-    /// <summary>
-    /// Typed answer. ResultObject is stored in the untyped base, so the result keeps its object
-    /// when it is read as an ApiResult.
-    /// </summary>
-    public class ApiResultG<T> : ApiResult
+    /// <summary>An answer whose object is read as JSON (ResultObject.ToString() gives its text).</summary>
+    public class ApiResult : ApiResultG<JToken>
     {
-        public new T ResultObject
-        {
-            get => base.ResultObject is T t ? t : default;
-            set => base.ResultObject = value;
-        }
     }
 
     /// <summary>
