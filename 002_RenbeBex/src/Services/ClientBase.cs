@@ -39,15 +39,13 @@ namespace RenbeBex.Services
         protected Task<ApiResultG<T>> DeleteAsync<T>(string path, CancellationToken token, Dictionary<string, object> queryParams = null)
             => CallAsync<T>(HttpMethod.Delete, path, null, token, queryParams);
 
-        /// <summary>The JSON answer deserialized as TResult; a failed status without JSON throws ApiException.</summary>
+        /// <summary>The JSON answer deserialized as TResult; a failed HTTP status throws ApiException.</summary>
         protected async Task<TResult> SendAsync<TResult>(HttpMethod method, string path, object body, CancellationToken token, Dictionary<string, object> queryParams = null)
         {
             var (status, text, json) = await RequestAsync(method, path, body, token, queryParams).ConfigureAwait(false);
-            if (json)
-                return Parse(text).ToObject<TResult>(Reader);
-            if (status >= 200 && status < 300 && string.IsNullOrWhiteSpace(text))
-                return default;
-            throw new ApiException("The HTTP status code of the response was not expected (" + status + ").", status, text, null, null);
+            if (status < 200 || status >= 300)
+                throw new ApiException("The HTTP status code of the response was not expected (" + status + ").", status, text, null, null);
+            return json ? Parse(text).ToObject<TResult>(Reader) : default;
         }
 
         private async Task<ApiResultG<T>> CallAsync<T>(HttpMethod method, string path, object body, CancellationToken token, Dictionary<string, object> queryParams)
