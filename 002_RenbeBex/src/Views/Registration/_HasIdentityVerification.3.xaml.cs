@@ -6,5 +6,8 @@ namespace RenbeBex.Views.Registration
 {
     public partial class _HasIdentityVerification : StackLayout
     {
+        // The named elements that the code-built InitializeComponent (.2) creates.
+        private StackLayout FullName, FullNameEnglish;
+        private EnhancedEntry FirstNameArabic, SecondNameArabic, ThirdNameArabic, FourthNameArabic;
     }
 }

@@ -54,10 +54,6 @@ namespace RenbeBex.Views.Service
             }
             catch (Exception ex) { }
         }
-        protected override async void OnAppearing()
-        {
-           
-        }
         void ShowRating()
         {
             Device.BeginInvokeOnMainThread(async () =>

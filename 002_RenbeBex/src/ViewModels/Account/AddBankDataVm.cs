@@ -1,0 +1,87 @@
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using RenbeBex.Helpers;
+using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
+using RenbeBex.Services.CommonLookups;
+using RenbeBex.Services.UserProfileService.Client;
+using Xamarin.Forms;
+
+namespace RenbeBex.ViewModels.Account
+{
+    /// <summary>The bank account form of AddBankDataView(Popup): saves the current user's account and
+    /// announces "BankDataSaved" (the popup closes on it; the page pops).</summary>
+    public class AddBankDataVm : ViewModelBase
+    {
+        private readonly UserBankAccountsClient _client = new UserBankAccountsClient();
+        private bool _isPage = true;
+        private LookupValue _bankType;
+        private string _bankName, _ownerName, _iban, _swiftCode;
+
+        public LookupValue BankType { get => _bankType; set => SetProperty(ref _bankType, value); }
+        public string BankName { get => _bankName; set => SetProperty(ref _bankName, value); }
+        public string OwnerName { get => _ownerName; set => SetProperty(ref _ownerName, value); }
+        public string IBAN { get => _iban; set => SetProperty(ref _iban, value); }
+        public string SwiftCode { get => _swiftCode; set => SetProperty(ref _swiftCode, value); }
+
+        public void Initialized(bool isPage = true)
+        {
+            _isPage = isPage;
+            var user = SharedStatuses.Ibda.IbdaUser;
+            if (user != null && string.IsNullOrWhiteSpace(OwnerName)) OwnerName = user.FullName;
+        }
+
+        public ICommand SaveCommand => new AsyncCommand(async () =>
+        {
+            if (BankType == null || string.IsNullOrWhiteSpace(IBAN) || string.IsNullOrWhiteSpace(OwnerName))
+            {
+                await Application.Current.MainPage.DisplayAlert("Error".Translate(), "Please enter all bank data.".Translate(), "OK".Translate());
+                return;
+            }
+            var account = new UserBankAccountDTO
+            {
+                UserID = SharedStatuses.Ibda.IbdaUser.ID, BankName = BankName, OwnerName = OwnerName, IBAN = IBAN, SwiftCode = SwiftCode,
+                BankType = new LookUp { ID = BankType.Id, ArabicName = BankType.Name }, IsCurrent = true,
+                CreatedBy = SharedStatuses.Ibda.IbdaUser.ID, UpdatedBy = SharedStatuses.Ibda.IbdaUser.ID
+            };
+            var result = await _client.SaveAsync(account);
+            if (await SharedCommands.CheckApiResponse(result, "OPP00"))
+            {
+                MessagingCenter.Send(Application.Current, "BankDataSaved");
+                if (_isPage) await SharedStatuses.NavigationService.PopAsync();
+            }
+        });
+    }
+}
+
+namespace RenbeBex.Services.UserProfileService.Client
+{
+    public class UserBankAccountsClient : ClientBase
+    {
+        public Task<ApiResultG<long>> SaveAsync(UserBankAccountDTO account)
+            => PostAsync<long>("/api/UserBankAccounts/Save", account, CancellationToken.None);
+    }
+
+    /// <summary>A bank transfer to the user (rewards, living, tickets), as UserBankClient lists them.</summary>
+    public class Transaction
+    {
+        public long? ID { get; set; }
+        public string TransferDate { get; set; }
+        public decimal? Rewards { get; set; }
+        public decimal? HousingLiving { get; set; }
+        public decimal? Tickets { get; set; }
+        public decimal? CompensateFollowers { get; set; }
+        public decimal? TotalMoney { get; set; }
+        public string StatusName { get; set; }
+        public TransactionTreatment Treatment { get; set; }
+        public UserProfileGenService.UserBankAccount UserBankAccount { get; set; }
+    }
+
+    public class TransactionTreatment
+    {
+        public long? ID { get; set; }
+        public LookupValue Department { get; set; }
+    }
+}
