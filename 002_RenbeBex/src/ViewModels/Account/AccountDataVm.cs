@@ -8,7 +8,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.UserProfileService.Client;
 using RenbeBex.UserControls;
-using RenbeBex.ViewModels.Payment;
 using RenbeBex.Views;
 using RenbeBex.Views.Account.AcountTab;
 using RenbeBex.Views.Account.BankData;

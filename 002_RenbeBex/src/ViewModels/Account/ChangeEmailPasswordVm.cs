@@ -11,9 +11,6 @@ using RenbeBex.Services.UserProfileService.Contracts;
 using RenbeBex.ViewModels.Account;
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.SecurityService.Client;
-using RenbeBex.Services.SMSHTTPService.Client;
-using RenbeBex.Services.Translation.Contracts;
 using RenbeBex.Views.Login.LoginView;
 using Xamarin.Forms;
 

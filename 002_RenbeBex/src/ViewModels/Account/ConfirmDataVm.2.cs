@@ -1,15 +1,11 @@
-using ServiceSecurity = RenbeBex.Services.SecurityService.Client;
 using ServiceUser = RenbeBex.Services.UserProfileService.Client;
 using ServiceGeneralContracts = RenbeBex.Services.General.Contracts;
-using ServiceTRanslationContracts = RenbeBex.Services.Translation.Contracts;
 using RenbeBex.Services;
 using Plugin.InputKit.Shared.Controls;
 using System;
 using System.Threading.Tasks;
 using RenbeBex.MarkupExtension;
 using System.Security.Cryptography;
-using RenbeBex.Services.SharedContracts;
-using RenbeBex.Services.SMSHTTPService.Contracts;
 using Plugin.InputKit.Shared.Validations;
 using Acr.UserDialogs;
 using System.Windows.Input;

@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using RenbeBex;
-using RenbeBex.Behaviors.Validator;
+using static RenbeBex.Behaviors.Validator;
 using RenbeBex.Common;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;

@@ -17,8 +17,6 @@ using RenbeBex.Services.ServiceEvvalixGeneralService;
 using RenbeBex.ViewModels.Home;
 using RenbeBex.Views.Account;
 using RenbeBex.Views.Account.AcountTab;
-using RenbeBex.Views.ExhibitionPage;
-using RenbeBex.Views.IbdaPage;
 using RenbeBex.Views.Login.LoginView;
 using Xamarin.Essentials;
 using Xamarin.Forms;

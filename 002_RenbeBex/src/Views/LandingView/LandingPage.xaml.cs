@@ -14,7 +14,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using RenbeBex.Helpers;
 using RenbeBex.Common;
-using RenbeBex.Common.Services;
 using FFImageLoading.Forms;
 using RenbeBex.Services.General.Contracts;
 

@@ -1,6 +1,5 @@
 using RenbeBex.CustomRender;
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.Validators.Attributes;
 using RenbeBex.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

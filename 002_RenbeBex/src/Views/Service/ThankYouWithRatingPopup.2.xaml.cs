@@ -1,8 +1,5 @@
-using RenbeBex.Helpers.ClientManager;
 using RenbeBex.Managers;
-using RenbeBex.Models.Communication;
 using RenbeBex.UserControls;
-using RenbeBex.Views.User_Communication;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -1,4 +1,3 @@
-using RenbeBex.ResourcesFormatting;
 using RenbeBex.Services;
 using Microsoft.AppCenter.Analytics;
 using System;
