@@ -12,7 +12,7 @@ namespace RenbeBex.Views.LandingView
         /// <summary>
         /// The properties have no setters, so the values are fixed once constructed.
         /// </summary>
-        public CommandData(ICommand command, string title, object commandParameter)
+        public CommandData(ICommand command, string title, object commandParameter = null)
         {
             Command = command;
             Title = title;
