@@ -1,0 +1,209 @@
+// Stand-in for the phone's Xamarin.Forms platform (the Android renderers' host): Device.PlatformServices,
+// Device.Info, the system resources in DependencyService, timers and main-thread calls on a queue that
+// the host drains, and the app's HTTP (SharedStatuses.HttpClient, Flurl) pointed at the backend stand-in.
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using Backend;
+using Flurl.Http;
+using Flurl.Http.Configuration;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Host
+{
+    public static class Platform
+    {
+        public static PortalBackend Backend { get; private set; }
+        /// <summary>Addresses the app asked the platform to open (Device.OpenUri).</summary>
+        public static List<Uri> OpenedUris { get; } = new List<Uri>();
+        /// <summary>Exceptions that reached the main loop (on a phone: a crash).</summary>
+        public static List<Exception> Errors { get; } = new List<Exception>();
+        internal static int InFlight;
+        private static bool _installed;
+
+        /// <summary>Installs the platform (once) and hands the app a backend (each call: a fresh one unless given).</summary>
+        public static PortalBackend Init(PortalBackend backend = null)
+        {
+            Backend = backend ?? new PortalBackend();
+            if (!_installed)
+            {
+                _installed = true;
+                Device.PlatformServices = new PlatformServices();
+                Device.Info = new HostDeviceInfo();
+                Device.SetIdiom(TargetIdiom.Phone);
+                Device.SetFlowDirection(FlowDirection.LeftToRight);
+                DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+                DependencyService.Register<IDeserializer, MemoryDeserializer>();
+                FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
+            }
+            Dispatcher.Reset();
+            Errors.Clear();
+            OpenedUris.Clear();
+            // A fresh process: the app's shared HTTP client and its token state start empty.
+            var shared = Type.GetType("RenbeBex.Services.SharedStatuses, RenbeBex");
+            shared?.GetField("HttpClient")?.SetValue(null, new HttpClient(new Handler()));
+            shared?.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+            shared?.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
+            return Backend;
+        }
+
+        /// <summary>Forwards every call to the current backend and counts calls in flight.</summary>
+        public class Handler : HttpMessageHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
+            {
+                Interlocked.Increment(ref InFlight);
+                try { return await new HttpMessageInvoker(Backend, false).SendAsync(request, token).ConfigureAwait(false); }
+                finally { Interlocked.Decrement(ref InFlight); }
+            }
+        }
+
+        private class Factory : DefaultHttpClientFactory
+        {
+            public override HttpMessageHandler CreateMessageHandler() => new Handler();
+        }
+    }
+
+    /// <summary>The main thread: a queue the host drains, with a SynchronizationContext so awaits come back to it.</summary>
+    public class Dispatcher : SynchronizationContext
+    {
+        private static readonly BlockingCollection<(Action Action, bool Counts)> Queue = new BlockingCollection<(Action, bool)>();
+        private static readonly List<Timer> Timers = new List<Timer>();
+        public static readonly Dispatcher Context = new Dispatcher();
+        /// <summary>async void methods (event handlers, commands) started on the main thread and not finished.</summary>
+        public static int Pending;
+        private static int _generation;
+
+        public override void Post(SendOrPostCallback d, object state) => Enqueue(() => d(state));
+        public override void Send(SendOrPostCallback d, object state) => d(state);
+        public override void OperationStarted() => Interlocked.Increment(ref Pending);
+        public override void OperationCompleted() => Interlocked.Decrement(ref Pending);
+        public override SynchronizationContext CreateCopy() => this;
+
+        public static void Enqueue(Action action, bool counts = true) => Queue.Add((action, counts));
+
+        /// <summary>A timer posting its callback to the main thread until the callback answers false.</summary>
+        public static void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            var generation = _generation;
+            Timer timer = null;
+            timer = new Timer(_ => Enqueue(() =>
+            {
+                if (generation != _generation || timer == null) return;
+                bool again = false;
+                again = callback();
+                if (!again) { timer?.Dispose(); lock (Timers) Timers.Remove(timer); timer = null; }
+            }, false), null, interval, interval);
+            lock (Timers) Timers.Add(timer);
+        }
+
+        internal static void Reset()
+        {
+            _generation++;
+            lock (Timers) { Timers.ForEach(t => t.Dispose()); Timers.Clear(); }
+            while (Queue.TryTake(out _)) { }
+            Pending = 0;
+        }
+
+        /// <summary>Runs the action on the main thread (this thread, under the main-thread context).</summary>
+        public static void Run(Action action, bool settle = true)
+        {
+            var old = Current;
+            SetSynchronizationContext(Context);
+            try { action(); }
+            catch (Exception e) { Platform.Errors.Add(e is TargetInvocationException t ? t.InnerException : e); }
+            finally { SetSynchronizationContext(old); }
+            if (settle) Settle();
+        }
+
+        /// <summary>
+        /// Drains the queue until the app's work has settled: nothing queued, no HTTP call in flight, and
+        /// either no async handler pending or nothing happening for a while (a handler waiting on a dialog).
+        /// </summary>
+        public static void Settle(int timeoutMs = 15000, Func<bool> waitingOnUser = null)
+        {
+            var total = Stopwatch.StartNew();
+            var quiet = Stopwatch.StartNew();
+            while (total.ElapsedMilliseconds < timeoutMs)
+            {
+                if (Queue.TryTake(out var item, 5))
+                {
+                    Run(item.Action, false);
+                    if (item.Counts) quiet.Restart();
+                    continue;
+                }
+                if (Volatile.Read(ref Platform.InFlight) > 0) { quiet.Restart(); continue; }
+                var ms = quiet.ElapsedMilliseconds;
+                if (ms >= 40 && (Pending <= 0 || (waitingOnUser?.Invoke() ?? false))) return;
+                if (ms >= 2000) return;
+            }
+        }
+    }
+
+    public class PlatformServices : IPlatformServices
+    {
+        public bool IsInvokeRequired => false;
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+        public string RuntimePlatform => Device.Android;
+        public void BeginInvokeOnMainThread(Action action) => Dispatcher.Enqueue(action);
+        public Ticker CreateTicker() => new HostTicker();
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+        public string GetHash(string input) => GetMD5Hash(input);
+        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Medium => 17, NamedSize.Large => 22,
+            NamedSize.Body => 16, NamedSize.Caption => 12, NamedSize.Header => 96, NamedSize.Title => 24, NamedSize.Subtitle => 16,
+            _ => 14,
+        };
+
+        public Color GetNamedColor(string name) => Color.Default;
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken token) => new HttpClient(new Platform.Handler()).GetStreamAsync(uri, token);
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the host");
+        public void OpenUriAction(Uri uri) => Platform.OpenedUris.Add(uri);
+        public void StartTimer(TimeSpan interval, Func<bool> callback) => Dispatcher.StartTimer(interval, callback);
+        public void QuitApplication() { }
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+            new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 20)));
+    }
+
+    /// <summary>No animation frames off a phone: animations end at once.</summary>
+    public class HostTicker : Ticker
+    {
+        public override bool SystemEnabled => false;
+        protected override void EnableTimer() => Dispatcher.Enqueue(() => SendSignals(100000), false);
+        protected override void DisableTimer() { }
+    }
+
+    /// <summary>A 360x640 phone screen at scale 3.</summary>
+    public class HostDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+        public override Size ScaledScreenSize => new Size(360, 640);
+        public override double ScalingFactor => 3;
+    }
+
+    public class SystemResources : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources()
+        {
+            var d = new ResourceDictionary();
+            foreach (var (key, size) in new[] { (Device.Styles.TitleStyleKey, 24.0), (Device.Styles.SubtitleStyleKey, 16.0), (Device.Styles.BodyStyleKey, 16.0),
+                         (Device.Styles.CaptionStyleKey, 12.0), (Device.Styles.ListItemTextStyleKey, 16.0), (Device.Styles.ListItemDetailTextStyleKey, 14.0) })
+                d[key] = new Style(typeof(Label)) { Setters = { new Setter { Property = Label.FontSizeProperty, Value = size } } };
+            return d;
+        }
+    }
+
+    /// <summary>Application.Properties, kept in memory.</summary>
+    public class MemoryDeserializer : IDeserializer
+    {
+        private static IDictionary<string, object> _saved = new Dictionary<string, object>();
+        public Task<IDictionary<string, object>> DeserializePropertiesAsync() => Task.FromResult<IDictionary<string, object>>(new Dictionary<string, object>(_saved));
+        public Task SerializePropertiesAsync(IDictionary<string, object> properties) { _saved = new Dictionary<string, object>(properties); return Task.CompletedTask; }
+    }
+}

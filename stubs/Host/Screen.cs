@@ -1,0 +1,460 @@
+// Stand-in for the phone's screen and fingers: shows the visible page (and open popups and dialogs) as
+// numbered text and acts on it (type, pick, tick, tap, select a list item, back, answer a dialog).
+using System.Collections;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows.Input;
+using Backend;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Host
+{
+    public class Screen
+    {
+        private readonly List<(Element Element, string Kind, string Text)> _targets = new List<(Element, string, string)>();
+        private readonly HashSet<Element> _seen = new HashSet<Element>();
+        private List<Page> _shown = new List<Page>();
+        private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
+        private static List<BindableProperty> _effectCommands;
+
+        public PortalBackend Backend => Platform.Backend;
+        public Application App => Application.Current;
+
+        /// <summary>Starts the app (RenbeBex.App) on a fresh platform and backend, as the phone does.</summary>
+        public static Screen Start(PortalBackend backend = null, bool offline = false)
+        {
+            Platform.Init(backend);
+            Stand.SetNetwork(!offline);
+            var screen = new Screen();
+            Dispatcher.Run(() =>
+            {
+                var app = (Application)Activator.CreateInstance(System.Type.GetType("RenbeBex.App, RenbeBex", true));
+                app.SendStart();
+            }, false);
+            screen.Settle();
+            return screen;
+        }
+
+        /// <summary>Shows a page the caller builds (on the main thread) inside a plain Application.</summary>
+        public static Screen Show(Func<Page> page, PortalBackend backend = null)
+        {
+            Platform.Init(backend);
+            Stand.SetNetwork(true);
+            var screen = new Screen();
+            Dispatcher.Run(() => new Application { MainPage = page() }, false);
+            screen.Settle();
+            return screen;
+        }
+
+        /// <summary>The page in front: the top popup, else the top modal page, else the main page's current page.</summary>
+        public Page Page => Stand.Popups().LastOrDefault() ?? Leaf(App.NavigationProxy.ModalStack.LastOrDefault() ?? App.MainPage);
+
+        // ---- settling and page lifecycle -------------------------------------------------------------
+
+        public void Settle()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Dispatcher.Settle(15000, () => Stand.Dialogs().Any());
+                var now = Appeared();
+                var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
+                var come = now.Where(p => !_shown.Contains(p)).ToList();
+                _shown = now;
+                if (gone.Count == 0 && come.Count == 0) return;
+                Dispatcher.Run(() => { gone.ForEach(p => p.SendDisappearing()); come.ForEach(p => p.SendAppearing()); }, false);
+            }
+        }
+
+        private List<Page> Appeared()
+        {
+            var list = new List<Page>();
+            var modal = App?.NavigationProxy.ModalStack.LastOrDefault();
+            Chain(modal ?? App?.MainPage, list);
+            list.AddRange(Stand.Popups());
+            return list;
+        }
+
+        private static void Chain(Page p, List<Page> list)
+        {
+            if (p == null) return;
+            list.Add(p);
+            if (p is FlyoutPage f) { Chain(f.Flyout, list); Chain(f.Detail, list); }
+            else if (p is IPageContainer<Page> c) Chain(c.CurrentPage, list);
+        }
+
+        private static Page Leaf(Page p) =>
+            p is FlyoutPage f ? Leaf(f.IsPresented ? f.Flyout : f.Detail) : p is IPageContainer<Page> c && c.CurrentPage != null ? Leaf(c.CurrentPage) : p;
+
+        // ---- showing ---------------------------------------------------------------------------------
+
+        public string Render()
+        {
+            _targets.Clear();
+            _seen.Clear();
+            var sb = new StringBuilder();
+            var modal = App.NavigationProxy.ModalStack.LastOrDefault();
+            var chain = new List<Page>();
+            Chain(modal ?? App.MainPage, chain);
+            var page = Leaf(modal ?? App.MainPage);
+            sb.AppendLine($"== {page.Title ?? ""} ({page.GetType().Name})");
+            foreach (var p in chain)
+            {
+                if (p is TabbedPage tabs)
+                    foreach (var child in tabs.Children)
+                        Line(sb, 1, Number(child, "tab", child.Title) + $"tab \"{child.Title}\"" + (child == tabs.CurrentPage ? " (current)" : ""));
+                foreach (var t in p.ToolbarItems) Line(sb, 1, Number(t, "toolbar", t.Text) + $"toolbar \"{t.Text}\"");
+            }
+            Walk(page, sb, 1);
+            foreach (var popup in Stand.Popups().Reverse())
+            {
+                sb.AppendLine($"-- popup ({popup.GetType().Name})");
+                Walk(popup, sb, 1);
+            }
+            foreach (var d in Stand.Dialogs().Reverse())
+                sb.AppendLine("-- dialog " + Stand.Describe(d));
+            foreach (var e in Platform.Errors) sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message);
+            Platform.Errors.Clear();
+            return sb.ToString();
+        }
+
+        private string Number(Element e, string kind, string text)
+        {
+            _targets.Add((e, kind, text));
+            return $"[{_targets.Count}] ";
+        }
+
+        private static void Line(StringBuilder sb, int depth, string text) => sb.Append(' ', depth * 2).AppendLine(text);
+
+        private void Walk(Element e, StringBuilder sb, int depth)
+        {
+            if (e == null || !_seen.Add(e) || e is VisualElement ve && !ve.IsVisible) return;
+            string tap = Tappable(e) ? Number(e, "tap", FirstText(e)) + "tap: " : "";
+            switch (e)
+            {
+                case Label l:
+                    Line(sb, depth, tap + Quote(l.FormattedText?.ToString() ?? l.Text)); return;
+                case Entry en:
+                    Line(sb, depth, Number(e, "entry", en.Placeholder) + $"entry {Quote(en.Placeholder)}: {Quote(en.Text)}"); return;
+                case Editor ed:
+                    Line(sb, depth, Number(e, "entry", ed.Placeholder) + $"editor {Quote(ed.Placeholder)}: {Quote(ed.Text)}"); return;
+                case SearchBar s:
+                    Line(sb, depth, Number(e, "entry", s.Placeholder) + $"search {Quote(s.Placeholder)}: {Quote(s.Text)}"); return;
+                case Picker p:
+                    Line(sb, depth, Number(e, "picker", p.Title) + $"picker {Quote(p.Title)}: " + (p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? Quote(p.Items[p.SelectedIndex]) : "(none)")
+                        + " | " + string.Join(" | ", p.Items.Select((x, i) => $"{i} {x}"))); return;
+                case DatePicker dp:
+                    Line(sb, depth, Number(e, "date", null) + $"date: {dp.Date:yyyy-MM-dd}"); return;
+                case TimePicker tp:
+                    Line(sb, depth, Number(e, "time", null) + $"time: {tp.Time:hh\\:mm}"); return;
+                case Switch sw:
+                    Line(sb, depth, Number(e, "tick", null) + "switch " + (sw.IsToggled ? "on" : "off")); return;
+                case Button b:
+                    Line(sb, depth, Number(e, "button", b.Text) + $"button {Quote(b.Text)}" + (b.IsEnabled ? "" : " (disabled)")); return;
+                case ImageButton ib:
+                    Line(sb, depth, Number(e, "button", ib.AutomationId) + "button (image)"); return;
+                case ActivityIndicator ai:
+                    if (ai.IsRunning) Line(sb, depth, "(busy)"); return;
+                case WebView w:
+                    Line(sb, depth, "web " + ((w.Source as UrlWebViewSource)?.Url ?? "(html)")); return;
+                case ListView lv:
+                    RenderListView(lv, sb, depth, tap); return;
+            }
+            if (Get(e, "IsChecked") is bool check && e.GetType().GetProperty("IsChecked")?.CanWrite == true)
+            {
+                Line(sb, depth, Number(e, "tick", null) + $"check [{(check ? "x" : " ")}] " + Quote(Get(e, "Text") as string ?? Get(e, "Content") as string ?? ""));
+                return;
+            }
+            if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout l2 && l2.Children.Count > 0))
+            {
+                RenderItems(e, sb, depth, tap);
+                return;
+            }
+            var children = ((IElementController)e).LogicalChildren;
+            if (children.Count == 0 && Get(e, "Text") is string text && !string.IsNullOrWhiteSpace(text))
+            {
+                Line(sb, depth, tap + Quote(text));
+                return;
+            }
+            if (tap != "") Line(sb, depth, tap.TrimEnd());
+            var inner = tap != "" ? depth + 1 : depth;
+            if (e is ContentPage cp) Walk(cp.Content, sb, inner);
+            foreach (var child in children.ToList()) Walk(child, sb, inner);
+        }
+
+        private void RenderListView(ListView lv, StringBuilder sb, int depth, string tap)
+        {
+            var items = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
+            Line(sb, depth, Number(lv, "list", null) + tap + $"list ({Count(lv.ItemsSource)} items)");
+            if (lv.Header is View h) Walk(h, sb, depth + 1);
+            int global = 0;
+            if (lv.IsGroupingEnabled)
+                for (int g = 0; g < items.Count; g++)
+                {
+                    var group = items.GetGroup(g);
+                    Line(sb, depth + 1, $"group {Quote(group.Name ?? group.HeaderContent?.ToString())}");
+                    global++;
+                    for (int i = 0; i < group.Count; i++, global++) RenderCell(group[i], global, sb, depth + 2);
+                }
+            else
+                for (int i = 0; i < items.Count; i++) RenderCell(items[i], i, sb, depth + 1);
+            if (lv.Footer is View f) Walk(f, sb, depth + 1);
+        }
+
+        private void RenderCell(Cell cell, int index, StringBuilder sb, int depth)
+        {
+            Line(sb, depth, $"{index}:");
+            switch (cell)
+            {
+                case ViewCell vc: Walk(vc.View, sb, depth + 1); break;
+                case TextCell tc: Line(sb, depth + 1, Quote(tc.Text) + (tc.Detail != null ? " " + Quote(tc.Detail) : "")); break;
+                case SwitchCell sc: Line(sb, depth + 1, Quote(sc.Text) + (sc.On ? " on" : " off")); break;
+                case EntryCell ec: Line(sb, depth + 1, Quote(ec.Label) + ": " + Quote(ec.Text)); break;
+            }
+        }
+
+        private void RenderItems(Element e, StringBuilder sb, int depth, string tap)
+        {
+            var source = ((IEnumerable)Get(e, "ItemsSource")).Cast<object>().ToList();
+            Line(sb, depth, Number(e, "list", null) + tap + $"list ({source.Count} items)");
+            if (Get(e, "Header") is View h) Walk(h, sb, depth + 1);
+            for (int i = 0; i < source.Count; i++)
+            {
+                Line(sb, depth + 1, $"{i}:");
+                Walk(ItemView(e, source[i]), sb, depth + 2);
+            }
+            if (source.Count == 0 && Get(e, "EmptyView") is object empty) Line(sb, depth + 1, empty is View ev ? "(empty) " + FirstText(ev) : "(empty) " + empty);
+            if (Get(e, "Footer") is View f) Walk(f, sb, depth + 1);
+        }
+
+        /// <summary>The view of an item of a CollectionView/CarouselView/other templated list, made once per item.</summary>
+        private static View ItemView(Element list, object item)
+        {
+            var views = ItemViews.GetOrCreateValue(list);
+            if (item == null) return null;
+            if (views.TryGetValue(item, out var v)) return v;
+            var template = (DataTemplate)Get(list, "ItemTemplate");
+            var content = (template is DataTemplateSelector sel ? sel.SelectTemplate(item, list) : template).CreateContent();
+            v = content as View ?? (content as ViewCell)?.View;
+            if (v == null) return null;
+            v.BindingContext = item;
+            v.Parent = list;
+            return views[item] = v;
+        }
+
+        private static int Count(IEnumerable e) => e?.Cast<object>().Count() ?? 0;
+        private static string Quote(string s) => s == null ? "\"\"" : "\"" + s.Replace("\n", " ").Replace("\r", "") + "\"";
+
+        private static string FirstText(Element e)
+        {
+            if (e is Label l) return l.FormattedText?.ToString() ?? l.Text;
+            if (e is Button b) return b.Text;
+            if (e is ContentPage cp) return FirstText(cp.Content);
+            if (e == null) return null;
+            foreach (var c in ((IElementController)e).LogicalChildren)
+                if (!(c is VisualElement v) || v.IsVisible)
+                    if (FirstText(c) is string s && s.Trim() != "") return s;
+            return Get(e, "Text") as string;
+        }
+
+        // ---- taps --------------------------------------------------------------------------------------
+
+        private static bool Tappable(Element e) =>
+            e is View v && (v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || EffectCommand(v) != null);
+
+        /// <summary>A tap command set by an effect (XamEffects, AiForms.Effects, the Community Toolkit's TouchEffect).</summary>
+        private static (ICommand Command, object Parameter)? EffectCommand(BindableObject b)
+        {
+            _effectCommands ??= AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetName().Name is string n && (n.StartsWith("XamEffects") || n.StartsWith("AiForms") || n.StartsWith("Xamarin.CommunityToolkit")))
+                .SelectMany(a => { try { return a.GetTypes(); } catch { return System.Type.EmptyTypes; } })
+                .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))
+                .Where(f => f.FieldType == typeof(BindableProperty)).Select(f => (BindableProperty)f.GetValue(null))
+                .Where(p => p.ReturnType == typeof(ICommand) && !p.PropertyName.Contains("Long")).ToList();
+            foreach (var p in _effectCommands)
+                if (b.IsSet(p) && b.GetValue(p) is ICommand c)
+                {
+                    var param = _effectCommands.Count == 0 ? null : p.DeclaringType.GetField(p.PropertyName + "ParameterProperty", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as BindableProperty;
+                    return (c, param != null ? b.GetValue(param) : null);
+                }
+            return null;
+        }
+
+        private static void TapView(View v)
+        {
+            foreach (var g in v.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) g.SendTapped(v);
+            if (EffectCommand(v) is var (c, p) && c.CanExecute(p)) c.Execute(p);
+        }
+
+        // ---- commands ----------------------------------------------------------------------------------
+
+        /// <summary>Finds a shown element by its number, text, placeholder or x:Name.</summary>
+        public Element Find(string target, string kind = null)
+        {
+            Render();
+            var list = _targets.Where(t => kind == null || t.Kind == kind || kind == "tap" && t.Kind is "button" or "toolbar" or "tab").ToList();
+            if (int.TryParse(target, out var n))
+                return n >= 1 && n <= _targets.Count ? _targets[n - 1].Element : throw new ArgumentException($"no element [{n}]");
+            var hit = list.FirstOrDefault(t => string.Equals(t.Text?.Trim(), target, StringComparison.OrdinalIgnoreCase))
+                      .Element ?? list.FirstOrDefault(t => t.Text?.Contains(target, StringComparison.OrdinalIgnoreCase) == true).Element;
+            if (hit != null) return hit;
+            foreach (var scope in new Element[] { Page }.Concat(Stand.Popups()))
+                if (scope.FindByName(target) is Element named && (kind == null || _targets.Any(t => t.Element == named))) return named;
+            throw new ArgumentException($"nothing shown matches \"{target}\"" + (kind != null ? $" ({kind})" : ""));
+        }
+
+        private void Act(Action action)
+        {
+            Dispatcher.Run(action, false);
+            Settle();
+        }
+
+        public void Type(string target, string text)
+        {
+            var e = Find(target);
+            Act(() =>
+            {
+                Focus(e, true);
+                switch (e)
+                {
+                    case DatePicker dp: dp.Date = DateTime.Parse(text); break;
+                    case TimePicker tp: tp.Time = TimeSpan.Parse(text); break;
+                    case Picker p: p.SelectedIndex = p.Items.IndexOf(text); break;
+                    default: Set(e, "Text", text); break;
+                }
+                Focus(e, false);
+            });
+        }
+
+        public void Pick(string target, int index)
+        {
+            var e = Find(target);
+            if (Get(e, "SelectedIndex") == null) throw new InvalidOperationException("not a picker");
+            Act(() => Set(e, "SelectedIndex", index));
+        }
+
+        public void Tick(string target)
+        {
+            var e = Find(target);
+            var name = e is RadioButton ? null : Get(e, "IsToggled") is bool ? "IsToggled" : Get(e, "IsChecked") is bool ? "IsChecked" : throw new InvalidOperationException("nothing to tick");
+            Act(() => { if (name == null) ((RadioButton)e).IsChecked = true; else Set(e, name, !(bool)Get(e, name)); });
+        }
+
+        public void Tap(string target)
+        {
+            var e = Find(target, "tap");
+            if (e is VisualElement ve && !ve.IsEnabled) throw new InvalidOperationException($"\"{target}\" is disabled");
+            if (e is Switch || e is RadioButton || Get(e, "IsChecked") is bool) { Tick(target); return; }
+            Action tap = e switch
+            {
+                IButtonController b => b.SendClicked,
+                ToolbarItem t => ((IMenuItemController)t).Activate,
+                Page p when p.Parent is TabbedPage tp => () => tp.CurrentPage = p,
+                SearchBar s => s.OnSearchButtonPressed,
+                View v when Tappable(v) => () => TapView(v),
+                _ => throw new InvalidOperationException("nothing to tap"),
+            };
+            Act(tap);
+        }
+
+        /// <summary>Taps/selects item <paramref name="index"/> of a list (for a grouped ListView: the index as shown).</summary>
+        public void Item(string target, int index)
+        {
+            var e = Find(target, "list");
+            Act(() =>
+            {
+                if (e is ListView lv) { lv.NotifyRowTapped(index, null); return; }
+                var items = ((IEnumerable)Get(e, "ItemsSource")).Cast<object>().ToList();
+                var item = items[index];
+                var view = ItemView(e, item);
+                if (view != null && Tappable(view)) TapView(view);
+                else if (e is SelectableItemsView s && s.SelectionMode != SelectionMode.None)
+                {
+                    if (s.SelectionMode == SelectionMode.Multiple) s.SelectedItems.Add(item); else s.SelectedItem = item;
+                }
+                else if (!Set(e, "SelectedIndex", index) && !Set(e, "Position", index) && !Set(e, "SelectedItem", item))
+                {
+                    var inner = view == null ? null : Descendants(view).FirstOrDefault(Tappable) as View;
+                    if (inner == null) throw new InvalidOperationException("the item cannot be tapped");
+                    TapView(inner);
+                }
+            });
+        }
+
+        /// <summary>The phone's back button.</summary>
+        public void Back() => Act(() =>
+        {
+            var popup = Stand.Popups().LastOrDefault();
+            var modal = App.NavigationProxy.ModalStack.LastOrDefault();
+            if (popup != null) { if (!popup.SendBackButtonPressed()) Stand.PopPopup(); }
+            else if (modal != null) { if (!modal.SendBackButtonPressed()) App.MainPage.Navigation.PopModalAsync(); }
+            else App.MainPage.SendBackButtonPressed();
+        });
+
+        /// <summary>Answers the top dialog: one of its buttons' text, or the text for a prompt.</summary>
+        public void Answer(string text)
+        {
+            var d = Stand.Dialogs().LastOrDefault() ?? throw new InvalidOperationException("no dialog open");
+            Act(() => Stand.Answer(d, text));
+        }
+
+        public void Net(bool on) => Act(() => Stand.SetNetwork(on));
+
+        /// <summary>Runs one console command and answers with the page as text (or the error).</summary>
+        public string Do(string line)
+        {
+            var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            string Arg(int i) => parts.Length > i ? parts[i] : throw new ArgumentException("usage: " + Usage);
+            string Rest(int i) => string.Join(' ', line.Trim().Split(' ', i + 1, StringSplitOptions.RemoveEmptyEntries).Skip(i));
+            try
+            {
+                switch (parts[0].ToLowerInvariant())
+                {
+                    case "type": Type(Arg(1), parts.Length > 2 ? parts[2] : ""); break;
+                    case "pick": Pick(Arg(1), int.Parse(Arg(2))); break;
+                    case "tick": Tick(Arg(1)); break;
+                    case "tap": Tap(Rest(1)); break;
+                    case "item": Item(Arg(1), int.Parse(Arg(2))); break;
+                    case "back": Back(); break;
+                    case "answer": Answer(Rest(1)); break;
+                    case "net": Net(Arg(1) == "on"); break;
+                    case "show": Settle(); break;
+                    default: return "usage: " + Usage + "\n";
+                }
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is InvalidOperationException || ex is FormatException)
+            {
+                return "?? " + ex.Message + "\n";
+            }
+            return Render();
+        }
+
+        public const string Usage = "type N text | pick N index | tick N | tap N | item N index | back | answer text | show | net on|off | quit";
+
+        // ---- helpers -----------------------------------------------------------------------------------
+
+        private static IEnumerable<Element> Descendants(Element e) =>
+            ((IElementController)e).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        private static object Get(object o, string name)
+        {
+            try { return o.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o); }
+            catch (AmbiguousMatchException) { return o.GetType().GetProperties().First(p => p.Name == name).GetValue(o); }
+        }
+
+        private static bool Set(object o, string name, object value)
+        {
+            var p = o.GetType().GetProperties().FirstOrDefault(x => x.Name == name && x.CanWrite && x.SetMethod.IsPublic);
+            if (p == null) return false;
+            p.SetValue(o, Convert.ChangeType(value, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType));
+            return true;
+        }
+
+        private static void Focus(Element e, bool on)
+        {
+            if (e is VisualElement v) v.SetValue(VisualElement.IsFocusedPropertyKey, on);
+        }
+    }
+}
