@@ -1,6 +1,7 @@
 // Stand-in for the portal's servers (api.portal.example, sapi.portal.example): an in-process
 // HttpMessageHandler that answers the app's routes from the state it keeps. Each part's routes are
-// in Routes/<Part>Routes.cs, in a method marked [Routes] that the constructor calls.
+// in Routes/<Part>Routes.cs, in a method marked [Routes] that the constructor calls. A '*' in a route's
+// path matches any text; exact paths win over patterns.
 using System.Net;
 using System.Net.Http.Headers;
 using System.Reflection;
@@ -139,7 +140,9 @@ namespace Backend
                 req.Body = await request.Content.ReadAsStringAsync(cancellationToken);
             lock (Calls) Calls.Add($"{req.Method} {req.Path}{request.RequestUri.Query}");
 
-            var route = _routes.FirstOrDefault(r => r.Method == req.Method && Matches(r.Path, req.Path));
+            // Exact paths first, then patterns, the longest first.
+            var route = _routes.Where(r => r.Method == req.Method && Matches(r.Path, req.Path))
+                .OrderBy(r => r.Path.Contains('*')).ThenByDescending(r => r.Path.Length).FirstOrDefault();
             if (route.Handler == null)
                 return new HttpResponseMessage(HttpStatusCode.NotFound) { RequestMessage = request, Content = new StringContent("{\"Message\":\"No route " + req.Method + " " + req.Path + "\"}", Encoding.UTF8, "application/json") };
             var answer = route.Handler(req);
@@ -150,8 +153,9 @@ namespace Backend
             return new HttpResponseMessage(status) { RequestMessage = request, Content = content };
         }
 
+        /// <summary>A '*' in a pattern stands for any text ("*/api/Lookup/GetAreas" matches any service's prefix).</summary>
         private static bool Matches(string pattern, string path) =>
-            pattern.EndsWith("*") ? path.StartsWith(pattern.TrimEnd('*'), StringComparison.OrdinalIgnoreCase)
+            pattern.Contains('*') ? System.Text.RegularExpressions.Regex.IsMatch(path, "^" + System.Text.RegularExpressions.Regex.Escape(pattern).Replace("\\*", ".*") + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase)
                                   : string.Equals(pattern.TrimEnd('/'), path.TrimEnd('/'), StringComparison.OrdinalIgnoreCase);
     }
 }

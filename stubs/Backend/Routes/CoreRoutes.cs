@@ -1,0 +1,188 @@
+// Routes of the start and the core: the OAuth token, users (login, by e-mail or identity, nominator,
+// surveys), the app version, lookups (data/*.json), services and their contents, home banners, SMS and
+// e-mail sends (kept in tables "Sms"/"Emails"), and document uploads (table "Documents").
+// Users live in Store.Table("Users") (seeded from data/Users.json) with the fields of the app's User
+// contract; "Password" is kept as the app sends it (plain) and never sent back.
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json.Linq;
+
+namespace Backend
+{
+    public partial class PortalBackend
+    {
+        [Routes]
+        void MapCore()
+        {
+            Map("GET", "*/OAuth/api/OAuth", r =>
+            {
+                if (!Store.Table("ApiClients").Any(c => (string)c["Username"] == r.Arg("username") && (string)c["Password"] == r.Arg("password")))
+                    return Result("ERR01", null, "Invalid API credentials");
+                var row = new JObject { ["Username"] = r.Arg("username") };
+                var id = Store.Insert("Tokens", row);
+                return Result("RES01", (string)(row["Token"] = "Bearer " + Hash($"{r.Arg("username")}:{id}")));
+            });
+
+            // Users
+            Map("GET", "*/UserProfile/api/Login/Login", r =>
+            {
+                var u = FindUser(r.Arg("username"));
+                if (u == null || (string)u["Password"] != r.Arg("password"))
+                    return Result("ERR01", null, "اسم المستخدم أو كلمة المرور غير صحيحة");
+                if (u.Value<bool?>("MobileActivation") == false || u.Value<bool?>("EmailActivation") == false)
+                    return Result("ERR05", null, "الحساب غير مفعل، يرجى إكمال التفعيل");
+                u["LastLoginDate"] = DateTime.Now.ToString("s");
+                return Result("RES01", PublicUser(u));
+            });
+            Map("GET", "*/UserProfile/api/Users/GetByEmailOrIdentity", r =>
+                FindUser(r.Arg("emailOrIdentity")) is JObject u ? Result("RES02", PublicUser(u), "تم العثور على المستخدم") : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            Map("GET", "*/Taarrof/api/Nominators/GetNominatorByUserId", r =>
+                Store.Find("Nominators", "NominatorUserId", r.Long("userId")) is JObject n ? Result("RES00", n) : Result("RES-1", null, "No Result Found"));
+
+            // Surveys
+            Map("GET", "*/ServicesSurveys/api/Survey/DidUserRegisteredForSurveyBefore", r =>
+                Result("RES00", Store.Table("SurveyAnswers").Any(a => a.Value<long>("UserId") == r.Long("userId") && a.Value<long>("ServiceId") == r.Long("serviceId"))));
+            Map("GET", "*/ServicesSurveys/api/Survey/GetQuestions", r => Result("RES00", Store.Data("SurveyQuestions")));
+            Map("POST", "*/ServicesSurveys/api/Survey/Answer", r =>
+            {
+                if (!(r.Json is JObject a) || a.Value<long?>("UserId") is not > 0) return false;
+                a.Remove("ID");
+                Store.Insert("SurveyAnswers", a);
+                return true;
+            });
+
+            // App version: supported when the app's number is not below the minimum kept for its OS.
+            Map("GET", "*/api/AppVersion/GetVersionInfoByOS", r =>
+            {
+                var os = r.Query.Values.FirstOrDefault(v => v.Equals("android", StringComparison.OrdinalIgnoreCase) || v.Equals("ios", StringComparison.OrdinalIgnoreCase));
+                var number = r.Query.Values.FirstOrDefault(v => v != os && Version.TryParse(Pad(v), out _));
+                var min = Store.Data("AppVersions").FirstOrDefault(v => string.Equals((string)v["OS"], os, StringComparison.OrdinalIgnoreCase));
+                if (min == null || number == null) return Result("RES-1", false, "No Result Found");
+                return Result("RES00", Version.Parse(Pad(number)) >= Version.Parse(Pad((string)min["MinimumVersion"])));
+            });
+
+            // Services, their contents, banners
+            Map("GET", "*/api/Services/GetServices", r => Result("RES00", Store.Data("Services")));
+            Map("GET", "*/api/General/GetServicesInfo", r => Result("RES00", Store.Data("Services")));
+            Map("GET", "*/api/Services/GetServiceContentsByContentType", r =>
+            {
+                var serviceId = ArgLike(r, "service");
+                var typeId = ArgLike(r, "type");
+                var contents = Store.Data("ServiceContents").OfType<JObject>().ToList();
+                var rows = contents.Where(c => (string)c["ServiceId"] == serviceId && (typeId == null || (string)c["ContentTypeId"] == typeId))
+                    .Select(c =>
+                    {
+                        var row = (JObject)c.DeepClone();
+                        var service = (JObject)(Store.Data("Services").FirstOrDefault(s => (string)s["Id"] == serviceId) ?? new JObject { ["Id"] = serviceId }).DeepClone();
+                        service["ServicesContents"] = new JArray(contents.Where(x => (string)x["ServiceId"] == serviceId).Select(x => x.DeepClone()));
+                        row["Services"] = service;
+                        return row;
+                    }).ToList();
+                return Result(rows.Count > 0 ? "RES00" : "RES-1", rows);
+            });
+            Map("GET", "*/api/Services/GetHomeBanners", r => Result("RES00", Store.Data("HomeBanners")));
+            Map("GET", "*/api/General/GetAnnouncements", r => Result("RES00", Store.Data("HomeBanners")));
+
+            // Lookups (LookupService and the shared lookup clients: .../api/Lookup/X or .../api/Lookups/X)
+            Lookup("GetAreas", "Areas");
+            Lookup("GetCountries", "Countries");
+            Lookup("GetNationalities", "Nationalities");
+            Lookup("GetNationalitiesGCC", "Nationalities", (r, o) => o.Value<bool>("IsGCC"));
+            Lookup("GetTitleTypes", "TitleTypes");
+            Lookup("GetCountryCodes", "CountryCodes");
+            Lookup("GetKinshipType", "KinshipTypes");
+            Lookup("GetSchoolTypes*", "SchoolTypes");
+            Lookup("GetSaudiCities", "Cities", (r, o) => o.Value<int>("CountryID") == 1);
+            Lookup("GetCitiesForTaarrof", "Cities", (r, o) => By(r, o, "AreaID", "areaIds", "areaId"));
+            Lookup("GetCities*", "Cities", (r, o) => By(r, o, "AreaID", "areaId", "areaIds") && By(r, o, "CountryID", "countryID", "countryId"));
+            Lookup("GetEducationalAdministrationByAreaID", "EducationAdministrations", (r, o) => By(r, o, "AreaID", "areaId") && By(r, o, "Gender", "gender", "isMale"));
+            Lookup("GetEducationRegions", "EducationAdministrations", (r, o) => By(r, o, "CityID", "cityId") && By(r, o, "Gender", "gender"));
+            Map("GET", "*/api/Schools/GetSchools", Schools);
+            Map("GET", "*/api/Lookup*/GetSchools", Schools);
+
+            // Notifications: what was sent is kept for tests to read (e.g. the code in an SMS).
+            Map("POST", "*/Notifications/api/SMS/SendSMS", r =>
+            {
+                if (string.IsNullOrWhiteSpace(r.Arg("mobile"))) return Result("ERR00", null, "Operation Failed");
+                var id = Store.Insert("Sms", new JObject { ["Mobile"] = r.Arg("mobile"), ["Message"] = r.Arg("message"), ["SenderID"] = r.Arg("senderID"), ["Sent"] = DateTime.Now });
+                return Result("OPP00", id.ToString(), "Operation Succeeded");
+            });
+            Map("POST", "*/Notifications/api/Email/SendEmail", r =>
+            {
+                if (string.IsNullOrWhiteSpace(r.Arg("email"))) return Result("ERR00", null, "Operation Failed");
+                var id = Store.Insert("Emails", new JObject { ["Email"] = r.Arg("email"), ["Subject"] = r.Arg("subject"), ["Title"] = r.Arg("messageTitle"), ["Message"] = r.Json, ["Sent"] = DateTime.Now });
+                return Result("OPP00", id.ToString(), "Operation Succeeded");
+            });
+
+            // Documents: an upload is kept and its address answered; a GET of that address gives the bytes back.
+            Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
+            {
+                var data = r.Files.Count > 0 ? r.Files[0].Data
+                    : r.Json is JArray a ? a.Select(b => (byte)b).ToArray() : r.Json?.Type == JTokenType.String ? Convert.FromBase64String((string)r.Json) : null;
+                var name = r.Arg("fileName") ?? (r.Files.Count > 0 ? r.Files[0].FileName : null);
+                if (data == null || data.Length == 0 || string.IsNullOrWhiteSpace(name)) return Result("ERR00", null, "Operation Failed");
+                var row = new JObject { ["FileName"] = name, ["SiteCollection"] = r.Arg("SiteCollection"), ["DocumentLibrary"] = r.Arg("documentLibrary"), ["WebUrl"] = r.Arg("WebUrl"), ["Data"] = Convert.ToBase64String(data) };
+                var id = Store.Insert("Documents", row);
+                return Result("RES00", (string)(row["Url"] = $"https://sapi.portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Result Found");
+            });
+            Map("GET", "*/SharepointAPIProxy/Documents/*", r =>
+            {
+                var doc = Store.Table("Documents").FirstOrDefault(d => new Uri((string)d["Url"]).AbsolutePath.Equals(r.Path, StringComparison.OrdinalIgnoreCase));
+                return doc != null ? Convert.FromBase64String((string)doc["Data"]) : new BackendResponse(HttpStatusCode.NotFound);
+            });
+        }
+
+        private JObject FindUser(string key)
+        {
+            key = key?.Trim();
+            if (string.IsNullOrEmpty(key)) return null;
+            return Store.Table("Users").FirstOrDefault(u => new[] { "Username", "Email", "NationalID", "YakeenID", "IqamaID" }
+                .Any(f => u[f] != null && u[f].Type != JTokenType.Null && string.Equals(u[f].ToString(), key, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        private static JObject PublicUser(JObject u)
+        {
+            var copy = (JObject)u.DeepClone();
+            copy.Remove("Password");
+            return copy;
+        }
+
+        private void Lookup(string action, string data, Func<BackendRequest, JObject, bool> where = null) =>
+            Map("GET", "*/api/Lookup*/" + action, r =>
+            {
+                var rows = Store.Data(data).OfType<JObject>().Where(o => where == null || where(r, o)).ToList();
+                return Result(rows.Count > 0 ? "RES00" : "RES-1", rows);
+            });
+
+        /// <summary>Schools by education administration, grade, type and gender, as SchoolInfo (and lookup) rows.</summary>
+        private object Schools(BackendRequest r)
+        {
+            var rows = Store.Data("Schools").OfType<JObject>()
+                .Where(o => By(r, o, "EducationAdministrationID", "DepId", "School_Educational_Administration_ID", "educationalAdministrationId", "eduAdminId")
+                            && By(r, o, "GradeID", "GradeId", "Eduction_Grade_ID", "gradeId")
+                            && By(r, o, "SchoolTypeID", "SchoolTypeId", "schoolTypeId")
+                            && By(r, o, "Gender", "School_Gender_ID", "gender", "isMale"))
+                .Select(o => { var s = (JObject)o.DeepClone(); s["SchoolName"] = o["ArabicName"]; return s; }).ToList();
+            return Result(rows.Count > 0 ? "RES00" : "RES-1", rows);
+        }
+
+        /// <summary>True when the request gives none of the args (or 0), else when the row's column equals one of its values.</summary>
+        private static bool By(BackendRequest r, JObject o, string column, params string[] args)
+        {
+            var v = args.Select(r.Arg).FirstOrDefault(a => !string.IsNullOrEmpty(a));
+            var c = o[column];
+            if (v == null || c == null || c.Type == JTokenType.Null) return true;
+            if (c.Type == JTokenType.Boolean) return (bool)c == (v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase));
+            return v == "0" || v.Split(',').Any(x => x.Trim() == c.ToString());
+        }
+
+        /// <summary>The first query value whose name contains the word (for clients whose parameter names vary).</summary>
+        private static string ArgLike(BackendRequest r, string word) =>
+            r.Query.FirstOrDefault(q => q.Key.Contains(word, StringComparison.OrdinalIgnoreCase)).Value;
+
+        private static string Pad(string v) => v != null && !v.Contains('.') ? v + ".0" : v;
+
+        private static string Hash(string s) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
+    }
+}
