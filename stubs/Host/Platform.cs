@@ -43,10 +43,10 @@ namespace Host
             Errors.Clear();
             OpenedUris.Clear();
             // A fresh process: the app's shared HTTP client and its token state start empty.
-            var shared = Type.GetType("RenbeBex.Services.SharedStatuses, RenbeBex");
-            shared?.GetField("HttpClient")?.SetValue(null, new HttpClient(new Handler()));
-            shared?.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
-            shared?.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
+            RenbeBex.Services.SharedStatuses.HttpClient = new HttpClient(new Handler());
+            var shared = typeof(RenbeBex.Services.SharedStatuses);
+            shared.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+            shared.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
             return Backend;
         }
 

@@ -22,10 +22,12 @@ namespace Host
         public PortalBackend Backend => Platform.Backend;
         public Application App => Application.Current;
 
-        /// <summary>Starts the app (RenbeBex.App) on a fresh platform and backend, as the phone does.</summary>
-        public static Screen Start(PortalBackend backend = null, bool offline = false)
+        /// <summary>Starts the app (RenbeBex.App) as the phone does, on a fresh backend (unless given) and, unless
+        /// <paramref name="keepStorage"/>, a phone with nothing stored; <paramref name="offline"/>: no connection.</summary>
+        public static Screen Start(PortalBackend backend = null, bool offline = false, bool keepStorage = false)
         {
             Platform.Init(backend);
+            if (!keepStorage) Stand.ClearStorage();
             Stand.SetNetwork(!offline);
             var screen = new Screen();
             Dispatcher.Run(() =>
@@ -112,6 +114,7 @@ namespace Host
                 sb.AppendLine($"-- popup ({popup.GetType().Name})");
                 Walk(popup, sb, 1);
             }
+            if (Stand.Loading() is string loading) sb.AppendLine(loading);
             foreach (var d in Stand.Dialogs().Reverse())
                 sb.AppendLine("-- dialog " + Stand.Describe(d));
             foreach (var e in Platform.Errors) sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message);
