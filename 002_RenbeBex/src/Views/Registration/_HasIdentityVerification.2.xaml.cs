@@ -8,7 +8,6 @@ using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RenbeBex.ServiceContracts.ServiceContracts;
 using RenbeBex.UserControls;
 
 namespace RenbeBex.Views.Registration

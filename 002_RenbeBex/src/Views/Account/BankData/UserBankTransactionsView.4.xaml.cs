@@ -5,7 +5,7 @@ namespace RenbeBex.Views.Account.BankData
     using RenbeBex.CustomRender;
     using RenbeBex.Localization;
     using RenbeBex.MarkupExtension;
-    using System.Xml; using Xamarin.Forms.Internals; using RenbeBex.Behaviors; using RenbeBex.ViewModels.Account; using System.Windows.Input; using RenbeBex.Views; using RenbeBex.Common; using Rg.Plugins.Popup.Services; using System.Diagnostics; using RenbeBex.UserControls.ModalPopupViews; using RenbeBex.Common.Helpers;
+    using System.Xml; using Xamarin.Forms.Internals; using RenbeBex.Behaviors; using RenbeBex.ViewModels.Account; using System.Windows.Input; using RenbeBex.Views; using RenbeBex.Common; using Rg.Plugins.Popup.Services; using System.Diagnostics;
 
     public partial class UserBankTransactionsView : ContentPage
     {
