@@ -11,8 +11,8 @@ namespace RenbeBex.Services.UserProfileService.Client
 {
     public class CannotAccessClient : ClientBase
     {
-        public Task<ApiResultG<User>> TryAccessMyAccountAsync(AccessWay accessWay, string value)
-            => GetAsync<User>("/api/CannotAccess/TryAccessMyAccount", CancellationToken.None, new Dictionary<string, object> { { "accessWay", (int)accessWay }, { "value", value } });
+        public Task<ApiResultG<UserAccessInfo>> TryAccessMyAccountAsync(AccessWay accessWay, string value)
+            => GetAsync<UserAccessInfo>("/api/CannotAccess/TryAccessMyAccount", CancellationToken.None, new Dictionary<string, object> { { "accessWay", (int)accessWay }, { "value", value } });
 
         public Task<ApiResultG<string>> RequestPasswordResetByEmailAsync(long userId, string email, long modifiedBy, string code)
             => GetAsync<string>("/api/CannotAccess/RequestPasswordResetByEmail", CancellationToken.None, new Dictionary<string, object> { { "userId", userId }, { "email", email }, { "modifiedBy", modifiedBy }, { "code", code } });
@@ -52,6 +52,15 @@ namespace RenbeBex.Services.UserProfileService.Client
 
         public Task<ApiResultG<RegistrationIdentityVerificationRequests>> GetDataByRegistrationIDAsync(long registrationId)
             => GetAsync<RegistrationIdentityVerificationRequests>("/api/RegistrationIdentityVerificationRequests/GetDataByRegistrationID", CancellationToken.None, new Dictionary<string, object> { { "registrationId", registrationId } });
+    }
+
+    /// <summary>The account found by TryAccessMyAccount: where a reset code can be sent.</summary>
+    public class UserAccessInfo
+    {
+        public long? ID { get; set; }
+        public string Email { get; set; }
+        public string Mobile { get; set; }
+        public DateTime? BirthDate { get; set; }
     }
 
     /// <summary>A request to recover an account by proving the identity (checked by staff).</summary>
@@ -97,90 +106,5 @@ namespace RenbeBex.Services.UserProfileService.Client
         public string QiyasIdentifier { get; set; }
         public LookupValue UserVerificationType { get; set; }
         public LookupValue RegistrationIdentityVerificationRequestsStatus { get; set; }
-    }
-}
-
-namespace UserProfileGenService
-{
-    using RenbeBex.Services.CommonContracts;
-    using AccountType = RenbeBex.Services.General.Contracts.AccountType;
-
-    /// <summary>The user-profile service's user, as the identity checks and the profile update send it.</summary>
-    public class User
-    {
-        public long? ID { get; set; }
-        public string FirstName { get; set; }
-        public string SecondName { get; set; }
-        public string ThirdName { get; set; }
-        public string FamilyName { get; set; }
-        public string FullName { get; set; }
-        public string SubtribeName { get; set; }
-        public string EnglishFirstName { get; set; }
-        public string EnglishSecondName { get; set; }
-        public string EnglishThirdName { get; set; }
-        public string EnglishFamilyName { get; set; }
-        public string EnglishFullName { get; set; }
-        public string BirthPlace { get; set; }
-        public DateTime? BirthDate { get; set; }
-        public string BirthDateHijri { get; set; }
-        public LookupValue BirthCountry { get; set; }
-        public LookupValue Nationality { get; set; }
-        public LookupValue ResidenceCountry { get; set; }
-        public LookupValue ResidenceArea { get; set; }
-        public LookupValue ResidenceCity { get; set; }
-        public string ResidenceOtherCity { get; set; }
-        public int Age { get; set; }
-        public bool IsAlive { get; set; }
-        public long PostalCode { get; set; }
-        public long MailBoxNumber { get; set; }
-        public string HomePhone { get; set; }
-        public string Fax { get; set; }
-        public bool IsYakeen { get; set; }
-        public long? YakeenID { get; set; }
-        public string YakeenIssuePlace { get; set; }
-        public string YakeenIssueHijriDate { get; set; }
-        public string YakeenExpirationHijriDate { get; set; }
-        public bool? IsMuqeem { get; set; }
-        public string IqamaID { get; set; }
-        public string IqamaIssuePlace { get; set; }
-        public string IqamaIssueDate { get; set; }
-        public string IqamaExpirationDate { get; set; }
-        public int VerificationType { get; set; }
-        public DateTime? VerificationDate { get; set; }
-        public bool? IsSaudiMother { get; set; }
-        public bool? MobileActivation { get; set; }
-        public bool? EmailActivation { get; set; }
-        public AccountType AccountType { get; set; }
-        public bool AccountActivation { get; set; }
-        public bool IsActiveDirectoryEnabled { get; set; }
-        public string ActiveDirectoryGuid { get; set; }
-        public long ActivationByID { get; set; }
-        public UserActivation Activation { get; set; }
-        public string UserPassportNumber { get; set; }
-        public string UserPassportExpireDate { get; set; }
-        public User CreatedBy { get; set; }
-        public User UpdatedBy { get; set; }
-        public string Temp { get; set; }
-        public string PersonalImageUrl { get; set; }
-        public DateTime? LastLoginDate { get; set; }
-        public DateTime? LastUpdated { get; set; }
-        public long SchoolMinistryID { get; set; }
-        public long ClassID { get; set; }
-        public string Username { get; set; }
-        public string Password { get; set; }
-        public string Email { get; set; }
-        public string Mobile { get; set; }
-        public string EmailActivationCode { get; set; }
-        public string MobileActivationCode { get; set; }
-        public bool Gender { get; set; }
-        public List<int> Types { get; set; }
-        public string OtherType { get; set; }
-        public DateTime? Updated { get; set; }
-        public DateTime? Created { get; set; }
-        public bool IsCollaborator { get; set; }
-        public bool? IsResidenceConFirm { get; set; }
-        public bool? IsEmailActivated { get; set; }
-        public int ServiceYouWishToRegister { get; set; }
-        public int RegistrationType { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using RenbeBex.Behaviors;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
+using RenbeBex.Models.General;
 using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
 using RenbeBex.Services.CommonContracts;
@@ -59,11 +60,11 @@ namespace RenbeBex.ViewModels.Home
                 await Application.Current.MainPage.DisplayAlert("Error".Translate(), "Please fill in the required fields.".Translate(), "OK".Translate());
                 return;
             }
-            var result = await new ContactUsClient().SendAsync(new ContactUsMessage
+            var result = await new ContactUsClient().SendAsync(new ContactUsData
             {
-                UserId = SharedStatuses.Ibda.IbdaUser?.ID, TypeId = Type.Id, ServiceId = SelectedService?.Id, SupportTypeId = SupportType?.Id,
-                FileUrl = FileUrl, Name = Name, Specialization = Specialization, Country = Country, City = City, Organization = Organization,
-                MobileNumber = MobileNumber, FaxNumber = FaxNumber, Email = Email, Message = Message
+                UserId = SharedStatuses.Ibda.IbdaUser?.ID ?? 0, MessageType = Type.Id, ContactUsSystems = SelectedService?.Id ?? 0, SupportTypeId = SupportType?.Id ?? 0,
+                AttachmentUrl = FileUrl, Name = Name, Specialist = Specialization, Country = Country, City = City, Department = Organization,
+                PhoneNumber = MobileNumber, FaxNumber = FaxNumber, Email = Email, MessageBody = Message
             });
             if (await SharedCommands.CheckApiResponse(result, "OPP00", "Your message has been sent.".Translate()))
                 await SharedStatuses.NavigationService.PopAsync();
@@ -75,25 +76,7 @@ namespace RenbeBex.Services.ContactUs
 {
     public class ContactUsClient : ClientBase
     {
-        public Task<ApiResultG<long>> SendAsync(ContactUsMessage message)
+        public Task<ApiResultG<long>> SendAsync(ContactUsData message)
             => PostAsync<long>("/api/ContactUs/Send", message, CancellationToken.None);
-    }
-
-    public class ContactUsMessage
-    {
-        public int? UserId { get; set; }
-        public int TypeId { get; set; }
-        public int? ServiceId { get; set; }
-        public int? SupportTypeId { get; set; }
-        public string FileUrl { get; set; }
-        public string Name { get; set; }
-        public string Specialization { get; set; }
-        public string Country { get; set; }
-        public string City { get; set; }
-        public string Organization { get; set; }
-        public string MobileNumber { get; set; }
-        public string FaxNumber { get; set; }
-        public string Email { get; set; }
-        public string Message { get; set; }
     }
 }

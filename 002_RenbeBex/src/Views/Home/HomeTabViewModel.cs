@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using RenbeBex.Helpers;
@@ -47,7 +48,7 @@ namespace RenbeBex.ViewModels.Home
                         Title = s.ServiceName, CardImageUrl = s.ServiceHomeImageUrl, ListImageUrl = s.ServiceHomeImageUrl,
                         Description = s.ServiceDescription, IsLive = true, Year = $"{DateTime.Now.Year}", ServiceType = (ServiceType)s.Id
                     }));
-            var banners = await client.GetHomeBannersAsync();
+            var banners = await new HomeBannersClient().GetHomeBannersAsync();
             if (banners?.ResultObject != null)
                 Announcements = banners.ResultObject;
         }
@@ -68,5 +69,15 @@ namespace RenbeBex.ViewModels.Home
 
         /// <summary>Each service's landing class (HomeTabViewModel.Landing.cs).</summary>
         static partial void CreateLandingPage(ServiceType type, ref ServiceLandingPageBase page);
+    }
+}
+
+namespace RenbeBex.Services.Client.ContentsService
+{
+    /// <summary>The home tab's banners (announcements).</summary>
+    public class HomeBannersClient : ClientBase
+    {
+        public Task<CommonContracts.ApiResultG<List<Announcement>>> GetHomeBannersAsync()
+            => GetAsync<List<Announcement>>("/api/Services/GetHomeBanners", CancellationToken.None);
     }
 }
