@@ -6,7 +6,6 @@ using RenbeBex.Services.UserProfileService.Client;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Threading.Tasks;
-using static RenbeBex.Common.CommonConstants;
 
 namespace RenbeBex
 {

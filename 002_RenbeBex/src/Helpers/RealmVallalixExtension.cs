@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using Flurl.Util;
 using RenbeBex.Models;
-using RenbeBex.Resources.Strings;
 using Microsoft.AppCenter.Crashes;
 using System;
 using Xamarin.Forms;

@@ -1,9 +1,6 @@
 using Acr.UserDialogs;
 using Flurl.Util;
-using RenbeBex.Resources.Strings;
 using Microsoft.AppCenter.Crashes;
-using RenbeBex.Services.Base;
-using RenbeBex.Services.Account.Contracts;
 
 namespace RenbeBex.Helpers
 {

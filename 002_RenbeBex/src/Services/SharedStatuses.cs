@@ -234,14 +234,4 @@ namespace RenbeBex.Services
         public string PaymentDoneAction=>$"{Name}Done";
     }
 
-    public enum ServicesEnum
-    {
-        Ibdaa,
-        Mawhoob,
-        MawhoobPayment,
-        Tamayoz,
-        Bebras,
-        kangaroo,
-        Training
-    }
 }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using RenbeBex.Behaviors;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Commons;
 using RenbeBex.MarkupExtension;
 
 namespace RenbeBex.Models.Login

@@ -1,4 +1,3 @@
-using RenbeBex.Models.Common;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;
 using RenbeBex.Services.CompleteProfileService.Contracts;

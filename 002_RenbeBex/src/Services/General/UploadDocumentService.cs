@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Helpers;
-using RenbeBex.Services.EnrollmentService.Contracts;
 using Flurl;
 using Flurl.Http;
 using System.Net.Http;
