@@ -1,14 +1,11 @@
 using Acr.UserDialogs;
 using RenbeBex.Common;
-using RenbeBex.ContentDTOs;
 using RenbeBex.Helpers;
-using RenbeBex.Models.Evvalix;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
-using RenbeBex.Services.Evvalix.Contracts;
 using RenbeBex.SignalR;
 using RenbeBex.Views.Home;
 using RenbeBex.Views.Intro;

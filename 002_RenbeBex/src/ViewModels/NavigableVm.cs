@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using RenbeBex.Services.Bebras;
 using RenbeBex.Services.CommonLookups;
-using RenbeBex.Services.Evvalix;
 using Microsoft.AppCenter.Crashes;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
