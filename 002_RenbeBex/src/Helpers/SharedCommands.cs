@@ -55,7 +55,7 @@ namespace RenbeBex.Helpers
         }
 
         /// <summary>True when the answer's code is one of the codes; shows nothing.</summary>
-        public static Task<bool> CheckApiResponseShort<T>(ApiResultG<T> response, string ignoredValidationStatuses = SuccessCodes)
+        public static Task<bool> CheckApiResponseShort<T>(this ApiResultG<T> response, string ignoredValidationStatuses = SuccessCodes)
             => Task.FromResult(IsCodeIn(response, ignoredValidationStatuses));
 
         /// <summary>The answer's object and message; the default value when the code is not accepted.</summary>
