@@ -7,11 +7,9 @@ using RenbeBex.Services.UserProfileService.Contracts;
 
 namespace RenbeBex.Services.UserProfileService.Client
 {
-    /// <summary>The user profile service (https://api.portal.example/UserProfile).</summary>
+    /// <summary>The user profile service (https://api.portal.example/UserProfileService).</summary>
     public abstract class UserProfileClientBase : ClientBase
     {
-        protected override string BaseUrl => "https://api.portal.example/UserProfile";
-
         protected static Dictionary<string, object> Args(params object[] nameValues)
         {
             var args = new Dictionary<string, object>();
