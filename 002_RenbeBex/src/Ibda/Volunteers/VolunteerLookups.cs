@@ -1,7 +1,5 @@
-using RenbeBex.Ibda.SharedViews;
 using RenbeBex.Models;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.CsvService.Client;
 using RenbeBex.Services.UserProfileService.Client;
 using Microsoft.AppCenter.Crashes;
 

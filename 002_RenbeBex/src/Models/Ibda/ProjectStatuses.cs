@@ -1,4 +1,3 @@
-using RenbeBex.Models.Ibda.Contracts;
 using RenbeBex.Services.IbdaService;
 
 namespace RenbeBex.Models.Ibda

@@ -21,7 +21,6 @@ namespace RenbeBex.Services.IbdaService
     using System.Collections.Generic;
     using RenbeBex.Services;
     using RenbeBex.Services.General.Contracts;
-    using IbdaContracts;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NSwag", "13.9.4.0 (NJsonSchema v10.3.1.0 (Newtonsoft.Json v11.0.0.0))")]
     public class EmptyClient

@@ -5,6 +5,7 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Models.Ibda;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.IbdaService.Contracts;
+using IbdaParticipationRequest = RenbeBex.Services.IbdaService.Contracts.IbdaParticipationRequest;
 using RenbeBex.ViewModels.Ibda;
 using System;
 using System.Collections.Generic;
@@ -287,7 +288,7 @@ namespace RenbeBex.Services.IbdaService
                 return await $"{BaseUris.BASE_URL}/Ibda/api/Lookups/GetYears"
                         .WithHeader("Accept", "application/json")
                         .GetJsonAsync<ListResponse<Year>>();
-            }, showLoader: true, loadingTitle: TranslateExtension.Translate("Loading years..."));
+            }, isShowLoading: true, loadingMessage: TranslateExtension.Translate("Loading years..."));
         }
 
         public async Task<List<WinnersGroup>> GetWinners(Year selectedYear)
@@ -301,7 +302,7 @@ namespace RenbeBex.Services.IbdaService
                         .SetQueryParam("IsView", true)
                         .WithHeader("Accept", "application/json")
                         .GetJsonAsync<ListResponse<WinnerData>>();
-            }, showLoader: true, loadingTitle: TranslateExtension.Translate("Loading winners..."));
+            }, isShowLoading: true, loadingMessage: TranslateExtension.Translate("Loading winners..."));
 
             // Only a "RES00" result code is used; anything else, including a null result, gives
             // null. Winners are grouped by WinnersGroupId, and each group takes its name from its
@@ -319,7 +320,7 @@ namespace RenbeBex.Services.IbdaService
                         .SetQueryParams(searchCriteria, NullValueHandling.Ignore)
                         .WithHeader("Accept", "application/json")
                         .GetJsonAsync<ListResponse<Project>>();
-            }, showLoader: true, loadingTitle: TranslateExtension.Translate("Search Projects..."));
+            }, isShowLoading: true, loadingMessage: TranslateExtension.Translate("Search Projects..."));
         }
 
         public async Task<ApiResultG<ArbitratorAdmin>> IsArbitratorAdmin(int userId)
@@ -379,7 +380,7 @@ namespace RenbeBex.Services.IbdaService
                         .WithHeader("Accept", "application/json")
                         .PostJsonAsync(selectedProjectIDs)
                         .ReceiveJson<ApiResult>();
-            }, showLoader: true, loadingTitle: TranslateExtension.Translate("Assigning projects to an arbitrator..."));
+            }, isShowLoading: true, loadingMessage: TranslateExtension.Translate("Assigning projects to an arbitrator..."));
         }
 
         public async Task<ApiResult> ReAssignProjectsToArbitrator(int educationRegionArbitratorID, int selectedProjectID, long currentUserID)

@@ -5,7 +5,6 @@ using RenbeBex.Models;
 using RenbeBex.Models.Ibda;
 using RenbeBex.Models.Taarrof;
 using RenbeBex.Services;
-using RenbeBex.Services.BrowserService;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Surveys;
@@ -17,7 +16,6 @@ using RenbeBex.Views.Ibda;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Taarrof;
 using RenbeBex.Views.WebViews;
-using RenbeBex.Views.WizardView;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -26,11 +24,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using RenbeBex.Services.Achievements;
 using Acr.UserDialogs;
-using RenbeBex.Services.UserQuestions.Entities;
 using System.ComponentModel;
-using RenbeBex.Views.SurveyVerificationViews;
 
 namespace RenbeBex.ViewModels.Ibda
 {

@@ -5,6 +5,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.IbdaService;
 using RenbeBex.Services.IbdaService.Contracts;
 using static RenbeBex.Services.SharedStatuses;
+using Statuses = RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Ibda.Arbitration;
 using PubSub;
 using System;
@@ -63,7 +64,7 @@ namespace RenbeBex.ViewModels.Ibda
 
         #region Properties
 
-        private readonly IbdaService.IbdaService _IbdaService = new IbdaService.IbdaService();
+        private readonly Services.IbdaService.IbdaService _IbdaService = new Services.IbdaService.IbdaService();
 
         private ProjectArbitration _projectArbitration;
         public ProjectArbitration CurrentArbitration

@@ -9,7 +9,6 @@ using RenbeBex.Services.Bebras.Contracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.IbdaService;
-using RenbeBex.Services.InitialGenericService;
 using RenbeBex.ViewModels.Ibda;
 using RenbeBex.Views;
 using RenbeBex.Views.Ibda.CompleteProject;

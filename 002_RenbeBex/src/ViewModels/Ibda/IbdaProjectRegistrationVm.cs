@@ -10,6 +10,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.IbdaService;
 using RenbeBex.Services.IbdaService.Contracts;
+using IbdaParticipationRequest = RenbeBex.Services.IbdaService.Contracts.IbdaParticipationRequest;
 using RenbeBex.Services.Yassir;
 using RenbeBex.Views.Ibda;
 using RenbeBex.Views.Ibda.ProjectData;

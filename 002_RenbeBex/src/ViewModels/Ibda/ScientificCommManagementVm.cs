@@ -8,7 +8,6 @@ using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.IbdaService;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Ibda.CompleteProject;
-using RenbeBex.Views.WizardView;
 using Newtonsoft.Json;
 using Plugin.InputKit.Shared.Platforms;
 using System;

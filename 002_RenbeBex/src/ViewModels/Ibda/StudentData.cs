@@ -6,7 +6,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
-using RenbeBex.ViewModels.Controls;
 using System.Threading.Tasks;
 using RenbeBex.Models;
 using Newtonsoft.Json;

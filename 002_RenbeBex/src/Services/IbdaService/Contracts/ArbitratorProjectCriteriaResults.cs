@@ -3,7 +3,7 @@ using RenbeBex.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Drawing;
+using Color = Xamarin.Forms.Color;
 
 namespace RenbeBex.Services.IbdaService.Contracts
 {

@@ -1,7 +1,6 @@
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Ibda;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -1,10 +1,7 @@
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Validations;
-using RenbeBex.Services.Validations.ValidationRules;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Ibda;
 using System;
-using RenbeBex.Helpers.GeneralHelpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

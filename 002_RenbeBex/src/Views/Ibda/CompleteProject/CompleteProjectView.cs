@@ -1,8 +1,5 @@
-using RenbeBex.Componant;
-using RenbeBex.Components.Design;
 using RenbeBex.Models;
 using RenbeBex.ViewModels.Ibda;
-using RenbeBex.Views.Main;
 using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,19 +2,11 @@ using RenbeBex.MarkupExtension;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Ibda;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.ProjectSteps;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.UploadDocSteps.ProjectRegistration;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.BudgetSteps;
-using RenbeBex.NativeDependencyServices;
 using Rg.Plugins.Popup.Extensions;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.ProjectSite;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.UploadDocSteps.AchievementPlan;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.UploadDocSteps.IdeaDocument;
 
 namespace RenbeBex.Views.Ibda.Registration
 {

@@ -2,14 +2,10 @@ using RenbeBex.MarkupExtension;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels.Ibda;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.ProjectSteps;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.Terms;
 using RenbeBex.Views.Service;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RenbeBex.Views.Ibda.Registration.RegistrationSteps.BudgetSteps;
 
 namespace RenbeBex.Views.Ibda.Registration
 {
@@ -19,7 +15,7 @@ namespace RenbeBex.Views.Ibda.Registration
 	/// </summary>
 	public class IbdaRegistrationView : WizardContainerView
 	{
-        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm): base(new IbdaRegistrationVm(ibdaLandingVm))
+        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm = null): base(new IbdaRegistrationVm(ibdaLandingVm))
         {
 
 		}

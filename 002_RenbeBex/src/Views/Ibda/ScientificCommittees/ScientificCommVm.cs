@@ -12,7 +12,7 @@ using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using IbdaUser = RenbeBex.Services.SharedStatuses.Ibda.IbdaUser;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 
 namespace RenbeBex.Views.Ibda.ScientificCommittees
 {

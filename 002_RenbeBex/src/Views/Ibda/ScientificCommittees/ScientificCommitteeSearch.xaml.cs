@@ -1,5 +1,4 @@
 using RenbeBex.Models.Ibda;
-using RenbeBex.Services.Startup;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
