@@ -258,7 +258,7 @@ namespace RenbeBex.Services.IbdaService
             {
                 // A null data value throws here. The catch below then alerts the user and returns
                 // null.
-                return await $"{BaseUris.BASE_URL}/Ibda/api/Helpers/GetEncrypt Data"
+                return await $"{BaseUris.BASE_URL}/Ibda/api/Helpers/GetEncryptData"
                     .SetQueryParam("text", data.ToString())
                     .WithHeader("Accept", "application/json")
                     .GetJsonAsync<ApiResult>();
