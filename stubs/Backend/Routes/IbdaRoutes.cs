@@ -195,7 +195,7 @@ namespace Backend
 
             // ---- roles ----
             Map("GET", "/Ibda/api/Lookups/GetSystemUsers", r => Found(Store.Table(IbdaRoles).Where(x => x.Value<long>("UserID") == r.Long("userID"))));
-            Map("GET", "/Ibda/api/Arbitration/IsArbitrator", r => IbdaJudge(r.Long("userId")) is JObject j ? Result("RES00", j) : Result("RES-1", null));
+            Map("GET", "/Ibda/api/Arbitration/IsArbitrator", r => IbdaJudge(r.Long("userId")) is JObject j && !j.Value<bool>("IsAdmin") ? Result("RES00", j) : Result("RES-1", null));
             Map("GET", "/Ibda/api/Arbitration/IsArbitratorAdmin", r => IbdaJudge(r.Long("userId")) is JObject j && j.Value<bool>("IsAdmin") ? Result("RES00", j) : Result("RES-1", null));
             Map("GET", "/Ibda/api/Arbitration/GetArbitrators", r => Found(Store.Table(IbdaJudges).Where(j => !j.Value<bool>("IsAdmin") && j.Value<int>("EducationRegionArbitrationCommitteeID") == IbdaInt(r, "arbitrationCommitteeId")
                 && (r.Arg("domainId") == null || j.Value<int>("ProjectDomainID") == IbdaInt(r, "domainId")))));

@@ -56,6 +56,9 @@ namespace RenbeBex.Views.Ibda
             set => SetProperty(ref _isProjectRegistrationShown, value);
         }
 
+        public bool IsArbitrator { get => _isArbitrator; set => SetProperty(ref _isArbitrator, value); }
+        public bool IsArbitratorAdmin { get => _isArbitratorAdmin; set => SetProperty(ref _isArbitratorAdmin, value); }
+
         public bool IsProjectRegistrationClosed {
             get => _isProjectRegistrationClosed;
             set => SetProperty(ref _isProjectRegistrationClosed, value);
@@ -294,6 +297,7 @@ namespace RenbeBex.Views.Ibda
                             // project registration is treated as open.
                             var isProjectRegClosed =  await _ibdaService.IsProjectRegistrationClosed(SharedStatuses.Ibda.IbdaUser.ID);
 
+                            IsProjectRegistrationClosed = SharedCommands.GetValueFromApiResponse<bool>(isProjectRegClosed).value;
                             if (!SharedCommands.GetValueFromApiResponse<bool>(isProjectRegClosed).value)
                             {
                                  IsProjectRegistrationShown =  _registration != null ;
@@ -375,7 +379,8 @@ namespace RenbeBex.Views.Ibda
                             _registration = null;
                             commands.Add(new CommandData(OpenRegistrationPage, "Registration".Translate(), "Registration"));
                         }
-                        
+                        IsRegistrationShown = _registration == null;
+                        await LoadIbdaRoles(commands);
                         return true;
                     }, true, "Logging in to the service...".Translate());
 
@@ -383,6 +388,34 @@ namespace RenbeBex.Views.Ibda
                     return commands;
                 };
             }
+        }
+
+        /// <summary>
+        /// The user's roles in the competition (judge, head of judges, scientific committee,
+        /// central exhibition evaluator) from their service calls, and the pages each role opens.
+        /// </summary>
+        private async Task LoadIbdaRoles(List<CommandData> commands)
+        {
+            var userId = SharedStatuses.Ibda.IbdaUser.ID;
+            var arbitrator = await _ibdaService.IsArbitrator(userId);
+            var arbitratorAdmin = await _ibdaService.IsArbitratorAdmin(userId);
+            var roles = (await _ibdaService.GetUserIbdaaRoles(userId))?.ResultObject ?? new List<SystemUserWithRole>();
+            SharedStatuses.Ibda.Arbitrator = arbitrator?.ResultCode == "RES00" ? arbitrator.ResultObject : null;
+            SharedStatuses.Ibda.ArbitratorAdmin = arbitratorAdmin?.ResultCode == "RES00" ? arbitratorAdmin.ResultObject : null;
+            IsArbitrator = SharedStatuses.Ibda.IsArbitrator = SharedStatuses.Ibda.Arbitrator != null;
+            IsArbitratorAdmin = SharedStatuses.Ibda.ArbitratorAdmin != null;
+            SharedStatuses.Ibda.IsScientificCommeettee = roles.Any(r => r.RoleID == (int)SystemUsersRules.ScientificCommittee);
+            SharedStatuses.Ibda.IsExhibitionAdmin = roles.Any(r => r.RoleID == (int)SystemUsersRules.EvaluatorOfCentralExhibition);
+            SharedStatuses.Ibda.ExhibitionUserId = SharedStatuses.Ibda.IsExhibitionAdmin ? userId : -1;
+            SharedStatuses.Ibda.CurrentUserIbdaaRole = roles.Select(r => (SystemUsersRules)r.RoleID).DefaultIfEmpty(SystemUsersRules.None).First();
+            // The judges' marks 0-10 and their labels (10 excellent, 8 good, 5 acceptable, below weak).
+            SharedStatuses.IbdaaEaluationDegrees = Enumerable.Range(0, 11).ToDictionary(d => d, d => d == 10 ? "ممتاز" : d >= 8 ? "جيد" : d >= 5 ? "مقبول" : "ضعيف");
+            if (IsArbitrator) commands.Add(new CommandData(OpenSearchView, "Arbitration".Translate(), "False"));
+            if (IsArbitratorAdmin) commands.Add(new CommandData(OpenSearchView, "Assign projects".Translate(), "True"));
+            if (SharedStatuses.Ibda.IsScientificCommeettee) commands.Add(new CommandData(OpenScientificCommitteePage, "مراجعة نماذج المشاريع", null));
+            if (SharedStatuses.Ibda.IsExhibitionAdmin) commands.Add(new CommandData(OpenCentralExhibitionsPage, "تقييم مشاريع المعرض المركزي", null));
+            commands.Add(new CommandData(OpenVolunteerRegisterPage, "التسجيل كمحكم متطوع", null));
+            commands.Add(new CommandData(OpenWinnersPage, "Winners".Translate(), null));
         }
 
         public override string ServiceName => "Ibda".Translate();
