@@ -197,5 +197,7 @@ namespace RenbeBex.ViewModels.Ibda
                     await MoveToPreviousViewAction(CurrentIndex);
                 }
             });
+
+        protected override async Task EndOfWizard() => await NavigationService.PopAsync();
     }
 }
