@@ -1,0 +1,245 @@
+// The competition's jobs (issue 6), each through the landing page's commands and the view models of
+// the pages they open, on the host's platform and the backend stand-in.
+// IBDA_VMS: the part's view models wait for core's SharedStatuses, NavigableVm, User and lookups to
+// come into the build; define it (tests csproj <DefineConstants>) once RenbeBex.Views.Ibda compiles.
+#if IBDA_VMS
+using Backend;
+using Host;
+using Newtonsoft.Json.Linq;
+using RenbeBex.Ibda.CentralExhibitions;
+using RenbeBex.Ibda.Volunteers;
+using RenbeBex.Services;
+using RenbeBex.Services.General.Contracts;
+using RenbeBex.ViewModels.Ibda;
+using RenbeBex.Views.Ibda;
+using RenbeBex.Views.Ibda.ScientificCommittees;
+using RenbeBex.Views.LandingView;
+using Xamarin.Forms;
+using Xunit;
+
+namespace RenbeBex.Tests.Ibda
+{
+    public class IbdaJobsTests
+    {
+        const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
+        Screen S; PortalBackend B; IbdaServiceLandingPage Landing;
+
+        List<CommandData> Open(int userId)
+        {
+            S = Screen.Show(() => new NavigationPage(new ContentPage()));
+            B = S.Backend;
+            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+            SharedStatuses.Ibda.IbdaUser = new User { ID = userId };
+            return Commands();
+        }
+
+        List<CommandData> Commands()
+        {
+            List<CommandData> commands = null;
+            Landing = new IbdaServiceLandingPage();
+            Dispatcher.Run(async () => commands = await Landing.LoadCommandsFunction());
+            return commands;
+        }
+
+        void Run(ICommand command, object parameter = null) => Dispatcher.Run(() => command.Execute(parameter));
+        void Run(Func<Task> action) => Dispatcher.Run(async () => await action());
+        void Tap(List<CommandData> commands, string title) { var c = commands.First(x => x.Title == title); Run(c.Command, c.CommandParameter); }
+
+        static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
+        T PageVm<T>() where T : class => Vm<T>(S.Page);
+        JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
+
+        JObject Project(int userId, int status, bool sent = true)
+        {
+            var p = new JObject { ["ProjectName"] = "خلية شمسية", ["userId"] = userId, ["ProjectDomainID"] = 1, ["IsSend"] = sent, ["ProjectStatusID"] = status, ["ProjectCode"] = "IB00001" };
+            p["ProjectID"] = B.Store.Insert("ibda-projects", p);
+            return p;
+        }
+
+        void Role(int userId, int role) => B.Store.Insert("ibda-system-users", new JObject { ["UserID"] = userId, ["RoleID"] = role });
+
+        [Fact] // ibda-1
+        public void Register()
+        {
+            Assert.Contains(Open(Student), c => (string)c.CommandParameter == "Registration");
+            var vm = new AfterConfirmationIbdaRegVm();
+            Run(vm.InitializeDate);
+            vm.HowKnowAnswers?.First().IsSelected = true;
+            Run(vm.SendRequest);
+            Assert.NotNull(Row("ibda-registrations", "UserID", Student));
+            Assert.DoesNotContain(Commands(), c => (string)c.CommandParameter == "Registration");
+        }
+
+        [Fact] // ibda-2, ibda-3
+        public void FillSaveAndSendTheProject()
+        {
+            Open(Student);
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            Tap(Commands(), "تسجيل المشروع");
+            var vm = PageVm<IbdaProjectRegistrationVm>();
+            Assert.NotNull(vm);
+            vm.ProjectData.ProjectTitle = "خلية شمسية مرنة";
+            for (var step = 0; step < vm.WizardItems.Length; step++) Run(vm.MoveToNext);   // the last step saves a draft
+            var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == Student);
+            Assert.False(saved.Value<bool>("IsSend"));
+            Run(vm.SendToArbitrationCommand); S.Answer("موافق");
+            Assert.True(Row("ibda-projects", "ProjectID", saved["ProjectID"]).Value<bool>("IsSend"));
+        }
+
+        [Fact] // ibda-4: a release lets a sent project be amended, and sending closes the release
+        public void AmendUnderARelease()
+        {
+            Open(Student);
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            var p = Project(Student, 11);
+            B.Store.Insert("ibda-releases", new JObject { ["Id"] = 1, ["ID"] = 1, ["ProjectId"] = p["ProjectID"], ["ReleaseState"] = 1, ["ProjectTitleArEn"] = true, ["Created"] = "2024-01-01" });
+            Tap(Commands(), "تعديل نموذج المشروع");
+            var vm = PageVm<IbdaProjectRegistrationVm>();
+            vm.ProjectData.ProjectTitle = "عنوان معدل";
+            Run(vm.SendToArbitrationCommand); S.Answer("موافق");
+            Assert.Equal(2, Row("ibda-releases", "Id", 1).Value<int>("ReleaseState"));
+            Assert.DoesNotContain(Commands(), c => c.Title == "تعديل نموذج المشروع");
+        }
+
+        [Fact] // ibda-6
+        public void CompleteTheProjectsDataAndFiles()
+        {
+            Open(Student);
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            var p = Project(Student, 19);
+            Tap(Commands(), "إستكمال بيانات المشروع");
+            var vm = PageVm<CompleteProjectParentViewModel>();
+            foreach (var q in vm.ProjectQuestions) q.QuestionAnswers.First().IsSelected = true;   // human, not published, robot
+            Run(vm.MoveToNext);
+            Assert.Equal(new[] { "1", "A1", "B1", "7", "2" }.OrderBy(x => x), vm.TemplateFiles.Select(f => f.FileCode).OrderBy(x => x));
+            vm.TemplateFiles.ForEach(f => f.NewFileURL = "/uploads/" + f.FileCode + ".pdf");
+            Run(vm.MoveToNext);
+            Assert.Equal(5, B.Store.Table("ibda-user-files").Count);
+            Assert.Equal(14, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
+        }
+
+        [Fact] // ibda-8 then ibda-7: the committee returns a file; the student uploads it again
+        public void CommitteeReturnsAFileAndTheStudentUploadsItAgain()
+        {
+            Open(Committee); Role(Committee, 11);
+            var p = Project(Student, 14);
+            var file = new JObject { ["ProjectID"] = p["ProjectID"], ["Name"] = "نموذج المشرف", ["AttachmentTypeCode"] = "2", ["AttachmentURL"] = "/u/a1.pdf", ["StatusCode"] = "AST01" };
+            B.Store.Insert("ibda-user-files", file);
+            Tap(Commands(), "مراجعة نماذج المشاريع");
+            Run(PageVm<ScientificCommVm>().SearchAssignProjectCommand);
+            Assert.Single(PageVm<ScientificCommVm>().Projects);
+            var review = new CompleteProjectParentViewModel();
+            Run(() => review.InitializeDataAsync(p.Value<int>("ProjectID")));
+            Assert.True(review.IsReviewingByCommettee);
+            Run(() => new RenbeBex.Services.IbdaService.CompleteProjectsClient().IsDeletedAsync(file.Value<int>("ID"), "غير واضح", Committee));
+            Run(review.CommetteeReturnToStudent);
+            Assert.Equal(15, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
+
+            SharedStatuses.Ibda.IbdaUser = new User { ID = Student }; B.Store.Table("ibda-system-users").Clear();
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            Tap(Commands(), "إستكمال بيانات المشروع");
+            var vm = PageVm<CompleteProjectParentViewModel>();
+            Run(vm.MoveToNext);
+            vm.ProjectFiles.Single(f => f.UploadFileVisible).NewFileURL = "/u/a1-v2.pdf";
+            Run(vm.MoveToNext);
+            Assert.Equal("/u/a1-v2.pdf", B.Store.Table("ibda-user-files").Single().Value<string>("AttachmentURL"));
+            Assert.Equal(14, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
+        }
+
+        [Fact] // ibda-9, and a second sign-up is refused
+        public void VolunteerAsAJudge()
+        {
+            Tap(Open(Student), "التسجيل كمحكم متطوع");
+            var vm = PageVm<VolunteerRegisterViewModel>();
+            Assert.NotNull(vm);
+            B.Store.Insert("ibda-volunteers", new JObject { ["ArbitratorPersonalInformation"] = new JObject { ["UserId"] = Student } });
+            Tap(Commands(), "التسجيل كمحكم متطوع");
+            Assert.Contains(Stand.Dialogs(), d => Stand.Describe(d).Contains("لايمكنك التسجيل مرتين"));
+        }
+
+        [Fact] // ibda-10
+        public void EvaluateInTheCentralExhibition()
+        {
+            Open(Evaluator); Role(Evaluator, 12);
+            var p = Project(Student, 17);
+            Assert.Equal(Evaluator, SharedStatuses.Ibda.ExhibitionUserId);
+            var vm = new EvaluateCentralViewModel { Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") } };
+            Run(vm.InitializeDataAsync);
+            vm.CentralExhibitionEvaluationType.First().IsSelected = true;
+            vm.EvaluatorOfCentralExhibitionNote = "مشروع متميز"; vm.EvaluatorOfCentralExhibitionNoteForStudent = "أحسنت";
+            Run(vm.SaveEvaluateCentralCommand, "1");
+            Assert.Equal(18, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
+            Assert.Equal("مشروع متميز", Row("ibda-evaluations", "ProjectID", p["ProjectID"]).Value<string>("EvaluatorOfCentralExhibitionNote"));
+        }
+
+        [Fact] // ibda-13, ibda-11, ibda-12: the head judge assigns, the judge sees the project and sends his marks
+        public void AssignJudgeAndSend()
+        {
+            B = Platform.Init();
+            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
+            Open(HeadJudge);
+            var p = Project(Student, 11);
+            Assert.True(Landing.IsArbitratorAdmin);
+            SharedStatuses.Ibda.ProjectIds = new List<string> { p.Value<string>("ProjectID") };
+            var assign = new AssignProjectsViewVm();
+            Run(assign.SearchForArbitratorCommand);
+            assign.Arbitrators.First(a => a.UserID == Judge).IsChecked = true;
+            Run(assign.AssignProjectsToArbitratorCommand);
+            Assert.NotNull(Row("ibda-assignments", "ProjectID", p["ProjectID"]));
+
+            Open(Judge);
+            Assert.True(Landing.IsArbitrator);
+            var search = new IbdaArbitratorSearchVm();
+            Run(search.SearchCommand);
+            var projects = PageVm<ArbitratorProjectsVm>();
+            Assert.Single(projects.Projects);
+            SharedStatuses.Ibda.Project = projects.Projects[0];
+            var arbitration = new ArbitrationVm();
+            Run(arbitration.LoadArbitrationCriteria);
+            foreach (var c in arbitration.ArbitrationGroups.SelectMany(g => g.ArbitrationCriteria)) { c.Degree = 10; c.CriteriaNotes = "جيد جداً"; }
+            Run(arbitration.SaveArbitrationCommand, "2");
+            Assert.False(arbitration.IsEditEnabled);
+            Assert.Equal(6, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
+        }
+
+        [Fact] // ibda-14
+        public void ReassignAProject()
+        {
+            B = Platform.Init();
+            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
+            Open(HeadJudge);
+            var p = Project(Student, 4);
+            B.Store.Insert("ibda-assignments", new JObject { ["ProjectID"] = p["ProjectID"], ["UserID"] = Judge, ["EducationRegionArbitratorID"] = 501 });
+            SharedStatuses.Ibda.Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") };
+            Run(new ProjectReadonlyDataVm().ReassignProjectCommand);
+            var vm = PageVm<AssignProjectsViewVm>();
+            Run(vm.SearchForArbitratorCommand);
+            vm.Arbitrators.First(a => a.UserID == 9502).IsChecked = true;
+            Run(vm.AssignProjectsToArbitratorCommand);
+            Assert.Equal(9502, B.Store.Table("ibda-assignments").Single().Value<int>("UserID"));
+        }
+
+        [Fact] // ibda-15
+        public void WinnersByYear()
+        {
+            Open(Student);
+            var vm = new IbdaWinnersVm();
+            S.Settle();
+            Assert.Equal(2024, vm.SelectedYear.YearID);
+            Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
+            vm.SelectedYear = vm.Years.First();
+            S.Settle();
+            Assert.Equal(new[] { "المركز الأول", "المركز الثاني" }, vm.Winners.Select(g => g.Title));
+        }
+
+        [Fact] // closed registration: no registration is saved
+        public void ClosedRegistrationSavesNothing()
+        {
+            Open(Student);
+            B.Store.Table("ibda-settings")[0]["RegistrationClosed"] = true;
+            Tap(Commands(), "Registration".Translate());
+            Assert.Empty(B.Store.Table("ibda-registrations"));
+        }
+    }
+}
+#endif
