@@ -111,6 +111,7 @@ namespace RenbeBex.Views.Ibda.Arbitration
 					// closes.
 					_currentCriteria.Degree = selected.Mark;
 					_currentCriteria.CriteriaNotes = selected.Option;
+					Hub.Default.Publish(new ArbitrationGroupTotalChanged(_currentCriteria.GroupName, _currentCriteria));
 					await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
 				}
 				catch (Exception exception)
