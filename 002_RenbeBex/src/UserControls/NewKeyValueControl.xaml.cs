@@ -2,15 +2,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using System.Runtime.CompilerServices;
-using RenbeBex.LocalDatabase.Tables;
 
 using SQLite;
 
 using Newtonsoft.Json;
-using RenbeBex.LocalDatabase;
-using RenbeBex.Logic;
 using System.Resources;
-using RenbeBex.Data.TheEvvalixDataSetTableAdapters;
 
 
 
@@ -19,10 +15,8 @@ using RenbeBex.Data.TheEvvalixDataSetTableAdapters;
 
 
 using Rg.Plugins.Popup.Extensions;
-using RenbeBex.Logic.Requests;
 
 
-using RenbeBex.Logic.CustomArgs;
 
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System;
 using RenbeBex.Helpers;
-using RenbeBex.Interfaces;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.Home;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using RenbeBex.Models.Common;
 using RenbeBex.ViewModels.Home;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,15 +1,10 @@
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using System.Collections.Generic;
-using RenbeBex.Extensions;
-using RenbeBex.Printing;
 using RenbeBex.Services.CommonContracts;
 using Plugin.Settings.Abstractions;
 using Xamarin.Forms;
-using RenbeBex.Services.Models;
 using FluentValidation;
-using RenbeBex.Validation;
-using RenbeBex.Constants;
 using RenbeBex.Views;
 using RenbeBex.UserControls;
 

@@ -1,8 +1,4 @@
-using FFImageLoading.Svg.Forms;
-using RenbeBex.InternalServices.EmployeeServices;
-using RenbeBex.InternalServices.EmployeeServices.Requests;
 using Xamarin.Forms;
-using RenbeBex.ApiServices.School.Responses;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -10,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StudentDataConfirmation : ContentPage
     {
         /// <summary>

@@ -1,7 +1,3 @@
-using RenbeBex.DataProvider.Models;
-using RenbeBex.Dialog;
-using RenbeBex.DTOs;
-using RenbeBex.Validator;
 using RenbeBex.ViewModels;
 using Plugin.InputKit.Shared.Controls;
 using Rg.Plugins.Popup.Services;

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
 using RenbeBex.Views.Tamyouz.Registration;
-using RenbeBex.Services.ApiManagers;
 
 namespace RenbeBex.Views
 {

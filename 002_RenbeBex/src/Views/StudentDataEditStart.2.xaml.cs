@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StudentDataEditStart : ContentPage
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.Settings;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using PubSub;
