@@ -16,6 +16,7 @@ namespace Host
         private readonly List<(Element Element, string Kind, string Text)> _targets = new List<(Element, string, string)>();
         private readonly HashSet<Element> _seen = new HashSet<Element>();
         private List<Page> _shown = new List<Page>();
+        private int _inItem;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
 
@@ -161,6 +162,10 @@ namespace Host
                     if (ai.IsRunning) Line(sb, depth, "(busy)"); return;
                 case WebView w:
                     Line(sb, depth, "web " + ((w.Source as UrlWebViewSource)?.Url ?? "(html)")); return;
+                case Image img when _inItem > 0:
+                    var src = img.Source is FileImageSource fs ? fs.File : (img.Source as UriImageSource)?.Uri?.ToString();
+                    if (src != null) Line(sb, depth, tap + $"image {Quote(src)}");
+                    return;
                 case ListView lv:
                     RenderListView(lv, sb, depth, tap); return;
             }
@@ -210,7 +215,7 @@ namespace Host
             Line(sb, depth, $"{index}:");
             switch (cell)
             {
-                case ViewCell vc: Walk(vc.View, sb, depth + 1); break;
+                case ViewCell vc: _inItem++; Walk(vc.View, sb, depth + 1); _inItem--; break;
                 case TextCell tc: Line(sb, depth + 1, Quote(tc.Text) + (tc.Detail != null ? " " + Quote(tc.Detail) : "")); break;
                 case SwitchCell sc: Line(sb, depth + 1, Quote(sc.Text) + (sc.On ? " on" : " off")); break;
                 case EntryCell ec: Line(sb, depth + 1, Quote(ec.Label) + ": " + Quote(ec.Text)); break;
@@ -225,7 +230,9 @@ namespace Host
             for (int i = 0; i < source.Count; i++)
             {
                 Line(sb, depth + 1, $"{i}:");
+                _inItem++;
                 Walk(ItemView(e, source[i]), sb, depth + 2);
+                _inItem--;
             }
             if (source.Count == 0 && Get(e, "EmptyView") is object empty) Line(sb, depth + 1, empty is View ev ? "(empty) " + FirstText(ev) : "(empty) " + empty);
             if (Get(e, "Footer") is View f) Walk(f, sb, depth + 1);
@@ -278,7 +285,7 @@ namespace Host
             foreach (var p in _effectCommands)
                 if (b.IsSet(p) && b.GetValue(p) is ICommand c)
                 {
-                    var param = _effectCommands.Count == 0 ? null : p.DeclaringType.GetField(p.PropertyName + "ParameterProperty", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as BindableProperty;
+                    var param = p.DeclaringType.GetField(p.PropertyName + "ParameterProperty", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as BindableProperty;
                     return (c, param != null ? b.GetValue(param) : null);
                 }
             return null;
