@@ -1,6 +1,6 @@
 // Routes of the start and the core: the OAuth token, users (login, by e-mail or identity, nominator,
 // surveys), the app version, lookups (data/*.json), services and their contents, home banners, SMS and
-// e-mail sends (kept in tables "Sms"/"Emails"), and document uploads (table "Documents").
+// e-mail sends (kept in tables "SMS"/"Emails": To, Message, SentOn), and document uploads (table "Documents").
 // Users live in Store.Table("Users") (seeded from data/Users.json) with the fields of the app's User
 // contract; "Password" is kept as the app sends it (plain) and never sent back.
 using System.Net;
@@ -105,13 +105,13 @@ namespace Backend
             Map("POST", "*/Notifications/api/SMS/SendSMS", r =>
             {
                 if (string.IsNullOrWhiteSpace(r.Arg("mobile"))) return Result("ERR00", null, "Operation Failed");
-                var id = Store.Insert("Sms", new JObject { ["Mobile"] = r.Arg("mobile"), ["Message"] = r.Arg("message"), ["SenderID"] = r.Arg("senderID"), ["Sent"] = DateTime.Now });
+                var id = Store.Insert("Sms", new JObject { ["To"] = r.Arg("mobile"), ["Message"] = r.Arg("message"), ["SenderID"] = r.Arg("senderID"), ["SentOn"] = DateTime.Now.ToString("s") });
                 return Result("OPP00", id.ToString(), "Operation Succeeded");
             });
             Map("POST", "*/Notifications/api/Email/SendEmail", r =>
             {
                 if (string.IsNullOrWhiteSpace(r.Arg("email"))) return Result("ERR00", null, "Operation Failed");
-                var id = Store.Insert("Emails", new JObject { ["Email"] = r.Arg("email"), ["Subject"] = r.Arg("subject"), ["Title"] = r.Arg("messageTitle"), ["Message"] = r.Json, ["Sent"] = DateTime.Now });
+                var id = Store.Insert("Emails", new JObject { ["To"] = r.Arg("email"), ["Subject"] = r.Arg("subject"), ["Title"] = r.Arg("messageTitle"), ["Message"] = r.Json, ["SentOn"] = DateTime.Now.ToString("s") });
                 return Result("OPP00", id.ToString(), "Operation Succeeded");
             });
 
