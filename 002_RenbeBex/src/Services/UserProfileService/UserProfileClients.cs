@@ -144,3 +144,11 @@ namespace RenbeBex.Services.UserProfileService.Contracts
         public UserProfileGenService.Department Department { get; set; }
     }
 }
+
+namespace RenbeBex.Services.UserProfileService.Client
+{
+    /// <summary>The user profile service's lookups (the view models that hold one call none yet).</summary>
+    public class LookupsClient : UserProfileClientBase
+    {
+    }
+}

@@ -300,7 +300,7 @@ namespace RenbeBex.Services.UserProfileService.Client
                     else if (IsMuqeem != null && IsMuqeem.Value == true)
                         _verificationType = UserProfileGenService.UserVerificationType.Muqeem;
                     else
-                        _verificationType = UserProfileGenService.UserVerificationType.User;
+                        _verificationType = UserProfileGenService.UserVerificationType.NotVerified;
                 }
                 return _verificationType.Value;
             }
