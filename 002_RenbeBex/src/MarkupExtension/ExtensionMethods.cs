@@ -9,5 +9,18 @@ namespace RenbeBex.MarkupExtension
         public static double GetValue(this double value) => SizeExtension.GetValue(value);
 
         public static double GetValue(this int value) => SizeExtension.GetValue(value);
+
+        /// <summary>Arabic-Indic digits (٠ to ٩, and the Persian ۰ to ۹) as 0 to 9; the rest as is.</summary>
+        public static string ConvertArabicNumbersToEnglish(this string input)
+        {
+            if (input == null) return null;
+            var chars = input.ToCharArray();
+            for (var i = 0; i < chars.Length; i++)
+            {
+                if (chars[i] >= '\u0660' && chars[i] <= '\u0669') chars[i] = (char)('0' + chars[i] - '\u0660');
+                else if (chars[i] >= '\u06F0' && chars[i] <= '\u06F9') chars[i] = (char)('0' + chars[i] - '\u06F0');
+            }
+            return new string(chars);
+        }
     }
 }

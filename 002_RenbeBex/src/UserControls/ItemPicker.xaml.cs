@@ -65,7 +65,7 @@ namespace RenbeBex.UserControls
 
                     try
                     {
-                        await this.LoadingPopup.Show("Download options...".Translate());
+                        await LoadingPopup.Show("Download options...".Translate());
                         var added = await LoadItemsFunction();
                         // A null result or a null ResultObject ends the open without showing any
                         // page. The finally block still hides the loading popup.
@@ -84,7 +84,7 @@ namespace RenbeBex.UserControls
                     }
                     finally
                     {
-                        await this.LoadingPopup.Hide();
+                        await LoadingPopup.Hide();
 
                     }
                 }

@@ -96,7 +96,7 @@ namespace RenbeBex.UserControls
             }
             if (SharedStatuses.ItemsSelectorIsPopup)
             {
-                var selectOptionsPage = new SelectOptionsPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultiSelect: false));
+                var selectOptionsPage = new SelectOptionsPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultipleSelect: false));
                 // The handler captures selectedItem from this open. It clears that item's flag so
                 // only the new choice stays marked in Items.
                 selectOptionsPage.ItemSelected += (item) =>
@@ -121,7 +121,7 @@ namespace RenbeBex.UserControls
             }
             else
             {
-                var selectOptionsPage = new SelectOptionsPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultiSelect: false));
+                var selectOptionsPage = new SelectOptionsPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultipleSelect: false));
 
                 selectOptionsPage.ItemSelected += (item) =>
                 {
@@ -180,7 +180,7 @@ namespace RenbeBex.UserControls
             }
             if (SharedStatuses.ItemsSelectorIsPopup)
             {
-                var selectOptionsPage = new CountryCodesPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultiSelect: false));
+                var selectOptionsPage = new CountryCodesPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultipleSelect: false));
                 selectOptionsPage.ItemSelected += (item) =>
                 {
                     if (item == null)
@@ -198,7 +198,7 @@ namespace RenbeBex.UserControls
             }
             else
             {
-                var selectOptionsPage = new CountryCodesPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultiSelect: false));
+                var selectOptionsPage = new CountryCodesPopPage(new OptionsPageArgs(ChangeValueText, this.Items, null, isMultipleSelect: false));
 
                 selectOptionsPage.ItemSelected += (item) =>
                 {
