@@ -1,5 +1,5 @@
 // Routes of the start and the core: the OAuth token, users (login, by e-mail or identity, nominator,
-// surveys), the app version, lookups (data/*.json), services and their contents, home banners, SMS and
+// surveys), the app version and variables, lookups (data/*.json), services and their contents, home banners, SMS and
 // e-mail sends (kept in tables "SMS"/"Emails": To, Message, SentOn), and document uploads (table "Documents").
 // Users live in Store.Table("Users") (seeded from data/Users.json) with the fields of the app's User
 // contract; "Password" is kept as the app sends it (plain) and never sent back.
@@ -61,6 +61,9 @@ namespace Backend
                 if (min == null || number == null) return Result("RES-1", false, "No Result Found");
                 return Result("RES00", Version.Parse(Pad(number)) >= Version.Parse(Pad((string)min["MinimumVersion"])));
             });
+
+            // The app's variables (AppSettings.GetAppVariableValue); a test may change them in the table.
+            Map("GET", "*/api/AppVariables/GetAppVariables", r => Result("RES00", Store.Table("AppVariables")));
 
             // Services, their contents, banners
             Map("GET", "*/api/Services/GetServices", r => Result("RES00", Store.Data("Services")));
