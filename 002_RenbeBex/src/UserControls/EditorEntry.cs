@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace RenbeBex.UserControls
 {
-    /// <summary>A multi-line text entry with a placeholder (the judge's notes).</summary>
+    /// <summary>The app's multi-line text field.</summary>
     public class EditorEntry : Editor
     {
         public EditorEntry()
