@@ -5,7 +5,6 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.CompleteProfileService.Contracts;
-using RenbeBex.Services.ConfigurationService.Contracts;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

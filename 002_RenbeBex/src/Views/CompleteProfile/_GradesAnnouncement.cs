@@ -1,7 +1,6 @@
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.TamayuzService.Contracts;
-using RenbeBex.ViewModels.ProfileViewModels;
 using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.CompleteProfile

@@ -2,7 +2,6 @@ using RenbeBex.Localization;
 using RenbeBex.Services;
 using RenbeBex.Services.CompleteProfileService.Client;
 using RenbeBex.Services.CompleteProfileService.Contracts;
-using RenbeBex.Views.SharedView;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

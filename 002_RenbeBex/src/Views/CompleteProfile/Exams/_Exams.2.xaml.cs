@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RenbeBex.Api.Models.CompleteProfile;
-using RenbeBex.Api.ViewModels.CompleteProfile;
 using RenbeBex.CustomRender;
 using RenbeBex.MarkupExtension;
 using RenbeBex.UserControls;
@@ -10,19 +8,26 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.CompleteProfile.Exams
 {
+#if EXAMS_EDITOR_VARIANT // the ctor and handlers of another variant (ExamsViewModel, _ExamsEditor); _Exams.xaml.cs holds this class's own
     [XamlCompilation(XamlCompilationOptions.Compile)]
+#endif
     public partial class _Exams : StackLayout
     {
         /// <summary>
         /// Replaces the binding context set in InitializeComponent, so the "ExamsList" bindings on
         /// the list and the empty notice resolve against ExamsViewModel.
         /// </summary>
+#if EXAMS_EDITOR_VARIANT
         public _Exams()
         {
             InitializeComponent();
 
             BindingContext = new ExamsViewModel();
         }
+#endif
+
+        // The named elements that a _Exams.xaml would declare; InitializeComponent below builds them.
+        _Exams ThisView; CustomLabel TxtStep; StackLayout LytStepExamValue; GradientButton BtnUpdateStep; MaterialCard LytStepDegree;
 
         private void InitializeComponent()
         {
@@ -201,6 +206,7 @@ namespace RenbeBex.Views.CompleteProfile.Exams
             return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
         }
 
+#if EXAMS_EDITOR_VARIANT
         private void BtnUpdateStep_Clicked(object sender, EventArgs e)
         {
             // A null ExamsList is treated as an empty list, so the search for a "step" exam yields
@@ -231,5 +237,6 @@ namespace RenbeBex.Views.CompleteProfile.Exams
 
             Navigation.PushAsync(editorPage);
         }
+#endif
     }
 }

@@ -9,6 +9,8 @@ namespace RenbeBex.Views.CompleteProfile.Exams {
 	public partial class _Exams : global::Xamarin.Forms.StackLayout {
 
 		private sealed partial class ExamItemTemplate {
+			internal _Exams root;
+			internal object[] parentValues;
 
 			internal object LoadDataTemplate() {
 				var cell = new ViewCell();

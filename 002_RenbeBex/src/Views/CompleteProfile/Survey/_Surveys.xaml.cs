@@ -1,4 +1,3 @@
-using RenbeBex.Views.Dashboard.Desire;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -13,7 +13,6 @@ using RenbeBex.Views.Account.ChangeEmail;
 using RenbeBex.Views.Account.ChangePassword;
 using RenbeBex.Views.Account.EditUserData;
 using RenbeBex.Views.CompleteProfile;
-using RenbeBex.Views.Profile;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;

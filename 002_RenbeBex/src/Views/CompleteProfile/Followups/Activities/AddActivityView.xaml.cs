@@ -8,7 +8,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.DataTransferObjects;
 using RenbeBex.Services.General;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;

@@ -471,7 +471,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             }
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                return 0;
+                return await AddOrUpdateAsync();
             });
         }
     }

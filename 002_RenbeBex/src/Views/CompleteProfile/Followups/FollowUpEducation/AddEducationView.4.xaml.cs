@@ -16,7 +16,6 @@ using static RenbeBex.Services.SharedStatuses.Taarrof;
 
 namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddEducationView
     {
         /// <summary>
@@ -120,7 +119,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                         Degrees = AddEducationVm.UniversityEducation.Degree,
                         MaxDegrees = AddEducationVm.UniversityEducation.MaxDegree?.Value,
                         LK_GraduationYearID = AddEducationVm.UniversityEducation.GraduationYear?.Id,
-                        StudyYear = AddEducationVm.UniversityEducation.StudyYear.Name,
+                        StudyYear = AddEducationVm.UniversityEducation.StudyYear?.Name,
                         CertificateURL = AddEducationVm.UniversityEducation.GraduationCertificateUrl,
                         UniversityJoiningYearID = AddEducationVm.UniversityEducation.UniversityJoiningYear?.Id,
                         CreatedBy = IsAddView ? TaarrofUser.ID : AddEducationVm.CreatedBy,

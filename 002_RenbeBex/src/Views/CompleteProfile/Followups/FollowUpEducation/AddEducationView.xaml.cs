@@ -6,7 +6,6 @@ using RenbeBex.Services.CompleteProfileService;
 using static RenbeBex.Services.SharedStatuses.Taarrof;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
-using RenbeBex.ViewModels.Events;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.ViewModels.CompleteProfile;
-using RenbeBex.Views.Profile;
 using Newtonsoft.Json.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using RenbeBex.Resources;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Services.ServicesContractors;
 using RenbeBex.ViewModels.CompleteProfile;
 using RenbeBex.Views.CompleteProfile.Logs;
 
@@ -19,7 +18,6 @@ using Acr.UserDialogs;
 
 using System;
 using Plugin.InputKit.Shared.Controls;
-using RenbeBex.Helpers.Common;
 using RenbeBex.Common;
 
 namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation

@@ -8,7 +8,6 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.ViewModels.CompleteProfile;
-using RenbeBex.Views.CompleteProfile.Followups.FollowupPages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ApiResultG = RenbeBex.Services.CommonContracts.ApiResultG<RenbeBex.Services.CompleteProfileService.UserExperiences[]>;
