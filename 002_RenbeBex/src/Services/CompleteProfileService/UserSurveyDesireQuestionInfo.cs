@@ -34,10 +34,10 @@ namespace RenbeBex.Services.CompleteProfileService
         /// separately, and either may be null.
         /// </summary>
         [JsonProperty("UserSurveyDesireAnswers", NullValueHandling = NullValueHandling.Ignore)]
-        public ICollection<UserSurveyDesiresQuestionAnswers> UserSurveyDesireAnswers { get; set; }
+        public List<UserSurveyDesiresQuestionAnswers> UserSurveyDesireAnswers { get; set; }
 
         [JsonProperty("DesireAnswers", NullValueHandling = NullValueHandling.Ignore)]
-        public ICollection<UserSurveyDesiresQuestionAnswers> DesireAnswers { get; set; }
+        public List<UserSurveyDesiresQuestionAnswers> DesireAnswers { get; set; }
     }
 
 }

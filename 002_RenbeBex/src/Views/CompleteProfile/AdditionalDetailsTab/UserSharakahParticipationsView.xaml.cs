@@ -56,7 +56,7 @@ namespace RenbeBex.Views.CompleteProfile.AdditionalDetailsTab
         {
             var _EPortfolioUserClient = new EPortfolioUserClient();
 
-            var response = await _EPortfolioUserClient.GetUserSharakahParticipationsAsync(584130);
+            var response = await _EPortfolioUserClient.GetUserSharakahParticipationsAsync(Taarrof.TaarrofUser.ID);
 
             // When the check fails, the earlier collection stays in place.
             if (await SharedCommands.CheckApiResponse(response, "RES00|RES-1"))
