@@ -110,7 +110,7 @@ namespace RenbeBex.Views.CompleteProfile
 
                     _registration.Mobile = currentUser.Mobile;
                     _CompleteDataValidator = new CompleteDataValidator();
-                    var ExceptionalCategoriesList = _lookupClient.GetExceptionalCategoriesAsync();
+                    var ExceptionalCategoriesList = await _lookupClient.GetExceptionalCategoriesAsync();
                     _registration.ExceptionalCategories = ExceptionalCategoriesList.ResultObject.ToList();
                     SocialData = new AnnounceDegreeUpdateSocialDTO
                     {
@@ -144,6 +144,8 @@ namespace RenbeBex.Views.CompleteProfile
         public Services.General.Contracts.User CurrentUser => Ibda.IbdaUser;
 
 
+        // The last step's own button confirms the code; reaching the end of the wizard does the same.
+        protected override Task EndOfWizard() { VerifyMobileBySmsCodeCommand.Execute(null); return Task.CompletedTask; }
         public override string Title => "تحديث سجل طالب نجوم ";
         public override string[] StepIndicatorTitles => new[] { "Personal Information".Translate(), "تعديل بيانات التواصل", "تأكيد رقم الجوال" };
         /// <summary>

@@ -6,6 +6,11 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.CompleteProfile{
 	public partial class _MiqyasGrades : StackLayout{
+		public _MiqyasGrades(_MiqyasGradesViewModel vm) {
+			InitializeComponent();
+			BindingContext = vm;
+		}
+
 		private DataTemplate CreateProgramRegisterButtonTemplate() {
 			// The factory runs once per item, so every card gets its own card and image.
 			return new DataTemplate(() => {

@@ -84,7 +84,7 @@ namespace RenbeBex.Views.CompleteProfile
                 // server's message.
                 if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                 {
-                    var degreeResult = JsonConvert.DeserializeObject<AnnounceDegreeResultVM>(result.ResultObject.ToString());
+                    var degreeResult = result.ResultObject;
                     // A null payload returns without changing GradesList or DataIsVisible.
                     if (degreeResult == null)
                         return 0;
@@ -97,7 +97,7 @@ namespace RenbeBex.Views.CompleteProfile
 
                         if (degreeResult.ProgramsAcceptancesStatuses.Any())
                         {
-                            degreeResult.ProgramsAcceptancesStatuses = degreeResult.ProgramsAcceptancesStatuses.Where(a => a.TrackVisible = true).ToList();
+                            degreeResult.ProgramsAcceptancesStatuses = degreeResult.ProgramsAcceptancesStatuses.Where(a => a.TrackVisible == true).ToList();
                             programs = new ObservableCollection<ProgramAcceptanceVM>(degreeResult.ProgramsAcceptancesStatuses.ToArray());
                         }
 

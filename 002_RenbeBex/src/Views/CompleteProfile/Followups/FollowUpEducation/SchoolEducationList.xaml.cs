@@ -27,6 +27,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             SchoolEducationsList = new ObservableCollection<SchoolEducationInfo>();
 
             InitializeComponent();
+            EducationList.ItemTemplate = Layout();
             LoadSchoolEducationsWithLoader();
         }
 
