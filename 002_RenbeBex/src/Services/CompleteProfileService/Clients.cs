@@ -2,10 +2,10 @@
 // one short method per call; Controller is the class name less "Client", Action the method name less "Async".
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using Newtonsoft.Json.Linq;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService.Contracts;
 using SchoolInfo = RenbeBex.Services.TaarrofService.Contracts.SchoolInfo;
@@ -20,6 +20,8 @@ namespace RenbeBex.Services.CompleteProfileService
         protected Task<ApiResultG<T>> Get<T>(object args = null, [CallerMemberName] string method = null) => GetAsync<T>(Route(method), CancellationToken.None, Query(args));
         /// <summary>POST of body as JSON, with the properties of args as query parameters.</summary>
         protected Task<ApiResultG<T>> Post<T>(object body, object args = null, [CallerMemberName] string method = null) => PostAsync<T>(Route(method), body, CancellationToken.None, Query(args));
+        /// <summary>POST answered as the untyped ApiResult.</summary>
+        protected Task<ApiResult> Post(object body, object args = null, [CallerMemberName] string method = null) => SendAsync<ApiResult>(HttpMethod.Post, Route(method), body, CancellationToken.None, Query(args));
     }
 
     public class CommonClient : ProfileClientBase
@@ -47,15 +49,15 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<SchoolEducationInfo[]>> GetSchoolEducationInfoAsync(long id, long userId) => Get<SchoolEducationInfo[]>(new { id, userId });
         public Task<ApiResultG<int>> InsertSchoolEducationInfoAsync(SchoolEducationInfo item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateSchoolEducationInfoAsync(SchoolEducationInfo item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteSchoolEducationInfoAsync(SchoolEducationInfo item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteSchoolEducationInfoAsync(SchoolEducationInfo item) => Post(item);
         public Task<ApiResultG<UniversityEducationInfo[]>> GetUniversityEducationInfoAsync(long id, long userId) => Get<UniversityEducationInfo[]>(new { id, userId });
         public Task<ApiResultG<int>> InsertUniversityEducationInfoAsync(UniversityEducationInfo item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUniversityEducationInfoAsync(UniversityEducationInfo item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUniversityEducationInfoAsync(UniversityEducationInfo item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteUniversityEducationInfoAsync(UniversityEducationInfo item) => Post(item);
         public Task<ApiResultG<GraduateStudiesInfo[]>> GetGraduateStudiesInfoAsync(long id, long userId) => Get<GraduateStudiesInfo[]>(new { id, userId });
         public Task<ApiResultG<int>> InsertGraduateStudiesInfoAsync(GraduateStudiesInfo item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateGraduateStudiesInfoAsync(GraduateStudiesInfo item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteGraduateStudiesInfoAsync(GraduateStudiesInfo item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteGraduateStudiesInfoAsync(GraduateStudiesInfo item) => Post(item);
     }
 
     public class UserExperiencesClient : ProfileClientBase
@@ -63,7 +65,7 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<UserExperiences[]>> GetUserExperiencesByIDOrUserIDAsync(long id, long userId) => Get<UserExperiences[]>(new { id, userId });
         public Task<ApiResultG<int>> InsertUserExperiencesAsync(UserExperiences item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUserExperiencesAsync(UserExperiences item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUserExperiencesAsync(UserExperiences item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteUserExperiencesAsync(UserExperiences item) => Post(item);
     }
 
     public class UserActivitiesClient : ProfileClientBase
@@ -72,8 +74,8 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<List<LookupValue>>> GetActivitiesTypeAsync() => Get<List<LookupValue>>();
         public Task<ApiResultG<int>> InsertUserActivitiesAsync(UserActivities item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUserActivitiesAsync(UserActivities item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUserActivitiesAsync(long id, long userId) => Post<JToken>(null, new { id, userId });
-        public Task<ApiResultG<JToken>> DeleteUserActivityAttachmentAsync(long id, long userId) => Post<JToken>(null, new { id, userId });
+        public Task<ApiResult> DeleteUserActivitiesAsync(long id, long userId) => Post(null, new { id, userId });
+        public Task<ApiResult> DeleteUserActivityAttachmentAsync(long id, long userId) => Post(null, new { id, userId });
     }
 
     public class UserInterestsClient : ProfileClientBase
@@ -90,7 +92,7 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<UserExams[]>> GetAllUserExamsExtraAsync(long userId, long? examId) => Get<UserExams[]>(new { userId, examId });
         public Task<ApiResultG<int>> InsertUserExamsAsync(UserExams item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUserExamsAsync(UserExams item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUserExamsAsync(UserExams item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteUserExamsAsync(UserExams item) => Post(item);
     }
 
     public class UserPrizesClient : ProfileClientBase
@@ -99,7 +101,7 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<List<Prizes>>> GetPrizesAsync() => Get<List<Prizes>>();
         public Task<ApiResultG<int>> InsertUserPrizesAsync(UserPrizes item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUserPrizesAsync(UserPrizes item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUserPrizesAsync(UserPrizes item) => Post<JToken>(item);
+        public Task<ApiResult> DeleteUserPrizesAsync(UserPrizes item) => Post(item);
     }
 
     public class UserIntroductionClient : ProfileClientBase
@@ -124,9 +126,9 @@ namespace RenbeBex.Services.CompleteProfileService
     public class UserLanguagesClient : ProfileClientBase
     {
         public Task<ApiResultG<UserLanguages[]>> GeUserLanguagesAsync(long id, long userId) => Get<UserLanguages[]>(new { id, userId });
-        public Task<ApiResultG<JToken>> InsertUserLanguagesAsync(IEnumerable<UserLanguages> items, long userId, long createdBy) => Post<JToken>(items, new { userId, createdBy });
-        public Task<ApiResultG<JToken>> UpdateUserLanguagesAsync(UserLanguages item) => Post<JToken>(item);
-        public Task<ApiResultG<JToken>> DeleteUserLanguagesAsync(long id, long userId) => Post<JToken>(null, new { id, userId });
+        public Task<ApiResult> InsertUserLanguagesAsync(IEnumerable<UserLanguages> items, long userId, long createdBy) => Post(items, new { userId, createdBy });
+        public Task<ApiResult> UpdateUserLanguagesAsync(UserLanguages item) => Post(item);
+        public Task<ApiResult> DeleteUserLanguagesAsync(long id, long userId) => Post(null, new { id, userId });
     }
 
     public class UserContactsClient : ProfileClientBase
@@ -141,7 +143,7 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<UserExcellencesInfo[]>> GeUserExcellencesWithExamplesAsync(long id, long userId) => Get<UserExcellencesInfo[]>(new { id, userId });
         public Task<ApiResultG<int>> InsertUserExcellencesInfoAsync(UserExcellencesInfo item) => Post<int>(item);
         public Task<ApiResultG<int>> UpdateUserExcellencesInfoAsync(UserExcellencesInfo item) => Post<int>(item);
-        public Task<ApiResultG<JToken>> DeleteUserExcellencesInfoAsync(long id, long userId) => Post<JToken>(null, new { id, userId });
+        public Task<ApiResult> DeleteUserExcellencesInfoAsync(long id, long userId) => Post(null, new { id, userId });
     }
 
     public class PrintingClient : ProfileClientBase
@@ -190,6 +192,6 @@ namespace RenbeBex.Services.CompleteProfileService.Client
     public class UserOrganizationFavoritesClient : ProfileClientBase
     {
         public Task<ApiResultG<UserOrganizationFavorites[]>> GetUserOrganizationFavoritesAsync(long userId) => Get<UserOrganizationFavorites[]>(new { userId });
-        public Task<ApiResultG<JToken>> InsertUserOrganizationFavoritesAsync(IEnumerable<UserOrganizationFavorites> items) => Post<JToken>(items);
+        public Task<ApiResult> InsertUserOrganizationFavoritesAsync(IEnumerable<UserOrganizationFavorites> items) => Post(items);
     }
 }
