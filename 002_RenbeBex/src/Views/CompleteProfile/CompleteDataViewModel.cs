@@ -1,4 +1,4 @@
-using RenbeBex.Common.AppSettings;
+using static RenbeBex.Common.AppSettings;
 using RenbeBex.Helpers;
 using RenbeBex.Localization;
 using RenbeBex.MarkupExtension;
@@ -144,6 +144,8 @@ namespace RenbeBex.Views.CompleteProfile
         public Services.General.Contracts.User CurrentUser => Ibda.IbdaUser;
 
 
+        // The registration statuses the steps save with (as the Taarrof registration statuses: saved 1, registered 2).
+        private static class AppSettings { internal enum RegisterationStatus { Incomplete = 1, Approved = 2 } }
         // The last step's own button confirms the code; reaching the end of the wizard does the same.
         protected override Task EndOfWizard() { VerifyMobileBySmsCodeCommand.Execute(null); return Task.CompletedTask; }
         public override string Title => "تحديث سجل طالب نجوم ";

@@ -3,7 +3,6 @@ using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
-using RenbeBex.Views.Common;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using RenbeBex.Helpers;
-using RenbeBex.Resources.Languages;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.CompleteProfileService.Contracts;
 using static RenbeBex.Services.SharedStatuses;

@@ -1,5 +1,4 @@
 using RenbeBex.Controls;
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;

@@ -1,4 +1,3 @@
-using RenbeBex.Controls.UserPreferences;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
