@@ -68,7 +68,13 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
                      Title =  TranslateExtension.Translate("Introduction Managment"),
                      Icon = "resource://RenbeBex.Images.introdash_icon_blue.svg",
                      MenuAction = async () =>{ await SharedStatuses.CompleteProfileTabsContainer.NavigateToView(new IntroManagement()); }
-                }
+                },
+                // The e-portfolio's other screens, each opened the way its own code implies.
+                new MenuItem { Title = TranslateExtension.Translate("Manage communication data"), Icon = "resource://RenbeBex.Images.notedash_icon_blue.svg", MenuAction = ContactMenuAction() },
+                new MenuItem { Title = TranslateExtension.Translate("Areas of excellence"), Icon = "resource://RenbeBex.Images.rewarddash_icon_blue.svg", MenuAction = async () => { await SharedStatuses.CompleteProfileTabsContainer.NavigateToView(new ExcellenceFields._FieldsOfExcellence()); } },
+                new MenuItem { Title = TranslateExtension.Translate("Dependants"), Icon = "resource://RenbeBex.Images.introdash_icon_blue.svg", MenuAction = async () => { await SharedStatuses.CompleteProfileTabsContainer.NavigateToView(new Followers.Dependants()); } },
+                new MenuItem { Title = TranslateExtension.Translate("Qualifying programs"), Icon = "resource://RenbeBex.Images.examdash_icon_blue.svg", MenuAction = async () => { await SharedCommands.OpenViewInServicePage(new _QualifyingPrograms()); } },
+                new MenuItem { Title = TranslateExtension.Translate("Print the profile"), Icon = "resource://RenbeBex.Images.followsdash_icon_blue.svg", MenuAction = async () => { await SharedStatuses.NavigationService.PushAsync(new PrintProfile.PrintProfileView()); } }
             };
 
 
