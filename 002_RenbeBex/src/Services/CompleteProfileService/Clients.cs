@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService.Contracts;
-using SchoolInfo = RenbeBex.Services.TaarrofService.Contracts.SchoolInfo;
 
 namespace RenbeBex.Services.CompleteProfileService
 {
@@ -154,6 +153,14 @@ namespace RenbeBex.Services.CompleteProfileService
     public class UsersRelationShipsClient : ProfileClientBase
     {
         public Task<ApiResultG<UsersRelationShips[]>> GetUsersRelationShipsAsync(long userId, int? parentTypesId) => Get<UsersRelationShips[]>(new { userId, parentTypesId });
+    }
+
+    /// <summary>A school of Lookups/GetSchools: its row ID and the ministry's SchoolId.</summary>
+    public class SchoolInfo
+    {
+        [Newtonsoft.Json.JsonProperty("ID")] public int Id { get; set; }
+        public int SchoolId { get; set; }
+        public string SchoolName { get; set; }
     }
 
     public class LookupsClient : ProfileClientBase
