@@ -1,5 +1,4 @@
 using RenbeBex.Controls;
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
@@ -13,7 +12,6 @@ using RenbeBex.Views.Account.ChangeEmail;
 using RenbeBex.Views.Account.ChangePassword;
 using RenbeBex.Views.Account.EditUserData;
 using RenbeBex.Views.CompleteProfile;
-using RenbeBex.Views.Profile;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;
