@@ -7,8 +7,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.General.LockUpTables.Contracts;
-using RenbeBex.Services.General.LockUpTables.Service;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;

@@ -12,7 +12,7 @@ namespace RenbeBex.Views.Tamyouz
     {
         public static int? CurrentPeriodId { get; set; }
 
-        public static async Task<(bool success, int periodId)> GetCurrentPeriodId(int? currentPeriodId)
+        public static async Task<(bool success, int periodId)> GetCurrentPeriodId(int? currentPeriodId = null)
         {
             if(CurrentPeriodId != null)
             {

@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System;
 using Newtonsoft.Json;
-using RenbeBex.Reusable.Settings;
 using System.ComponentModel;
 using FluentValidation;
 using System.Linq.Expressions;

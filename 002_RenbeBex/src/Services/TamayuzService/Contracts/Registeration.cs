@@ -469,7 +469,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 			{
 				return async () =>
 				{
-					return LookupListResultG.ConvertList(_lookupClient.GetAcademicTracksAsync());
+					return LookupListResultG.ConvertList(await _lookupClient.GetAcademicTracksAsync());
 				};
 			}
 		}

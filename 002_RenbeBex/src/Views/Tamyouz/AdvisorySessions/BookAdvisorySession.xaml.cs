@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using RenbeBex.Helpers;
-using RenbeBex.HelperViewModels;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using static RenbeBex.Services.SharedStatuses;

@@ -1,6 +1,4 @@
-using RenbeBex.Dependencies;
 using RenbeBex.Helpers;
-using RenbeBex.Services.Api;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Contracts;
 using Rg.Plugins.Popup.Extensions;

@@ -10,7 +10,6 @@ using RenbeBex.Behaviors;
 using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Popups;
 using RenbeBex.Services;
 using RenbeBex.Services.General;
 using static RenbeBex.Services.SharedStatuses;
@@ -20,9 +19,7 @@ using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels;
-using RenbeBex.Views.Tamyouz.CourseRequirements.NewSteps;
 using RenbeBex.Views.Tamyouz.ProgramHandouts;
-using RenbeBex.Views.WizardSteps;
 
 using Rg.Plugins.Popup.Services;
 

@@ -5,9 +5,7 @@ using Newtonsoft.Json;
 using RenbeBex.Behaviors;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Models.TamayuzEnums;
 using RenbeBex.Services;
-using RenbeBex.Services.ExemptFeeRequestsService.Contracts;
 using RenbeBex.Services.TamayuzService;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;
@@ -15,11 +13,9 @@ using RenbeBex.Services.TamayuzService.Contracts;
 
 using Rg.Plugins.Popup.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.ExemptFeeRequestsService.Client;
 using RenbeBex.UserControls;
 using XamForms.Enhanced;
 using Xamarin.Forms;
-using RenbeBex.Popups;
 
 namespace RenbeBex.Views.Tamyouz.ExemptFeeRequest
 {

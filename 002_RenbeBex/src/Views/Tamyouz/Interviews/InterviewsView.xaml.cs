@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using RenbeBex.Config;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;

@@ -5,7 +5,6 @@ using RenbeBex.Common;
 using RenbeBex.Helpers;
 using RenbeBex.Models;
 using RenbeBex.Services;
-using RenbeBex.Services.Common;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using RenbeBex.Helpers;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.ServiceCallerContracts;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using ServiceCaller = RenbeBex.Services.ServiceCaller;

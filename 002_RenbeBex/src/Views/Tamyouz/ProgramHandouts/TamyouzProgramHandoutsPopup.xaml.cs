@@ -1,13 +1,10 @@
 using RenbeBex.Helpers;
-using RenbeBex.Framework.Validation.ValidationRules;
 using FluentValidation.Results;
 using RenbeBex.Common;
-using RenbeBex.Framework.Validation;
 using RenbeBex.Managers;
 using RenbeBex.Resources.Localization;
 using RenbeBex.Services;
 using RenbeBex.Services.TamayuzService.Client;
-using RenbeBex.Views.Tamyouz.Main;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;

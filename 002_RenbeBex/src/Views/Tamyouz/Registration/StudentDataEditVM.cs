@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UserDialogs = Acr.UserDialogs.UserDialogs;
 using System.Threading.Tasks;
-using RenbeBex.Services.Communication.Client;
 using Rg.Plugins.Popup.Extensions;
 using RenbeBex.Behaviors;
 using RenbeBex.Services.General;

@@ -1,18 +1,11 @@
 using System;
-using RenbeBex.Services.Common;
 using RenbeBex.UserControls;
 using RenbeBex.Views.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RenbeBex.Services.ApiMethods;
-using RenbeBex.Services.IlmService.Contracts;
 using RenbeBex.Services.TamayuzService;
-using RenbeBex.Services.Common.Contracts;
 using CurrentContracts = RenbeBex.Services.TamayuzService.Contracts;
-using RenbeBex.Services.UsersService;
 using RenbeBex.Models;
-using RenbeBex.Utilities;
-using RenbeBex.Services.Injection;
 
 namespace RenbeBex.Views.Tamyouz.Registration
 {

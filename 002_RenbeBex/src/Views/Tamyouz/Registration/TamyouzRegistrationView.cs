@@ -1,7 +1,5 @@
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Permission;
-using RenbeBex.Services.Application.Contracts;
 using RenbeBex.Services.TamayuzService;
 using RenbeBex.Views;
 using RenbeBex.Views.Service;

@@ -12,7 +12,6 @@ using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.UserProfileService.Client;
 using RenbeBex.ViewModels;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.Tamyouz.Registration.Elements;
 using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -272,7 +271,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 Registration.OtherExamScore = null;
             }
 
-            var exceptionalCategoriesResult = _lookupClient.GetExceptionalCategoriesAsync();
+            var exceptionalCategoriesResult = await _lookupClient.GetExceptionalCategoriesAsync();
             Registration.ExceptionalCategories = exceptionalCategoriesResult.ResultObject.ToList();
 
             await this.ValidateSurvey();

@@ -11,9 +11,7 @@ using System;
 using System.Linq;
 using RenbeBex.Behaviors;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.CommonServices;
 using RenbeBex.Services.ContentsService;
-using RenbeBex.Services.Exam;
 using RenbeBex.Services.TamayuzService.Contracts;
 using Xamarin.Forms;
 

@@ -8,8 +8,6 @@ using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.Services.Ibda;
 using RenbeBex.Services;
-using RenbeBex.Views.Registeration;
-using RenbeBex.Views.SocialResearch.FinalResult;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using RenbeBex.MarkupExtension;
-using RenbeBex.Models.AppAccount;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.ViewModels.Base;
 using System.Collections.ObjectModel;
