@@ -6,7 +6,6 @@ using RenbeBex.MarkupExtension;
 
 namespace RenbeBex.Views.Tamyouz.Interviews
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InterviewsView : ContentPage
     {
         /// <summary>
