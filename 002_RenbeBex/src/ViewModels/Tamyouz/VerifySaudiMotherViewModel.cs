@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using RenbeBex.Behaviors;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;

@@ -67,7 +67,7 @@ namespace RenbeBex.Views.Tamyouz
             bool IsAllowed;
             string Message;
             (IsAllowed, Message) = await CheckIfCanMakeMotherRequest();
-            if (!IsAllowed)
+            if (IsAllowed)
             {
                 var model = new VerifySaudiMotherViewModel();
                 await model.InitializeDataAsync();
