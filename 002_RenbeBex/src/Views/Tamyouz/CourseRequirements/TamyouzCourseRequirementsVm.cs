@@ -83,9 +83,9 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
         /// </summary>
         public override WizardViewNavigationStatus[] WizardItems => new[]
         {
-            new WizardViewNavigationStatus(typeof(_TamyouzEssayStep)),
-            new WizardViewNavigationStatus(typeof(_AddAttachments)),
-            new WizardViewNavigationStatus(typeof(_CourseRequirementsList)),
+            new WizardViewNavigationStatus(typeof(_TamyouzEssayStep), true),
+            new WizardViewNavigationStatus(typeof(_AddAttachments), true),
+            new WizardViewNavigationStatus(typeof(_CourseRequirementsList), true),
             new WizardViewNavigationStatus(typeof(_AddCourseRequirement),false),
 
         };
