@@ -18,7 +18,8 @@ namespace Backend
         static JObject TzBody(BackendRequest r) => (JObject)r.Json;
         /// <summary>Rows of a table whose field (a number or an object's ID/Id/UserId) equals the value.</summary>
         List<JObject> TzWhere(string table, string field, long value) => Store.Table(table).Where(x => TzNum(x[field]) == value).ToList();
-        static long TzNum(JToken t) => t is JObject o ? (o.Value<long?>("ID") ?? o.Value<long?>("Id") ?? o.Value<long?>("UserId") ?? o.Value<long?>("UserID") ?? 0) : (t != null && t.Type != JTokenType.Null && long.TryParse(t.ToString(), out var v) ? v : 0);
+        static long TzNum(JToken t) => t is JObject o ? new[] { "ID", "Id", "UserId", "UserID" }.Select(k => TzNum(o[k])).FirstOrDefault(v => v != 0)
+            : t != null && t.Type != JTokenType.Null && long.TryParse(t.ToString(), out var v) ? v : 0;
         /// <summary>Scholarship contracts name their key "Id"; the store keys rows by "ID".</summary>
         static JObject ScNorm(JObject o) { if (o["Id"] != null) { if ((o.Value<long?>("Id") ?? 0) != 0) o["ID"] = o["Id"]; o.Remove("Id"); } return o; }
         long ScInsert(string table, JObject o) { var id = Store.Insert(table, ScNorm(o)); return id; }

@@ -1,3 +1,4 @@
+using RenbeBex.Services.General.Contracts;
 using static RenbeBex.MarkupExtension.TranslateExtension;
 
 namespace RenbeBex.Services.TamayuzService.Contracts

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 using RenbeBex.Models;
 using Newtonsoft.Json;
+using RenbeBex.Services.General.Contracts;
 
 namespace RenbeBex.Services.TamayuzService.Contracts
 {

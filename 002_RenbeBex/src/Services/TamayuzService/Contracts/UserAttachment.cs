@@ -31,10 +31,4 @@ namespace RenbeBex.Services.TamayuzService.Contracts
         [Newtonsoft.Json.JsonIgnore]
         public Color Color => StatusCode == AlertStatusCodes.UnRead ? Color.OrangeRed : StatusCode == AlertStatusCodes.WaitingAction ? Color.Orange : Color.Green;
     }
-
-    /// <summary>The user reference that the course requirement contracts carry.</summary>
-    public class User
-    {
-        public long UserId { get; set; }
-    }
 }

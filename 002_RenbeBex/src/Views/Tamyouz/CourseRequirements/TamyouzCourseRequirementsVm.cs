@@ -39,6 +39,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 using Timer = System.Timers.Timer;
+using RenbeBex.Services.General.Contracts;
 
 namespace RenbeBex.Views.Tamyouz.CourseRequirements
 {
