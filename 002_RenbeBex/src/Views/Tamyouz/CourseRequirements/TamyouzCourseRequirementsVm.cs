@@ -10,7 +10,6 @@ using RenbeBex.Behaviors;
 using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Popups;
 using RenbeBex.Services;
 using RenbeBex.Services.General;
 using static RenbeBex.Services.SharedStatuses;
@@ -20,9 +19,7 @@ using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels;
-using RenbeBex.Views.Tamyouz.CourseRequirements.NewSteps;
 using RenbeBex.Views.Tamyouz.ProgramHandouts;
-using RenbeBex.Views.WizardSteps;
 
 using Rg.Plugins.Popup.Services;
 
@@ -42,6 +39,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 using Timer = System.Timers.Timer;
+using RenbeBex.Services.General.Contracts;
 
 namespace RenbeBex.Views.Tamyouz.CourseRequirements
 {
@@ -86,9 +84,9 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
         /// </summary>
         public override WizardViewNavigationStatus[] WizardItems => new[]
         {
-            new WizardViewNavigationStatus(typeof(_TamyouzEssayStep)),
-            new WizardViewNavigationStatus(typeof(_AddAttachments)),
-            new WizardViewNavigationStatus(typeof(_CourseRequirementsList)),
+            new WizardViewNavigationStatus(typeof(_TamyouzEssayStep), true),
+            new WizardViewNavigationStatus(typeof(_AddAttachments), true),
+            new WizardViewNavigationStatus(typeof(_CourseRequirementsList), true),
             new WizardViewNavigationStatus(typeof(_AddCourseRequirement),false),
 
         };
