@@ -1,10 +1,10 @@
 namespace RenbeBex.Services.TrainingService
 {
-    public class TrainingCoursesClientBase
+    public class TrainingCoursesClientBase : ClientBase
 	{
         /// <summary>
         /// Root address for training course requests; derived clients can reassign it.
         /// </summary>
-        protected string BaseUrl { get; set; } = "https://sapi.training.example/TrainingCourses";
+        protected override string BaseUrl { get; } = "https://sapi.training.example/TrainingCourses";
 	}
 }

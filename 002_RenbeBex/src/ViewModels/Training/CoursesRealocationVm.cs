@@ -19,14 +19,11 @@ using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
 using static RenbeBex.Services.SharedStatuses;
 using static RenbeBex.Services.SharedStatuses.Ibda;
-using RenbeBex.Services.StudentService.Client;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Training.Registration;
 using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
-using RenbeBex.Services.Generic;
-using static RenbeBex.Services.StudentService.Contracts.TrainingRegistrationGetAllModel;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
@@ -538,7 +535,7 @@ namespace RenbeBex.ViewModels.Training
         // change to last selected course
         private readonly AvailableProgramCourseV2              _courseToRelocate;
         private readonly TaskCompletionSource<bool>            _relocateCompletionSource = new TaskCompletionSource<bool>();
-        private readonly UserProfileService         .UserProfileService userProfileClient = new UserProfileService.UserProfileService();
+        private readonly Services.UserProfileService         .UserProfileService userProfileClient = new Services.UserProfileService.UserProfileService();
         readonly         int                                   _selectedTrackId;
         readonly         ExemptFeeRequestsClient               _exemptFeeRequestsClient   = new ExemptFeeRequestsClient();
         readonly         LookupsClient                         _lookupsClient             = new LookupsClient();

@@ -23,7 +23,7 @@ namespace RenbeBex.ViewModels.Training
         private string _exemptionMessage;
         private readonly ExemptFeeRequestsClient _exemptFeeRequestsClient = new ExemptFeeRequestsClient();
         private bool _isNewRequest;
-        public ExemptionRequestVm(int trackId, Registeration registration, ExemptFeeRequest exemptionRequest)
+        public ExemptionRequestVm(int trackId, Registeration registration, ExemptFeeRequest exemptionRequest = null)
         {
             _trackId = trackId;
             _registration = registration;

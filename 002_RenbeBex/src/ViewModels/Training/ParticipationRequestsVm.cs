@@ -8,14 +8,10 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.TrainingService;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
-using RenbeBex.Services.TrainingService.Enum;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Training.CancelCourse;
 using RenbeBex.Views.Training.CourseDetails;
-using RenbeBex.Views.Training.ExitCourse;
 using RenbeBex.Views.Training.NewExemptionRequest;
-using RenbeBex.Views.Training.NewRegisteration;
-using RenbeBex.Views.Training.PaymentPreparation;
 using RenbeBex.Views.Training.Refund;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json.Linq;
@@ -716,7 +712,7 @@ namespace RenbeBex.ViewModels.Training
             if (CurrentRegisteration == null)
                 return;
 
-            var page = new ExemptionView(currentRegistration: CurrentRegisteration, trackId: _trackId);
+            var page = new ExemptionView(CurrentRegisteration, trackId: _trackId);
 
             await SharedStatuses.NavigationService.PushAsync(page);
         }

@@ -8,7 +8,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.Ibda;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
@@ -61,7 +60,7 @@ namespace RenbeBex.ViewModels.Training
             {
                 await ServiceCaller.CallServiceFunction(async () =>
                 {
-                    await LoadingPopup.Show();
+                    await LoadingPopup.Show(string.Empty);
                     // Must be set before GetOldRegistration and the exemption lookups, since they
                     // all filter by _selectedTrackId.
                     _selectedTrackId = trackId;

@@ -9,8 +9,6 @@ namespace RenbeBex.ViewModels.Training
 	using RenbeBex.Services.General.Contracts;
 	using RenbeBex.Services.TrainingService.Client;
 	using RenbeBex.Services.TrainingService.Contracts;
-	using RenbeBex.Views.Missions.MissionSteps;
-	using RenbeBex.Views.SignUp;
 	using RenbeBex.Views.Training;
 	using RenbeBex.Views.Training.Registration;
 	using RenbeBex.Views.Training.BrowseCourses;
@@ -25,7 +23,7 @@ namespace RenbeBex.ViewModels.Training
 	using System.Windows.Input;
 	using Acr.UserDialogs;
 	using Xamarin.Forms;
-    using RenbeBex.Services.SharedStatuses;
+    using static RenbeBex.Services.SharedStatuses;
     using static RenbeBex.Services.SharedStatuses.Ibda;
     using RenbeBex.Services.General.Surveys;
     using RenbeBex.Services;

@@ -5,27 +5,22 @@ using Flurl.Util;
 using RenbeBex;
 using RenbeBex.Common;
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.Validations;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.CommonLookups;
 using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Surveys;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
-using RenbeBex.Services.TrainingService.Resources;
 using RenbeBex.UserControls;
 using RenbeBex.Views;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Training;
 using RenbeBex.Views.Training.BrowseCourses;
-using RenbeBex.Views.Training.Complaints;
 using RenbeBex.Views.Training.NewExemptionRequest;
 using RenbeBex.Views.Training.Registration;
-using RenbeBex.Views.Training.Relocation;
 using RenbeBex.Views.Training.StudentRequests;
 using RenbeBex.Views.WebViews.Payment;
 using Newtonsoft.Json.Linq;
@@ -417,7 +412,7 @@ namespace RenbeBex.ViewModels.Training
                 return;
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await LoadingPopup.Show();
+                await LoadingPopup.Show(string.Empty);
                 var invoiceDataModel = new InvoiceDataModel()
                 {
                     ServicesID = (int)ServicesVariables.Training.ServiceEnum,
@@ -1350,7 +1345,7 @@ namespace RenbeBex.ViewModels.Training
                 if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
                 {
                     var sessionResult = response.ResultObject;
-                    await LoadingPopup.Show();
+                    await LoadingPopup.Show(string.Empty);
                     var page = new HybridWebViewPopup(sessionResult, ServicesVariables.Training);
                     page.Disappearing += PaymentPage_Disappearing;
                     await LoadingPopup.Hide();

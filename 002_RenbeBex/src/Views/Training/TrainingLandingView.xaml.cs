@@ -6,8 +6,6 @@ using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.Auth;
-using RenbeBex.ServiceApis;
 using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Training

@@ -6,7 +6,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Training;
-using RenbeBex.Views.Auth;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Service;
 using Xamarin.Forms;
@@ -30,7 +29,7 @@ namespace RenbeBex.Views.Training
       // Tracks is the only action offered, and its label is translated each time the list loads.
       return new List<CommandData>()
       {
-        new CommandData(ViewTracksCommand, "Tracks".Translate())
+        new CommandData(ViewTracksCommand, "Tracks".Translate(), null)
       };
     }
     /// <summary>

@@ -1,5 +1,6 @@
 namespace RenbeBex.Services.TrainingService.Contracts
 {
+    using RegistrationDataForStudentCourse = AvailableCoursesForStudentDetailed.MyClass;
     /// <summary>
     /// Wraps one listing with extra totals. Here TotalFees, TotalRefund and the VAT percentage are
     /// strings, not numbers.

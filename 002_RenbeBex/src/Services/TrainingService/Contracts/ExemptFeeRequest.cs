@@ -1,4 +1,3 @@
-using RenbeBex.Helpers.Resources;
 using RenbeBex.Models;
 using Newtonsoft.Json;
 using System;

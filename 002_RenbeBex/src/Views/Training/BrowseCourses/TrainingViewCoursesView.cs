@@ -2,16 +2,16 @@ using RenbeBex.ViewModels.Training;
 using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RenbeBex.ViewModels.Applications;
-using RenbeBex.ViewModels.Application;
 using Xamarin.Essentials;
 namespace RenbeBex.Views.Training.BrowseCourses
 {
     /// <summary>
     /// Adds no behavior; layout and logic come from WizardContainerView and the view model.
     /// </summary>
-    public class TrainingViewCoursesView : WizardContainerView
+    public partial class TrainingViewCoursesView : WizardContainerView
     {
+        public TrainingViewCoursesView() : this(new TrainingViewCoursesVm(-1)) { }
+
         /// <summary>
         /// Only accepts a TrainingViewCoursesVm.
         /// </summary>

@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Training.BrowseCourses
 {
-    public class TrainingViewCoursesViewPop: Service.WizardContainerViewPopup
+    public partial class TrainingViewCoursesViewPop: Service.WizardContainerViewPopup
     {
         /// <summary>
         /// Adds no behaviour of its own; the base wizard popup handles the view model.

@@ -1,11 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using RenbeBex.Enums;
-using RenbeBex.BLL.Services.Parameter;
 using RenbeBex.Common;
 using RenbeBex.ViewModels.Training;
-using RenbeBex.Views.Courses;
 
 namespace RenbeBex.Views.Training.CourseDetails
 {

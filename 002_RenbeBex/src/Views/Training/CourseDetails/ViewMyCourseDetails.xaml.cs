@@ -1,7 +1,6 @@
 using System;
 using RenbeBex.Helpers;
 using RenbeBex.ViewModels.Training;
-using RenbeBex.Views.Shared;
 using PubSub;
 using SlideOverKit;
 using Xamarin.Essentials;

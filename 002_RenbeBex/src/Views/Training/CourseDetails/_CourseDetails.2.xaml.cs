@@ -1,6 +1,5 @@
 using FFImageLoading.Svg.Forms;
 using RenbeBex.Helpers;
-using RenbeBex.Model;
 using PubSub;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,3 @@
-using RenbeBex.Helper;
-using RenbeBex.View_Models;
 using Xamanimation;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -11,6 +11,11 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
 {
     public partial class ExemptionView : ServicePage
     {
+        private ExemptionView ThisView;
+        private KeyValueControl StatusLabel, MessageLabel;
+        private Frame StatusFrame;
+        private YesNoSelection IsFamiliesRegisteredInSocialSecurity, IsRelatedToCharities, IsSonsOfMartyrs, IsHavingLegalStatusAsInsolvencyInstrument, IsRelatedTheFollowingcategories;
+
         /// <summary>
         /// Builds the page in code. BindingContext is the page itself, so every binding path below
         /// resolves against this page's own properties.

@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Helpers;
 using RenbeBex.Models;
-using RenbeBex.Resx;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using Newtonsoft.Json.Linq;

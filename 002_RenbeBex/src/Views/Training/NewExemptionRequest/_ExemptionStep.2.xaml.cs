@@ -11,10 +11,8 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
 
     public partial class _ExemptionStep : ContentView
     {
-        public _ExemptionStep()
-        {
-            InitializeComponent();
-        }
+        private _ExemptionStep ThisView;
+        private YesNoSelection IsFamiliesRegisteredInSocialSecurity, IsRelatedToCharities, IsSonsOfMartyrs, IsHavingLegalStatusAsInsolvencyInstrument, IsRelatedTheFollowingcategories;
 
         private void InitializeComponent()
         {

@@ -5,7 +5,7 @@ namespace RenbeBex.Views.Training.Registration
     /// <summary>
     /// Adds no behavior of its own; the inherited wizard container does the work.
     /// </summary>
-    public class TrainingRegistrationView : Service.WizardContainerView
+    public partial class TrainingRegistrationView : Service.WizardContainerView
     {
         public TrainingRegistrationView(TrainingRegistrationVm vm) : base(vm)
         {

@@ -17,7 +17,6 @@ namespace RenbeBex.Views.Training.Transportation
     using Xamarin.Forms.Xaml;
     #endregion
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TransportationRequestPopup : PopupPage
     {
         private TransportationRequestPopup ThisPopup;

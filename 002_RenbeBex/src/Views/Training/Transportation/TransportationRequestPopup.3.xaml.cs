@@ -1,5 +1,3 @@
-using RenbeBex.ViewCellTemplates;
-using RenbeBex.ViewCellTemplates.Training;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.Training;
 using RenbeBex.Services.TrainingService;
