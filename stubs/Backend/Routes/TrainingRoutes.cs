@@ -77,9 +77,9 @@ namespace Backend
         {
             const string A = "/TrainingCourses/api/";
             // Nominations, tracks and programs
-            Map("GET", A + "NominationStudents/GetAllProgramNominationStudents", r => Found(Mine("TrainingNominations", r).Where(n => (long)n["ProgramTrackID"] == r.Long("programTrackID"))));
+            Map("GET", A + "NominationStudents/GetAllProgramNominationStudents", r => Found(Mine("training-nominations", r).Where(n => (long)n["ProgramTrackID"] == r.Long("programTrackID"))));
             Map("GET", A + "NominationStudents/GetAvailableProgramTracksForStudent", r =>
-                Found(TL("Tracks").Where(t => Mine("TrainingNominations", r).Any(n => (long)n["ProgramTrackID"] == (long)t["ID"]))));
+                Found(TL("Tracks").Where(t => Mine("training-nominations", r).Any(n => (long)n["ProgramTrackID"] == (long)t["ID"]))));
             Map("GET", A + "NominationStudents/GetAvailableProgramsForStudent", r => Result("RES00", TL("Programs").Where(p => (long)p["ProgramTrackID"] == r.Long("programTrackID")
                 && (r.Long("attendanceTypeID") <= 0 || (long)p["AttendanceTypeID"] == r.Long("attendanceTypeID")))));
             Map("GET", A + "Programs/GetPrograms", r => { var p = TL("Programs").FirstOrDefault(x => (long)x["ID"] == r.Long("programID")); return p == null ? Result("RES-1", null) : Result("RES00", p); });
@@ -104,7 +104,7 @@ namespace Backend
             Map("GET", A + "Registeration/GetRegisteration", r => Found(Mine("TrainingRegistrations", r).Where(x => r.Long("calendarID") == -1 || (long)x["ProgramTrackID"] == r.Long("calendarID"))));
             Map("POST", A + "Registeration/InsertRegistration", r =>
             {
-                var o = (JObject)r.Json; var n = Store.Find("TrainingNominations", "NominationStudentID", o["NominationStudentID"]);
+                var o = (JObject)r.Json; var n = Store.Find("training-nominations", "NominationStudentID", o["NominationStudentID"]);
                 if (n == null) return Result("RES-1", null, "No nomination");
                 if (Store.Table("TrainingRegistrations").Any(x => (long)x["UserId"] == (long)n["UserId"] && (long)x["ProgramTrackID"] == (long)n["ProgramTrackID"])) return Result("RES-2", null, "Already registered");
                 o["UserId"] = n["UserId"]; o["ProgramTrackID"] = n["ProgramTrackID"]; o["ID"] = 0;
@@ -177,6 +177,9 @@ namespace Backend
                 return Result("OPP00", sc["ID"]);
             });
             Map("GET", A + "StudentsCourses/GetTransportationByCourseId", r => { var c = Course((int)r.Long("courseID")); return Result(c == null ? "RES-1" : "RES00", c == null ? null : new { CourseID = c["CourseID"], CourseName = c["CourseName"], ExecutingAgencyName = c["ExecutingAgencyName"] }); });
+
+            // The bank-account check made before cancelling or moving a course (accounts saved by the account routes)
+            Map("GET", "*/UserProfile/api/UserBank/IsUserBankAccountExists", r => Result("RES00", Store.Table("UserBankAccounts").Any(x => (long?)x["UserID"] == r.Long("userId"))));
 
             // Payments: a bill per invoice request, unpaid until marked paid outside the app
             Map("POST", A + "Payment/GeneratePayment", r =>

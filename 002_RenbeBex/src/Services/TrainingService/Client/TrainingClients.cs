@@ -6,6 +6,7 @@ namespace RenbeBex.Services.TrainingService.Client
     using System.Threading.Tasks;
     using RenbeBex.Services.CommonContracts;
     using RenbeBex.Services.TrainingService.Contracts;
+    using RenbeBex.Views.WebViews.Payment;
     using None = System.Threading.CancellationToken;
     using Q = System.Collections.Generic.Dictionary<string, object>;
 
