@@ -24,7 +24,9 @@ namespace RenbeBex.Views.Training.BrowseCourses
             InitializeComponent();
             Vm.Initialized(true);
             // Must follow InitializeComponent, which is what creates BtnSaveChanges.
-            BtnSaveChanges.TappedCommand = Vm.AddOrUpdateBankDataCommand;
+            BtnSaveChanges.TappedCommand = Vm.SaveCommand;
+            // The wizard goes on (CoursesRealocationVm) once the account is saved.
+            MessagingCenter.Subscribe<Application>(this, "BankDataSaved", s => MessagingCenter.Send(Application.Current, "BankDataSavedWizard"));
             
         }
         
