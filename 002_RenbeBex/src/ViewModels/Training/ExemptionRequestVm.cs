@@ -178,8 +178,8 @@ namespace RenbeBex.ViewModels.Training
             var result = await ServiceCaller.CallServiceFunction(async () =>
             {
 
-                // A request without an ID sends 0.
-                var response = await _exemptFeeRequestsClient.CancelExemptionRequestAsync(ExemptFeeRequest.ID.GetValueOrDefault(), (long)Ibda.IbdaUser.ID);
+                // The request is cancelled by its registration; a request without one sends 0.
+                var response = await _exemptFeeRequestsClient.CancelExemptionRequestAsync(ExemptFeeRequest.RegistrationID.GetValueOrDefault(), (long)Ibda.IbdaUser.ID);
 
                 var requestFinished = await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
 

@@ -243,6 +243,7 @@ namespace RenbeBex.ViewModels.Training
                             "The value of the refund fee is zero, it cannot be refunded.".Translate(),
                             "Unrecoverable".Translate(),
                             "OK".Translate());
+                        return;
                     }
                     else if (RefundReasons == null || !RefundReasons.Any())
                     {
