@@ -72,6 +72,8 @@ namespace RenbeBex.ViewModels.Training
                         var regisrattionResponse = await GetOldRegistration();
                         if (regisrattionResponse != null)
                         {
+                            // The exemption state is checked before the track opens.
+                            if (await CheckRegistrationAndExemptionRequest())
                             await InitialzeViewModelAsync(trainingViewCoursesVm, regisrattionResponse);
                         }
                         else
