@@ -692,9 +692,6 @@ namespace RenbeBex.ViewModels.Training
                     if (await SharedCommands.CheckApiResponse<JToken>(refundCoursesResponse, "OPP00", "تم إرسال طلبك بنجاح و في إنتظار الموافقة"))
                     {
                         GoBackCommand.Execute(this);
-
-                        await UserDialogs.Instance.NewAlertAsync("تم إلغاء التسجيل بنجاح", "تمت العملية بنجاح", "حسناً");
-                        GoBackCommand.Execute(this);
                     }
                 }
                 else

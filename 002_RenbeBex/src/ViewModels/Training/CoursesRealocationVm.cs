@@ -991,12 +991,12 @@ namespace RenbeBex.ViewModels.Training
             return lookupValues;
         }
         /// <summary>
-        /// Attached only to the popup shown after a successful move. It pops the page beneath,
-        /// leaving the wizard.
+        /// Attached only to the popup shown after a successful move. It closes the wizard's popup
+        /// (RealocatePopup); RelocateCourseCommand leaves the course page.
         /// </summary>
         private void Popup_Disappearing(object sender, EventArgs e)
         {
-            Device.BeginInvokeOnMainThread(async () => { await NavigationService.PopAsync(); });
+            Device.BeginInvokeOnMainThread(async () => { await NavigationService.PopPopupAsync(); });
         }
         #endregion To Lookup Values
     }

@@ -213,6 +213,7 @@ namespace RenbeBex.ViewModels.Training
                     TrainingViewCoursesVm trainingViewCoursesVm =
                         new TrainingViewCoursesVm(_trackId,
                         Course.AvailableProgramCourse);
+                    trainingViewCoursesVm.Registration = CurrentRegisteration;
 
                     await trainingViewCoursesVm.LoadInitials();
 

@@ -258,8 +258,8 @@ namespace RenbeBex.ViewModels.Training
                         SharedStatuses.Ibda.IbdaUser.ID, _selectedTrackId, selectedCourse.ProgramID, _registration == null ? -1 : _registration.ID.Value
              );
                 }
-                // The schedule times below are copied from the first item of this result only. For
-                // example, when two courses come back, the first one's times are used.
+                // The schedule times below are copied from the student's own entry for this course,
+                // when there is one.
                 var myCoursesResult = await _studentsCoursesClient.GetMyCoursesAsync(-1, this.Registration.ID);
 
                 if (await SharedCommands.CheckApiResponse(courseDetailsResponse))
@@ -284,7 +284,7 @@ namespace RenbeBex.ViewModels.Training
 
                     if (myCoursesResult.ResultObject != null && myCoursesResult.ResultObject.Any())
                     {
-                        var availableProgramCourse = myCoursesResult.ResultObject[0];
+                        var availableProgramCourse = myCoursesResult.ResultObject.FirstOrDefault(c => c.CourseID == selectedCourse.CourseID) ?? selectedCourse;
                         SelectedCourse.ScheduleTime_From = availableProgramCourse.ScheduleTime_From;
                         SelectedCourse.ScheduleTime_To = availableProgramCourse.ScheduleTime_To;
                         SelectedCourse.IsVisible_ScheduleTime = availableProgramCourse.IsVisible_ScheduleTime;
@@ -1297,6 +1297,7 @@ namespace RenbeBex.ViewModels.Training
         /// </summary>
         private async Task SubscribeInCourseAsync()
         {
+            if (_isRelocate) { await RelocateCourse(); return; }
             if (this.ExemptModel.ID != 0)
             {
                 if (this.ExemptModel.ExemptionStatusCode == "ESC01" || this.ExemptModel.ExemptionStatusCode == "ESC04")

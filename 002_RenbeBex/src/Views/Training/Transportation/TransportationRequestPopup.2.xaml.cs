@@ -58,7 +58,7 @@ namespace RenbeBex.Views.Training.Transportation
             {
                 Children =
                 {
-                    CreateKeyValue("Actual Date Of Program", "TransModel.FormattedEnteringTransportationDatalastDate"),
+                    CreateKeyValue("Actual Date Of Program", "TransModel.FormattedActualDateOfProgram"),
                     CreateKeyValue("Reception Participating Students Date", "TransModel.FormattedReceptionParticipatingStudentsDate"),
                     CreateKeyValue("Reception Start Time", "TransModel.ReceptionFromTime"),
                     CreateKeyValue("Reception End Time", "TransModel.ReceptionToTime"),
