@@ -4,7 +4,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
-using RenbeBex.Services.Sharepoint;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.Sofraa;
 using RenbeBex.Views.InternationalPrograms.Followups.NewDesign;

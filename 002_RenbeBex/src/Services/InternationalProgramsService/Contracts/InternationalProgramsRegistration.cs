@@ -10,7 +10,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static RenbeBex.Services.CommonContracts._CommonG;
 
 namespace RenbeBex.Services.InternationalProgramsService.Contracts
 {

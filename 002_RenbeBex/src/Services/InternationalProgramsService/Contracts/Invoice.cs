@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using static RenbeBex.Services.CommonContracts._CommonG;
 
 namespace RenbeBex.Services.InternationalProgramsService.Contracts
 {

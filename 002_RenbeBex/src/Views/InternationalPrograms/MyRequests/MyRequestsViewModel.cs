@@ -1,5 +1,4 @@
 using RenbeBex.Helpers;
-using RenbeBex.Localize;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services;
@@ -9,7 +8,6 @@ using RenbeBex.Services.PaymentGatewayService.Contracts;
 using RenbeBex.Services.Sofraa;
 using static RenbeBex.Services.SharedStatuses;
 using static RenbeBex.Services.SharedStatuses.Ibda;
-using RenbeBex.Views.InternationalPrograms.Customer;
 using RenbeBex.Views.InternationalPrograms.MyRequests;
 using RenbeBex.Views.InternationalPrograms.Payment;
 using System;

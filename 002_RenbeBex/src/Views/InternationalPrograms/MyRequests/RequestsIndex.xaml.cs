@@ -1,5 +1,4 @@
 using System;
-using RenbeBex.ViewModels.BaseClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -7,7 +7,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.Sofraa;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.Sofraa.PassportEnrollment;
 using RenbeBex.Views.Sofraa.Registration;
 using Octane.Xamarin.Forms.VideoPlayer.Events;
 using PubSub;

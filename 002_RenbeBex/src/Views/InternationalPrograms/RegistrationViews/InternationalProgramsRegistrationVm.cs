@@ -6,7 +6,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.InternationalProgramsService.Client;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
-using RenbeBex.Services.Ratel.Contracts;
 using RenbeBex.Views.InternationalPrograms.WishesViews;
 using RenbeBex.Views.Service;
 

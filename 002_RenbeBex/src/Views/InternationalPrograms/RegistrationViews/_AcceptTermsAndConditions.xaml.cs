@@ -1,5 +1,4 @@
 using RenbeBex.ViewModels.Ibda;
-using RenbeBex.ViewModels.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RenbeBex.Helpers;
 using Xamanimation;
-using static RenbeBex.Helpers.RendererHelpers;
 using RenbeBex.UserControls;
 using RenbeBex.MarkupExtension;
 

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.InternationalPrograms.WishesViews
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class _Wishes : Grid
 	{
 		private sealed class WishCellTemplate

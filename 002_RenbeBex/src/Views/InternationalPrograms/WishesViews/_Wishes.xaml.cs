@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using RenbeBex;
 using RenbeBex.Localization;
-using RenbeBex.Views.InternationalPrograms.ProgramsViews;
-using RenbeBex.Views.InternationalPrograms.FiltersViews;
 
 namespace RenbeBex.Views.InternationalPrograms.WishesViews
 {

@@ -11,6 +11,10 @@ namespace RenbeBex.Views.Sofraa.Registration
 {
     public partial class _EducationalInfoStep2 : ContentView
     {
+        // The named elements that a XAML file would declare; InitializeComponent below builds them in code.
+        private _EducationalInfoStep2 ThisView;
+        private YesNoSelection YesNoControl1, YesNoControl2, YesNoControl3, YesNoControl4;
+        private RenbeBex.UserControls.CheckBox AgreeCheckBox;
 
         /// <summary>
         /// Builds the view tree in code; ErrorLabelStyle is added to Resources first because
