@@ -29,7 +29,7 @@ namespace RenbeBex.Services.ShawerService
         public LookupValue SelectedAbout
         {
             get => _selectedAbout;
-            set => SetProperty(ref _selectedAbout, value, () =>
+            set => SetProperty(ref _selectedAbout, value, onChanged: () =>
             {
                 About = (ConsultationAbout)(value?.Id ?? 0);
                 OnPropertyChanged(nameof(IsOther));
@@ -46,7 +46,7 @@ namespace RenbeBex.Services.ShawerService
         public LookupValue SelectedAge
         {
             get => _selectedAge;
-            set => SetProperty(ref _selectedAge, value, () =>
+            set => SetProperty(ref _selectedAge, value, onChanged: () =>
             {
                 Age = (ConsultationAge) (SelectedAge?.Id ?? 0);
             });
@@ -70,7 +70,7 @@ namespace RenbeBex.Services.ShawerService
         public LookupValue SelectedGender
         {
             get => _selectedGender;
-            set => SetProperty(ref _selectedGender, value, () =>
+            set => SetProperty(ref _selectedGender, value, onChanged: () =>
             {
                 Gender = value?.Id == 1;
             });
@@ -88,7 +88,7 @@ namespace RenbeBex.Services.ShawerService
         public LookupValue SelectedCategory
         {
             get => _selectedCategory;
-            set => SetProperty(ref _selectedCategory, value, async () =>
+            set => SetProperty(ref _selectedCategory, value, onChanged: async () =>
             {
                 if (value == null)
                     return;
@@ -127,7 +127,7 @@ namespace RenbeBex.Services.ShawerService
         public LookupValue SelectedSubCategory
         {
             get => _selectedSubCategory;
-            set => SetProperty(ref _selectedSubCategory, value, async () =>
+            set => SetProperty(ref _selectedSubCategory, value, onChanged: async () =>
             {
                 if (value == null)
                     return;

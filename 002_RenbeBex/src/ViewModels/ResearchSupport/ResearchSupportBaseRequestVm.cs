@@ -1,7 +1,4 @@
 using RenbeBex.Helpers;
-using RenbeBex.Pages.General;
-using RenbeBex.Pages.ResearchSupport;
-using RenbeBex.Popup_Pages.Contribution;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using static RenbeBex.Services.SharedStatuses;

@@ -4,7 +4,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
 using RenbeBex.Services.LookupService.Client;
-using RenbeBex.Services.ScholarshipConsultationService.Client;
 using static RenbeBex.Services.SharedStatuses;
 using Newtonsoft.Json;
 using System;

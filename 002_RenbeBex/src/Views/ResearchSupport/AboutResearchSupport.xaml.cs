@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using RenbeBex.Services;
 using RenbeBex.Common;
-using RenbeBex.Manager;
 
 namespace RenbeBex.Views.ResearchSupport
 {

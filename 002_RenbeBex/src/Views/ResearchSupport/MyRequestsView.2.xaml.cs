@@ -18,17 +18,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RenbeBex.Services.CommonContracts.Master;
-using static RenbeBex.Services.General.Contracts.General;
 using static RenbeBex.Services.SharedStatuses;
-using static RenbeBex.Services.StudiesService.Contracts.Study;
 
 namespace RenbeBex.Views.ResearchSupport
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyRequestsView : ContentPage
     {
-        public ObservableCollection<ResearchSupportRequestVm> ResearchSupportBaseRequestList { get; set; }
 
         /// <summary>
         /// Each read of this property builds a new AsyncCommand, so a binding gets whatever
@@ -202,7 +197,7 @@ namespace RenbeBex.Views.ResearchSupport
                 Specialization = request.Specialization,
                 Employer = request.Employer,
                 MobileNumber = request.RequestedBy.Mobile,
-                Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Value },
+                Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Name },
                 DateOfBirth = request.RequestedBy.BirthDate,
                 CVFileUrl = request.CvUrl,
                 WorkExperience = request.WorkExperience
@@ -292,7 +287,7 @@ namespace RenbeBex.Views.ResearchSupport
                 Specialization = request.Specialization,
                 Employer = request.Employer,
                 MobileNumber = request.RequestedBy.Mobile,
-                Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Value },
+                Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Name },
                 DateOfBirth = request.RequestedBy.BirthDate,
                 CVFileUrl = request.CvUrl,
                 WorkExperience = request.WorkExperience

@@ -2,15 +2,13 @@ using RenbeBex.Common;
 using RenbeBex.Helpers;
 using RenbeBex.Localization;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.AppSettingsService;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.CommonService.Contracts;
 using RenbeBex.Services.ResearchSupportService.Contracts;
 using RenbeBex.UserControls;
 using RenbeBex.Views.ResearchSupport.FinancialRequest;
 using RenbeBex.ViewModels.ResearchSupport;
 using RenbeBex.Views.ResearchSupport.ConsultationRequest;
-using RenbeBex.Views.ResearchSupport.InformationSupportRequest;
+using RenbeBex.Views.ResearchSupport.InformationRequest;
 using Rg.Plugins.Popup.Extensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,7 +19,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.ResearchSupport
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MyRequestsView : ContentPage
 	{
         /// <summary>
@@ -29,7 +26,6 @@ namespace RenbeBex.Views.ResearchSupport
         /// removes refresh the list. Assigning a new collection does not, because the setter raises
         /// no property change.
         /// </summary>
-        public ObservableCollection<ResearchSupportRequestVm> ResearchSupportBaseRequestList { get; set; }
 
         #region Mapper
         #region Mapper To Financial RES
@@ -60,7 +56,7 @@ namespace RenbeBex.Views.ResearchSupport
                     Specialization = request.Specialization,
                     Employer = request.Employer,
                     MobileNumber = request.RequestedBy.Mobile,
-                    Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Value},
+                    Nationality = request.RequestedBy.Nationality == null ? new LookupValue() : new LookupValue { Id = request.RequestedBy.Nationality.Id, Name = request.RequestedBy.Nationality.Name},
                     DateOfBirth = request.RequestedBy.BirthDate,
                     CVFileUrl = request.CvUrl,
                     WorkExperience = request.WorkExperience
@@ -103,7 +99,7 @@ namespace RenbeBex.Views.ResearchSupport
         /// The page is its own BindingContext, so the "ResearchSupportBaseRequestList" string
         /// binding resolves to the property of that name on this page.
         /// </summary>
-        private void InitializeComponent()
+        private void InitializeView()
         {
             ThisView = this;
             BindingContext = ThisView;

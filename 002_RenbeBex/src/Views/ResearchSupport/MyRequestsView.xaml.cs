@@ -8,9 +8,7 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.ResearchSupportService.Client;
 using RenbeBex.Services.ResearchSupportService.Contracts;
-using RenbeBex.Services.Service;
 using RenbeBex.ViewModels.ResearchSupport;
-using RenbeBex.Views.AlertsView;
 using RenbeBex.Views.ResearchSupport.ConsultationRequest;
 using RenbeBex.Views.ResearchSupport.DetailsPage;
 using RenbeBex.Views.ResearchSupport.FinancialRequest;
@@ -40,6 +38,7 @@ namespace RenbeBex.Views.ResearchSupport
         {
             ResearchSupportBaseRequestList = new ObservableCollection<ResearchSupportRequestVm>();
             InitializeComponent();
+            InitializeView();
             // A constructor cannot await, so this load is started without waiting. The page is
             // built and shown before the request list has finished loading.
             LoadConsultationsWithLoader();
@@ -272,6 +271,7 @@ namespace RenbeBex.Views.ResearchSupport
                                     },
                                     InformationSupportRequestVm = new InformationSupportRequestVm
                                     {
+                                        SpecializedInformationRequired = request.SpecializedInformationRequired,
                                         RequiredInformationType = request.RequiredInformationType == null
                                             ? new LookupValue()
                                             : new LookupValue

@@ -1,6 +1,4 @@
-using RenbeBex.Constants;
 using RenbeBex.Helpers;
-using RenbeBex.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -9,17 +7,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static RenbeBex.MarkupExtension.TranslateExtension;
 using static RenbeBex.Services.SharedStatuses;
-using RenbeBex.Services.Laboratory.ServiceProxies;
-using RenbeBex.Models.Laboratory;
-using RenbeBex.Pages;
-using RenbeBex.Services.LabService.ServiceProxies;
-using RenbeBex.Models.LabService;
-using RenbeBex.Services.Admin.ServiceProxies;
 using Rg.Plugins.Popup.Services;
 using Acr.UserDialogs;
-using RenbeBex.Models.Admin;
-using RenbeBex.Services.Files;
-using RenbeBex.Models.Laboratory.InformationSupport;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Services.General.Contracts;
 

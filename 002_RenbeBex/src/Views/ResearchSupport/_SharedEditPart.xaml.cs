@@ -1,6 +1,5 @@
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.ViewModels._Shared;
 using RenbeBex.Views.ResearchSupport.FinancialRequest;
 using RenbeBex.Views.ResearchSupport.InformationRequest;
 using Xamarin.Forms;

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Shawer
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyConsultationsView : StackLayout
     {
         MyConsultationsViewModel ViewModel;

@@ -1,5 +1,4 @@
 using RenbeBex.Helpers;
-using RenbeBex.Models.ServiceRequests.Registration.Consultation;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
@@ -28,6 +27,7 @@ namespace RenbeBex.Views.Shawer
         public MyConsultationsView ()
 		{
 			InitializeComponent ();
+			AttachRowTemplate();
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ public class ShawerServiceLandingPage : ServiceLandingPageBase
 		new(async () =>
 		{
 			var newConsultationPage = new Service.ServicePage(
-				actualView: new Views.Shawer.Registration.NewConsultationView(new Views.Shawer.Registration.NewConsultationVm()),
+				content: new Views.Shawer.Registration.NewConsultationView(new Views.Shawer.Registration.NewConsultationVm()),
 				serviceType: ServiceType.ShawerAddConsultation);
 			await Services.SharedStatuses.NavigationService.PushAsync(newConsultationPage);
 		});
@@ -50,11 +50,11 @@ public class ShawerServiceLandingPage : ServiceLandingPageBase
 		return Task.FromResult(new List<CommandData>
 		{
 			new(
-				clickedCommand:OpenMyConsultationsCommand,
-				name: "My advice".Translate()),
+				command:OpenMyConsultationsCommand,
+				title: "My advice".Translate()),
 			new(
-				clickedCommand:RequestConsultationCommand,
-				name: "Request a consultation".Translate())
+				command:RequestConsultationCommand,
+				title: "Request a consultation".Translate())
 
 		});
 	}

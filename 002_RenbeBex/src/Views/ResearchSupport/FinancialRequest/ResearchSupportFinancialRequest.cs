@@ -2,12 +2,10 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.General.Client;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.ResearchSupportService.Client;
 using RenbeBex.Services.ResearchSupportService.Contracts;
 using static RenbeBex.Services.SharedStatuses;
-using RenbeBex.Services.Utils;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.ResearchSupport;
 using RenbeBex.Views.Service;
@@ -248,6 +246,7 @@ namespace RenbeBex.Views.ResearchSupport.FinancialRequest
                                ? FinancialSupportRequestVm.Researcherses.Select(
                                      c => new Services.ResearchSupportService.Contracts.Researchers()
                                      {
+                                         Id = c.Id, Fullname = c.Fullname, Gender = c.Gender?.Name, Institute = c.Institute, CVUrl = c.CVUrl
                                      }).ToList() : new List<Services.ResearchSupportService.Contracts.Researchers>(),
                 RequestedBy = new Services.ResearchSupportService.Contracts.SystemUsers()
                 {

@@ -2,14 +2,10 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.HelperModels;
-using RenbeBex.Helpers.HttpHelpers.Contracts;
 using RenbeBex.ViewModels;
 using RenbeBex.ViewModels.Account;
-using RenbeBex.ViewModels.Research;
 using RenbeBex.ViewModels.ResearchSupport;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.Service.ListStepViewContent;
 using System.Windows.Input;
 using AiForms.Dialogs;
 using RenbeBex.MarkupExtension;
@@ -18,8 +14,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.ResearchSupportService.Contracts;
 using RenbeBex.Services.ResearchSupportService.Client;
-using RenbeBex.ViewModels.SystemControls;
-using RenbeBex.Views.Service.DataCollectionView;
 using Newtonsoft.Json;
 using LookUp = RenbeBex.Services.ResearchSupportService.Contracts.LookUp;
 
@@ -63,9 +57,9 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
         public override WizardViewNavigationStatus[] WizardItems => new[]
         {
             new WizardViewNavigationStatus(typeof(_SharedReadOnlyPart), true),
-            new WizardViewNavigationStatus(typeof(_SharedDataStep)),
+            new WizardViewNavigationStatus(typeof(_SharedDataStep), false),
             new WizardViewNavigationStatus(typeof(_ResearchDataPart),true),
-            new WizardViewNavigationStatus(typeof(SuccessSendRequest))
+            new WizardViewNavigationStatus(typeof(SuccessSendRequest), false)
 
         };
 
@@ -107,7 +101,7 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
                     RequiredInformationType =  new LookUp()
                     {
                         Id = InformationSupportRequestVm.RequiredInformationType.Id,
-                        Value = InformationSupportRequestVm.RequiredInformationType.Value
+                        Value = InformationSupportRequestVm.RequiredInformationType.Name
                     },
                     InstituteApprovalFileUrl = InformationSupportRequestVm.InstituteApprovalFileUrl,
                     ResearchPlanUrl = InformationSupportRequestVm.ResearchPlanUrl,
@@ -120,6 +114,7 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
                     ResearchMethodology = InformationSupportRequestVm.ResearchMethodology,
                     RequestedBy =  new Services.ResearchSupportService.Contracts.SystemUsers()
                     {
+                        NationalId = UserDataVm.IdentificationNumber,
                         Email = UserDataVm.Email,
                         Fullname = UserDataVm.FullName,
                         BirthDate = UserDataVm.DateOfBirth,

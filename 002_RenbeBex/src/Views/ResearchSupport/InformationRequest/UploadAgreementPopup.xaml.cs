@@ -10,6 +10,7 @@ using System.Text;
 using System.Threading.Tasks;
 using RenbeBex.Services;
 using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.ResearchSupport.InformationRequest
@@ -77,6 +78,7 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
                     await ServiceCaller.CallServiceFunction(async () =>
                             {
                                 RequestsClient requestsClient = new();
+                                InformationSupport.UserAgreementFileUrl = AgreementFileUrl;
 
                                
                                 if (await SharedCommands.CheckApiResponse(
@@ -87,7 +89,7 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
                                     // The alert is awaited, so navigation back happens only after
                                     // the user dismisses the confirmation, and only when the
                                     // upload response passes the check.
-                                    await SharedStatuses.NavigationService.PopAsync();
+                                    await SharedStatuses.NavigationService.PopPopupAsync();
 
                                 }
 

@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using RenbeBex.Assets.Fonts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,7 @@ using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.ShawerService;
 using static RenbeBex.Services.SharedStatuses;
-using RenbeBex.Services.SharedStatuses.Brivovik;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Threading.Tasks;
@@ -19,7 +19,7 @@ namespace RenbeBex.Views.Shawer.ConsultationReadView
       Evaluation = new ConEvaluation
       {
         Consultation = consultation,
-        User = new CounselUser { UserId = BrivovikUser.ID },
+        User = new CounselUser { UserId = IbdaUser.ID },
         Consultant = new Consultant { Id = consultation.Consultant.UserId }
       };
       // Evaluation is set first because the page binds to itself and this property raises no

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using RenbeBex.Helpers;
-using RenbeBex.Views.Base;
 using RenbeBex.Views.Shawer.ConsultationReadView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

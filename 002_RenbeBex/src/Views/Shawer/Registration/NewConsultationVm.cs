@@ -47,6 +47,7 @@ public class NewConsultationVm : NavigableVm
     }
 
     public bool IsEdit { get; set; }
+    public Models.PoliciesModel PoliciesModel { get; } = new Models.PoliciesModel();
 
 
     public override string Title => "Consultation request".Translate();
@@ -59,10 +60,10 @@ public class NewConsultationVm : NavigableVm
         new[] { "Terms of service".Translate(), "Personal Information".Translate(), "Consultation data".Translate() };
 
     public override WizardViewNavigationStatus[] WizardItems => new[] {
-        new WizardViewNavigationStatus(typeof(_ServiceConditions)),
-        new WizardViewNavigationStatus(typeof(_AddConsultationPersonalData)),
-        new WizardViewNavigationStatus(typeof(_AddConsultationDetails)),
-        new WizardViewNavigationStatus(typeof(_SuccessSendConsultation),showNavigationButtons:false)
+        new WizardViewNavigationStatus(typeof(_ServiceConditions), true),
+        new WizardViewNavigationStatus(typeof(_AddConsultationPersonalData), true),
+        new WizardViewNavigationStatus(typeof(_AddConsultationDetails), true),
+        new WizardViewNavigationStatus(typeof(_SuccessSendConsultation), false)
     };
 
     private Consultation _consultation;

@@ -1,4 +1,3 @@
-using RenbeBex.Views.Shared.BasePages;
 using RenbeBex.Services.ShawerService.Contracts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

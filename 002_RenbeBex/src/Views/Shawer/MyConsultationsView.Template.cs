@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+
+namespace RenbeBex.Views.Shawer
+{
+    public partial class MyConsultationsView
+    {
+        /// <summary>The rows of ConsultationsList: .4's card template, its buttons bound to this view.</summary>
+        private void AttachRowTemplate() => ConsultationsList.ItemTemplate = new DataTemplate(new he { parentValues = new object[] { this } }.LoadDataTemplate);
+
+        private sealed partial class he
+        {
+            /// <summary>The elements whose name scopes hold "ThisView".</summary>
+            internal object[] parentValues;
+        }
+    }
+}
