@@ -52,7 +52,7 @@ namespace Host
         }
 
         /// <summary>The page in front: the top popup, else the top modal page, else the main page's current page.</summary>
-        public Page Page => Stand.Popups().LastOrDefault() ?? Leaf(App.NavigationProxy.ModalStack.LastOrDefault() ?? App.MainPage);
+        public Page Page => Stand.Popups().LastOrDefault() ?? Leaf(App?.NavigationProxy.ModalStack.LastOrDefault() ?? App?.MainPage);
 
         // ---- settling and page lifecycle -------------------------------------------------------------
 
@@ -97,11 +97,11 @@ namespace Host
             _targets.Clear();
             _seen.Clear();
             var sb = new StringBuilder();
-            var modal = App.NavigationProxy.ModalStack.LastOrDefault();
+            var modal = App?.NavigationProxy.ModalStack.LastOrDefault();
             var chain = new List<Page>();
-            Chain(modal ?? App.MainPage, chain);
-            var page = Leaf(modal ?? App.MainPage);
-            sb.AppendLine($"== {page.Title ?? ""} ({page.GetType().Name})");
+            Chain(modal ?? App?.MainPage, chain);
+            var page = Leaf(modal ?? App?.MainPage);
+            sb.AppendLine(page == null ? "== (no page)" : $"== {page.Title ?? ""} ({page.GetType().Name})");
             foreach (var p in chain)
             {
                 if (p is TabbedPage tabs)
@@ -118,7 +118,8 @@ namespace Host
             if (Stand.Loading() is string loading) sb.AppendLine(loading);
             foreach (var d in Stand.Dialogs().Reverse())
                 sb.AppendLine("-- dialog " + Stand.Describe(d));
-            foreach (var e in Platform.Errors) sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message);
+            foreach (var e in Platform.Errors)
+                sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
             Platform.Errors.Clear();
             return sb.ToString();
         }
@@ -134,11 +135,12 @@ namespace Host
         private void Walk(Element e, StringBuilder sb, int depth)
         {
             if (e == null || !_seen.Add(e) || e is VisualElement ve && !ve.IsVisible) return;
-            string tap = Tappable(e) ? Number(e, "tap", FirstText(e)) + "tap: " : "";
+            var tappable = Tappable(e);
+            string Tap() => tappable ? Number(e, "tap", FirstText(e)) + "tap: " : "";
             switch (e)
             {
                 case Label l:
-                    Line(sb, depth, tap + Quote(l.FormattedText?.ToString() ?? l.Text)); return;
+                    Line(sb, depth, Tap() + Quote(l.FormattedText?.ToString() ?? l.Text)); return;
                 case Entry en:
                     Line(sb, depth, Number(e, "entry", en.Placeholder) + $"entry {Quote(en.Placeholder)}: {Quote(en.Text)}"); return;
                 case Editor ed:
@@ -164,10 +166,10 @@ namespace Host
                     Line(sb, depth, "web " + ((w.Source as UrlWebViewSource)?.Url ?? "(html)")); return;
                 case Image img when _inItem > 0:
                     var src = img.Source is FileImageSource fs ? fs.File : (img.Source as UriImageSource)?.Uri?.ToString();
-                    if (src != null) Line(sb, depth, tap + $"image {Quote(src)}");
+                    if (src != null) Line(sb, depth, Tap() + $"image {Quote(src)}");
                     return;
                 case ListView lv:
-                    RenderListView(lv, sb, depth, tap); return;
+                    RenderListView(lv, sb, depth, Tap()); return;
             }
             if (Get(e, "IsChecked") is bool check && e.GetType().GetProperty("IsChecked")?.CanWrite == true)
             {
@@ -176,15 +178,16 @@ namespace Host
             }
             if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout l2 && l2.Children.Count > 0))
             {
-                RenderItems(e, sb, depth, tap);
+                RenderItems(e, sb, depth, Tap());
                 return;
             }
             var children = ((IElementController)e).LogicalChildren;
             if (children.Count == 0 && Get(e, "Text") is string text && !string.IsNullOrWhiteSpace(text))
             {
-                Line(sb, depth, tap + Quote(text));
+                Line(sb, depth, Tap() + Quote(text));
                 return;
             }
+            var tap = Tap();
             if (tap != "") Line(sb, depth, tap.TrimEnd());
             var inner = tap != "" ? depth + 1 : depth;
             if (e is ContentPage cp) Walk(cp.Content, sb, inner);
@@ -303,13 +306,13 @@ namespace Host
         public Element Find(string target, string kind = null)
         {
             Render();
-            var list = _targets.Where(t => kind == null || t.Kind == kind || kind == "tap" && t.Kind is "button" or "toolbar" or "tab").ToList();
+            var list = _targets.Where(t => kind == null || t.Kind == kind || kind == "tap" && t.Kind is "button" or "toolbar" or "tab" or "tick").ToList();
             if (int.TryParse(target, out var n))
                 return n >= 1 && n <= _targets.Count ? _targets[n - 1].Element : throw new ArgumentException($"no element [{n}]");
             var hit = list.FirstOrDefault(t => string.Equals(t.Text?.Trim(), target, StringComparison.OrdinalIgnoreCase))
                       .Element ?? list.FirstOrDefault(t => t.Text?.Contains(target, StringComparison.OrdinalIgnoreCase) == true).Element;
             if (hit != null) return hit;
-            foreach (var scope in new Element[] { Page }.Concat(Stand.Popups()))
+            foreach (var scope in new Element[] { Page }.Concat(Stand.Popups()).Where(x => x != null))
                 if (scope.FindByName(target) is Element named && (kind == null || _targets.Any(t => t.Element == named))) return named;
             throw new ArgumentException($"nothing shown matches \"{target}\"" + (kind != null ? $" ({kind})" : ""));
         }
@@ -347,6 +350,7 @@ namespace Host
         public void Tick(string target)
         {
             var e = Find(target);
+            if (e is View tv && Tappable(tv)) { Act(() => TapView(tv)); return; }
             var name = e is RadioButton ? null : Get(e, "IsToggled") is bool ? "IsToggled" : Get(e, "IsChecked") is bool ? "IsChecked" : throw new InvalidOperationException("nothing to tick");
             Act(() => { if (name == null) ((RadioButton)e).IsChecked = true; else Set(e, name, !(bool)Get(e, name)); });
         }
