@@ -1,0 +1,122 @@
+#if PROFILE_VIEWS // the part's views wait for core (SharedStatuses, SharedCommands, ServiceCaller, controls) to come into the build
+using Newtonsoft.Json.Linq;
+using RenbeBex.ViewModels.CompleteProfile;
+using RenbeBex.Views.CompleteProfile;
+using RenbeBex.Views.CompleteProfile.ContactInfo;
+using RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation;
+using RenbeBex.Views.CompleteProfile.Intersets;
+using RenbeBex.Views.CompleteProfile.Tabs;
+using Xamarin.Forms;
+using Xunit;
+
+namespace RenbeBex.Tests.Profile
+{
+    /// <summary>The Miqyas grade (banner, confirmation of the contact data), the screens joined on the dashboard, and the rules.</summary>
+    public partial class ProfileJobsTests
+    {
+        static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
+
+        void Grade(bool confirmed) => Seed("DegreeResults", new { QiyasDegree = "1850", AnnouncementConfirm = confirmed, IsNotAcheved = false,
+            ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "1", TrackVisible = true } } });
+
+        _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<StackLayout>("ContentArea").Children.Single();
+
+        [Fact] // profile-19
+        public void BannerOpensTheMiqyasGrade()
+        {
+            Open(seed: b => Grade(confirmed: true));
+            var tab = ProfileTab();
+            Assert.True(tab.BannerIsShown);
+            Exec(tab, "OpenGradesAnnouncementCommand");
+            var vm = Vm<_MiqyasGradesViewModel>(S.Page);
+            Assert.Equal("1850", vm.AnnouncedGrade.QiyasDegree);
+            Assert.Equal("برنامج موهبة", vm.QualifiedProgramsList.Single().ProgramNameArabic);
+        }
+
+        [Fact] // profile-20
+        public void UnconfirmedContactDataIsConfirmedBySmsBeforeTheGrade()
+        {
+            Open(seed: b => Grade(confirmed: false));
+            Exec(ProfileTab(), "OpenGradesAnnouncementCommand");
+            var wizard = Vm<CompleteDataViewModel>(S.Page);
+            Run(() => wizard.SocialData.Mobile = "0555555555");
+            Exec(wizard, "UpdatePersonalDataCommand");
+            var code = (string)B.Store.Table("SmsMessages").Last()["Code"];
+            Run(() => wizard.ConfirmationSmsCode = code);
+            Exec(wizard, "VerifyMobileBySmsCodeCommand");
+            Assert.True((bool)Rows("DegreeResults").Single()["AnnouncementConfirm"]);
+            Assert.Equal("1850", Vm<_MiqyasGradesViewModel>(S.Page).AnnouncedGrade.QiyasDegree);
+        }
+
+        [Fact] // profile-21
+        public void DashboardOpensContactDataExcellenceDependantsAndPrinting()
+        {
+            Open(seed: b => { Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" }); });
+            var dashboard = Show(new _DashboardTab());
+            var items = ((IEnumerable<RenbeBex.Models.MenuItem>)BindableLayout.GetItemsSource((BindableObject)Get(dashboard, "ItemsPanel"))).ToList();
+            void Tile(string title) => Run(() => items.Single(i => i.Title == title).MenuAction());
+
+            Tile("Manage communication data".Translate());
+            var contact = (_ContactInfo)Tabs.FindByName<StackLayout>("ContentArea").Children.Last();
+            Run(() => ((ContactInfoVm)contact.BindingContext).SecondEmail = "me@portal.example");
+            Call(contact, "SaveContactInfo_OnClicked");
+            Assert.Equal("me@portal.example", (string)Rows("ProfileContacts").Single()["SecondEmail"]);
+
+            Tile("Dependants".Translate());
+            Assert.Single(((RenbeBex.Views.CompleteProfile.Followers.Dependants)Tabs.FindByName<StackLayout>("ContentArea").Children.Last()).RelationShips);
+
+            Tile("Print the profile".Translate());
+            Assert.Equal(2, Top<RenbeBex.Views.CompleteProfile.PrintProfile.PrintProfileView>().PrintTypes.Count);
+        }
+
+        [Fact]
+        public void WrongSmsCodeLeavesTheGradeUnconfirmed()
+        {
+            Open(seed: b => Grade(confirmed: false));
+            Exec(ProfileTab(), "OpenGradesAnnouncementCommand");
+            var wizard = Vm<CompleteDataViewModel>(S.Page);
+            Exec(wizard, "UpdatePersonalDataCommand");
+            Run(() => wizard.ConfirmationSmsCode = "0");
+            Exec(wizard, "VerifyMobileBySmsCodeCommand");
+            Assert.False((bool)Rows("DegreeResults").Single()["AnnouncementConfirm"]);
+            Assert.IsType<CompleteDataViewModel>(Vm<CompleteDataViewModel>(S.Page));
+        }
+
+        [Fact]
+        public void EducationWithoutCountryIsNotSent()
+        {
+            Open();
+            Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
+            var add = Top<AddEducationView>();
+            Run(() => { add.AddEducationVm.StudyLevel = L(1); add.AddEducationVm.EducationStatus = L(1); });
+            Dispatcher.Run(() => ((IButtonController)Get(add, "SaveEducation")).SendClicked());
+            S.Settle();
+            Assert.Contains(Stand.Dialogs(), d => d.Message.Contains("* The country must be chosen ".Translate().Trim()));
+            Ok();
+            Assert.Empty(Rows("ProfileSchoolEducation"));
+            Assert.Same(add, S.Page);
+        }
+
+        [Fact]
+        public void InterestWithoutTagsIsNotSent()
+        {
+            Open();
+            Run(() => SharedStatuses.NavigationService.PushAsync(new AddIntersets(new InterestsVm { InterestingType = L(1) })));
+            Click(Top<AddIntersets>(), "SaveIntersets");
+            Assert.Empty(Rows("ProfileInterestTags"));
+            Assert.IsType<AddIntersets>(S.Page);
+        }
+
+        [Fact]
+        public void AnotherUsersRecordIsNotChanged()
+        {
+            Open(seed: b => b.Store.Insert("ProfileSchoolEducation", new JObject { ["UserID"] = 99, ["LK_EducationalClassID"] = 10 }));
+            var other = B.Store.Table("ProfileSchoolEducation").Single();
+            var response = new RenbeBex.Services.CompleteProfileService.EducationsInfoClient()
+                .UpdateSchoolEducationInfoAsync(new RenbeBex.Services.CompleteProfileService.SchoolEducationInfo { ID = (int)other["ID"], UserID = Uid, LK_EducationalClassID = 12 }).Result;
+            Assert.Equal("RES-1", response.ResultCode);
+            Assert.Equal(10, (int)other["LK_EducationalClassID"]);
+        }
+    }
+}
+#endif
