@@ -221,8 +221,8 @@ namespace RenbeBex.ViewModels.Training
 
                         await SharedCommands.CheckApiResponse(
                             await _exemptFeeRequestsClient.CancelExemptionRequestAsync(oldRegistration.ID ?? -1, IbdaUser.ID),
-                            successMessage: "the request has been canceled".Translate(), ignoreResultCodes: "OPP00",
-                            title: "Cancel the request for exemption".Translate());
+                            successMessage: "the request has been canceled".Translate(), ignoredValidationStatuses: "OPP00",
+                            serviceDisplayName: "Cancel the request for exemption".Translate());
                     }
                     break;
                 case ExemptionRequestStatus.Returned:
@@ -678,7 +678,7 @@ namespace RenbeBex.ViewModels.Training
                          SelectedCourse
                             .AvailableProgramCourse
                             .ProgramTrackID),
-                 ignoreResultCodes:
+                 ignoredValidationStatuses:
                  "OPP00|RES00|RES-1|RES02"))
             {
                 var DoneCourseCreated =

@@ -8,10 +8,10 @@ using RenbeBex.Services.TrainingService.Contracts;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 using System.Threading.Tasks;
-using Ibda = RenbeBex.Services.SharedStatuses.Ibda;
 
 namespace RenbeBex.ViewModels.Training
 {
+    using Ibda = RenbeBex.Services.SharedStatuses.Ibda;
     /// <summary>
     /// Screen state for one fee-exemption request on a track. A null request means a new one.
     /// </summary>

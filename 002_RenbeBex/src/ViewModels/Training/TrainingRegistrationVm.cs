@@ -531,7 +531,7 @@ namespace RenbeBex.ViewModels.Training
                     return false;
                 }
 
-                return null;
+                return (bool?)null;
             });
 
             return nomination;

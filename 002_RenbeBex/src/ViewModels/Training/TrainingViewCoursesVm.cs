@@ -494,7 +494,7 @@ namespace RenbeBex.ViewModels.Training
                 var registerResponse = await _exemptFeeRequestsClient.ValidateStudentDataBeforeRelocationsAsync(_selectedTrackId, _courseToRelocate.StudentCourseID,
                   SelectedCourse.AvailableProgramCourse.CourseID,
                   SelectedCourse.AvailableProgramCourse.ProgramID, false, SelectedCourse.NeedTransportation);
-                if (await SharedCommands.CheckApiResponse(registerResponse, successCode: "OPP00"))
+                if (await SharedCommands.CheckApiResponse(registerResponse, ignoredValidationStatuses: "OPP00"))
                 {
                     await Acr.UserDialogs.UserDialogs.Instance.NewAlertAsync("Transfer completed successfully.".Translate(), null, "OK".Translate());
                     await SharedStatuses.NavigationService.PopAsync();
@@ -913,7 +913,7 @@ namespace RenbeBex.ViewModels.Training
                     if (!await Acr.UserDialogs.UserDialogs.Instance.ConfirmAsync(
                     "Your support request is still pending, when the system administrator approves your request you will be able to browse the courses.\u00A0Alternatively, you can cancel the order by clicking the (cancel order) button.".Translate(),
                     "The request for exemption is pending".Translate(), "OK".Translate(), "Cancelling order".Translate()))
-                        await SharedCommands.CheckApiResponse(await _exemptFeeRequestsClient.CancelExemptionRequestAsync(oldRegistration.ID ?? -1, SharedStatuses.Ibda.IbdaUser.ID), "OPP00", customMsg:"the request has been canceled".Translate(), errorAlertTitle: "Cancel the request for exemption".Translate());
+                        await SharedCommands.CheckApiResponse(await _exemptFeeRequestsClient.CancelExemptionRequestAsync(oldRegistration.ID ?? -1, SharedStatuses.Ibda.IbdaUser.ID), "OPP00", successMessage:"the request has been canceled".Translate(), serviceDisplayName: "Cancel the request for exemption".Translate());
                     break;
 
                 case ExemptionRequestStatus.Returned:
@@ -1249,7 +1249,7 @@ namespace RenbeBex.ViewModels.Training
             return await ServiceCaller.CallServiceFunction(async () =>
             {
                 var nominationResponse = await _nominationStudentsClient.GetAllProgramNominationStudentsAsync(-1, -1, SharedStatuses.Ibda.IbdaUser.ID, _selectedTrackId);
-                if (await SharedCommands.CheckApiResponse(nominationResponse, "RES00|RES-1", errorAlertTitle: "Find the student nomination in the path".Translate()))
+                if (await SharedCommands.CheckApiResponse(nominationResponse, "RES00|RES-1", serviceDisplayName: "Find the student nomination in the path".Translate()))
                 {
                     if (nominationResponse.ResultObject.Length > 0)
                     {

@@ -234,11 +234,11 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
                 // The timer stops on its first tick, so the values are copied once, three seconds
                 // after it starts.
                 t.Stop();
-                IsFamiliesRegisteredInSocialSecurity.IsYes = ExemptModel.IsFamiliesRegisteredInSocialSecurity;
-                IsHavingLegalStatusAsInsolvencyInstrument.IsYes = ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument;
-                IsRelatedToCharities.IsYes = ExemptModel.IsRelatedToCharities;
-                IsSonsOfMartyrs.IsYes = ExemptModel.IsSonsOfMartyrs;
-                IsRelatedTheFollowingcategories.IsYes = ExemptModel.IsRequestingExemption;
+                IsFamiliesRegisteredInSocialSecurity.IsYes = ExemptModel.IsFamiliesRegisteredInSocialSecurity == true;
+                IsHavingLegalStatusAsInsolvencyInstrument.IsYes = ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument == true;
+                IsRelatedToCharities.IsYes = ExemptModel.IsRelatedToCharities == true;
+                IsSonsOfMartyrs.IsYes = ExemptModel.IsSonsOfMartyrs == true;
+                IsRelatedTheFollowingcategories.IsYes = ExemptModel.IsRequestingExemption == true;
             };
             t.Start();
         }
@@ -350,7 +350,7 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
                 var result = await service.CancelExemptionRequestAsync(ExemptModel.RegistrationID.Value, Services.SharedStatuses.Ibda.IbdaUser.ID);
                 // Both result dialogs are suppressed inside the check, so the server's message is
                 // shown exactly once below, whatever the outcome.
-                var response = await SharedCommands.CheckApiResponse<JToken>(result, "OPP00|RES00|RES-1|RES02", hideMessageDialoginSucessResult: true, hideMessageDialoginFailureResult: true);
+                var response = await SharedCommands.CheckApiResponse<JToken>(result, "OPP00|RES00|RES-1|RES02", showSuccessMessage: false, showErrorMessage: false);
 
                 await UserDialogs.Instance.NewAlertAsync(result.ResultMessage, null, TranslateExtension.Translate("OK"));
                 // Leaves the page only when the result code is one of those listed in the check
