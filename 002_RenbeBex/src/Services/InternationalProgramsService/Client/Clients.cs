@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.InternationalProgramsService.Contracts;
-using RenbeBex.Common;
 
 namespace RenbeBex.Services.InternationalProgramsService.Client
 {
@@ -74,7 +73,7 @@ namespace RenbeBex.Services.InternationalProgramsService.Client
             => PostAsync<JToken>("/api/Desires/SaveDesireSurvey", survey, CancellationToken.None).AsResult();
     }
 
-    public class PaymentClient : ClientBase
+    public partial class PaymentClient : ClientBase
     {
         public Task<ApiResultG<Invoice>> GetStudentPaymentInstructionsForSADADAsync(int userId)
             => GetAsync<Invoice>("/api/Payment/GetStudentPaymentInstructionsForSADAD", CancellationToken.None, Query.Of("userId", userId));
@@ -84,9 +83,6 @@ namespace RenbeBex.Services.InternationalProgramsService.Client
 
         public Task<ApiResultG<string>> GeneratePaymentAsync(PaymentOperationDTO operation)
             => PostAsync<string>("/api/Payment/GeneratePayment", operation, CancellationToken.None);
-
-        public Task<ApiResultG<string>> GetPaymentSessionAsync(InvoiceDataModel invoice)
-            => PostAsync<string>("/api/Payment/GetPaymentSession", invoice, CancellationToken.None);
 
         public Task<ApiResult> RefundPaymentRequestAsync(RefundRequest request)
             => PostAsync<JToken>("/api/Payment/RefundPaymentRequest", request, CancellationToken.None).AsResult();

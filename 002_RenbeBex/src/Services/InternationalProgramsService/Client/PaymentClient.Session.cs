@@ -1,0 +1,14 @@
+// PaymentClient's call that takes the common InvoiceDataModel (RenbeBex.Common).
+using System.Threading;
+using System.Threading.Tasks;
+using RenbeBex.Common;
+using RenbeBex.Services.CommonContracts;
+
+namespace RenbeBex.Services.InternationalProgramsService.Client
+{
+    public partial class PaymentClient
+    {
+        public Task<ApiResultG<string>> GetPaymentSessionAsync(InvoiceDataModel invoice)
+            => PostAsync<string>("/api/Payment/GetPaymentSession", invoice, CancellationToken.None);
+    }
+}
