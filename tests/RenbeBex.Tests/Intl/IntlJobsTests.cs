@@ -1,0 +1,306 @@
+// The intl part's jobs (issue 9) through its landing pages, pages and view models on the host's
+// platform (Screen) and the backend stand-in. User 1 is data/Users.json's student. A student's
+// acceptance (a program link and its bill) is the staff's decision: Accept() stores it as they would.
+// Guarded until the part's files are in the build (they wait for core's NavigableVmWithTalvavia,
+// SharedStatuses.Ibda, User, user controls and account's Views/Service).
+#if INTL_VMS
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Backend;
+using Host;
+using Newtonsoft.Json.Linq;
+using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
+using RenbeBex.Services.General.Contracts;
+using RenbeBex.Views.InternationalPrograms;
+using RenbeBex.Views.InternationalPrograms.Followups.Comments;
+using RenbeBex.Views.InternationalPrograms.Followups.NewDesign;
+using RenbeBex.Views.InternationalPrograms.MyRequests;
+using RenbeBex.Views.InternationalPrograms.Payment;
+using RenbeBex.Views.InternationalPrograms.RegistrationViews;
+using RenbeBex.Views.InternationalPrograms.WishesViews;
+using RenbeBex.Views.LandingView;
+using RenbeBex.Views.Service;
+using RenbeBex.Views.Sofraa;
+using RenbeBex.Views.Sofraa.Registration;
+using Xamarin.Forms;
+using Xunit;
+using IntlContracts = RenbeBex.Services.InternationalProgramsService.Contracts;
+
+namespace RenbeBex.Tests.Intl
+{
+    public class IntlJobsTests
+    {
+        const int U = 1;
+        Screen S;
+        PortalBackend B => S.Backend;
+
+        void Open()
+        {
+            S = Screen.Show(() => new NavigationPage(new ContentPage()));
+            SharedStatuses.Ibda.IbdaUser = new User { ID = U, UserId = U, Mobile = "0500000001", Email = "student@portal.example", FullName = "محمد القحطاني" };
+            CurrentAppUser.ID = U;
+            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+        }
+
+        void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); S.Settle(); }
+        T Get<T>(Func<Task<T>> action) { Task<T> t = null; Dispatcher.Run(() => t = action(), false); S.Settle(); return t.Result; }
+        void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
+        void Tap(ServiceLandingPageBase landing, string title) => Exec(Get(landing.LoadCommandsFunction).First(c => c.Title == title).Command);
+        void Push(Page page) => Run(() => SharedStatuses.NavigationService.PushAsync(page));
+        JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
+        string Dialog() => string.Join("|", Stand.Dialogs().Select(Stand.Describe));
+
+        /// <summary>The staff accept the student into a program and issue its bill (unpaid).</summary>
+        void Accept(string payStatus = "SPS01")
+        {
+            B.Store.Insert("intl-LinkPrograms", new JObject { ["UserId"] = U, ["ID"] = 1, ["ProgramID"] = 1, ["LinkProgramStudentID"] = 31, ["ProgramName"] = "برنامج البحث العلمي", ["CurrentFollowUpStatusID"] = 1, ["FollowUpTerminated"] = false });
+            B.Store.Insert("intl-Invoices", new JObject { ["UserId"] = U, ["PaymentId"] = 501, ["ParticipationCost"] = "5000", ["PayStatus"] = payStatus, ["BillingAccount"] = "900100501",
+                ["Created"] = DateTime.Today, ["PaymentDays"] = 10, ["ProgramName"] = "برنامج البحث العلمي", ["HasInvoice"] = false });
+        }
+
+        /// <summary>The Sofraa wizard as the landing opens it, on the student's registration.</summary>
+        RegistrationViewModel SofraaWizard()
+        {
+            var vm = new RegistrationViewModel { RegistrationModel = Get(() => new RenbeBex.Services.Sofraa.RegisterationClient().GetRegisterationAsync(U)).ResultObject };
+            Run(vm.InitializeViewModelAsync);
+            Push(new ServicePage(new RegistrationWizardContainerView(vm)));
+            return vm;
+        }
+
+        /// <summary>Steps 1-4 of the Sofraa wizard filled and passed.</summary>
+        RegistrationViewModel FillSofraa()
+        {
+            var vm = SofraaWizard();
+            vm.ExemptModel.IsSonsOfMartyrs = true; vm.NeedExamption = true;
+            Exec(vm.MoveToNext);
+            Assert.Equal(1, vm.CurrentIndex);
+            vm.PersonalInfoModel.PassportEnglishName = "Mohammed Alqahtani"; vm.PersonalInfoModel.CanProvideCompanion = true;
+            vm.HowKnowAnswers.FirstOrDefault()?.IsSelected = true;
+            Exec(vm.MoveToNext);
+            Assert.Equal(3, vm.DesiresList.Count);
+            Exec(vm.MoveToNext);
+            vm.SelectedFutureDomain = vm.FutrueDomainsList[1];
+            Exec(vm.MoveToNext);
+            Assert.Equal(4, vm.CurrentIndex);
+            vm.SelectedCountry = vm.EducationalCountriesList[0]; vm.PersonalInfoModel.YourselfAfterTenYears = "باحث في الطب";
+            return vm;
+        }
+
+        [Fact] // intl-1: apply to Sofraa and send
+        public void ApplyToSofraaAndSend()
+        {
+            Open();
+            Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Registration".Translate());
+            var vm = FillSofraa();
+            vm.TermsApproved = true;
+            Exec(vm.SendData); S.Answer("نعم");
+            var reg = Row("intl-SofraaRegistrations", "UserID", U);
+            Assert.Equal(2, (int)reg["RegistrationStatusID"]);
+            Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
+            Assert.Equal("Mohammed Alqahtani", (string)Row("intl-SofraaPersonal", "DesireId", reg["DesireId"])["PassportEnglishName"]);
+            Assert.IsType<ThankYouPage>(S.Page);
+            var titles = Get(new SofaraaServiceLandingPage().LoadCommandsFunction).Select(c => c.Title).ToList();
+            Assert.Contains("Registration data".Translate(), titles);
+            Assert.Contains("My requests".Translate(), titles);
+        }
+
+        [Fact] // intl-1: the header's save keeps a draft that can still be changed
+        public void SofraaDraftStaysEditable()
+        {
+            Open();
+            var vm = FillSofraa();
+            Exec(vm.TempSaveCommand);
+            Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
+            Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
+        }
+
+        [Fact] // intl-1: sending needs the terms accepted
+        public void SofraaSendNeedsTheTerms()
+        {
+            Open();
+            var vm = FillSofraa();
+            Exec(vm.SendData);
+            Assert.Contains("يجب الموافقة على الشروط", Dialog());
+            Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
+        }
+
+        [Fact] // intl-2 then intl-3: register for the programs, rank them and answer the questionnaire
+        public void RegisterRankAndAnswer()
+        {
+            Open();
+            Tap(new InternationalProgramsServiceLandingPage(), "Registration".Translate());
+            var vm = (InternationalProgramsRegistrationVm)((View)((ContentPage)S.Page).Content).BindingContext;
+            var r = vm.Registration;
+            r.PassportEnglishName = "Mohammed Alqahtani";
+            Exec(vm.PersonalDataGoNextCommand);
+            r.Area = Get(r.LoadAreasFunction).ResultObject[0]; r.City = Get(r.LoadCitiesFunction).ResultObject[0];
+            r.Address = "الملقا"; r.HomeTel = "0112345678";
+            Exec(vm.LivingDataGoNextCommand);
+            r.SchoolType = Get(vm.LoadSchoolTypes).ResultObject[0]; r.SchoolPhone = "0114567890";
+            Exec(vm.EducationalDataGoNextCommand);
+            r.GurdianName = "عبدالله"; r.GurdianRelationshipType = Get(r.LoadKinshipTypesFunction).ResultObject[0]; r.GurdianCareer = "مهندس";
+            r.GurdianEducationalLevel = new RenbeBex.Services.CommonContracts.LookupValue { Id = 3 }; r.GurdianMobile = "0555555555"; r.GurdianEmail = "father@portal.example";
+            Exec(vm.GuardianDataGoNextCommand);
+            Exec(vm.AcceptTermsAndConditionsGoNextCommand); S.Answer("OK".Translate());
+            var saved = B.Store.Table("intl-Registrations").Single();
+            Assert.Equal("Mohammed Alqahtani", (string)saved["PassportEnglishName"]);
+
+            // intl-3 opens at the end of the registration
+            var wishes = (WishesViewModel)((View)((ContentPage)S.Page).Content).BindingContext;
+            S.Settle();
+            Assert.Equal(3, wishes.Wishes.Count);
+            foreach (var p in wishes.Wishes.ToList()) wishes.MoveToOrderedCommand.Execute(p);
+            Exec(wishes.MoveUpCommand, wishes.OrderedWishes[2]);
+            Exec(wishes.WishesMoveNextCommand);
+            Assert.Equal(new[] { 1, 3, 2 }, B.Store.Table("intl-Desires").OrderBy(d => (int)d["Order"]).Select(d => (int)d["ProgramID"]));
+            var s = wishes.Survey;
+            s.PassportEnglishName = "Mohammed Alqahtani"; s.GuardianName = "عبدالله"; s.GuardianKindershipType = r.GurdianRelationshipType; s.GuardianCareer = "مهندس";
+            s.GuardianMobile = "0555555555"; s.GuardianEmail = "father@portal.example"; s.RankInFamily = "2";
+            s.SchoolmasterName = "خالد"; s.SchoolmasterMobile = "0566666666"; s.SchoolmasterEmail = "head@school.example";
+            s.Countries.First().IsSelected = true; s.BestThreeCourseMaterials = "الرياضيات"; s.DescribeYourself = "طموح"; s.ThreeAttributesDescribedByYourFriends = "مجتهد"; s.YourselfAfterTenYears = "طبيب";
+            foreach (var c in new[] { wishes.SurveyPersonalDataStepMoveNext, wishes.SurveyGuardianDataStepMoveNext, wishes.SurveySchoolDataStepMoveNext, wishes.SurveyStepOneMoveNext }) Exec(c);
+            Exec(wishes.SurveyStepTwoGoNextCommand);
+            Assert.Equal("طموح", (string)B.Store.Table("intl-Surveys").Single()["DescribeYourself"]);
+        }
+
+        [Fact] // intl-3: every program must be ranked before going on
+        public void WishesNeedEveryProgramRanked()
+        {
+            Open();
+            B.Store.Insert("intl-Registrations", new JObject { ["UserId"] = new JObject { ["UserId"] = U } });
+            var vm = new WishesViewModel(Get(() => new RenbeBex.Services.InternationalProgramsService.Client.RegisterationClient().GetRegisterationAsync(U)).ResultObject);
+            Run(vm.LoadInitials);
+            vm.MoveToOrderedCommand.Execute(vm.Wishes[0]);
+            Exec(vm.WishesMoveNextCommand);
+            Assert.Contains("All available programs must be arranged.".Translate(), Dialog());
+            Assert.Empty(B.Store.Table("intl-Desires"));
+        }
+
+        /// <summary>A sent Sofraa registration (the app's own calls), with the exemption the student asked for.</summary>
+        JObject Sent()
+        {
+            var vm = FillSofraa();
+            vm.TermsApproved = true;
+            Exec(vm.SendData); S.Answer("نعم");
+            return Row("intl-SofraaRegistrations", "UserID", U);
+        }
+
+        [Fact] // intl-4 then intl-5: my requests; an exemption returned for changes is sent again
+        public void SeeMyRequestsAndResendTheExemption()
+        {
+            Open();
+            var reg = Sent();
+            Tap(new SofaraaServiceLandingPage(), "My requests".Translate());
+            var requests = (RequestsViewModel)S.Page.BindingContext;
+            Assert.Equal((int)reg["RegistrationId"], requests.CurrentRegisteration.Id);
+            Assert.True(requests.HasExemptionRequest);
+            Assert.False(requests.ExemptionRequest.IsEditable);
+
+            var ex = Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"]);
+            ex["ExemptionStatusCode"] = "ESC04"; ex["Note"] = "أرفق صك الإعالة";   // the committee returns it
+            Run(requests.InitializeDataAsync);
+            Assert.True(requests.ExemptionRequest.IsEditable);
+            Assert.Equal("أرفق صك الإعالة", requests.ExemptionRequest.Note);
+            Exec(requests.OenExemptionEditorCommand);
+            var editor = (ExemptionRequestEditorPage)S.Page;
+            Exec(editor.SubmitCommand);
+            Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
+            Assert.IsType<ThankYouPage>(S.Page);
+        }
+
+        [Fact] // intl-6: the fees and paying them; the bill stays unpaid until the gateway says so
+        public void SeeTheFeesAndPay()
+        {
+            Open();
+            Sent();
+            Accept();
+            Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
+            var page = (PaymentDetailsPage)S.Page;
+            Assert.Equal("5000", page.Invoice.ParticipationCost);
+            Assert.Equal(10, page.FeesConfiguration.RefundChargesPercent);
+            Assert.True(page.ComputedFields.CanCancel);
+            Exec(page.StartPaymentCommand);
+            Assert.NotEmpty(B.Store.Table("intl-PaymentSessions"));
+            Assert.Equal("SPS01", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
+        }
+
+        [Fact] // intl-7: cancel the bill, then ask for it to be reissued; ask for an exemption from a new bill
+        public void CancelReissueAndAskForExemption()
+        {
+            Open();
+            Sent();
+            Accept();
+            var page = new PaymentDetailsPage(Get(() => new RenbeBex.Services.InternationalProgramsService.Client.PaymentClient().GetStudentPaymentInstructionsForSADADAsync(U)).ResultObject,
+                Get(() => new RenbeBex.Services.Sofraa.RegisterationClient().GetRegisterationAsync(U)).ResultObject);
+            Push(page);
+            page.CurrentProgramDetailDetails = new IntlContracts.PaymentsRequestDetails { ID = 501, BillAmount = 5000 };
+            Exec(page.OpenExemptionCommand);
+            var popup = (ExemptionPopup)S.Page;
+            popup.Request.IsRelatedTheFollowingcategories = true; popup.Request.EvidenceReportURL = "/u/evidence.pdf";
+            Exec(popup.SendCommand); S.Answer("OK".Translate());
+            Assert.Equal("ESC01", (string)B.Store.Table("intl-FeeExemptions").Single()["ExemptionStatusCode"]);
+            Exec(page.CancelInvoiceCommand); S.Answer("Yeah".Translate()); S.Answer("OK".Translate());
+            Assert.Equal("SPS06", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
+            Exec(page.ReissueCommand); S.Answer("تأخرت عن السداد");
+            Assert.Equal(1, (int)B.Store.Table("intl-Reissues").Single()["BillsReissueRequestStatusID"]);
+        }
+
+        [Fact] // intl-7, intl-8: a paid bill's refund (the test marks the bill paid)
+        public void RefundAPaidBill()
+        {
+            Open();
+            Accept("SPS02");
+            var vm = new MyRequestsViewModel { Id = 501 };
+            Run(vm.LoadRequestsByIdAsync);
+            Assert.Equal(5000, vm.RequestModel.BillAmount);
+            Exec(vm.CancelPaymentRequestCommand);
+            var popup = (RefundPopup)S.Page;
+            Assert.Equal(4500f, popup.CurrentRequest.RefundAmount);
+            popup.SelectedReason = popup.ReasonsList[0];
+            Exec(popup.SubmitCommand); S.Answer("OK".Translate());
+            Assert.Equal("SPS04", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
+            Run(vm.LoadRequestsByIdAsync);
+            Assert.Equal(1, vm.RequestModel.RefundStatusID);
+        }
+
+        [Fact] // intl-9 then intl-10: upload the follow-up files and comment with the coordinators
+        public void UploadFollowUpFilesAndComment()
+        {
+            Open();
+            Accept("SPS03");
+            Tap(new InternationalProgramsServiceLandingPage(), "Upload Files".Translate());
+            var files = (_NewFollowupsPage)S.Page;
+            Assert.Equal("General Files", files.PhaseTitle);
+            var passport = files.FollowupFiles.First(f => f.FileTypeCode == "FFT03");
+            Exec(files.OpenDetailsCommand, passport);
+            var item = (_NewEditFollowupItemPage)S.Page;
+            Exec(item.UploadFileCommand);
+            Assert.Contains("File uploaded successfully.", Dialog());
+            S.Answer("OK".Translate());
+            Assert.NotNull((string)B.Store.Table("intl-GeneralUploads").Single()["FilePath"]);
+
+            Exec(files.OpenCommentsPageCommand);
+            var chat = (FollowUpCommentsPage)S.Page;
+            chat.MessageToSent = "متى موعد السفر؟";
+            Exec(chat.SendMessageCommand);
+            var first = B.Store.Table("intl-Comments").Single();
+            Assert.Equal("متى موعد السفر؟[General Comment]", (string)first["ApiComment"]);
+            chat.SetMessageCommand.Execute(new IntlContracts.FollowUpComments { ID = (int)first["ID"] });
+            chat.MessageToSent = "وشكراً";
+            Exec(chat.SendMessageCommand);
+            Assert.Equal((int)first["ID"], (int)B.Store.Table("intl-Comments").Last()["ParentID"]);
+        }
+
+        [Fact] // intl-9: an unpaid bill keeps the follow-ups closed
+        public void FollowUpsWaitForThePayment()
+        {
+            Open();
+            Accept();
+            Assert.DoesNotContain(Get(new InternationalProgramsServiceLandingPage().LoadCommandsFunction), c => c.Title == "Upload Files".Translate());
+        }
+    }
+}
+#endif
