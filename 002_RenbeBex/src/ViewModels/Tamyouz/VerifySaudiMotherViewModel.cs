@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using RenbeBex.Behaviors;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
@@ -7,8 +8,6 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.General.LockUpTables.Contracts;
-using RenbeBex.Services.General.LockUpTables.Service;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;

@@ -8,7 +8,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.Ibda;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
@@ -61,7 +60,7 @@ namespace RenbeBex.ViewModels.Training
             {
                 await ServiceCaller.CallServiceFunction(async () =>
                 {
-                    await LoadingPopup.Show();
+                    await LoadingPopup.Show(string.Empty);
                     // Must be set before GetOldRegistration and the exemption lookups, since they
                     // all filter by _selectedTrackId.
                     _selectedTrackId = trackId;
@@ -73,6 +72,8 @@ namespace RenbeBex.ViewModels.Training
                         var regisrattionResponse = await GetOldRegistration();
                         if (regisrattionResponse != null)
                         {
+                            // The exemption state is checked before the track opens.
+                            if (await CheckRegistrationAndExemptionRequest())
                             await InitialzeViewModelAsync(trainingViewCoursesVm, regisrattionResponse);
                         }
                         else

@@ -5,27 +5,22 @@ using Flurl.Util;
 using RenbeBex;
 using RenbeBex.Common;
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.Validations;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.CommonLookups;
 using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Surveys;
 using RenbeBex.Services.TrainingService.Client;
 using RenbeBex.Services.TrainingService.Contracts;
-using RenbeBex.Services.TrainingService.Resources;
 using RenbeBex.UserControls;
 using RenbeBex.Views;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Training;
 using RenbeBex.Views.Training.BrowseCourses;
-using RenbeBex.Views.Training.Complaints;
 using RenbeBex.Views.Training.NewExemptionRequest;
 using RenbeBex.Views.Training.Registration;
-using RenbeBex.Views.Training.Relocation;
 using RenbeBex.Views.Training.StudentRequests;
 using RenbeBex.Views.WebViews.Payment;
 using Newtonsoft.Json.Linq;
@@ -263,8 +258,8 @@ namespace RenbeBex.ViewModels.Training
                         SharedStatuses.Ibda.IbdaUser.ID, _selectedTrackId, selectedCourse.ProgramID, _registration == null ? -1 : _registration.ID.Value
              );
                 }
-                // The schedule times below are copied from the first item of this result only. For
-                // example, when two courses come back, the first one's times are used.
+                // The schedule times below are copied from the student's own entry for this course,
+                // when there is one.
                 var myCoursesResult = await _studentsCoursesClient.GetMyCoursesAsync(-1, this.Registration.ID);
 
                 if (await SharedCommands.CheckApiResponse(courseDetailsResponse))
@@ -289,7 +284,7 @@ namespace RenbeBex.ViewModels.Training
 
                     if (myCoursesResult.ResultObject != null && myCoursesResult.ResultObject.Any())
                     {
-                        var availableProgramCourse = myCoursesResult.ResultObject[0];
+                        var availableProgramCourse = myCoursesResult.ResultObject.FirstOrDefault(c => c.CourseID == selectedCourse.CourseID) ?? selectedCourse;
                         SelectedCourse.ScheduleTime_From = availableProgramCourse.ScheduleTime_From;
                         SelectedCourse.ScheduleTime_To = availableProgramCourse.ScheduleTime_To;
                         SelectedCourse.IsVisible_ScheduleTime = availableProgramCourse.IsVisible_ScheduleTime;
@@ -417,7 +412,7 @@ namespace RenbeBex.ViewModels.Training
                 return;
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await LoadingPopup.Show();
+                await LoadingPopup.Show(string.Empty);
                 var invoiceDataModel = new InvoiceDataModel()
                 {
                     ServicesID = (int)ServicesVariables.Training.ServiceEnum,
@@ -1302,6 +1297,7 @@ namespace RenbeBex.ViewModels.Training
         /// </summary>
         private async Task SubscribeInCourseAsync()
         {
+            if (_isRelocate) { await RelocateCourse(); return; }
             if (this.ExemptModel.ID != 0)
             {
                 if (this.ExemptModel.ExemptionStatusCode == "ESC01" || this.ExemptModel.ExemptionStatusCode == "ESC04")
@@ -1350,7 +1346,7 @@ namespace RenbeBex.ViewModels.Training
                 if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
                 {
                     var sessionResult = response.ResultObject;
-                    await LoadingPopup.Show();
+                    await LoadingPopup.Show(string.Empty);
                     var page = new HybridWebViewPopup(sessionResult, ServicesVariables.Training);
                     page.Disappearing += PaymentPage_Disappearing;
                     await LoadingPopup.Hide();

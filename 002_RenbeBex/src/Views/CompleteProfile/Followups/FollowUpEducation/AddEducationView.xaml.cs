@@ -1,4 +1,3 @@
-using RenbeBex.Controls.UserPreferences;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
@@ -6,7 +5,6 @@ using RenbeBex.Services.CompleteProfileService;
 using static RenbeBex.Services.SharedStatuses.Taarrof;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels.CompleteProfile;
-using RenbeBex.ViewModels.Events;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
