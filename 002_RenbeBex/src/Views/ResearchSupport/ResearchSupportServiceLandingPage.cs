@@ -45,6 +45,7 @@ namespace RenbeBex.Views.ResearchSupport
             // match the asynchronous LoadCommandsFunction signature.
             return Task.FromResult(new List<CommandData>
             {
+                new CommandData(new Command(() => NavigationService.PushAsync(new AboutResearchSupport())), "About The Service".Translate()),
                 new CommandData(OpenMyResearchRequestsPage, "My requests".Translate()),
                 new CommandData(RequestInformationSupport, "Information Support Request".Translate()),
                 new CommandData(RequestConsultationSupport, "Consultation Request".Translate()),
