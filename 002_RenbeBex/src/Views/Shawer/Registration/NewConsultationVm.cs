@@ -23,6 +23,7 @@ public class NewConsultationVm : NavigableVm
         if (consultation == null)
         {
             IsEdit = false;
+            IsEditEnabled = true;
             Consultation = new Consultation()
             {
                 CreatedBy = new CounselUser
