@@ -3,7 +3,6 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
-using RenbeBex.Services.LookupService.Client;
 using static RenbeBex.Services.SharedStatuses;
 using Newtonsoft.Json;
 using System;

@@ -4,8 +4,12 @@ namespace RenbeBex.Views.Shawer
 {
     public partial class MyConsultationsView
     {
-        /// <summary>The rows of ConsultationsList: .4's card template, its buttons bound to this view.</summary>
-        private void AttachRowTemplate() => ConsultationsList.ItemTemplate = new DataTemplate(new he { parentValues = new object[] { this } }.LoadDataTemplate);
+        /// <summary>The rows of ConsultationsList (.4's card template, its buttons bound to this view); the empty label hides the list.</summary>
+        private void AttachRowTemplate()
+        {
+            ConsultationsList.ItemTemplate = new DataTemplate(new he { parentValues = new object[] { this } }.LoadDataTemplate);
+            EmptyListLabel.ViewToHide = ConsultationsList;
+        }
 
         private sealed partial class he
         {
