@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using RenbeBex.Helpers;
-using RenbeBex.Markup;
-using RenbeBex.Markup.Attributes;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models.Taarrof;
 using RenbeBex.Services;
@@ -23,6 +21,8 @@ using Xamarin.Forms.Internals;
 
 namespace RenbeBex.ViewModels.Taarrof
 {
+    using Registration = RenbeBex.Services.TaarrofService.Registration;
+    using ProgramQualified = RenbeBex.Models.Taarrof.ProgramQualified;
     /// <summary>
     /// This is the shared state and steps for the nomination wizard. It collects the step models,
     /// loads an earlier registration into them, and builds the submission request.

@@ -23,9 +23,11 @@ using RenbeBex.Services.Yassir;
 using Xamarin.Essentials;
 using RenbeBex.Behaviors;
 using Registration = RenbeBex.Services.TaarrofService.Registration;
+using User = RenbeBex.Services.General.Contracts.User;
 
 namespace RenbeBex.ViewModels.Taarrof
 {
+    using Registration = RenbeBex.Services.TaarrofService.Registration;
     /// <summary>
     /// Student self-registration wizard. The registration is sent only after the student's
     /// education record is found at the ministry service and the chosen grade fits their school

@@ -5,7 +5,6 @@ using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.LookupService;
 using static RenbeBex.Services.SharedStatuses;
-using RenbeBex.Services.Taarrof.Contracts;
 using RenbeBex.Views;
 using RenbeBex.Views.Taarrof;
 using System;
@@ -18,8 +17,7 @@ using RenbeBex.Services.TaarrofService;
 using FFImageLoading.Svg;
 using RenbeBex.Common;
 using RenbeBex.Services.TaarrofService.Contracts;
-using RenbeBex.Services.CentersService.Contracts;
-using RenbeBex.Services.Center.Contracts;
+using User = RenbeBex.Services.General.Contracts.User;
 
 namespace RenbeBex.ViewModels.Taarrof
 {

@@ -3,6 +3,7 @@ using RenbeBex.ViewModels.Taarrof;
 
 namespace RenbeBex.Views.Taarrof
 {
+    using Registration = RenbeBex.Services.TaarrofService.Registration;
     public class SelfNominationView : Service.NewWizardContainerView
     {
         /// <summary>

@@ -5,14 +5,11 @@ using RenbeBex.Views.LandingView;
 using RenbeBex.ViewModels.Taarrof;
 using RenbeBex.Models;
 using RenbeBex.Services;
-using RenbeBex.Activity.Ads;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.TaarrofService;
 using RenbeBex.UserControls;
-using RenbeBex.Controllers;
-using RenbeBex.Views.NominationVita;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.WebViews;
 using RenbeBex.Views.Qiyas;
@@ -30,10 +27,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static RenbeBex.Services.SharedStatuses;
 using static RenbeBex.Services.SharedStatuses.Taarrof;
-using RenbeBex.Services.ExceptionHandler;
 
 namespace RenbeBex.Views.Taarrof
 {
+    using Registration = RenbeBex.Services.TaarrofService.Registration;
     public class TaarrofServiceLandingPage : ServiceLandingPageBase
     {
         bool _openQiyasResultIsVisible;

@@ -3,13 +3,8 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.ViewModels.Taarrof;
 using RenbeBex.Models;
 using RenbeBex.Views.Service;
-using RenbeBex.Views.NominationVita;
 using RenbeBex.Services;
-using RenbeBex.Services.Service.Models;
-using RenbeBex.Activity;
-using RenbeBex.Activity.Ads;
 using RenbeBex.UserControls;
-using RenbeBex.ViewModels.Statics;
 
 using Acr.UserDialogs;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using RenbeBex.Helpers;
 using RenbeBex.Resources;
-using RenbeBex.Resources.Languages;
 using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
 using RenbeBex.UserControls;
