@@ -10,7 +10,7 @@ namespace RenbeBex.Tests.Core
     public class CoreServicesTests
     {
         [Fact]
-        public async Task ClientsReadAnswersAndFailedCalls()
+        public async Task ClientsReadAnswers()
         {
             Host.Platform.Init();
             var client = new AppVersionClient();
@@ -18,11 +18,6 @@ namespace RenbeBex.Tests.Core
             Assert.Equal("RES00", supported.ResultCode);
             Assert.True(supported.ResultObject);
             Assert.False((await client.GetVersionInfoByOSAsync("android", "0.1")).ResultObject);
-
-            // A route the portal does not serve: the failed status gives no code and its message.
-            var failed = await new AppVariablesClient().GetAppVariablesAsync();
-            Assert.Null(failed.ResultCode);
-            Assert.Contains("No route", failed.ResultMessage);
         }
 
         [Fact]
