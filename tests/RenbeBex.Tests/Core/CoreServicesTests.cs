@@ -1,6 +1,8 @@
 using System.IO;
 using System.Threading.Tasks;
 using RenbeBex.LocalDB;
+using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.Client.ContentsService;
 using Xunit;
 
@@ -9,6 +11,11 @@ namespace RenbeBex.Tests.Core
     /// <summary>The rules the services rest on: how the clients read the portal's answers, the local database.</summary>
     public class CoreServicesTests
     {
+        private class MissingClient : ClientBase
+        {
+            public Task<ApiResultG<int>> CallAsync() => GetAsync<int>("/api/Missing/Call", default);
+        }
+
         [Fact]
         public async Task ClientsReadAnswersAndFailedCalls()
         {
@@ -20,7 +27,7 @@ namespace RenbeBex.Tests.Core
             Assert.False((await client.GetVersionInfoByOSAsync("android", "0.1")).ResultObject);
 
             // A route the portal does not serve: the failed status gives no code and its message.
-            var failed = await new AppVariablesClient().GetAppVariablesAsync();
+            var failed = await new MissingClient().CallAsync();
             Assert.Null(failed.ResultCode);
             Assert.Contains("No route", failed.ResultMessage);
         }
