@@ -38,7 +38,7 @@ namespace RenbeBex.Tests.Research
             S = Screen.Show(() => new NavigationPage(new ContentPage()));
             SharedStatuses.Ibda.IbdaUser = SharedStatuses.Taarrof.TaarrofUser = new User
             {
-                ID = Me, UserId = Me, FirstName = "سارة", FamilyName = "العتيبي", Mobile = "0501234567", Email = "sara@portal.example",
+                ID = Me, UserId = Me, FirstName = "سارة", SecondName = "محمد", ThirdName = "علي", FamilyName = "العتيبي", Mobile = "0501234567", Email = "sara@portal.example",
                 Nationality = new LookupValue { Id = 1, Name = "سعودي" }, BirthDate = "1995-03-05", YakeenID = 1012345678
             };
             SharedStatuses.NavigationService = S.App.MainPage.Navigation;
@@ -113,7 +113,7 @@ namespace RenbeBex.Tests.Research
         {
             Open();
             SendInformationRequest(type: 2);
-            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("* You must enter the person who follows the search"));
+            Assert.Contains(Stand.Dialogs(), d => d.Message.Contains("* You must enter the person who follows the search"));
             Assert.Empty(Requests);
         }
 
@@ -324,7 +324,6 @@ namespace RenbeBex.Tests.Research
             vm.Consultation.Title = "كيف أساعد ابني على تجاوز القلق؟";
             Exec(vm.ValidateConsultationDataAndSendCommand);
             Assert.Equal("كيف أساعد ابني على تجاوز القلق؟", (string)Consultations[0]["Title"]);
-            S.Back(); S.Answer("Yeah");
             Exec(view.DeleteCommand, view.Consultations[0]);
             S.Answer("Yeah");
             Assert.True((bool)Consultations[0]["IsDeleted"]);
