@@ -38,7 +38,7 @@ namespace RenbeBex.ViewModels
 
         LookupClient _lookupService = new LookupClient();
 
-        LookupsClient _kangaroolookupService = new LookupsClient();
+        Services.Kangaroo.Client.LookupsClient _kangaroolookupService = new Services.Kangaroo.Client.LookupsClient();
         RegisterationClient _bebrasClient = new RegisterationClient();
         #endregion
 

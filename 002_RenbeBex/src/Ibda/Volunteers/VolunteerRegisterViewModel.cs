@@ -6,6 +6,7 @@ using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.Services.General.Contracts;
+using User = RenbeBex.Services.General.Contracts.User;
 using RenbeBex.Services.IbdaService;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels;

@@ -1,7 +1,5 @@
-using RenbeBex.Extensions;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
-using RenbeBex.Pages;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.IbdaService;

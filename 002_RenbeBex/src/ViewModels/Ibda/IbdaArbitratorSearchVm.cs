@@ -1,8 +1,6 @@
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
-using RenbeBex.Pages;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.IbdaService;
