@@ -6,7 +6,7 @@ namespace RenbeBex.UserControls
 {
     /// <summary>
     /// Base of the pickers: a caption (ChangeValueText) over a box that shows the chosen value or,
-    /// while nothing is chosen, SelectedValueHintText. Tapping the box opens the picker.
+    /// while nothing is chosen, SelectedValueHintText. Tapping the control opens the picker.
     /// </summary>
     public abstract class SelectionControl : ContentView
     {
@@ -34,7 +34,7 @@ namespace RenbeBex.UserControls
             ChangeValueLabel = new Label { FontSize = SizeExtension.GetValue(12), TextColor = Color.RoyalBlue };
             SelectedValueLabel = new Label { FontSize = SizeExtension.GetValue(14), TextColor = Color.LightGray, Text = SelectedValueHintText };
             Box = new Frame { Padding = 10, HasShadow = false, CornerRadius = 5, BorderColor = BorderColor, Content = SelectedValueLabel };
-            Box.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => { if (IsEnabled) OpenSelectionPopup(); }) });
+            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => { if (IsEnabled) OpenSelectionPopup(); }) });
             Content = new StackLayout { Spacing = 5, Children = { ChangeValueLabel, Box } };
         }
 
