@@ -96,6 +96,12 @@ namespace Backend
             Lookup("GetCountryCodes", "CountryCodes");
             Lookup("GetKinshipType", "KinshipTypes");
             Lookup("GetSchoolTypes*", "SchoolTypes");
+            Lookup("GetEducationalLevels", "EducationalLevels", (r, o) => o.Value<bool>("IsCurrent"));
+            Lookup("GetAllEducationalLevels", "EducationalLevels");
+            Lookup("GetAcademicTracks", "AcademicTracks");
+            Lookup("GetAllBankTypes", "BankTypes");
+            Lookup("GetExceptionalCategories", "ExceptionalCategories");
+            Lookup("GetHowDidYouKnow", "HowDidYouKnow");
             Lookup("GetSaudiCities", "Cities", (r, o) => o.Value<int>("CountryID") == 1);
             Lookup("GetCitiesForTaarrof", "Cities", (r, o) => By(r, o, "AreaID", "areaIds", "areaId"));
             Lookup("GetCities*", "Cities", (r, o) => By(r, o, "AreaID", "areaId", "areaIds") && By(r, o, "CountryID", "countryID", "countryId"));
@@ -165,19 +171,21 @@ namespace Backend
                 .Where(o => By(r, o, "EducationAdministrationID", "DepId", "School_Educational_Administration_ID", "educationalAdministrationId", "eduAdminId")
                             && By(r, o, "GradeID", "GradeId", "Eduction_Grade_ID", "gradeId")
                             && By(r, o, "SchoolTypeID", "SchoolTypeId", "schoolTypeId")
-                            && By(r, o, "Gender", "School_Gender_ID", "gender", "isMale"))
-                .Select(o => { var s = (JObject)o.DeepClone(); s["SchoolName"] = o["ArabicName"]; return s; }).ToList();
+                            && By(r, o, "Gender", "School_Gender_ID", "gender", "isMale", "genderId")
+                            && By(r, o, "CityID", "cityId")
+                            && (string.IsNullOrEmpty(r.Arg("schoolName")) || ((string)o["ArabicName"] + " " + o["EnglishName"]).Contains(r.Arg("schoolName"), StringComparison.OrdinalIgnoreCase)))
+                .Select(o => { var s = (JObject)o.DeepClone(); s["SchoolName"] = o["ArabicName"]; s["SchoolEnglishName"] = o["EnglishName"]; return s; }).ToList();
             return Result(rows.Count > 0 ? "RES00" : "RES-1", rows);
         }
 
-        /// <summary>True when the request gives none of the args (or 0), else when the row's column equals one of its values.</summary>
+        /// <summary>True when the request gives none of the args (or 0 or -1: any), else when the row's column equals one of its values.</summary>
         private static bool By(BackendRequest r, JObject o, string column, params string[] args)
         {
             var v = args.Select(r.Arg).FirstOrDefault(a => !string.IsNullOrEmpty(a));
             var c = o[column];
             if (v == null || c == null || c.Type == JTokenType.Null) return true;
             if (c.Type == JTokenType.Boolean) return (bool)c == (v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase));
-            return v == "0" || v.Split(',').Any(x => x.Trim() == c.ToString());
+            return v == "0" || v == "-1" || v.Split(',').Any(x => x.Trim() == c.ToString());
         }
 
         /// <summary>The first query value whose name contains the word (for clients whose parameter names vary).</summary>
