@@ -183,9 +183,9 @@ namespace Backend
         {
             var v = args.Select(r.Arg).FirstOrDefault(a => !string.IsNullOrEmpty(a));
             var c = o[column];
-            if (v == null || c == null || c.Type == JTokenType.Null) return true;
+            if (v == null || v == "-1" || c == null || c.Type == JTokenType.Null) return true;
             if (c.Type == JTokenType.Boolean) return (bool)c == (v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase));
-            return v == "0" || v == "-1" || v.Split(',').Any(x => x.Trim() == c.ToString());
+            return v == "0" || v.Split(',').Any(x => x.Trim() == c.ToString());
         }
 
         /// <summary>The first query value whose name contains the word (for clients whose parameter names vary).</summary>
