@@ -29,13 +29,13 @@ namespace RenbeBex.Tests.Training
         private Screen _s;
         private PortalBackend B => _s.Backend;
 
-        /// <summary>A phone signed in as user 1 showing <paramref name="view"/> in a ServicePage.</summary>
+        /// <summary>The app started (its resources and navigation), user 1 signed in, <paramref name="view"/> shown in a ServicePage.</summary>
         private void Open(Func<View> view, int verificationType = 2)
         {
-            _s = Screen.Show(() => new NavigationPage(new ContentPage()));
+            _s = Screen.Start();
             SharedStatuses.Ibda.IbdaUser = new User { ID = 1, UserId = 1, Mobile = "0500000001", Email = "student@portal.example", VerificationType = verificationType };
             CurrentAppUser.ID = 1;
-            SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
+            SharedStatuses.NavigationService ??= _s.App.MainPage.Navigation;
             if (view != null) Run(() => SharedStatuses.NavigationService.PushAsync(new ServicePage(view())));
         }
 
@@ -200,7 +200,7 @@ namespace RenbeBex.Tests.Training
             var vm = Details(Registered(1, 101));
             B.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
             Action(vm, "Relocate Request");
-            var move = (CoursesRealocationVm)((Layout<View>)((RealocatePopup)Stand.Popups().Last()).FindByName<StackLayout>("LytContent")).Children[0].BindingContext;
+            var move = (CoursesRealocationVm)((RealocatePopup)Stand.Popups().Last()).FindByName<StackLayout>("LytContent").Children[0].BindingContext;
             Exec(move.CourseSelectedCommand, move.Courses.Single(c => c.CourseID == 102));
             Exec(move.MoveToNext);
             Exec(move.MoveToNext);
@@ -211,7 +211,7 @@ namespace RenbeBex.Tests.Training
         [Fact] // training-10
         public void RequestAFeeExemption()
         {
-            Open(null, verificationType: (int)Enums.VerificationType.Passport);
+            Open(null, verificationType: (int)RenbeBex.ViewModels.Training.Enums.VerificationType.Passport);
             var requests = Registered(1, 101);
             Assert.True(requests.ShowExemptionButton);
             Exec(requests.OpenExemptionRequestpPageCommand);
