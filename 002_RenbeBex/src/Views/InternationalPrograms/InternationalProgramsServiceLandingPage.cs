@@ -170,13 +170,13 @@ namespace RenbeBex.Views.InternationalPrograms
             // The && short-circuit means ResultObject is read only after CheckApiResponse accepts
             // the response.
             bool hasProgram =
-                await SharedCommands.CheckApiResponse(currentProgramTask.Result, displayErrorMessage: false,
-                    displayWarningMessage: true, errorMessageAction: SetErrorMessage) &&
+                await SharedCommands.CheckApiResponse(currentProgramTask.Result, showErrorMessage: false,
+                    showSuccessMessage: true, errorMessageAction: SetErrorMessage) &&
                 currentProgramTask.Result.ResultObject.Length > 0;
             
             bool hasInvoice =
-                await SharedCommands.CheckApiResponse(invoiceTask.Result, displayErrorMessage: false,
-                    displayWarningMessage: true, errorMessageAction: SetErrorMessage) &&
+                await SharedCommands.CheckApiResponse(invoiceTask.Result, showErrorMessage: false,
+                    showSuccessMessage: true, errorMessageAction: SetErrorMessage) &&
                 invoiceTask.Result.ResultObject != null;
             bool followupTerminated = false;
             // With both an invoice and a program, registration and wishes are hidden and the
@@ -226,8 +226,8 @@ namespace RenbeBex.Views.InternationalPrograms
             ApiResultG<InternationalProgramsRegistration> registrationResponse =
                 await registrationApiClient.GetRegisterationAsync(CurrentUser.ID);
 
-            _hasRegistration = await SharedCommands.CheckApiResponse(registrationResponse, displayErrorMessage: false,
-                displayWarningMessage: true, errorMessageAction: SetErrorMessage);
+            _hasRegistration = await SharedCommands.CheckApiResponse(registrationResponse, showErrorMessage: false,
+                showSuccessMessage: true, errorMessageAction: SetErrorMessage);
 
             if (_hasRegistration)
             {
@@ -246,8 +246,8 @@ namespace RenbeBex.Views.InternationalPrograms
             ApiResult registrationIsOpenResponse =
                 await client.CheckUserAndSettingsAsync(CurrentUser.ID);
             bool responseCheck =
-                await SharedCommands.CheckApiResponse<JToken>(registrationIsOpenResponse, displayErrorMessage: true,
-                    displayWarningMessage: true, errorMessageAction: SetErrorMessage);
+                await SharedCommands.CheckApiResponse<JToken>(registrationIsOpenResponse, showErrorMessage: true,
+                    showSuccessMessage: true, errorMessageAction: SetErrorMessage);
             // Registration counts as open only when the check passes and MoreDetails is exactly
             // "1".
             bool checkApiResponse = responseCheck && registrationIsOpenResponse.MoreDetails == "1";

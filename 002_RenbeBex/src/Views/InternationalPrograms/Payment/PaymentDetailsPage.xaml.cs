@@ -489,13 +489,13 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
             {
                 var registrationResponse = await new RegisterationClient().GetRegisterationAsync(CurrentUser.ID);
 
-                if (await SharedCommands.CheckApiResponse(registrationResponse, showIncorrectResponse: false))
+                if (await SharedCommands.CheckApiResponse(registrationResponse, showErrorMessage: false))
                 {
                     CurrentRegistration = registrationResponse.ResultObject;
                     var invoiceTask = _paymentClient.GetStudentPaymentInstructionsForSADADAsync(CurrentUser.ID);
 
 
-                    if (await SharedCommands.CheckApiResponse(invoiceTask.Result, showIncorrectResponse: false))
+                    if (await SharedCommands.CheckApiResponse(invoiceTask.Result, showErrorMessage: false))
                     {
                         // A null invoice from the service doesn't overwrite the one already shown.
                         if (invoiceTask.Result.ResultObject != null)

@@ -567,7 +567,7 @@ namespace RenbeBex.Views.Sofraa.Registration
                 CurrentService = ServicesEnum.Sofraa;
                 EducationalLevels = await LoadEducationalLevels();
 
-                var registrationResult = await SharedCommands.CheckApiResponse(await _registrationClient.GetRegisterationAsync(CurrentUser.ID), expectedErrorCodes: "OPP00|RES00|RES-1|RES02");
+                var registrationResult = await SharedCommands.CheckApiResponse(await _registrationClient.GetRegisterationAsync(CurrentUser.ID), ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02");
 
                 return 0;
             });

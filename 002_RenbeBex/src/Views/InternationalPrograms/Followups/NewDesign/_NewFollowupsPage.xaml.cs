@@ -193,7 +193,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
 
 
                 var isGeneralFileApprovedResponse = await _followUpFilesClient.IsGeneralFollowUpFilesApprovedAsync(_currentUserId);
-                if (await SharedCommands.CheckApiResponse(isGeneralFileApprovedResponse, "OPP00|ERR00", failedCase: true, successCase: false))
+                if (await SharedCommands.CheckApiResponse(isGeneralFileApprovedResponse, "OPP00|ERR00", showErrorMessage: true, showSuccessMessage: false))
                 {
                     // A null result counts as not approved, so the general files are shown.
                     if (isGeneralFileApprovedResponse.ResultObject ?? false)
