@@ -184,10 +184,8 @@ namespace RenbeBex.ViewModels.CompleteProfile
             }).ToList();
         }
     }
-}
 
-namespace RenbeBex.Enum
-{
+    // The education lookups' Ids (a namespace RenbeBex.Enum would hide System.Enum in all of RenbeBex).
     /// <summary>Study level Ids of the education lookups, named by the level before them (2 university, 3 graduate studies).</summary>
     public enum StudyLevelEnum { Grade_12 = 2, UniverstiyOrCollege = 3 }
     public enum EducationStatusEnum { Current = 1 }

@@ -4,6 +4,7 @@ using RenbeBex.Localization;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.ContentsService;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
@@ -29,7 +30,6 @@ using static RenbeBex.MarkupExtension.ExtensionMethods;
 using static Acr.UserDialogs.UserDialogs;
 using static RenbeBex.MarkupExtension.TranslateExtension;
 using static RenbeBex.Services.SharedStatuses.Ibda;
-using static RenbeBex.Services.SharedStatuses.NavigationService;
 using static RenbeBex.Helpers.SharedCommands;
 
 namespace RenbeBex.Views.CompleteProfile
@@ -216,7 +216,7 @@ namespace RenbeBex.Views.CompleteProfile
                                 returnSuccessMeta: "OPP00|RES00|RES-1|RES02"))
                             {
                                 await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "The registration data has been saved and you can edit later.".Translate(), okText: "OK".Translate());
-                                await PopAsync();
+                                await NavigationService.PopAsync();
                             }
                             return 0;
                         });
@@ -238,7 +238,7 @@ namespace RenbeBex.Views.CompleteProfile
                      if (await CheckApiResponse<JToken>(apiresult, returnSuccessMeta: "OPP00|RES00|RES-1|RES02"))
                      {
                          await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "Sent.".Translate(), okText: "OK".Translate());
-                         await PopAsync();
+                         await NavigationService.PopAsync();
                      }
                      return 0;
              });
