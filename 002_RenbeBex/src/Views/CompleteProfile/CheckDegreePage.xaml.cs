@@ -140,7 +140,7 @@ namespace RenbeBex.Views.CompleteProfile
                     return 0;
                 }
 
-            }, showAlertIfFailed: true);
+            });
 
         }
     }

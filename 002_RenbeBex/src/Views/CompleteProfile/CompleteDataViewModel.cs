@@ -44,7 +44,7 @@ namespace RenbeBex.Views.CompleteProfile
         private readonly RegisterationClient _registrationClient = new RegisterationClient();
         private readonly LookupClient _lookupClient = new LookupClient();
         private readonly UnifiedRegisterationClient unifiedRegisterationClient = new UnifiedRegisterationClient();
-        private readonly RenbeBex.Services.General.Contracts.User currentUser = Ibda.IbdaUser;
+        private readonly RenbeBex.Services.General.Contracts.User currentUser = SharedStatuses.Ibda.IbdaUser;
         private readonly UsersClient _usersClient = new UsersClient();
         private CompleteDataValidator _CompleteDataValidator;
         private Registeration _registration;
@@ -141,7 +141,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
             });
         }
-        public Services.General.Contracts.User CurrentUser => Ibda.IbdaUser;
+        public Services.General.Contracts.User CurrentUser => SharedStatuses.Ibda.IbdaUser;
 
 
         // The registration statuses the steps save with (as the Taarrof registration statuses: saved 1, registered 2).
@@ -213,7 +213,7 @@ namespace RenbeBex.Views.CompleteProfile
                             // Any of these pipe-separated result codes counts as success. Only
                             // then is the user told and the page popped.
                             if (await CheckApiResponse<JToken>(apiresult,
-                                returnSuccessMeta: "OPP00|RES00|RES-1|RES02"))
+                                ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02"))
                             {
                                 await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "The registration data has been saved and you can edit later.".Translate(), okText: "OK".Translate());
                                 await NavigationService.PopAsync();
@@ -235,7 +235,7 @@ namespace RenbeBex.Views.CompleteProfile
                      var apiresult = Registration.ID == 0
                       ? await _registrationClient.InsertStepAsync(Registration, CurrentIndex)
                       : await _registrationClient.UpdateStepAsync(Registration, CurrentIndex);
-                     if (await CheckApiResponse<JToken>(apiresult, returnSuccessMeta: "OPP00|RES00|RES-1|RES02"))
+                     if (await CheckApiResponse<JToken>(apiresult, ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02"))
                      {
                          await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "Sent.".Translate(), okText: "OK".Translate());
                          await NavigationService.PopAsync();
@@ -258,7 +258,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", result.ResultMessage, "إغلاق");
                 return false;
-            }, title: "جاري تحديث البيانات ...");
+            }, loadingMessage: "جاري تحديث البيانات ...");
             // The wizard moves to SMS confirmation only after the server reports success.
             if (updateResponse)
             {
@@ -287,7 +287,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", result.ResultMessage, "إغلاق");
                 return false;
-            }, title: "جاري تحديث البيانات ...");
+            }, loadingMessage: "جاري تحديث البيانات ...");
             // Only a confirmed code leaves this screen.
             if (updateResponse)
             {
@@ -331,7 +331,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", result.ResultMessage, "إغلاق");
                 return false;
-            }, title: "Send verification code...".Translate());
+            }, loadingMessage: "Send verification code...".Translate());
             // The success alert asks for the code. A failure has already shown the server message.
             if (updateResponse)
             {

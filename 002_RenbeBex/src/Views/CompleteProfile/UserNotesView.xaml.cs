@@ -15,8 +15,8 @@ namespace RenbeBex.Views.CompleteProfile
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UserNotesView : ContentView
     {
-        public string FullName { get; set; } = Taarrof.TaarrofUser.FullName;
-        public string NationalId { get; set; } = Taarrof.TaarrofUser.IdNumber;
+        public string FullName { get; set; } = SharedStatuses.Taarrof.TaarrofUser.FullName;
+        public string NationalId { get; set; } = SharedStatuses.Taarrof.TaarrofUser.IdNumber;
         private ObservableCollection<UsersNotes> usersNotes;
 
         public UserNotesView()
@@ -54,7 +54,7 @@ namespace RenbeBex.Views.CompleteProfile
         private async Task LoadUsersNotes()
         {
             var client = new UsersNotesClient();
-            var response = await client.GetUsersNotesAsync(-1, Taarrof.TaarrofUser.ID);
+            var response = await client.GetUsersNotesAsync(-1, SharedStatuses.Taarrof.TaarrofUser.ID);
 
             // The whole collection is replaced, so one change notification updates the list and
             // the empty-data label. On a failed check or a null result, the previous collection

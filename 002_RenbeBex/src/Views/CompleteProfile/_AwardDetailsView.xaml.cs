@@ -45,12 +45,12 @@ namespace RenbeBex.Views.CompleteProfile
                 var userPrize = new UserPrizes
                 {
                     ID = AddAwardVm.Id,
-                    UserID = Taarrof.TaarrofUser.ID,
-                    FullName = Taarrof.TaarrofUser.FullName,
+                    UserID = SharedStatuses.Taarrof.TaarrofUser.ID,
+                    FullName = SharedStatuses.Taarrof.TaarrofUser.FullName,
                     OrganizaionName = AddAwardVm.OrganizaionName,
                     PrizeDate = AddAwardVm.PrizeDate,
-                    CreatedBy = IsAddView ? Taarrof.TaarrofUser.ID : AddAwardVm.CreatedBy,
-                    UpdatedBy = IsAddView ? (int?) null : Taarrof.TaarrofUser.ID,
+                    CreatedBy = IsAddView ? SharedStatuses.Taarrof.TaarrofUser.ID : AddAwardVm.CreatedBy,
+                    UpdatedBy = IsAddView ? (int?) null : SharedStatuses.Taarrof.TaarrofUser.ID,
                     CertificateURL = AddAwardVm.CertificateUrl,
                     
                 };
@@ -80,7 +80,7 @@ namespace RenbeBex.Views.CompleteProfile
                 // The toasts are suppressed because success is reported below with its own popup
                 // and alert.
                 var responseResult = await SharedCommands.CheckApiResponse(response, "OPP00|RES00|RES-1|RES02",
-                    successToastMsg: null, errorToastMsg: null);
+                    successMessage: null, errorMessage: null);
 
                 if (responseResult)
                 {
@@ -101,7 +101,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
 
                 return 0;
-            }, showLoading: true);
+            }, isShowLoading: true);
         }
 
         private void PrizePicker_OnSelectedItemChanged()
@@ -134,11 +134,11 @@ namespace RenbeBex.Views.CompleteProfile
                     var userPrizes = new UserPrizes()
                     {
                         ID = AddAwardVm.Id,
-                        UserID = Taarrof.TaarrofUser.ID
+                        UserID = SharedStatuses.Taarrof.TaarrofUser.ID
                     }; 
                     var response = await client.DeleteUserPrizesAsync(userPrizes);
                     var deleteResult = await SharedCommands.CheckApiResponse(response, "OPP00|RES00|RES-1|RES02",
-                        successToastMsg: null, errorToastMsg: null);
+                        successMessage: null, errorMessage: null);
                     
                     if (deleteResult)
                     {
@@ -146,7 +146,7 @@ namespace RenbeBex.Views.CompleteProfile
                     }
 
                     return 0;
-                }, showLoading:  true);
+                }, isShowLoading:  true);
             }
         }
     }

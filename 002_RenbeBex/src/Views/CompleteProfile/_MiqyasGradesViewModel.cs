@@ -32,10 +32,10 @@ namespace RenbeBex.Views.CompleteProfile
 
         private readonly UnifiedRegisterationClient unifiedRegisterationClient = new UnifiedRegisterationClient();
         /// <summary>
-        /// This reads the static Ibda.IbdaUser on every access, so it follows any change to that
+        /// This reads the static SharedStatuses.Ibda.IbdaUser on every access, so it follows any change to that
         /// user.
         /// </summary>
-        public User CurrentUser => Ibda.IbdaUser;
+        public User CurrentUser => SharedStatuses.Ibda.IbdaUser;
 
         /// <summary>
         /// The grade tab starts selected and the degree details start visible until the settings
@@ -373,14 +373,14 @@ namespace RenbeBex.Views.CompleteProfile
                     // This resets the exclusion panel on every load so a previous exclusion does
                     // not stay visible.
                     ExcludeInfoVisible = false;
-                    var chekc = await unifiedRegisterationClient.GetRegisterationInformationAsync(Ibda.IbdaUser.ID);
+                    var chekc = await unifiedRegisterationClient.GetRegisterationInformationAsync(SharedStatuses.Ibda.IbdaUser.ID);
                     // Result codes are compared as strings against the text of the found enum
                     // value.
                     if (chekc.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                     {
                         CurrentPersonalData = chekc.ResultObject;
                     }
-                    var result = await unifiedRegisterationClient.CheckCheckMeqiyasExamUsersAsync(Ibda.IbdaUser.ID);
+                    var result = await unifiedRegisterationClient.CheckCheckMeqiyasExamUsersAsync(SharedStatuses.Ibda.IbdaUser.ID);
                     // A student with no exam record gets the no-degree panel, and loading stops
                     // before the settings, grade and program calls.
                     if (!result.ResultObject)
@@ -388,7 +388,7 @@ namespace RenbeBex.Views.CompleteProfile
                         NoDegreeVisible = true;
                         return 0;
                     }
-                    var gradesSettings = await unifiedRegisterationClient.CheckGradesVisibility(Ibda.IbdaUser.ID);
+                    var gradesSettings = await unifiedRegisterationClient.CheckGradesVisibility(SharedStatuses.Ibda.IbdaUser.ID);
                     // The settings are kept in AppSettings and read back from there below. Later
                     // code sees the same object that was just fetched.
                     AppSettings.EPortDegreesSettings = gradesSettings;
@@ -402,12 +402,12 @@ namespace RenbeBex.Views.CompleteProfile
                         AnnounceResultNotesVisible = !string.IsNullOrEmpty(AnnounceResultNotes);                    
                     }
 
-                    var gradesAnnouncement = await unifiedRegisterationClient.GetAcceptanceResultAsync(Ibda.IbdaUser.ID);
+                    var gradesAnnouncement = await unifiedRegisterationClient.GetAcceptanceResultAsync(SharedStatuses.Ibda.IbdaUser.ID);
                     if (gradesAnnouncement.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                     {
                         // The exclusion lookup runs only once a grade was found. An exclusion wins
                         // over the grade: it hides the degree and programs and stops loading.
-                        var result2 = await unifiedRegisterationClient.GetStudentsExcludedDegreeAsync(Ibda.IbdaUser.ID);
+                        var result2 = await unifiedRegisterationClient.GetStudentsExcludedDegreeAsync(SharedStatuses.Ibda.IbdaUser.ID);
                         if (result2.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                         {
                             ExcludeInfo = JsonConvert.DeserializeObject<StudentsExcludedDegree>(result2.ResultObject.ToString());
@@ -489,7 +489,7 @@ namespace RenbeBex.Views.CompleteProfile
             {
                 try
                 {
-                    var result = await unifiedRegisterationClient.GetTrackAcceptanceResultAsync(Ibda.IbdaUser.ID);
+                    var result = await unifiedRegisterationClient.GetTrackAcceptanceResultAsync(SharedStatuses.Ibda.IbdaUser.ID);
                     if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                     {
                         List<ProgramAcceptanceVM> programs = result.ResultObject;

@@ -15,8 +15,8 @@ namespace RenbeBex.Views.CompleteProfile.AdditionalDetailsTab
     public partial class UserSharakahParticipationsView : ContentView
     {
         private ObservableCollection<UserSharakahParticipation> _userSharakahParticipations;
-        public string FullName { get; set; } = Taarrof.TaarrofUser.FullName;
-        public string NationalId { get; set; } = Taarrof.TaarrofUser.IdNumber;
+        public string FullName { get; set; } = SharedStatuses.Taarrof.TaarrofUser.FullName;
+        public string NationalId { get; set; } = SharedStatuses.Taarrof.TaarrofUser.IdNumber;
 
         public UserSharakahParticipationsView()
         {
@@ -49,14 +49,14 @@ namespace RenbeBex.Views.CompleteProfile.AdditionalDetailsTab
                   await LoadUserSharakahParticipations();
                   // The result is ignored; it only satisfies the helper's generic signature.
                   return 0;
-              }, showLoadingMask: true);
+              }, isShowLoading: true);
         }
 
         private async Task LoadUserSharakahParticipations()
         {
             var _EPortfolioUserClient = new EPortfolioUserClient();
 
-            var response = await _EPortfolioUserClient.GetUserSharakahParticipationsAsync(Taarrof.TaarrofUser.ID);
+            var response = await _EPortfolioUserClient.GetUserSharakahParticipationsAsync(SharedStatuses.Taarrof.TaarrofUser.ID);
 
             // When the check fails, the earlier collection stays in place.
             if (await SharedCommands.CheckApiResponse(response, "RES00|RES-1"))

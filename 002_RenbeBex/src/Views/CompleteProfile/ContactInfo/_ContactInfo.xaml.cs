@@ -35,7 +35,7 @@ namespace RenbeBex.Views.CompleteProfile.ContactInfo
 				{
 					CRUser = new User()
 					{
-						ID = Taarrof.TaarrofUser.ID
+						ID = SharedStatuses.Taarrof.TaarrofUser.ID
 					},
 					ID = vm.Id,
 					WorkPhone = vm.WorkNumber,
@@ -49,8 +49,8 @@ namespace RenbeBex.Views.CompleteProfile.ContactInfo
 					TwitterAccount = vm.TwitterAccount,
 					FlickrAccount = vm.FlickrAccount,
 					LinkedinAccount = vm.LinkedinAccount,
-					CreatedBy = vm.Id == 0 ? Taarrof.TaarrofUser.ID : vm.CreatedBy,
-					UpdatedBy = vm.Id == 0 ? (long?)null : Taarrof.TaarrofUser.ID
+					CreatedBy = vm.Id == 0 ? SharedStatuses.Taarrof.TaarrofUser.ID : vm.CreatedBy,
+					UpdatedBy = vm.Id == 0 ? (long?)null : SharedStatuses.Taarrof.TaarrofUser.ID
 				};
 
 				Console.WriteLine(JsonConvert.SerializeObject(newContactInfo));

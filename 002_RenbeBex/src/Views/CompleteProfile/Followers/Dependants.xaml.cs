@@ -57,7 +57,7 @@ namespace RenbeBex.Views.CompleteProfile.Followers
             var client = new UsersRelationShipsClient();
             var response = await client.GetUsersRelationShipsAsync(SharedStatuses.Taarrof.TaarrofUser.ID, null);
             // On any code other than RES00 or RES-1, the current list stays as it is.
-            if(await response.CheckApiResponse(successCodes: "RES00|RES-1", showMessageError:true))
+            if(await response.CheckApiResponse(ignoredValidationStatuses: "RES00|RES-1", showErrorMessage:true))
             {
                 // Replaced as a whole rather than filled in place, so PropertyChanged fires and
                 // the empty-notice converter runs again.

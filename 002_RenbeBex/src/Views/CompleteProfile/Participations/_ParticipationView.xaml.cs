@@ -76,7 +76,7 @@ namespace RenbeBex.Views.CompleteProfile.Participations
 
         private async Task LoadAwards()
         {
-            var apiResult = await new EPortfolioUserClient().GetRassedUserDataAPIV2Async(Taarrof.TaarrofUser.ID, null, null);
+            var apiResult = await new EPortfolioUserClient().GetRassedUserDataAPIV2Async(RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser.ID, null, null);
             // The list changes only when this check passes.
             if (await SharedCommands.CheckApiResponse(apiResult, "RES00|RES-1"))
             {

@@ -105,7 +105,7 @@ namespace RenbeBex.Views.CompleteProfile.Survey
             var Response = await USDClient.GetUserSurveyDesiresAsync(SharedStatuses.Taarrof.TaarrofUser.ID);
             // The list is replaced only when the response passes this check. Otherwise the earlier
             // collection stays in place.
-            if (await SharedCommands.CheckApiResponse(Response, "RES00|RES-1", autoMsgHapdle: true))
+            if (await SharedCommands.CheckApiResponse(Response, "RES00|RES-1", showErrorMessage: true))
                 UserSurveyDesires = new ObservableCollection<UserSurveyDesires>(Response.ResultObject);
 
         }

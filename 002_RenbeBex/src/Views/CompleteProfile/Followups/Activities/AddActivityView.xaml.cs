@@ -53,15 +53,15 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                 var userActivities = new UserActivities
                 {
                     ID = AddActivityVm.Id,
-                    UserID = Taarrof.TaarrofUser.ID,
+                    UserID = SharedStatuses.Taarrof.TaarrofUser.ID,
                     FromDate = AddActivityVm.FromDate.ToString("dd/MM/yyyy"),
                     ToDate = AddActivityVm.IsContinuous ? string.Empty : AddActivityVm.ToDate?.ToString("dd/MM/yyyy") ?? string.Empty,
                     ActivityTitle = AddActivityVm.ActivityTitle,
                     ActivitySide = AddActivityVm.ActivitySide,
                     ActivityPlace = AddActivityVm.ActivityPlace,
                     ActivityDesc = AddActivityVm.ActivityDesc,
-                    CreatedBy = IsAddView ? Taarrof.TaarrofUser.ID : AddActivityVm.CreatedBy,
-                    UpdatedBy = IsAddView ? (long?) null : Taarrof.TaarrofUser.ID,
+                    CreatedBy = IsAddView ? SharedStatuses.Taarrof.TaarrofUser.ID : AddActivityVm.CreatedBy,
+                    UpdatedBy = IsAddView ? (long?) null : SharedStatuses.Taarrof.TaarrofUser.ID,
                     ActivityType = AddActivityVm.ActivityType.Id.ToString(),
                     UserActivityType = new ActivityTypes {ID = AddActivityVm.ActivityType.Id},
                     IsContinuous = AddActivityVm.IsContinuous,
@@ -125,7 +125,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                 await ServiceCaller.CallServiceFunction(async () =>
                 { 
                     var userActivitiesClient = new UserActivitiesClient();
-                    var userActivitiesServiceResult = await userActivitiesClient.DeleteUserActivitiesAsync(AddActivityVm.Id, Taarrof.TaarrofUser.ID);
+                    var userActivitiesServiceResult = await userActivitiesClient.DeleteUserActivitiesAsync(AddActivityVm.Id, SharedStatuses.Taarrof.TaarrofUser.ID);
                     var userActivityResult = await SharedCommands.CheckApiResponse<JToken>(userActivitiesServiceResult, "OPP00|RES00|RES-1|RES02", null, null, true, true, null, null);
                     if (userActivityResult)
                     {

@@ -63,7 +63,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                         // editor.
                         var response = await client.GetUserActivitiesAsync(parameter.Id, SharedStatuses.Taarrof.TaarrofUser.ID);
 
-                        if (await response.CheckApiResponse(showErrIfNotRes0: true))
+                        if (await response.CheckApiResponse(showErrorMessage: true))
                         {
                             // A certificate URL is taken only from an attachment with a matching
                             // type code, and the participation one must also be flagged as a
@@ -118,7 +118,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                         var client = new UserActivitiesClient();
                         var response = await client.GetUserActivitiesAsync(parameter.Id, SharedStatuses.Taarrof.TaarrofUser.ID);
 
-                        if (await response.CheckApiResponse(showErrIfNotRes0: true))
+                        if (await response.CheckApiResponse(showErrorMessage: true))
                         {
                            var resObj= response.ResultObject;
                             if (resObj!=null)
@@ -135,7 +135,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                                 var att = resObj.FirstOrDefault();
                                     if(att !=null)
                                 {
-                                    var attachPopup = new ActivityAttachements(activityAttachementyItemsSource: new ObservableCollection<ActivityAttachement>(att.ActivityAttachments.Where(a => a.AttachmentURL != "").ToList().Select(z => new ActivityAttachement
+                                    var attachPopup = new ActivityAttachements(data: new ObservableCollection<ActivityAttachement>(att.ActivityAttachments.Where(a => a.AttachmentURL != "").ToList().Select(z => new ActivityAttachement
                                     {
                                         
                                         AttachmentURL = (z.AttachmentURL),
@@ -209,7 +209,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
             var client = new UserActivitiesClient();
             var response = await client.GetUserActivitiesAsync(-1, SharedStatuses.Taarrof.TaarrofUser.ID);
 
-            if (await response.CheckApiResponse(showErrIfNotRes0: true))
+            if (await response.CheckApiResponse(showErrorMessage: true))
             {
                 var data = response.ResultObject;
 

@@ -1,5 +1,6 @@
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
 using static RenbeBex.Services.SharedStatuses;

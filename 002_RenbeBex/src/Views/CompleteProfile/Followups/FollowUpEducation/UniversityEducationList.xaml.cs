@@ -73,7 +73,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                         // does.
                         var deleteRequestResult =
                             await SharedCommands.CheckApiResponse(
-                                await schoolEducationTask.DeleteUniversityEducationInfoAsync(new UniversityEducationInfo { ID = parameter.ID, UpdatedBy = Taarrof.TaarrofUser.ID }),
+                                await schoolEducationTask.DeleteUniversityEducationInfoAsync(new UniversityEducationInfo { ID = parameter.ID, UpdatedBy = SharedStatuses.Taarrof.TaarrofUser.ID }),
                                 "OPP00|RES00|RES-1|RES02");
                         // The list reloads only when the delete is accepted. A rejected delete
                         // leaves the shown list unchanged.
@@ -234,7 +234,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
 
             var universityEducationsFollowUptTask = new EducationsInfoClient();
             // Fetches records for the currently signed-in user, with -1 as the first argument.
-            var response = await universityEducationsFollowUptTask.GetUniversityEducationInfoAsync(-1, Taarrof.TaarrofUser.ID);
+            var response = await universityEducationsFollowUptTask.GetUniversityEducationInfoAsync(-1, SharedStatuses.Taarrof.TaarrofUser.ID);
 
             // The response passes only if CheckApiResponse accepts one of the pipe-separated codes
             // and ResultObject is not null. Anything else leaves an empty collection, which shows

@@ -105,7 +105,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     }
 
                     return 0;
-                }, defaultLoader: true);
+                }, isShowLoading: true);
             });
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     }
 
                     return 0;
-                }, defaultLoader: false);
+                }, isShowLoading: false);
             });
 
         public _ProfessionalSkills()
@@ -191,7 +191,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     await LoadExperiences();
                     return 0;
                 },
-                defaultLoader: true);
+                isShowLoading: true);
         }
 
         async Task LoadExperiences()
