@@ -55,7 +55,7 @@ namespace RenbeBex.Views.CompleteProfile
                         var client = new UserActivitiesClient();
                         // The pop-up closes only when the delete response passes the check;
                         // otherwise it stays open.
-                        if (await client.DeleteUserActivityAttachmentAsync(parameter.ID,SharedStatuses.Taarrof.TaarrofUser.ID).CheckApiResponse())
+                        if (await (await client.DeleteUserActivityAttachmentAsync(parameter.ID,SharedStatuses.Taarrof.TaarrofUser.ID)).CheckApiResponse())
                         {
                             await SharedStatuses.NavigationService.PopPopupAsync();
                         }

@@ -212,7 +212,7 @@ namespace RenbeBex.Views.CompleteProfile
                             : await _registrationClient.UpdateStepAsync(Registration, CurrentIndex);
                             // Any of these pipe-separated result codes counts as success. Only
                             // then is the user told and the page popped.
-                            if (await CheckApiResponse<JToken>(apiresult,
+                            if (await SharedCommands.CheckApiResponse<JToken>(apiresult,
                                 ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02"))
                             {
                                 await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "The registration data has been saved and you can edit later.".Translate(), okText: "OK".Translate());
@@ -235,7 +235,7 @@ namespace RenbeBex.Views.CompleteProfile
                      var apiresult = Registration.ID == 0
                       ? await _registrationClient.InsertStepAsync(Registration, CurrentIndex)
                       : await _registrationClient.UpdateStepAsync(Registration, CurrentIndex);
-                     if (await CheckApiResponse<JToken>(apiresult, ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02"))
+                     if (await SharedCommands.CheckApiResponse<JToken>(apiresult, ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02"))
                      {
                          await ExtensionMethods.NewAlertAsync(UserDialogs.Instance, "Sent.".Translate(), okText: "OK".Translate());
                          await NavigationService.PopAsync();

@@ -55,7 +55,7 @@ namespace RenbeBex.Views.CompleteProfile.Exams
                 await CallServiceFunction(async () =>
                 {
                     UserExamsClient k = new UserExamsClient();
-                    if (await CheckApiResponse((await k.DeleteUserExamsAsync(new UserExams() { ID = parameter.Id, UserID = SharedStatuses.Taarrof.TaarrofUser.ID }))))
+                    if (await SharedCommands.CheckApiResponse((await k.DeleteUserExamsAsync(new UserExams() { ID = parameter.Id, UserID = SharedStatuses.Taarrof.TaarrofUser.ID }))))
                     {
                         // Reload only when CheckApiResponse accepts the response, so a failed
                         // delete keeps the current list.
@@ -73,7 +73,7 @@ namespace RenbeBex.Views.CompleteProfile.Exams
                 UserExamsClient k = new UserExamsClient();
                 // PassDate is sent as a short date string in the current culture; LoadRequests
                 // reads it back with DateTime.TryParse, also culture-dependent.
-                if (await CheckApiResponse((await k.UpdateUserExamsAsync(new UserExams() { ID = input.Id, Title = input.Title, PassDate = input.PassDate.Date.ToShortDateString(), Details = input.Details, CertificateURL = input.CertificateUrl, Degree = input.Degree, UserID = SharedStatuses.Taarrof.TaarrofUser.ID, ReferenceLink = input.ReferenceLink }))))
+                if (await SharedCommands.CheckApiResponse((await k.UpdateUserExamsAsync(new UserExams() { ID = input.Id, Title = input.Title, PassDate = input.PassDate.Date.ToShortDateString(), Details = input.Details, CertificateURL = input.CertificateUrl, Degree = input.Degree, UserID = SharedStatuses.Taarrof.TaarrofUser.ID, ReferenceLink = input.ReferenceLink }))))
                 {
                     await LoadExamsWithLoader();
                 }

@@ -77,33 +77,33 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 // rather than the row edge.
                 underLine.SetValue(Grid.RowProperty, 1);
                 underLine.SetValue(Grid.ColumnSpanProperty, 4);
-                underLine.HeightRequest = SizeExtension.Set.UI(1);
+                underLine.HeightRequest = SizeExtension.GetValue(1);
                 underLine.BackgroundColor = new Color(0.9254902005195618, 0.9450980424880981, 1, 1);
                 rootGrid.Children.Add(underLine);
 
                 Label Education_Level_Label = new Label { Margin = ScaledThickness("10,0"), VerticalOptions = LayoutOptions.Center, TextColor = Color.Gray };
-                Education_Level_Label.FontSize = SizeExtension.Set.UI(12);
+                Education_Level_Label.FontSize = SizeExtension.GetValue(12);
                 Education_Level_Label.SetValue(Grid.RowProperty, 1);
                 Education_Level_Label.SetValue(Grid.ColumnProperty, 0);
                 Education_Level_Label.Text = Translate("Educational level");
                 rootGrid.Children.Add(Education_Level_Label);
 
                 Label School_Label = new Label { Margin = ScaledThickness("10,0"), VerticalOptions = LayoutOptions.Center, TextColor = Color.Gray };
-                School_Label.FontSize = SizeExtension.Set.UI(12);
+                School_Label.FontSize = SizeExtension.GetValue(12);
                 School_Label.SetValue(Grid.RowProperty, 1);
                 School_Label.SetValue(Grid.ColumnProperty, 2);
                 School_Label.Text = Translate("School");
                 rootGrid.Children.Add(School_Label);
 
                 Label City_Label = new Label { Margin = ScaledThickness("10,0"), VerticalOptions = LayoutOptions.Center, TextColor = Color.Gray };
-                City_Label.FontSize = SizeExtension.Set.UI(12);
+                City_Label.FontSize = SizeExtension.GetValue(12);
                 City_Label.SetValue(Grid.RowProperty, 2);
                 City_Label.SetValue(Grid.ColumnProperty, 0);
                 City_Label.Text = Translate("City");
                 rootGrid.Children.Add(City_Label);
 
                 Label Educationl_Level_Value = new Label { VerticalOptions = LayoutOptions.Center };
-                Educationl_Level_Value.FontSize = SizeExtension.Set.UI(12);
+                Educationl_Level_Value.FontSize = SizeExtension.GetValue(12);
                 Educationl_Level_Value.SetValue(Grid.RowProperty, 1);
                 Educationl_Level_Value.SetValue(Grid.ColumnProperty, 1);
                 Educationl_Level_Value.SetBinding(Label.TextProperty, "EducationalLevelsName");
@@ -111,7 +111,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 rootGrid.Children.Add(Educationl_Level_Value);
 
                 Label School_Value = new Label { VerticalOptions = LayoutOptions.Center };
-                School_Value.FontSize = SizeExtension.Set.UI(12);
+                School_Value.FontSize = SizeExtension.GetValue(12);
                 School_Value.SetValue(Grid.RowProperty, 1);
                 School_Value.SetValue(Grid.ColumnProperty, 3);
                 School_Value.SetBinding(Label.TextProperty, "SchoolName");
@@ -119,7 +119,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 rootGrid.Children.Add(School_Value);
 
                 Label City_Value = new Label { VerticalOptions = LayoutOptions.Center };
-                City_Value.FontSize = SizeExtension.Set.UI(12);
+                City_Value.FontSize = SizeExtension.GetValue(12);
                 City_Value.SetValue(Grid.RowProperty, 2);
                 City_Value.SetValue(Grid.ColumnProperty, 1);
                 City_Value.SetBinding(Label.TextProperty, "CityName");
@@ -133,7 +133,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 // Start pins the line to the top of row 3, so it separates the info rows from the
                 // buttons that share this row.
                 ButtomUnderLine.SetValue(VerticalOptionsProperty, LayoutOptions.Start);
-                ButtomUnderLine.HeightRequest = SizeExtension.Set.UI(1);
+                ButtomUnderLine.HeightRequest = SizeExtension.GetValue(1);
                 ButtomUnderLine.BackgroundColor = Color.LightGray;
                 rootGrid.Children.Add(ButtomUnderLine);
 
@@ -149,7 +149,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 // Each button asks for 20 percent of the width measure used by
                 // SizePercentExtension; with both buttons plus margins this must stay under the
                 // card width or they will crowd.
-                EditBtn.WidthRequest = SizePercentExtension.Set_Percentage(0.2, WidthHeight.Width);
+                EditBtn.WidthRequest = SizePercentExtension.GetValue(WidthHeight.Width, 0.2);
                 EditBtn.SetBinding(Button.CommandParameterProperty, new Binding("."));
                 // Same pattern as the card tap: the command is taken from ThisView and the bound
                 // record is passed as the parameter, so the handler knows which record to edit.
@@ -164,7 +164,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 BtnStack.Children.Add(EditBtn);
 
                 Button DeleteBtn = new Button { Margin = ScaledThickness("10,13,5,13") };
-                DeleteBtn.WidthRequest = SizePercentExtension.Set_Percentage(0.2, WidthHeight.Width);
+                DeleteBtn.WidthRequest = SizePercentExtension.GetValue(WidthHeight.Width, 0.2);
                 DeleteBtn.SetBinding(Button.CommandParameterProperty, new Binding("."));
                 // Delete also receives the whole record through the "." binding; changing either
                 // binding to a property path would hand the handler that value instead of the

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using RenbeBex.Helpers;
+using Rg.Plugins.Popup.Extensions;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
