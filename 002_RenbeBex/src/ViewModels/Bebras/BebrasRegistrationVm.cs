@@ -3,7 +3,6 @@ using RenbeBex.Common;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
-using RenbeBex.PubSubMessages;
 using RenbeBex.Services;
 using RenbeBex.Services.Bebras;
 using RenbeBex.Services.CommonContracts;

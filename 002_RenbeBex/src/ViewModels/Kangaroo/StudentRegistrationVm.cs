@@ -1,13 +1,10 @@
 using RenbeBex.Common;
 using RenbeBex.Controls;
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
-using RenbeBex.Helpers.Trackers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Generic;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.General.Surveys;

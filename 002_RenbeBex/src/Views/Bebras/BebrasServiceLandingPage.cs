@@ -1,7 +1,6 @@
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.Bebras;
-using RenbeBex.Services.Ibda;
 using RenbeBex.Services.Kangaroo.Client;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.UserControls;

@@ -1,4 +1,3 @@
-using RenbeBex.Optimizer;
 using RenbeBex.Services;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.ViewModels;

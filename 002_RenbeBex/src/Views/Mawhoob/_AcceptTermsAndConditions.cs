@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.Navigation;
 using RenbeBex.UserControls;
 using XamEffects;
 namespace RenbeBex.Views.Mawhoob

@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using RenbeBex.Models;
 using RenbeBex.Services.Bebras.Contracts;
+using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.CommonLookups;
 using Microsoft.AppCenter.Crashes;
 

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Models.Mawhoob;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.Mawhoob.Client;
@@ -20,7 +19,7 @@ namespace RenbeBex.Services.Mawhoob.Contracts
 	{
 		#region Fields
 
-		private readonly LookupService _lookupService = new LookupService();
+		private readonly General.LookupService _lookupService = new General.LookupService();
 		private LookupValue _area;
 		private LookupValue _departmentOffice;
 		private LookupValue _educationalGrade;

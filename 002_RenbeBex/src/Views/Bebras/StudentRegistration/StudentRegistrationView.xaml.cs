@@ -1,7 +1,4 @@
-using RenbeBex.Helper.UXDesign;
-using RenbeBex.Services.API;
 using RenbeBex.ViewModels.Bebras;
-using RenbeBex.ViewModels.Service;
 using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

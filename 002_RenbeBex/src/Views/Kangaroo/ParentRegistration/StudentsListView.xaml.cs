@@ -3,8 +3,6 @@ using RenbeBex.Common;
 using RenbeBex.Helpers;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Curriculums.Client;
-using RenbeBex.Services.Curriculums.Contracts;
 using RenbeBex.Services.Kangaroo.Client;
 using RenbeBex.Services.Kangaroo.Contracts;
 using RenbeBex.UserControls;

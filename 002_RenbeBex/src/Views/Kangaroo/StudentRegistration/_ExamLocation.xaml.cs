@@ -1,6 +1,5 @@
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.ViewModels;
-using RenbeBex.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,5 @@
 using RenbeBex.UserControls;
 using RenbeBex.ViewModels;
-using RenbeBex.ViewModels.Service;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
