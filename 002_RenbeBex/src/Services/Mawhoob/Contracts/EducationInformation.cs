@@ -497,6 +497,11 @@ namespace RenbeBex.Services.Mawhoob.Contracts
 
 		[Newtonsoft.Json.JsonIgnore]
 		public string ExamTime => StartTime + " - " + EndTime;
+		/// <summary>The card colours of the exam's registration status (set by the exams list).</summary>
+		[Newtonsoft.Json.JsonIgnore]
+		public Xamarin.Forms.Color ExamColor { get; set; } = Xamarin.Forms.Color.White;
+		[Newtonsoft.Json.JsonIgnore]
+		public Xamarin.Forms.Color ExamTextColor { get; set; } = Xamarin.Forms.Color.Black;
 
 		[Newtonsoft.Json.JsonIgnore]
 		public string PrerequistsExamsStringDisplay
