@@ -29,7 +29,6 @@ using static RenbeBex.MarkupExtension.ExtensionMethods;
 using static Acr.UserDialogs.UserDialogs;
 using static RenbeBex.MarkupExtension.TranslateExtension;
 using static RenbeBex.Services.SharedStatuses.Ibda;
-using static RenbeBex.Services.SharedStatuses.NavigationService;
 using static RenbeBex.Helpers.SharedCommands;
 
 namespace RenbeBex.Views.CompleteProfile

@@ -1,7 +1,8 @@
-// PaymentClient's call that takes the common InvoiceDataModel (RenbeBex.Common).
+// PaymentClient's call that takes the common InvoiceDataModel.
 using System.Threading;
 using System.Threading.Tasks;
 using RenbeBex.Common;
+using RenbeBex.Views.WebViews.Payment;
 using RenbeBex.Services.CommonContracts;
 
 namespace RenbeBex.Services.InternationalProgramsService.Client

@@ -3,6 +3,7 @@ namespace RenbeBex.Services.TamayuzService.Client {
     using System.Threading;
     using System.Threading.Tasks;
     using RenbeBex.Common;
+    using RenbeBex.Views.WebViews.Payment;
     using RenbeBex.Services.CommonContracts;
     using RenbeBex.Services.TamayuzService.Contracts;
     using static RenbeBex.Services.TamayuzService.Client.TamayuzApi;

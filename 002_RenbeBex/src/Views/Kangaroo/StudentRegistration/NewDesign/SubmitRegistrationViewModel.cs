@@ -25,7 +25,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using static RenbeBex.Common.ConstantsVariables;
 using static RenbeBex.Services.ConstModels;
-using static RenbeBex.Services.SharedStatuses.SharedMethodsAndVariables;
 using static RenbeBex.Common.RequestHelper;
 using System.Net.Http;
 using System.Net.Http.Headers;
