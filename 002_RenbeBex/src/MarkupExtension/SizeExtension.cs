@@ -15,34 +15,47 @@ namespace RenbeBex.MarkupExtension
     /// GridLength with Type=GridLength.
     /// </summary>
     [ContentProperty("Value")]
-    [AcceptEmptyServiceProvider]
     public class SizeExtension : IMarkupExtension
     {
         public double Value { get; set; }
         public SizeType Type { get; set; }
 
         public object ProvideValue(IServiceProvider serviceProvider)
-            => Type == SizeType.GridLength ? (object)GetGridLength(Value) : GetValue(Value);
+            => Type == SizeType.GridLength ? GetGridLength(Value) : ForTarget(GetValue(Value), serviceProvider);
 
         public static double GetValue(double value) => value;
         public static GridLength GetGridLength(double value) => new GridLength(GetValue(value));
+
+        /// <summary>
+        /// The size in the type of the property it is set on (a float CornerRadius, an int, a
+        /// GridLength, ...), so that it is not dropped as a value of the wrong type.
+        /// </summary>
+        internal static object ForTarget(double value, IServiceProvider serviceProvider)
+        {
+            var property = (serviceProvider?.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget)?.TargetProperty;
+            var type = (property as BindableProperty)?.ReturnType ?? (property as System.Reflection.PropertyInfo)?.PropertyType;
+            if (type == typeof(float)) return (float)value;
+            if (type == typeof(int)) return (int)Math.Round(value);
+            if (type == typeof(GridLength)) return new GridLength(value);
+            if (type == typeof(CornerRadius)) return new CornerRadius(value);
+            if (type == typeof(Thickness)) return new Thickness(value);
+            return value;
+        }
     }
 
     [ContentProperty("Value")]
-    [AcceptEmptyServiceProvider]
     public class SizeFloatExtension : IMarkupExtension
     {
         public float Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => GetValue(Value);
+        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static float GetValue(double value) => (float)SizeExtension.GetValue(value);
     }
 
     [ContentProperty("Value")]
-    [AcceptEmptyServiceProvider]
     public class SizeIntExtension : IMarkupExtension
     {
         public int Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => GetValue(Value);
+        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static int GetValue(int value) => (int)Math.Round(SizeExtension.GetValue(value));
     }
 
