@@ -7,7 +7,6 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.Ibda;
 using RenbeBex.Services.Scholarship.Client;
 using RenbeBex.Services.Scholarship.Contracts;
 using RenbeBex.Views.Scholarship.Requirements;

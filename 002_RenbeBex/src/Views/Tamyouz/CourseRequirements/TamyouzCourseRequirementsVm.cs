@@ -7,7 +7,6 @@ using FluentValidation;
 using Newtonsoft.Json;
 
 using RenbeBex.Behaviors;
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;

@@ -1,8 +1,6 @@
 using RenbeBex.Helpers;
 using FluentValidation.Results;
 using RenbeBex.Common;
-using RenbeBex.Managers;
-using RenbeBex.Resources.Localization;
 using RenbeBex.Services;
 using RenbeBex.Services.TamayuzService.Client;
 using Rg.Plugins.Popup.Extensions;

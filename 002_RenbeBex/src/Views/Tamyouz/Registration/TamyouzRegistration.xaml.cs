@@ -1,6 +1,5 @@
 using System;
 using RenbeBex.UserControls;
-using RenbeBex.Views.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RenbeBex.Services.TamayuzService;

@@ -4,10 +4,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.Runtime.CompilerServices;
-using RenbeBex.Controllers;
 using RenbeBex.ViewModels;
 using RenbeBex.UserControls;
-using static RenbeBex.Enums.Enums;
 using static RenbeBex.Managers.LocalizationManager;
 
 namespace RenbeBex.Views.Tamyouz.Registration

@@ -6,7 +6,6 @@ using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
-using RenbeBex.Services.Ibda;
 using RenbeBex.Services;
 using System;
 using System.Collections.Generic;

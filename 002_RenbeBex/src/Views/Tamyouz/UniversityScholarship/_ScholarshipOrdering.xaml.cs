@@ -1,6 +1,5 @@
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.TamayuzService.Contracts;
-using RenbeBex.ViewModels.Base;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
