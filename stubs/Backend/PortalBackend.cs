@@ -1,7 +1,7 @@
 // Stand-in for the portal's servers (api.portal.example, sapi.portal.example): an in-process
 // HttpMessageHandler that answers the app's routes from the state it keeps. Each part's routes are
 // in Routes/<Part>Routes.cs, in a method marked [Routes] that the constructor calls. A '*' in a route's
-// path matches any text; exact paths win over patterns.
+// path matches any text; exact paths win over patterns. A handler may answer later (a Task<object>).
 using System.Net;
 using System.Net.Http.Headers;
 using System.Reflection;
@@ -146,6 +146,7 @@ namespace Backend
             if (route.Handler == null)
                 return new HttpResponseMessage(HttpStatusCode.NotFound) { RequestMessage = request, Content = new StringContent("{\"Message\":\"No route " + req.Method + " " + req.Path + "\"}", Encoding.UTF8, "application/json") };
             var answer = route.Handler(req);
+            if (answer is Task<object> pending) answer = await pending;
             var status = answer is BackendResponse r ? r.Status : HttpStatusCode.OK;
             var body = answer is BackendResponse br ? br.Body : answer;
             var content = body is byte[] bytes ? (HttpContent)new ByteArrayContent(bytes)

@@ -1,6 +1,6 @@
 // Stand-in for the phone's Xamarin.Forms platform (the Android renderers' host): Device.PlatformServices,
 // Device.Info, the system resources in DependencyService, timers and main-thread calls on a queue that
-// the host drains, and the app's HTTP (SharedStatuses.HttpClient, Flurl) pointed at the backend stand-in.
+// the host drains, and the app's HTTP (SharedStatuses.HttpClient, Flurl, SignalR) pointed at the backend stand-in.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
@@ -38,6 +38,7 @@ namespace Host
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, MemoryDeserializer>();
                 FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
+                Type.GetType("RenbeBex.SignalR.SignalRClient, RenbeBex")?.GetProperty("HandlerFactory")?.SetValue(null, (Func<HttpMessageHandler>)(() => new Handler()));
             }
             Dispatcher.Reset();
             Errors.Clear();
@@ -55,9 +56,11 @@ namespace Host
         {
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
             {
-                Interlocked.Increment(ref InFlight);
+                // SignalR's long polls wait for the portal's messages: they are not work the app waits for.
+                var counts = !request.RequestUri.AbsolutePath.Contains("/signalr/", StringComparison.OrdinalIgnoreCase);
+                if (counts) Interlocked.Increment(ref InFlight);
                 try { return await new HttpMessageInvoker(Backend, false).SendAsync(request, token).ConfigureAwait(false); }
-                finally { Interlocked.Decrement(ref InFlight); }
+                finally { if (counts) Interlocked.Decrement(ref InFlight); }
             }
         }
 

@@ -1,6 +1,7 @@
 // Routes of the start and the core: the OAuth token, users (login, by e-mail or identity, nominator,
 // surveys), the app version and variables, lookups (data/*.json), services and their contents, home banners, SMS and
-// e-mail sends (kept in tables "SMS"/"Emails": To, Message, SentOn), and document uploads (table "Documents").
+// e-mail sends (kept in tables "SMS"/"Emails": To, Message, SentOn), document uploads (table "Documents"),
+// and the SignalR notifications hub (Notify).
 // Users live in Store.Table("Users") (seeded from data/Users.json) with the fields of the app's User
 // contract; "Password" is kept as the app sends it (plain) and never sent back.
 using System.Net;
@@ -124,6 +125,23 @@ namespace Backend
                 return Result("OPP00", id.ToString(), "Operation Succeeded");
             });
 
+            // SignalR (the notifications hub, over long polling): Notify(userId, text) sends a user a message.
+            Map("GET", "*/signalr/negotiate", r =>
+            {
+                var token = Guid.NewGuid().ToString("N");
+                Store.Insert("SignalRConnections", new JObject { ["Token"] = token, ["UserId"] = r.Long("userId") });
+                return new JObject { ["Url"] = "/signalr", ["ConnectionToken"] = token, ["ConnectionId"] = token, ["KeepAliveTimeout"] = null, ["DisconnectTimeout"] = 30.0,
+                    ["ConnectionTimeout"] = 110.0, ["TryWebSockets"] = false, ["ProtocolVersion"] = r.Arg("clientProtocol") ?? "1.5", ["TransportConnectTimeout"] = 5.0, ["LongPollDelay"] = 0.0 };
+            });
+            foreach (var verb in new[] { "GET", "POST" })
+            {
+                Map(verb, "*/signalr/connect", r => Poll(r, true));
+                Map(verb, "*/signalr/reconnect", r => Poll(r, false));
+                Map(verb, "*/signalr/poll", r => Poll(r, false));
+                Map(verb, "*/signalr/start", r => new JObject { ["Response"] = "started" });
+                Map(verb, "*/signalr/abort", r => { Store.Table("SignalRConnections").RemoveAll(c => (string)c["Token"] == r.Arg("connectionToken")); return new JObject(); });
+            }
+
             // Documents: an upload is kept and its address answered; a GET of that address gives the bytes back.
             Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
             {
@@ -140,6 +158,33 @@ namespace Backend
                 var doc = Store.Table("Documents").FirstOrDefault(d => new Uri((string)d["Url"]).AbsolutePath.Equals(r.Path, StringComparison.OrdinalIgnoreCase));
                 return doc != null ? Convert.FromBase64String((string)doc["Data"]) : new BackendResponse(HttpStatusCode.NotFound);
             });
+        }
+
+        private TaskCompletionSource<bool> _notified = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+
+        /// <summary>The portal sends the user a notification (delivered to the app's open SignalR connections).</summary>
+        public void Notify(long userId, string message)
+        {
+            Store.Insert("Notifications", new JObject { ["UserId"] = userId, ["Message"] = message, ["Delivered"] = false });
+            Interlocked.Exchange(ref _notified, new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously)).TrySetResult(true);
+        }
+
+        /// <summary>A long poll: answers at once on connect or with messages waiting, else when one comes (or after 20 s).</summary>
+        private async Task<object> Poll(BackendRequest r, bool connect)
+        {
+            var token = r.Arg("connectionToken");
+            var c = Store.Find("SignalRConnections", "Token", token);
+            if (c == null) return new JObject { ["D"] = 1 };
+            List<JObject> Waiting() => Store.Table("Notifications").Where(n => (long)n["UserId"] == (long)c["UserId"] && !(bool)n["Delivered"]).ToList();
+            var until = DateTime.Now.AddSeconds(20);
+            while (!connect && Waiting().Count == 0 && DateTime.Now < until && Store.Find("SignalRConnections", "Token", token) != null)
+                await Task.WhenAny(_notified.Task, Task.Delay(1000));
+            var messages = Waiting();
+            messages.ForEach(m => m["Delivered"] = true);
+            var answer = new JObject { ["C"] = DateTime.Now.Ticks.ToString(), ["M"] = new JArray(messages.Select(m => new JObject
+                { ["H"] = "NotificationsHub", ["M"] = "ReceiveMessage", ["A"] = new JArray((string)m["Message"]) })) };
+            if (connect) answer["S"] = 1;
+            return answer;
         }
 
         private JObject FindUser(string key)
