@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Models.Mawhoob;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.Mawhoob.Client;
@@ -20,7 +19,7 @@ namespace RenbeBex.Services.Mawhoob.Contracts
 	{
 		#region Fields
 
-		private readonly LookupService _lookupService = new LookupService();
+		private readonly General.LookupService _lookupService = new General.LookupService();
 		private LookupValue _area;
 		private LookupValue _departmentOffice;
 		private LookupValue _educationalGrade;
@@ -498,6 +497,11 @@ namespace RenbeBex.Services.Mawhoob.Contracts
 
 		[Newtonsoft.Json.JsonIgnore]
 		public string ExamTime => StartTime + " - " + EndTime;
+		/// <summary>The card colours of the exam's registration status (set by the exams list).</summary>
+		[Newtonsoft.Json.JsonIgnore]
+		public Xamarin.Forms.Color ExamColor { get; set; } = Xamarin.Forms.Color.White;
+		[Newtonsoft.Json.JsonIgnore]
+		public Xamarin.Forms.Color ExamTextColor { get; set; } = Xamarin.Forms.Color.Black;
 
 		[Newtonsoft.Json.JsonIgnore]
 		public string PrerequistsExamsStringDisplay
