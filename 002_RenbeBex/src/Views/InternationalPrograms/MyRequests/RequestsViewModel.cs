@@ -1,4 +1,3 @@
-using RenbeBex.Extensions;
 using RenbeBex.Helpers;
 using RenbeBex.Models;
 using RenbeBex.Resources;

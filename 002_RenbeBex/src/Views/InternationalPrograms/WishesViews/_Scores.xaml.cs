@@ -3,7 +3,6 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 
-using static RenbeBex.Common.Helpers.LanguageHelper;
 
 namespace RenbeBex.Views.InternationalPrograms.WishesViews
 {

@@ -6,7 +6,6 @@ using FluentValidation;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.ViewModels;
-using RenbeBex.ViewModels.Service;
 using RenbeBex.ViewModels.Tamyouz;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Tamyouz;
