@@ -241,13 +241,13 @@ namespace Backend
                 if ((string)inv["PayStatus"] != "SPS01") return Result("ERR00", null, "الفاتورة غير قابلة للدفع");
                 var session = Store.Insert("intl-PaymentSessions", new JObject { ["PaymentId"] = inv["PaymentId"], ["UserId"] = inv["UserId"], ["Amount"] = o["Amount"] });
                 inv["EvvalixPaymentMapId"] = session;
-                return IntlOk($"https://api.portal.example/PaymentGateway/Checkout/{session}");
+                return IntlOk(new JObject { ["SessionId"] = session.ToString(), ["Url"] = $"https://api.portal.example/PaymentGateway/Checkout/{session}" });
             });
             Map("POST", IntlApi + "Payment/GetPaymentSession", r =>
             {
                 var o = (JObject)r.Json;
                 var s = Store.Find("intl-PaymentSessions", "ID", o["SystemUniqueID"]);
-                return s == null || !IntlSame(s["UserId"], o["UserId"]) ? IntlFound(null) : IntlFound($"https://api.portal.example/PaymentGateway/Checkout/{s["ID"]}");
+                return s == null || !IntlSame(s["UserId"], o["UserId"]) ? IntlFound(null) : IntlFound(new JObject { ["SessionId"] = s["ID"].ToString(), ["Url"] = $"https://api.portal.example/PaymentGateway/Checkout/{s["ID"]}" });
             });
             Map("POST", IntlApi + "Payment/RefundPaymentRequest", r =>
             {

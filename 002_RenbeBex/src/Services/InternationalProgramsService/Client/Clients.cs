@@ -81,9 +81,6 @@ namespace RenbeBex.Services.InternationalProgramsService.Client
         public Task<ApiResultG<List<PaymentSettingsItem>>> GetPaymentSettingsAsync()
             => GetAsync<List<PaymentSettingsItem>>("/api/Payment/GetPaymentSettings", CancellationToken.None);
 
-        public Task<ApiResultG<string>> GeneratePaymentAsync(PaymentOperationDTO operation)
-            => PostAsync<string>("/api/Payment/GeneratePayment", operation, CancellationToken.None);
-
         public Task<ApiResult> RefundPaymentRequestAsync(RefundRequest request)
             => PostAsync<JToken>("/api/Payment/RefundPaymentRequest", request, CancellationToken.None).AsResult();
 

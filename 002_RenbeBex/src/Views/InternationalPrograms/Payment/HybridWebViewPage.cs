@@ -7,9 +7,9 @@ namespace RenbeBex.Views.WebViews.Payment
     /// reports the service's payment as done (the caller reloads the bill when it disappears).</summary>
     public class HybridWebViewPage : ContentPage
     {
-        public HybridWebViewPage(string session, ServiceVariable service)
+        public HybridWebViewPage(SessionResult session, ServiceVariable service)
         {
-            var web = new HybridWebView { Source = session };
+            var web = new HybridWebView { Source = session.Url };
             web.RegisterAction(data =>
             {
                 if (data == service.PaymentDoneAction)
