@@ -24,6 +24,33 @@ namespace RenbeBex.Services.UserProfileService.Client
             => GetAsync<bool>("/api/CannotAccess/UpgradeToAdvancedUser", CancellationToken.None, new Dictionary<string, object> { { "userId", userId }, { "email", email }, { "mobile", mobile }, { "password", password } });
     }
 
+    /// <summary>A new account: the sign-up form, its e-mail and SMS codes, its activation.</summary>
+    public class RegisterationClient : ClientBase
+    {
+        public Task<ApiResultG<bool>> CheckIfUserExistByIdentityorEmailAsync(string value)
+            => GetAsync<bool>("/api/Registeration/CheckIfUserExistByIdentityorEmail", CancellationToken.None, new Dictionary<string, object> { { "value", value } });
+
+        public Task<ApiResultG<long>> SaveRegisterationAsync(Registeration registeration)
+            => PostAsync<long>("/api/Registeration/SaveRegisteration", registeration, CancellationToken.None);
+
+        public Task<ApiResultG<Registeration>> GetByEmailAsync(string email)
+            => GetAsync<Registeration>("/api/Registeration/GetByEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
+
+        /// <summary>The code sent (the phone compares it with what the user types).</summary>
+        public Task<ApiResultG<string>> SendEmailToActivateEmailAsync(string email)
+            => GetAsync<string>("/api/Registeration/SendEmailToActivateEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
+
+        public Task<ApiResultG<string>> SendSMSToActivateMobileAsync(string mobile)
+            => GetAsync<string>("/api/Registeration/SendSMSToActivateMobile", CancellationToken.None, new Dictionary<string, object> { { "mobile", mobile } });
+
+        public Task<ApiResultG<bool>> UpdateRegisterationEmailActivatedAsync(long registerationId, string email)
+            => PostAsync<bool>("/api/Registeration/UpdateRegisterationEmailActivated", null, CancellationToken.None, new Dictionary<string, object> { { "registerationId", registerationId }, { "email", email } });
+
+        /// <summary>Activates the account; answers "userId,..." of the user made from it.</summary>
+        public Task<ApiResultG<string>> ActivateByMobileAsync(long registerationId)
+            => PostAsync<string>("/api/Registeration/ActivateByMobile", null, CancellationToken.None, new Dictionary<string, object> { { "registerationId", registerationId } });
+    }
+
     public class RecoverUserClient : ClientBase
     {
         public Task<ApiResultG<bool>> ResetPasswordAsync(long userId, string password)
@@ -106,5 +133,26 @@ namespace RenbeBex.Services.UserProfileService.Client
         public string QiyasIdentifier { get; set; }
         public LookupValue UserVerificationType { get; set; }
         public LookupValue RegistrationIdentityVerificationRequestsStatus { get; set; }
+    }
+}
+
+namespace UserProfileGenService
+{
+    /// <summary>A sign-up (the user profile service's registration record).</summary>
+    public class Registeration
+    {
+        public long? ID { get; set; }
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string Email { get; set; }
+        public bool? Gender { get; set; }
+        public DateTime? BirthDate { get; set; }
+        public string BirthDateHijri { get; set; }
+        public RenbeBex.Services.CommonContracts.LookupValue Nationality { get; set; }
+        public string Mobile { get; set; }
+        public List<int> Types { get; set; }
+        public string OtherType { get; set; }
+        public int RegistrationType { get; set; }
+        public bool? IsEmailActivated { get; set; }
     }
 }

@@ -21,6 +21,7 @@ using Plugin.StoreReview;
 using System;
 using System.Threading.Tasks;
 using UserProfileGenService;
+using User = RenbeBex.Services.General.Contracts.User;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -63,25 +63,4 @@ namespace RenbeBex.Services.UserProfileService.Client
         public Task<ApiResultG<long>> SaveAsync(UserBankAccountDTO account)
             => PostAsync<long>("/api/UserBankAccounts/Save", account, CancellationToken.None);
     }
-
-    /// <summary>A bank transfer to the user (rewards, living, tickets), as UserBankClient lists them.</summary>
-    public class Transaction
-    {
-        public long? ID { get; set; }
-        public string TransferDate { get; set; }
-        public decimal? Rewards { get; set; }
-        public decimal? HousingLiving { get; set; }
-        public decimal? Tickets { get; set; }
-        public decimal? CompensateFollowers { get; set; }
-        public decimal? TotalMoney { get; set; }
-        public string StatusName { get; set; }
-        public TransactionTreatment Treatment { get; set; }
-        public UserProfileGenService.UserBankAccount UserBankAccount { get; set; }
-    }
-
-    public class TransactionTreatment
-    {
-        public long? ID { get; set; }
-        public LookupValue Department { get; set; }
-    }
 }

@@ -4,7 +4,6 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
-using RenbeBex.Services.Client.General;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Views.Account.ConfirmationViews;

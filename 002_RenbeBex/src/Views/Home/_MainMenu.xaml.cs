@@ -8,7 +8,6 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.Client.ContentsService;
-using RenbeBex.Services.Client.GeneralService;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.ContentsService.Contracts;
 using RenbeBex.Services.General.Contracts;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
-using RenbeBex.Data;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.UserControls;

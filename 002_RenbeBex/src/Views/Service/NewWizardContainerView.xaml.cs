@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using RenbeBex.Interfaces;
 using RenbeBex.Services;
 using RenbeBex.ViewModels;
 using Xamarin.Forms;

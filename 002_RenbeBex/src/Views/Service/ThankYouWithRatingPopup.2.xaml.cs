@@ -1,4 +1,3 @@
-using RenbeBex.Managers;
 using RenbeBex.UserControls;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;

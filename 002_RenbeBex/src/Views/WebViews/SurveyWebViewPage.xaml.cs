@@ -1,10 +1,8 @@
 using FluentValidation;
 using RenbeBex.Behaviors;
 using RenbeBex.Common;
-using RenbeBex.Constants;
 using RenbeBex.CustomRender;
 using RenbeBex.Helpers;
-using RenbeBex.Interfaces;
 using RenbeBex.Localization;
 using RenbeBex.Resources;
 using RenbeBex.Services;

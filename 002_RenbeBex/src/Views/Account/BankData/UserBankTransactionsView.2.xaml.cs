@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Account.BankData
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UserBankTransactionsView : ContentPage
     {
         /// <summary>
