@@ -8,7 +8,7 @@ namespace RenbeBex.ViewModels
     /// </summary>
     public class WizardViewNavigationStatus
     {
-        public WizardViewNavigationStatus(Type wizardView, bool isStartForNewStage, Func<Task> actionWhenAccess = null)
+        public WizardViewNavigationStatus(Type wizardView, bool isStartForNewStage = false, Func<Task> actionWhenAccess = null)
         {
             WizardViewType = wizardView;
             IsStartForNewStage = isStartForNewStage;

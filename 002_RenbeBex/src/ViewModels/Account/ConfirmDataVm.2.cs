@@ -52,7 +52,7 @@ namespace RenbeBex.ViewModels.Account
                {
                    if (await SharedCommands.CheckApiResponse(await _usersClient.UpdateConfirmMobileNumberAsync(_currentUser.ID, true, _currentUser.ID), "OPP00|RES00|RES-1|RES02",
                       TranslateExtension.Translate("Mobile number has been verified.")
-                            , showSuccessMessage: true, dialogHeader: TranslateExtension.Translate("Verify your mobile number")))
+                            , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Verify your mobile number")))
                    {
                        SharedStatuses.Ibda.IbdaUser.SetPropertye(nameof(SharedStatuses.Ibda.IbdaUser.MobileActivation), true);
                        await SharedStatuses.NavigationService.PopAsync();
@@ -78,7 +78,7 @@ namespace RenbeBex.ViewModels.Account
                                                                              number,
                                                                              _secretCode)
                        , "OPP00|RES00|RES-1|RES02"
-                       , showSuccessMessage: true, dialogHeader: TranslateExtension.Translate("Send the verification code to mobile")
+                       , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send the verification code to mobile")
                        , completionMessage: TranslateExtension.Translate("Code sent.")
                        , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
                    ))
@@ -106,7 +106,7 @@ namespace RenbeBex.ViewModels.Account
                                                                             Email,
                                                                             _secretCode)
                    , "OPP00|RES00|RES-1|RES02"
-                   , showSuccessMessage: true, dialogHeader: TranslateExtension.Translate("Send verification code to email address.")
+                   , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send verification code to email address.")
                    , completionMessage: TranslateExtension.Translate("Code sent.")
                    , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
 

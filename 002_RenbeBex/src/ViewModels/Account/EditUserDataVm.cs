@@ -316,9 +316,9 @@ namespace RenbeBex.ViewModels.Account
                            var user = GetUserData();
                            var result = await _usersClient.UpdateBasicInfoAsync(user);
                            if (await SharedCommands.CheckApiResponse(result,
-                                   okButtonText: TranslateExtension.Translate("Edit Personal Information"),
-                                   errorTitle: TranslateExtension.Translate("Data has been modified."),
-                                   errorText: TranslateExtension.Translate("Please make sure all data are entered correctly. ")))
+                                   serviceDisplayName: TranslateExtension.Translate("Edit Personal Information"),
+                                   successMessage: TranslateExtension.Translate("Data has been modified."),
+                                   errorMessage: TranslateExtension.Translate("Please make sure all data are entered correctly. ")))
                            {
                                // The cache is updated before popping, so the page underneath
                                // already has the new values when it reappears. A rejected response

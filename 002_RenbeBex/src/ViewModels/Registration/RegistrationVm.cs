@@ -229,8 +229,8 @@ namespace RenbeBex.ViewModels.Registration
             var user = GetMuqeemData();
             if (await SharedCommands.CheckApiResponse(await _identityVerification.VerifyMuqeemAsync(user), "VER01",
                 TranslateExtension.Translate("The identity has been verified and the account has been activated, you can now log in. Please save the account information, the password, the email and the mobile number registered in the talent portal in a safe place to avoid losing or forgetting.\u00A0As this data is necessary to log in in the future, participate in talent programs, and communicate with you"),
-                showToastOnSuccess: true, shouldConfirmSuccess: true,
-                caption: TranslateExtension.Translate("Identity Verification")))
+                showSuccessMessage: true,
+                serviceDisplayName: TranslateExtension.Translate("Identity Verification")))
             {
                 if (VerificationData.IsInConfirmationPage) SharedStatuses.Ibda.IbdaUser.VerificationType = 3;
                 await OnIdentityConfirmed();
@@ -242,8 +242,8 @@ namespace RenbeBex.ViewModels.Registration
             var user = GetCitizenData();
             if (await SharedCommands.CheckApiResponse(await _identityVerification.VerifyCitizenDataAsync(user), "VER01",
                 TranslateExtension.Translate("The identity has been verified and the account has been activated, you can now log in. Please save the account information, the password, the email and the mobile number registered in the talent portal in a safe place to avoid losing or forgetting.\u00A0As this data is necessary to log in in the future, participate in talent programs, and communicate with you"),
-                showToastOnSuccess: true, shouldConfirmSuccess: true,
-                caption: TranslateExtension.Translate("Identity Verification")))
+                showSuccessMessage: true,
+                serviceDisplayName: TranslateExtension.Translate("Identity Verification")))
             {
                 if (VerificationData.IsInConfirmationPage) SharedStatuses.Ibda.IbdaUser.VerificationType = 2;
                 await OnIdentityConfirmed();
@@ -257,7 +257,7 @@ namespace RenbeBex.ViewModels.Registration
             if (await SharedCommands.CheckApiResponse(response,
                 "OPP00|RES00|RES-1|RES02",
                 "إن طلبك لفتح حساب في موقع البوابة معلق لدى خدمة العملاء لحين التحقق من بيانات وثائقك، وحال نجاح التحقق سيتم اعلامك بالبريد الالكتروني",
-                showToastOnSuccess: true, shouldConfirmSuccess: true))
+                showSuccessMessage: true))
             {
                 if (VerificationData.IsInConfirmationPage)
                     if (NoIdentityVerificationData?.Category != null)
@@ -554,7 +554,7 @@ namespace RenbeBex.ViewModels.Registration
             if (HasIdentity)
             {
                 var isExist = await IsUserExist();
-                if (await SharedCommands.CheckApiResponse(isExist, "CHK01", showToastOnSuccess: false))
+                if (await SharedCommands.CheckApiResponse(isExist, "CHK01", showSuccessMessage: false))
                     await UserDialogs.Instance.NewAlertAsync(TranslateExtension.Translate(
                         "There is already an account that uses the same ID / residence number.\u00A0To recover your account, exit the registration page and click the\u00A0'I cannot log in to my account'\u00A0button\u00A0on the login page.\u00A0"),
                         TranslateExtension.Translate("You already have an account"),

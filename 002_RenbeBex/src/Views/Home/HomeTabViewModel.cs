@@ -40,7 +40,7 @@ namespace RenbeBex.ViewModels.Home
         {
             var client = new ServicesClient();
             var services = await client.GetServicesAsync();
-            if (await SharedCommands.CheckApiResponse(services, shouldHideLoading: true) && services.ResultObject != null)
+            if (await SharedCommands.CheckApiResponse(services) && services.ResultObject != null)
                 HomeServices = new ObservableCollection<ServiceSimpleInfo>(services.ResultObject
                     .Where(a => a.IsPublished == true).OrderBy(a => a.ServiceOrder)
                     .Select(s => new ServiceSimpleInfo

@@ -120,7 +120,7 @@ namespace RenbeBex.Views.Home
                 ServicesClient client = new ServicesClient();
                 var response = await client.GetServicesAsync();
                 // If the check fails, nothing is added and the seeded list stays as it is.
-                if(await SharedCommands.CheckApiResponse(response, shouldHideLoading: true))
+                if(await SharedCommands.CheckApiResponse(response))
                 {
                     // `== true` drops services whose IsPublished is null as well as false.
                     var methods = response.ResultObject.Where(a => a.IsPublished == true).OrderBy(a => a.ServiceOrder).ToList();

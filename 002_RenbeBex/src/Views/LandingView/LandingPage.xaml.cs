@@ -153,7 +153,7 @@ namespace RenbeBex.Views.LandingView
             var response = await sClient.GetServiceContentsByContentTypeAsync((int)service, 1);
             // On any failure or empty result, the web view stays empty and the header keeps its
             // login_bg placeholder.
-            if (await SharedCommands.CheckApiResponse(response, successResponseCode: "RES00|RES-1") && response.ResultObject != null && response.ResultObject.Count > 0 && response.ResultObject != null)
+            if (await SharedCommands.CheckApiResponse(response, ignoredValidationStatuses: "RES00|RES-1") && response.ResultObject != null && response.ResultObject.Count > 0 && response.ResultObject != null)
             {
                 var safe = response.ResultObject.FirstOrDefault();
                 if (safe != null)

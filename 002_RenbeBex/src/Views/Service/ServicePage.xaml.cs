@@ -193,6 +193,7 @@ namespace RenbeBex.Views.Service
         private async Task SetContent(View view, Func<Task> onAppearingAction = null)
         {
             Content = view;
+            if (onAppearingAction != null) await onAppearingAction();
         }
 
         /// <summary>
