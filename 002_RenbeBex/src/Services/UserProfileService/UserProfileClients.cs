@@ -148,7 +148,7 @@ namespace RenbeBex.Services.UserProfileService.Contracts
 namespace RenbeBex.Services.UserProfileService.Client
 {
     /// <summary>The user profile service's lookups (the view models that hold one call none yet).</summary>
-    public class LookupsClient : UserProfileClientBase
+    public partial class LookupsClient : UserProfileClientBase
     {
     }
 }

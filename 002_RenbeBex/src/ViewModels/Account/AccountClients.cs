@@ -44,11 +44,18 @@ namespace RenbeBex.Services.UserProfileService.Client
             => GetAsync<string>("/api/Registeration/SendSMSToActivateMobile", CancellationToken.None, new Dictionary<string, object> { { "mobile", mobile } });
 
         public Task<ApiResultG<bool>> UpdateRegisterationEmailActivatedAsync(long registerationId, string email)
-            => PostAsync<bool>("/api/Registeration/UpdateRegisterationEmailActivated", null, CancellationToken.None, new Dictionary<string, object> { { "registerationId", registerationId }, { "email", email } });
+            => PostAsync<bool>("/api/Registeration/UpdateRegisterationEmailActivated", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId }, { "email", email } });
 
         /// <summary>Activates the account; answers "userId,..." of the user made from it.</summary>
         public Task<ApiResultG<string>> ActivateByMobileAsync(long registerationId)
-            => PostAsync<string>("/api/Registeration/ActivateByMobile", null, CancellationToken.None, new Dictionary<string, object> { { "registerationId", registerationId } });
+            => PostAsync<string>("/api/Registeration/ActivateByMobile", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId } });
+    }
+
+    public partial class LookupsClient
+    {
+        /// <summary>The services a new account can be made for (registration's service picker).</summary>
+        public async Task<LookupListResultG> GetServicesRequireRegistrationAsync()
+            => LookupListResultG.ConvertList(await GetAsync<List<LookupValue>>("/api/Lookups/GetServicesRequireRegistration", CancellationToken.None));
     }
 
     public class RecoverUserClient : ClientBase

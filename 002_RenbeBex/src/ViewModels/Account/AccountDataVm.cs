@@ -54,7 +54,7 @@ namespace RenbeBex.ViewModels.Account
         }
         public override async Task BeforeViewModelInitialized()
         {
-            SharedStatuses.CurrentServiceType = Services.General.Contracts.ServiceType.UserProfile;
+            SharedStatuses.CurrentServiceType = RenbeBex.Services.General.Contracts.ServiceType.UserProfile;
             await ServiceCaller.CallServiceFunction(async () =>
             {
                 ApiResultG<ServiceName[]> servicesResponse = await _availableServicesClient.GetAvailableServicesAsync(SharedStatuses.Ibda.IbdaUser.ID);
@@ -73,7 +73,7 @@ namespace RenbeBex.ViewModels.Account
                 // The wrapped call needs a result value; this one is not used.
                 return 0;
 
-            }, cancellationToken: default, suppressLoading: true);
+            }, isShowLoading: false);
         }
 
 

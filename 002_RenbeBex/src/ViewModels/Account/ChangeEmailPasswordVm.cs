@@ -23,6 +23,7 @@ namespace RenbeBex.ViewModels.Account
         private string _inputRetype;
         private string _type;
         private string _passwordHint;
+        private Color _passwordHintColor;
         private bool _isPasswordValid = false;
 
         public string Input

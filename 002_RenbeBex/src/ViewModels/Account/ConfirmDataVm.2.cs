@@ -79,7 +79,7 @@ namespace RenbeBex.ViewModels.Account
                                                                              _secretCode)
                        , "OPP00|RES00|RES-1|RES02"
                        , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send the verification code to mobile")
-                       , completionMessage: TranslateExtension.Translate("Code sent.")
+                       , successMessage: TranslateExtension.Translate("Code sent.")
                        , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
                    ))
                 {
@@ -107,7 +107,7 @@ namespace RenbeBex.ViewModels.Account
                                                                             _secretCode)
                    , "OPP00|RES00|RES-1|RES02"
                    , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send verification code to email address.")
-                   , completionMessage: TranslateExtension.Translate("Code sent.")
+                   , successMessage: TranslateExtension.Translate("Code sent.")
                    , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
 
                    ))

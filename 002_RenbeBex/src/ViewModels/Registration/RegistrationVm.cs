@@ -21,6 +21,7 @@ using UserProfileGenService;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using User = UserProfileGenService.User;
+using AccountType = UserProfileGenService.AccountType;
 
 namespace RenbeBex.ViewModels.Registration
 {

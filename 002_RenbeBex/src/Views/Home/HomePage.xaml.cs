@@ -102,9 +102,9 @@ namespace RenbeBex.Views.Home
 
             if (await SharedCommands.CheckApiResponse
            (loginResponse,
-           resultCodesToBeAccepted: "RES01",
-           defaultErrorMessage: TranslateExtension.Translate("Can’t log in currently."),
-           fieldsFriendlyNamesToAlert: TranslateExtension.Translate("Sign in")))
+           ignoredValidationStatuses: "RES01",
+           errorMessage: TranslateExtension.Translate("Can’t log in currently."),
+           serviceDisplayName: TranslateExtension.Translate("Sign in")))
             {
                 SharedStatuses.AddStatus(SharedStatuses.Keys.UserData, loginResponse.ResultObject);
                 SharedStatuses.Taarrof.TaarrofUser = loginResponse.ResultObject;
