@@ -39,7 +39,7 @@ namespace RenbeBex.ViewModels
         LookupClient _lookupService = new LookupClient();
 
         Services.Kangaroo.Client.LookupsClient _kangaroolookupService = new Services.Kangaroo.Client.LookupsClient();
-        RegisterationClient _bebrasClient = new RegisterationClient();
+        Services.Bebras.RegisterationClient _bebrasClient = new Services.Bebras.RegisterationClient();
         #endregion
 
         StudentEducationInformation _yasirEducationInformation;

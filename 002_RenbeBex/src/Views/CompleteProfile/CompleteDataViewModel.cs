@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using static RenbeBex.Common.AppSettings;
 using RenbeBex.Helpers;
 using RenbeBex.Localization;

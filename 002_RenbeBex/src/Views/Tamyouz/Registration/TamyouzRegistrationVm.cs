@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using Acr.UserDialogs;
 using RenbeBex.Behaviors;
 using RenbeBex.Common;
