@@ -54,6 +54,14 @@ namespace RenbeBex.Helpers
             return false;
         }
 
+        /// <summary>True when the answer has the given code; otherwise shows the given message under the title.</summary>
+        public static Task<bool> CheckApiResponse<T>(ApiResultG<T> response, string specificErrorCode, string specificErrorMassage, string title)
+            => CheckApiResponse(response, specificErrorCode, errorMessage: specificErrorMassage, serviceDisplayName: title);
+
+        /// <summary>The single flags set in a flags value.</summary>
+        public static IEnumerable<T> GetFlags<T>(this T value) where T : Enum
+            => Enum.GetValues(typeof(T)).Cast<T>().Where(f => Convert.ToInt64(f) != 0 && value.HasFlag(f));
+
         /// <summary>True when the answer's code is one of the codes; shows nothing.</summary>
         public static Task<bool> CheckApiResponseShort<T>(this ApiResultG<T> response, string ignoredValidationStatuses = SuccessCodes)
             => Task.FromResult(IsCodeIn(response, ignoredValidationStatuses));

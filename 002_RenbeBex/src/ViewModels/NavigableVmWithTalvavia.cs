@@ -1,6 +1,7 @@
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.Bebras;
+using RegisterationClient = RenbeBex.Services.Bebras.RegisterationClient;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
 using RenbeBex.Services.General.Contracts;

@@ -25,6 +25,8 @@ namespace RenbeBex.Services.CommonContracts
     /// <summary>An answer whose object is read as JSON (ResultObject.ToString() gives its text).</summary>
     public class ApiResult : ApiResultG<JToken>
     {
+        /// <summary>The object's text (an uploaded file's address).</summary>
+        public static explicit operator string(ApiResult result) => result?.ResultObject?.ToString();
     }
 
     /// <summary>

@@ -70,7 +70,7 @@ namespace RenbeBex.Services.General
                             .WithHeader("Accept", "application/json")
                             .GetJsonAsync<ApiResultG<bool>>();
 
-                return response.resultObject;
+                return response.ResultObject;
 
             }
             catch (Exception _)
@@ -87,7 +87,7 @@ namespace RenbeBex.Services.General
                   .WithHeader("Accept", "application/json")
                   .GetJsonAsync<ApiResultG<List<QuestionDto>>>();
 
-                return response.resultObject;
+                return response.ResultObject;
 
             }
             catch (Exception _)

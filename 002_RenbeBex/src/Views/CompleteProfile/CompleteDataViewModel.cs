@@ -13,6 +13,7 @@ using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.Services.UserProfileService.Client;
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using RenbeBex.ViewModels;
 using RenbeBex.Views.Account.ChangeEmail;
 using RenbeBex.Views.CompleteProfile.GradesAnnouncement.ServiceClient;

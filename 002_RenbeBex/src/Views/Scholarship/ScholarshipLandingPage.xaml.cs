@@ -5,7 +5,6 @@ using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.Ibda.Contracts;
 using RenbeBex.Services.Scholarship.Client;
 using RenbeBex.Services.Scholarship.Contracts;
 using RenbeBex.Views.Scholarship.Registration;

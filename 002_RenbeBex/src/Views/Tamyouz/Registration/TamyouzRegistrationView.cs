@@ -6,7 +6,7 @@ using RenbeBex.Views.Service;
 using System;
 using Xamarin.Forms;
 using XamForms.Controls;
-using static RenbeBex.Resources.Strings.AppResources;
+using static RenbeBex.Localization.AppResources;
 
 namespace RenbeBex.Views.Tamyouz.Registration
 {

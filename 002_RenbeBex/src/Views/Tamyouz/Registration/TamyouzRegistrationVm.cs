@@ -10,6 +10,7 @@ using RenbeBex.Services.General;
 using RenbeBex.Services.LookupService;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.UserProfileService.Client;
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using RenbeBex.ViewModels;
 using RenbeBex.Views.Service;
 using Newtonsoft.Json.Linq;

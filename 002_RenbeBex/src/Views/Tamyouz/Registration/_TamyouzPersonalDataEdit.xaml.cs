@@ -6,7 +6,6 @@ using Xamarin.Essentials;
 using System.Runtime.CompilerServices;
 using RenbeBex.ViewModels;
 using RenbeBex.UserControls;
-using static RenbeBex.Managers.LocalizationManager;
 
 namespace RenbeBex.Views.Tamyouz.Registration
 {
