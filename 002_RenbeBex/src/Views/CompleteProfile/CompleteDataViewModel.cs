@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using static RenbeBex.Common.AppSettings;
 using RenbeBex.Helpers;
 using RenbeBex.Localization;
@@ -13,7 +14,6 @@ using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.Services.UserProfileService.Client;
-using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using RenbeBex.ViewModels;
 using RenbeBex.Views.Account.ChangeEmail;
 using RenbeBex.Views.CompleteProfile.GradesAnnouncement.ServiceClient;

@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using Acr.UserDialogs;
 using RenbeBex.Behaviors;
 using RenbeBex.Common;
@@ -10,7 +11,6 @@ using RenbeBex.Services.General;
 using RenbeBex.Services.LookupService;
 using RenbeBex.Services.TamayuzService.Client.Client;
 using RenbeBex.Services.UserProfileService.Client;
-using RegisterationClient = RenbeBex.Services.TamayuzService.Client.Client.RegisterationClient;
 using RenbeBex.ViewModels;
 using RenbeBex.Views.Service;
 using Newtonsoft.Json.Linq;
