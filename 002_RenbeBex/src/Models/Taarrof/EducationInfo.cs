@@ -91,7 +91,7 @@ namespace RenbeBex.Models.Taarrof
             get => _administrativeArea;
             // Administrations and cities are both fetched by area id, so a new area clears both.
             set => SetProperty(ref _administrativeArea, value,
-                () =>
+                onChanged: () =>
                 {
                     EducationalAdministration = null;
                     City = null;
@@ -103,7 +103,7 @@ namespace RenbeBex.Models.Taarrof
             get => _educationalAdministration;
             // Schools are fetched by administration id, so a new administration drops the school.
             set => SetProperty(ref _educationalAdministration, value,
-                () => { School = null; });
+                onChanged: () => { School = null; });
         }
 
         public bool PreferredLanguage
@@ -246,7 +246,7 @@ namespace RenbeBex.Models.Taarrof
             get => _class;
 
             // The class id is part of the school lookup, so changing the grade clears the school.
-            set => SetProperty(ref _class, value, () => { School = null; });
+            set => SetProperty(ref _class, value, onChanged: () => { School = null; });
         }
 
         public string ScienceDegreeLabel

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General;
+using RenbeBex.Services;
 using static RenbeBex.Services.SharedStatuses;
 
 namespace RenbeBex.Models.Taarrof

@@ -1,4 +1,5 @@
 using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
 using static RenbeBex.Services.SharedStatuses;
 
 namespace RenbeBex.Models.Taarrof

@@ -23,6 +23,7 @@ namespace RenbeBex.ViewModels.Taarrof
 {
     using Registration = RenbeBex.Services.TaarrofService.Registration;
     using ProgramQualified = RenbeBex.Models.Taarrof.ProgramQualified;
+    using User = RenbeBex.Services.General.Contracts.User;
     /// <summary>
     /// This is the shared state and steps for the nomination wizard. It collects the step models,
     /// loads an earlier registration into them, and builds the submission request.

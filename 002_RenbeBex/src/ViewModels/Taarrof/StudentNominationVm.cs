@@ -23,7 +23,7 @@ using RenbeBex.Services.Yassir;
 using Xamarin.Essentials;
 using RenbeBex.Behaviors;
 using Registration = RenbeBex.Services.TaarrofService.Registration;
-using User = RenbeBex.Services.General.Contracts.User;
+using User = RenbeBex.Services.TaarrofService.User;
 
 namespace RenbeBex.ViewModels.Taarrof
 {
@@ -42,7 +42,7 @@ namespace RenbeBex.ViewModels.Taarrof
         private const int MotherDataStep = 2;
         private const int ParentDataStep = 3;
 
-        public User CurrentUser => SharedStatuses.Ibda.IbdaUser;
+        public RenbeBex.Services.General.Contracts.User CurrentUser => SharedStatuses.Ibda.IbdaUser;
 
         /// <summary>
         /// A new list is built on every read, so entries are found by Id, never by reference.
