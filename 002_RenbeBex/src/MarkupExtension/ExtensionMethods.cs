@@ -22,5 +22,13 @@ namespace RenbeBex.MarkupExtension
             }
             return new string(chars);
         }
+
+        /// <summary>The text's whole number (Arabic-Indic digits read as 0 to 9), or 0 when it holds none.</summary>
+        public static int ToInt(this string text) =>
+            int.TryParse(text.ConvertArabicNumbersToEnglish(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out var value) ? value : 0;
+
+        /// <summary>The text's number (Arabic-Indic digits read as 0 to 9), or 0 when it holds none.</summary>
+        public static decimal ToDecimal(this string text) =>
+            decimal.TryParse(text.ConvertArabicNumbersToEnglish(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var value) ? value : 0;
     }
 }

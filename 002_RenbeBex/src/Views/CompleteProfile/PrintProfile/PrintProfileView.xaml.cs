@@ -99,7 +99,7 @@ namespace RenbeBex.Views.CompleteProfile.PrintProfile
                         
                         var url = $"https://services.evvalix.example/Users/EPortfolio/Users/Pages/PrintUserProfile.aspx?/typeIDs={ typeIDsResponse.Result.ResultObject}&usid={ userIdResponse.Result.ResultObject}";
 
-                        await SharedStatuses.NavigationService.PushAsync(new WebPage(TranslateExtension.Translate("Print the mass file"), url));
+                        await SharedStatuses.NavigationService.PushAsync(new NewWebPage(TranslateExtension.Translate("Print the mass file"), url));
 
                         return 0;
                     });

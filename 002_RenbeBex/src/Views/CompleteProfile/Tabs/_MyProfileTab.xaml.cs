@@ -199,7 +199,7 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
             var url = $"https://services.talentportal.example/UserPrint/" +
                       $"APIPrintUserProfile.aspx?uid={idEncryptedResult.ResultObject}";
 
-            await SharedStatuses.NavigationService.PushAsync(new WebPage(
+            await SharedStatuses.NavigationService.PushAsync(new NewWebPage(
                 TranslateExtension.Translate("Print the mass file"), url, string.Empty));
         });
 
