@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using RenbeBex.Helpers;
+using Rg.Plugins.Popup.Extensions;
 using RenbeBex.Models;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
@@ -105,7 +106,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     }
 
                     return 0;
-                }, defaultLoader: true);
+                }, isShowLoading: true);
             });
 
         /// <summary>
@@ -151,7 +152,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     }
 
                     return 0;
-                }, defaultLoader: false);
+                }, isShowLoading: false);
             });
 
         public _ProfessionalSkills()
@@ -191,7 +192,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                     await LoadExperiences();
                     return 0;
                 },
-                defaultLoader: true);
+                isShowLoading: true);
         }
 
         async Task LoadExperiences()
