@@ -73,9 +73,9 @@ namespace RenbeBex.ViewModels.Bebras
             get
             {
                 WizardViewNavigationStatus[] wizarditems = {
-                    new WizardViewNavigationStatus(page:typeof(_NewBasicData),hasError:true),
-                    new WizardViewNavigationStatus(page:typeof(_NewStudentSchool),hasError:true),
-                    new WizardViewNavigationStatus(page:typeof(_NewExamLocation),hasError:true),
+                    new WizardViewNavigationStatus(typeof(_NewBasicData), true),
+                    new WizardViewNavigationStatus(typeof(_NewStudentSchool), true),
+                    new WizardViewNavigationStatus(typeof(_NewExamLocation), true),
                 };
                 return wizarditems;
             }
@@ -488,7 +488,7 @@ namespace RenbeBex.ViewModels.Bebras
                     }
                     // ServicesID 11 is the same service id that OpenInvoiceCommand encrypts and
                     // ViewPaymentCommand sends. Keep all three in step.
-                    var billDto = new Common.InvoiceDataModel()
+                    var billDto = new InvoiceDataModel()
                     {
                         ServicesID = 11,
                         UserId = SharedStatuses.Ibda.IbdaUser.ID,
@@ -543,7 +543,7 @@ namespace RenbeBex.ViewModels.Bebras
         {
             await ServiceCaller.CallServiceFunction<int>(async () =>
             {
-                var dto = new Common.InvoiceDataModel()
+                var dto = new InvoiceDataModel()
                 {
                     ServicesID = 11,
                     UserId = SharedStatuses.Ibda.IbdaUser.ID,

@@ -166,7 +166,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         public LookupValue LocationType
         {
             get => _locationType;
-            set => SetProperty(ref _locationType, value, () =>
+            set => SetProperty(ref _locationType, value, onChanged: () =>
              {
                  if (value == null)
                      return;
@@ -236,7 +236,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         public LookupValue School2
         {
             get => _school2;
-            set => SetProperty(ref _school2, value, async () =>
+            set => SetProperty(ref _school2, value, onChanged: async () =>
             {
                 await GetCapacityDetails(value);
             });
@@ -254,7 +254,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         {
             get => _administrativeArea2;
             // A new area invalidates the administration and school chosen under it.
-            set => SetProperty(ref _administrativeArea2, value, () =>
+            set => SetProperty(ref _administrativeArea2, value, onChanged: () =>
             {
                 School2 = null;
                 EducationalAdministration2 = null;
@@ -265,7 +265,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         {
             get => _educationalAdministration2;
             // The school list depends on the administration, so the chosen school is cleared.
-            set => SetProperty(ref _educationalAdministration2, value, () =>
+            set => SetProperty(ref _educationalAdministration2, value, onChanged: () =>
             {
                 School2 = null;
             });
@@ -275,7 +275,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         {
             get => _schoolType2;
             // The school list depends on the type, so the chosen school is cleared.
-            set => SetProperty(ref _schoolType2, value, () =>
+            set => SetProperty(ref _schoolType2, value, onChanged: () =>
             {
                 School2 = null;
             });
@@ -449,7 +449,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         public LookupValue ExamLocation
         {
             get => _examLocation;
-            set => SetProperty(ref _examLocation, value, async () =>
+            set => SetProperty(ref _examLocation, value, onChanged: async () =>
             {
                 await GetCapacityDetails(value);
             });
@@ -510,17 +510,17 @@ namespace RenbeBex.ViewModels.Kangaroo
 
         /// <summary>
         /// Builds the request from the student's school and the chosen venue. The school-side ids
-        /// come from GaldarenEducationInformation.SchoolInfo, while SchoolID comes from School. The
+        /// come from YasirEducationInformation.SchoolInfo, while SchoolID comes from School. The
         /// venue fields must be non-null for the chosen type, so run IsExamLocationDataValid first.
         /// </summary>
         public RegistrationsToExamDTO GetRegistrationObject()
         {
             var registration = new RegistrationsToExamDTO
             {
-                AreaID = GaldarenEducationInformation.SchoolInfo.AreaId,
-                EduDepID = GaldarenEducationInformation.SchoolInfo.EducationAdministrationId,
+                AreaID = YasirEducationInformation.SchoolInfo.AreaId,
+                EduDepID = YasirEducationInformation.SchoolInfo.EducationAdministrationId,
                 EducationalLevelsID = EducationalLevel.Id,
-                SchoolTypeID = GaldarenEducationInformation.SchoolInfo.SchoolTypeId,
+                SchoolTypeID = YasirEducationInformation.SchoolInfo.SchoolTypeId,
                 SchoolID = School.Id,
                 EducationalClassesID = Class.Id,
                 UserID = CurrentUser.ID
@@ -759,7 +759,7 @@ namespace RenbeBex.ViewModels.Kangaroo
             return new LookupListResultG { ResultObject = list };
         }
 
-        public Func<Task<LookupListResultG>> LoadAcademicTracks => async () => LookupListResultG.ConvertList(_servicelookupsClient.GetAcademicTracksAsync());
+        public Func<Task<LookupListResultG>> LoadAcademicTracks => async () => LookupListResultG.ConvertList(await _servicelookupsClient.GetAcademicTracksAsync());
 
         public Func<Task<LookupListResultG>> LoadSchools => LoadSchoolsMethod;
         public bool SchoolEnglishNameRequired => true;

@@ -92,7 +92,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     // The wizard is filled from CurrentRegistration before its view is built.
                     await StudentRegistration.InitializeDataAsync(CurrentRegistration).ConfigureAwait(true);
 
-                    await SharedStatuses.NavigationService.ReplaceTopPage(new ServicePage(
+                    await UiHelper.ReplaceTopPage(SharedStatuses.NavigationService, new ServicePage(
                 new StudentRegistrationView(StudentRegistration), ServiceType.NoService, null), 1).ConfigureAwait(true);
                 }
                 return _ = 0;

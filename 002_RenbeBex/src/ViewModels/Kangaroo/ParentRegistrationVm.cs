@@ -53,11 +53,11 @@ namespace RenbeBex.ViewModels.Kangaroo
         /// </summary>
         public override WizardViewNavigationStatus[] WizardItems => new[]
         {
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._SearchForStudent)),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._SearchForStudent), true),
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._CompactRegistrationData), false),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._BasicData)),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool)),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._ExamLocationForCoordinator))
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._BasicData), true),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool), true),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._ExamLocationForCoordinator), true)
         };
 
         /// <summary>

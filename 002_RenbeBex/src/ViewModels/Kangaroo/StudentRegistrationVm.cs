@@ -1,3 +1,4 @@
+using Acr.UserDialogs;
 using RenbeBex.Common;
 using RenbeBex.Controls;
 using RenbeBex.Helpers;
@@ -559,7 +560,7 @@ namespace RenbeBex.ViewModels.Kangaroo
             {
                 try
                 {
-                    var webView = new NewWebPagePopUp(addCloseBtn: true, url: "http://registration.example/Bebras/#/PaymentInstructions/");
+                    var webView = new NewWebPagePopUp(title: "", url: "http://registration.example/Bebras/#/PaymentInstructions/");
                     await PopupNavigation.Instance.PushAsync(webView, true);
                 }
                 catch (Exception)

@@ -715,7 +715,7 @@ namespace RenbeBex.ViewModels.Mawhoob
             {
                 var allExamsResult = await _mawhoobServicesClient.GetAllandSelectedServicesbyUserIdAsync(IbdaUser.ID);
                 // Both "RES00" and "RES-1" are accepted as successful responses.
-                if (await SharedCommands.CheckApiResponse(allExamsResult, "RES00|RES-1", stringJsonOrServiceMessage: true, checkResultMessage: true))
+                if (await SharedCommands.CheckApiResponse(allExamsResult, "RES00|RES-1", showErrorMessage: true, showSuccessMessage: true))
                 {
                     if (allExamsResult.ResultObject.Length > 0)
                     {
@@ -861,7 +861,7 @@ namespace RenbeBex.ViewModels.Mawhoob
             try
             {
                 UserService userService = new UserService();
-                var answered = await userService.CheckIfAnsweredSurvey(this.CurrentAppUser.ID, (int)AllStaticLocalServices.Mawhoob);
+                var answered = await userService.CheckIfAnsweredSurvey(CurrentAppUser.ID, (int)AllStaticLocalServices.Mawhoob);
                 // A user who has already answered gets no survey.
                 if (answered)
                 {
@@ -978,7 +978,7 @@ namespace RenbeBex.ViewModels.Mawhoob
                     if (!registrationId.HasValue || registrationId == 0)
                     {
                         var allExamsResult = await _mawhoobServicesClient.GetAllandSelectedServicesbyUserIdAsync(IbdaUser.ID);
-                        if (await SharedCommands.CheckApiResponse(allExamsResult, "RES00|RES-1", stringJsonOrServiceMessage: true, checkResultMessage: true)
+                        if (await SharedCommands.CheckApiResponse(allExamsResult, "RES00|RES-1", showErrorMessage: true, showSuccessMessage: true)
                             && allExamsResult.ResultObject.Length > 0)
                         {
                             var registeredExam = allExamsResult.ResultObject[0].Exams.FirstOrDefault(a => a.Id == _selectedExam.Id);

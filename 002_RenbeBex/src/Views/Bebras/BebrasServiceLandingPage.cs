@@ -25,6 +25,7 @@ using Acr.UserDialogs;
 
 namespace RenbeBex.Views.Bebras
 {
+    using Ibda = RenbeBex.Services.SharedStatuses.Ibda;
     public class BebrasServiceLandingPage : ServiceLandingPageBase
     {
         readonly RegisterationClient _RegisterationClient = new RegisterationClient();

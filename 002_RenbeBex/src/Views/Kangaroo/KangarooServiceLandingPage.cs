@@ -22,6 +22,7 @@ using Device = Xamarin.Forms.Device;
 
 namespace RenbeBex.Views.Kangaroo
 {
+    using Ibda = RenbeBex.Services.SharedStatuses.Ibda;
     public class KangarooServiceLandingPage : ServiceLandingPageBase
     {
         bool _isNoActionsAvailable;
@@ -163,12 +164,12 @@ namespace RenbeBex.Views.Kangaroo
 
                     // Navigation happens only if both the result call and the ID encryption pass
                     // their response checks. A failure at either step stops here.
-                    if (await resultResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02", viewResult: true, getResultMessage: "View the result".Translate()))
+                    if (await resultResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02", showErrorMessage: true, serviceDisplayName: "View the result".Translate()))
                     {
                         var client = new RenbeBex.Services.IbdaService.IbdaService();
                         var data = await client.EncryptData(Ibda.IbdaUser.ID.ToString());
 
-                        if (await data.CheckApiResponse("OPP00|RES00|RES-1|RES02", viewResult: true, getResultMessage: "View the result".Translate()))
+                        if (await data.CheckApiResponse("OPP00|RES00|RES-1|RES02", showErrorMessage: true, serviceDisplayName: "View the result".Translate()))
                         {
                             // The result view receives the encrypted user ID rather than the raw
                             // one.
@@ -237,9 +238,9 @@ namespace RenbeBex.Views.Kangaroo
                 // finish before either result is checked.
                 await Task.WhenAll(getUserTypeTask, getRegistrationStatus);
 
-                if (await getUserTypeTask.Result.CheckApiResponse("OPP00|RES00|RES-1|RES02", getResultMessage: "User type".Translate()))
+                if (await getUserTypeTask.Result.CheckApiResponse("OPP00|RES00|RES-1|RES02", serviceDisplayName: "User type".Translate()))
                 {
-                    if (await getRegistrationStatus.Result.CheckApiResponse("OPP00|RES00|RES-1|RES02", getResultMessage: "Registration is open / closed".Translate()))
+                    if (await getRegistrationStatus.Result.CheckApiResponse("OPP00|RES00|RES-1|RES02", serviceDisplayName: "Registration is open / closed".Translate()))
                     {
                         // Registration counts as closed unless the status response carries a
                         // result object.

@@ -120,7 +120,7 @@ namespace RenbeBex.Views.Mawhoob
             Device.BeginInvokeOnMainThread(async () =>
             {
                 CurrentAppUser.MawhoobConditionsAccepted = true;
-                await LoadingPopup.Show();
+                await LoadingPopup.Show(string.Empty);
                 await SharedStatuses.NavigationService.PushAsync(new StudentDataEdit());
 
                 await LoadingPopup.Hide();
@@ -151,7 +151,7 @@ namespace RenbeBex.Views.Mawhoob
             {
                 // Set before the service page opens, on both the confirm path and the edit path.
                 CurrentAppUser.MawhoobConditionsAccepted = true;
-                await LoadingPopup.Show();
+                await LoadingPopup.Show(string.Empty);
                 await SharedStatuses.NavigationService.PushAsync(new ServicePage(new MawhoobMainView(), ServiceType.NoService, null));
                 App.LogEvent(LoginEventsNames.MawhoobOpened, "");
                 await LoadingPopup.Hide();

@@ -67,7 +67,7 @@ namespace RenbeBex.Services.Kangaroo.Client {
         static Dictionary<string, object> A(params object[] nv) => KangarooArgs.Q(nv);
         Task<R> Send<R>(string action, Dictionary<string, object> q = null) => SendAsync<R>(HttpMethod.Get, L + action, null, CancellationToken.None, q);
         public Task<LookupListResultG> GetEducationalAdministrationByAreaIDAsync(int areaId, bool forMale)
-            => Send<LookupListResultG>("GetEducationalAdministrationByAreaID", A("areaId", areaId, "forMale", forMale));
+            => Send<LookupListResultG>("GetEducationalAdministrationByAreaID", A("areaId", areaId, "isMale", forMale));
         public Task<ApiResultG<List<ExamsEntityDTO>>> GetExamsEntityForCoordinatorsAsync(long userId, int gender)
             => GetAsync<List<ExamsEntityDTO>>(L + "GetExamsEntityForCoordinators", CancellationToken.None, A("userId", userId, "gender", gender));
         public Task<ApiResultG<List<LookupValue>>> GetExamsEntityAsync(long userId)
@@ -75,9 +75,9 @@ namespace RenbeBex.Services.Kangaroo.Client {
         public Task<ApiResultG<List<ExamsSchoolDTO>>> GetExamsSchools_V2Async(long userId)
             => GetAsync<List<ExamsSchoolDTO>>(L + "GetExamsSchools_V2", CancellationToken.None, A("userId", userId));
         public Task<ApiResultG<List<SchoolDTO>>> GetSchoolsAsync(int eduDepId, string educationalLevelsId, int schoolTypeId, int gender)
-            => GetAsync<List<SchoolDTO>>(L + "GetSchools", CancellationToken.None, A("eduDepId", eduDepId, "educationalLevelsId", educationalLevelsId, "schoolTypeId", schoolTypeId, "gender", gender));
+            => GetAsync<List<SchoolDTO>>(L + "GetSchools", CancellationToken.None, A("educationalAdministrationId", eduDepId, "gradeId", educationalLevelsId, "schoolTypeId", schoolTypeId, "gender", gender));
         public Task<ApiResultG<List<SchoolDTO>>> GetExamsSchoolsAsync(int areaId, int eduDepId, int schoolTypeId)
-            => GetAsync<List<SchoolDTO>>(L + "GetExamsSchools", CancellationToken.None, A("areaId", areaId, "eduDepId", eduDepId, "schoolTypeId", schoolTypeId));
+            => GetAsync<List<SchoolDTO>>(L + "GetExamsSchools", CancellationToken.None, A("areaId", areaId, "educationalAdministrationId", eduDepId, "schoolTypeId", schoolTypeId));
         public Task<ApiResultG<List<LookUp>>> GetSchoolTypesWithEnglishAsync()
             => GetAsync<List<LookUp>>(L + "GetSchoolTypesWithEnglish", CancellationToken.None);
         public Task<LookupListResultG> GetSchoolTypesAsync() => Send<LookupListResultG>("GetSchoolTypes");

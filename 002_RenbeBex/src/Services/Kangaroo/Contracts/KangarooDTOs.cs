@@ -74,3 +74,15 @@ namespace RenbeBex.Services.Kangaroo.Contracts
         public Func<Task<LookupListResultG>> LoadNationalities => async () => await new LookupClient().GetNationalitiesAsync();
     }
 }
+
+namespace RenbeBex.Services.Kangaroo.Contracts
+{
+    /// <summary>The survey's service id of the contest (as ServicesEnum.kangaroo).</summary>
+    public enum SurveyType { Kangaroo = 7 }
+}
+
+namespace RenbeBex.Services.Mawhoob.Contracts
+{
+    /// <summary>The local service ids the Mawhoob survey is kept under (as ServicesEnum.Mawhoob).</summary>
+    public enum AllStaticLocalServices { Mawhoob = 4 }
+}

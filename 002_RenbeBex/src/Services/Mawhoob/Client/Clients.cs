@@ -47,6 +47,6 @@ namespace RenbeBex.Services.Mawhoob.Client {
 
     public class SchoolsClient : MawhoobClientBase {
         public Task<ApiResultG<List<School>>> GetSchoolsAsync(int areaId, int eduDepId, int schoolTypeId, int gender, string educationalLevelsId)
-            => GetAsync<List<School>>("/api/Schools/GetSchools", CancellationToken.None, Q("areaId", areaId, "eduDepId", eduDepId, "schoolTypeId", schoolTypeId, "gender", gender, "educationalLevelsId", educationalLevelsId));
+            => GetAsync<List<School>>("/api/Schools/GetSchools", CancellationToken.None, Q("cityId", areaId, "educationalAdministrationId", eduDepId, "schoolTypeId", schoolTypeId, "gender", gender, "gradeId", educationalLevelsId));
     }
 }

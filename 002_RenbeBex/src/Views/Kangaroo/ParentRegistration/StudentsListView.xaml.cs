@@ -86,7 +86,7 @@ namespace RenbeBex.Views.Kangaroo.ParentRegistration
 
                 // NotFound counts as success, so having no nominated students still clears the
                 // list rather than leaving the previous one.
-                if (await SharedCommands.CheckApiResponse(usersResponse, okCodes: "OPP00|NotFound"))
+                if (await SharedCommands.CheckApiResponse(usersResponse, ignoredValidationStatuses: "OPP00|NotFound"))
                 {
                     this.Students = usersResponse.ResultObject;
                     // The null-conditional with == true turns a null result into false, so the

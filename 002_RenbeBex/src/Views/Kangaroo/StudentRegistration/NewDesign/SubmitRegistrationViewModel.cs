@@ -9,6 +9,7 @@ using RenbeBex.Services.General.Surveys;
 using RenbeBex.Services.Kangaroo.Client;
 using RenbeBex.Services.Kangaroo.Contracts;
 using static RenbeBex.Services.SharedStatuses;
+using static RenbeBex.Services.SharedStatuses.Ibda;
 using RenbeBex.UserControls;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.WebViews.Payment;
@@ -269,7 +270,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
                     await Task.Delay(200);
                     if (currentRegistration.ID == 0)
                     {
-                        await registrationsClient.GetRegistrationsToExamAsync(IbdaUser.ID, -1);
+                        await registrationsClient.GetRegistrationsToExamAsync(-1, IbdaUser.ID);
                     }
                     InvoiceDataModel dataModel = new InvoiceDataModel
                     {
@@ -383,7 +384,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
             {
                 // Runs only after a successful create, before the registration list is refetched.
                 await registrationsClient.AddMobileAppRegisterationAsync(IbdaUser.ID);
-                var registeredKangaroos = await registrationsClient.GetRegistrationsToExamAsync(IbdaUser.ID, -1);
+                var registeredKangaroos = await registrationsClient.GetRegistrationsToExamAsync(-1, IbdaUser.ID);
                 // The new registration is found by matching the ID returned from CreateAsync
                 // against the refetched list.
                 currentRegistration = registeredKangaroos.ResultObject.FirstOrDefault(it => it.ID == apiResult.ResultObject);
