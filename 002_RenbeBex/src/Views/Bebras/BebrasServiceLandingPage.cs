@@ -166,7 +166,7 @@ namespace RenbeBex.Views.Bebras
 
         public IAsyncCommand OpenAboutPageCommand => new AsyncCommand(async () =>
         {
-            await NavigationService.PushAsync(new WebPage("About kangaroo service".Translate(), "https://www.evvalix.org/Ar/programs/competitions/Pages/kangaroo.aspx"));
+            await NavigationService.PushAsync(new NewWebPage("About kangaroo service".Translate(), "https://www.evvalix.org/Ar/programs/competitions/Pages/kangaroo.aspx"));
         });
 
         private void DataConfirmationPage_OnDataEditRequeted()

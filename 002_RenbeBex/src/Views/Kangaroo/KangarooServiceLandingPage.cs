@@ -206,7 +206,7 @@ namespace RenbeBex.Views.Kangaroo
         public  IAsyncCommand OpenAboutPageCommand =>
             new AsyncCommand(async () =>
             {
-                await NavigationService.PushAsync(new WebPage("About kangaroo service".Translate(), "https://www.foundation.example/Ar/programs/competitions/Pages/kangaroo.aspx"));
+                await NavigationService.PushAsync(new NewWebPage("About kangaroo service".Translate(), "https://www.foundation.example/Ar/programs/competitions/Pages/kangaroo.aspx"));
 
             });
 
