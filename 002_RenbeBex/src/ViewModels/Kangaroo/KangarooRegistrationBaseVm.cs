@@ -533,7 +533,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 registration.TypeOfExamPremises = 1;
                 registration.AreaIDExam = AdministrativeArea2.Id;
                 registration.EduDepIDExam = EducationalAdministration2.Id;
-                registration.SchoolTypeIDExam = LocationType.Id;
+                registration.SchoolTypeIDExam = SchoolType2.Id;
                 registration.ExamsSchoolID = School2.Id;
             }
             else
@@ -583,7 +583,7 @@ namespace RenbeBex.ViewModels.Kangaroo
             }
             else
             {
-                ExamLocation = ExamDestinations.FirstOrDefault();
+                ExamLocation = ExamLocation ?? ExamDestinations?.FirstOrDefault();
                 if (ExamLocation == null)
                 {
                      errorMessage.AppendLine(TranslateExtension.Translate("* The test destination must be selected"));

@@ -157,6 +157,28 @@ namespace RenbeBex.ViewModels.Kangaroo
         }
 
         /// <summary>
+        /// The last step's save (its view binds SaveCommand): registers the student found or added,
+        /// then goes back to the search for the next student.
+        /// </summary>
+        public ICommand SaveCommand => new AsyncCommand(async () =>
+        {
+            if (!await IsExamLocationDataValid())
+                return;
+            await ServiceCaller.CallServiceFunction(async () =>
+            {
+                var registration = GetRegistrationObject();
+                registration.UserID = Student.ID;
+                if (await SharedCommands.CheckApiResponse(await new RegistrationsClient().CreateAsync(registration)))
+                {
+                    Student = null;
+                    CurrentIndex = 0;
+                    await MoveToPreviousViewAction(CurrentIndex);
+                }
+                return 0;
+            });
+        });
+
+        /// <summary>
         /// Finishing the wizard only shows the end message.
         /// </summary>
         protected override async Task EndOfWizard()

@@ -145,6 +145,9 @@ namespace RenbeBex.Views.Kangaroo
 
                 await NavigationService.PushAsync(new StudentRegistration.NewDesign.SubmitRegistrationView(kingarooViewModel));
                 await UserControls.LoadingPopup.Hide();
+                // The confirmation modal is closed once the form is open (as Bebras does).
+                if (Application.Current.MainPage.Navigation.ModalStack.Count > 0)
+                    await Application.Current.MainPage.Navigation.PopModalAsync();
 
             });
         }
@@ -367,7 +370,7 @@ namespace RenbeBex.Views.Kangaroo
             if (!IsNoActionsAvailable)
             {
                 if (!IsRegistrationDataVisible)
-                    commands.Add(new CommandData(OpenStudentRegistrationCommand, "Registration".Translate()));
+                    commands.Add(new CommandData(IsParentRegistrationVisible ? OpenParentRegistrationCommand : OpenStudentRegistrationCommand, "Registration".Translate()));
 
                 if (IsRegistrationDataVisible)
                     commands.Add(new CommandData(OpenRegistrationDataCommand, "Registration Data".Translate()));

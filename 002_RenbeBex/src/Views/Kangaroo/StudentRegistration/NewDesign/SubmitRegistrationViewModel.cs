@@ -284,7 +284,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
                     if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
                     {
                         var result = apiResult.ResultObject;
-                        HybridWebViewPopup page = new HybridWebViewPopup(result, ServicesVariables.Bebras);
+                        HybridWebViewPopup page = new HybridWebViewPopup(result, ServicesVariables.kangaroo);
                         // The handler is chosen by the parameter. "WithThankYou" replaces the top
                         // page with the thank-you page when payment closes; otherwise the data is
                         // reloaded.
