@@ -191,7 +191,7 @@ namespace Backend
             {
                 var exam = MwExam(r.Long("examId"));
                 if (exam == null) return Result("RES-1", "الاختبار غير موجود");
-                var missing = (exam["PrerequistsExams"] as JArray ?? new JArray()).Any(p => MwStatus(MwReg(r.Long("userId"), CtNum(p))) != 2);
+                var missing = (exam["PrerequistsExams"] as JArray ?? new JArray()).Any(p => MwStatus(MwReg(r.Long("userId"), CtNum(p is JObject o ? o["Id"] : p))) != 2);
                 return Result("OPP00", missing ? "يجب التسجيل في الاختبارات المطلوبة أولاً: " + exam["PrerequistsExamsString"] : "Ok");
             });
             Map("POST", Mw + "ExamsRegisteration/SaveRegisteration", r =>
