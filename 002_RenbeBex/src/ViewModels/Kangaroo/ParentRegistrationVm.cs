@@ -53,11 +53,11 @@ namespace RenbeBex.ViewModels.Kangaroo
         /// </summary>
         public override WizardViewNavigationStatus[] WizardItems => new[]
         {
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._SearchForStudent)),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._SearchForStudent), true),
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._CompactRegistrationData), false),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._BasicData)),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool)),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._ExamLocationForCoordinator))
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._BasicData), true),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool), true),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._ExamLocationForCoordinator), true)
         };
 
         /// <summary>
@@ -155,6 +155,28 @@ namespace RenbeBex.ViewModels.Kangaroo
             }
 
         }
+
+        /// <summary>
+        /// The last step's save (its view binds SaveCommand): registers the student found or added,
+        /// then goes back to the search for the next student.
+        /// </summary>
+        public ICommand SaveCommand => new AsyncCommand(async () =>
+        {
+            if (!await IsExamLocationDataValid())
+                return;
+            await ServiceCaller.CallServiceFunction(async () =>
+            {
+                var registration = GetRegistrationObject();
+                registration.UserID = Student.ID;
+                if (await SharedCommands.CheckApiResponse(await new RegistrationsClient().CreateAsync(registration)))
+                {
+                    Student = null;
+                    CurrentIndex = 0;
+                    await MoveToPreviousViewAction(CurrentIndex);
+                }
+                return 0;
+            });
+        });
 
         /// <summary>
         /// Finishing the wizard only shows the end message.
