@@ -24,33 +24,6 @@ namespace RenbeBex.Services.UserProfileService.Client
             => GetAsync<bool>("/api/CannotAccess/UpgradeToAdvancedUser", CancellationToken.None, new Dictionary<string, object> { { "userId", userId }, { "email", email }, { "mobile", mobile }, { "password", password } });
     }
 
-    /// <summary>A new account: the sign-up form, its e-mail and SMS codes, its activation.</summary>
-    public class RegisterationClient : ClientBase
-    {
-        public Task<ApiResultG<bool>> CheckIfUserExistByIdentityorEmailAsync(string value)
-            => GetAsync<bool>("/api/Registeration/CheckIfUserExistByIdentityorEmail", CancellationToken.None, new Dictionary<string, object> { { "value", value } });
-
-        public Task<ApiResultG<long>> SaveRegisterationAsync(Registeration registeration)
-            => PostAsync<long>("/api/Registeration/SaveRegisteration", registeration, CancellationToken.None);
-
-        public Task<ApiResultG<Registeration>> GetByEmailAsync(string email)
-            => GetAsync<Registeration>("/api/Registeration/GetByEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
-
-        /// <summary>The code sent (the phone compares it with what the user types).</summary>
-        public Task<ApiResultG<string>> SendEmailToActivateEmailAsync(string email)
-            => GetAsync<string>("/api/Registeration/SendEmailToActivateEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
-
-        public Task<ApiResultG<string>> SendSMSToActivateMobileAsync(string mobile)
-            => GetAsync<string>("/api/Registeration/SendSMSToActivateMobile", CancellationToken.None, new Dictionary<string, object> { { "mobile", mobile } });
-
-        public Task<ApiResultG<bool>> UpdateRegisterationEmailActivatedAsync(long registerationId, string email)
-            => PostAsync<bool>("/api/Registeration/UpdateRegisterationEmailActivated", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId }, { "email", email } });
-
-        /// <summary>Activates the account; answers "userId,..." of the user made from it.</summary>
-        public Task<ApiResultG<string>> ActivateByMobileAsync(long registerationId)
-            => PostAsync<string>("/api/Registeration/ActivateByMobile", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId } });
-    }
-
     public partial class LookupsClient
     {
         /// <summary>The services a new account can be made for (registration's service picker).</summary>
@@ -161,5 +134,42 @@ namespace UserProfileGenService
         public string OtherType { get; set; }
         public int RegistrationType { get; set; }
         public bool? IsEmailActivated { get; set; }
+    }
+}
+
+// In the registration view models' namespace: the services' own RegisterationClients share the
+// others' namespaces with RenbeBex.Services.UserProfileService.Client.
+namespace RenbeBex.ViewModels.Registration
+{
+    using RenbeBex.Services;
+    using RenbeBex.Services.CommonContracts;
+
+    /// <summary>A new account: the sign-up form, its e-mail and SMS codes, its activation.</summary>
+    public class RegisterationClient : ClientBase
+    {
+        protected override string BaseUrl => "https://api.portal.example/UserProfileService";
+
+        public Task<ApiResultG<bool>> CheckIfUserExistByIdentityorEmailAsync(string value)
+            => GetAsync<bool>("/api/Registeration/CheckIfUserExistByIdentityorEmail", CancellationToken.None, new Dictionary<string, object> { { "value", value } });
+
+        public Task<ApiResultG<long>> SaveRegisterationAsync(Registeration registeration)
+            => PostAsync<long>("/api/Registeration/SaveRegisteration", registeration, CancellationToken.None);
+
+        public Task<ApiResultG<Registeration>> GetByEmailAsync(string email)
+            => GetAsync<Registeration>("/api/Registeration/GetByEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
+
+        /// <summary>The code sent (the phone compares it with what the user types).</summary>
+        public Task<ApiResultG<string>> SendEmailToActivateEmailAsync(string email)
+            => GetAsync<string>("/api/Registeration/SendEmailToActivateEmail", CancellationToken.None, new Dictionary<string, object> { { "email", email } });
+
+        public Task<ApiResultG<string>> SendSMSToActivateMobileAsync(string mobile)
+            => GetAsync<string>("/api/Registeration/SendSMSToActivateMobile", CancellationToken.None, new Dictionary<string, object> { { "mobile", mobile } });
+
+        public Task<ApiResultG<bool>> UpdateRegisterationEmailActivatedAsync(long registerationId, string email)
+            => PostAsync<bool>("/api/Registeration/UpdateRegisterationEmailActivated", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId }, { "email", email } });
+
+        /// <summary>Activates the account; answers "userId,..." of the user made from it.</summary>
+        public Task<ApiResultG<string>> ActivateByMobileAsync(long registerationId)
+            => PostAsync<string>("/api/Registeration/ActivateByMobile", null, CancellationToken.None, new Dictionary<string, object> { { "registrationId", registerationId } });
     }
 }
