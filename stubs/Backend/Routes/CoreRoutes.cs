@@ -38,6 +38,8 @@ namespace Backend
             });
             Map("GET", "*/UserProfile/api/Users/GetByEmailOrIdentity", r =>
                 FindUser(r.Arg("emailOrIdentity")) is JObject u ? Result("RES02", PublicUser(u), "تم العثور على المستخدم") : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            Map("GET", "*/UserProfile/api/Users/GetByUserId", r =>
+                Store.Find("Users", "ID", r.Long("userId")) is JObject u ? Result("RES02", PublicUser(u)) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             Map("GET", "*/Taarrof/api/Nominators/GetNominatorByUserId", r =>
                 Store.Find("Nominators", "NominatorUserId", r.Long("userId")) is JObject n ? Result("RES00", n) : Result("RES-1", null, "No Result Found"));
 

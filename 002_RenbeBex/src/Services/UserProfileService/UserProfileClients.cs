@@ -27,6 +27,9 @@ namespace RenbeBex.Services.UserProfileService.Client
         public Task<ApiResultG<UserFullInfoParentAndBank>> GetFullDetailsForServicesByUserIdAsync(long userId)
             => GetAsync<UserFullInfoParentAndBank>(Path + "GetFullDetailsForServicesByUserId", CancellationToken.None, Args("userId", userId));
 
+        public Task<ApiResultG<RenbeBex.Services.General.Contracts.User>> GetByUserIdAsync(long userId)
+            => GetAsync<RenbeBex.Services.General.Contracts.User>(Path + "GetByUserId", CancellationToken.None, Args("userId", userId));
+
         /// <summary>OPP00 when the user has confirmed the data the services use.</summary>
         public Task<ApiResult> CheckConfirmationAsync(long userId)
             => Get(Path + "CheckConfirmation", Args("userId", userId));

@@ -9,6 +9,7 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.CompleteProfileService;
+using RenbeBex.UserControls;
 using RenbeBex.ViewModels.CompleteProfile;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
