@@ -20,15 +20,12 @@ namespace RenbeBex.Services.UserProfileService.Client
     }
 
     /// <summary>The user's data: profile, contacts, guardian, education, bank, confirmations.</summary>
-    public class UsersClient : UserProfileClientBase
+    public partial class UsersClient : UserProfileClientBase
     {
         private const string Path = "/api/Users/";
 
         public Task<ApiResultG<UserFullInfoParentAndBank>> GetFullDetailsForServicesByUserIdAsync(long userId)
             => GetAsync<UserFullInfoParentAndBank>(Path + "GetFullDetailsForServicesByUserId", CancellationToken.None, Args("userId", userId));
-
-        public Task<ApiResultG<RenbeBex.Services.General.Contracts.User>> GetByUserIdAsync(long userId)
-            => GetAsync<RenbeBex.Services.General.Contracts.User>(Path + "GetByUserId", CancellationToken.None, Args("userId", userId));
 
         /// <summary>OPP00 when the user has confirmed the data the services use.</summary>
         public Task<ApiResult> CheckConfirmationAsync(long userId)
