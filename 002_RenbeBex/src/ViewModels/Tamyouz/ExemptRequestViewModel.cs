@@ -60,7 +60,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
         public ExemptRequestViewModel()
         {
-            CurrentUser = Ibda.IbdaUser;
+            CurrentUser = SharedStatuses.Ibda.IbdaUser;
         }
 
 
@@ -80,7 +80,7 @@ namespace RenbeBex.ViewModels.Tamyouz
             {
                 try
                 {
-                    var apiresult = await exemptRequestClient.GetExemptFeeRequestsAsync(-1,Ibda.IbdaUser.ID,null,null,null);
+                    var apiresult = await exemptRequestClient.GetExemptFeeRequestsAsync(-1,SharedStatuses.Ibda.IbdaUser.ID,null,null,null);
 
                     if (apiresult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {

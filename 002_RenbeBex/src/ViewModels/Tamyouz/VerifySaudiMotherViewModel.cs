@@ -30,7 +30,7 @@ namespace RenbeBex.ViewModels.Tamyouz
     /// </summary>
     public class VerifySaudiMotherViewModel : NavigableVm
     {
-        public User CurrentUser => Ibda.IbdaUser;
+        public User CurrentUser => SharedStatuses.Ibda.IbdaUser;
         public override string Title => "إستكمال بيانات الأم السعودية";
         /// <summary>
         /// Titles follow the order of WizardItems; MoveToNext relies on the same order, with index
@@ -149,7 +149,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
 
 
-                    var apiresult = await saudiMotherInfoClient.GetSaudiMotherInfoAsync(-1, Ibda.IbdaUser.ID, null, null, null);
+                    var apiresult = await saudiMotherInfoClient.GetSaudiMotherInfoAsync(-1, SharedStatuses.Ibda.IbdaUser.ID, null, null, null);
 
                     if (apiresult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
@@ -184,7 +184,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     // early return above covers the not-found case.
                     CurrentSaudiMother = new SaudiMotherInfo();
                     CurrentSaudiMother.ID = 0;
-                    CurrentSaudiMother.CreatedBy = Ibda.IbdaUser.ID;
+                    CurrentSaudiMother.CreatedBy = SharedStatuses.Ibda.IbdaUser.ID;
                     CurrentSaudiMother.RegistrationID = CurrentRegistration.ID;
                     CurrentSaudiMother.HasRequest = false;
                     CurrentSaudiMother.IsRejected = false;

@@ -55,7 +55,7 @@ namespace RenbeBex.Views.Scholarship
                     await SharedCommands.CheckApiResponse<JToken>(
                         result,
                         "OPP00|RES00|RES-1|RES02",
-                        debugMethodName: "Update Registration Confirmation Status");
+                        serviceDisplayName: "Update Registration Confirmation Status");
                 // The popup closes only when the response check succeeds; otherwise it stays open
                 // with the reason kept.
                 if (parsedResult)

@@ -153,7 +153,7 @@ namespace RenbeBex.Views.Scholarship
 	    {
 		    var client = new ScholarshipRegistrationClient();
 		    var checkResponse = await client.CheckRegisterationNotAvailableAsync(SharedStatuses.Ibda.IbdaUser.ID);
-		    if(await checkResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02", false))
+		    if(await checkResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02"))
 		    {
 			    // If the API check fails, neither flag is set, so both the closed notice and the
 			    // Registration button stay hidden. With no existing registration, registering is
@@ -169,7 +169,7 @@ namespace RenbeBex.Views.Scholarship
 		    var checkResponse = await client.CheckIsValidUserForUpdateAsync(SharedStatuses.Ibda.IbdaUser.ID);
 		    // Updating is allowed only for result codes 1 and 3; any other value, or a failed
 		    // check, hides the Registration button.
-		    return await checkResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02",checkResponse?.ResultObject == 0) &&
+		    return checkResponse?.ResultObject != 0 && await checkResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02") &&
 		           (checkResponse.ResultObject == 1 || checkResponse.ResultObject == 3);
 	    }
 
@@ -195,7 +195,7 @@ namespace RenbeBex.Views.Scholarship
 						    string.Empty);
 				    // The registration form opens only after the server accepts the confirmation
 				    // status.
-				    if (await statusRes.CheckApiResponse(functionName: "Update Registration Confirmation Status"))
+				    if (await statusRes.CheckApiResponse(serviceDisplayName: "Update Registration Confirmation Status"))
 				    {
 					    var vm = new ScholarshipRegistrationVm(_oldRegistration);
 					    await vm.Registration.LoadLookups();

@@ -48,7 +48,7 @@ namespace RenbeBex.Views.Scholarship
 
                     return 0;
 
-                }, true, useModal: true);
+                }, true);
             }
             else
             {
@@ -72,7 +72,7 @@ namespace RenbeBex.Views.Scholarship
                     await OpenRegistrationCommand.ExecuteAsync();
                 }
                 return 0;
-            }, true, useModal: true);
+            }, true);
 
         });
         public bool IsRegistrationClosed { get; set; }
@@ -104,7 +104,7 @@ namespace RenbeBex.Views.Scholarship
                 await CheckContinuation();
 
                 return 0;
-            }, true, useModal: true);
+            }, true);
 
             // When registration is closed, no buttons are offered at all. The alert message below
             // is set either way.
@@ -145,7 +145,7 @@ namespace RenbeBex.Views.Scholarship
 
             // A failed or unexpected response leaves both flags unchanged. A false result marks
             // registration closed; true goes on to decide whether editing is allowed.
-            if (await CheckApiResponse<bool>(checkResponse, "OPP00|RES00|RES-1|RES02"))
+            if (await SharedCommands.CheckApiResponse<bool>(checkResponse, "OPP00|RES00|RES-1|RES02"))
             {
                 if (!checkResponse.ResultObject)
                 {
@@ -167,7 +167,7 @@ namespace RenbeBex.Views.Scholarship
 
             // A result of 0 counts as a failed response. Only 1 or 3 allow editing; any other
             // value denies it.
-            return await CheckApiResponse<int>(checkResponse, "OPP00|RES00|RES-1|RES02", failWhen: checkResponse?.ResultObject == 0)
+            return checkResponse?.ResultObject != 0 && await SharedCommands.CheckApiResponse<int>(checkResponse, "OPP00|RES00|RES-1|RES02")
                    && (checkResponse.ResultObject == 1 || checkResponse.ResultObject == 3);
 
         }
@@ -184,7 +184,7 @@ namespace RenbeBex.Views.Scholarship
 
             var canShowWishToContinue = await client.CanShowWishToContinueAsync(IbdaUser.ID);
 
-            if (await CheckApiResponse<bool>(canShowWishToContinue, "OPP00|RES00|RES-1|RES02"))
+            if (await SharedCommands.CheckApiResponse<bool>(canShowWishToContinue, "OPP00|RES00|RES-1|RES02"))
             {
                 if (!canShowWishToContinue.ResultObject)
                 {
@@ -198,7 +198,7 @@ namespace RenbeBex.Views.Scholarship
                 {
                     var response = await client.UpdateRegisterationConfirmationStatusAsync(_oldRegistration.Id, true, string.Empty);
 
-                    if (await CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02", null, null, true, true, "Update Registration Confirmation Status"))
+                    if (await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02", null, null, true, true, "Update Registration Confirmation Status"))
                     {
                         var vm = new ScholarshipRegistrationVm(_oldRegistration);
                         await vm.Registration.LoadLookups();
@@ -221,7 +221,7 @@ namespace RenbeBex.Views.Scholarship
 
             // RES-1 passes the check but still returns null; only RES00 yields a registration. For
             // example, "RES-1" gives null, and so does any failed check.
-            if (await CheckApiResponse<ScholarshipRegistration>(oldRegistrationResponse, "RES00|RES-1"))
+            if (await SharedCommands.CheckApiResponse<ScholarshipRegistration>(oldRegistrationResponse, "RES00|RES-1"))
             {
                 return oldRegistrationResponse.ResultCode == "RES00" ? oldRegistrationResponse.ResultObject : null;
             }

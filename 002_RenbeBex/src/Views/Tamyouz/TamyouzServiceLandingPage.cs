@@ -20,6 +20,7 @@ using RenbeBex.Views.Tamyouz.SaudiMother;
 using RenbeBex.Views.Tamyouz.UniversityScholarship;
 using RenbeBex.Views.Tamyouz.UploadDeletedFiles;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,7 +117,7 @@ namespace RenbeBex.Views.Tamyouz
 
                   RegisterationClient registerationClient = new RegisterationClient();
                   // Age must be a numeric string, since int.Parse throws otherwise.
-                  ApiResultG<bool> validAgeResponse = await registerationClient.IsValidAgeAsync(int.Parse(Ibda.IbdaUser.Age));
+                  ApiResultG<bool> validAgeResponse = await registerationClient.IsValidAgeAsync(int.Parse(SharedStatuses.Ibda.IbdaUser.Age));
 
                   if (await SharedCommands.CheckApiResponse(validAgeResponse, "CHK01"))
                   {
@@ -211,7 +212,7 @@ namespace RenbeBex.Views.Tamyouz
                     await UserDialogs.Instance.NewAlertAsync(Message, null, TranslateExtension.Translate("OK"));
                     return 0;
                 }
-                ApiResult result = await _userAttachmentsClient.GetUserAttachmentsAsync(Registration.ID);
+                ApiResultG<JToken> result = await _userAttachmentsClient.GetUserAttachmentsAsync(Registration.ID);
                 // Only the Founded code opens the page. Attachments are sorted by StatusCode,
                 // highest first, and a null list stays null.
                 if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
@@ -246,7 +247,7 @@ namespace RenbeBex.Views.Tamyouz
             {
                 PaymentsClient _paymentsClient = new PaymentsClient();
 
-                ApiResultG<PaymentDetails> paymentResponse = await _paymentsClient.GetStudentPaymentsInFoAsync(-1, Ibda.IbdaUser.ID);
+                ApiResultG<PaymentDetails> paymentResponse = await _paymentsClient.GetStudentPaymentsInFoAsync(-1, SharedStatuses.Ibda.IbdaUser.ID);
                 // The pipe-separated list names the result codes CheckApiResponse accepts. The
                 // same list is used for every lookup on this page.
                 if (await SharedCommands.CheckApiResponse(paymentResponse, "OPP00|RES00|RES-1|RES02"))
@@ -309,7 +310,7 @@ namespace RenbeBex.Views.Tamyouz
 
                 // A true ResultObject shows the server message and returns before Registration is
                 // loaded, leaving the menu empty.
-                ApiResultG<bool> IsUserRegisteredResponse = await registerationClient.IsUserRegisteredWithCloseRegistrationAsync(Ibda.IbdaUser.ID, currentPeriod);
+                ApiResultG<bool> IsUserRegisteredResponse = await registerationClient.IsUserRegisteredWithCloseRegistrationAsync(SharedStatuses.Ibda.IbdaUser.ID, currentPeriod);
                 if (IsUserRegisteredResponse.ResultObject)
                 {
                     await UserDialogs.Instance.NewAlertAsync(IsUserRegisteredResponse.ResultMessage, null, null);
@@ -319,7 +320,7 @@ namespace RenbeBex.Views.Tamyouz
 
 
                 // Registration is loaded before the menu because GetCommand reads it for item 1.
-                ApiResultG<Registeration> response = await registerationClient.GetStudentRegisterationAsync(Ibda.IbdaUser.ID, 0);
+                ApiResultG<Registeration> response = await registerationClient.GetStudentRegisterationAsync(SharedStatuses.Ibda.IbdaUser.ID, 0);
 
                 if (await SharedCommands.CheckApiResponse(response, "OPP00|RES00|RES-1|RES02") == false)
                     return 0;
@@ -332,7 +333,7 @@ namespace RenbeBex.Views.Tamyouz
                 // command list.
                 if (currentPeriodTuple.IsCloseRegistration)
                 {
-                    ListResponse<TamayouzMenuItem> menuItems = await _settingsAndTermsAndConditionsClient.GetAPIMobileSettingAsync(Ibda.IbdaUser.ID, currentPeriodTuple.PeriodId);
+                    ListResponse<TamayouzMenuItem> menuItems = await _settingsAndTermsAndConditionsClient.GetAPIMobileSettingAsync(SharedStatuses.Ibda.IbdaUser.ID, currentPeriodTuple.PeriodId);
                     if (await SharedCommands.CheckApiResponse(menuItems, "OPP00|RES00|RES-1|RES02"))
                         menuItems.ResultObject?.Where(x => x.IsDisplayed == true && !exceptionedCommands.Contains(x.ID)).ToList().ForEach(x =>
                         {
@@ -444,7 +445,7 @@ namespace RenbeBex.Views.Tamyouz
             try
             {
                 SettingsAndTermsAndConditionsClient settingsAndTermsAndConditionsClient = new SettingsAndTermsAndConditionsClient();
-                ApiResultG<bool> CompletedRequestDateExpired = await settingsAndTermsAndConditionsClient.IsCompletedRequestDateExpiredAsync(Ibda.IbdaUser.ID, currentPeriod);
+                ApiResultG<bool> CompletedRequestDateExpired = await settingsAndTermsAndConditionsClient.IsCompletedRequestDateExpiredAsync(SharedStatuses.Ibda.IbdaUser.ID, currentPeriod);
                 if (CompletedRequestDateExpired.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
                 {
                     if (CompletedRequestDateExpired.ResultObject == false)
@@ -476,7 +477,7 @@ namespace RenbeBex.Views.Tamyouz
             try
             {
                 RegisterationClient registerationClient = new RegisterationClient();
-                ApiResultG<bool> RegistrationClosed = await registerationClient.IsCloseRegistrationAsync(Ibda.IbdaUser.ID, currentPeriod);
+                ApiResultG<bool> RegistrationClosed = await registerationClient.IsCloseRegistrationAsync(SharedStatuses.Ibda.IbdaUser.ID, currentPeriod);
                 if (RegistrationClosed.ResultCode == "ERR100")
                 {
                     return (RegistrationClosed.ResultObject, RegistrationClosed.ResultMessage);
@@ -502,7 +503,7 @@ namespace RenbeBex.Views.Tamyouz
             try
             {
                 RegisterationClient registerationService = new RegisterationClient();
-                ApiResult userStatus = await registerationService.CheckUserAsync(Ibda.IbdaUser.ID);
+                ApiResultG<JToken> userStatus = await registerationService.CheckUserAsync(SharedStatuses.Ibda.IbdaUser.ID);
                 if (userStatus.ResultCode == "OPP00")
                 {
                     return (true, "");
@@ -525,7 +526,7 @@ namespace RenbeBex.Views.Tamyouz
             try
             {
                 SaudiMotherInfoClient motherInfoClient = new SaudiMotherInfoClient();
-                ApiResultG<bool> response = await motherInfoClient.CanSaudiMotherRequestAsync(Ibda.IbdaUser.ID);
+                ApiResultG<bool> response = await motherInfoClient.CanSaudiMotherRequestAsync(SharedStatuses.Ibda.IbdaUser.ID);
                 if(response.ResultObject)
                     return (true, response.ResultCode);
                 else
@@ -544,7 +545,7 @@ namespace RenbeBex.Views.Tamyouz
             try
             {
                 ExemptFeeRequestsClient exemptFeeRequestClient = new ExemptFeeRequestsClient();
-                ApiResultG<bool> response = await exemptFeeRequestClient.CanExemptFeeAsync(Ibda.IbdaUser.ID);
+                ApiResultG<bool> response = await exemptFeeRequestClient.CanExemptFeeAsync(SharedStatuses.Ibda.IbdaUser.ID);
                 if (response.ResultObject)
                     return (true, response.ResultCode);
                 else

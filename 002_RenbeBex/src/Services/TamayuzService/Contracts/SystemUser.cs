@@ -66,7 +66,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 						}
 
 						return null;
-					},logResult: true);
+					});
 
 
                 };

@@ -151,7 +151,7 @@ namespace RenbeBex.Views.Scholarship.Registration
                 {
                     Id = -1
                 };
-                ApiResult response;
+                ApiResultG<Newtonsoft.Json.Linq.JToken> response;
 
                 // Updating needs both edit mode and an account status of 1 at save time; in every
                 // other case the entry is posted as a new registration.
@@ -175,7 +175,7 @@ namespace RenbeBex.Views.Scholarship.Registration
                     await SharedStatuses.NavigationService.PopAsync();
                 }
                 return 0;
-            }, true, errorResetAction: null, loadingIndicatorMsg: null, showMsgOnSuccess: true);
+            }, true, loadingMessage: null);
         });
 
         public IAsyncCommand OpenTermsAndConditionsCommand => new AsyncCommand(async ()
@@ -189,7 +189,7 @@ namespace RenbeBex.Views.Scholarship.Registration
                 }
 
                 return 0;
-            }, true, errorResetAction: null, loadingIndicatorMsg: null, showMsgOnSuccess: true));
+            }, true, loadingMessage: null));
         #endregion
 
         /// <summary>

@@ -59,14 +59,14 @@ namespace RenbeBex.Views.Scholarship.Requirements
             {
                 PrerequisitsParticipationsClient participationsClient = new PrerequisitsParticipationsClient();
 
-                ApiResultG<bool> isCompletedResponse = await participationsClient.CheckRequiredPrerequisitCompletedAsync(Ibda.IbdaUser.ID);
+                ApiResultG<bool> isCompletedResponse = await participationsClient.CheckRequiredPrerequisitCompletedAsync(SharedStatuses.Ibda.IbdaUser.ID);
                 if (await SharedCommands.CheckApiResponse(isCompletedResponse,"OPP00|RES00|RES-1|RES02"))
                 {
                     // Whether submission is allowed comes only from the server's completeness
                     // check; the page never counts obligatory items itself.
                     if (isCompletedResponse.ResultObject)
                     {
-                        var submitResponse = await participationsClient.SubmitUserParticipationAsync(Ibda.IbdaUser.ID);
+                        var submitResponse = await participationsClient.SubmitUserParticipationAsync(SharedStatuses.Ibda.IbdaUser.ID);
                         if (await SharedCommands.CheckApiResponse(submitResponse, "OPP00|RES00|RES-1|RES02"))
                         {
 
@@ -132,7 +132,7 @@ namespace RenbeBex.Views.Scholarship.Requirements
         private async Task SetStatus()
         {
             PrerequisitsParticipationsClient client = new PrerequisitsParticipationsClient();
-            var response = await client.GetUsersPrerequisitsParticipationsAsync(Ibda.IbdaUser.ID, -1,
+            var response = await client.GetUsersPrerequisitsParticipationsAsync(SharedStatuses.Ibda.IbdaUser.ID, -1,
                 PrerequisitParticipationStatus.NoSet);
             if (await SharedCommands.CheckApiResponse(response))
             {

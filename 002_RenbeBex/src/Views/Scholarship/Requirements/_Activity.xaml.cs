@@ -219,7 +219,7 @@ namespace RenbeBex.Views.Scholarship.Requirements
             {
                 var prerequestActivityClient = new PrerequistsClient();
                 var itemResponse = await prerequestActivityClient.GetPrerequisitActivitiesAsync(prerequisiteId, IbdaUser.ID);
-                if (await SharedCommands.CheckApiResponse(itemResponse, successCode: "RES00|RES-1"))
+                if (await SharedCommands.CheckApiResponse(itemResponse, ignoredValidationStatuses: "RES00|RES-1"))
                 {
                     // A RES-1 response is accepted as success and stands for "no activities yet",
                     // so Items becomes an empty array rather than the missing result object. That

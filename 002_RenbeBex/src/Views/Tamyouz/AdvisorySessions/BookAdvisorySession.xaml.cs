@@ -169,7 +169,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
                         return 0;
                     }
 
-                    var response = await _advisoryMeetingsSchedualeClient.DelteUserAdvisoryMeetingsSchedualeDetailsAsync(_selectedAdvisorySession.ID, Ibda.IbdaUser.ID);
+                    var response = await _advisoryMeetingsSchedualeClient.DelteUserAdvisoryMeetingsSchedualeDetailsAsync(_selectedAdvisorySession.ID, SharedStatuses.Ibda.IbdaUser.ID);
                     if (await response.CheckApiResponse())
                     {
                         await BookSessionAsync();
@@ -192,7 +192,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
         private async Task BookSessionAsync()
         {
             UserAdvisoryMeetingsSchedualeClient userAdvisoryClient = new UserAdvisoryMeetingsSchedualeClient();
-            var response = await userAdvisoryClient.SaveUserAdvisoryMeetingsSchedualesAsync(_registration.ID, SelectedTimeSlot.ID, Ibda.IbdaUser.ID);
+            var response = await userAdvisoryClient.SaveUserAdvisoryMeetingsSchedualesAsync(_registration.ID, SelectedTimeSlot.ID, SharedStatuses.Ibda.IbdaUser.ID);
             if (await response.CheckApiResponse())
             {
                 await UserDialogs.Instance.NewAlertAsync(TranslateExtension.Translate("Session appointment had been booked."), null, TranslateExtension.Translate("OK"));

@@ -120,7 +120,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
                        return default;
                    // Files go under the "Tamayoz" / "CourseRequirements" folders. The returned url
                    // is stored as the attachment path.
-                   var (isUploadSuccess, url) = await uploadDocumentService.UploadFileAndGetUrl(pickedFile.FileName, pickedFile.DataArray, "Tamayoz", "CourseRequirements");
+                   var (isUploadSuccess, url) = await uploadDocumentService.UploadFileAndGetUrl(pickedFile.FileName, pickedFile.DataArray, "Tamayoz", "CourseRequirements", "https://services.portal.example");
                    // Disposed before the success check, so the picked data is released whether or
                    // not the upload succeeded.
                    pickedFile.Dispose();
@@ -169,7 +169,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
         /// </summary>
         public bool AttachmentsIsVisible => !_attachments.Any(x => x.IsDeleted != true);
 
-        RenbeBex.Services.General.Contracts.User CurrentUser => Ibda.IbdaUser;
+        RenbeBex.Services.General.Contracts.User CurrentUser => SharedStatuses.Ibda.IbdaUser;
         public List<UserPrerequisit> UserPrerequisites
         {
             get {return _userPrerequisites; }
@@ -228,7 +228,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
             {
 
                 CurrentUserPrerequisit.RegisterationID = _registration.ID;
-                CurrentUserPrerequisit.UserId = new SystemUser() { UserID = Ibda.IbdaUser.ID };
+                CurrentUserPrerequisit.UserId = new SystemUser() { UserID = SharedStatuses.Ibda.IbdaUser.ID };
                 // Any consultant note is cleared on every student save.
                 CurrentUserPrerequisit.ConsultantNote = string.Empty;
 
@@ -248,7 +248,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
                     if (!success)
                         return 0;
 
-             var listResponse= await _userPrerequisitsClient.GetAllPrerequisitesWithUserPrerequisitAsync(-1, _registration.ID,Ibda.IbdaUser.ID);
+             var listResponse= await _userPrerequisitsClient.GetAllPrerequisitesWithUserPrerequisitAsync(-1, _registration.ID,SharedStatuses.Ibda.IbdaUser.ID);
 				  
                     if (await listResponse.CheckApiResponse())
                     {
@@ -378,7 +378,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
                     // A null result means nothing is saved yet. A new record is created for this
                     // user and registration.
                     StudentCourseRequirements = response.ResultObject ?? new StudentCourseRequirements {
-                        CreatedBy = new User { UserId =Ibda.IbdaUser.ID},
+                        CreatedBy = new User { UserId =SharedStatuses.Ibda.IbdaUser.ID},
                         RegisterationID = _registration.ID };
 
                     OnPropertyChanged(nameof(StudentCourseRequirements));
@@ -408,7 +408,7 @@ namespace RenbeBex.Views.Tamyouz.CourseRequirements
                 return;
 
 
-            var listResponse = await _userPrerequisitsClient.GetAllPrerequisitesWithUserPrerequisitAsync(-1, _registration.ID, Ibda.IbdaUser.ID);
+            var listResponse = await _userPrerequisitsClient.GetAllPrerequisitesWithUserPrerequisitAsync(-1, _registration.ID, SharedStatuses.Ibda.IbdaUser.ID);
             if (await listResponse.CheckApiResponse())
             {
                 UserPrerequisites = listResponse.ResultObject;

@@ -133,7 +133,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                         InvoiceDataModel requestModel = new InvoiceDataModel()
                         {
                             ServicesID = 5,
-                            UserId = Ibda.IbdaUser.ID,
+                            UserId = SharedStatuses.Ibda.IbdaUser.ID,
                             SystemUniqueID = Registration.ID
                         };
                         var generatePaymentResult = await _paymentClient.GeneratePaymentAsync(requestModel);
@@ -171,7 +171,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                         InvoiceDataModel requestModel = new InvoiceDataModel()
                         {
                             ServicesID = 5,
-                            UserId = Ibda.IbdaUser.ID,
+                            UserId = SharedStatuses.Ibda.IbdaUser.ID,
                             SystemUniqueID = PaymentDetails.BillsSessionID
                         };
                         var generatePaymentResult = await _paymentClient.GetSessionDataAsync(requestModel);
@@ -216,7 +216,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
             await ServiceCaller.CallServiceFunction<int>(async () =>
             {
                 RegisterationClient client = new RegisterationClient();
-                var registrationResponse = await client.GetStudentRegisterationAsync((long)Ibda.IbdaUser.ID);
+                var registrationResponse = await client.GetStudentRegisterationAsync((long)SharedStatuses.Ibda.IbdaUser.ID);
 
                 // When the response is rejected, the previous registration stays in place.
                 if (!await SharedCommands.CheckApiResponse(registrationResponse, "OPP00|RES00|RES-1|RES02"))

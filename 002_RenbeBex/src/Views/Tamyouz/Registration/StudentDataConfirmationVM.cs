@@ -46,7 +46,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             {
                 // Id 1 selects local bank and Id 2 international, and each sets the other flag
                 // false so at most one is raised. Any other Id leaves both flags as they were.
-                SetProperty(ref _type, value, () =>
+                SetProperty(ref _type, value, onChanged: () =>
                 {
                     if (_type?.Id == 1)
                     {
@@ -123,7 +123,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             var userFirstMidName = CurrentUser.UserId;
             var userLastName = CurrentUser.ID;
 
-            var result = await this.GlobalUserInfo.GetUserInfoAsync();
+            var result = await GlobalUserInfo.GetUserInfoAsync();
 
             // Fetched before the null check on result, so YassirSchoolInfo is refreshed even when
             // no profile comes back.
@@ -186,7 +186,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             if (!IsAgreementChecked)
                 return;
 
-            if (await this.GlobalUserInfo.ValidateUserInfoAsync())
+            if (await GlobalUserInfo.ValidateUserInfoAsync())
             {
                 App.LogEvent(LoginEventsNames.ConfirmationPageConfirm, "");
                 MessagingCenter.Send<StudentDataConfirmationVM, bool>(this, "Confirmed", true);

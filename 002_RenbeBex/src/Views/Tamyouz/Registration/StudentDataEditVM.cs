@@ -383,7 +383,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
 
                         if (IsLocalBank && LocalBank != null)
                         {
-                            UserFullInfo.userBankAccount.Bank = new UserProfileGenService.Bank()
+                            UserFullInfo.userBankAccount.Bank = new global::UserProfileGenService.Bank()
                             {
                                 ID = LocalBank.Id,
                                 Name = LocalBank.Name
@@ -482,7 +482,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         SelectedCode= Codes.FirstOrDefault(a => a.Id == 1);
 
                         return 0;
-                    }, showLoadingPopup: true, loadingText: "جاري تحميل البيانات...");
+                    }, isShowLoading: true, loadingMessage: "جاري تحميل البيانات...");
 
                     await InitializeDataAsync();
 
@@ -515,7 +515,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         Degrees = degreesResponse.Result.ResultObject;
 
                         return 0;
-                    }, showLoadingPopup: true, loadingText: "جاري تحميل البيانات...");
+                    }, isShowLoading: true, loadingMessage: "جاري تحميل البيانات...");
 
                     var relativesResponse = await _lookupService.GetKinshipType();
 
@@ -569,7 +569,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         Degree = Degrees.FirstOrDefault(a => a.Id == UserFullInfo.userBankAccount.EducationalLevel.ID);
 
                         return 0;
-                    }, showLoadingPopup: true, loadingText: "جاري تحميل البيانات...");
+                    }, isShowLoading: true, loadingMessage: "جاري تحميل البيانات...");
 
                     await InitializeDataAsync();
 
@@ -611,7 +611,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري إرسال كود التحقق"
+                    }, isShowLoading: false, loadingMessage: "جاري إرسال كود التحقق"
                             );
 
                     UserDialogs.Instance.HideLoading();
@@ -648,7 +648,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري إرسال كود التحقق"
+                    }, isShowLoading: false, loadingMessage: "جاري إرسال كود التحقق"
                             );
                     await StartTimer();
 
@@ -695,7 +695,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري إرسال كود التحقق"
+                    }, isShowLoading: false, loadingMessage: "جاري إرسال كود التحقق"
                             );
 
                     UserDialogs.Instance.HideLoading();
@@ -739,7 +739,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري إرسال كود التحقق"
+                    }, isShowLoading: false, loadingMessage: "جاري إرسال كود التحقق"
                             );
 
                     await StartTimer();
@@ -782,7 +782,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري التحقق");
+                    }, isShowLoading: false, loadingMessage: "جاري التحقق");
 
                     UserDialogs.Instance.HideLoading();
                 } catch (Exception e)
@@ -821,7 +821,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                         }
 
                         return 0;
-                    }, showLoadingPopup: false, loadingText: "جاري التحقق");
+                    }, isShowLoading: false, loadingMessage: "جاري التحقق");
 
                     UserDialogs.Instance.HideLoading();
                 } catch (Exception e)

@@ -623,7 +623,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             if (CurrentIndex == 3) Registration.AddAllAttachments();
 
 
-            ApiResult saveResponse;
+            ApiResultG<JToken> saveResponse;
             // The step number sent to the server is CurrentIndex + 1, so the first page saves as
             // step 1. A registration with ID 0 is inserted; otherwise it is updated.
             if (Registration.ID == 0) saveResponse = await _registrationClient.InsertStepAsync(Registration, CurrentIndex + 1);
@@ -673,7 +673,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
 
                 BindRegisterationFromDegreesList();
 
-                ApiResult saveRegistrationResponse;
+                ApiResultG<JToken> saveRegistrationResponse;
                 if (Registration.ID == 0) saveRegistrationResponse = await _registrationClient.InsertAsync(this.Registration);
                 else saveRegistrationResponse = await _registrationClient.UpdateAsync(Registration);
 

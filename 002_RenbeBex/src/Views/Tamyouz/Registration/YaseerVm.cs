@@ -157,7 +157,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             get => _educationalLevel;
             // The level picks a slice of AllClasses by position: level 1 gives IDs 1-4, level 2
             // gives IDs 5-7, level 3 gives IDs 8-10, and any other level gives all twelve.
-            set => SetProperty(ref _educationalLevel, value, () =>
+            set => SetProperty(ref _educationalLevel, value, onChanged: () =>
             {
                 if (EducationalLevel == null)
                 {

@@ -284,7 +284,7 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
                         SpecializationID = university.Specialization.Id,
                         CreatedBy = IbdaUser.ID,
                         RegistrationID = _registration.ID,
-                        SystemPeriodID = systemPeriodId.systemPeriodId,
+                        SystemPeriodID = systemPeriodId.periodId,
                         University = university.University
                     };
 
