@@ -1,18 +1,11 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Globalization;
 
 namespace RenbeBex.Views.Tamyouz
 {
-    /// <summary>Conversions and collection helpers the Tamyouz pages use; text that is no number gives 0.</summary>
+    /// <summary>Collection helpers the Tamyouz pages use (ToInt/ToDecimal are core's, in ExtensionMethods).</summary>
     public static class TamyouzExtensions
     {
-        public static int ToInt(this string value)
-            => int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0;
-
-        public static decimal ToDecimal(this string value)
-            => decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var result) ? result : 0;
-
         public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
         {
             if (items == null) return;
