@@ -4,14 +4,21 @@ namespace RenbeBex.Views.LandingView
 {
     public class CommandData
     {
-        public ICommand Command { get; }
+        public ICommand Command { get; private set; }
 
-        public string Title { get; }
+        /// <summary>The same command, under the name object initializers give it.</summary>
+        public ICommand SelectedCommand { get => Command; set => Command = value; }
+
+        public string Title { get; set; }
 
         public object CommandParameter { get; }
         /// <summary>
         /// The properties have no setters, so the values are fixed once constructed.
         /// </summary>
+        public CommandData()
+        {
+        }
+
         public CommandData(ICommand command, string title, object commandParameter = null)
         {
             Command = command;

@@ -114,7 +114,7 @@ namespace RenbeBex.Services.InternationalProgramsService.Client
         public Task<ApiResult> InsertLinkProgramStudentFollowupFilesAsync(LinkProgramStudentFollowupFile file)
             => PostAsync<JToken>("/api/FollowUpFiles/InsertLinkProgramStudentFollowupFiles", file, CancellationToken.None).AsResult();
 
-        public Task<ApiResult> DeleteLinkProgramStudentFollowupFilesAsync(int id, int userId)
+        public Task<ApiResult> DeleteLinkProgramStudentFollowupFilesAsync(int id, long userId)
             => GetAsync<JToken>("/api/FollowUpFiles/DeleteLinkProgramStudentFollowupFiles", CancellationToken.None, Query.Of("id", id, "userId", userId)).AsResult();
     }
 

@@ -425,7 +425,7 @@ namespace RenbeBex.Services.InternationalProgramsService.Contracts
         {
             var client = new InternationalProgramsService.Client.LookupsClient();
             var response = await client.GetAllFutureDomainsAsync();
-            if (await response.CheckApiResponse(showSpinnerWhileLoading: true))
+            if (await response.CheckApiResponse())
             {
                 return new LookupListResultG
                 {

@@ -102,7 +102,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
                     // close, otherwise it stays open.
                     if (await result.CheckApiResponse<JToken>("OPP00|RES00|RES-1|RES02"))
                     {
-                        await UserDialogs.Instance.NewAlertAsync("File uploaded successfully.", btnOk: TranslateExtension.Translate("OK"));
+                        await UserDialogs.Instance.NewAlertAsync("File uploaded successfully.", okText: TranslateExtension.Translate("OK"));
                         await SharedStatuses.NavigationService.PopAsync();
                     }
                     return 0;
@@ -124,7 +124,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
 
                     if (await result.CheckApiResponse<JToken>("OPP00|RES00|RES-1|RES02"))
                     {
-                        await UserDialogs.Instance.NewAlertAsync("File deleted successfully.", btnOk: TranslateExtension.Translate("OK"));
+                        await UserDialogs.Instance.NewAlertAsync("File deleted successfully.", okText: TranslateExtension.Translate("OK"));
                         await SharedStatuses.NavigationService.PopAsync();
                     }
                     return 0;
@@ -169,7 +169,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
                                 await SharedCommands.OpenFileAction(filePath);
                             }
                             else
-                                await UserDialogs.Instance.NewAlertAsync( "Can't download file.",btnOk: TranslateExtension.Translate("OK"));
+                                await UserDialogs.Instance.NewAlertAsync( "Can't download file.",okText: TranslateExtension.Translate("OK"));
                         }
                         return 0;
                     });
@@ -216,7 +216,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
 
                     if (await result.CheckApiResponse<JToken>("OPP00|RES00|RES-1|RES02"))
                     {
-                        await UserDialogs.Instance.NewAlertAsync("Saved successfully.", btnOk: TranslateExtension.Translate("OK"));
+                        await UserDialogs.Instance.NewAlertAsync("Saved successfully.", okText: TranslateExtension.Translate("OK"));
                         await SharedStatuses.NavigationService.PopAsync();
                     }
                     return 0;

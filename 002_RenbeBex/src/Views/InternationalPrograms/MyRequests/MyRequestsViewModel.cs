@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.InternationalProgramsService.Client.RegisterationClient;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Models;

@@ -1,3 +1,4 @@
+using RegisterationClient = RenbeBex.Services.InternationalProgramsService.Client.RegisterationClient;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using FluentValidation;
 using RenbeBex.Behaviors;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;

@@ -58,7 +58,7 @@ namespace RenbeBex.Views.InternationalPrograms.RegistrationViews
             new ViewModels.WizardViewNavigationStatus(typeof(_LivingData)),
             new ViewModels.WizardViewNavigationStatus(typeof(_EducationalData)),
             new ViewModels.WizardViewNavigationStatus(typeof(_GuardianData)),
-            new ViewModels.WizardViewNavigationStatus(typeof(_AcceptTermsAndConditions), shouldLoadWhenShown: false),
+            new ViewModels.WizardViewNavigationStatus(typeof(_AcceptTermsAndConditions)),
         };
 
         public ICommand LivingDataGoNextCommand => new Command(() =>

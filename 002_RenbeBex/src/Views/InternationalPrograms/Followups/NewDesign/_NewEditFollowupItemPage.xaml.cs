@@ -99,7 +99,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
 
 
                 // Only these result codes count as success. Only then is the page closed.
-                if (await CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
+                if (await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
                 {
                     await UserDialogs.Instance.NewAlertAsync("File uploaded successfully.", null, TranslateExtension.Translate("OK"));
 
@@ -119,7 +119,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
                 // A null ID is sent as 0. Every subtype goes through the link-program delete
                 // endpoint.
                 var response = await _followupsClient.DeleteLinkProgramStudentFollowupFilesAsync(FollowupFile.ID.GetValueOrDefault(), SharedStatuses.Ibda.IbdaUser.ID);
-                if (await CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
+                if (await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
                 {
                     await UserDialogs.Instance.NewAlertAsync("File deleted successfully.", null, TranslateExtension.Translate("OK"));
 
@@ -201,7 +201,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
                 }
 
 
-                if (await CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
+                if (await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02"))
                 {
                     await UserDialogs.Instance.NewAlertAsync("Saved successfully.", null, TranslateExtension.Translate("OK"));
 
