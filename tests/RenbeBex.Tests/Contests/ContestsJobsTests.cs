@@ -188,7 +188,6 @@ namespace RenbeBex.Tests.Contests
             Exec(vm.RequestQiyasResultCommand);
             Assert.IsType<QiyasVerificationCodePage>(_s.Page);
             vm.SmsCode = (string)B.Store.Table("QiyasCodes").Last()["Code"];
-            vm.IsSmsCodeValid = true;
             Exec(vm.ShowQiyasResultCommand);
             Assert.IsType<QiyasResultPage>(_s.Page);
             Assert.Equal("1845", vm.QiyasGrade);

@@ -17,14 +17,14 @@ namespace RenbeBex.ViewModels.Qiyas
     public class QiyasRequestPageVm : ViewModelBase
     {
         private readonly QiyasClient _client = new QiyasClient();
-        private string _qiyasGrade;
+        private string _qiyasGrade, _smsCode;
         private List<QualifiedProgram> _qualifiedPrograms;
         private List<GradeExplanation> _explainGradesItems;
 
         public string PhoneNumber { get; set; } = SharedStatuses.Ibda.IbdaUser?.Mobile;
         public string GuardianName { get; set; }
         public string GuardianPhone { get; set; }
-        public string SmsCode { get; set; }
+        public string SmsCode { get => _smsCode; set => SetProperty(ref _smsCode, value); }
         public bool IsSmsCodeValid { get; set; }
         public string QiyasGrade { get => _qiyasGrade; set => SetProperty(ref _qiyasGrade, value); }
         public List<QualifiedProgram> QualifiedPrograms { get => _qualifiedPrograms; set => SetProperty(ref _qualifiedPrograms, value); }
