@@ -22,7 +22,10 @@ namespace RenbeBex.Views.Kangaroo
         /// </summary>
         public RegistrationDataView(RegistrationsToExamViewModel oldRegistration)
         {
-            BindingContext = oldRegistration;
+            // The XAML binds a KangarooViewViewModel (CurrentRegistration and its commands), so the registration is shown through one.
+            var viewModel = new KangarooViewViewModel();
+            _ = viewModel.InitializeDataAsync(oldRegistration);
+            BindingContext = viewModel;
             this.InitializeComponent();
         }
     }
