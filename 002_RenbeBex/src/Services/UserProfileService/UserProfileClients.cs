@@ -20,7 +20,7 @@ namespace RenbeBex.Services.UserProfileService.Client
     }
 
     /// <summary>The user's data: profile, contacts, guardian, education, bank, confirmations.</summary>
-    public class UsersClient : UserProfileClientBase
+    public partial class UsersClient : UserProfileClientBase
     {
         private const string Path = "/api/Users/";
 
