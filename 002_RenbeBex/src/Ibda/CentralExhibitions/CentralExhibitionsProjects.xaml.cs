@@ -2,6 +2,7 @@ using System;
 using RenbeBex.CustomRender;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.Services.IbdaService.Contracts;
+using RenbeBex.Services;
 using static RenbeBex.Services.SharedStatuses;
 using RenbeBex.Views.Ibda.ScientificCommittees;
 using RenbeBex.Views.Service;

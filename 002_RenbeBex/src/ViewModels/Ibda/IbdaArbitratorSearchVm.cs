@@ -219,7 +219,7 @@ namespace RenbeBex.ViewModels.Ibda
                     var lookupService = new LookupService();
                     // Lists the administrations for "All" in the same way as the domains: -1 is
                     // prepended only to a non-empty list.
-                    var educationalAdministrationsResusult = await lookupService.GetEducationalAdministrationByCityId();
+                    var educationalAdministrationsResusult = await lookupService.GetEducationalAdministrationByCityId(0, null);
                     if (educationalAdministrationsResusult.ResultObject != null && educationalAdministrationsResusult.ResultObject.Any())
                     {
                         educationalAdministrationsResusult.ResultObject.Insert(0, new LookupValue

@@ -321,7 +321,7 @@ namespace RenbeBex.ViewModels.Ibda
                         else if (CurrentIndex == AddProjectSummaryStep)
                         {
                             await ValidateAndMoveNext(ProjectData.IsValidSummary(ProjectData.Summary),
-                                IsProjectEditEnabled, App.TranslationString(
+                                IsProjectEditEnabled, TranslateExtension.Translate(
                                     "The summary of the search must be written so that it does not exceed 300 words and not less than 80 words"));
                         }
                         else if (CurrentIndex == AddProjectPlanStep)
@@ -342,7 +342,7 @@ namespace RenbeBex.ViewModels.Ibda
                             }
 
                             await ValidateAndMoveNext(researchPaperValid, IsProjectEditEnabled,
-                                App.TranslationString("Research paper details must be included."));
+                                TranslateExtension.Translate("Research paper details must be included."));
                             // Questions are created and loaded once, on the first pass through
                             // this step, whatever the validation outcome was. Later passes keep
                             // the answers already given.
@@ -441,8 +441,8 @@ namespace RenbeBex.ViewModels.Ibda
                                 var response = await _ibdaService.SendIbdaProject(GetIbdaProjectData(true));
                                 if (response != null && response.ResultCode == "OPP00")
                                 {
-                                    await SharedStatuses.NavigationService
-                                        .ReplaceTopPage(
+                                    await UiHelper.ReplaceTopPage(
+                                        SharedStatuses.NavigationService,
                                             new ThankYouPage(
                                                 "تمت إرسال المشروع للتحكيم بنجاح",
                                                 "العودة", "تمت العملية"), 1);
@@ -741,8 +741,8 @@ namespace RenbeBex.ViewModels.Ibda
                             _project = result.ResultObject;
                         }
 
-                        await SharedStatuses.NavigationService
-                            .ReplaceTopPage(
+                        await UiHelper.ReplaceTopPage(
+                            SharedStatuses.NavigationService,
                                 new ThankYouPage(
                                     "The project data has been saved".Translate(),
                                     "العودة", "Confirm".Translate()), 1);
@@ -886,8 +886,8 @@ namespace RenbeBex.ViewModels.Ibda
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await SharedStatuses.NavigationService
-                    .ReplaceTopPage(
+                await UiHelper.ReplaceTopPage(
+                    SharedStatuses.NavigationService,
                         new ThankYouPage(
                             "تمت عملية التسجيل بنجاح",
                             "العودة", "تم التسجيل"), 1);

@@ -67,7 +67,7 @@ namespace RenbeBex.ViewModels.Ibda
         public Year SelectedYear
         {
             get => _selectedYear;
-            set => SetProperty(ref _selectedYear, value, LoadWinners);
+            set => SetProperty(ref _selectedYear, value, onChanged: LoadWinners);
         }
         async void LoadWinners()
         {

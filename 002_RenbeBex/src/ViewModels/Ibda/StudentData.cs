@@ -67,7 +67,7 @@ namespace RenbeBex.ViewModels.Ibda
             get => _city;
             // The callback clears EducationalAdministration, whose setter clears School in turn,
             // so a new city resets the whole chain below it.
-            set => SetProperty(ref _city, value, () => { EducationalAdministration = null; });
+            set => SetProperty(ref _city, value, onChanged: () => { EducationalAdministration = null; });
 
         }
 
@@ -85,7 +85,7 @@ namespace RenbeBex.ViewModels.Ibda
         {
             get => _educationalAdministration;
             // The school list depends on the education office, so the chosen school is cleared.
-            set => SetProperty(ref _educationalAdministration, value, () => { School = null; });
+            set => SetProperty(ref _educationalAdministration, value, onChanged: () => { School = null; });
 
         }
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using RenbeBex.Behaviors;
 using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using Newtonsoft.Json;
 using Validator = RenbeBex.Behaviors.Validator;

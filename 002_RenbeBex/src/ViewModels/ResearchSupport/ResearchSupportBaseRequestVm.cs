@@ -1,4 +1,5 @@
 using RenbeBex.Helpers;
+using RenbeBex.Services;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using static RenbeBex.Services.SharedStatuses;
@@ -34,13 +35,13 @@ namespace RenbeBex.ViewModels.ResearchSupport
             // in that case.
             UserDataVm = new UserDataVm()
             {
-                UserId = Taarrof.TaarrofUser.ID,
-                FullName = Taarrof.TaarrofUser.FullName,
-                MobileNumber = Taarrof.TaarrofUser.Mobile,
-                Email = Taarrof.TaarrofUser.Email,
-                Nationality = Taarrof.TaarrofUser.Nationality,
-                IdentificationNumber = Taarrof.TaarrofUser.IdNumber,
-                DateOfBirth = DateTime.Parse(Taarrof.TaarrofUser.BirthDate)
+                UserId = SharedStatuses.Taarrof.TaarrofUser.ID,
+                FullName = SharedStatuses.Taarrof.TaarrofUser.FullName,
+                MobileNumber = SharedStatuses.Taarrof.TaarrofUser.Mobile,
+                Email = SharedStatuses.Taarrof.TaarrofUser.Email,
+                Nationality = SharedStatuses.Taarrof.TaarrofUser.Nationality,
+                IdentificationNumber = SharedStatuses.Taarrof.TaarrofUser.IdNumber,
+                DateOfBirth = DateTime.Parse(SharedStatuses.Taarrof.TaarrofUser.BirthDate)
             };
             // The child view models are created up front so the pages that bind to them never meet
             // null.

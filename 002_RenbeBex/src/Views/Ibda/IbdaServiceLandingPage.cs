@@ -136,7 +136,7 @@ namespace RenbeBex.Views.Ibda
             {
                 return new Command(async (parameter) =>
                 {
-                    if (await SharedCommands.CheckApiResponse(await new IbdaService().IsValidUser(SharedStatuses.Ibda.IbdaUser.ID),"OPP00|RES00|RES-1|RES02", displayLoginError: true, displayOtherError: true, baseMessage: "Verifying access to the service".Translate()))
+                    if (await SharedCommands.CheckApiResponse(await new IbdaService().IsValidUser(SharedStatuses.Ibda.IbdaUser.ID),"OPP00|RES00|RES-1|RES02", showErrorMessage: true, serviceDisplayName: "Verifying access to the service".Translate()))
                     {
                         // Both flags must be set before the view is built, because the view gets
                         // this page and reads them. The cast throws for a non-string parameter; a
@@ -172,7 +172,7 @@ namespace RenbeBex.Views.Ibda
                     {
                         var ibdaService = new IbdaService();
                         var regClosedRequest = await ibdaService.IsRegisterationClosed(SharedStatuses.Ibda.IbdaUser.ID);
-                        if (await SharedCommands.CheckApiResponse(regClosedRequest, "OPP00|RES00|RES-1|RES02", displayLoginError: true, displayOtherError: true , baseMessage: "Log in to Ibdaa service".Translate()))
+                        if (await SharedCommands.CheckApiResponse(regClosedRequest, "OPP00|RES00|RES-1|RES02", showErrorMessage: true, serviceDisplayName: "Log in to Ibdaa service".Translate()))
                         {
                             // A true ResultObject means registration is closed.
                             if (regClosedRequest.ResultObject)
@@ -191,7 +191,7 @@ namespace RenbeBex.Views.Ibda
 
                         var validUserRequest = await ibdaService.IsValidUser(SharedStatuses.Ibda.IbdaUser.ID);
 
-                        if (await SharedCommands.CheckApiResponse(validUserRequest, "OPP00|RES00|RES-1|RES02", displayLoginError: true, displayOtherError: true, baseMessage: "Verifying access to the service".Translate()))
+                        if (await SharedCommands.CheckApiResponse(validUserRequest, "OPP00|RES00|RES-1|RES02", showErrorMessage: true, serviceDisplayName: "Verifying access to the service".Translate()))
                         {
                             var vm = new StudentDataConfirmationVM();
                             await vm.InitializeDataAsync();

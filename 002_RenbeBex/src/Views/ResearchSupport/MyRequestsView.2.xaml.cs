@@ -141,7 +141,7 @@ namespace RenbeBex.Views.ResearchSupport
             var client = new Services.ResearchSupportService.Client.RequestsClient();
 
             // Only requests whose requester is the current Ibda user are fetched.
-            var response = await client.GetRequestsAsync(Requester: Ibda.IbdaUser.ID);
+            var response = await client.GetRequestsAsync(Requester: SharedStatuses.Ibda.IbdaUser.ID);
 
             if (await response.CheckApiResponse("RES00|RES-1"))
             {

@@ -1,4 +1,5 @@
 using RenbeBex.Helpers;
+using RenbeBex.MarkupExtension;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

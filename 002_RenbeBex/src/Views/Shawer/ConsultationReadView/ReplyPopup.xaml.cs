@@ -57,7 +57,7 @@ namespace RenbeBex.Views.Shawer.ConsultationReadView
                 var reply = new ConsultationReply
                 {
                     Reply = Reply,
-                    ReplyBy = new CounselUser {UserId = Ibda.IbdaUser.ID},
+                    ReplyBy = new CounselUser {UserId = SharedStatuses.Ibda.IbdaUser.ID},
                     ReplyType = ConsultationReplyReplyType.RequestForClarify,
                     CreatedOn = DateTime.Now,
                     Consultation = new Consultation {Id = _consultation.Id}
