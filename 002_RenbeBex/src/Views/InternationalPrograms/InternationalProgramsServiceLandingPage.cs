@@ -93,7 +93,7 @@ namespace RenbeBex.Views.InternationalPrograms
             await NavigationService.PushAsync(page);
         });
 
-        User CurrentUser => Ibda.IbdaUser;
+        User CurrentUser => SharedStatuses.Ibda.IbdaUser;
 
         public override string ServiceName => "International Programs".Translate();
         public override ImageSource InfoGraphicImage => null;

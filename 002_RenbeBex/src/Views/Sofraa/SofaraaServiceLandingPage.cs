@@ -114,7 +114,7 @@ namespace RenbeBex.Views.Sofraa
         }
         private async Task FindRegistrationAsync()
         {
-            var result = await registrationClient.GetRegisterationAsync(Ibda.IbdaUser.ID);
+            var result = await registrationClient.GetRegisterationAsync(Services.SharedStatuses.Ibda.IbdaUser.ID);
             // This is only a first value; the Founded and NotFounded codes below overwrite it,
             // while UnAuthorize leaves it as set here.
             _hasRegistration = await SharedCommands.CheckApiResponse(result, "OPP00|RES00|RES-1|RES02", null, null, false, true, null, SetErrorMessage);

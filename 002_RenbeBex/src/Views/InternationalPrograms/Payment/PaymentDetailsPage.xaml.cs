@@ -1,4 +1,4 @@
-using RegisterationClient = RenbeBex.Services.InternationalProgramsService.Client.RegisterationClient;
+using RegisterationClient = RenbeBex.Services.Sofraa.RegisterationClient;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

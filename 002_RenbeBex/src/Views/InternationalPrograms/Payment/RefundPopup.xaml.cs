@@ -106,7 +106,7 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
             // amount always comes from the payment, never from user input.
             CurrentRefundRequest.PaymentID = CurrentRequest.ID;
             CurrentRefundRequest.RefundScienarioID = 1;
-            CurrentRefundRequest.CreatedBy = Ibda.IbdaUser.ID;
+            CurrentRefundRequest.CreatedBy = SharedStatuses.Ibda.IbdaUser.ID;
             CurrentRefundRequest.RefundedAmount = CurrentRequest.RefundAmount;
             CurrentRefundRequest.RefundStatusID = 1;
             PaymentClient client = new PaymentClient();
