@@ -46,6 +46,7 @@ namespace RenbeBex.Services
         public static _TabsContainer TabsContainer { get; set; }
 
 
+        public static HttpClient HttpClient = new HttpClient();
         private static string _token;
         private static int _i;
         public static async Task<bool> SetAuthenticationHeader()
