@@ -37,10 +37,12 @@ namespace Host
                 Device.SetFlowDirection(FlowDirection.LeftToRight);
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, MemoryDeserializer>();
+                Stand.Install();
                 FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
-                Type.GetType("RenbeBex.SignalR.SignalRClient, RenbeBex")?.GetProperty("HandlerFactory")?.SetValue(null, (Func<HttpMessageHandler>)(() => new Handler()));
+                RenbeBex.SignalR.SignalRClient.HandlerFactory = () => new Handler();
             }
             Dispatcher.Reset();
+            Stand.Reset();
             Errors.Clear();
             OpenedUris.Clear();
             // A fresh process: the app's shared HTTP client and its token state start empty.
@@ -166,12 +168,29 @@ namespace Host
 
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken token) => new HttpClient(new Platform.Handler()).GetStreamAsync(uri, token);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the host");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new Storage();
         public void OpenUriAction(Uri uri) => Platform.OpenedUris.Add(uri);
         public void StartTimer(TimeSpan interval, Func<bool> callback) => Dispatcher.StartTimer(interval, callback);
         public void QuitApplication() { }
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 20)));
+    }
+
+    /// <summary>The app's own storage (Xamarin.Forms' image cache): a folder of the temp directory.</summary>
+    public class Storage : IIsolatedStorageFile
+    {
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "RenbeBex.Host.store");
+        private static string Full(string path) => Path.Combine(Root, path);
+        public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)File.GetLastWriteTimeUtc(Full(path)));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+            return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
     }
 
     /// <summary>No animation frames off a phone: animations end at once.</summary>

@@ -62,6 +62,8 @@ namespace Host
             {
                 Dispatcher.Settle(15000, () => Stand.Dialogs().Any());
                 var now = Appeared();
+                // Shown pages have a renderer: their DisplayAlert/ActionSheet/Prompt calls reach the platform.
+                Dispatcher.Run(() => now.ForEach(p => p.IsPlatformEnabled = true), false);
                 var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
                 var come = now.Where(p => !_shown.Contains(p)).ToList();
                 _shown = now;
@@ -117,7 +119,7 @@ namespace Host
             }
             if (Stand.Loading() is string loading) sb.AppendLine(loading);
             foreach (var d in Stand.Dialogs().Reverse())
-                sb.AppendLine("-- dialog " + Stand.Describe(d));
+                sb.AppendLine("-- dialog " + d);
             foreach (var e in Platform.Errors)
                 sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
             Platform.Errors.Clear();
@@ -136,7 +138,7 @@ namespace Host
         {
             if (e == null || !_seen.Add(e) || e is VisualElement ve && !ve.IsVisible) return;
             var tappable = Tappable(e);
-            string Tap() => tappable ? Number(e, "tap", FirstText(e)) + "tap: " : "";
+            string Tap() => tappable ? Number(e, "tap", FirstText(e)) + "tap: " + (FirstText(e) == null && FirstImage(e) is string i ? $"(image {Quote(i)}) " : "") : "";
             switch (e)
             {
                 case Label l:
@@ -271,6 +273,9 @@ namespace Host
             return Get(e, "Text") as string;
         }
 
+        private static string FirstImage(Element e) =>
+            new[] { e }.Concat(Descendants(e)).OfType<Image>().Select(i => i.Source is FileImageSource f ? f.File : (i.Source as UriImageSource)?.Uri?.ToString()).FirstOrDefault(x => x != null);
+
         // ---- taps --------------------------------------------------------------------------------------
 
         private static bool Tappable(Element e) =>
@@ -326,6 +331,7 @@ namespace Host
         public void Type(string target, string text)
         {
             var e = Find(target);
+            if (!(e is InputView || e is Picker || e is DatePicker || e is TimePicker)) throw new InvalidOperationException("not a field to type in");
             Act(() =>
             {
                 Focus(e, true);
@@ -410,7 +416,7 @@ namespace Host
         public void Answer(string text)
         {
             var d = Stand.Dialogs().LastOrDefault() ?? throw new InvalidOperationException("no dialog open");
-            Act(() => Stand.Answer(d, text));
+            Act(() => d.Answer(text));
         }
 
         public void Net(bool on) => Act(() => Stand.SetNetwork(on));

@@ -1,29 +1,70 @@
-// The host's view of the other stand-ins: Rg.Plugins.Popup's stack, Acr.UserDialogs' open dialogs and
-// loading state, Xamarin.Essentials' connectivity.
+// The host's view of the other stand-ins and of Xamarin.Forms' own dialogs: Rg.Plugins.Popup's stack, the
+// dialogs open (Acr.UserDialogs' and Page.DisplayAlert/DisplayActionSheet/DisplayPromptAsync, which the
+// phone's platform shows), the loading state, Xamarin.Essentials' connectivity and storage.
 using Acr.UserDialogs;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace Host
 {
+    /// <summary>A dialog on screen. Answer: one of its buttons, or the text typed into a prompt.</summary>
+    public class Dialog
+    {
+        internal Func<bool> IsOpen;
+        public string Kind { get; internal set; }
+        public string Title { get; internal set; }
+        public string Message { get; internal set; }
+        public IReadOnlyList<string> Buttons { get; internal set; }
+        public string Placeholder { get; internal set; }
+        public Action<string> Answer { get; internal set; }
+
+        public override string ToString() =>
+            $"{Kind}: " + (Title != null ? $"\"{Title}\" " : "") + (Message != null ? $"\"{Message}\" " : "")
+            + (Kind == "Prompt" ? $"(text: {Placeholder}) " : "") + "buttons: " + string.Join(" | ", Buttons);
+    }
+
     public static class Stand
     {
+        private static readonly List<Dialog> Shown = new List<Dialog>();
+        private static readonly object Subscriber = new object();
+
+        internal static void Install()
+        {
+            UserDialogs.Opened += d => Show(new Dialog { Kind = d.Kind, Title = d.Title, Message = d.Message, Buttons = d.Buttons, Placeholder = d.Placeholder,
+                Answer = d.Answer, IsOpen = () => UserDialogs.Open.Contains(d) });
+            MessagingCenter.Subscribe<Page, AlertArguments>(Subscriber, Xamarin.Forms.Page.AlertSignalName, (p, a) => PageDialog(new Dialog
+                { Kind = a.Accept == null ? "Alert" : "Confirm", Title = a.Title, Message = a.Message, Buttons = new[] { a.Accept, a.Cancel }.Where(b => b != null).ToList() },
+                t => a.SetResult(a.Accept != null && string.Equals(t, a.Accept, StringComparison.OrdinalIgnoreCase))));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(Subscriber, Xamarin.Forms.Page.ActionSheetSignalName, (p, a) => PageDialog(new Dialog
+                { Kind = "ActionSheet", Title = a.Title, Buttons = (a.Buttons ?? new string[0]).Concat(new[] { a.Destruction, a.Cancel }).Where(b => b != null).ToList() }, a.SetResult));
+            MessagingCenter.Subscribe<Page, PromptArguments>(Subscriber, Xamarin.Forms.Page.PromptSignalName, (p, a) => PageDialog(new Dialog
+                { Kind = "Prompt", Title = a.Title, Message = a.Message, Placeholder = a.Placeholder, Buttons = new[] { a.Accept, a.Cancel }.Where(b => b != null).ToList() },
+                t => a.SetResult(string.Equals(t, a.Cancel, StringComparison.OrdinalIgnoreCase) ? null : t)));
+        }
+
+        private static void PageDialog(Dialog d, Action<string> answer)
+        {
+            var open = true;
+            d.IsOpen = () => open;
+            d.Answer = t => { if (!open) return; open = false; answer(t); };
+            Show(d);
+        }
+
+        private static void Show(Dialog d) { lock (Shown) Shown.Add(d); }
+
+        internal static void Reset() { lock (Shown) Shown.Clear(); }
+
+        /// <summary>Open dialogs, oldest first.</summary>
+        public static IReadOnlyList<Dialog> Dialogs() { lock (Shown) { Shown.RemoveAll(d => !d.IsOpen()); return Shown.ToList(); } }
+
         /// <summary>Open popups, bottom first.</summary>
         public static IReadOnlyList<Page> Popups() => PopupNavigation.Instance.PopupStack.Cast<Page>().ToList();
 
         public static void PopPopup() => PopupNavigation.Instance.PopAsync();
 
-        /// <summary>Open dialogs, bottom first.</summary>
-        public static IReadOnlyList<OpenDialog> Dialogs() => UserDialogs.Open;
-
-        public static string Describe(OpenDialog d) =>
-            $"{d.Kind}: " + (d.Title != null ? $"\"{d.Title}\" " : "") + (d.Message != null ? $"\"{d.Message}\" " : "")
-            + (d.Kind == "Prompt" ? $"(text: {d.Placeholder}) " : "") + "buttons: " + string.Join(" | ", d.Buttons);
-
         public static string Loading() => UserDialogs.LoadingVisible ? $"(loading {UserDialogs.LoadingTitle})" : null;
-
-        public static void Answer(OpenDialog d, string text) => d.Answer(text);
 
         /// <summary>What Xamarin.Essentials' Connectivity reports: Internet, or None.</summary>
         public static void SetNetwork(bool on) => Connectivity.NetworkAccess = on ? NetworkAccess.Internet : NetworkAccess.None;
