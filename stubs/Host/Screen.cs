@@ -178,7 +178,7 @@ namespace Host
                 Line(sb, depth, Number(e, "tick", null) + $"check [{(check ? "x" : " ")}] " + Quote(Get(e, "Text") as string ?? Get(e, "Content") as string ?? ""));
                 return;
             }
-            if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout l2 && l2.Children.Count > 0))
+            if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout<View> l2 && l2.Children.Count > 0))
             {
                 RenderItems(e, sb, depth, Tap());
                 return;
@@ -217,7 +217,8 @@ namespace Host
 
         private void RenderCell(Cell cell, int index, StringBuilder sb, int depth)
         {
-            Line(sb, depth, $"{index}:");
+            var selected = cell.Parent is ListView lv && lv.SelectedItem != null && Equals(lv.SelectedItem, cell.BindingContext);
+            Line(sb, depth, $"{index}:" + (selected ? " (selected)" : ""));
             switch (cell)
             {
                 case ViewCell vc: _inItem++; Walk(vc.View, sb, depth + 1); _inItem--; break;
@@ -232,9 +233,11 @@ namespace Host
             var source = ((IEnumerable)Get(e, "ItemsSource")).Cast<object>().ToList();
             Line(sb, depth, Number(e, "list", null) + tap + $"list ({source.Count} items)");
             if (Get(e, "Header") is View h) Walk(h, sb, depth + 1);
+            var selected = new[] { Get(e, "SelectedItem"), Get(e, "CurrentItem") }.Where(x => x != null).ToList();
             for (int i = 0; i < source.Count; i++)
             {
-                Line(sb, depth + 1, $"{i}:");
+                var at = Get(e, "SelectedIndex") is int si && si == i || Get(e, "Position") is int pi && pi == i || selected.Contains(source[i]);
+                Line(sb, depth + 1, $"{i}:" + (at ? " (selected)" : ""));
                 _inItem++;
                 Walk(ItemView(e, source[i]), sb, depth + 2);
                 _inItem--;
