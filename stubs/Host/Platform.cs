@@ -45,11 +45,18 @@ namespace Host
             Stand.Reset();
             Errors.Clear();
             OpenedUris.Clear();
-            // A fresh process: the app's shared HTTP client and its token state start empty.
+            // A fresh process: the app's shared HTTP client, its token and statuses start empty, no user is
+            // signed in and no SignalR connection is open.
             RenbeBex.Services.SharedStatuses.HttpClient = new HttpClient(new Handler());
             var shared = typeof(RenbeBex.Services.SharedStatuses);
             shared.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             shared.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
+            (shared.GetField("Statuses", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
+            RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
+            RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
+            RenbeBex.CurrentAppUser.ID = 0;
+            RenbeBex.App.CurrentSignalRClient?.CloseConnection();
+            RenbeBex.App.CurrentSignalRClient = null;
             return Backend;
         }
 
