@@ -1,36 +1,36 @@
 using Host;
+using RenbeBex.Common;
+using RenbeBex.Views.Home;
+using RenbeBex.Views.Intro;
+using RenbeBex.Views.Login.LoginView;
 using Xunit;
 
 namespace RenbeBex.Tests.Start
 {
-    public class StartTests
+    /// <summary>The other starts of App.SetStartupPage (the first run and no connection: tests/StartTests.cs).</summary>
+    public class StartPathsTests
     {
         [Fact]
-        public void FirstRunShowsTheIntroThenTheLoginPage()
+        public void ALaterRunStartsAtLogin()
         {
-            var screen = Screen.Start();
-            Assert.Contains("(OneTimeIntro)", screen.Render());
-
-            screen.Tap("SkipButton");
-            Assert.Contains("(LoginPage)", screen.Render());
-            Assert.Contains("(LoginPage)", Screen.Start(keepStorage: true).Render());
+            Stand.ClearStorage();
+            AppSettings.IsFirstUse = false;
+            Assert.IsType<LoginPage>(Screen.Start(keepStorage: true).Page);
         }
 
         [Fact]
-        public void WithoutConnectionTheNoInternetPageShowsUntilItComesBack()
+        public void TheConnectionComingBackLeavesTheNoInternetPage()
         {
             var screen = Screen.Start(offline: true);
-            Assert.Contains("(NoInternetPage)", screen.Render());
-
             screen.Net(true);
-            Assert.Contains("(OneTimeIntro)", screen.Render());
+            Assert.IsType<OneTimeIntro>(screen.Page);
         }
 
         [Fact]
         public void AKeptSignInOpensHome()
         {
             var screen = AppFixture.SignedIn();
-            Assert.Contains("(HomePage)", screen.Render());
+            Assert.IsType<HomePage>(screen.Page);
             Assert.Contains(screen.Backend.Calls, c => c.StartsWith("GET /UserProfile/api/Login/Login"));
         }
     }
