@@ -62,6 +62,8 @@ namespace Host
             {
                 Dispatcher.Settle(15000, () => Stand.Dialogs().Any());
                 var now = Appeared();
+                // Shown pages have a renderer: their DisplayAlert/ActionSheet/Prompt calls reach the platform.
+                Dispatcher.Run(() => now.ForEach(p => p.IsPlatformEnabled = true), false);
                 var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
                 var come = now.Where(p => !_shown.Contains(p)).ToList();
                 _shown = now;
@@ -117,7 +119,7 @@ namespace Host
             }
             if (Stand.Loading() is string loading) sb.AppendLine(loading);
             foreach (var d in Stand.Dialogs().Reverse())
-                sb.AppendLine("-- dialog " + Stand.Describe(d));
+                sb.AppendLine("-- dialog " + d);
             foreach (var e in Platform.Errors)
                 sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
             Platform.Errors.Clear();
@@ -136,7 +138,7 @@ namespace Host
         {
             if (e == null || !_seen.Add(e) || e is VisualElement ve && !ve.IsVisible) return;
             var tappable = Tappable(e);
-            string Tap() => tappable ? Number(e, "tap", FirstText(e)) + "tap: " : "";
+            string Tap() => tappable ? Number(e, "tap", FirstText(e)) + "tap: " + (FirstText(e) == null && FirstImage(e) is string i ? $"(image {Quote(i)}) " : "") : "";
             switch (e)
             {
                 case Label l:
@@ -176,7 +178,7 @@ namespace Host
                 Line(sb, depth, Number(e, "tick", null) + $"check [{(check ? "x" : " ")}] " + Quote(Get(e, "Text") as string ?? Get(e, "Content") as string ?? ""));
                 return;
             }
-            if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout l2 && l2.Children.Count > 0))
+            if (Get(e, "ItemsSource") is IEnumerable && Get(e, "ItemTemplate") is DataTemplate && !(e is Layout<View> l2 && l2.Children.Count > 0))
             {
                 RenderItems(e, sb, depth, Tap());
                 return;
@@ -215,7 +217,8 @@ namespace Host
 
         private void RenderCell(Cell cell, int index, StringBuilder sb, int depth)
         {
-            Line(sb, depth, $"{index}:");
+            var selected = cell.Parent is ListView lv && lv.SelectedItem != null && Equals(lv.SelectedItem, cell.BindingContext);
+            Line(sb, depth, $"{index}:" + (selected ? " (selected)" : ""));
             switch (cell)
             {
                 case ViewCell vc: _inItem++; Walk(vc.View, sb, depth + 1); _inItem--; break;
@@ -230,9 +233,11 @@ namespace Host
             var source = ((IEnumerable)Get(e, "ItemsSource")).Cast<object>().ToList();
             Line(sb, depth, Number(e, "list", null) + tap + $"list ({source.Count} items)");
             if (Get(e, "Header") is View h) Walk(h, sb, depth + 1);
+            var selected = new[] { Get(e, "SelectedItem"), Get(e, "CurrentItem") }.Where(x => x != null).ToList();
             for (int i = 0; i < source.Count; i++)
             {
-                Line(sb, depth + 1, $"{i}:");
+                var at = Get(e, "SelectedIndex") is int si && si == i || Get(e, "Position") is int pi && pi == i || selected.Contains(source[i]);
+                Line(sb, depth + 1, $"{i}:" + (at ? " (selected)" : ""));
                 _inItem++;
                 Walk(ItemView(e, source[i]), sb, depth + 2);
                 _inItem--;
@@ -270,6 +275,9 @@ namespace Host
                     if (FirstText(c) is string s && s.Trim() != "") return s;
             return Get(e, "Text") as string;
         }
+
+        private static string FirstImage(Element e) =>
+            new[] { e }.Concat(Descendants(e)).OfType<Image>().Select(i => i.Source is FileImageSource f ? f.File : (i.Source as UriImageSource)?.Uri?.ToString()).FirstOrDefault(x => x != null);
 
         // ---- taps --------------------------------------------------------------------------------------
 
@@ -326,6 +334,7 @@ namespace Host
         public void Type(string target, string text)
         {
             var e = Find(target);
+            if (!(e is InputView || e is Picker || e is DatePicker || e is TimePicker)) throw new InvalidOperationException("not a field to type in");
             Act(() =>
             {
                 Focus(e, true);
@@ -410,7 +419,7 @@ namespace Host
         public void Answer(string text)
         {
             var d = Stand.Dialogs().LastOrDefault() ?? throw new InvalidOperationException("no dialog open");
-            Act(() => Stand.Answer(d, text));
+            Act(() => d.Answer(text));
         }
 
         public void Net(bool on) => Act(() => Stand.SetNetwork(on));
