@@ -38,7 +38,7 @@ namespace RenbeBex.Tests.Contests
         }
         private void ClosePopups() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); } }
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
-        private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(Stand.Describe));
+        private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
         private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
         // Settle again after a pause: the payment steps wait on Task.Delay before issuing the bill.
         private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); System.Threading.Thread.Sleep(400); _s.Settle(); }
