@@ -19,6 +19,7 @@ namespace Host
         private int _inItem;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
+        private static int _effectAssemblies; // the effects' assemblies load late: the list is redone when more are loaded
 
         public PortalBackend Backend => Platform.Backend;
         public Application App => Application.Current;
@@ -287,6 +288,7 @@ namespace Host
         /// <summary>A tap command set by an effect (XamEffects, AiForms.Effects, the Community Toolkit's TouchEffect).</summary>
         private static (ICommand Command, object Parameter)? EffectCommand(BindableObject b)
         {
+            if (_effectAssemblies != (_effectAssemblies = AppDomain.CurrentDomain.GetAssemblies().Length)) _effectCommands = null;
             _effectCommands ??= AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetName().Name is string n && (n.StartsWith("XamEffects") || n.StartsWith("AiForms") || n.StartsWith("Xamarin.CommunityToolkit")))
                 .SelectMany(a => { try { return a.GetTypes(); } catch { return System.Type.EmptyTypes; } })

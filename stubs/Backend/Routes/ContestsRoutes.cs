@@ -72,6 +72,24 @@ namespace Backend
         [Routes]
         void MapContests()
         {
+            // The user's profile as the services' data confirmation reads it (Kangaroo, Bebras and Mawhoob confirm it
+            // first): the stored user with its contact, its school (data/Schools.json by the ministry ID) and class.
+            Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r =>
+            {
+                if (!(CtUser(r.Long("userId")) is JObject u)) return Result("ERR09", null, "معرف المستخدم غير موجود");
+                var school = Store.Find("Schools", "SchoolId", u["SchoolMinistryID"]);
+                return Result("RES02", new JObject((JObject)u.DeepClone()) { ["Password"] = null, ["UserID"] = u["ID"],
+                    ["UserContact"] = new JObject { ["UserID"] = u["ID"], ["Email"] = u["Email"], ["Mobile"] = u["Mobile"] },
+                    ["userGuardian"] = new JObject { ["UserID"] = u["ID"] },
+                    ["userEducation"] = new JObject { ["UserID"] = u["ID"], ["IsStudent"] = true, ["School"] = school == null ? null : new JObject {
+                        ["ID"] = school["ID"], ["NoorId"] = school["NoorId"], ["SchoolName"] = school["ArabicName"], ["SchoolEnglishName"] = school["EnglishName"], ["CityId"] = school["CityID"],
+                        ["EducationalAdministration"] = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]),
+                        ["Grade"] = new JObject { ["ID"] = school["GradeID"] }, ["Class"] = new JObject { ["ID"] = u["ClassName"]?["ID"], ["ArabicName"] = u["ClassName"]?["ArabicName"] } } } });
+            });
+            // OPP00 when the user's profile holds the contact data the services need.
+            Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => CtUser(r.Long("userId")) is JObject u && !string.IsNullOrEmpty((string)u["Mobile"]) && !string.IsNullOrEmpty((string)u["Email"])
+                ? Result("OPP00", true) : Result("ERR10", false, "يرجى استكمال بيانات التواصل"));
+
             // Kangaroo
             Map("GET", Kg + "Users/GetKangarooUserType", r =>
                 Result("OPP00", CtNum(Store.Find("contests-kangaroo-usertypes", "UserId", r.Long("userId"))?["Type"]) is var t && t > 0 ? t : 3));

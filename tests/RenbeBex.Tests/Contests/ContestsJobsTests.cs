@@ -11,12 +11,14 @@ using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Bebras;
 using RenbeBex.ViewModels.Kangaroo;
+using RenbeBex.ViewModels.Mawhoob;
 using RenbeBex.ViewModels.Qiyas;
 using RenbeBex.Views.Bebras;
 using RenbeBex.Views.Kangaroo;
 using RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Qiyas;
+using RenbeBex.Views.Service;
 using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
@@ -27,55 +29,64 @@ namespace RenbeBex.Tests.Contests
     {
         private Screen _s;
         private PortalBackend B => _s.Backend;
+        private LandingPage _landing;
 
-        private void Open(int user = 1)
+        /// <summary>Signs in as the seed user (1) or as a copy of it with another ID, and opens the service from home.</summary>
+        private LandingPage Open(string service, long user = 1, Action<BackendStore> seed = null)
         {
-            _s = AppFixture.SignedIn();
-            SharedStatuses.Ibda.IbdaUser = new User { ID = user, UserId = user, Mobile = "0500000001", Email = "student@portal.example", Gender = true, VerificationType = 2, FirstName = "محمد", FamilyName = "القحطاني" };
-            CurrentAppUser.ID = user;
-            SharedStatuses.NavigationService ??= _s.App.MainPage.Navigation;
+            var backend = new PortalBackend();
+            seed?.Invoke(backend.Store);
+            if (user != 1)
+            {
+                var u = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
+                u["ID"] = u["UserId"] = user; u["Email"] = $"user{user}@portal.example"; u["Username"] = u["NationalID"] = u["YakeenID"] = $"10101010{user}";
+                backend.Store.Insert("Users", u);
+            }
+            _s = AppFixture.SignedIn(user == 1 ? AppFixture.SeedUser : $"user{user}@portal.example", AppFixture.SeedPassword, backend);
             ClosePopups();
+            _s.Tap(service);
+            return _landing = (LandingPage)_s.Page;
         }
-        private void ClosePopups() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); } }
+        private string[] Menu() => _landing.Actions.Select(a => a.Title).ToArray();
+        private void Choose(string title) { var a = _landing.Actions.First(x => x.Title == title); Exec(a.Command, a.CommandParameter); }
+        // Closes what the user closes; a loading popup is left to close itself.
+        private void ClosePopups() { for (var i = 0; i < 20 && Stand.Popups().Any(); i++) if (Stand.Popups().Last() is RenbeBex.UserControls.LoadingPopup) Pause(300); else { Stand.PopPopup(); _s.Settle(); } }
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
         private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
         // Settle again after a pause: the payment steps wait on Task.Delay before issuing the bill.
-        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); System.Threading.Thread.Sleep(400); _s.Settle(); }
-        private System.Collections.Generic.List<CommandData> Commands(ServiceLandingPageBase landing)
-        {
-            System.Collections.Generic.List<CommandData> list = null;
-            Run(async () => list = await landing.LoadCommandsFunction());
-            return list;
-        }
+        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); Pause(); }
+        private void Pause(int ms = 400) { _s.Settle(); System.Threading.Thread.Sleep(ms); _s.Settle(); }
+        private void Confirm() { Tick(); _s.Tap("Confirm"); Pause(); }
+        private void Tick() => _s.Tick(System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] check \[ \]").Groups[1].Value);
         private JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
         private JObject Bill(long service) => B.Store.Table("ContestBills").Last(b => (long)b["ServicesID"] == service);
 
         [Fact] // contests-1, contests-2
         public void KangarooStudentRegistersAndPays()
         {
-            Open();
-            Assert.Equal(new[] { "Registration" }, Commands(new KangarooServiceLandingPage()).Select(c => c.Title));
-            var vm = new SubmitRegistrationViewModel();
-            Run(() => vm.InitializeDataAsync());
-            if (vm.HasQuestions) vm.HowKnowAnswers.First().IsSelected = true;
-            vm.IsChecked = true;
-            Exec(vm.SendRequestCommand);
+            Open("مسابقة الكنغر");
+            Assert.Equal(new[] { "Registration" }, Menu());
+            Choose("Registration");
+            Confirm();
+            Assert.True(_s.Page is SubmitRegistrationView, Shown);
+            _s.Tap("كيف عرفت عن البرنامج؟"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
+            Tick();
+            _s.Tap("إرسال"); Pause();
             var reg = Row("KangarooRegistrations", "UserID", 1);
             Assert.NotNull(reg);
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
             Assert.False((bool)Bill(7)["Paid"]);
-            Assert.Contains("Registration Data", Commands(new KangarooServiceLandingPage()).Select(c => c.Title));
+            ClosePopups(); _s.Back(); _s.Back();
+            Assert.Equal("Registration Data", Menu()[0]);
         }
 
-        [Fact] // contests-1 (a registered student), contests-3
+        [Fact] // contests-1 (a registered student), contests-3, contests-5
         public void KangarooMyRegistrationInvoiceAndResult()
         {
-            Open();
-            B.Store.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["ExamsSchoolID"] = 1, ["TypeOfExamPremises"] = 2 });
-            var landing = new KangarooServiceLandingPage();
-            Assert.Equal(new[] { "Registration Data", "Result" }, Commands(landing).Select(c => c.Title));
-            Exec(landing.OpenRegistrationDataCommand);
+            Open("مسابقة الكنغر", seed: b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["ExamsSchoolID"] = 1, ["TypeOfExamPremises"] = 2 }));
+            Assert.Equal(new[] { "Registration Data", "Result" }, Menu());
+            Choose("Registration Data");
             var vm = (KangarooViewViewModel)Top.BindingContext;
             Assert.Equal("بانتظار السداد", vm.CurrentRegistration.RegistrationsStatusName);
             Exec(vm.StartPaymentCommand);
@@ -84,17 +95,17 @@ namespace RenbeBex.Tests.Contests
             Assert.True(vm.CurrentRegistration.HasInvoice == true);
             Exec(vm.ViewPaymentCommand);
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
-            ClosePopups();
+            ClosePopups(); _s.Back();
+            Choose("Result");
+            Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView, Shown);
         }
 
         [Fact] // contests-6, contests-7
         public void KangarooParentSeesTheStudentsHeRegistered()
         {
-            Open(90);
-            var landing = new KangarooServiceLandingPage();
-            Assert.Equal(new[] { "Registration", "Registered students" }, Commands(landing).Select(c => c.Title));
-            B.Store.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90, ["ExamsSchoolID"] = 2, ["TypeOfExamPremises"] = 2 });
-            Exec(landing.OpenStudentsListCommand);
+            Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90, ["ExamsSchoolID"] = 2, ["TypeOfExamPremises"] = 2 }));
+            Assert.Equal(new[] { "Registration", "Registered students" }, Menu());
+            Choose("Registered students");
             var list = (RenbeBex.Views.Kangaroo.ParentRegistration.StudentsListView)Top;
             Assert.Single(list.Students);
             Exec(list.StudentSelectedCommand, list.Students[0]);
@@ -104,36 +115,109 @@ namespace RenbeBex.Tests.Contests
         [Fact] // contests-8, contests-9
         public void BebrasRegistersPaysAndShowsTheRegistration()
         {
-            Open();
-            var landing = new BebrasServiceLandingPage();
-            Assert.Equal(new[] { "التسجيل" }, Commands(landing).Select(c => c.Title));
-            var vm = new AfterConfirmationBebrasRegVm();
-            Run(() => vm.InitializeDate());
-            if (vm.HasQuestions) vm.HowKnowAnswers.First().IsSelected = true;
-            vm.IsChecked = true;
-            Exec(vm.SendRequest);
+            Open("مسابقة بيبراس");
+            Assert.Equal(new[] { "التسجيل" }, Menu());
+            Choose("التسجيل");
+            Confirm();
+            Assert.True(_s.Page is StartRegistrationView, Shown);
+            _s.Tap("كيف عرفت عن البرنامج؟"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
+            Tick();
+            _s.Tap("إرسال"); Pause();
             Assert.NotNull(B.Store.Table("BebrasRegistrations").SingleOrDefault());
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
-            ClosePopups();
-            Assert.Equal(new[] { "استعراض طلب التسجيل" }, Commands(landing = new BebrasServiceLandingPage()).Select(c => c.Title));
-            Exec(landing.ViewRegistrationCommand);
+            ClosePopups(); _s.Back();
+            Assert.Equal(new[] { "استعراض طلب التسجيل" }, Menu());
+            Choose("استعراض طلب التسجيل");
             var data = (BebrasRegistrationVm)Top.BindingContext;
             Assert.True(data.CurrentRegistration.HasInvoice == true);
             Assert.False((bool)Bill(11)["Paid"]);
         }
 
+        private MawhoobVm Mawhoob(bool confirm)
+        {
+            Choose("الإختبارات");
+            if (confirm) Confirm();
+            return (MawhoobVm)Vm(_s.Page, typeof(MawhoobVm));
+        }
+        private JObject MawhoobReg(long exam) => B.Store.Table("MawhoobRegistrations").SingleOrDefault(r => (long)r["ExamId"] == exam);
+
+        [Fact] // contests-16 (first registration: data confirmed first), contests-11, contests-12 (a paid exam)
+        public void MawhoobBrowseAndRegisterForAPaidExam()
+        {
+            Open("اختبارات موهوب");
+            Assert.Equal(new[] { "الإختبارات" }, Menu());
+            var vm = Mawhoob(confirm: true);
+            Assert.Equal(3, vm.Competitions.Exams.Count);
+            _s.Tap("اختبار موهبة الرياضيات");
+            Assert.Equal("150", vm.SelectedExam.Amount.ToString());
+            _s.Tap("بدء التسجيل"); Pause();
+            _s.Tap("كيف عرفت عن البرنامج؟");
+            Tick();
+            _s.Tap("حفظ و إستكمال"); Pause();
+            Assert.NotNull(MawhoobReg(1));
+            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
+            Assert.False((bool)Bill(17)["Paid"]);
+        }
+
+        [Fact] // contests-16 (a registered user goes straight to the exams), contests-13, contests-14
+        public void MawhoobPayThenCancelAPendingRegistration()
+        {
+            Open("اختبارات موهوب", seed: b => b.Insert("MawhoobRegistrations", new JObject { ["UserId"] = 1, ["ExamId"] = 1 }));
+            var vm = Mawhoob(confirm: false);
+            _s.Tap("اختبار موهبة الرياضيات");
+            Assert.True(vm.IsPending && vm.IsStartPaymentAllowed, Shown);
+            _s.Tap("الدفع"); Pause();
+            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
+            Assert.False((bool)Bill(17)["Paid"]);
+            ClosePopups(); // the exams list again, on a new page
+            vm = (MawhoobVm)Vm(_s.Page, typeof(MawhoobVm));
+            _s.Tap("اختبار موهبة الرياضيات");
+            Assert.True(vm.IsViewPaymentAllowed, Shown);
+            _s.Tap("إستعراض الفاتورة"); Pause(1300); // the invoice waits 1 s
+            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
+            ClosePopups(); // back on the exam's details
+            _s.Tap("إلغاء الطلب");
+            _s.Answer("إلغاء التسجيل"); Pause();
+            Assert.Null(MawhoobReg(1));
+            Assert.True(Top is ThankYouPage, Shown);
+        }
+
+        [Fact] // contests-12 (a free exam), contests-15
+        public void MawhoobRegisterForAFreeExamThenChangeIt()
+        {
+            Open("اختبارات موهوب");
+            var vm = Mawhoob(confirm: true);
+            _s.Tap("اختبار التفكير الإبداعي");
+            _s.Tap("بدء التسجيل"); Pause();
+            _s.Tap("كيف عرفت عن البرنامج؟");
+            Tick();
+            _s.Tap("حفظ و إستكمال"); Pause();
+            Assert.True(Top is ThankYouPage, Shown);
+            _s.Back(); _s.Back();
+            vm = Mawhoob(confirm: false);
+            _s.Tap("اختبار التفكير الإبداعي");
+            Assert.True(vm.IsConfirmed, Shown);
+            _s.Tap("تغيير التخصص");
+            _s.Tap("اختبار العلوم المتقدم");
+            _s.Answer("تغيير التخصص"); Pause();
+            Assert.Equal(3L, (long)B.Store.Table("MawhoobRegistrations").Single()["ExamId"]);
+        }
+
         [Fact] // contests-17
         public void QiyasGradeByTheCodeSent()
         {
-            Open();
-            Run(() => SharedStatuses.NavigationService.PushAsync(new QiyasRequstPage()));
+            _s = AppFixture.SignedIn();
+            ClosePopups();
+            var home = (RenbeBex.ViewModels.Home.HomeTabViewModel)Vm(_s.Page, typeof(RenbeBex.ViewModels.Home.HomeTabViewModel));
+            Exec(home.Announcements.First(a => a.Action == "taarrof_degree").OpenAction);
             var vm = (QiyasRequestPageVm)_s.Page.BindingContext;
             Exec(vm.RequestQiyasResultCommand);
             Assert.IsType<QiyasVerificationCodePage>(_s.Page);
-            vm.SmsCode = (string)B.Store.Table("QiyasCodes").Last()["Code"];
+            vm.SmsCode = (string)_s.Backend.Store.Table("QiyasCodes").Last()["Code"];
             Exec(vm.ShowQiyasResultCommand);
             Assert.True(_s.Page is QiyasResultPage, Shown);
             Assert.Equal("1845", vm.QiyasGrade);
         }
+        private static object Vm(Element e, Type t) => t.IsInstanceOfType(e.BindingContext) ? e.BindingContext : ((IElementController)e).LogicalChildren.Select(c => Vm(c, t)).FirstOrDefault(x => x != null);
     }
 }
