@@ -37,6 +37,7 @@ namespace Host
                 Device.SetFlowDirection(FlowDirection.LeftToRight);
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, MemoryDeserializer>();
+                DependencyService.Register<RenbeBex.CustomRender.NewDesign.CustomStatusBar, StatusBar>();
                 Stand.Install();
                 FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
                 RenbeBex.SignalR.SignalRClient.HandlerFactory = () => new Handler();
@@ -235,4 +236,7 @@ namespace Host
         public Task<IDictionary<string, object>> DeserializePropertiesAsync() => Task.FromResult<IDictionary<string, object>>(new Dictionary<string, object>(_saved));
         public Task SerializePropertiesAsync(IDictionary<string, object> properties) { _saved = new Dictionary<string, object>(properties); return Task.CompletedTask; }
     }
+
+    /// <summary>The phone's status bar (the app's platform service): nothing to draw here.</summary>
+    public class StatusBar : RenbeBex.CustomRender.NewDesign.CustomStatusBar { public void ChangeStatusBarDesign(bool flag) { } }
 }

@@ -97,19 +97,27 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
             ClosePopups(); _s.Back();
             Choose("Result");
-            Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView, Shown);
+            var shown = Shown;
+            Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView && !shown.Contains("!!") && shown.Contains("ميدالية فضية"), shown);
         }
 
-        [Fact] // contests-6, contests-7
-        public void KangarooParentSeesTheStudentsHeRegistered()
+        [Fact] // contests-6, contests-7, contests-4: a venue is set (the remote one) on the student's registration
+        public void KangarooParentSeesTheStudentsHeRegisteredAndSetsTheVenue()
         {
-            Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90, ["ExamsSchoolID"] = 2, ["TypeOfExamPremises"] = 2 }));
+            Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90 }));
             Assert.Equal(new[] { "Registration", "Registered students" }, Menu());
             Choose("Registered students");
             var list = (RenbeBex.Views.Kangaroo.ParentRegistration.StudentsListView)Top;
             Assert.Single(list.Students);
             Exec(list.StudentSelectedCommand, list.Students[0]);
             Assert.IsType<RenbeBex.Views.Kangaroo.RegistrationDataView>(Top);
+            _s.Tap("Editing registration data"); Pause();
+            Tick();
+            _s.Tap("Save"); Pause();
+            Assert.Equal(3L, (long)Row("KangarooRegistrations", "UserID", 1)["ExamsSchoolID"]); // still the student's
+            _s.Tap("Back"); Pause(); // the survey closed: thanks, over the students list showing the new venue
+            var shown = Shown;
+            Assert.True(Stand.Popups().Any(p => p.GetType().Name == "ThankYouPopUp") && shown.Contains("مقر الاختبار: الاختبار عن بعد"), shown);
         }
 
         [Fact] // contests-8, contests-9

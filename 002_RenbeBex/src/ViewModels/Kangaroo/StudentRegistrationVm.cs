@@ -252,6 +252,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     if (IsEdit)
                     {
                         dTORegistrationsToExam.ID = OldRegistration.ID;
+                        dTORegistrationsToExam.UserID = Student.ID;
 
                         if (await SharedCommands.CheckApiResponse<bool?>
                         (await registrationsClient.UpdateAsync(dTORegistrationsToExam)))
