@@ -37,6 +37,7 @@ namespace Host
                 Device.SetFlowDirection(FlowDirection.LeftToRight);
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, MemoryDeserializer>();
+                DependencyService.Register<RenbeBex.CustomRender.NewDesign.CustomStatusBar, StatusBar>();
                 Stand.Install();
                 FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
                 RenbeBex.SignalR.SignalRClient.HandlerFactory = () => new Handler();
@@ -226,6 +227,13 @@ namespace Host
                 d[key] = new Style(typeof(Label)) { Setters = { new Setter { Property = Label.FontSizeProperty, Value = size } } };
             return d;
         }
+    }
+
+    /// <summary>The phone's status bar, which the app's pages turn to their design (the platform projects hand it in).</summary>
+    public class StatusBar : RenbeBex.CustomRender.NewDesign.CustomStatusBar
+    {
+        public static bool Designed { get; private set; }
+        public void ChangeStatusBarDesign(bool flag) => Designed = flag;
     }
 
     /// <summary>Application.Properties, kept in memory.</summary>

@@ -121,7 +121,7 @@ namespace Host
             foreach (var d in Stand.Dialogs().Reverse())
                 sb.AppendLine("-- dialog " + d);
             foreach (var e in Platform.Errors)
-                sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
+                sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + (Environment.GetEnvironmentVariable("HOST_TRACE") != null ? e.StackTrace : e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()));
             Platform.Errors.Clear();
             return sb.ToString();
         }

@@ -1,7 +1,7 @@
 // Routes of the start and the core: the OAuth token, users (login, by e-mail or identity, nominator,
 // surveys), the app version and variables, lookups (data/*.json), services and their contents, home banners, SMS and
 // e-mail sends (kept in tables "SMS"/"Emails": To, Message, SentOn), document uploads (table "Documents"),
-// and the SignalR notifications hub (Notify).
+// the student's school in the national education register (Yassir), and the SignalR notifications hub (Notify).
 // Users live in Store.Table("Users") (seeded from data/Users.json) with the fields of the app's User
 // contract; "Password" is kept as the app sends it (plain) and never sent back.
 using System.Net;
@@ -113,6 +113,9 @@ namespace Backend
             Map("GET", "*/api/Schools/GetSchools", Schools);
             Map("GET", "*/api/Lookup*/GetSchools", Schools);
 
+            // The national education register (Yassir): the school of the student whose record names it (SchoolMinistryID).
+            Map("GET", "*/api/Yassir/GetStudentEducationInformation*", r => StudentEducation(r.Arg("id")) ?? (object)JValue.CreateNull());
+
             // Notifications: what was sent is kept for tests to read (e.g. the code in an SMS).
             Map("POST", "*/Notifications/api/SMS/SendSMS", r =>
             {
@@ -195,6 +198,27 @@ namespace Backend
             if (string.IsNullOrEmpty(key)) return null;
             return Store.Table("Users").FirstOrDefault(u => new[] { "Username", "Email", "NationalID", "YakeenID", "IqamaID" }
                 .Any(f => u[f] != null && u[f].Type != JTokenType.Null && string.Equals(u[f].ToString(), key, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        private JObject StudentEducation(string id)
+        {
+            JObject Row(string data, object key) => Store.Data(data).OfType<JObject>().FirstOrDefault(o => o["ID"]?.ToString() == key?.ToString());
+            var school = Store.Data("Schools").OfType<JObject>().FirstOrDefault(o => (string)o["SchoolId"] == (string)FindUser(id)?["SchoolMinistryID"]);
+            if (school == null) return null;
+            var admin = Row("EducationAdministrations", school["EducationAdministrationID"]);
+            var area = Row("Areas", admin?["AreaID"]);
+            var city = Row("Cities", school["CityID"]);
+            return new JObject
+            {
+                ["schoolID"] = school["SchoolId"].ToString(), ["evvalixSchoolID"] = school["ID"], ["schoolNameAr"] = school["ArabicName"], ["schoolNameEn"] = school["EnglishName"],
+                ["educationAreaNameAr"] = admin?["ArabicName"], ["educationAreaNameEn"] = admin?["EnglishName"],
+                ["administrativeAreaNameAr"] = area?["ArabicName"], ["administrativeAreaNameEn"] = area?["EnglishName"],
+                ["SchoolInfo"] = new JObject
+                {
+                    ["AreaId"] = area?["ID"] ?? 0, ["AreaName"] = area?["ArabicName"], ["EducationAdministrationId"] = admin?["ID"] ?? 0, ["EducationAdministrationName"] = admin?["ArabicName"],
+                    ["SchoolCityId"] = city?["ID"] ?? 0, ["SchoolCityName"] = city?["ArabicName"], ["GradeId"] = school["GradeID"], ["SchoolTypeId"] = school["SchoolTypeID"], ["SchoolPhone"] = school["Phone"]
+                }
+            };
         }
 
         private static JObject PublicUser(JObject u)

@@ -9,11 +9,11 @@ using Xamarin.Forms;
 
 namespace RenbeBex.Helpers.Converters
 {
-    /// <summary>Base of the one-way converters below: ConvertBack is not used by their bindings.</summary>
+    /// <summary>Base of the one-way converters below: a two-way binding (KeyValueControl.ValueText) leaves its source as it is.</summary>
     public abstract class OneWayConverter : IValueConverter
     {
         public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
-        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 
     /// <summary>true gives false and back.</summary>
