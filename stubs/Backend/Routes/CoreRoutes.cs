@@ -41,7 +41,7 @@ namespace Backend
             Map("GET", "*/UserProfile/api/Users/GetByUserId", r =>
                 Store.Find("Users", "ID", r.Long("userId")) is JObject u ? Result("RES02", PublicUser(u)) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             Map("GET", "*/Taarrof/api/Nominators/GetNominatorByUserId", r =>
-                Store.Find("Nominators", "NominatorUserId", r.Long("userId")) is JObject n ? Result("RES00", n) : Result("RES-1", null, "No Result Found"));
+                Store.Find("Nominators", "NominatorUserId", r.Long("userId")) is JObject n ? Result("RES00", n) : Result("ERR01", null, "لست من ممثلي الموهوبين"));
 
             // Surveys
             Map("GET", "*/ServicesSurveys/api/Survey/DidUserRegisteredForSurveyBefore", r =>

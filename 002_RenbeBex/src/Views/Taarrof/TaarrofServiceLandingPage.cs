@@ -202,12 +202,13 @@ namespace RenbeBex.Views.Taarrof
 
             var res =  await _registerationV2Client
                 .GetRegisterationAsync((int)CurrentAppUser.ID);
-            // Both branches add the same command. The else branch makes sure registration is never
-            // null before OpenTaarrofRegistrationCommand writes to it.
+            // Both branches offer registration; a found registration can also be viewed. The else branch
+            // makes sure registration is never null before OpenTaarrofRegistrationCommand writes to it.
             if(res.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
             {
                 registration = res.ResultObject;
                 commands.Add(new CommandData(OpenTaarrofRegistrationCommand, "التسجيل"));
+                commands.Add(new CommandData(ViewTaarrofRegistrationCommand, TranslateExtension.Translate("Registration Data")));
 
             }
             else
@@ -215,6 +216,8 @@ namespace RenbeBex.Views.Taarrof
                 registration = new Registration();
                 commands.Add(new CommandData(OpenTaarrofRegistrationCommand, "التسجيل"));
             }
+            if (_openQiyasResultIsVisible)
+                commands.Add(new CommandData(OpenQiasResultPage, TranslateExtension.Translate("Display the degree of measurement")));
             return commands;
         }
         #region ClassConstructor
