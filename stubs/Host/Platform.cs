@@ -229,6 +229,13 @@ namespace Host
         }
     }
 
+    /// <summary>The phone's status bar, which the app's pages turn to their design (the platform projects hand it in).</summary>
+    public class StatusBar : RenbeBex.CustomRender.NewDesign.CustomStatusBar
+    {
+        public static bool Designed { get; private set; }
+        public void ChangeStatusBarDesign(bool flag) => Designed = flag;
+    }
+
     /// <summary>Application.Properties, kept in memory.</summary>
     public class MemoryDeserializer : IDeserializer
     {
