@@ -243,7 +243,4 @@ namespace Host
         public Task<IDictionary<string, object>> DeserializePropertiesAsync() => Task.FromResult<IDictionary<string, object>>(new Dictionary<string, object>(_saved));
         public Task SerializePropertiesAsync(IDictionary<string, object> properties) { _saved = new Dictionary<string, object>(properties); return Task.CompletedTask; }
     }
-
-    /// <summary>The phone's status bar (the app's platform service): nothing to draw here.</summary>
-    public class StatusBar : RenbeBex.CustomRender.NewDesign.CustomStatusBar { public void ChangeStatusBarDesign(bool flag) { } }
 }

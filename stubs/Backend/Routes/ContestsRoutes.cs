@@ -86,18 +86,6 @@ namespace Backend
                         ["EducationalAdministration"] = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]),
                         ["Grade"] = new JObject { ["ID"] = school["GradeID"] }, ["Class"] = new JObject { ["ID"] = u["ClassName"]?["ID"], ["ArabicName"] = u["ClassName"]?["ArabicName"] } } } });
             });
-            // The education register's record of a student (by national or iqama ID): the school of the user's ministry ID; none: 404.
-            Map("GET", "*/Yassir/api/Yassir/GetStudentEducationInformation*", r =>
-            {
-                var u = Store.Table("Users").FirstOrDefault(x => r.Arg("id") != null && ((string)x["NationalID"] == r.Arg("id") || (string)x["IqamaID"] == r.Arg("id")));
-                var school = u == null ? null : Store.Find("Schools", "SchoolId", u["SchoolMinistryID"]);
-                if (school == null) return new BackendResponse(System.Net.HttpStatusCode.NotFound, "لا توجد بيانات تعليمية للطالب");
-                var adm = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]);
-                return new JObject { ["schoolID"] = school["SchoolId"].ToString(), ["evvalixSchoolID"] = school["ID"], ["schoolNameAr"] = school["ArabicName"], ["schoolNameEn"] = school["EnglishName"],
-                    ["administrativeAreaNameAr"] = adm?["ArabicName"], ["administrativeAreaNameEn"] = adm?["EnglishName"], ["SchoolInfo"] = new JObject { ["AreaId"] = adm?["AreaID"],
-                    ["EducationAdministrationId"] = school["EducationAdministrationID"], ["EducationAdministrationName"] = adm?["ArabicName"], ["SchoolCityId"] = school["CityID"],
-                    ["GradeId"] = school["GradeID"], ["SchoolTypeId"] = school["SchoolTypeID"], ["SchoolPhone"] = school["Phone"] } };
-            });
             // OPP00 when the user's profile holds the contact data the services need.
             Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => CtUser(r.Long("userId")) is JObject u && !string.IsNullOrEmpty((string)u["Mobile"]) && !string.IsNullOrEmpty((string)u["Email"])
                 ? Result("OPP00", true) : Result("ERR10", false, "يرجى استكمال بيانات التواصل"));
