@@ -54,7 +54,8 @@ namespace Host
 
         private static void Show(Dialog d) { lock (Shown) Shown.Add(d); }
 
-        internal static void Reset() { lock (Shown) Shown.Clear(); }
+        // A fresh start has no popups: those left by an earlier run are dropped unclosed (their handlers belong to that run).
+        internal static void Reset() { lock (Shown) Shown.Clear(); PopupNavigation.Instance = new PopupNavigation(); }
 
         /// <summary>Open dialogs, oldest first.</summary>
         public static IReadOnlyList<Dialog> Dialogs() { lock (Shown) { Shown.RemoveAll(d => !d.IsOpen()); return Shown.ToList(); } }

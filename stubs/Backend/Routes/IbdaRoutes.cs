@@ -117,7 +117,7 @@ namespace Backend
                 var p = IbdaProject(r.Long("data"));
                 return Result("RES00", new JArray(IbdaQuestions(t => t != "IQT01", IbdaIds(p?.Value<string>("QuestinAnswer"), p?.Value<string>("SurveyAnswer")))));
             });
-            Map("GET", "/Ibda/api/Helpers/GetEncryptData", r => Result("RES00", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(r.Arg("text") ?? ""))));
+            Map("GET", "/Ibda/api/Helpers/GetEncryptData", r => Result("OPP00", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(r.Arg("text") ?? ""))));
             Map("POST", "/IbdaArbitration/api/ProjectsReleases/SearchProjectsReleases", r =>
             {
                 var o = r.Json;

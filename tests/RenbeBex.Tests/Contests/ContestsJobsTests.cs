@@ -141,6 +141,28 @@ namespace RenbeBex.Tests.Contests
             Assert.False((bool)Bill(11)["Paid"]);
         }
 
+        [Fact] // contests-10: its buttons are only on OldRegistrationDataView, which stays unjoined, so its commands run on the registration page's view model
+        public void BebrasIssueABillThenEdit()
+        {
+            Open("مسابقة بيبراس", seed: b => b.Insert("BebrasRegistrations", new JObject { ["User"] = new JObject { ["UserId"] = 1 }, ["EducationInformation"] = new JObject { ["SchoolId"] = 1, ["SchoolName"] = "ثانوية الملك فهد" } }));
+            Choose("استعراض طلب التسجيل");
+            var vm = (BebrasRegistrationVm)Top.BindingContext;
+            Exec(vm.OpenInvoiceCommand);
+            Assert.True(Top is RenbeBex.Views.Bebras.Invoice.InvoiceView, Shown);
+            Assert.False((bool)Bill(11)["Paid"]);
+            _s.Back();
+            Exec(vm.EditRegistrationCommand);
+            _s.Tap("Next"); Pause();
+            _s.Type("7", "0500000001"); _s.Type("8", "0500000002");
+            _s.Tap("Class"); Pause();
+            _s.Item("3", 7); Pause(); // Grade 10
+            _s.Tap("Next"); Pause();
+            Tick();
+            _s.Tap("Save"); Pause();
+            Assert.Equal("0500000002", (string)B.Store.Table("BebrasRegistrations").Single()["User"]["AltrMobile"]); // the same registration, edited
+            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
+        }
+
         private MawhoobVm Mawhoob(bool confirm)
         {
             Choose("الإختبارات");
