@@ -1,6 +1,7 @@
-// The contests' jobs (issue 12) through the landing pages' commands and the view models of the pages
-// they open, on the host stand-in (Screen) and the backend stand-in. User 1 (data/Users.json) is a
-// student; 90 is a parent (data/contests-kangaroo-usertypes.json).
+// The contests' jobs (issue 12) as the user does them: signed in (AppFixture.SignedIn), the service tapped on home,
+// its landing menu, then the pages' own buttons on the host stand-in (Screen) and the backend stand-in.
+// User 1 (data/Users.json) is a student; 90 (a copy of it signed in under another ID) is a parent
+// (data/contests-kangaroo-usertypes.json).
 using System;
 using System.Linq;
 using System.Threading.Tasks;
