@@ -19,6 +19,7 @@ namespace Host
         private int _inItem;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
+        private static int _assembliesSeen;
 
         public PortalBackend Backend => Platform.Backend;
         public Application App => Application.Current;
@@ -287,12 +288,15 @@ namespace Host
         /// <summary>A tap command set by an effect (XamEffects, AiForms.Effects, the Community Toolkit's TouchEffect).</summary>
         private static (ICommand Command, object Parameter)? EffectCommand(BindableObject b)
         {
-            _effectCommands ??= AppDomain.CurrentDomain.GetAssemblies()
+            // Read again while assemblies load: an effect's assembly loads with the first page that uses it.
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (_effectCommands == null || assemblies.Length != _assembliesSeen)
+                (_assembliesSeen, _effectCommands) = (assemblies.Length, assemblies
                 .Where(a => a.GetName().Name is string n && (n.StartsWith("XamEffects") || n.StartsWith("AiForms") || n.StartsWith("Xamarin.CommunityToolkit")))
                 .SelectMany(a => { try { return a.GetTypes(); } catch { return System.Type.EmptyTypes; } })
                 .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))
                 .Where(f => f.FieldType == typeof(BindableProperty)).Select(f => (BindableProperty)f.GetValue(null))
-                .Where(p => p.ReturnType == typeof(ICommand) && !p.PropertyName.Contains("Long")).ToList();
+                .Where(p => p.ReturnType == typeof(ICommand) && !p.PropertyName.Contains("Long")).ToList());
             foreach (var p in _effectCommands)
                 if (b.IsSet(p) && b.GetValue(p) is ICommand c)
                 {

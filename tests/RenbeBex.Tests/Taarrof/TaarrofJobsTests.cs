@@ -39,13 +39,20 @@ namespace RenbeBex.Tests.Taarrof
 
         private void Settle() { _s.Settle(); System.Threading.Thread.Sleep(400); _s.Settle(); }
 
+        /// <summary>Taps once the element is shown: some steps wait on timers (Task.Delay) the host does not settle.</summary>
+        private void TapWhenShown(string target)
+        {
+            for (var i = 0; i < 25; i++)
+                try { _s.Tap(target); return; }
+                catch (System.ArgumentException) { Settle(); }
+            throw new System.Exception(target + " never shown\n" + _s.Render() + string.Join("\n", B.Calls.TakeLast(10)));
+        }
+
         private void Register()
         {
             Menu("التسجيل");
             _s.Tap("أقر بالاطلاع والموافقة علي شروط التسجيل");
-            for (var i = 0; i < 20 && !(Top is ServicePage); i++) Settle();
-            Assert.True(Top is ServicePage, _s.Render());
-            _s.Tap("Next");
+            TapWhenShown("Next");
             _s.Tap("Choose the class");
             _s.Item("3", 0);
             _s.Tick("4");
