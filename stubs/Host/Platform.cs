@@ -47,12 +47,14 @@ namespace Host
             Errors.Clear();
             OpenedUris.Clear();
             // A fresh process: the app's shared HTTP client, its token and statuses start empty, no user is
-            // signed in and no SignalR connection is open.
+            // signed in, no popup is shown and no SignalR connection is open.
             RenbeBex.Services.SharedStatuses.HttpClient = new HttpClient(new Handler());
             var shared = typeof(RenbeBex.Services.SharedStatuses);
             shared.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             shared.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
             (shared.GetField("Statuses", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
+            typeof(RenbeBex.UserControls.LoadingPopup).GetProperty("IsLoadingVisible")?.SetValue(null, false);
             RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             RenbeBex.CurrentAppUser.ID = 0;
