@@ -95,7 +95,7 @@ namespace Backend
                 return Result(fits ? "CHK01" : "CHK00", fits, fits ? "" : "الصف لا يناسب عمر الطالب");
             });
             Map("GET", "*/Taarrof/api/Registeration/CheckRegisterationOpenSettings", r =>
-                TaarrofTypeOpen(r.Long("RegistertionType")) ? Result("CHK01", true) : Result("CHK00", false, "التسجيل مغلق"));
+                TaarrofTypeOpen(r.Long("RegistertionType")) ? Result("RES00", true) : Result("CHK00", false, "التسجيل مغلق"));
             Map("GET", "*/Taarrof/api/Registeration/GetQuestionsList", r =>
                 Result("RES00", Store.Data("taarrof-questions")["Attributes"]));
             Map("GET", "*/Taarrof/api/Registeration/GetQuestionnaireQuestionsList", r =>

@@ -89,5 +89,47 @@ namespace RenbeBex.Tests.Taarrof
             Menu("Display the degree of measurement");
             Assert.IsType<QiyasRequstPage>(Top);
         }
+
+        /// <summary>Signs in and opens the program's landing view from a home banner (BannerClickPath "taarrof").</summary>
+        private void OpenFromBanner(PortalBackend backend)
+        {
+            ((JArray)backend.Store.Data("HomeBanners")).Add(new JObject { ["ID"] = 9, ["BannerHoverTitle"] = "برنامج التعرف", ["BannerClickPath"] = "taarrof" });
+            _s = AppFixture.SignedIn(backend: backend);
+            _s.Item("1", 3);
+            _s.Tap("برنامج التعرف");
+            Settle();
+            Assert.IsType<TaarrofLandingView>(((ServicePage)Top).Content);
+        }
+
+        [Fact] // TAA-3
+        public void TheProgramBannerLeadsToTheRegistration()
+        {
+            OpenFromBanner(new PortalBackend());
+            _s.Answer("OK"); // not a nominator
+            _s.Tap("Registration");
+            Settle();
+            Assert.IsType<SelfNominationView>(((ServicePage)Top).Content);
+        }
+
+        [Fact] // TAA-4
+        public void ATeacherNominatesAStudent()
+        {
+            var backend = new PortalBackend();
+            backend.Store.Insert("Nominators", new JObject { ["NominatorUserId"] = 1 });
+            var student = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
+            student["ID"] = student["UserId"] = 2; student["Email"] = "pupil@portal.example"; student["NationalID"] = student["Username"] = "1020304050";
+            backend.Store.Insert("Users", student);
+            OpenFromBanner(backend);
+            _s.Tap("Registration");
+            Settle();
+            Assert.IsType<TeacherNominationView>(((ServicePage)Top).Content);
+            _s.Type("Search by email or student ID number", "1020304050");
+            _s.Tap("Search");
+            Settle();
+            Assert.Contains("GET /Taarrof/api/Registeration/GetRegisteration?userId=2", B.Calls);
+            Assert.Equal(2, RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser.ID);
+            TapWhenShown("Next"); // the student's record has no guardian or home phone yet
+            Assert.Contains("Please make sure all data are entered correctly.", Stand.Dialogs().Single().Message);
+        }
     }
 }
