@@ -51,6 +51,10 @@ namespace Backend
         void MapIbda()
         {
             // ---- registration ----
+            // The student-data confirmation before registering (core StudentDataConfirmation): the user's data, and its check.
+            Map("GET", "/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r => Store.Find("Users", "ID", r.Long("userId")) is JObject u
+                ? Result("RES02", new JObject(u.Properties().Where(x => x.Name != "Password")) { ["UserID"] = u["ID"] }) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            Map("GET", "/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) != null ? Result("OPP00", true) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             Map("GET", "/Ibda/api/Registeration/IsRegisterationClosed", r => Result("RES00", IbdaSetting("RegistrationClosed")));
             Map("GET", "/Ibda/api/Registeration/isValidUser", r => r.Long("userId") > 0 ? Result("RES00", "") : Result("RES-401", null, "غير مصرح بالدخول فى هذه الخدمة"));
             Map("GET", "/Ibda/api/RegisterationV2/GetNewRegistrationDataV2", r => Found(Store.Table(IbdaRegs).Where(x => x.Value<long>("UserID") == r.Long("userId"))));

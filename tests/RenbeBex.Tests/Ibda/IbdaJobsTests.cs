@@ -1,12 +1,11 @@
 // The competition's jobs (issue 6), each through the landing page's commands and the view models of
 // the pages they open, on the host's platform and the backend stand-in.
-// IBDA_VMS: the part's view models wait for core's SharedStatuses, NavigableVm, User and lookups to
-// come into the build; define it (tests csproj <DefineConstants>) once RenbeBex.Views.Ibda compiles.
-#if IBDA_VMS
+using System.Windows.Input;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Ibda.CentralExhibitions;
+using RenbeBex.MarkupExtension;
 using RenbeBex.Ibda.Volunteers;
 using RenbeBex.Services;
 using RenbeBex.Services.General.Contracts;
@@ -154,7 +153,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.NotNull(vm);
             B.Store.Insert("ibda-volunteers", new JObject { ["ArbitratorPersonalInformation"] = new JObject { ["UserId"] = Student } });
             Tap(Commands(), "التسجيل كمحكم متطوع");
-            Assert.Contains(Stand.Dialogs(), d => Stand.Describe(d).Contains("لايمكنك التسجيل مرتين"));
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("لايمكنك التسجيل مرتين"));
         }
 
         [Fact] // ibda-10
@@ -242,4 +241,3 @@ namespace RenbeBex.Tests.Ibda
         }
     }
 }
-#endif
