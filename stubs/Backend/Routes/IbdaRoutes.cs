@@ -91,7 +91,7 @@ namespace Backend
                 long pid = r.Long("pProjectID"), uid = r.Long("pUserID");
                 return Found(Store.Table(IbdaProjects).Where(p => pid > 0 ? p.Value<long>("ProjectID") == pid : p.Value<long>("userId") == uid).Select(IbdaProjectView));
             });
-            Map("GET", "/Ibda/api/ProjectsV2/GetProjectAttacheFiles", r => Found(IbdaProject(r.Long("pProjectID"))?["projectAttachmentList"] as JArray ?? new JArray()));
+            Map("GET", "/Ibda/api/ProjectsV2/GetProjectAttacheFiles", r => Found((IbdaProject(r.Long("pProjectID"))?["projectAttachmentList"] as JArray)?.ToList() ?? new List<JToken>()));
             Func<BackendRequest, object> saveProject = r =>
             {
                 var p = (JObject)r.Json;

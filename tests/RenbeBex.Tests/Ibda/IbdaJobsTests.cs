@@ -8,11 +8,13 @@ using RenbeBex.Ibda.CentralExhibitions;
 using RenbeBex.MarkupExtension;
 using RenbeBex.Ibda.Volunteers;
 using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Ibda;
 using RenbeBex.Views.Ibda;
 using RenbeBex.Views.Ibda.ScientificCommittees;
 using RenbeBex.Views.LandingView;
+using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xunit;
 
@@ -23,12 +25,13 @@ namespace RenbeBex.Tests.Ibda
         const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
         Screen S; PortalBackend B; IbdaServiceLandingPage Landing;
 
+        /// <summary>The signed-in app on home, the competition's user taken to be <paramref name="userId"/>.</summary>
         List<CommandData> Open(int userId)
         {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
+            S = AppFixture.SignedIn();
             B = S.Backend;
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
-            SharedStatuses.Ibda.IbdaUser = new User { ID = userId };
+            SharedStatuses.Ibda.IbdaUser = new User { ID = userId, UserId = userId };
+            CurrentAppUser.ID = userId;
             return Commands();
         }
 
@@ -41,6 +44,8 @@ namespace RenbeBex.Tests.Ibda
         }
 
         void Run(ICommand command, object parameter = null) => Dispatcher.Run(() => command.Execute(parameter));
+        /// <summary>Lets the steps that wait on Task.Delay (the loading of questions, validation) finish.</summary>
+        void Pause() { S.Settle(); Thread.Sleep(300); S.Settle(); }
         void Run(Func<Task> action) => Dispatcher.Run(async () => await action());
         void Tap(List<CommandData> commands, string title) { var c = commands.First(x => x.Title == title); Run(c.Command, c.CommandParameter); }
 
@@ -57,16 +62,37 @@ namespace RenbeBex.Tests.Ibda
 
         void Role(int userId, int role) => B.Store.Insert("ibda-system-users", new JObject { ["UserID"] = userId, ["RoleID"] = role });
 
-        [Fact] // ibda-1
+        [Fact] // ibda-1, from home: the data confirmation, the terms and the survey, then the landing offers the project
         public void Register()
         {
-            Assert.Contains(Open(Student), c => (string)c.CommandParameter == "Registration");
-            var vm = new AfterConfirmationIbdaRegVm();
-            Run(vm.InitializeDate);
-            vm.HowKnowAnswers?.First().IsSelected = true;
-            Run(vm.SendRequest);
-            Assert.NotNull(Row("ibda-registrations", "UserID", Student));
-            Assert.DoesNotContain(Commands(), c => (string)c.CommandParameter == "Registration");
+            S = AppFixture.SignedIn(); B = S.Backend;
+            S.Tap("أولمبياد إبداع"); S.Tap("2");   // the landing page; [2] is its menu button
+            S.Tap("Registration");
+            S.Tick("AgreementCheckBox"); S.Tap("Confirm");
+            Assert.IsType<StartRegistrationView>(S.Page);
+            S.Tick("AgreeCheckBox"); S.Tap("كيف عرفت عن البرنامج؟"); S.Tap("إرسال");
+            Assert.NotNull(Row("ibda-registrations", "UserID", 1));
+            Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
+            Stand.PopPopup(); S.Settle(); S.Tap("2");
+            Assert.Contains("تسجيل المشروع", S.Render());
+        }
+
+        /// <summary>Fills each step of the project form up to the survey, and answers it.</summary>
+        void FillTheProjectForm(IbdaProjectRegistrationVm vm, string title)
+        {
+            var d = vm.ProjectData;
+            d.ProjectTitle = title; d.ProjectStartDate = new DateTime(2024, 9, 1); d.Language = d.Languages[0];
+            d.ProjectDomain = new LookupValue { Id = 1, Name = "الطاقة" };
+            d.Summary = string.Join(" ", Enumerable.Repeat("خلية", 90));
+            d.ProjectPlanFile = "/uploads/plan.pdf";
+            vm.SupervisorData.Name = "أحمد"; vm.SupervisorData.Phone = "966500000002"; vm.SupervisorData.Email = "s@portal.example"; vm.SupervisorData.SupervisorWorkplace = "مدرسة";
+            for (var step = 0; step < vm.WizardItems.Length - 1; step++)
+            {
+                if (step == 3) d.ReSearchDestination = "جامعة الملك سعود";   // typed on its step: the field validates as it changes
+                Run(vm.MoveToNext); Pause();
+                Assert.True(vm.CurrentIndex == step + 1, S.Render());
+            }
+            vm.ProjectQuestions.SurveyQuestions.ForEach(q => q.SurveyAnswer = q.QuestionAnswersLookUps.First());
         }
 
         [Fact] // ibda-2, ibda-3
@@ -76,11 +102,11 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
             Tap(Commands(), "تسجيل المشروع");
             var vm = PageVm<IbdaProjectRegistrationVm>();
-            Assert.NotNull(vm);
-            vm.ProjectData.ProjectTitle = "خلية شمسية مرنة";
-            for (var step = 0; step < vm.WizardItems.Length; step++) Run(vm.MoveToNext);   // the last step saves a draft
+            FillTheProjectForm(vm, "خلية شمسية مرنة");
+            Run(vm.MoveToNext);   // the survey step saves a draft
             var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == Student);
             Assert.False(saved.Value<bool>("IsSend"));
+            Assert.IsType<ThankYouPage>(S.Page);
             Run(vm.SendToArbitrationCommand); S.Answer("موافق");
             Assert.True(Row("ibda-projects", "ProjectID", saved["ProjectID"]).Value<bool>("IsSend"));
         }
@@ -94,9 +120,10 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-releases", new JObject { ["Id"] = 1, ["ID"] = 1, ["ProjectId"] = p["ProjectID"], ["ReleaseState"] = 1, ["ProjectTitleArEn"] = true, ["Created"] = "2024-01-01" });
             Tap(Commands(), "تعديل نموذج المشروع");
             var vm = PageVm<IbdaProjectRegistrationVm>();
-            vm.ProjectData.ProjectTitle = "عنوان معدل";
+            FillTheProjectForm(vm, "عنوان معدل");
             Run(vm.SendToArbitrationCommand); S.Answer("موافق");
             Assert.Equal(2, Row("ibda-releases", "Id", 1).Value<int>("ReleaseState"));
+            Assert.Equal("عنوان معدل", Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<string>("ProjectName"));
             Assert.DoesNotContain(Commands(), c => c.Title == "تعديل نموذج المشروع");
         }
 
@@ -161,9 +188,11 @@ namespace RenbeBex.Tests.Ibda
         {
             Open(Evaluator); Role(Evaluator, 12);
             var p = Project(Student, 17);
+            Tap(Commands(), "تقييم مشاريع المعرض المركزي");
             Assert.Equal(Evaluator, SharedStatuses.Ibda.ExhibitionUserId);
-            var vm = new EvaluateCentralViewModel { Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") } };
-            Run(vm.InitializeDataAsync);
+            Run(PageVm<CentralExhibitionsViewModel>().SearchAssignProjectCommand);
+            S.Item("2", 0); Pause();   // [2]: the list of projects
+            var vm = PageVm<EvaluateCentralViewModel>();
             vm.CentralExhibitionEvaluationType.First().IsSelected = true;
             vm.EvaluatorOfCentralExhibitionNote = "مشروع متميز"; vm.EvaluatorOfCentralExhibitionNoteForStudent = "أحسنت";
             Run(vm.SaveEvaluateCentralCommand, "1");
