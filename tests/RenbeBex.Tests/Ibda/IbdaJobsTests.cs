@@ -200,30 +200,30 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("مشروع متميز", Row("ibda-evaluations", "ProjectID", p["ProjectID"]).Value<string>("EvaluatorOfCentralExhibitionNote"));
         }
 
+        void HeadJudgeOf(int committee) => B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = committee, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
+
         [Fact] // ibda-13, ibda-11, ibda-12: the head judge assigns, the judge sees the project and sends his marks
         public void AssignJudgeAndSend()
         {
-            B = Platform.Init();
-            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
-            Open(HeadJudge);
+            Open(HeadJudge); HeadJudgeOf(1);
             var p = Project(Student, 11);
-            Assert.True(Landing.IsArbitratorAdmin);
-            SharedStatuses.Ibda.ProjectIds = new List<string> { p.Value<string>("ProjectID") };
-            var assign = new AssignProjectsViewVm();
+            Tap(Commands(), "Assign projects".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            var projects = PageVm<ArbitratorProjectsVm>();
+            projects.Projects.Single().IsChecked = true;
+            Run(projects.OpenAssignProjectsView);
+            var assign = PageVm<AssignProjectsViewVm>();
             Run(assign.SearchForArbitratorCommand);
             assign.Arbitrators.First(a => a.UserID == Judge).IsChecked = true;
             Run(assign.AssignProjectsToArbitratorCommand);
             Assert.NotNull(Row("ibda-assignments", "ProjectID", p["ProjectID"]));
 
-            Open(Judge);
-            Assert.True(Landing.IsArbitrator);
-            var search = new IbdaArbitratorSearchVm();
-            Run(search.SearchCommand);
-            var projects = PageVm<ArbitratorProjectsVm>();
-            Assert.Single(projects.Projects);
-            SharedStatuses.Ibda.Project = projects.Projects[0];
-            var arbitration = new ArbitrationVm();
-            Run(arbitration.LoadArbitrationCriteria);
+            SharedStatuses.Ibda.IbdaUser = new User { ID = Judge, UserId = Judge };
+            Tap(Commands(), "Arbitration".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            S.Item("3", 0); Pause();   // the judge's list of projects
+            Run(PageVm<ProjectReadonlyDataVm>().ShowArbitrationProjectViewCommand); Pause();
+            var arbitration = PageVm<ArbitrationVm>();
             foreach (var c in arbitration.ArbitrationGroups.SelectMany(g => g.ArbitrationCriteria)) { c.Degree = 10; c.CriteriaNotes = "جيد جداً"; }
             Run(arbitration.SaveArbitrationCommand, "2");
             Assert.False(arbitration.IsEditEnabled);
@@ -233,13 +233,13 @@ namespace RenbeBex.Tests.Ibda
         [Fact] // ibda-14
         public void ReassignAProject()
         {
-            B = Platform.Init();
-            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
-            Open(HeadJudge);
+            Open(HeadJudge); HeadJudgeOf(1);
             var p = Project(Student, 4);
             B.Store.Insert("ibda-assignments", new JObject { ["ProjectID"] = p["ProjectID"], ["UserID"] = Judge, ["EducationRegionArbitratorID"] = 501 });
-            SharedStatuses.Ibda.Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") };
-            Run(new ProjectReadonlyDataVm().ReassignProjectCommand);
+            Tap(Commands(), "Assign projects".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            S.Item("3", 0); Pause();   // [2] is the counts, [3] the projects
+            Run(PageVm<ProjectReadonlyDataVm>().ReassignProjectCommand);
             var vm = PageVm<AssignProjectsViewVm>();
             Run(vm.SearchForArbitratorCommand);
             vm.Arbitrators.First(a => a.UserID == 9502).IsChecked = true;
