@@ -19,6 +19,7 @@ namespace Host
         private int _inItem;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
+        private static int _assemblyCount;
 
         public PortalBackend Backend => Platform.Backend;
         public Application App => Application.Current;
@@ -287,7 +288,10 @@ namespace Host
         /// <summary>A tap command set by an effect (XamEffects, AiForms.Effects, the Community Toolkit's TouchEffect).</summary>
         private static (ICommand Command, object Parameter)? EffectCommand(BindableObject b)
         {
-            _effectCommands ??= AppDomain.CurrentDomain.GetAssemblies()
+            // Taken again when assemblies have loaded since (an effect's assembly loads with the first page that uses it).
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (assemblies.Length != _assemblyCount) { _assemblyCount = assemblies.Length; _effectCommands = null; }
+            _effectCommands ??= assemblies
                 .Where(a => a.GetName().Name is string n && (n.StartsWith("XamEffects") || n.StartsWith("AiForms") || n.StartsWith("Xamarin.CommunityToolkit")))
                 .SelectMany(a => { try { return a.GetTypes(); } catch { return System.Type.EmptyTypes; } })
                 .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))

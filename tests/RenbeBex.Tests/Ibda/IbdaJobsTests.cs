@@ -70,7 +70,8 @@ namespace RenbeBex.Tests.Ibda
             S.Tap("Registration");
             S.Tick("AgreementCheckBox"); S.Tap("Confirm");
             Assert.IsType<StartRegistrationView>(S.Page);
-            S.Tick("AgreeCheckBox"); S.Tap("كيف عرفت عن البرنامج؟"); S.Tap("إرسال");
+            S.Tick("AgreeCheckBox"); S.Tap("كيف عرفت عن البرنامج؟");
+            S.Tap("إرسال");
             Assert.NotNull(Row("ibda-registrations", "UserID", 1));
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
             Stand.PopPopup(); S.Settle(); S.Tap("2");
@@ -127,6 +128,20 @@ namespace RenbeBex.Tests.Ibda
             Assert.DoesNotContain(Commands(), c => c.Title == "تعديل نموذج المشروع");
         }
 
+        [Fact] // ibda-5: a sent project's survey step prints its card
+        public void PrintTheParticipationCard()
+        {
+            Open(Student);
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            var p = Project(Student, 11);
+            Tap(Commands(), "Project Details".Translate());
+            var vm = PageVm<IbdaProjectRegistrationVm>();
+            FillTheProjectForm(vm, "خلية شمسية");
+            Assert.True(vm.CanPrintIbdaCard);
+            Run(vm.PrintIbdaCard); Pause();
+            Assert.Contains(Platform.OpenedUris, u => u.ToString().Contains("frmPrintCard.aspx?ProID="));
+        }
+
         [Fact] // ibda-6
         public void CompleteTheProjectsDataAndFiles()
         {
@@ -153,12 +168,13 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-user-files", file);
             Tap(Commands(), "مراجعة نماذج المشاريع");
             Run(PageVm<ScientificCommVm>().SearchAssignProjectCommand);
-            Assert.Single(PageVm<ScientificCommVm>().Projects);
-            var review = new CompleteProjectParentViewModel();
-            Run(() => review.InitializeDataAsync(p.Value<int>("ProjectID")));
-            Assert.True(review.IsReviewingByCommettee);
-            Run(() => new RenbeBex.Services.IbdaService.CompleteProjectsClient().IsDeletedAsync(file.Value<int>("ID"), "غير واضح", Committee));
-            Run(review.CommetteeReturnToStudent);
+            S.Item("2", 0); Pause();   // the project's forms, for review
+            var review = PageVm<CompleteProjectParentViewModel>();
+            Assert.True(review.IsReviewingByCommettee, S.Render());
+            Run(review.MoveToNext); Pause();
+            S.Tap("إرجاع الملف"); S.Type("Write here", "غير واضح"); S.Tap("إرجاع"); S.Answer("حسناً");
+            Assert.Equal("غير واضح", Row("ibda-user-files", "ID", file["ID"]).Value<string>("AttachmentRejectReason"));
+            Run(review.CommetteeReturnToStudent); S.Answer("OK");
             Assert.Equal(15, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
 
             SharedStatuses.Ibda.IbdaUser = new User { ID = Student }; B.Store.Table("ibda-system-users").Clear();
@@ -177,8 +193,17 @@ namespace RenbeBex.Tests.Ibda
         {
             Tap(Open(Student), "التسجيل كمحكم متطوع");
             var vm = PageVm<VolunteerRegisterViewModel>();
-            Assert.NotNull(vm);
-            B.Store.Insert("ibda-volunteers", new JObject { ["ArbitratorPersonalInformation"] = new JObject { ["UserId"] = Student } });
+            Run(vm.MoveToNext);   // personal data
+            vm.EducationalDegree = vm.Degrees[1]; vm.EducationalYear = vm.EducationalYears.First();
+            vm.CurrentVolunteer.DegreeInstitute = "جامعة الملك سعود"; vm.CurrentVolunteer.MainMajor = "الفيزياء"; vm.CurrentVolunteer.SpecializedMajor = "فيزياء المواد";
+            Run(vm.MoveToNext);
+            vm.ArbitratorDomainLookup1 = vm.Fields[1]; vm.ArbitratorDomainLookup2 = vm.Fields[2]; vm.ArbitratorDomainLookup3 = vm.Fields[2];
+            Run(vm.MoveToNext);
+            vm.CurrentVolunteer.WorkingPlace = "جامعة الملك سعود"; vm.CurrentVolunteer.JobTitle = "أستاذ مشارك";
+            Run(vm.MoveToNext);
+            Run(vm.MoveToNext);   // the last step saves
+            S.Answer("الرجوع للرئيسية");
+            Assert.Equal(vm.Fields[2].Id, Row("ibda-volunteers", "Id", 1)["ArbitratorDomain2"].Value<int>("ID"));
             Tap(Commands(), "التسجيل كمحكم متطوع");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("لايمكنك التسجيل مرتين"));
         }
@@ -250,9 +275,8 @@ namespace RenbeBex.Tests.Ibda
         [Fact] // ibda-15
         public void WinnersByYear()
         {
-            Open(Student);
-            var vm = new IbdaWinnersVm();
-            S.Settle();
+            Tap(Open(Student), "Winners".Translate()); Pause();
+            var vm = PageVm<IbdaWinnersVm>();
             Assert.Equal(2024, vm.SelectedYear.YearID);
             Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
             vm.SelectedYear = vm.Years.First();

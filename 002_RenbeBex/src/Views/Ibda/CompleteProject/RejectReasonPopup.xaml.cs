@@ -76,8 +76,8 @@ namespace RenbeBex.Views.Ibda.CompleteProject
                             "تم إرجاع الملف", "تمت العملية بنجاح", "حسناً");
 
                         // The popup closes only on success; after a failure it stays open with the
-                        // typed reason kept.
-                        await SharedStatuses.NavigationService.PopPopupAsync();
+                        // typed reason kept. This popup itself is removed: the loading popup may be on top.
+                        await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(this);
                     }
                     else
                     {
