@@ -20,8 +20,10 @@ using Xunit;
 
 namespace RenbeBex.Tests.Ibda
 {
-    public class IbdaJobsTests
+    public class IbdaJobsTests : IDisposable
     {
+        public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); S?.Settle(); } }
+
         const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
         Screen S; PortalBackend B; IbdaServiceLandingPage Landing;
 
@@ -282,6 +284,25 @@ namespace RenbeBex.Tests.Ibda
             vm.SelectedYear = vm.Years.First();
             S.Settle();
             Assert.Equal(new[] { "المركز الأول", "المركز الثاني" }, vm.Winners.Select(g => g.Title));
+        }
+
+        [Fact] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project
+        public void RegisterThroughTheOlderWizard()
+        {
+            S = AppFixture.SignedIn(); B = S.Backend;
+            S.Tap("التسجيل في إبداع مفتوح"); Pause();
+            var vm = PageVm<IbdaRegistrationVm>();
+            Run(vm.MoveToNext); Pause();
+            vm.EducationalLevel = vm.EducationalLevels.First(); Pause(); vm.Class = vm.Classes.First();
+            vm.StudentData.City = new LookupValue { Id = 1, Name = "الرياض" };
+            vm.StudentData.MobileNumber = "0500000001"; vm.StudentData.PhoneNumber = "0110000000";
+            Run(vm.MoveToNext); Pause();
+            vm.GuardianInfo.GuardianName = "عبدالله"; vm.GuardianInfo.RelativeRelation = new LookupValue { Id = 1, Name = "الأب" };
+            vm.GuardianInfo.GuardianPhoneNumber = "0500000009"; vm.GuardianInfo.Email = "father@portal.example";
+            Run(vm.MoveToNext); Pause();
+            S.Tick("2"); Run(vm.MoveToNext); Pause();   // the terms, accepted: registers
+            Assert.NotNull(Row("ibda-registrations", "UserID", 1)?["SchoolID"]);
+            Assert.Equal(4, vm.CurrentIndex);   // on to the project's first step
         }
 
         [Fact] // closed registration: no registration is saved

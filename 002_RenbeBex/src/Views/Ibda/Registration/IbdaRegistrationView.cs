@@ -15,7 +15,8 @@ namespace RenbeBex.Views.Ibda.Registration
 	/// </summary>
 	public class IbdaRegistrationView : WizardContainerView
 	{
-        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm = null): base(new IbdaRegistrationVm(ibdaLandingVm))
+        // Opened from the banner (ServicePage) without one, it takes a landing page in its first state (registration shown).
+        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm = null): base(new IbdaRegistrationVm(ibdaLandingVm ?? new IbdaServiceLandingPage()))
         {
 
 		}
