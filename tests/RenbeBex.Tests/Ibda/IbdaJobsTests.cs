@@ -1,5 +1,6 @@
-// The competition's jobs (issue 6), each through the landing page's commands and the view models of
-// the pages they open, on the host's platform and the backend stand-in.
+// The competition's jobs (issue 6) on the signed-in app (host and backend stand-ins): registration from
+// the home list, the older wizard from the home banner, the others through the landing page's commands
+// for the user of each role and the view models of the pages they open.
 using System.Windows.Input;
 using Backend;
 using Host;
@@ -25,7 +26,7 @@ namespace RenbeBex.Tests.Ibda
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); S?.Settle(); } }
 
         const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
-        Screen S; PortalBackend B; IbdaServiceLandingPage Landing;
+        Screen S; PortalBackend B;
 
         /// <summary>The signed-in app on home, the competition's user taken to be <paramref name="userId"/>.</summary>
         List<CommandData> Open(int userId)
@@ -40,24 +41,23 @@ namespace RenbeBex.Tests.Ibda
         List<CommandData> Commands()
         {
             List<CommandData> commands = null;
-            Landing = new IbdaServiceLandingPage();
-            Dispatcher.Run(async () => commands = await Landing.LoadCommandsFunction());
+            var landing = new IbdaServiceLandingPage();
+            Dispatcher.Run(async () => commands = await landing.LoadCommandsFunction());
             return commands;
         }
 
         void Run(ICommand command, object parameter = null) => Dispatcher.Run(() => command.Execute(parameter));
         /// <summary>Lets the steps that wait on Task.Delay (the loading of questions, validation) finish.</summary>
         void Pause() { S.Settle(); Thread.Sleep(300); S.Settle(); }
-        void Run(Func<Task> action) => Dispatcher.Run(async () => await action());
         void Tap(List<CommandData> commands, string title) { var c = commands.First(x => x.Title == title); Run(c.Command, c.CommandParameter); }
 
         static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         T PageVm<T>() where T : class => Vm<T>(S.Page);
         JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
 
-        JObject Project(int userId, int status, bool sent = true)
+        JObject Project(int userId, int status)
         {
-            var p = new JObject { ["ProjectName"] = "خلية شمسية", ["userId"] = userId, ["ProjectDomainID"] = 1, ["IsSend"] = sent, ["ProjectStatusID"] = status, ["ProjectCode"] = "IB00001" };
+            var p = new JObject { ["ProjectName"] = "خلية شمسية", ["userId"] = userId, ["ProjectDomainID"] = 1, ["IsSend"] = true, ["ProjectStatusID"] = status, ["ProjectCode"] = "IB00001" };
             p["ProjectID"] = B.Store.Insert("ibda-projects", p);
             return p;
         }
@@ -305,13 +305,21 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(4, vm.CurrentIndex);   // on to the project's first step
         }
 
-        [Fact] // closed registration: no registration is saved
-        public void ClosedRegistrationSavesNothing()
+        [Fact] // closed periods: registration, then the project form, only answer with an alert
+        public void ClosedPeriodsOnlyAlert()
         {
             Open(Student);
             B.Store.Table("ibda-settings")[0]["RegistrationClosed"] = true;
             Tap(Commands(), "Registration".Translate());
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("انتهت فترة التسجيل"));
+            S.Answer("OK".Translate());
             Assert.Empty(B.Store.Table("ibda-registrations"));
+
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            B.Store.Table("ibda-settings")[0]["ProjectRegistrationClosed"] = true;
+            Tap(Commands(), "تسجيل المشروع");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("غير متاح الآن"));
+            Assert.Null(PageVm<IbdaProjectRegistrationVm>());
         }
     }
 }
