@@ -57,6 +57,8 @@ namespace Host
             RenbeBex.CurrentAppUser.ID = 0;
             RenbeBex.App.CurrentSignalRClient?.CloseConnection();
             RenbeBex.App.CurrentSignalRClient = null;
+            // Nor do the apps of earlier runs hear the network change.
+            typeof(Xamarin.Essentials.Connectivity).GetField("ConnectivityChanged", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             return Backend;
         }
 

@@ -55,7 +55,8 @@ namespace RenbeBex.MarkupExtension
     public class SizeIntExtension : IMarkupExtension
     {
         public int Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
+        // From code (no service provider, no target) the int itself.
+        public object ProvideValue(IServiceProvider serviceProvider) => serviceProvider == null ? GetValue(Value) : SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static int GetValue(int value) => (int)Math.Round(SizeExtension.GetValue(value));
     }
 

@@ -119,7 +119,7 @@ namespace Backend
             Map("GET", rs + "Lookups/GetEducationalLevels", r => Result("RES00", RsLookup("EducationalLevels")));
             Map("GET", rs + "Lookups/GetRequiredInformationTypes", r => Result("RES00", RsLookup("RequiredInformationTypes")));
             Map("GET", rs + "Lookups/GetAggrementFileTemplateUrl", r => Result("RES00", RsLookup("AgreementTemplate")));
-            Map("GET", rs + "Subjects/GetSubjects", r => RsList(RsLookup("Subjects")));
+            Map("GET", rs + "Subjects/GetSubjects", r => RsList(RsLookup("Subjects").Children()));
             Map("GET", rs + "Subjects/GetSubjectsByDomain", r => RsList(RsLookup("Subjects").Where(s => s["Domain"].Value<int>("Id") == RsInt(r, "domainId"))));
 
             // ---- Shawer consultations ----

@@ -2,7 +2,6 @@
 // service's landing menu through the app's pages and view models on the host stand-in and the backend
 // stand-in (tables research-requests, shawer-*). A consultant's reply is the one thing the app cannot
 // make, so the tests that read replies add it to the backend's store as the consultant's side would.
-#if RESEARCH_VMS
 using System.Windows.Input;
 using Backend;
 using Host;
@@ -29,25 +28,21 @@ namespace RenbeBex.Tests.Research
 {
     public class ResearchJobsTests
     {
-        const int Me = 4101;
+        const string Research = "دعم البحث العلمي", Shawer = "شاور";
         Screen S;
         PortalBackend B => S.Backend;
 
         void Open()
         {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
-            SharedStatuses.Ibda.IbdaUser = SharedStatuses.Taarrof.TaarrofUser = new User
-            {
-                ID = Me, UserId = Me, FirstName = "سارة", SecondName = "محمد", ThirdName = "علي", FamilyName = "العتيبي", Mobile = "0501234567", Email = "sara@portal.example",
-                Nationality = new LookupValue { Id = 1, Name = "سعودي" }, BirthDate = "1995-03-05", YakeenID = 1012345678
-            };
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+            S = AppFixture.SignedIn();
+            while (Stand.Popups().Any()) { Stand.PopPopup(); S.Settle(); }
         }
 
         void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
         void Run(Func<Task> a) { Dispatcher.Run(() => { _ = a(); }, false); S.Settle(); }
-        List<CommandData> Menu(ServiceLandingPageBase landing) { List<CommandData> m = null; Dispatcher.Run(async () => m = await landing.LoadCommandsFunction()); return m; }
-        void Tap(ServiceLandingPageBase landing, string title) { var c = Menu(landing).First(x => x.Title == title); Exec(c.Command, c.CommandParameter); }
+        /// <summary>From home: taps the service in the home tab's list and returns its landing page's menu.</summary>
+        List<CommandData> Menu(string service) { Run(() => SharedStatuses.NavigationService.PopToRootAsync()); S.Tap(service); return Top<LandingPage>().Actions; }
+        void Tap(string service, string title) { var c = Menu(service).First(x => x.Title == title); Exec(c.Command, c.CommandParameter); }
         T Wizard<T>() where T : class => (((ServicePage)S.Page).Content as View)?.BindingContext as T;
         T Top<T>() where T : Page => Assert.IsType<T>(S.Page);
         List<JObject> Requests => B.Store.Table("research-requests");
@@ -67,7 +62,7 @@ namespace RenbeBex.Tests.Research
         /// <summary>An information support request sent through the wizard (research-3).</summary>
         ResearchSupportInformationRequestVm SendInformationRequest(int type = 1)
         {
-            Tap(new ResearchSupportServiceLandingPage(), "Information Support Request");
+            Tap(Research, "Information Support Request");
             var vm = Wizard<ResearchSupportInformationRequestVm>();
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
             var data = vm.InformationSupportRequestVm;
@@ -81,7 +76,7 @@ namespace RenbeBex.Tests.Research
 
         MyRequestsView MyRequests()
         {
-            Tap(new ResearchSupportServiceLandingPage(), "My requests");
+            Tap(Research, "My requests");
             return Top<MyRequestsView>();
         }
 
@@ -89,10 +84,9 @@ namespace RenbeBex.Tests.Research
         public void TheResearchSupportMenuAndItsAboutPage()
         {
             Open();
-            var landing = new ResearchSupportServiceLandingPage();
             Assert.Equal(new[] { "About The Service", "My requests", "Information Support Request", "Consultation Request", "Request for material support" },
-                Menu(landing).Select(c => c.Title));
-            Tap(landing, "About The Service");
+                Menu(Research).Select(c => c.Title));
+            Tap(Research, "About The Service");
             Top<AboutResearchSupport>();
         }
 
@@ -104,7 +98,7 @@ namespace RenbeBex.Tests.Research
             var row = Assert.Single(Requests);
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
-            Assert.Equal("1012345678", (string)row["RequestedBy"]["NationalId"]);
+            Assert.Equal("1010101010", (string)row["RequestedBy"]["NationalId"]);
             Assert.Equal(3, vm.CurrentIndex);   // SuccessSendRequest
         }
 
@@ -121,7 +115,7 @@ namespace RenbeBex.Tests.Research
         public void AskForAResearchConsultation()
         {
             Open();
-            Tap(new ResearchSupportServiceLandingPage(), "Consultation Request");
+            Tap(Research, "Consultation Request");
             var vm = Wizard<ResearchSupportConsultationRequestVm>();
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, false);
             vm.ConsultationRequestVm.SearchTitle = "تصميم مقياس للإبداع";
@@ -137,7 +131,7 @@ namespace RenbeBex.Tests.Research
         public void AskForFinancialSupportWithResearchers()
         {
             Open();
-            Tap(new ResearchSupportServiceLandingPage(), "Request for material support");
+            Tap(Research, "Request for material support");
             var vm = Wizard<ResearchSupportFinancialRequestVm>();
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
             var data = vm.FinancialSupportRequestVm;
@@ -241,22 +235,21 @@ namespace RenbeBex.Tests.Research
             Open();
             Dispatcher.Run(() => SharedStatuses.NavigationService.PushAsync(new SupportRequestView { BindingContext = new ResearchSupportInformationRequestVm() }));
             S.Settle();
-            Assert.Contains("sara@portal.example", S.Render());
+            Assert.Contains("student@portal.example", S.Render());
         }
 
         // ---- Shawer ----
 
         MyConsultationsView MyConsultations()
         {
-            var landing = new ShawerServiceLandingPage();
-            Tap(landing, "My advice");
+            Tap(Shawer, "My advice");
             return Assert.IsType<MyConsultationsView>(((ServicePage)S.Page).Content);
         }
 
         /// <summary>A consultation asked through the wizard (research-15); returns its view model.</summary>
         NewConsultationVm AskConsultation(string title = "كيف أتعامل مع قلق ابني؟")
         {
-            Tap(new ShawerServiceLandingPage(), "Request a consultation");
+            Tap(Shawer, "Request a consultation");
             var vm = Wizard<NewConsultationVm>();
             vm.PoliciesModel.IsAccepted = true;
             Exec(vm.MoveToNext);
@@ -278,7 +271,7 @@ namespace RenbeBex.Tests.Research
         public void AskForANewConsultationSeeingSimilarOnes()
         {
             Open();
-            Assert.Equal(new[] { "My advice", "Request a consultation" }, Menu(new ShawerServiceLandingPage()).Select(c => c.Title));
+            Assert.Equal(new[] { "My advice", "Request a consultation" }, Menu(Shawer).Select(c => c.Title));
             var vm = AskConsultation();
             var row = Assert.Single(Consultations);
             Assert.Equal((int)row["ID"], vm.ConsultationNumber);
@@ -378,4 +371,3 @@ namespace RenbeBex.Tests.Research
         }
     }
 }
-#endif

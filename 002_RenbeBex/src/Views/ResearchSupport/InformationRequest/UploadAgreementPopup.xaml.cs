@@ -89,7 +89,8 @@ namespace RenbeBex.Views.ResearchSupport.InformationRequest
                                     // The alert is awaited, so navigation back happens only after
                                     // the user dismisses the confirmation, and only when the
                                     // upload response passes the check.
-                                    await SharedStatuses.NavigationService.PopPopupAsync();
+                                    // This popup by name: the loading popup is the top one here.
+                                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(this);
 
                                 }
 

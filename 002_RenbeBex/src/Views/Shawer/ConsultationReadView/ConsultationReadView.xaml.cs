@@ -63,7 +63,7 @@ namespace RenbeBex.Views.Shawer.ConsultationReadView
             await RenbeBex.Services.SharedStatuses.NavigationService.PushPopupAsync(page);
             page.Replied += async () =>
             {
-                await RenbeBex.Services.SharedStatuses.NavigationService.PopPopupAsync();
+                await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(page);   // the loading popup is on top
                 await LoadRepliesAndActions();
             };
         });
