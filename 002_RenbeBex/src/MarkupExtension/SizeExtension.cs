@@ -47,7 +47,8 @@ namespace RenbeBex.MarkupExtension
     public class SizeFloatExtension : IMarkupExtension
     {
         public float Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
+        // From code (no service provider, no target) the float itself.
+        public object ProvideValue(IServiceProvider serviceProvider) => serviceProvider == null ? GetValue(Value) : SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static float GetValue(double value) => (float)SizeExtension.GetValue(value);
     }
 

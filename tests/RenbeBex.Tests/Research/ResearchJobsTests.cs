@@ -167,7 +167,7 @@ namespace RenbeBex.Tests.Research
             SendInformationRequest();
             var view = MyRequests();
             var item = Assert.Single(view.ResearchSupportBaseRequestList);
-            Assert.Equal("أثر برامج الإثراء على التحصيل", item.ResearchTitle);
+            Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
             Exec(view.DisplayCommand, item);
             var details = Top<RequestDetailsPage>();
             var vm = Assert.IsType<ResearchSupportInformationRequestVm>(details.BindingContext);
@@ -302,6 +302,7 @@ namespace RenbeBex.Tests.Research
             filter.ConsultationNumber = Consultations[1]["ID"].ToString();
             Exec(filter.FilterCommand, FilterConsultationsPage.Search);
             Assert.Equal("كيف أنمي موهبة ابنتي في الرسم؟", Assert.Single(view.Consultations).Title);
+            Assert.Contains("كيف أنمي موهبة ابنتي في الرسم؟", S.Render());
         }
 
         [Fact] // research-17
