@@ -58,7 +58,8 @@ namespace Host
             RenbeBex.CurrentAppUser.ID = 0;
             RenbeBex.App.CurrentSignalRClient?.CloseConnection();
             RenbeBex.App.CurrentSignalRClient = null;
-            // Nor do the apps of earlier runs hear the network change.
+            // Nor are popups of earlier runs open (their LoadingPopup would keep its flag), nor do the apps of earlier runs hear the network change.
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
             typeof(Xamarin.Essentials.Connectivity).GetField("ConnectivityChanged", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             return Backend;
         }

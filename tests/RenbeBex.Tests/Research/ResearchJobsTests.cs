@@ -32,11 +32,7 @@ namespace RenbeBex.Tests.Research
         Screen S;
         PortalBackend B => S.Backend;
 
-        void Open()
-        {
-            S = AppFixture.SignedIn();
-            while (Stand.Popups().Any()) { Stand.PopPopup(); S.Settle(); }
-        }
+        void Open() => S = AppFixture.SignedIn();
 
         void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
         void Run(Func<Task> a) { Dispatcher.Run(() => { _ = a(); }, false); S.Settle(); }
@@ -48,23 +44,32 @@ namespace RenbeBex.Tests.Research
         List<JObject> Requests => B.Store.Table("research-requests");
         List<JObject> Consultations => B.Store.Table("shawer-consultations");
 
-        void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv)
+        void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv, bool pick = false)
         {
             Exec(step1);
             vm.UserDataVm.Address = "الرياض، حي النخيل";
             vm.UserDataVm.Qualification = new LookupValue { Id = 2, Name = "ماجستير" };
             vm.UserDataVm.Specialization = "علم النفس التربوي";
             vm.UserDataVm.Employer = "جامعة الملك سعود";
-            if (cv) { vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf"; vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس"; }
+            if (cv && pick)
+            {
+                // The CV through its file picker: the phone hands a file, the app uploads it and keeps its address.
+                Xamarin.Essentials.FilePicker.NextFile = Path.Combine(Path.GetTempPath(), "cv.pdf");
+                File.WriteAllText(Xamarin.Essentials.FilePicker.NextFile, "%PDF-1.4 cv");
+                S.Tap("Curriculum Vitae");
+                Assert.StartsWith("https://sapi.portal.example/SharepointAPIProxy/Documents/", vm.UserDataVm.CVFileUrl);
+            }
+            else if (cv) vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf";
+            if (cv) vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس";
             Exec(step2);
         }
 
         /// <summary>An information support request sent through the wizard (research-3).</summary>
-        ResearchSupportInformationRequestVm SendInformationRequest(int type = 1)
+        ResearchSupportInformationRequestVm SendInformationRequest(int type = 1, bool pick = false)
         {
             Tap(Research, "Information Support Request");
             var vm = Wizard<ResearchSupportInformationRequestVm>();
-            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
+            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true, pick);
             var data = vm.InformationSupportRequestVm;
             data.RequiredInformationType = new LookupValue { Id = type, Name = "بيانات إحصائية" };
             data.ResearchTitle = "أثر برامج الإثراء على التحصيل";
@@ -94,7 +99,7 @@ namespace RenbeBex.Tests.Research
         public void AskForInformationSupport()
         {
             Open();
-            var vm = SendInformationRequest();
+            var vm = SendInformationRequest(pick: true);
             var row = Assert.Single(Requests);
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
