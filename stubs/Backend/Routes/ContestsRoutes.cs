@@ -72,8 +72,8 @@ namespace Backend
         [Routes]
         void MapContests()
         {
-            // The user's profile as the services' data confirmation reads it (Kangaroo, Bebras and Mawhoob confirm it
-            // first): the stored user with its contact, its school (data/Schools.json by the ministry ID) and class.
+            // The user's profile as the services' data confirmation (core StudentDataConfirmation) reads it before
+            // registering (Ibda, Kangaroo, Bebras, Mawhoob): the stored user with its contact, its school (data/Schools.json by the ministry ID) and class.
             Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r =>
             {
                 if (!(CtUser(r.Long("userId")) is JObject u)) return Result("ERR09", null, "معرف المستخدم غير موجود");
