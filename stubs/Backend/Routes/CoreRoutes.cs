@@ -201,6 +201,7 @@ namespace Backend
         {
             var copy = (JObject)u.DeepClone();
             copy.Remove("Password");
+            if (copy.Value<DateTime?>("BirthDate") is DateTime b) copy["Age"] = ((DateTime.Today - b).Days / 365).ToString();
             return copy;
         }
 

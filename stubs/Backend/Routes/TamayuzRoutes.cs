@@ -28,6 +28,10 @@ namespace Backend
         [Routes]
         void MapTamayuz()
         {
+            // The profile the confirmation page shows before registering (patterns: a part's exact route wins)
+            Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r => Store.Find("Users", "ID", r.Long("userId")) is JObject u
+                ? Result("RES02", new JObject(PublicUser(u)) { ["UserID"] = u["ID"] }) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) != null ? Result("OPP00", true) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             // Lookups and settings
             Map("GET", Tz + "Lookups/GetPeriods", r => Result("RES00", Store.Data("tamayuz-periods")));
             Map("GET", Tz + "Lookups/GetFollowUpPeriods", r => Result("RES00", Store.Data("tamayuz-periods")));
