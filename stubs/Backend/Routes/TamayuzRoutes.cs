@@ -23,6 +23,8 @@ namespace Backend
         /// <summary>Scholarship contracts name their key "Id"; the store keys rows by "ID".</summary>
         static JObject ScNorm(JObject o) { if (o["Id"] != null) { if ((o.Value<long?>("Id") ?? 0) != 0) o["ID"] = o["Id"]; o.Remove("Id"); } return o; }
         long ScInsert(string table, JObject o) { var id = Store.Insert(table, ScNorm(o)); return id; }
+        /// <summary>The user's sessions carry their dates as the service writes them ("M/d/yyyy h:m:s tt", DateConverter).</summary>
+        static string TzUsDate(JToken t) => t.Value<DateTime>().ToString("M/d/yyyy h:m:s tt", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
         JObject TzBill(long regId) => Store.Table("TamayuzBills").LastOrDefault(b => b.Value<long>("RegistrationID") == regId);
 
         [Routes]
@@ -30,7 +32,8 @@ namespace Backend
         {
             // The profile the confirmation page shows before registering (patterns: a part's exact route wins)
             Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r => Store.Find("Users", "ID", r.Long("userId")) is JObject u
-                ? Result("RES02", new JObject(PublicUser(u)) { ["UserID"] = u["ID"] }) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+                ? Result("RES02", new JObject(PublicUser(u)) { ["UserID"] = u["ID"], ["userGuardian"] = u["userGuardian"] ?? new JObject { ["UserID"] = u["ID"] } }) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            Map("POST", "*/UserProfileService/api/Users/UpdateUsersSocialInformations", r => Store.Find("Users", "ID", TzNum(r.Json["UserID"])) is JObject u ? Result("OPP00", u["userGuardian"] = r.Json) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) != null ? Result("OPP00", true) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             // Lookups and settings
             Map("GET", Tz + "Lookups/GetPeriods", r => Result("RES00", Store.Data("tamayuz-periods")));
@@ -124,7 +127,7 @@ namespace Backend
             });
 
             // Interviews: slots of data/tamayuz-interviews.json, bookings in TamayuzUserInterviews
-            Func<IEnumerable<JObject>> slots = () => Store.Table("tamayuz-interviews").SelectMany(d => ((JArray)d["SchedualeDetails"]).OfType<JObject>().Select(s => { s["InterviewsSchedualeID"] = d["ID"]; return s; }));
+            Func<IEnumerable<JObject>> slots = () => Store.Table("tamayuz-interviews").SelectMany(d => ((JArray)d["SchedualeDetails"]).OfType<JObject>().Select(s => { s["InterviewsSchedualeID"] = d["ID"]; s["AppointmentStatus"] = TzStatus(1, "متاح"); return s; }));
             Func<long, bool> taken = id => Store.Table("TamayuzUserInterviews").Any(b => b.Value<long>("SlotID") == id);
             Map("GET", Tz + "ManageInterviews/LoadAvaiableInterviewsScheduales", r => Result("RES00", new JArray(Store.Table("tamayuz-interviews")
                 .Where(d => d["SchedualeDetails"].Any(s => !taken(s.Value<long>("ID")))).Select(d => new JObject { ["Key"] = d["ID"], ["Value"] = d["Name"] }))));
@@ -153,7 +156,7 @@ namespace Backend
                 Store.Table("TamayuzUserInterviews").RemoveAll(b => b.Value<long>("ID") == r.Long("id") && b.Value<long>("CreatedBy") == r.Long("createdBy")) > 0 ? Result("OPP00", true) : Result("RES-1", false));
 
             // Advisory sessions: slots of data/tamayuz-advisory.json, bookings in TamayuzUserAdvisory
-            Func<IEnumerable<JObject>> aslots = () => Store.Table("tamayuz-advisory");
+            Func<IEnumerable<JObject>> aslots = () => Store.Table("tamayuz-advisory").Select(s => { s["AppointmentStatus"] ??= TzStatus(1, "متاح"); return s; });
             Func<long, bool> ataken = id => Store.Table("TamayuzUserAdvisory").Any(b => b.Value<long>("SlotID") == id && !b.Value<bool>("Excused"));
             Map("GET", Tz + "AdvisorySessionPhases/GetCompletedAdvisorySessionPhases", r => Result("RES00", Store.Data("tamayuz-advisory-phases")));
             Map("GET", Tz + "AdvisoryMeetingsScheduales/GetAvaiableAdvisoryMeetings", r => Result("RES00", new JArray(aslots()
@@ -177,7 +180,7 @@ namespace Backend
                 return new JObject
                 {
                     ["ID"] = b["ID"], ["AdvisoryMeetingsSchedualeDetailsID"] = s["ID"], ["AdvisoryMeetingsSchedualeID"] = s["PhaseID"], ["SessionName"] = s["SessionName"],
-                    ["SessionStartDate"] = s["SessionStartDate"], ["SessionEndDate"] = s["SessionEndDate"], ["Duration"] = s["Duration"], ["InterviewDay"] = s["Day"],
+                    ["SessionStartDate"] = TzUsDate(s["SessionStartDate"]), ["SessionEndDate"] = TzUsDate(s["SessionEndDate"]), ["Duration"] = s["Duration"], ["InterviewDay"] = TzUsDate(s["Day"]),
                     ["Interviewer"] = s["Interviewer"], ["CreatedBy"] = b["CreatedBy"], ["AppointmentStatus"] = b.Value<bool>("Excused") ? TzStatus(3, "معتذر") : TzStatus(1, "محجوز")
                 };
             })));

@@ -12,7 +12,17 @@ using RenbeBex.MarkupExtension;
 using RenbeBex.Services.CommonContracts;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.LandingView;
+using RenbeBex.ViewModels.Tamyouz;
+using RenbeBex.Views.Tamyouz.AdvisorySessions;
+using RenbeBex.Views.Tamyouz.Alerts;
+using RenbeBex.Views.Tamyouz.CourseRequirements;
+using RenbeBex.Views.Tamyouz.ProgramHandouts;
+using RenbeBex.Views.Tamyouz.UniversityScholarship;
+using RenbeBex.Views.Tamyouz.Interviews;
+using RenbeBex.Views.Tamyouz.Payments;
 using RenbeBex.Views.Tamyouz.Registration;
+using RenbeBex.Views.Tamyouz.UploadDeletedFiles;
+using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
 
@@ -30,9 +40,18 @@ namespace RenbeBex.Tests.Tamayuz
         private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); }
 
         /// <summary>Signed in, the program opened from its tile on home; the menu's items by title.</summary>
-        private void Open(string service = "برنامج التميز", bool again = false)
+        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null)
         {
-            _s = AppFixture.SignedIn(backend: again ? B : null);
+            var backend = again ? B : new PortalBackend();
+            if (status > 0)
+            {
+                var r = new JObject { ["User"] = new JObject { ["ID"] = 1, ["UserID"] = 1 }, ["RegisterationStatus"] = new JObject { ["Id"] = status, ["Name"] = "تم التسجيل" },
+                    ["SystemPeriodID"] = "2", ["Major"] = "Computer Science", ["University"] = "MIT", ["HasInvoice"] = false, ["IsSaudiMother"] = true };
+                reg?.Invoke(r);
+                backend.Store.Insert("TamayuzRegistrations", r);
+            }
+            _s = AppFixture.SignedIn(backend: backend);
+            while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
             SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
             _s.Tap(service);
             Landing = (LandingPage)_s.Page;
@@ -43,6 +62,9 @@ namespace RenbeBex.Tests.Tamayuz
 
         private static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         private T PageVm<T>() where T : class => Vm<T>(_s.Page);
+        private T Get<T>(Func<Task<T>> f) { Task<T> t = null; Dispatcher.Run(() => t = f(), false); _s.Settle(); return t.Result; }
+        private void Until(Func<bool> done) { for (var i = 0; i < 50 && !done(); i++) { System.Threading.Thread.Sleep(100); _s.Settle(); } }
+        private static T Find<T>(Element e) where T : Element => e as T ?? ((IElementController)e).LogicalChildren.Select(Find<T>).FirstOrDefault(x => x != null);
         private JObject Reg => B.Store.Table("TamayuzRegistrations").LastOrDefault();
 
         [Fact] // tamayuz-1: a draft saved, then completed and sent
@@ -83,6 +105,260 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(2, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.Equal("100", (string)Reg["TOEFLScore"]);
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
+        }
+    
+        [Fact] // tamayuz-2: the guardian's data corrected from the confirmation page, then the wizard opens with it
+        public void CorrectMyProfileBeforeRegistering()
+        {
+            Open();
+            Menu("Register");
+            var confirm = (StudentDataConfirmationVM)_s.Page.BindingContext;
+            Exec(confirm.EditData);
+            var edit = (StudentDataEditVM)_s.Page.BindingContext;
+            Exec(edit.OpenParentForEdit);
+            Log("parent");
+            Assert.IsType<RenbeBex.Views.StudentDataEdit>(_s.Page);
+            edit.UserFullInfo.userGuardian.GuardianEmail = "father@portal.example";
+            Exec(edit.SaveData);
+            Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
+            Exec(edit.CancelData);
+            Log("back");
+            confirm.IsAgreementChecked = true;
+            Exec(confirm.ConfirmData);
+            Assert.Equal("father@portal.example", PageVm<TamyouzRegistrationVm>().Registration.GurdianEmailAddress);
+        }
+
+        [Fact] // tamayuz-3
+        public void ViewMyRegistration()
+        {
+            Open(status: 2);
+            Menu("إستعراض التسجيل");
+            var vm = PageVm<TamyouzRegistrationVm>();
+            Log("view");
+            Assert.False(vm.IsEditEnabled);
+            Assert.Equal("MIT", vm.Registration.University);
+            Assert.Contains("MIT", _s.Render());
+        }
+
+        [Fact] // tamayuz-4: every returned file must be uploaded again before sending
+        public void UploadTheReturnedFilesAgain()
+        {
+            Open(status: 2, reg: r => r["UserAttachmentList"] = JArray.FromObject(new[] { new { Name = "Transcript", StatusCode = "AST03", AttachmentURL = "/f/old.pdf" } }));
+            Menu("الملفات المرتجعة");
+            var page = (MissedAttachmentsPage)Top;
+            Exec(page.SaveCommand);
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("All deleted files must be uploaded.".Translate()));
+            _s.Answer("OK".Translate());
+            page.Registration.UserAttachmentList[0].AttachmentURL = "/f/new.pdf";
+            Exec(page.FileSelected, page.Registration.UserAttachmentList[0]);
+            Exec(page.SaveCommand);
+            Log("uploaded");
+            Assert.IsType<ThankYouPage>(Top);
+            Assert.Equal("/f/new.pdf", (string)Reg["UserAttachmentList"][0]["AttachmentURL"]);
+            Assert.Equal(5, (int)Reg["RegisterationStatus"]["Id"]);
+        }
+
+        [Fact] // tamayuz-5: book an interview, then change it to another slot
+        public void BookThenChangeTheInterview()
+        {
+            Open(status: 3);
+            Menu("المقابلة");
+            var view = (InterviewsView)Top;
+            Exec(view.OpenBookInterviewPage);
+            var book = (BookInterview)Top;
+            book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
+            _s.Settle();
+            Exec(book.PeriodSelectedCommand, book.Periods[0]);
+            Exec(book.BookAnInterviewCommand);
+            Log("booked");
+            _s.Answer("OK".Translate());
+            Assert.Same(view, Top);
+            Assert.Single(view.Interviews);
+            Assert.Equal(11, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
+            Exec(view.ChangeTimeCommand, view.Interviews[0]);
+            book = (BookInterview)Top;
+            book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
+            _s.Settle();
+            Exec(book.PeriodSelectedCommand, book.Periods.First(p => p.Id == 12));
+            Exec(book.BookAnInterviewCommand);
+            _s.Answer("OK".Translate());
+            _s.Answer("OK".Translate());
+            Log("changed");
+            Assert.Equal(12, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
+        }
+
+        [Fact] // tamayuz-6: the fees shown and a bill issued; it stays unpaid
+        public void SeeTheFeesAndPay()
+        {
+            Open(status: 3);
+            Menu("الرسوم");
+            var page = (ViewPaymentDetails)Top;
+            Assert.Equal("SPS01", page.PaymentDetails.PayStatusCode);
+            Exec(page.StartPaymentCommand);
+            Log("pay");
+            Assert.Contains(Stand.Popups(), p => p is HybridWebViewPopup);
+            Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
+        }
+
+        [Fact] // tamayuz-7: book an advisory session, then excuse it
+        public void BookAndExcuseAnAdvisorySession()
+        {
+            Open(status: 17);
+            Menu("الجلسات الاستشارية");
+            var view = (AdvisorySessionsView)Top;
+            Exec(view.OpenBookAdvisorySession);
+            var book = (BookAdvisorySession)Top;
+            book.SelectedPeriod = Get(book.LoadPeriods).ResultObject[0];
+            book.SelectedDay = Get(book.LoadDays).ResultObject[0];
+            book.SelectedInterviewer = Get(book.LoadInterviewers).ResultObject[0];
+            Until(() => book.TimeSlots != null);
+            Exec(book.SelectTimeSlotCommand, book.TimeSlots[0]);
+            Exec(book.BookSessionCommand);
+            Log("session");
+            _s.Answer("OK".Translate());
+            Log("sessions");
+            Assert.Single(view.AdvisorySessions);
+            Exec(view.ExcuseAdvisorySessionCommand, view.AdvisorySessions[0]);
+            _s.Answer("OK".Translate());
+            Assert.True((bool)B.Store.Table("TamayuzUserAdvisory").Single()["Excused"]);
+            Assert.Equal(3, view.AdvisorySessions[0].AppointmentStatus.Id);
+        }
+    
+        [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value
+        public void SendTheCourseRequirements()
+        {
+            Open(status: 17);
+            Menu("متطلبات البرنامج");
+            var vm = PageVm<TamyouzCourseRequirementsVm>();
+            Exec(vm.EssayMoveNextCommand);
+            Assert.Equal(0, vm.CurrentIndex);
+            _s.Answer("OK".Translate());
+            vm.StudentCourseRequirements.EssayURL = "/f/essay.pdf";
+            Exec(vm.EssayMoveNextCommand);
+            Exec(vm.AttachmentsNextCommand);
+            Log("requirements");
+            Assert.Equal("/f/essay.pdf", (string)B.Store.Table("TamayuzCourseRequirements").Single()["EssayURL"]);
+            Exec(vm.EditPrerequisiteCommand, vm.UserPrerequisites[0]);
+            vm.CurrentUserPrerequisit.Value = "120";
+            Exec(vm.SavePrerequisiteCommand);
+            _s.Answer("OK".Translate());
+            Assert.Equal("120", (string)B.Store.Table("TamayuzUserPrerequisits").Single()["Value"]);
+            Assert.Equal("120", vm.UserPrerequisites[0].Value);
+        }
+
+        [Fact] // tamayuz-9
+        public void ReadMyAlerts()
+        {
+            Open(status: 2);
+            B.Store.Insert("TamayuzAlerts", new JObject { ["UserID"] = 1, ["MessageText"] = "موعد المقابلة غداً", ["StatusCode"] = "ASC01", ["Created"] = DateTime.Now });
+            Menu("التنبيهات");
+            var page = (AlertsPage)Top;
+            Log("alerts");
+            Assert.Equal("موعد المقابلة غداً", page.Alerts.Single().MessageText);
+            Exec(Find<_NotificationList>(page).OpenDetailsCommand, page.Alerts[0]);
+            Assert.Contains(Stand.Popups(), p => p is AlertDetailsPopup);
+        }
+
+        [Fact] // tamayuz-10: the handouts of the registration's period
+        public void ProgramHandouts()
+        {
+            Open(status: 17);
+            Menu("مطبوعات البرنامج");
+            var page = (TamyouzProgramHandoutsPage)Top;
+            Log("handouts");
+            Assert.Equal(new[] { "دليل الطالب", "جدول البرنامج" }, page.HandoutsList.Select(h => h.AdTitle));
+        }
+
+        [Fact] // tamayuz-11: applied to, accepted by, chosen (with a major), then a scholarship ordered
+        public void ReportUniversitiesAndOrderAScholarship()
+        {
+            Open(status: 17);
+            Menu("الجامعات والابتعاث");
+            var vm = PageVm<TamyouzUniversitiesAndScholarshipVm>();
+            Log("universities");
+            vm.Universities[0].IsSelected = true;
+            Exec(vm.UniversitiesSubmittedInGoNext);
+            Log("accepted");
+            vm.AllAcceptedUniversities[0].IsSelected = true;
+            vm.AllAcceptedUniversities[0].AcceptanceLetterUrl = "/f/letter.pdf";
+            Exec(vm.UniversitiesAcceptedInCommand);
+            Log("desired");
+            vm.DesiredUniversities[0].IsSelected = true;
+            vm.DesiredUniversities[0].Specialization = vm.Specializations[0];
+            Exec(vm.UniversitiesWishToCommand);
+            Log("orders");
+            vm.SelectedScholarshipType = vm.ScholarshipTypes[0];
+            _s.Settle();
+            Exec(vm.SendCommand);
+            Log("sent");
+            _s.Answer("OK".Translate());
+            Assert.Single(B.Store.Table("TamayuzDesiredUniversities"));
+            Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
+            Assert.Equal(17, (int)Reg["RegisterationStatus"]["Id"]);
+        }
+
+        [Fact] // tamayuz-12
+        public void CompleteTheSaudiMotherData()
+        {
+            Open(status: 2);
+            Menu("بيانات الأم السعودية");
+            var vm = PageVm<VerifySaudiMotherViewModel>();
+            Log("mother");
+            Exec(vm.MoveToNext);
+            vm.CurrentSaudiMother.MotherName = "نورة";
+            vm.CurrentSaudiMother.MotherNationalId = "1020304050";
+            vm.CurrentSaudiMother.MotherIdImgUrl = "/f/id.pdf";
+            vm.CurrentSaudiMother.BirthIdImgUrl = "/f/birth.pdf";
+            Exec(vm.MoveToNext);
+            Log("mother sent");
+            Assert.IsType<ThankYouPage>(Top);
+            Assert.Equal("ESC01", (string)B.Store.Table("TamayuzMotherInfo").Single()["StatusCode"]);
+        }
+
+        [Fact] // tamayuz-13: request a fee exemption, edit it once returned, then cancel it
+        public void RequestEditAndCancelAFeeExemption()
+        {
+            Open(status: 2);
+            Menu("طلب الإعفاء");
+            var requests = (MyRequestsVm)Top.BindingContext;
+            Exec(requests.OpenExceptionRequestCommand);
+            var vm = (ExemptRequestViewModel)Top.BindingContext;
+            vm.CurrentRequest.IsSonsOfMartyrs = true;
+            vm.CurrentRequest.SonsOfMartyrsReportURL = "/f/martyr.pdf";
+            Exec(vm.ConfirmAccept);
+            Log("exempt");
+            _s.Answer("الرجوع للرئيسية");
+            var row = B.Store.Table("TamayuzExemptRequests").Single();
+            Assert.Equal("ESC01", (string)row["ExemptionStatusCode"]);
+            row["ExemptionStatusCode"] = "ESC04";   // returned by an employee
+            Exec(requests.OpenExceptionRequestCommand);
+            vm = (ExemptRequestViewModel)Top.BindingContext;
+            Assert.True(vm.CurrentRequest.CanEdit);
+            vm.CurrentRequest.IsRelatedToCharities = true;
+            Exec(vm.ConfirmEdit);
+            _s.Answer("الرجوع للرئيسية");
+            Assert.True((bool)B.Store.Table("TamayuzExemptRequests").Single()["IsRelatedToCharities"]);
+            Exec(requests.OpenExceptionRequestCommand);
+            vm = (ExemptRequestViewModel)Top.BindingContext;
+            Exec(vm.ConfirmCancel);
+            _s.Answer("الرجوع للرئيسية");
+            Assert.Empty(B.Store.Table("TamayuzExemptRequests"));
+        }
+
+        [Fact] // tamayuz-14
+        public void CancelTheRegistration()
+        {
+            Open(status: 2);
+            Menu("طلب الإعفاء");
+            var vm = (MyRequestsVm)Top.BindingContext;
+            Assert.True(vm.CanCancel);
+            Exec(vm.CancelOrRefundCommand);
+            _s.Answer("ظروف عائلية");
+            Log("cancel");
+            _s.Answer("OK".Translate());
+            Assert.Equal("ظروف عائلية", (string)B.Store.Table("TamayuzCancelRequests").Single()["RefundReason"]);
+            Assert.True(vm.HasCancelRequest);
+            Assert.False(vm.CanCancel);
         }
     }
 }
