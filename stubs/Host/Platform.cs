@@ -52,6 +52,8 @@ namespace Host
             shared.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             shared.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
             (shared.GetField("Statuses", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
+            // ...and no earlier app instance still listens for the connection changing.
+            typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             RenbeBex.CurrentAppUser.ID = 0;

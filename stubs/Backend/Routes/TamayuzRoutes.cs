@@ -359,7 +359,7 @@ namespace Backend
             Map("POST", R + "UpdateRegistration", saveReg);
             Map("GET", R + "GetConditionsFile", r => Result("RES00", settings()["ConditionsFile"]));
 
-            Map("GET", P + "GetPrerequisits", r => TzList(Store.Data("scholarship-prerequisites").OfType<JObject>().Select(outRow)));
+            Map("GET", P + "GetPrerequisits", r => TzList(Store.Data("scholarship-prerequisites").OfType<JObject>()));
             Func<string, BackendRequest, IEnumerable<JObject>> mine = (t, r) => Store.Table(t).Where(x => TzNum(x["UserId"]) == r.Long("userId") && TzNum(x["PrerequisitId"]) == r.Long("prerequisitId"));
             Map("GET", P + "GetPrerequisitsChecklist", r => { var x = mine("ScholarshipChecklists", r).FirstOrDefault(); return x == null ? Result("RES-1", null) : Result("RES00", outRow(x)); });
             Map("GET", P + "GetPrerequisitActivities", r => TzList(mine("ScholarshipActivities", r).Select(outRow)));

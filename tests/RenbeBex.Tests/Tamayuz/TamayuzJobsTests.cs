@@ -13,6 +13,9 @@ using RenbeBex.Services.CommonContracts;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.LandingView;
 using RenbeBex.ViewModels.Tamyouz;
+using RenbeBex.Views.Scholarship;
+using RenbeBex.Views.Scholarship.Registration;
+using RenbeBex.Views.Scholarship.Requirements;
 using RenbeBex.Views.Tamyouz.AdvisorySessions;
 using RenbeBex.Views.Tamyouz.Alerts;
 using RenbeBex.Views.Tamyouz.CourseRequirements;
@@ -35,14 +38,14 @@ namespace RenbeBex.Tests.Tamayuz
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join("\n", Microsoft.AppCenter.Crashes.Crashes.Errors.TakeLast(2)) + "\n"
             + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
-        private void Log(string what) => System.IO.File.AppendAllText("/tmp/tz.log", "\n===== " + what + "\n" + Shown);
         private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
         private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); }
 
         /// <summary>Signed in, the program opened from its tile on home; the menu's items by title.</summary>
-        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null)
+        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null, Action<PortalBackend> seed = null)
         {
             var backend = again ? B : new PortalBackend();
+            seed?.Invoke(backend);
             if (status > 0)
             {
                 var r = new JObject { ["User"] = new JObject { ["ID"] = 1, ["UserID"] = 1 }, ["RegisterationStatus"] = new JObject { ["Id"] = status, ["Name"] = "تم التسجيل" },
@@ -54,7 +57,7 @@ namespace RenbeBex.Tests.Tamayuz
             while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
             SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
             _s.Tap(service);
-            Landing = (LandingPage)_s.Page;
+            Landing = (LandingPage)Top;
         }
         private LandingPage Landing;
         /// <summary>Taps the landing menu's item of that title.</summary>
@@ -81,13 +84,11 @@ namespace RenbeBex.Tests.Tamayuz
             vm.Registration.University = "MIT";
             Exec(vm.StepSaveCommand);
             _s.Answer("Yeah".Translate());
-            Log("draft");
             Assert.Equal(1, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.IsType<ThankYouPage>(Top);
 
             Open(again: true);
             Menu("Register");
-            Log("reopened");
             vm = PageVm<TamyouzRegistrationVm>();
             Assert.Equal("MIT", vm.Registration.University);
             Exec(vm.EducationalDataGoNext);
@@ -98,10 +99,8 @@ namespace RenbeBex.Tests.Tamayuz
             vm.Registration.GradeGPAOf10TH = 3.8;
             Exec(vm.GradesGoNext);
             Exec(vm.AttachmentsGoNext);
-            Log("terms");
             if (vm.HasQuestions) vm.HowKnowAnswers[0].IsSelected = true;
             Exec(vm.SendRegistrationCommand);
-            Log("sent");
             Assert.Equal(2, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.Equal("100", (string)Reg["TOEFLScore"]);
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
@@ -116,13 +115,11 @@ namespace RenbeBex.Tests.Tamayuz
             Exec(confirm.EditData);
             var edit = (StudentDataEditVM)_s.Page.BindingContext;
             Exec(edit.OpenParentForEdit);
-            Log("parent");
             Assert.IsType<RenbeBex.Views.StudentDataEdit>(_s.Page);
             edit.UserFullInfo.userGuardian.GuardianEmail = "father@portal.example";
             Exec(edit.SaveData);
             Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
             Exec(edit.CancelData);
-            Log("back");
             confirm.IsAgreementChecked = true;
             Exec(confirm.ConfirmData);
             Assert.Equal("father@portal.example", PageVm<TamyouzRegistrationVm>().Registration.GurdianEmailAddress);
@@ -134,7 +131,6 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 2);
             Menu("إستعراض التسجيل");
             var vm = PageVm<TamyouzRegistrationVm>();
-            Log("view");
             Assert.False(vm.IsEditEnabled);
             Assert.Equal("MIT", vm.Registration.University);
             Assert.Contains("MIT", _s.Render());
@@ -152,7 +148,6 @@ namespace RenbeBex.Tests.Tamayuz
             page.Registration.UserAttachmentList[0].AttachmentURL = "/f/new.pdf";
             Exec(page.FileSelected, page.Registration.UserAttachmentList[0]);
             Exec(page.SaveCommand);
-            Log("uploaded");
             Assert.IsType<ThankYouPage>(Top);
             Assert.Equal("/f/new.pdf", (string)Reg["UserAttachmentList"][0]["AttachmentURL"]);
             Assert.Equal(5, (int)Reg["RegisterationStatus"]["Id"]);
@@ -170,7 +165,6 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Settle();
             Exec(book.PeriodSelectedCommand, book.Periods[0]);
             Exec(book.BookAnInterviewCommand);
-            Log("booked");
             _s.Answer("OK".Translate());
             Assert.Same(view, Top);
             Assert.Single(view.Interviews);
@@ -183,7 +177,6 @@ namespace RenbeBex.Tests.Tamayuz
             Exec(book.BookAnInterviewCommand);
             _s.Answer("OK".Translate());
             _s.Answer("OK".Translate());
-            Log("changed");
             Assert.Equal(12, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
         }
 
@@ -195,7 +188,6 @@ namespace RenbeBex.Tests.Tamayuz
             var page = (ViewPaymentDetails)Top;
             Assert.Equal("SPS01", page.PaymentDetails.PayStatusCode);
             Exec(page.StartPaymentCommand);
-            Log("pay");
             Assert.Contains(Stand.Popups(), p => p is HybridWebViewPopup);
             Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
         }
@@ -214,9 +206,7 @@ namespace RenbeBex.Tests.Tamayuz
             Until(() => book.TimeSlots != null);
             Exec(book.SelectTimeSlotCommand, book.TimeSlots[0]);
             Exec(book.BookSessionCommand);
-            Log("session");
             _s.Answer("OK".Translate());
-            Log("sessions");
             Assert.Single(view.AdvisorySessions);
             Exec(view.ExcuseAdvisorySessionCommand, view.AdvisorySessions[0]);
             _s.Answer("OK".Translate());
@@ -236,7 +226,6 @@ namespace RenbeBex.Tests.Tamayuz
             vm.StudentCourseRequirements.EssayURL = "/f/essay.pdf";
             Exec(vm.EssayMoveNextCommand);
             Exec(vm.AttachmentsNextCommand);
-            Log("requirements");
             Assert.Equal("/f/essay.pdf", (string)B.Store.Table("TamayuzCourseRequirements").Single()["EssayURL"]);
             Exec(vm.EditPrerequisiteCommand, vm.UserPrerequisites[0]);
             vm.CurrentUserPrerequisit.Value = "120";
@@ -253,7 +242,6 @@ namespace RenbeBex.Tests.Tamayuz
             B.Store.Insert("TamayuzAlerts", new JObject { ["UserID"] = 1, ["MessageText"] = "موعد المقابلة غداً", ["StatusCode"] = "ASC01", ["Created"] = DateTime.Now });
             Menu("التنبيهات");
             var page = (AlertsPage)Top;
-            Log("alerts");
             Assert.Equal("موعد المقابلة غداً", page.Alerts.Single().MessageText);
             Exec(Find<_NotificationList>(page).OpenDetailsCommand, page.Alerts[0]);
             Assert.Contains(Stand.Popups(), p => p is AlertDetailsPopup);
@@ -265,7 +253,6 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 17);
             Menu("مطبوعات البرنامج");
             var page = (TamyouzProgramHandoutsPage)Top;
-            Log("handouts");
             Assert.Equal(new[] { "دليل الطالب", "جدول البرنامج" }, page.HandoutsList.Select(h => h.AdTitle));
         }
 
@@ -275,22 +262,17 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 17);
             Menu("الجامعات والابتعاث");
             var vm = PageVm<TamyouzUniversitiesAndScholarshipVm>();
-            Log("universities");
             vm.Universities[0].IsSelected = true;
             Exec(vm.UniversitiesSubmittedInGoNext);
-            Log("accepted");
             vm.AllAcceptedUniversities[0].IsSelected = true;
             vm.AllAcceptedUniversities[0].AcceptanceLetterUrl = "/f/letter.pdf";
             Exec(vm.UniversitiesAcceptedInCommand);
-            Log("desired");
             vm.DesiredUniversities[0].IsSelected = true;
             vm.DesiredUniversities[0].Specialization = vm.Specializations[0];
             Exec(vm.UniversitiesWishToCommand);
-            Log("orders");
             vm.SelectedScholarshipType = vm.ScholarshipTypes[0];
             _s.Settle();
             Exec(vm.SendCommand);
-            Log("sent");
             _s.Answer("OK".Translate());
             Assert.Single(B.Store.Table("TamayuzDesiredUniversities"));
             Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
@@ -303,14 +285,12 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 2);
             Menu("بيانات الأم السعودية");
             var vm = PageVm<VerifySaudiMotherViewModel>();
-            Log("mother");
             Exec(vm.MoveToNext);
             vm.CurrentSaudiMother.MotherName = "نورة";
             vm.CurrentSaudiMother.MotherNationalId = "1020304050";
             vm.CurrentSaudiMother.MotherIdImgUrl = "/f/id.pdf";
             vm.CurrentSaudiMother.BirthIdImgUrl = "/f/birth.pdf";
             Exec(vm.MoveToNext);
-            Log("mother sent");
             Assert.IsType<ThankYouPage>(Top);
             Assert.Equal("ESC01", (string)B.Store.Table("TamayuzMotherInfo").Single()["StatusCode"]);
         }
@@ -326,7 +306,6 @@ namespace RenbeBex.Tests.Tamayuz
             vm.CurrentRequest.IsSonsOfMartyrs = true;
             vm.CurrentRequest.SonsOfMartyrsReportURL = "/f/martyr.pdf";
             Exec(vm.ConfirmAccept);
-            Log("exempt");
             _s.Answer("الرجوع للرئيسية");
             var row = B.Store.Table("TamayuzExemptRequests").Single();
             Assert.Equal("ESC01", (string)row["ExemptionStatusCode"]);
@@ -354,11 +333,85 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.True(vm.CanCancel);
             Exec(vm.CancelOrRefundCommand);
             _s.Answer("ظروف عائلية");
-            Log("cancel");
             _s.Answer("OK".Translate());
             Assert.Equal("ظروف عائلية", (string)B.Store.Table("TamayuzCancelRequests").Single()["RefundReason"]);
             Assert.True(vm.HasCancelRequest);
             Assert.False(vm.CanCancel);
+        }
+    
+        private const string Scholarship = "ابتعاث الموهوبين";
+        /// <summary>A scholarship registration of the seed user (WishToContinue 1: the continue question already answered).</summary>
+        private static void ScholarshipRegistered(PortalBackend b, int wishToContinue = 1) => b.Store.Insert("ScholarshipRegistrations", new JObject
+        {
+            ["UserId"] = new JObject { ["UserId"] = 1, ["Email"] = "student@portal.example", ["Mobile"] = "0500000001" }, ["GurdianMobile"] = "0551234567",
+            ["RegisterationStatus"] = new JObject { ["Id"] = 1 }, ["AccountStatus"] = new JObject { ["Id"] = 1 }, ["WishToContinue"] = wishToContinue,
+            ["Country"] = new JObject { ["Id"] = 1 }, ["SchoolClass"] = new JObject { ["Id"] = 10 }
+        });
+
+        [Fact] // tamayuz-15: register for the scholarship, then update the registration
+        public void RegisterForTheScholarshipThenUpdate()
+        {
+            Open(Scholarship);
+            Menu("Registration".Translate());
+            var vm = PageVm<ScholarshipRegistrationVm>();
+            var r = vm.Registration;
+            r._Country = r.Countries[0];
+            r._City = new LookupValue { Id = 1, Name = "الرياض" };
+            r._SchoolArea = r.SchoolAreas[0];
+            r._SchoolEducationalRegion = new LookupValue { Id = 1, Name = "تعليم الرياض" };
+            r._SchoolEducationalLevel = new LookupValue { Id = 3, Name = "ثانوي" };
+            r._SchoolType = r.SchoolTypes[0];
+            r._SchoolClass = new LookupValue { Id = 10, Name = "الأول الثانوي" };
+            r._SchoolName = new LookupValue { Id = 1, Name = "ثانوية الملك فهد" };
+            Exec(vm.UpdateOrSaveRegistrationCommand);
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("guardian"));
+            _s.Answer("OK".Translate());
+            r.GurdianMobile = "0551234567";
+            Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Answer("OK".Translate());
+            var row = B.Store.Table("ScholarshipRegistrations").Single();
+            Assert.Equal(10, (int)row["SchoolClass"]["Id"]);
+            row["WishToContinue"] = 1;
+            Open(Scholarship, again: true);
+            Menu("Registration".Translate());
+            vm = PageVm<ScholarshipRegistrationVm>();
+            Assert.True(vm.IsEdit);
+            vm.Registration.GurdianMobile = "0557654321";
+            Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Answer("OK".Translate());
+            Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Single()["GurdianMobile"]);
+        }
+
+        [Fact] // tamayuz-16: asked on the landing page; "No" asks the reason and retires the registration
+        public void SayIDoNotContinueTheScholarship()
+        {
+            Open(Scholarship, seed: b => ScholarshipRegistered(b, wishToContinue: 0));
+            _s.Answer("No".Translate());
+            var popup = (CancelRegistrationPopup)Stand.Popups().Last();
+            popup.ReasonText = "التحقت بجامعة محلية";
+            Exec(popup.SendCommand);
+            var row = B.Store.Table("ScholarshipRegistrations").Single();
+            Assert.Equal(2, (int)row["WishToContinue"]);
+            Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
+        }
+
+        [Fact] // tamayuz-17: the required exam's mark entered, then the requirements sent
+        public void FillAndSendTheScholarshipRequirements()
+        {
+            Open(Scholarship, seed: b => ScholarshipRegistered(b));
+            Menu("Raise requirements".Translate());
+            var list = (RequirementsListView)Top;
+            Exec(list.SendCommand);
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("obligatory"));
+            _s.Answer("OK".Translate());
+            Exec(list.OpenDetailsCommand, list.Prerequisites[0]);
+            var exam = Find<_ExamOrOther>(Top);
+            exam.Item.Value = "95";
+            Exec(exam.SaveCommand);
+            Assert.Same(list, Top);
+            Exec(list.SendCommand);
+            _s.Answer("OK".Translate());
+            Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);
         }
     }
 }
