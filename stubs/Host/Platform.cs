@@ -42,6 +42,7 @@ namespace Host
                 FlurlHttp.Configure(s => s.HttpClientFactory = new Factory());
                 RenbeBex.SignalR.SignalRClient.HandlerFactory = () => new Handler();
             }
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);   // a fresh process shows no popups
             Dispatcher.Reset();
             Stand.Reset();
             Errors.Clear();

@@ -31,7 +31,7 @@ using Xunit;
 
 namespace RenbeBex.Tests.Tamayuz
 {
-    public class TamayuzJobsTests
+    public class TamayuzJobsTests : IDisposable
     {
         private Screen _s;
         private PortalBackend B => _s.Backend;
@@ -54,7 +54,7 @@ namespace RenbeBex.Tests.Tamayuz
                 backend.Store.Insert("TamayuzRegistrations", r);
             }
             _s = AppFixture.SignedIn(backend: backend);
-            while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+            Dispose();
             SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
             _s.Tap(service);
             Landing = (LandingPage)Top;
@@ -63,6 +63,8 @@ namespace RenbeBex.Tests.Tamayuz
         /// <summary>Taps the landing menu's item of that title.</summary>
         private void Menu(string title) => Exec(Landing.Actions.First(a => a.Title == title).Command);
 
+        /// <summary>Popups the jobs leave open (thank-you, payment, alert details) are closed for the tests that follow.</summary>
+        public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
         private static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         private T PageVm<T>() where T : class => Vm<T>(_s.Page);
         private T Get<T>(Func<Task<T>> f) { Task<T> t = null; Dispatcher.Run(() => t = f(), false); _s.Settle(); return t.Result; }
