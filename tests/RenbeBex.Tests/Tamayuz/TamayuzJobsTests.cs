@@ -415,5 +415,37 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Answer("OK".Translate());
             Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);
         }
+    
+        [Fact] // the registration's gates: closed registration without a registration empties the menu; an age outside the range opens no form
+        public void RegistrationClosedOrOutOfAgeOpensNoForm()
+        {
+            Open(seed: b => b.Store.Data("tamayuz-periods")[1]["IsRegistrationOpen"] = false);
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("التسجيل مغلق"));
+            Assert.True(Landing.Actions == null || Landing.Actions.Count == 0);
+            Open(seed: b => b.Store.Find("Users", "ID", 1)["BirthDate"] = DateTime.Today.AddYears(-30));
+            Menu("Register");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("عمر الطالب خارج الفئة العمرية"));
+            Assert.Empty(_s.App.MainPage.Navigation.ModalStack);
+        }
+
+        [Fact] // the mother's data is asked only of a registered student whose mother is Saudi
+        public void MotherDataOnlyForASaudiMother()
+        {
+            Open(status: 2, reg: r => r["IsSaudiMother"] = false);
+            Menu("بيانات الأم السعودية");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("الأم السعودية"));
+            Assert.Same(Landing, Top);
+        }
+
+        [Fact] // one interview at a time: a second booking is refused before the booking page opens
+        public void OnlyOneInterviewAtATime()
+        {
+            Open(status: 3, seed: b => b.Store.Insert("TamayuzUserInterviews", new JObject { ["SlotID"] = 11, ["RegisterationID"] = 1, ["CreatedBy"] = 1 }));
+            Menu("المقابلة");
+            var view = (InterviewsView)Top;
+            Exec(view.OpenBookInterviewPage);
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("more that one appointment"));
+            Assert.Same(view, Top);
+        }
     }
 }
