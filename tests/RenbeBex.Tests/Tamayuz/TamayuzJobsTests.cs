@@ -77,9 +77,8 @@ namespace RenbeBex.Tests.Tamayuz
         {
             Open();
             Menu("Register");
-            var confirm = (StudentDataConfirmationVM)_s.Page.BindingContext;
-            confirm.IsAgreementChecked = true;
-            Exec(confirm.ConfirmData);
+            _s.Tick("AgreementCheckBox");
+            _s.Tap("Confirm".Translate());
             var vm = PageVm<TamyouzRegistrationVm>();
             Assert.True(vm != null, Shown);
             vm.Registration.Major = "Computer Science";
