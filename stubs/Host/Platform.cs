@@ -55,6 +55,8 @@ namespace Host
             (shared.GetField("Statuses", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
             Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
             typeof(RenbeBex.UserControls.LoadingPopup).GetProperty("IsLoadingVisible")?.SetValue(null, false);
+            // ...and no earlier app instance still listens for the connection changing.
+            typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             RenbeBex.CurrentAppUser.ID = 0;

@@ -80,7 +80,7 @@ namespace Backend
                 var school = Store.Find("Schools", "SchoolId", u["SchoolMinistryID"]);
                 return Result("RES02", new JObject((JObject)u.DeepClone()) { ["Password"] = null, ["UserID"] = u["ID"],
                     ["UserContact"] = new JObject { ["UserID"] = u["ID"], ["Email"] = u["Email"], ["Mobile"] = u["Mobile"] },
-                    ["userGuardian"] = new JObject { ["UserID"] = u["ID"] },
+                    ["userGuardian"] = u["userGuardian"] ?? new JObject { ["UserID"] = u["ID"] },
                     ["userEducation"] = new JObject { ["UserID"] = u["ID"], ["IsStudent"] = true, ["School"] = school == null ? null : new JObject {
                         ["ID"] = school["ID"], ["NoorId"] = school["NoorId"], ["SchoolName"] = school["ArabicName"], ["SchoolEnglishName"] = school["EnglishName"], ["CityId"] = school["CityID"],
                         ["EducationalAdministration"] = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]),
