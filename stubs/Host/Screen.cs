@@ -19,6 +19,7 @@ namespace Host
         private int _inItem;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
+        private static int _effectAssemblies;
 
         public PortalBackend Backend => Platform.Backend;
         public Application App => Application.Current;
@@ -287,12 +288,15 @@ namespace Host
         /// <summary>A tap command set by an effect (XamEffects, AiForms.Effects, the Community Toolkit's TouchEffect).</summary>
         private static (ICommand Command, object Parameter)? EffectCommand(BindableObject b)
         {
-            _effectCommands ??= AppDomain.CurrentDomain.GetAssemblies()
+            // Read again when assemblies load later (XamEffects loads with the first page that uses it).
+            if (_effectCommands == null || _effectAssemblies != AppDomain.CurrentDomain.GetAssemblies().Length)
+            _effectCommands = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetName().Name is string n && (n.StartsWith("XamEffects") || n.StartsWith("AiForms") || n.StartsWith("Xamarin.CommunityToolkit")))
                 .SelectMany(a => { try { return a.GetTypes(); } catch { return System.Type.EmptyTypes; } })
                 .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))
                 .Where(f => f.FieldType == typeof(BindableProperty)).Select(f => (BindableProperty)f.GetValue(null))
                 .Where(p => p.ReturnType == typeof(ICommand) && !p.PropertyName.Contains("Long")).ToList();
+            _effectAssemblies = AppDomain.CurrentDomain.GetAssemblies().Length;
             foreach (var p in _effectCommands)
                 if (b.IsSet(p) && b.GetValue(p) is ICommand c)
                 {

@@ -265,13 +265,13 @@ namespace Backend
             Map("POST", "*/api/AppVersion/PostUserFeedback", r =>
             {
                 var o = (JObject)r.Json;
-                Store.Insert("UserFeedbacks", o);
+                o["Id"] = Store.Insert("UserFeedbacks", o);
                 return o;
             });
             Map("POST", "*/api/AppVersion/UpdateUserFeedback", r =>
             {
                 var o = (JObject)r.Json;
-                var row = Store.Find("UserFeedbacks", "ID", (long?)o["ID"] ?? 0);
+                var row = Store.Find("UserFeedbacks", "ID", (long?)o["Id"] ?? (long?)o["ID"] ?? 0);
                 if (row == null) return Result("ERR09", null, "التقييم غير موجود");
                 row["Feedback"] = o["Feedback"];
                 return row;

@@ -69,7 +69,7 @@ namespace Backend
             Map("GET", "*/api/AppVariables/GetAppVariables", r => Result("RES00", Store.Table("AppVariables")));
 
             // Services, their contents, banners
-            Map("GET", "*/api/Services/GetServices", r => Result("RES00", Store.Data("Services")));
+            Map("GET", "*/api/Services/GetServices", r => Result("RES00", Store.Table("Services")));
             Map("GET", "*/api/General/GetServicesInfo", r => Result("RES00", Store.Data("Services")));
             Map("GET", "*/api/Services/GetServiceContentsByContentType", r =>
             {

@@ -1,9 +1,6 @@
 // The account part's jobs (issue 5) from the app's start on the host's Screen and the backend stand-in.
-// User 1 is data/Users.json's student. Guarded until the part's files are in the build (they wait for
-// core's SharedStatuses, User, App, NavigableVm and the other parts' landing pages).
-#if ACCOUNT_VMS
+// User 1 is data/Users.json's student.
 using System.Linq;
-using System.Windows.Input;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -14,6 +11,10 @@ using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Account;
 using RenbeBex.ViewModels.Home;
 using RenbeBex.ViewModels.Login;
+using RenbeBex.Views.Account.BankData;
+using RenbeBex.Views.Account.ChangeEmail;
+using RenbeBex.Views.Account.ConfirmationViews;
+using RenbeBex.Views.Account.EditUserData;
 using RenbeBex.Views.Home;
 using RenbeBex.Views.Intro;
 using RenbeBex.Views.LandingView;
@@ -24,19 +25,28 @@ using Xunit;
 
 namespace RenbeBex.Tests.Account
 {
-    public class AccountJobsTests
+    public class AccountJobsTests : System.IDisposable
     {
+        // What a job leaves open (a dialog, a popup) is closed, so no handler of this test runs on into the next.
+        public void Dispose()
+        {
+            for (int i = 0; i < 5 && S != null && (Stand.Dialogs().Any() || Stand.Popups().Any()); i++)
+                if (Stand.Dialogs().LastOrDefault() is Dialog d) S.Answer(d.Buttons.FirstOrDefault() ?? ""); else { Stand.PopPopup(); S.Settle(); }
+        }
         Screen S;
         PortalBackend B => S.Backend;
         JObject Me => B.Store.Find("Users", "ID", 1);
+        string Shown => S.Render() + string.Join("\n", Stand.Dialogs()) + "\n" + string.Join("\n", B.Calls.TakeLast(6));
 
-        void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
+        void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
 
         Screen AtLogin()
         {
             Stand.ClearStorage();
             AppSettings.IsFirstUse = false;
-            return S = Screen.Start(keepStorage: true);
+            S = Screen.Start(keepStorage: true);
+            Assert.True(S.Page is LoginPage, Shown);
+            return S;
         }
 
         void SignIn(string user, string password)
@@ -45,6 +55,14 @@ namespace RenbeBex.Tests.Account
             S.Type("Password", password);
             S.Tap("Sign in");
         }
+
+        Screen Home() { S = AppFixture.SignedIn(); SharedStatuses.NavigationService = S.App.MainPage.Navigation; return S; }
+
+        // The numbers the screen gives the shown elements whose line holds the text.
+        System.Collections.Generic.List<string> Numbers(string text) =>
+            System.Text.RegularExpressions.Regex.Matches(S.Render(), @"\[(\d+)\][^\n]*" + System.Text.RegularExpressions.Regex.Escape(text)).Select(m => m.Groups[1].Value).ToList();
+
+        void MyAccount(string button) { S.Tap("My Account"); S.Tap(button); }
 
         [Fact] // ACC-1
         public void FirstRunShowsTheIntroThenTheLoginPage()
@@ -92,6 +110,43 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
+        [Fact] // ACC-4: identity number, data, e-mail code, SMS code, identity check; then the new account signs in
+        public void CreateAnAccount()
+        {
+            AtLogin();
+            S.Tap("Create a new account");
+            S.Type("Civil Registration/ Residency No.", "1023456789");
+            S.Tap("Verification");
+            S.Answer("OK");
+            S.Type("E-mail", "new@portal.example");
+            S.Type("Confirm e-mail", "new@portal.example");
+            S.Type("Password", "NewPass@12345");
+            S.Type("Confirm password", "NewPass@12345");
+            S.Type("Mobile number", "0551234567");
+            S.Pick("Gender", 0);
+            S.Tap("Yes");
+            Numbers("check [").ForEach(S.Tick);
+            S.Tap("Sign up");
+            S.Answer("OK");
+            S.Type("Verification Code", (string)B.Store.Table("Emails").Last()["Code"]);
+            S.Tap("Verification");
+            S.Type("Verification Code", (string)B.Store.Table("SMS").Last()["Code"]);
+            S.Tap("Mobile Number Verification");
+            foreach (var (field, text) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الشهري"),
+                         ("English First Name", "Salem"), ("English Second Name", "Ahmed"), ("English Third Name", "Ali"), ("English Fourth Name", "Alshehri") })
+                S.Type(field, text);
+            S.Tap("Residence City");
+            S.Item(Numbers("list (")[0], 0);
+            S.Tap("Verification");
+            S.Answer("OK");
+            var user = B.Store.Table("Users").Single(u => (string)u["Email"] == "new@portal.example");
+            Assert.True((bool)user["EmailActivation"] && (bool)user["MobileActivation"], Shown);
+            Assert.Equal("1023456789", (string)user["NationalID"]);
+            Assert.IsType<LoginPage>(S.Page);
+            SignIn("new@portal.example", "NewPass@12345");
+            Assert.IsType<HomePage>(S.Page);
+        }
+
         [Fact] // ACC-5: recover by e-mail code, then sign in with the new password
         public void RecoverTheAccountByEmailCode()
         {
@@ -111,22 +166,72 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("NewPass@99", (string)Me["Password"]);
         }
 
-        [Fact] // ACC-6
-        public void AHomeServiceOpensItsLandingPage()
+        [Fact] // ACC-6: every service of the services list opens its landing page; a banner opens its service
+        public void EveryServiceOpensItsLandingPageAndMenu()
         {
-            S = AppFixture.SignedIn();
-            var info = new ServiceSimpleInfo { ServiceType = ServiceType.ResearchSupportServiceId, Title = "Research support" };
-            Dispatcher.Run(() => HomeTabViewModel.NavigateToService(info));
-            S.Settle();
+            var backend = new PortalBackend();
+            var services = backend.Store.Table("Services");
+            foreach (var (id, name) in new[] { (3, "المنح"), (5, "موهوب"), (6, "دعم الأبحاث"), (7, "شاور"), (11, "الكنغر"), (99, "بيبراس") })
+                services.Add(new JObject { ["Id"] = id, ["ServiceName"] = name, ["IsPublished"] = true, ["ServiceOrder"] = 10 + id });
+            services.Single(s => (int)s["Id"] == 10)["IsPublished"] = true;
+            S = AppFixture.SignedIn(backend: backend);
+            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+            S.Tap("All Services");
+            var types = new System.Collections.Generic.List<ServiceType>();
+            foreach (var name in services.Select(s => (string)s["ServiceName"]).ToList())
+            {
+                S.Tap(name);
+                var landing = Assert.IsType<LandingPage>(S.Page);
+                Assert.Contains(name, S.Render());
+                types.Add(SharedStatuses.CurrentServiceType);
+                S.Back();
+            }
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 9, 10, 11, 99 }, types.Select(t => (int)t).OrderBy(t => t));
+
+            S.Tap("برنامج التعرف");
+            S.Tap(Numbers("plus_icon")[0]);
+            Assert.Contains("التسجيل", S.Render());
+            S.Back(); S.Back();
+            S.Tap("Main");
+            S.Tap("التسجيل في إبداع مفتوح");
+            Assert.IsType<ServicePage>(S.Page);
+            Assert.Equal(ServiceType.IbdaRegistration, SharedStatuses.CurrentServiceType);
+        }
+
+        [Fact] // ACC-6: a service without a ServicePage case, opened by its type, reaches its landing page
+        public void OpenServiceByTypeReachesTheLandingPage()
+        {
+            Home();
+            Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.IbdaServiceId));
             Assert.IsType<LandingPage>(S.Page);
+            S.Back();
+            Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.ConsultationServiceId));
+            Assert.IsType<ServicePage>(S.Page);
+        }
+
+        [Fact] // ACC-7
+        public void MyAccountShowsTheUserAndTheServicesUsed()
+        {
+            var backend = new PortalBackend();
+            backend.Store.Insert("UserServices", new JObject { ["UserId"] = 1, ["Name"] = "إبداع", ["URL"] = "https://portal.example/ibda" });
+            S = AppFixture.SignedIn(backend: backend);
+            S.Tap("More");
+            S.Tap("Welcome");
+            var page = S.Page;
+            Assert.Contains("محمد عبدالله سعد القحطاني", S.Render());
+            var vm = (AccountDataVm)page.FindByName<Element>("Content")?.BindingContext ?? (AccountDataVm)((ContentPage)page).Content.BindingContext;
+            Assert.Equal("إبداع", vm.Services.Single().Name);
         }
 
         [Fact] // ACC-8
         public void ChangeThePasswordThenSignInAgain()
         {
-            S = AppFixture.SignedIn();
-            var vm = new ChangeEmailPasswordVm { Type = "Password", OldInput = AppFixture.SeedPassword, Input = "Changed@123", InputRetype = "Changed@123" };
-            Exec(vm.ChangeCommand);
+            Home();
+            MyAccount("Change Password");
+            S.Type("Old password", AppFixture.SeedPassword);
+            S.Type("New password", "Changed@123");
+            S.Type("confirm password", "Changed@123");
+            S.Tap("Change Password");
             S.Answer("OK");
             Assert.Equal("Changed@123", (string)Me["Password"]);
             Assert.IsType<LoginPage>(S.Page);
@@ -135,45 +240,113 @@ namespace RenbeBex.Tests.Account
         [Fact] // ACC-9: the new address is stored and waits for its confirmation
         public void ChangeTheEmail()
         {
-            S = AppFixture.SignedIn();
-            var vm = new ChangeEmailPasswordVm { Type = "Email", Input = "new@portal.example", InputRetype = "new@portal.example" };
-            Exec(vm.ChangeCommand);
+            Home();
+            MyAccount("Change email");
+            Assert.IsType<ChangeEmailView>(S.Page);
+            S.Type("New e-mail", "new@portal.example");
+            S.Type("Email confirmation", "new@portal.example");
+            S.Tap("Change email");
             S.Answer("OK");
             Assert.Equal("new@portal.example", (string)Me["Email"]);
             Assert.False((bool)Me["EmailActivation"]);
         }
 
+        [Fact] // ACC-10
+        public void EditPersonalData()
+        {
+            Home();
+            MyAccount("Edit Personal Information");
+            Assert.IsType<EditUserDataView>(S.Page);
+            S.Type("English First Name", "Mohamed");
+            S.Pick("Country of residence", 0);
+            S.Pick("City", 2);
+            S.Tap("Save");
+            S.Answer("OK");
+            Assert.Equal("Mohamed", (string)Me["EnglishFirstName"]);
+        }
+
+        [Fact] // ACC-11: the code sent to the new mobile number confirms it
+        public void VerifyTheMobileNumber()
+        {
+            Home();
+            Me["MobileActivation"] = false;
+            MyAccount("Edit Personal Information");
+            S.Type("Mobile number", "0559999999");
+            S.Tap("Verify mobile number");
+            S.Answer("OK");
+            Assert.IsType<ConfirmationPage>(S.Page);
+            S.Type("Verification Code", (string)B.Store.Table("SMS").Last()["Code"]);
+            S.Tap("Mobile Number Verification");
+            Assert.True((bool)Me["MobileActivation"], Shown);
+        }
+
+        [Fact] // ACC-12: two confirmations, then the thank-you page (the original code sends no delete call)
+        public void RequestTheDeletionOfTheAccount()
+        {
+            Home();
+            MyAccount("حذف الحساب");
+            S.Answer("Cancel registration");
+            S.Answer("Cancel registration");
+            System.Threading.Thread.Sleep(4500);
+            S.Settle();
+            Assert.IsType<ThankYouPage>(S.Page);
+            Assert.NotNull(Me);
+        }
+
+        [Fact] // ACC-13: a low rating opens the feedback form; the feedback is stored with the rating
+        public void RateTheAppAndSendFeedback()
+        {
+            Home();
+            Dispatcher.Run(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(
+                new ThankYouWithRatingPopup("تم التسجيل", "العودة", "التسجيل", ContentDBServicesEnum.Ibdaa)), false);
+            S.Settle();
+            S.Tap("Img2");
+            System.Threading.Thread.Sleep(800);
+            S.Settle();
+            S.Type("Notes", "الخدمة بطيئة");
+            S.Tap("Send");
+            Assert.Empty(Stand.Popups());
+            var row = B.Store.Table("UserFeedbacks").Single();
+            Assert.Equal(2, (int)row["RatingValue"]);
+            Assert.Equal("الخدمة بطيئة", (string)row["Feedback"]);
+        }
+
         [Fact] // ACC-14
         public void AddABankAccount()
         {
-            S = AppFixture.SignedIn();
-            var vm = new AddBankDataVm { BankType = new LookupValue { Id = 1, Name = "محلي" }, BankName = "بنك الرياض", IBAN = "SA0380000000608010167519" };
-            vm.Initialized(false);
-            Exec(vm.SaveCommand);
+            Home();
+            MyAccount("Bank data");
+            Assert.IsType<AddBankDataView>(S.Page);
+            S.Pick("Bank type", 0);
+            S.Type("Bank name", "بنك الرياض");
+            S.Type("IBAN", "SA0380000000608010167519");
+            S.Tap("Save");
             var row = B.Store.Table("UserBankAccounts").Single();
             Assert.Equal(1, (long)row["UserID"]);
             Assert.Equal("SA0380000000608010167519", (string)row["IBAN"]);
         }
 
-        [Fact] // ACC-15: a guest's message reaches the portal; a message without an e-mail does not
+        [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal
         public void ContactUs()
         {
-            S = Screen.Show(() => new NavigationPage(new ContactUsView()));
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
-            var vm = (ContactUsVm)S.Page.BindingContext;
-            vm.Type = new LookupValue { Id = 2 }; vm.Name = "زائر"; vm.Message = "استفسار";
-            Exec(vm.SubmitContactUsCommand);
+            AtLogin();
+            S.Tap("Contact Us");
+            S.Pick("Type", 1);
+            S.Type("Name", "زائر");
+            S.Type("Message", "استفسار");
+            S.Tap("send");
             S.Answer("OK");
             Assert.Empty(B.Store.Table("ContactUsMessages"));
-            vm.Email = "guest@portal.example";
-            Exec(vm.SubmitContactUsCommand);
+            S.Type("E-Mail", "guest@portal.example");
+            S.Tap("send");
             Assert.Equal("استفسار", (string)B.Store.Table("ContactUsMessages").Single()["MessageBody"]);
         }
 
         [Fact] // ACC-16
         public void SignOutFromTheMenu()
         {
-            S = AppFixture.SignedIn();
+            Home();
+            S.Tap("More");
             S.Tap("Sign out");
             S.Answer("Confirm");
             Assert.IsType<LoginPage>(S.Page);
@@ -181,4 +354,3 @@ namespace RenbeBex.Tests.Account
         }
     }
 }
-#endif
