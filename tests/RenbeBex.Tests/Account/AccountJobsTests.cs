@@ -32,6 +32,7 @@ namespace RenbeBex.Tests.Account
         {
             for (int i = 0; i < 5 && S != null && (Stand.Dialogs().Any() || Stand.Popups().Any()); i++)
                 if (Stand.Dialogs().LastOrDefault() is Dialog d) S.Answer(d.Buttons.FirstOrDefault() ?? ""); else { Stand.PopPopup(); S.Settle(); }
+            S?.Settle();
         }
         Screen S;
         PortalBackend B => S.Backend;
@@ -147,23 +148,47 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<HomePage>(S.Page);
         }
 
-        [Fact] // ACC-5: recover by e-mail code, then sign in with the new password
+        [Fact] // ACC-5: recover by e-mail code, reset the password, then sign in with it
         public void RecoverTheAccountByEmailCode()
         {
             AtLogin();
             S.Tap("I cannot log in to my account");
-            var vm = (AccountRecoveryVm)((ServicePage)S.Page).Content.BindingContext;
-            vm.RecoveryMethod.IdentityType = new LookupValue { Id = (int)IdentityType.Citizen };
-            vm.RecoveryMethod.IdentityValue = "1010101010";
-            Exec(vm.VerifyAccountIsExistCommand);
-            vm.RecoveryMethod.SelectedRecoveryMethod = vm.RecoveryMethod.RecoveryMethods.First();
-            Exec(vm.HasIdentityMoveNextCommand);
-            vm.RecoverySixDigitsCode = (string)B.Store.Table("Emails").Last()["Code"];
-            Exec(vm.VerifyCodeCommand);
-            vm.NewPassword = vm.NewPasswordRepeat = "NewPass@99";
-            Exec(vm.ChangePasswordCommand);
+            S.Pick("Identity type", 0);
+            S.Type("ID Number", "1010101010");
+            S.Tap("Check");
+            S.Pick("Recovery Method", 0);
+            S.Tap("Next");
+            S.Type("Verification code", (string)B.Store.Table("Emails").Last()["Code"]);
+            S.Tap("Check");
+            S.Type(Numbers("entry")[0], "NewPass@99");
+            S.Type(Numbers("entry")[1], "NewPass@99");
+            S.Tap("Change Password");
             S.Answer("OK");
             Assert.Equal("NewPass@99", (string)Me["Password"]);
+            S.Answer("OK"); // the new login page tries the kept user name without a password
+            SignIn(AppFixture.SeedUser, "NewPass@99");
+            Assert.IsType<HomePage>(S.Page);
+        }
+
+        [Fact] // ACC-4, ACC-5: an identity number already registered cannot open a second account; one unknown cannot be recovered
+        public void AKnownIdentityCannotRegisterAndAnUnknownOneCannotRecover()
+        {
+            AtLogin();
+            S.Tap("Create a new account");
+            S.Type("Civil Registration/ Residency No.", "1010101010");
+            S.Tap("Verification");
+            Assert.Contains("You already have an account", Shown);
+            S.Answer("OK");
+            Assert.Contains("Enter identity", S.Render());
+            S.Back();
+            S.Answer("Yeah");
+            S.Tap("I cannot log in to my account");
+            S.Pick("Identity type", 0);
+            S.Type("ID Number", "1999999999");
+            S.Tap("Check");
+            S.Answer("OK");
+            Assert.DoesNotContain("picker \"Recovery Method\"", S.Render());
+            Assert.Empty(B.Store.Table("Emails"));
         }
 
         [Fact] // ACC-6: every service of the services list opens its landing page; a banner opens its service
@@ -181,16 +206,17 @@ namespace RenbeBex.Tests.Account
             foreach (var name in services.Select(s => (string)s["ServiceName"]).ToList())
             {
                 S.Tap(name);
-                var landing = Assert.IsType<LandingPage>(S.Page);
+                Assert.True(SharedStatuses.NavigationService.NavigationStack.Last() is LandingPage, name + Shown);
                 Assert.Contains(name, S.Render());
                 types.Add(SharedStatuses.CurrentServiceType);
+                for (int i = 0; i < 3 && Stand.Dialogs().Any(); i++) S.Answer(Stand.Dialogs().Last().Buttons[0]);
                 S.Back();
             }
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 9, 10, 11, 99 }, types.Select(t => (int)t).OrderBy(t => t));
 
-            S.Tap("برنامج التعرف");
+            S.Tap("أولمبياد إبداع");
             S.Tap(Numbers("plus_icon")[0]);
-            Assert.Contains("التسجيل", S.Render());
+            Assert.Contains("Winners", S.Render());
             S.Back(); S.Back();
             S.Tap("Main");
             S.Tap("التسجيل في إبداع مفتوح");
@@ -217,10 +243,8 @@ namespace RenbeBex.Tests.Account
             S = AppFixture.SignedIn(backend: backend);
             S.Tap("More");
             S.Tap("Welcome");
-            var page = S.Page;
             Assert.Contains("محمد عبدالله سعد القحطاني", S.Render());
-            var vm = (AccountDataVm)page.FindByName<Element>("Content")?.BindingContext ?? (AccountDataVm)((ContentPage)page).Content.BindingContext;
-            Assert.Equal("إبداع", vm.Services.Single().Name);
+            Assert.Equal("إبداع", ((AccountDataVm)((ContentPage)S.Page).Content.BindingContext).Services.Single().Name);
         }
 
         [Fact] // ACC-8
@@ -249,6 +273,27 @@ namespace RenbeBex.Tests.Account
             S.Answer("OK");
             Assert.Equal("new@portal.example", (string)Me["Email"]);
             Assert.False((bool)Me["EmailActivation"]);
+        }
+
+        [Fact] // ACC-8, ACC-9: a wrong current password and an address another account uses change nothing
+        public void AWrongPasswordOrAnAddressInUseChangesNothing()
+        {
+            Home();
+            B.Store.Insert("Users", new JObject { ["Email"] = "taken@portal.example", ["Password"] = "x" });
+            MyAccount("Change Password");
+            S.Type("Old password", "Wrong@1234");
+            S.Type("New password", "Changed@123");
+            S.Type("confirm password", "Changed@123");
+            S.Tap("Change Password");
+            S.Answer("OK");
+            Assert.Equal(AppFixture.SeedPassword, (string)Me["Password"]);
+            S.Back();
+            S.Tap("Change email");
+            S.Type("New e-mail", "taken@portal.example");
+            S.Type("Email confirmation", "taken@portal.example");
+            S.Tap("Change email");
+            S.Answer("OK");
+            Assert.Equal(AppFixture.SeedUser, (string)Me["Email"]);
         }
 
         [Fact] // ACC-10
