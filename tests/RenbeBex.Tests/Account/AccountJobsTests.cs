@@ -99,6 +99,25 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
+        [Fact] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
+        public void ConfirmTheIdentityAfterSignIn()
+        {
+            AtLogin();
+            Me["VerificationType"] = 0;
+            SignIn(AppFixture.SeedUser, AppFixture.SeedPassword);
+            S.Item(Numbers("list (")[0], 0);
+            foreach (var (field, text) in new[] { ("First Name", "محمد"), ("Second name", "عبدالله"), ("Third name", "سعد"), ("Fourth name", "القحطاني"),
+                         ("English First Name", "Mohammed"), ("English Second Name", "Abdullah"), ("English Third Name", "Saad"), ("English Fourth Name", "Alqahtani"),
+                         ("ID/Residence Number", "1010101010") })
+                S.Type(field, text);
+            S.Tap("Residence City");
+            S.Item(Numbers("list (")[0], 0);
+            S.Tap("Verification");
+            S.Answer("OK");
+            Assert.Equal(2, (int)Me["VerificationType"]);
+            Assert.True(S.Page is HomePage, Shown);
+        }
+
         [Fact] // ACC-3: an identity request still pending sends the user back to the login page
         public void APendingIdentityRequestSignsTheUserOut()
         {

@@ -99,7 +99,8 @@ namespace RenbeBex.Views.Account.ConfirmationViews
 
         async Task<bool> GetConfirmationResult()
         {
-            _completionSource = new TaskCompletionSource<bool>();
+            // The result reaches the caller after the view model has popped this page, so the home page it opens stays.
+            _completionSource = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             // The handler completes the same source that this method awaits.
             _vm.IdentityConfirmed += async () =>
             {
