@@ -406,11 +406,14 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("استفسار", (string)B.Store.Table("ContactUsMessages").Single()["MessageBody"]);
         }
 
-        [Fact] // ACC-16
-        public void SignOutFromTheMenu()
+        [Fact] // ACC-16: an about page, then sign out
+        public void AboutAndSignOutFromTheMenu()
         {
             Home();
             S.Tap("More");
+            S.Tap("About Evvalix App");
+            Assert.IsType<AboutAppView>(S.Page);
+            S.Back();
             S.Tap("Sign out");
             S.Answer("Confirm");
             Assert.IsType<LoginPage>(S.Page);
