@@ -1,73 +1,101 @@
-// The competition's jobs (issue 6), each through the landing page's commands and the view models of
-// the pages they open, on the host's platform and the backend stand-in.
-// IBDA_VMS: the part's view models wait for core's SharedStatuses, NavigableVm, User and lookups to
-// come into the build; define it (tests csproj <DefineConstants>) once RenbeBex.Views.Ibda compiles.
-#if IBDA_VMS
+// The competition's jobs (issue 6) on the signed-in app (host and backend stand-ins): registration from
+// the home list, the older wizard from the home banner, the others through the landing page's commands
+// for the user of each role and the view models of the pages they open.
+using System.Windows.Input;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Ibda.CentralExhibitions;
+using RenbeBex.MarkupExtension;
 using RenbeBex.Ibda.Volunteers;
 using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
 using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Ibda;
 using RenbeBex.Views.Ibda;
 using RenbeBex.Views.Ibda.ScientificCommittees;
 using RenbeBex.Views.LandingView;
+using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xunit;
 
 namespace RenbeBex.Tests.Ibda
 {
-    public class IbdaJobsTests
+    public class IbdaJobsTests : IDisposable
     {
-        const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
-        Screen S; PortalBackend B; IbdaServiceLandingPage Landing;
+        public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); S?.Settle(); } }
 
+        const int Student = 7001, Judge = 9501, HeadJudge = 9600, Committee = 9700, Evaluator = 9800;
+        Screen S; PortalBackend B;
+
+        /// <summary>The signed-in app on home, the competition's user taken to be <paramref name="userId"/>.</summary>
         List<CommandData> Open(int userId)
         {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
+            S = AppFixture.SignedIn();
             B = S.Backend;
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
-            SharedStatuses.Ibda.IbdaUser = new User { ID = userId };
+            SharedStatuses.Ibda.IbdaUser = new User { ID = userId, UserId = userId };
+            CurrentAppUser.ID = userId;
             return Commands();
         }
 
         List<CommandData> Commands()
         {
             List<CommandData> commands = null;
-            Landing = new IbdaServiceLandingPage();
-            Dispatcher.Run(async () => commands = await Landing.LoadCommandsFunction());
+            var landing = new IbdaServiceLandingPage();
+            Dispatcher.Run(async () => commands = await landing.LoadCommandsFunction());
             return commands;
         }
 
         void Run(ICommand command, object parameter = null) => Dispatcher.Run(() => command.Execute(parameter));
-        void Run(Func<Task> action) => Dispatcher.Run(async () => await action());
+        /// <summary>Lets the steps that wait on Task.Delay (the loading of questions, validation) finish.</summary>
+        void Pause() { S.Settle(); Thread.Sleep(300); S.Settle(); }
         void Tap(List<CommandData> commands, string title) { var c = commands.First(x => x.Title == title); Run(c.Command, c.CommandParameter); }
 
         static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         T PageVm<T>() where T : class => Vm<T>(S.Page);
         JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
 
-        JObject Project(int userId, int status, bool sent = true)
+        JObject Project(int userId, int status)
         {
-            var p = new JObject { ["ProjectName"] = "خلية شمسية", ["userId"] = userId, ["ProjectDomainID"] = 1, ["IsSend"] = sent, ["ProjectStatusID"] = status, ["ProjectCode"] = "IB00001" };
+            var p = new JObject { ["ProjectName"] = "خلية شمسية", ["userId"] = userId, ["ProjectDomainID"] = 1, ["IsSend"] = true, ["ProjectStatusID"] = status, ["ProjectCode"] = "IB00001" };
             p["ProjectID"] = B.Store.Insert("ibda-projects", p);
             return p;
         }
 
         void Role(int userId, int role) => B.Store.Insert("ibda-system-users", new JObject { ["UserID"] = userId, ["RoleID"] = role });
 
-        [Fact] // ibda-1
+        [Fact] // ibda-1, from home: the data confirmation, the terms and the survey, then the landing offers the project
         public void Register()
         {
-            Assert.Contains(Open(Student), c => (string)c.CommandParameter == "Registration");
-            var vm = new AfterConfirmationIbdaRegVm();
-            Run(vm.InitializeDate);
-            vm.HowKnowAnswers?.First().IsSelected = true;
-            Run(vm.SendRequest);
-            Assert.NotNull(Row("ibda-registrations", "UserID", Student));
-            Assert.DoesNotContain(Commands(), c => (string)c.CommandParameter == "Registration");
+            S = AppFixture.SignedIn(); B = S.Backend;
+            S.Tap("أولمبياد إبداع"); S.Tap("2");   // the landing page; [2] is its menu button
+            S.Tap("Registration");
+            S.Tick("AgreementCheckBox"); S.Tap("Confirm");
+            Assert.IsType<StartRegistrationView>(S.Page);
+            S.Tick("AgreeCheckBox"); S.Tap("كيف عرفت عن البرنامج؟");
+            S.Tap("إرسال");
+            Assert.NotNull(Row("ibda-registrations", "UserID", 1));
+            Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
+            Stand.PopPopup(); S.Settle(); S.Tap("2");
+            Assert.Contains("تسجيل المشروع", S.Render());
+        }
+
+        /// <summary>Fills each step of the project form up to the survey, and answers it.</summary>
+        void FillTheProjectForm(IbdaProjectRegistrationVm vm, string title)
+        {
+            var d = vm.ProjectData;
+            d.ProjectTitle = title; d.ProjectStartDate = new DateTime(2024, 9, 1); d.Language = d.Languages[0];
+            d.ProjectDomain = new LookupValue { Id = 1, Name = "الطاقة" };
+            d.Summary = string.Join(" ", Enumerable.Repeat("خلية", 90));
+            d.ProjectPlanFile = "/uploads/plan.pdf";
+            vm.SupervisorData.Name = "أحمد"; vm.SupervisorData.Phone = "966500000002"; vm.SupervisorData.Email = "s@portal.example"; vm.SupervisorData.SupervisorWorkplace = "مدرسة";
+            for (var step = 0; step < vm.WizardItems.Length - 1; step++)
+            {
+                if (step == 3) d.ReSearchDestination = "جامعة الملك سعود";   // typed on its step: the field validates as it changes
+                Run(vm.MoveToNext); Pause();
+                Assert.True(vm.CurrentIndex == step + 1, S.Render());
+            }
+            vm.ProjectQuestions.SurveyQuestions.ForEach(q => q.SurveyAnswer = q.QuestionAnswersLookUps.First());
         }
 
         [Fact] // ibda-2, ibda-3
@@ -77,11 +105,11 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
             Tap(Commands(), "تسجيل المشروع");
             var vm = PageVm<IbdaProjectRegistrationVm>();
-            Assert.NotNull(vm);
-            vm.ProjectData.ProjectTitle = "خلية شمسية مرنة";
-            for (var step = 0; step < vm.WizardItems.Length; step++) Run(vm.MoveToNext);   // the last step saves a draft
+            FillTheProjectForm(vm, "خلية شمسية مرنة");
+            Run(vm.MoveToNext);   // the survey step saves a draft
             var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == Student);
             Assert.False(saved.Value<bool>("IsSend"));
+            Assert.IsType<ThankYouPage>(S.Page);
             Run(vm.SendToArbitrationCommand); S.Answer("موافق");
             Assert.True(Row("ibda-projects", "ProjectID", saved["ProjectID"]).Value<bool>("IsSend"));
         }
@@ -95,10 +123,25 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-releases", new JObject { ["Id"] = 1, ["ID"] = 1, ["ProjectId"] = p["ProjectID"], ["ReleaseState"] = 1, ["ProjectTitleArEn"] = true, ["Created"] = "2024-01-01" });
             Tap(Commands(), "تعديل نموذج المشروع");
             var vm = PageVm<IbdaProjectRegistrationVm>();
-            vm.ProjectData.ProjectTitle = "عنوان معدل";
+            FillTheProjectForm(vm, "عنوان معدل");
             Run(vm.SendToArbitrationCommand); S.Answer("موافق");
             Assert.Equal(2, Row("ibda-releases", "Id", 1).Value<int>("ReleaseState"));
+            Assert.Equal("عنوان معدل", Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<string>("ProjectName"));
             Assert.DoesNotContain(Commands(), c => c.Title == "تعديل نموذج المشروع");
+        }
+
+        [Fact] // ibda-5: a sent project's survey step prints its card
+        public void PrintTheParticipationCard()
+        {
+            Open(Student);
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            var p = Project(Student, 11);
+            Tap(Commands(), "Project Details".Translate());
+            var vm = PageVm<IbdaProjectRegistrationVm>();
+            FillTheProjectForm(vm, "خلية شمسية");
+            Assert.True(vm.CanPrintIbdaCard);
+            Run(vm.PrintIbdaCard); Pause();
+            Assert.Contains(Platform.OpenedUris, u => u.ToString().Contains("frmPrintCard.aspx?ProID="));
         }
 
         [Fact] // ibda-6
@@ -127,12 +170,13 @@ namespace RenbeBex.Tests.Ibda
             B.Store.Insert("ibda-user-files", file);
             Tap(Commands(), "مراجعة نماذج المشاريع");
             Run(PageVm<ScientificCommVm>().SearchAssignProjectCommand);
-            Assert.Single(PageVm<ScientificCommVm>().Projects);
-            var review = new CompleteProjectParentViewModel();
-            Run(() => review.InitializeDataAsync(p.Value<int>("ProjectID")));
-            Assert.True(review.IsReviewingByCommettee);
-            Run(() => new RenbeBex.Services.IbdaService.CompleteProjectsClient().IsDeletedAsync(file.Value<int>("ID"), "غير واضح", Committee));
-            Run(review.CommetteeReturnToStudent);
+            S.Item("2", 0); Pause();   // the project's forms, for review
+            var review = PageVm<CompleteProjectParentViewModel>();
+            Assert.True(review.IsReviewingByCommettee, S.Render());
+            Run(review.MoveToNext); Pause();
+            S.Tap("إرجاع الملف"); S.Type("Write here", "غير واضح"); S.Tap("إرجاع"); S.Answer("حسناً");
+            Assert.Equal("غير واضح", Row("ibda-user-files", "ID", file["ID"]).Value<string>("AttachmentRejectReason"));
+            Run(review.CommetteeReturnToStudent); S.Answer("OK");
             Assert.Equal(15, Row("ibda-projects", "ProjectID", p["ProjectID"]).Value<int>("ProjectStatusID"));
 
             SharedStatuses.Ibda.IbdaUser = new User { ID = Student }; B.Store.Table("ibda-system-users").Clear();
@@ -151,10 +195,19 @@ namespace RenbeBex.Tests.Ibda
         {
             Tap(Open(Student), "التسجيل كمحكم متطوع");
             var vm = PageVm<VolunteerRegisterViewModel>();
-            Assert.NotNull(vm);
-            B.Store.Insert("ibda-volunteers", new JObject { ["ArbitratorPersonalInformation"] = new JObject { ["UserId"] = Student } });
+            Run(vm.MoveToNext);   // personal data
+            vm.EducationalDegree = vm.Degrees[1]; vm.EducationalYear = vm.EducationalYears.First();
+            vm.CurrentVolunteer.DegreeInstitute = "جامعة الملك سعود"; vm.CurrentVolunteer.MainMajor = "الفيزياء"; vm.CurrentVolunteer.SpecializedMajor = "فيزياء المواد";
+            Run(vm.MoveToNext);
+            vm.ArbitratorDomainLookup1 = vm.Fields[1]; vm.ArbitratorDomainLookup2 = vm.Fields[2]; vm.ArbitratorDomainLookup3 = vm.Fields[2];
+            Run(vm.MoveToNext);
+            vm.CurrentVolunteer.WorkingPlace = "جامعة الملك سعود"; vm.CurrentVolunteer.JobTitle = "أستاذ مشارك";
+            Run(vm.MoveToNext);
+            Run(vm.MoveToNext);   // the last step saves
+            S.Answer("الرجوع للرئيسية");
+            Assert.Equal(vm.Fields[2].Id, Row("ibda-volunteers", "Id", 1)["ArbitratorDomain2"].Value<int>("ID"));
             Tap(Commands(), "التسجيل كمحكم متطوع");
-            Assert.Contains(Stand.Dialogs(), d => Stand.Describe(d).Contains("لايمكنك التسجيل مرتين"));
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("لايمكنك التسجيل مرتين"));
         }
 
         [Fact] // ibda-10
@@ -162,9 +215,11 @@ namespace RenbeBex.Tests.Ibda
         {
             Open(Evaluator); Role(Evaluator, 12);
             var p = Project(Student, 17);
+            Tap(Commands(), "تقييم مشاريع المعرض المركزي");
             Assert.Equal(Evaluator, SharedStatuses.Ibda.ExhibitionUserId);
-            var vm = new EvaluateCentralViewModel { Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") } };
-            Run(vm.InitializeDataAsync);
+            Run(PageVm<CentralExhibitionsViewModel>().SearchAssignProjectCommand);
+            S.Item("2", 0); Pause();   // [2]: the list of projects
+            var vm = PageVm<EvaluateCentralViewModel>();
             vm.CentralExhibitionEvaluationType.First().IsSelected = true;
             vm.EvaluatorOfCentralExhibitionNote = "مشروع متميز"; vm.EvaluatorOfCentralExhibitionNoteForStudent = "أحسنت";
             Run(vm.SaveEvaluateCentralCommand, "1");
@@ -172,30 +227,30 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("مشروع متميز", Row("ibda-evaluations", "ProjectID", p["ProjectID"]).Value<string>("EvaluatorOfCentralExhibitionNote"));
         }
 
+        void HeadJudgeOf(int committee) => B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = committee, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
+
         [Fact] // ibda-13, ibda-11, ibda-12: the head judge assigns, the judge sees the project and sends his marks
         public void AssignJudgeAndSend()
         {
-            B = Platform.Init();
-            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
-            Open(HeadJudge);
+            Open(HeadJudge); HeadJudgeOf(1);
             var p = Project(Student, 11);
-            Assert.True(Landing.IsArbitratorAdmin);
-            SharedStatuses.Ibda.ProjectIds = new List<string> { p.Value<string>("ProjectID") };
-            var assign = new AssignProjectsViewVm();
+            Tap(Commands(), "Assign projects".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            var projects = PageVm<ArbitratorProjectsVm>();
+            projects.Projects.Single().IsChecked = true;
+            Run(projects.OpenAssignProjectsView);
+            var assign = PageVm<AssignProjectsViewVm>();
             Run(assign.SearchForArbitratorCommand);
             assign.Arbitrators.First(a => a.UserID == Judge).IsChecked = true;
             Run(assign.AssignProjectsToArbitratorCommand);
             Assert.NotNull(Row("ibda-assignments", "ProjectID", p["ProjectID"]));
 
-            Open(Judge);
-            Assert.True(Landing.IsArbitrator);
-            var search = new IbdaArbitratorSearchVm();
-            Run(search.SearchCommand);
-            var projects = PageVm<ArbitratorProjectsVm>();
-            Assert.Single(projects.Projects);
-            SharedStatuses.Ibda.Project = projects.Projects[0];
-            var arbitration = new ArbitrationVm();
-            Run(arbitration.LoadArbitrationCriteria);
+            SharedStatuses.Ibda.IbdaUser = new User { ID = Judge, UserId = Judge };
+            Tap(Commands(), "Arbitration".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            S.Item("3", 0); Pause();   // the judge's list of projects
+            Run(PageVm<ProjectReadonlyDataVm>().ShowArbitrationProjectViewCommand); Pause();
+            var arbitration = PageVm<ArbitrationVm>();
             foreach (var c in arbitration.ArbitrationGroups.SelectMany(g => g.ArbitrationCriteria)) { c.Degree = 10; c.CriteriaNotes = "جيد جداً"; }
             Run(arbitration.SaveArbitrationCommand, "2");
             Assert.False(arbitration.IsEditEnabled);
@@ -205,13 +260,13 @@ namespace RenbeBex.Tests.Ibda
         [Fact] // ibda-14
         public void ReassignAProject()
         {
-            B = Platform.Init();
-            B.Store.Insert("ibda-arbitrators", new JObject { ["EducationRegionArbitratorID"] = 600, ["EducationRegionArbitrationCommitteeID"] = 1, ["UserID"] = HeadJudge, ["IsAdmin"] = true });
-            Open(HeadJudge);
+            Open(HeadJudge); HeadJudgeOf(1);
             var p = Project(Student, 4);
             B.Store.Insert("ibda-assignments", new JObject { ["ProjectID"] = p["ProjectID"], ["UserID"] = Judge, ["EducationRegionArbitratorID"] = 501 });
-            SharedStatuses.Ibda.Project = new RenbeBex.Services.IbdaService.Contracts.Project { ProjectID = p.Value<int>("ProjectID") };
-            Run(new ProjectReadonlyDataVm().ReassignProjectCommand);
+            Tap(Commands(), "Assign projects".Translate());
+            Run(PageVm<IbdaArbitratorSearchVm>().SearchCommand);
+            S.Item("3", 0); Pause();   // [2] is the counts, [3] the projects
+            Run(PageVm<ProjectReadonlyDataVm>().ReassignProjectCommand);
             var vm = PageVm<AssignProjectsViewVm>();
             Run(vm.SearchForArbitratorCommand);
             vm.Arbitrators.First(a => a.UserID == 9502).IsChecked = true;
@@ -222,9 +277,8 @@ namespace RenbeBex.Tests.Ibda
         [Fact] // ibda-15
         public void WinnersByYear()
         {
-            Open(Student);
-            var vm = new IbdaWinnersVm();
-            S.Settle();
+            Tap(Open(Student), "Winners".Translate()); Pause();
+            var vm = PageVm<IbdaWinnersVm>();
             Assert.Equal(2024, vm.SelectedYear.YearID);
             Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
             vm.SelectedYear = vm.Years.First();
@@ -232,14 +286,40 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(new[] { "المركز الأول", "المركز الثاني" }, vm.Winners.Select(g => g.Title));
         }
 
-        [Fact] // closed registration: no registration is saved
-        public void ClosedRegistrationSavesNothing()
+        [Fact] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project
+        public void RegisterThroughTheOlderWizard()
+        {
+            S = AppFixture.SignedIn(); B = S.Backend;
+            S.Tap("التسجيل في إبداع مفتوح"); Pause();
+            var vm = PageVm<IbdaRegistrationVm>();
+            Run(vm.MoveToNext); Pause();
+            vm.EducationalLevel = vm.EducationalLevels.First(); Pause(); vm.Class = vm.Classes.First();
+            vm.StudentData.City = new LookupValue { Id = 1, Name = "الرياض" };
+            vm.StudentData.MobileNumber = "0500000001"; vm.StudentData.PhoneNumber = "0110000000";
+            Run(vm.MoveToNext); Pause();
+            vm.GuardianInfo.GuardianName = "عبدالله"; vm.GuardianInfo.RelativeRelation = new LookupValue { Id = 1, Name = "الأب" };
+            vm.GuardianInfo.GuardianPhoneNumber = "0500000009"; vm.GuardianInfo.Email = "father@portal.example";
+            Run(vm.MoveToNext); Pause();
+            S.Tick("2"); Run(vm.MoveToNext); Pause();   // the terms, accepted: registers
+            Assert.NotNull(Row("ibda-registrations", "UserID", 1)?["SchoolID"]);
+            Assert.Equal(4, vm.CurrentIndex);   // on to the project's first step
+        }
+
+        [Fact] // closed periods: registration, then the project form, only answer with an alert
+        public void ClosedPeriodsOnlyAlert()
         {
             Open(Student);
             B.Store.Table("ibda-settings")[0]["RegistrationClosed"] = true;
             Tap(Commands(), "Registration".Translate());
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("انتهت فترة التسجيل"));
+            S.Answer("OK".Translate());
             Assert.Empty(B.Store.Table("ibda-registrations"));
+
+            B.Store.Insert("ibda-registrations", new JObject { ["UserID"] = Student });
+            B.Store.Table("ibda-settings")[0]["ProjectRegistrationClosed"] = true;
+            Tap(Commands(), "تسجيل المشروع");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("غير متاح الآن"));
+            Assert.Null(PageVm<IbdaProjectRegistrationVm>());
         }
     }
 }
-#endif

@@ -2,7 +2,6 @@
 // service's landing menu through the app's pages and view models on the host stand-in and the backend
 // stand-in (tables research-requests, shawer-*). A consultant's reply is the one thing the app cannot
 // make, so the tests that read replies add it to the backend's store as the consultant's side would.
-#if RESEARCH_VMS
 using System.Windows.Input;
 using Backend;
 using Host;
@@ -29,47 +28,48 @@ namespace RenbeBex.Tests.Research
 {
     public class ResearchJobsTests
     {
-        const int Me = 4101;
+        const string Research = "دعم البحث العلمي", Shawer = "شاور";
         Screen S;
         PortalBackend B => S.Backend;
 
-        void Open()
-        {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
-            SharedStatuses.Ibda.IbdaUser = SharedStatuses.Taarrof.TaarrofUser = new User
-            {
-                ID = Me, UserId = Me, FirstName = "سارة", SecondName = "محمد", ThirdName = "علي", FamilyName = "العتيبي", Mobile = "0501234567", Email = "sara@portal.example",
-                Nationality = new LookupValue { Id = 1, Name = "سعودي" }, BirthDate = "1995-03-05", YakeenID = 1012345678
-            };
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
-        }
+        void Open() => S = AppFixture.SignedIn();
 
         void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
         void Run(Func<Task> a) { Dispatcher.Run(() => { _ = a(); }, false); S.Settle(); }
-        List<CommandData> Menu(ServiceLandingPageBase landing) { List<CommandData> m = null; Dispatcher.Run(async () => m = await landing.LoadCommandsFunction()); return m; }
-        void Tap(ServiceLandingPageBase landing, string title) { var c = Menu(landing).First(x => x.Title == title); Exec(c.Command, c.CommandParameter); }
+        /// <summary>From home: taps the service in the home tab's list and returns its landing page's menu.</summary>
+        List<CommandData> Menu(string service) { Run(() => SharedStatuses.NavigationService.PopToRootAsync()); S.Tap(service); return Top<LandingPage>().Actions; }
+        void Tap(string service, string title) { var c = Menu(service).First(x => x.Title == title); Exec(c.Command, c.CommandParameter); }
         T Wizard<T>() where T : class => (((ServicePage)S.Page).Content as View)?.BindingContext as T;
         T Top<T>() where T : Page => Assert.IsType<T>(S.Page);
         List<JObject> Requests => B.Store.Table("research-requests");
         List<JObject> Consultations => B.Store.Table("shawer-consultations");
 
-        void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv)
+        void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv, bool pick = false)
         {
             Exec(step1);
             vm.UserDataVm.Address = "الرياض، حي النخيل";
             vm.UserDataVm.Qualification = new LookupValue { Id = 2, Name = "ماجستير" };
             vm.UserDataVm.Specialization = "علم النفس التربوي";
             vm.UserDataVm.Employer = "جامعة الملك سعود";
-            if (cv) { vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf"; vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس"; }
+            if (cv && pick)
+            {
+                // The CV through its file picker: the phone hands a file, the app uploads it and keeps its address.
+                Xamarin.Essentials.FilePicker.NextFile = Path.Combine(Path.GetTempPath(), "cv.pdf");
+                File.WriteAllText(Xamarin.Essentials.FilePicker.NextFile, "%PDF-1.4 cv");
+                S.Tap("Curriculum Vitae");
+                Assert.StartsWith("https://sapi.portal.example/SharepointAPIProxy/Documents/", vm.UserDataVm.CVFileUrl);
+            }
+            else if (cv) vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf";
+            if (cv) vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس";
             Exec(step2);
         }
 
         /// <summary>An information support request sent through the wizard (research-3).</summary>
-        ResearchSupportInformationRequestVm SendInformationRequest(int type = 1)
+        ResearchSupportInformationRequestVm SendInformationRequest(int type = 1, bool pick = false)
         {
-            Tap(new ResearchSupportServiceLandingPage(), "Information Support Request");
+            Tap(Research, "Information Support Request");
             var vm = Wizard<ResearchSupportInformationRequestVm>();
-            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
+            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true, pick);
             var data = vm.InformationSupportRequestVm;
             data.RequiredInformationType = new LookupValue { Id = type, Name = "بيانات إحصائية" };
             data.ResearchTitle = "أثر برامج الإثراء على التحصيل";
@@ -81,7 +81,7 @@ namespace RenbeBex.Tests.Research
 
         MyRequestsView MyRequests()
         {
-            Tap(new ResearchSupportServiceLandingPage(), "My requests");
+            Tap(Research, "My requests");
             return Top<MyRequestsView>();
         }
 
@@ -89,10 +89,9 @@ namespace RenbeBex.Tests.Research
         public void TheResearchSupportMenuAndItsAboutPage()
         {
             Open();
-            var landing = new ResearchSupportServiceLandingPage();
             Assert.Equal(new[] { "About The Service", "My requests", "Information Support Request", "Consultation Request", "Request for material support" },
-                Menu(landing).Select(c => c.Title));
-            Tap(landing, "About The Service");
+                Menu(Research).Select(c => c.Title));
+            Tap(Research, "About The Service");
             Top<AboutResearchSupport>();
         }
 
@@ -100,11 +99,11 @@ namespace RenbeBex.Tests.Research
         public void AskForInformationSupport()
         {
             Open();
-            var vm = SendInformationRequest();
+            var vm = SendInformationRequest(pick: true);
             var row = Assert.Single(Requests);
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
-            Assert.Equal("1012345678", (string)row["RequestedBy"]["NationalId"]);
+            Assert.Equal("1010101010", (string)row["RequestedBy"]["NationalId"]);
             Assert.Equal(3, vm.CurrentIndex);   // SuccessSendRequest
         }
 
@@ -121,7 +120,7 @@ namespace RenbeBex.Tests.Research
         public void AskForAResearchConsultation()
         {
             Open();
-            Tap(new ResearchSupportServiceLandingPage(), "Consultation Request");
+            Tap(Research, "Consultation Request");
             var vm = Wizard<ResearchSupportConsultationRequestVm>();
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, false);
             vm.ConsultationRequestVm.SearchTitle = "تصميم مقياس للإبداع";
@@ -137,7 +136,7 @@ namespace RenbeBex.Tests.Research
         public void AskForFinancialSupportWithResearchers()
         {
             Open();
-            Tap(new ResearchSupportServiceLandingPage(), "Request for material support");
+            Tap(Research, "Request for material support");
             var vm = Wizard<ResearchSupportFinancialRequestVm>();
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
             var data = vm.FinancialSupportRequestVm;
@@ -173,7 +172,7 @@ namespace RenbeBex.Tests.Research
             SendInformationRequest();
             var view = MyRequests();
             var item = Assert.Single(view.ResearchSupportBaseRequestList);
-            Assert.Equal("أثر برامج الإثراء على التحصيل", item.ResearchTitle);
+            Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
             Exec(view.DisplayCommand, item);
             var details = Top<RequestDetailsPage>();
             var vm = Assert.IsType<ResearchSupportInformationRequestVm>(details.BindingContext);
@@ -241,22 +240,21 @@ namespace RenbeBex.Tests.Research
             Open();
             Dispatcher.Run(() => SharedStatuses.NavigationService.PushAsync(new SupportRequestView { BindingContext = new ResearchSupportInformationRequestVm() }));
             S.Settle();
-            Assert.Contains("sara@portal.example", S.Render());
+            Assert.Contains("student@portal.example", S.Render());
         }
 
         // ---- Shawer ----
 
         MyConsultationsView MyConsultations()
         {
-            var landing = new ShawerServiceLandingPage();
-            Tap(landing, "My advice");
+            Tap(Shawer, "My advice");
             return Assert.IsType<MyConsultationsView>(((ServicePage)S.Page).Content);
         }
 
         /// <summary>A consultation asked through the wizard (research-15); returns its view model.</summary>
         NewConsultationVm AskConsultation(string title = "كيف أتعامل مع قلق ابني؟")
         {
-            Tap(new ShawerServiceLandingPage(), "Request a consultation");
+            Tap(Shawer, "Request a consultation");
             var vm = Wizard<NewConsultationVm>();
             vm.PoliciesModel.IsAccepted = true;
             Exec(vm.MoveToNext);
@@ -278,7 +276,7 @@ namespace RenbeBex.Tests.Research
         public void AskForANewConsultationSeeingSimilarOnes()
         {
             Open();
-            Assert.Equal(new[] { "My advice", "Request a consultation" }, Menu(new ShawerServiceLandingPage()).Select(c => c.Title));
+            Assert.Equal(new[] { "My advice", "Request a consultation" }, Menu(Shawer).Select(c => c.Title));
             var vm = AskConsultation();
             var row = Assert.Single(Consultations);
             Assert.Equal((int)row["ID"], vm.ConsultationNumber);
@@ -309,6 +307,7 @@ namespace RenbeBex.Tests.Research
             filter.ConsultationNumber = Consultations[1]["ID"].ToString();
             Exec(filter.FilterCommand, FilterConsultationsPage.Search);
             Assert.Equal("كيف أنمي موهبة ابنتي في الرسم؟", Assert.Single(view.Consultations).Title);
+            Assert.Contains("كيف أنمي موهبة ابنتي في الرسم؟", S.Render());
         }
 
         [Fact] // research-17
@@ -378,4 +377,3 @@ namespace RenbeBex.Tests.Research
         }
     }
 }
-#endif
