@@ -216,8 +216,8 @@ namespace RenbeBex.Tests.Account
             var backend = new PortalBackend();
             var services = backend.Store.Table("Services");
             foreach (var (id, name) in new[] { (3, "المنح"), (5, "موهوب"), (6, "دعم الأبحاث"), (7, "شاور"), (11, "الكنغر"), (99, "بيبراس") })
-                services.Add(new JObject { ["Id"] = id, ["ServiceName"] = name, ["IsPublished"] = true, ["ServiceOrder"] = 10 + id });
-            services.Single(s => (int)s["Id"] == 10)["IsPublished"] = true;
+                if (!services.Any(s => (int)s["Id"] == id)) services.Add(new JObject { ["Id"] = id, ["ServiceName"] = name, ["ServiceOrder"] = 10 + id });
+            services.ForEach(s => s["IsPublished"] = true);
             S = AppFixture.SignedIn(backend: backend);
             SharedStatuses.NavigationService = S.App.MainPage.Navigation;
             S.Tap("All Services");
