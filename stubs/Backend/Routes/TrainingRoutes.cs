@@ -12,6 +12,10 @@ namespace Backend
         static int TrI(JToken t, string k) => t?[k]?.Type is JTokenType.Integer or JTokenType.Float or JTokenType.String && int.TryParse(t[k].ToString(), out var v) ? v : 0;
         static object TrFound(IEnumerable<JToken> rows) { var a = new JArray(rows); return Result(a.Count > 0 ? "RES00" : "RES-1", a); }
         bool TrOn(string sw, BackendRequest r) => TrL("Switches")[sw]?.Any(t => (long)t == r.Long("programTrackID")) == true;
+        /// <summary>The row with every key its contract requires (null where the row has none).</summary>
+        JObject TrFull(JToken row, string contract) { var o = (JObject)row.DeepClone(); foreach (var k in TrL("Fields")[contract]) o[(string)k] ??= JValue.CreateNull(); return o; }
+        /// <summary>The course with its seats left: its capacity less the students registered (awaiting payment or approved).</summary>
+        JObject TrSeats(JToken c) { var o = (JObject)c.DeepClone(); o["TheRemainingSeats"] = (int)c["Capacity"] - Store.Table("TrainingStudentCourses").Count(s => (long)s["CourseID"] == (long)c["CourseID"] && (string)s["StatusCode"] is "CRS01" or "CRS02"); return o; }
         JObject TrCourse(int id) => (JObject)TrL("Courses").FirstOrDefault(c => TrI(c, "CourseID") == id);
         List<JObject> TrMine(string table, BackendRequest r) => Store.Table(table).Where(x => (long)x["UserId"] == r.Long("userID")).ToList();
 
@@ -41,7 +45,7 @@ namespace Backend
             {
                 ["AvailableProgramCourse"] = course, ["CourseFees"] = fees, ["TotalFees"] = (fees * (1 + vat / 100)).ToString("0.##"),
                 ["ThePercentageOfVATForInvoice"] = vat + "%", ["TermsAndConditionsUrl"] = course["TermsAndConditionsUrl"],
-                ["CourseClasses"] = new JArray(), ["TheRemainingSeats"] = course["Capacity"]
+                ["CourseClasses"] = new JArray(), ["TheRemainingSeats"] = TrSeats(course)["TheRemainingSeats"]
             };
             if (old != null)
             {
@@ -82,7 +86,7 @@ namespace Backend
                 TrFound(TrL("Tracks").Where(t => TrMine("training-nominations", r).Any(n => (long)n["ProgramTrackID"] == (long)t["ID"]))));
             Map("GET", A + "NominationStudents/GetAvailableProgramsForStudent", r => Result("RES00", TrL("Programs").Where(p => (long)p["ProgramTrackID"] == r.Long("programTrackID")
                 && (r.Long("attendanceTypeID") <= 0 || (long)p["AttendanceTypeID"] == r.Long("attendanceTypeID")))));
-            Map("GET", A + "Programs/GetPrograms", r => { var p = TrL("Programs").FirstOrDefault(x => (long)x["ID"] == r.Long("programID")); return p == null ? Result("RES-1", null) : Result("RES00", p); });
+            Map("GET", A + "Programs/GetPrograms", r => { var p = TrL("Programs").FirstOrDefault(x => (long)x["ID"] == r.Long("programID")); return p == null ? Result("RES-1", null) : Result("RES00", TrFull(p, "Program")); });
 
             // Program reports (agreement requests): 1 requested, 2 accepted, 3 rejected, 4 returned
             Map("GET", A + "NominationStudents/GetProgramNominationStudentAggreementRequests", r =>
@@ -134,7 +138,7 @@ namespace Backend
                 && (r.Long("programID") <= 0 || (long)c["ProgramID"] == r.Long("programID")) && (r.Long("cityID") <= 0 || (long)c["CityID"] == r.Long("cityID"))
                 && (r.Long("executingAgencyID") <= 0 || (long)c["ExecutingAgencyID"] == r.Long("executingAgencyID")) && (r.Long("courseCategoryID") <= 0 || (long)c["CourseCategoryID"] == r.Long("courseCategoryID"))
                 && (r.Long("attendanceTypeID") <= 0 || (long)c["AttendanceTypeID"] == r.Long("attendanceTypeID"))
-                && !TrStudentCourses(r).Any(s => (long)s["UserId"] == r.Long("userID") && (long)s["CourseID"] == (long)c["CourseID"] && (string)s["StatusCode"] is "CRS01" or "CRS02"));
+                && !TrStudentCourses(r).Any(s => (long)s["UserId"] == r.Long("userID") && (long)s["CourseID"] == (long)c["CourseID"] && (string)s["StatusCode"] is "CRS01" or "CRS02")).Select(TrSeats);
             Map("GET", A + "StudentsCourses/GetAvailableCoursesForStudent", r => TrFound(Available(r)));
             Map("GET", A + "StudentsCourses/GetAvailableCoursesForStudentWithAttendancesTypes", r => TrFound(Available(r)));
             Map("GET", A + "StudentsCourses/GenerateAvailableCoursesForStudentDetailed", r => { var c = TrCourse((int)r.Long("courseID")); return c == null ? Result("RES-1", null) : Result("RES00", TrDetailed(r, c)); });
@@ -181,6 +185,12 @@ namespace Backend
             // The bank-account check made before cancelling or moving a course (accounts saved by the account routes)
             Map("GET", "*/UserProfile/api/UserBank/IsUserBankAccountExists", r => Result("RES00", Store.Table("UserBankAccounts").Any(x => (long?)x["UserID"] == r.Long("userId"))));
 
+            // The student-data confirmation shown before registering in a track (core StudentConfirmationProvider);
+            // patterns, so that exact routes of the same paths elsewhere win.
+            Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r => Store.Find("Users", "ID", r.Long("userId")) is JObject u
+                ? Result("RES02", new JObject(u.Properties().Where(x => x.Name != "Password")) { ["UserID"] = u["ID"] }) : Result("ERR09", null, "No such user"));
+            Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) != null ? Result("OPP00", true) : Result("ERR09", null, "No such user"));
+
             // Payments: a bill per invoice request, unpaid until marked paid outside the app
             Map("POST", A + "Payment/GeneratePayment", r =>
             {
@@ -213,7 +223,7 @@ namespace Backend
                 var rows = TrMine("TrainingExemptions", r).Where(x => (long)x["ProgramTrackID"] == r.Long("programTrackID")
                     && (string.IsNullOrEmpty(r.Arg("registrationID")) || (long?)x["RegistrationID"] == r.Long("registrationID"))).ToList();
                 if (rows.Count == 0 && r.Long("registrationID") > 0) rows.Add(new JObject { ["ID"] = 0, ["RegistrationID"] = r.Long("registrationID") });
-                return TrFound(rows);
+                return TrFound(rows.Select(x => TrFull(x, "ExemptFeeRequest")));
             });
             Map("POST", A + "ExemptFeeRequests/InsertExemptionRequest", r =>
             {

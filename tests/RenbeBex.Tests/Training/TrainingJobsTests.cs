@@ -1,23 +1,16 @@
-// The training part's jobs through its pages and view models on the host stand-in (Screen) and the
-// backend stand-in. User 1 (data/Users.json) is nominated in tracks 1 and 2 (data/training-nominations.json);
-// courses and switches come from data/training-lookups.json. Guarded until the part's files are in the
-// build (they wait for core's NavigableVm, User, SharedStatuses and account's ServicePage).
-#if TRAINING_VMS
-using System;
+// The training part's jobs (issue 8) from the app's start: home -> "البرامج التدريبية" -> landing menu "Tracks"
+// -> the track cards, then the pages their buttons open, on the host stand-in (Screen) and the backend stand-in.
+// The seed user (ID 1) is nominated in tracks 1 and 2 (data/training-nominations.json); courses, programs and
+// switches come from data/training-lookups.json.
 using System.Linq;
-using System.Threading.Tasks;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Services;
-using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Training;
-using RenbeBex.Views.Service;
-using RenbeBex.Views.Training;
-using RenbeBex.Views.Training.BrowseCourses;
 using RenbeBex.Views.Training.CourseDetails;
 using RenbeBex.Views.Training.NewExemptionRequest;
-using RenbeBex.Views.Training.Registration;
+using RenbeBex.Views.Training.StudentRequests;
 using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
@@ -28,130 +21,128 @@ namespace RenbeBex.Tests.Training
     {
         private Screen _s;
         private PortalBackend B => _s.Backend;
+        private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
 
-        /// <summary>The app started (its resources and navigation), user 1 signed in, <paramref name="view"/> shown in a ServicePage.</summary>
-        private void Open(Func<View> view, int verificationType = 2)
+        /// <summary>The signed-in app, from home to the track cards (the landing menu's "Tracks").</summary>
+        private void Tracks(PortalBackend backend = null, int verificationType = 0)
         {
-            _s = Screen.Start();
-            SharedStatuses.Ibda.IbdaUser = new User { ID = 1, UserId = 1, Mobile = "0500000001", Email = "student@portal.example", VerificationType = verificationType };
-            CurrentAppUser.ID = 1;
-            SharedStatuses.NavigationService ??= _s.App.MainPage.Navigation;
-            if (view != null) Run(() => SharedStatuses.NavigationService.PushAsync(new ServicePage(view())));
+            _s = AppFixture.SignedIn(backend: backend);
+            if (verificationType != 0) SharedStatuses.Ibda.IbdaUser.VerificationType = verificationType;
+            while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+            _s.Tap("البرامج التدريبية");
+            _s.Tap(N(@"tap: \(image \S*plus_icon")); // the menu button
+            _s.Tap("Tracks");
         }
 
-        private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
-        private T Get<T>(Func<Task<T>> action) { Task<T> t = null; Dispatcher.Run(() => t = action(), false); _s.Settle(); return t.Result; }
-        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); }
+        /// <summary>The number of the first shown target whose line matches <paramref name="pattern"/>.</summary>
+        private string N(string pattern) => System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] " + pattern).Groups[1].Value;
+        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); System.Threading.Thread.Sleep(300); _s.Settle(); }
         private JObject Last(string table) => B.Store.Table(table).Last();
 
-        /// <summary>The registration in the track made by the app's own call, and one course registered as the app does.</summary>
-        private ParticipationRequestsVm Registered(int track, int courseId, bool paid = false)
+        /// <summary>A registration in track 1 and one course in it (101), as the backend holds them.</summary>
+        private static PortalBackend Registered(bool paid = false, string status = null, bool exempt = false)
         {
-            var vm = new TrainingViewCoursesVm(track);
-            Assert.True(Get(() => vm.HasNominationAsync()) == true);
-            Assert.True(Get(vm.RegisterAsync));
-            var reg = Last("TrainingRegistrations");
-            var sc = B.Store.Insert("TrainingStudentCourses", new JObject { ["UserId"] = 1, ["RegistrationID"] = reg["ID"], ["CourseID"] = courseId, ["ProgramID"] = 11,
-                ["ProgramTrackID"] = track, ["StatusCode"] = paid ? "CRS01" : "CRS02", ["FeesWhenRegistered"] = 1000m, ["NeedTransportation"] = false });
-            if (paid) B.Store.Insert("TrainingBills", new JObject { ["ServicesID"] = 3, ["UserId"] = 1, ["SystemUniqueID"] = sc, ["Amount"] = 1000m, ["Paid"] = true });
-            var requests = new ParticipationRequestsVm(track);
-            Assert.True(Get(requests.LoadMyCourses));
-            return requests;
+            var b = new PortalBackend();
+            var reg = b.Store.Insert("TrainingRegistrations", new JObject { ["UserId"] = 1, ["ProgramTrackID"] = 1, ["NominationStudentID"] = 501, ["IsRequestingExemption"] = exempt, ["User"] = new JObject { ["UserId"] = 1 } });
+            var sc = b.Store.Insert("TrainingStudentCourses", new JObject { ["UserId"] = 1, ["RegistrationID"] = reg, ["CourseID"] = 101, ["ProgramID"] = 11,
+                ["ProgramTrackID"] = 1, ["StatusCode"] = status ?? (paid ? "CRS01" : "CRS02"), ["FeesWhenRegistered"] = 1000m, ["NeedTransportation"] = false });
+            if (paid) b.Store.Insert("TrainingBills", new JObject { ["ServicesID"] = 3, ["UserId"] = 1, ["SystemUniqueID"] = sc, ["Amount"] = 1000m, ["Paid"] = true });
+            return b;
         }
 
-        /// <summary>The course's details page as "Details" opens it (ViewMyCourseDetails on track 1).</summary>
-        private CourseDetailsWithPaymentViewModel Details(ParticipationRequestsVm requests)
+        /// <summary>Track 1's "Requests to participate", then the course's "Details".</summary>
+        private CourseDetailsWithPaymentViewModel Details(PortalBackend backend)
         {
-            Run(() => requests.OpenCourseDetails(requests.Courses[0]));
+            Tracks(backend);
+            _s.Tap("Requests to participate");
+            Assert.IsType<ParticipationRequests>(_s.Page);
+            _s.Tap("Details");
+            Assert.True(_s.Page is ViewMyCourseDetails, Shown);
             return (CourseDetailsWithPaymentViewModel)_s.Page.BindingContext;
         }
 
-        private void Action(CourseDetailsWithPaymentViewModel vm, string title) => Exec(vm.ActionsList.Single(a => a.Title == title).Command);
-
-        [Fact] // training-1
-        public void MyTracksAreListed()
+        /// <summary>The survey step, when the wizard shows it: one answer, then "Next".</summary>
+        private void Survey()
         {
-            var vm = new TrainingLandingVm();
-            Open(() => new TrainingLandingView(vm));
-            Run(vm.LoadDataAsync);
-            Assert.True(vm.IsTracksExist);
+            if (!_s.Render().Contains("كيف عرفت")) return;
+            _s.Tap("كيف عرفت");
+            Exec(((TrainingViewCoursesVm)((ContentPage)_s.Page).Content.BindingContext).SubmitSurveyCommand); // "Next"
+            Assert.True(_s.Render().Contains("Filtering courses"), Shown);
+        }
+
+        [Fact] // training-1, training-2
+        public void RegisterInATrackThenInACourseAndPay()
+        {
+            Tracks();
             Assert.Contains("Enrichment programs", _s.Render());
+            _s.Tap("Browse courses");
+            _s.Tick(N(@"check \[ \]"));
+            _s.Tap("Confirm");
+            Assert.Equal(501, (int)Last("TrainingRegistrations")["NominationStudentID"]);
+            Survey();
+            _s.Tap("Filter");
+            _s.Tap("Physics camp");
+            Assert.Contains("1150", _s.Render());
+            _s.Tick(N(@"check \[ \]"));
+            _s.Tap("Participation");
+            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
+            Assert.False((bool)Last("TrainingBills")["Paid"]);
+            Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
+            Stand.PopPopup(); // closed unpaid
+            _s.Settle();
+            Assert.True(_s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
         }
 
         [Fact]
         public void WithoutANominationNoTrackIsShown()
         {
-            Open(null);
-            B.Store.Table("training-nominations").Clear();
-            var vm = new TrainingLandingVm();
-            Run(vm.LoadDataAsync);
-            Assert.True(vm.IsTracksNotExist);
-        }
-
-        [Fact] // training-2
-        public void RegisterInATrackThenInACourseAndPay()
-        {
-            Open(null);
-            var vm = new TrainingViewCoursesVm(1);
-            Assert.True(Get(vm.InitialzeStepsAsync).Item1);
-            Assert.True(Get(vm.RegisterAsync));
-            vm.Registration = Last("TrainingRegistrations").ToObject<RenbeBex.Services.TrainingService.Contracts.Registeration>();
-            Run(async () => { await vm.AllowExemptionAsync(); await vm.LoadInitials(); await SharedStatuses.NavigationService.PushAsync(new ServicePage(new TrainingViewCoursesView(vm))); });
-            Exec(vm.FilterCoursesCommand);
-            Exec(vm.CourseSelectedCommand, vm.Courses.Single(c => c.CourseID == 101));
-            Assert.Equal(101, vm.SelectedCourse.AvailableProgramCourse.CourseID);
-            Exec(vm.SubscribeInCourseCommand);
-            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
-            Assert.False((bool)Last("TrainingBills")["Paid"]);
-            Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
+            var b = new PortalBackend();
+            b.Store.Table("training-nominations").Clear();
+            Tracks(b);
+            Assert.True(((TrainingLandingVm)((ContentPage)_s.Page).Content.BindingContext).IsTracksNotExist, Shown);
         }
 
         [Fact] // training-3
         public void AProgramNeedingApprovalAsksForTheReport()
         {
-            Open(null);
-            var vm = new TrainingViewCoursesVm(1);
-            Get(vm.InitialzeStepsAsync); Get(vm.RegisterAsync);
-            vm.Registration = Last("TrainingRegistrations").ToObject<RenbeBex.Services.TrainingService.Contracts.Registeration>();
-            Run(async () => { await vm.LoadInitials(); await SharedStatuses.NavigationService.PushAsync(new ServicePage(new TrainingViewCoursesView(vm))); });
-            Exec(vm.FilterCoursesCommand);
-            Exec(vm.CourseSelectedCommand, vm.Courses.Single(c => c.CourseID == 103));
-            Exec(vm.SubscribeInCourseCommand);
+            Tracks(Registered());
+            _s.Tap("Browse courses");
+            Survey();
+            _s.Tap("Filter");
+            _s.Tap("Research online");
+            _s.Tick(N(@"check \[ \]"));
+            _s.Tap("Participation");
             _s.Answer("OK");
             var report = (UploadReportVm)_s.Page.BindingContext;
             report.AgreementRequest.FileUrl = "/TrainingCourses/report.pdf";
             Exec(report.SaveCommand);
             _s.Answer("OK");
             Assert.Equal(1, (int)Last("TrainingReports")["ApprovalStatus"]["Id"]);
-            Assert.Empty(B.Store.Table("TrainingStudentCourses"));
+            Assert.DoesNotContain(B.Store.Table("TrainingStudentCourses"), s => (int)s["CourseID"] == 103);
         }
 
         [Fact] // training-4
         public void MyParticipationRequestsAreListed()
         {
-            Open(null);
-            var requests = Registered(1, 101);
-            Run(() => SharedStatuses.NavigationService.PushAsync(new RenbeBex.Views.Training.StudentRequests.ParticipationRequests(requests)));
-            Assert.True(requests.IsCoursesFilled);
-            Assert.Contains("Physics camp", _s.Render());
+            Tracks(Registered());
+            _s.Tap("Requests to participate");
+            Assert.True(_s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
         }
 
         [Fact]
         public void RequestsBeforeRegisteringAskToRegisterFirst()
         {
-            Open(null);
-            Assert.False(Get(new ParticipationRequestsVm(1).LoadMyCourses));
-            Assert.Contains("Register first", Stand.Describe(Stand.Dialogs().Last()));
+            Tracks();
+            _s.Tap("Requests to participate");
+            Assert.Contains("Register first", Stand.Dialogs().Last().ToString());
         }
 
         [Fact] // training-5, training-6
         public void CourseDetailsOfferPaymentThenTheInvoice()
         {
-            Open(null);
-            var vm = Details(Registered(1, 101));
-            Assert.IsType<ViewMyCourseDetails>(_s.Page);
-            Assert.Equal("Unpaid", vm.PaymentDetails?.PayStatusName ?? "Unpaid");
-            Action(vm, "Payment");
+            Details(Registered());
+            Assert.DoesNotContain("Invoice Information", _s.Render());
+            _s.Tap("Payment");
             Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
             Assert.False((bool)Last("TrainingBills")["Paid"]);
         }
@@ -159,49 +150,39 @@ namespace RenbeBex.Tests.Training
         [Fact] // training-7
         public void CancelACourseAwaitingPayment()
         {
-            Open(null);
-            var vm = Details(Registered(1, 101));
-            Action(vm, "Cancel registration");
+            var vm = Details(Registered());
+            _s.Tap("Cancel registration");
+            Exec(vm.CancelCourseCommand);
+            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]); // no reason, nothing sent
             vm.CancelReason = "Schedule";
             Exec(vm.CancelCourseCommand);
             Assert.Equal("CRS05", (string)Last("TrainingStudentCourses")["StatusCode"]);
             Assert.Empty(B.Store.Table("TrainingRefunds"));
         }
 
-        [Fact]
-        public void CancelWithoutAReasonSendsNothing()
-        {
-            Open(null);
-            var vm = Details(Registered(1, 101));
-            Exec(vm.CancelCourseCommand);
-            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
-        }
-
         [Fact] // training-8
         public void AskForTheRefundOfACancelledPaidCourse()
         {
-            Open(null);
-            var requests = Registered(1, 101, paid: true);
-            B.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
-            var sc = Last("TrainingStudentCourses");
-            sc["StatusCode"] = "CRS04";
-            B.Store.Insert("TrainingRefunds", new JObject { ["StudentCourseID"] = sc["ID"], ["UserId"] = 1, ["ProgramTrackID"] = 1, ["TotalRefund"] = 1000m, ["IsRefundRequestAdded"] = false });
-            var vm = Details(requests);
-            Action(vm, "Request a refund");
+            var b = Registered(paid: true, status: "CRS04");
+            b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
+            b.Store.Insert("TrainingRefunds", new JObject { ["StudentCourseID"] = 1, ["UserId"] = 1, ["ProgramTrackID"] = 1, ["TotalRefund"] = 1000m, ["IsRefundRequestAdded"] = false });
+            var vm = Details(b);
+            _s.Tap("Request a refund");
             vm.RefundReason = vm.RefundReasons[0];
             Exec(vm.RefundCourseExecuteCommand);
-            Assert.True((bool)Last("TrainingRefunds")["IsRefundRequestAdded"]);
+            Assert.True((bool)Last("TrainingRefunds")["IsRefundRequestAdded"], Shown);
         }
 
         [Fact] // training-9
         public void MoveMyCourseToAnother()
         {
-            Open(null);
-            var vm = Details(Registered(1, 101));
-            B.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
-            Action(vm, "Relocate Request");
+            var b = Registered();
+            b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
+            Details(b);
+            _s.Tap("Relocate Request");
+            Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
+            _s.Tap("Chemistry camp");
             var move = (CoursesRealocationVm)((RealocatePopup)Stand.Popups().Last()).FindByName<StackLayout>("LytContent").Children[0].BindingContext;
-            Exec(move.CourseSelectedCommand, move.Courses.Single(c => c.CourseID == 102));
             Exec(move.MoveToNext);
             Exec(move.MoveToNext);
             Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
@@ -211,10 +192,10 @@ namespace RenbeBex.Tests.Training
         [Fact] // training-10
         public void RequestAFeeExemption()
         {
-            Open(null, verificationType: (int)RenbeBex.ViewModels.Training.Enums.VerificationType.Passport);
-            var requests = Registered(1, 101);
-            Assert.True(requests.ShowExemptionButton);
-            Exec(requests.OpenExemptionRequestpPageCommand);
+            Tracks(Registered(), (int)RenbeBex.ViewModels.Training.Enums.VerificationType.Passport);
+            _s.Tap("Requests to participate");
+            _s.Tap("Partial Exemption");
+            Assert.True(_s.Page is ExemptionView, Shown);
             var page = (ExemptionView)_s.Page;
             page.ExemptModel.IsFamiliesRegisteredInSocialSecurity = true;
             page.ExemptModel.FamiliesRegisteredInSocialSecurityReportURL = "/x.pdf";
@@ -226,24 +207,42 @@ namespace RenbeBex.Tests.Training
         [Fact] // training-11
         public void TrackRegistrationWizard()
         {
-            Open(null);
-            var vm = new TrainingRegistrationVm();
-            Assert.True(Get(() => vm.HasNomination(2)) == true);
-            Run(() => SharedStatuses.NavigationService.PushAsync(new ServicePage(new TrainingRegistrationView(vm))));
+            Tracks();
+            _s.Tap(N("button \"Requests to participate\"") is var n && n != "" ? (int.Parse(n) + 2).ToString() : "");  // track 2's
+            _s.Answer("OK");
+            var vm = (TrainingRegistrationVm)((ContentPage)_s.Page).Content.BindingContext;
             Exec(vm.MoveToNext);
             Exec(vm.MoveToNext);
-            Assert.Contains("Track recording successful.", Stand.Describe(Stand.Dialogs().Last()));
+            Assert.Contains("Track recording successful.", Stand.Dialogs().Last().ToString());
             Assert.Equal(2, (int)Last("TrainingRegistrations")["ProgramTrackID"]);
+        }
+
+        [Fact] // training-13: a registration that asked for an exemption whose request was never sent
+        public void AnUnsentExemptionRequestOpensANewOne()
+        {
+            Tracks(Registered(exempt: true));
+            _s.Tap("Browse courses");
+            _s.Answer("Upload another request");
+            Assert.True(_s.Page is RenbeBex.Views.Training.Registration.AddRequestForExemption, Shown);
+        }
+
+        [Fact]
+        public void APendingExemptionRequestCanBeCancelledBeforeBrowsing()
+        {
+            var b = Registered(exempt: true);
+            b.Store.Insert("TrainingExemptions", new JObject { ["UserId"] = 1, ["ProgramTrackID"] = 1, ["RegistrationID"] = 1, ["ExemptionStatusCode"] = "ESC01" });
+            Tracks(b);
+            _s.Tap("Browse courses");
+            _s.Answer("Cancelling order");
+            Assert.Equal("ESC05", (string)Last("TrainingExemptions")["ExemptionStatusCode"]);
         }
 
         [Fact] // training-12
         public void TransportationRequestOpensItsWebPage()
         {
-            Open(null);
-            var vm = Details(Registered(1, 101, paid: true));
-            Action(vm, "Transportation");
-            Assert.Contains(Platform.OpenedUris.Select(u => u.ToString()).Concat(new[] { "" }), u => u.Contains("TransportationRequest/1/101/"));
+            Details(Registered(paid: true));
+            _s.Tap("Transportation");
+            Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("registration.portal.example/TrainingCourses/#/Courses/TransportationRequest/1/101/1"));
         }
     }
 }
-#endif

@@ -647,8 +647,8 @@ namespace RenbeBex.ViewModels.Training
                             break;
                         // The student has no registration in this track.
                         case "RES-1":
-                            //display alert first register first
-                            await UserDialogs.Instance.NewAlertAsync("You are not registered with the track, you must register first.".Translate(), "Register first".Translate(), "OK".Translate());
+                            //display alert first register first, then the track registration when nominated
+                            await new TrainingViewCoursesVm(_trackId).ShowNotRegisteredMessage();
                             break;
                         default:
                             break;

@@ -881,7 +881,7 @@ namespace RenbeBex.ViewModels.Training
 
 
 
-        private async Task ShowNotRegisteredMessage()
+        internal async Task ShowNotRegisteredMessage()
         {
             var vm = new TrainingRegistrationVm();
             var hasNomination = await vm.HasNomination(_selectedTrackId);
