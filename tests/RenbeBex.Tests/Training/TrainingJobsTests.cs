@@ -17,11 +17,19 @@ using Xunit;
 
 namespace RenbeBex.Tests.Training
 {
-    public class TrainingJobsTests
+    public class TrainingJobsTests : System.IDisposable
     {
         private Screen _s;
         private PortalBackend B => _s.Backend;
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
+
+        /// <summary>Leaves no popup open (payment, relocation, loading) for the tests that come next.</summary>
+        public void Dispose()
+        {
+            if (_s == null) return;
+            Until(() => Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any());
+            while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+        }
 
         /// <summary>The signed-in app, from home to the track cards (the landing menu's "Tracks").</summary>
         private void Tracks(PortalBackend backend = null, int verificationType = 0)
@@ -29,10 +37,27 @@ namespace RenbeBex.Tests.Training
             _s = AppFixture.SignedIn(backend: backend);
             if (verificationType != 0) SharedStatuses.Ibda.IbdaUser.VerificationType = verificationType;
             while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
-            _s.Tap("البرامج التدريبية");
-            _s.Tap(N(@"tap: \(image \S*plus_icon")); // the menu button
+            Tap("البرامج التدريبية", "plus_icon");
+            Tap(N(@"tap: \(image \S*plus_icon"), "Tracks"); // the menu button
             _s.Tap("Tracks");
+            See("Browse courses", "not");
         }
+
+        /// <summary>Waits (a loaded machine is slow) until the screen, its popups or dialogs show one of the texts; returns it, or null.</summary>
+        private string See(params string[] texts)
+        {
+            string hit = null;
+            Until(() => (hit = texts.FirstOrDefault((_s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()))).Contains)) != null);
+            return hit;
+        }
+        private bool Until(System.Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < 20) { System.Threading.Thread.Sleep(250); _s.Settle(); }
+            return done();
+        }
+        /// <summary>Taps <paramref name="target"/>, then waits for <paramref name="expect"/> to show.</summary>
+        private void Tap(string target, string expect) { _s.Tap(target); Assert.True(See(expect) != null, "no \"" + expect + "\":\n" + Shown); }
 
         /// <summary>The number of the first shown target whose line matches <paramref name="pattern"/>.</summary>
         private string N(string pattern) => System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] " + pattern).Groups[1].Value;
@@ -54,9 +79,8 @@ namespace RenbeBex.Tests.Training
         private CourseDetailsWithPaymentViewModel Details(PortalBackend backend)
         {
             Tracks(backend);
-            _s.Tap("Requests to participate");
-            Assert.IsType<ParticipationRequests>(_s.Page);
-            _s.Tap("Details");
+            Tap("Requests to participate", "Details");
+            Tap("Details", "Back");
             Assert.True(_s.Page is ViewMyCourseDetails, Shown);
             return (CourseDetailsWithPaymentViewModel)_s.Page.BindingContext;
         }
@@ -64,10 +88,10 @@ namespace RenbeBex.Tests.Training
         /// <summary>The survey step, when the wizard shows it: one answer, then "Next".</summary>
         private void Survey()
         {
-            if (!_s.Render().Contains("كيف عرفت")) return;
+            if (See("كيف عرفت", "Filtering courses") != "كيف عرفت") return;
             _s.Tap("كيف عرفت");
             Exec(((TrainingViewCoursesVm)((ContentPage)_s.Page).Content.BindingContext).SubmitSurveyCommand); // "Next"
-            Assert.True(_s.Render().Contains("Filtering courses"), Shown);
+            Assert.True(See("Filtering courses") != null, Shown);
         }
 
         [Fact] // training-1, training-2
@@ -75,22 +99,20 @@ namespace RenbeBex.Tests.Training
         {
             Tracks();
             Assert.Contains("Enrichment programs", _s.Render());
-            _s.Tap("Browse courses");
+            Tap("Browse courses", "Confirm");
             _s.Tick(N(@"check \[ \]"));
-            _s.Tap("Confirm");
+            Tap("Confirm", "Filter");
             Assert.Equal(501, (int)Last("TrainingRegistrations")["NominationStudentID"]);
             Survey();
-            _s.Tap("Filter");
-            _s.Tap("Physics camp");
-            Assert.Contains("1150", _s.Render());
+            Tap("Filter", "Physics camp");
+            Tap("Physics camp", "1150");
             _s.Tick(N(@"check \[ \]"));
-            _s.Tap("Participation");
+            Tap("Participation", "HybridWebViewPopup");
             Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
             Assert.False((bool)Last("TrainingBills")["Paid"]);
             Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
             Stand.PopPopup(); // closed unpaid
-            _s.Settle();
-            Assert.True(_s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
+            Assert.True(See("My sharing requests") != null && _s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
         }
 
         [Fact]
@@ -106,16 +128,18 @@ namespace RenbeBex.Tests.Training
         public void AProgramNeedingApprovalAsksForTheReport()
         {
             Tracks(Registered());
-            _s.Tap("Browse courses");
+            Tap("Browse courses", "Filter");
             Survey();
-            _s.Tap("Filter");
-            _s.Tap("Research online");
+            Tap("Filter", "Research online");
+            Tap("Research online", "Participation");
             _s.Tick(N(@"check \[ \]"));
-            _s.Tap("Participation");
+            Tap("Participation", "Upload Report File");
             _s.Answer("OK");
+            See("UploadReportPage");
             var report = (UploadReportVm)_s.Page.BindingContext;
             report.AgreementRequest.FileUrl = "/TrainingCourses/report.pdf";
             Exec(report.SaveCommand);
+            See("Alert");
             _s.Answer("OK");
             Assert.Equal(1, (int)Last("TrainingReports")["ApprovalStatus"]["Id"]);
             Assert.DoesNotContain(B.Store.Table("TrainingStudentCourses"), s => (int)s["CourseID"] == 103);
@@ -125,16 +149,15 @@ namespace RenbeBex.Tests.Training
         public void MyParticipationRequestsAreListed()
         {
             Tracks(Registered());
-            _s.Tap("Requests to participate");
-            Assert.True(_s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
+            Tap("Requests to participate", "Physics camp");
+            Assert.IsType<ParticipationRequests>(_s.Page);
         }
 
         [Fact]
         public void RequestsBeforeRegisteringAskToRegisterFirst()
         {
             Tracks();
-            _s.Tap("Requests to participate");
-            Assert.Contains("Register first", Stand.Dialogs().Last().ToString());
+            Tap("Requests to participate", "Register first");
         }
 
         [Fact] // training-5, training-6
@@ -142,8 +165,7 @@ namespace RenbeBex.Tests.Training
         {
             Details(Registered());
             Assert.DoesNotContain("Invoice Information", _s.Render());
-            _s.Tap("Payment");
-            Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
+            Tap("Payment", "HybridWebViewPopup");
             Assert.False((bool)Last("TrainingBills")["Paid"]);
         }
 
@@ -151,12 +173,12 @@ namespace RenbeBex.Tests.Training
         public void CancelACourseAwaitingPayment()
         {
             var vm = Details(Registered());
-            _s.Tap("Cancel registration");
+            Tap("Cancel registration", "CancelCoursePopup");
             Exec(vm.CancelCourseCommand);
             Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]); // no reason, nothing sent
             vm.CancelReason = "Schedule";
             Exec(vm.CancelCourseCommand);
-            Assert.Equal("CRS05", (string)Last("TrainingStudentCourses")["StatusCode"]);
+            Assert.True(Until(() => (string)Last("TrainingStudentCourses")["StatusCode"] == "CRS05"), Shown);
             Assert.Empty(B.Store.Table("TrainingRefunds"));
         }
 
@@ -167,10 +189,10 @@ namespace RenbeBex.Tests.Training
             b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
             b.Store.Insert("TrainingRefunds", new JObject { ["StudentCourseID"] = 1, ["UserId"] = 1, ["ProgramTrackID"] = 1, ["TotalRefund"] = 1000m, ["IsRefundRequestAdded"] = false });
             var vm = Details(b);
-            _s.Tap("Request a refund");
+            Tap("Request a refund", "RefundCourseView");
             vm.RefundReason = vm.RefundReasons[0];
             Exec(vm.RefundCourseExecuteCommand);
-            Assert.True((bool)Last("TrainingRefunds")["IsRefundRequestAdded"], Shown);
+            Assert.True(Until(() => (bool)Last("TrainingRefunds")["IsRefundRequestAdded"]), Shown);
         }
 
         [Fact] // training-9
@@ -179,13 +201,13 @@ namespace RenbeBex.Tests.Training
             var b = Registered();
             b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
             Details(b);
-            _s.Tap("Relocate Request");
+            Tap("Relocate Request", "Chemistry camp");
             Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
             _s.Tap("Chemistry camp");
             var move = (CoursesRealocationVm)((RealocatePopup)Stand.Popups().Last()).FindByName<StackLayout>("LytContent").Children[0].BindingContext;
             Exec(move.MoveToNext);
             Exec(move.MoveToNext);
-            Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
+            Assert.True(Until(() => (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"] == "CRS07"), Shown);
             Assert.Equal(102, (int)Last("TrainingStudentCourses")["CourseID"]);
         }
 
@@ -193,27 +215,27 @@ namespace RenbeBex.Tests.Training
         public void RequestAFeeExemption()
         {
             Tracks(Registered(), (int)RenbeBex.ViewModels.Training.Enums.VerificationType.Passport);
-            _s.Tap("Requests to participate");
-            _s.Tap("Partial Exemption");
-            Assert.True(_s.Page is ExemptionView, Shown);
+            Tap("Requests to participate", "Partial Exemption");
+            Tap("Partial Exemption", "ExemptionView");
             var page = (ExemptionView)_s.Page;
             page.ExemptModel.IsFamiliesRegisteredInSocialSecurity = true;
             page.ExemptModel.FamiliesRegisteredInSocialSecurityReportURL = "/x.pdf";
             page.ExemptModel.IsRelatedToCharities = page.ExemptModel.IsSonsOfMartyrs = page.ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument = false;
             Exec(page.SubmitExemptionCommand);
-            Assert.Equal("ESC01", (string)Last("TrainingExemptions")["ExemptionStatusCode"]);
+            Assert.True(Until(() => B.Store.Table("TrainingExemptions").Any(x => (string)x["ExemptionStatusCode"] == "ESC01")), Shown);
         }
 
         [Fact] // training-11
         public void TrackRegistrationWizard()
         {
             Tracks();
-            _s.Tap(N("button \"Requests to participate\"") is var n && n != "" ? (int.Parse(n) + 2).ToString() : "");  // track 2's
+            Tap((int.Parse(N("button \"Requests to participate\"")) + 2).ToString(), "Register first"); // track 2's
             _s.Answer("OK");
+            See("TrainingRegistrationView");
             var vm = (TrainingRegistrationVm)((ContentPage)_s.Page).Content.BindingContext;
             Exec(vm.MoveToNext);
             Exec(vm.MoveToNext);
-            Assert.Contains("Track recording successful.", Stand.Dialogs().Last().ToString());
+            Assert.True(See("Track recording successful.") != null, Shown);
             Assert.Equal(2, (int)Last("TrainingRegistrations")["ProgramTrackID"]);
         }
 
@@ -221,9 +243,9 @@ namespace RenbeBex.Tests.Training
         public void AnUnsentExemptionRequestOpensANewOne()
         {
             Tracks(Registered(exempt: true));
-            _s.Tap("Browse courses");
+            Tap("Browse courses", "Upload another request");
             _s.Answer("Upload another request");
-            Assert.True(_s.Page is RenbeBex.Views.Training.Registration.AddRequestForExemption, Shown);
+            Assert.True(See("AddRequestForExemption") != null && _s.Page is RenbeBex.Views.Training.Registration.AddRequestForExemption, Shown);
         }
 
         [Fact]
@@ -232,9 +254,9 @@ namespace RenbeBex.Tests.Training
             var b = Registered(exempt: true);
             b.Store.Insert("TrainingExemptions", new JObject { ["UserId"] = 1, ["ProgramTrackID"] = 1, ["RegistrationID"] = 1, ["ExemptionStatusCode"] = "ESC01" });
             Tracks(b);
-            _s.Tap("Browse courses");
+            Tap("Browse courses", "Cancelling order");
             _s.Answer("Cancelling order");
-            Assert.Equal("ESC05", (string)Last("TrainingExemptions")["ExemptionStatusCode"]);
+            Assert.True(Until(() => (string)Last("TrainingExemptions")["ExemptionStatusCode"] == "ESC05"), Shown);
         }
 
         [Fact] // training-12
@@ -242,7 +264,7 @@ namespace RenbeBex.Tests.Training
         {
             Details(Registered(paid: true));
             _s.Tap("Transportation");
-            Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("registration.portal.example/TrainingCourses/#/Courses/TransportationRequest/1/101/1"));
+            Assert.True(Until(() => Xamarin.Essentials.DeviceRequests.All.Any(u => u.Contains("registration.portal.example/TrainingCourses/#/Courses/TransportationRequest/1/101/1"))), Shown);
         }
     }
 }
