@@ -23,12 +23,17 @@ namespace RenbeBex.Tests.Training
         private PortalBackend B => _s.Backend;
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
 
-        /// <summary>Leaves no popup open (payment, relocation, loading) for the tests that come next.</summary>
+        /// <summary>Leaves no dialog or popup open (payment, relocation, loading) for the tests that come next.</summary>
         public void Dispose()
         {
             if (_s == null) return;
-            Until(() => Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any());
-            while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+            for (var i = 0; i < 3; i++) // a dialog still open holds a flow that may show more when answered
+            {
+                foreach (var d in Stand.Dialogs()) Dispatcher.Run(() => d.Answer(d.Buttons?.FirstOrDefault() ?? ""), false);
+                Until(() => !Stand.Dialogs().Any() && Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any(), 3);
+                while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+            }
+            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
         }
 
         /// <summary>The signed-in app, from home to the track cards (the landing menu's "Tracks").</summary>
@@ -50,14 +55,14 @@ namespace RenbeBex.Tests.Training
             Until(() => (hit = texts.FirstOrDefault((_s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()))).Contains)) != null);
             return hit;
         }
-        private bool Until(System.Func<bool> done)
+        private bool Until(System.Func<bool> done, int seconds = 20)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < 20) { System.Threading.Thread.Sleep(250); _s.Settle(); }
+            while (!done() && clock.Elapsed.TotalSeconds < seconds) { System.Threading.Thread.Sleep(250); _s.Settle(); }
             return done();
         }
         /// <summary>Taps <paramref name="target"/>, then waits for <paramref name="expect"/> to show.</summary>
-        private void Tap(string target, string expect) { _s.Tap(target); Assert.True(See(expect) != null, "no \"" + expect + "\":\n" + Shown); }
+        private void Tap(string target, string expect) { try { _s.Tap(target); } catch (System.ArgumentException e) { Assert.Fail(e.Message + "\n" + Shown); } Assert.True(See(expect) != null, "no \"" + expect + "\":\n" + Shown); }
 
         /// <summary>The number of the first shown target whose line matches <paramref name="pattern"/>.</summary>
         private string N(string pattern) => System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] " + pattern).Groups[1].Value;
@@ -167,6 +172,12 @@ namespace RenbeBex.Tests.Training
             Assert.DoesNotContain("Invoice Information", _s.Render());
             Tap("Payment", "HybridWebViewPopup");
             Assert.False((bool)Last("TrainingBills")["Paid"]);
+            Stand.PopPopup(); // closed unpaid: back to the requests
+            Assert.NotNull(See("My sharing requests"));
+            Tap("Details", "Invoice Information");
+            Assert.DoesNotContain("\"Payment\"", _s.Render());
+            Tap("Invoice Information", "pay/1");
+            Assert.Single(B.Store.Table("TrainingBills"));
         }
 
         [Fact] // training-7
@@ -231,7 +242,7 @@ namespace RenbeBex.Tests.Training
             Tracks();
             Tap((int.Parse(N("button \"Requests to participate\"")) + 2).ToString(), "Register first"); // track 2's
             _s.Answer("OK");
-            See("TrainingRegistrationView");
+            Assert.True(Until(() => ((ContentPage)_s.Page).Content?.BindingContext is TrainingRegistrationVm), Shown);
             var vm = (TrainingRegistrationVm)((ContentPage)_s.Page).Content.BindingContext;
             Exec(vm.MoveToNext);
             Exec(vm.MoveToNext);
