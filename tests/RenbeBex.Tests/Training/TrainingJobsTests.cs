@@ -32,6 +32,8 @@ namespace RenbeBex.Tests.Training
                 foreach (var d in Stand.Dialogs()) Dispatcher.Run(() => d.Answer(d.Buttons?.FirstOrDefault() ?? ""), false);
                 Until(() => !Stand.Dialogs().Any() && Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any(), 3);
                 while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
+                System.Threading.Thread.Sleep(300); // what the answers and closings started runs out here, not in the next test
+                _s.Settle();
             }
             Acr.UserDialogs.UserDialogs.Instance.HideLoading();
         }
