@@ -30,7 +30,7 @@ namespace RenbeBex.Tests.Training
             for (var i = 0; i < 3; i++) // a dialog still open holds a flow that may show more when answered
             {
                 foreach (var d in Stand.Dialogs()) Dispatcher.Run(() => d.Answer(d.Buttons?.FirstOrDefault() ?? ""), false);
-                Until(() => !Stand.Dialogs().Any() && Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any(), 3);
+                Until(() => !Stand.Dialogs().Any() && Stand.Loading() == null && !Stand.Popups().OfType<RenbeBex.UserControls.LoadingPopup>().Any(), 1);
                 while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
                 System.Threading.Thread.Sleep(300); // what the answers and closings started runs out here, not in the next test
                 _s.Settle();
