@@ -47,7 +47,8 @@ namespace RenbeBex.MarkupExtension
     public class SizeFloatExtension : IMarkupExtension
     {
         public float Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
+        // From code (no service provider, no target) the float itself.
+        public object ProvideValue(IServiceProvider serviceProvider) => serviceProvider == null ? GetValue(Value) : SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static float GetValue(double value) => (float)SizeExtension.GetValue(value);
     }
 
@@ -55,7 +56,8 @@ namespace RenbeBex.MarkupExtension
     public class SizeIntExtension : IMarkupExtension
     {
         public int Value { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => SizeExtension.ForTarget(GetValue(Value), serviceProvider);
+        // From code (no service provider, no target) the int itself.
+        public object ProvideValue(IServiceProvider serviceProvider) => serviceProvider == null ? GetValue(Value) : SizeExtension.ForTarget(GetValue(Value), serviceProvider);
         public static int GetValue(int value) => (int)Math.Round(SizeExtension.GetValue(value));
     }
 
