@@ -185,12 +185,6 @@ namespace Backend
             // The bank-account check made before cancelling or moving a course (accounts saved by the account routes)
             Map("GET", "*/UserProfile/api/UserBank/IsUserBankAccountExists", r => Result("RES00", Store.Table("UserBankAccounts").Any(x => (long?)x["UserID"] == r.Long("userId"))));
 
-            // The student-data confirmation shown before registering in a track (core StudentConfirmationProvider);
-            // patterns, so that exact routes of the same paths elsewhere win.
-            Map("GET", "*/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r => Store.Find("Users", "ID", r.Long("userId")) is JObject u
-                ? Result("RES02", new JObject(u.Properties().Where(x => x.Name != "Password")) { ["UserID"] = u["ID"] }) : Result("ERR09", null, "No such user"));
-            Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) != null ? Result("OPP00", true) : Result("ERR09", null, "No such user"));
-
             // Payments: a bill per invoice request, unpaid until marked paid outside the app
             Map("POST", A + "Payment/GeneratePayment", r =>
             {
