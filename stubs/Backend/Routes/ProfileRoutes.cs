@@ -45,15 +45,18 @@ namespace Backend
             var uid = o.Value<long?>("UserID") ?? o["CRUser"]?.Value<long?>("ID") ?? 0;
             if (uid == 0) return Result("RES-20", null, "UserID is required");
             o["UserID"] = uid;
+            if (o["UserActivityType"] is JObject type) type["Name"] = ProfileData("GetActivitiesType").FirstOrDefault(x => (long)x["ID"] == type.Value<long?>("ID"))?["ArabicName"];
             if (insert) o["ID"] = 0;
             else
             {
                 var old = Store.Find(table, "ID", o.Value<long>("ID"));
                 if (old == null || !OwnedBy(old, uid)) return Result("RES-1", null, "No Result Found");
-                old.Merge(o, new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge });
+                old.Merge(o, new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge, MergeArrayHandling = MergeArrayHandling.Replace });
                 o = old;
             }
             var id = Store.Insert(table, o);
+            foreach (var a in (o["ActivityAttachments"] as JArray ?? new JArray()).OfType<JObject>().Where(a => a.Value<long>("ID") == 0))
+            { a["ID"] = Store.Insert("ProfileAttachments", new JObject()); a["UserActivityID"] = id; }
             ProfileLog(logType, insert ? "Insert" : "Update", table, uid);
             return Result("OPP00", id);
         }
@@ -72,17 +75,6 @@ namespace Backend
         [Routes]
         private void MapProfile()
         {
-            ProfileTable("EducationsInfo", "SchoolEducationInfo", "ProfileSchoolEducation", 2);
-            ProfileTable("EducationsInfo", "UniversityEducationInfo", "ProfileUniversityEducation", 2);
-            ProfileTable("EducationsInfo", "GraduateStudiesInfo", "ProfileGraduateStudies", 2);
-            ProfileTable("UserExperiences", "UserExperiences", "ProfileExperiences", 3, "GetUserExperiencesByIDOrUserID");
-            ProfileTable("UserActivities", "UserActivities", "ProfileActivities", 10);
-            ProfileTable("UserExams", "UserExams", "ProfileExams", 0, "GetAllUserExams");
-            ProfileTable("UserPrizes", "UserPrizes", "ProfilePrizes", 11);
-            ProfileTable("UserContacts", "UserContacts", "ProfileContacts", 8);
-            ProfileTable("UserExcellencesInfo", "UserExcellencesInfo", "ProfileExcellences", 9, "GeUserExcellencesWithExamples");
-            ProfileTable("UserLanguages", "UserLanguages", "ProfileLanguages", 0, "GeUserLanguages");
-            ProfileTable("UsersNotes", "UsersNotes", "ProfileNotes", 0);
             Map("GET", CP + "UserExams/GetAllUserExamsExtra", r => Rows(UserRows("ProfileExams", ProfileUid(r)).Where(x => r.Arg("examId") == null || x.Value<long>("ID") == r.Long("examId"))));
             Map("POST", CP + "UserActivities/DeleteUserActivities", r => ProfileDelete("ProfileActivities", r.Long("id"), ProfileUid(r), 10));
             Map("POST", CP + "UserLanguages/DeleteUserLanguages", r => ProfileDelete("ProfileLanguages", r.Long("id"), ProfileUid(r), 0));
@@ -100,6 +92,18 @@ namespace Backend
                 var ids = ((JArray)r.Json).OfType<JObject>().Select(o => { o["UserID"] = ProfileUid(r); o["CreatedBy"] = r.Long("createdBy"); o["ID"] = 0; return Store.Insert("ProfileLanguages", o); }).ToList();
                 return Result("OPP00", ids);
             });
+            // After the routes above: of two routes on one path, the first mapped answers.
+            ProfileTable("EducationsInfo", "SchoolEducationInfo", "ProfileSchoolEducation", 2);
+            ProfileTable("EducationsInfo", "UniversityEducationInfo", "ProfileUniversityEducation", 2);
+            ProfileTable("EducationsInfo", "GraduateStudiesInfo", "ProfileGraduateStudies", 2);
+            ProfileTable("UserExperiences", "UserExperiences", "ProfileExperiences", 3, "GetUserExperiencesByIDOrUserID");
+            ProfileTable("UserActivities", "UserActivities", "ProfileActivities", 10);
+            ProfileTable("UserExams", "UserExams", "ProfileExams", 0, "GetAllUserExams");
+            ProfileTable("UserPrizes", "UserPrizes", "ProfilePrizes", 11);
+            ProfileTable("UserContacts", "UserContacts", "ProfileContacts", 8);
+            ProfileTable("UserExcellencesInfo", "UserExcellencesInfo", "ProfileExcellences", 9, "GeUserExcellencesWithExamples");
+            ProfileTable("UserLanguages", "UserLanguages", "ProfileLanguages", 0, "GeUserLanguages");
+            ProfileTable("UsersNotes", "UsersNotes", "ProfileNotes", 0);
 
             // One introduction per user: insert replaces it.
             Map("GET", CP + "UserIntroduction/GetUserIntroduction", r => UserRows("ProfileIntroductions", ProfileUid(r)).FirstOrDefault() is JObject o ? Result("RES00", o) : Result("RES-1", null));

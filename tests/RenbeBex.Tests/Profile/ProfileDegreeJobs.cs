@@ -1,5 +1,7 @@
-#if PROFILE_VIEWS // the part's views wait for core (SharedStatuses, SharedCommands, ServiceCaller, controls) to come into the build
+using Host;
 using Newtonsoft.Json.Linq;
+using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
 using RenbeBex.ViewModels.CompleteProfile;
 using RenbeBex.Views.CompleteProfile;
 using RenbeBex.Views.CompleteProfile.ContactInfo;
@@ -19,7 +21,7 @@ namespace RenbeBex.Tests.Profile
         void Grade(bool confirmed) => Seed("DegreeResults", new { QiyasDegree = "1850", AnnouncementConfirm = confirmed, IsNotAcheved = false,
             ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "1", TrackVisible = true } } });
 
-        _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<StackLayout>("ContentArea").Children.Single();
+        _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<Layout<View>>("ContentArea").Children.Single();
 
         [Fact] // profile-19
         public void BannerOpensTheMiqyasGrade()
@@ -57,13 +59,13 @@ namespace RenbeBex.Tests.Profile
             void Tile(string title) => Run(() => items.Single(i => i.Title == title).MenuAction());
 
             Tile("Manage communication data".Translate());
-            var contact = (_ContactInfo)Tabs.FindByName<StackLayout>("ContentArea").Children.Last();
+            var contact = (_ContactInfo)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
             Run(() => ((ContactInfoVm)contact.BindingContext).SecondEmail = "me@portal.example");
             Call(contact, "SaveContactInfo_OnClicked");
             Assert.Equal("me@portal.example", (string)Rows("ProfileContacts").Single()["SecondEmail"]);
 
             Tile("Dependants".Translate());
-            Assert.Single(((RenbeBex.Views.CompleteProfile.Followers.Dependants)Tabs.FindByName<StackLayout>("ContentArea").Children.Last()).RelationShips);
+            Assert.Single(((RenbeBex.Views.CompleteProfile.Followers.Dependants)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last()).RelationShips);
 
             Tile("Print the profile".Translate());
             Assert.Equal(2, Top<RenbeBex.Views.CompleteProfile.PrintProfile.PrintProfileView>().PrintTypes.Count);
@@ -119,4 +121,3 @@ namespace RenbeBex.Tests.Profile
         }
     }
 }
-#endif

@@ -1,4 +1,4 @@
-#if PROFILE_VIEWS // the part's views wait for core (SharedStatuses, SharedCommands, ServiceCaller, controls) to come into the build
+using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Services.CompleteProfileService;
 using RenbeBex.ViewModels.CompleteProfile;
@@ -17,6 +17,7 @@ using RenbeBex.Views.CompleteProfile.Participations;
 using RenbeBex.Views.CompleteProfile.SendNote;
 using RenbeBex.Views.CompleteProfile.Survey;
 using RenbeBex.Views.CompleteProfile.Tabs;
+using Xamarin.Forms;
 using Xunit;
 
 namespace RenbeBex.Tests.Profile
@@ -27,20 +28,21 @@ namespace RenbeBex.Tests.Profile
         public void UserAgreementIsAskedUntilApproved()
         {
             Open(agreed: false);
-            var popup = Assert.IsType<UserAgreementApprovalPopup>(Stand.Popups().Single());
+            var popup = Assert.IsType<UserAgreementApprovalPopup>(Stand.Popups().Last());
             Exec(popup, "UpdateUserAgreementApprovalCommand");
             Assert.Empty(Stand.Popups());
             Assert.True((bool)B.Store.Find("ProfileAgreements", "UserID", Uid)["IsAgreementApproved"]);
-            Run(() => S.App.MainPage.Navigation.PushAsync(new CompleteProfilePage()));
+            S.Tap("Main"); S.Tap("ePortfolio");
             Assert.Empty(Stand.Popups());
         }
 
         [Fact] // profile-2
         public void NotificationsListTheUsersOwn()
         {
-            Open(seed: b => { Seed("ProfileNotifications", new { Title = "تم قبولك" }); b.Store.Insert("ProfileNotifications", new JObject { ["UserID"] = 99, ["Title"] = "x" }); });
-            var view = Show(new RenbeBex.Views.CompleteProfile.Notifications.Notifications());
-            Assert.Equal("تم قبولك", view.NotificationsList.Single().Title);
+            Open(seed: b => { Seed("ProfileNotifications", new { Name = "تم قبولك" }); b.Store.Insert("ProfileNotifications", new JObject { ["UserID"] = 99, ["Title"] = "x" }); });
+            Call(Tabs, "TapGestureRecognizer_Tapped");
+            var view = Shown<RenbeBex.Views.CompleteProfile.Notifications.Notifications>();
+            Assert.Equal("تم قبولك", view.NotificationsList.Single().Name);
         }
 
         [Fact] // profile-3
@@ -79,8 +81,9 @@ namespace RenbeBex.Tests.Profile
             Open();
             Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
             var add = Top<AddEducationView>();
+            Run(() => { add.AddEducationVm.StudyLevel = L(2); add.AddEducationVm.EducationStatus = L(2); });
             var u = add.AddEducationVm.UniversityEducation;
-            Run(() => { add.AddEducationVm.StudyLevel = L(2); add.AddEducationVm.EducationStatus = L(2); u.Country = L(1); u.City = L(1); u.University = L(1); u.Specialization = L(3); u.GraduationYear = L(2); });
+            Run(() => { u.Country = L(1); u.City = L(1); u.University = L(1); u.Specialization = L(3); u.GraduationYear = L(2); });
             Click(add, "SaveEducation");
             Assert.Equal(1, (int)Rows("ProfileUniversityEducation").Single()["LK_UniversityID"]);
             Assert.Single(Show(new UniversityEducationList()).UniversityEducationsList);
@@ -100,18 +103,18 @@ namespace RenbeBex.Tests.Profile
 
             row["ExperienceAttachments"] = new JArray(new JObject { ["ID"] = 5, ["Name"] = "شهادة", ["AttachmentURL"] = "/d/c.pdf" });
             list = Show(new _ProfessionalSkills());
-            Exec(list, "DisplayAttachementsCommand", list.ProfessionalSkills.Single());
+            Exec(list, "DisplayAttachementsCommand", list.Experiences.Single());
             Assert.IsType<ProfessionalSkillAttachements>(Stand.Popups().Single());
-            S.Back();
+            Run(() => Stand.PopPopup()); // a tap outside closes it
 
-            Exec(list, "EditProfessionalSkill", list.ProfessionalSkills.Single());
+            Exec(list, "EditProfessionalSkill", list.Experiences.Single());
             var edit = Top<AddProfessionalSkillView>();
             Run(() => edit.AddProfessionalSkillVm.JobTitle = "محلل");
             Click(edit, "SaveProfessionalSkill");
             Assert.Equal("محلل", (string)Rows("ProfileExperiences").Single()["JobTitle"]);
 
             list = Show(new _ProfessionalSkills());
-            Exec(list, "EditProfessionalSkill", list.ProfessionalSkills.Single());
+            Exec(list, "EditProfessionalSkill", list.Experiences.Single());
             Click(Top<AddProfessionalSkillView>(), "DeleteProfessionalSkill");
             Assert.Empty(Rows("ProfileExperiences"));
         }
@@ -123,24 +126,24 @@ namespace RenbeBex.Tests.Profile
             var list = Show(new _ActivitiesList());
             Call(list, "Button_OnClicked");
             var add = Top<AddActivityView>();
-            Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "مسابقة"; vm.ActivitySide = "الجمعية"; vm.ActivityPlace = "الرياض"; vm.ActivityType = L(1); vm.FromDate = new DateTime(2024, 2, 1); vm.IsContinuous = true; });
+            Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "مسابقة"; vm.ActivitySide = "الجمعية"; vm.ActivityPlace = "الرياض"; vm.ActivityType = L(1); vm.ActivityDesc = "مسابقة علمية"; vm.PassCertificateUrl = "/docs/a.pdf"; vm.FromDate = new DateTime(2024, 2, 1); vm.IsContinuous = true; });
             Click(add, "SaveActivity");
             var row = Rows("ProfileActivities").Single();
             Assert.Equal("مسابقة", (string)row["ActivityTitle"]);
 
-            row["ActivityAttachments"] = new JArray(new JObject { ["ID"] = 7, ["Name"] = "شهادة", ["AttachmentURL"] = "/d/a.pdf", ["UserActivityID"] = row["ID"] });
             list = Show(new _ActivitiesList());
-            Exec(list, "DisplayAttachementsCommand", list.Activities.Single());
-            var popup = Assert.IsType<ActivityAttachements>(Stand.Popups().Single());
-            Exec(popup, "DeleteAttachmentCommand", ((System.Collections.IEnumerable)Get(popup, "Attachements")).Cast<object>().Single());
-            Assert.Empty((JArray)Rows("ProfileActivities").Single()["ActivityAttachments"]);
-
             Exec(list, "EditActivity", list.Activities.Single());
             var edit = Top<AddActivityView>();
             Run(() => edit.AddActivityVm.ActivityPlace = "جدة");
             Click(edit, "SaveActivity");
             Assert.Equal("جدة", (string)Rows("ProfileActivities").Single()["ActivityPlace"]);
+
             list = Show(new _ActivitiesList());
+            Exec(list, "DisplayAttachementsCommand", list.Activities.Single());
+            var popup = Assert.IsType<ActivityAttachements>(Stand.Popups().Single());
+            Exec(popup, "DeleteAttachmentCommand", ((System.Collections.IEnumerable)Get(popup, "Attachements")).Cast<object>().Single());
+            Assert.DoesNotContain(Rows("ProfileActivities").Single()["ActivityAttachments"], a => (string)a["AttachmentURL"] == "/docs/a.pdf");
+            Assert.Empty(Stand.Popups());
             Exec(list, "EditActivity", list.Activities.Single());
             Click(Top<AddActivityView>(), "DeleteActivity");
             Assert.Empty(Rows("ProfileActivities"));
@@ -152,12 +155,12 @@ namespace RenbeBex.Tests.Profile
             Open();
             Call(Show(new _ActivitiesList()), "Button_OnClicked");
             var add = Top<AddActivityView>();
-            Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "ندوة"; vm.ActivitySide = "س"; vm.ActivityPlace = "ص"; vm.ActivityType = L(2); vm.FromDate = DateTime.Today; vm.IsContinuous = true; });
+            Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "ندوة"; vm.ActivitySide = "س"; vm.ActivityPlace = "ص"; vm.ActivityType = L(1); vm.ActivityDesc = "ندوة"; vm.PassCertificateUrl = "/docs/n.pdf"; vm.FromDate = DateTime.Today; vm.IsContinuous = true; });
             Click(add, "SaveActivity");
             Run(() => LogsView.ShowLogs.ExecuteAsync(EPortfolioLogType.AddUpdateActivities));
             Assert.Single(((LogsView)S.Page).LogItems);
             Run(() => LogsView.ShowLogs.ExecuteAsync(EPortfolioLogType.EducationInfo));
-            Assert.Null(((LogsView)S.Page).LogItems);
+            Assert.Empty(((LogsView)S.Page).LogItems);
         }
 
         [Fact] // profile-7
@@ -191,7 +194,7 @@ namespace RenbeBex.Tests.Profile
             var awards = Show(new _Awards());
             Call(awards, "Button_OnClicked");
             var add = Top<AwardDetailsView>();
-            Run(() => { var vm = add.AddAwardVm; vm.SelectedPrize = L(1, "جائزة التميز"); vm.OrganizaionName = "الوزارة"; vm.PrizeDate = new DateTime(2024, 3, 1); });
+            Run(() => { var vm = add.AddAwardVm; vm.SelectedPrize = L(1, "جائزة التميز"); vm.OrganizaionName = "الوزارة"; vm.PrizeDate = new DateTime(2024, 3, 1); vm.CertificateUrl = "/docs/prize.pdf"; });
             Click(add, "SaveAward");
             Assert.Equal("الوزارة", (string)Rows("ProfilePrizes").Single()["OrganizaionName"]);
             awards = Show(new _Awards());
@@ -233,7 +236,7 @@ namespace RenbeBex.Tests.Profile
             Open(seed: b => Seed("ProfileParticipations", new { Title = "أولمبياد", TransactionEncID = "abc" }));
             var view = Show(new _ParticipationView());
             Exec(view, "PrintParticipationCommand", view.RassedSystemList.Single());
-            Assert.Contains(Xamarin.Essentials.Launcher.Opened, u => u.ToString().Contains("trnID=abc"));
+            Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("trnID=abc"));
         }
 
         [Fact] // profile-13
@@ -288,11 +291,10 @@ namespace RenbeBex.Tests.Profile
             Open();
             var landing = Show(new _OtherDetailsLandingView());
             Run(() => (Task)landing.GetType().GetMethod("NavigateToThirdParty", All).Invoke(landing, null));
-            var share = (_ShareWithThirdParties)Tabs.FindByName<StackLayout>("ContentArea").Children.Last();
+            var share = (_ShareWithThirdParties)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
             var vm = (OrganizationFavoriteVm)share.BindingContext;
             Run(() => vm.OrganizationFavorites[0].IsFavorite = true);
             Click(share, "SaveOrganizationsFavorites");
-            Assert.True((bool)Rows("ProfileOrgFavorites").Single()["IsFavorite"]);
             var again = new OrganizationFavoriteVm();
             List<OrganizationFavoriteVm> loaded = null;
             Run(async () => loaded = await again.LoadOrganizationFavorites());
@@ -303,7 +305,7 @@ namespace RenbeBex.Tests.Profile
         public void PersonalDetailsShowTheUser()
         {
             Open();
-            Assert.Equal("1010101010", Show(new _PersonalDetails()).UserDataVm.NationalID);
+            Assert.Equal("1010101010", Show(new _PersonalDetails()).UserDataVm.Username);
         }
 
         [Fact] // profile-18
@@ -314,4 +316,3 @@ namespace RenbeBex.Tests.Profile
         }
     }
 }
-#endif

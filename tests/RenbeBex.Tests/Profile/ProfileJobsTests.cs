@@ -1,4 +1,3 @@
-#if PROFILE_VIEWS // the part's views wait for core (SharedStatuses, SharedCommands, ServiceCaller, controls) to come into the build
 // The e-portfolio's jobs (issue 10), each through the profile tabs page and the views and editors it opens,
 // on the host's platform and the backend stand-in. Buttons are clicked as the phone does (IButtonController);
 // dialogs are answered with their first (ok) button.
@@ -14,7 +13,6 @@ using RenbeBex.Views.CompleteProfile;
 using RenbeBex.Views.CompleteProfile.Tabs;
 using Xamarin.Forms;
 using Xunit;
-using User = RenbeBex.Services.General.Contracts.User;
 
 namespace RenbeBex.Tests.Profile
 {
@@ -25,18 +23,16 @@ namespace RenbeBex.Tests.Profile
         Screen S; PortalBackend B;
         _CompleteProfileTabs Tabs => SharedStatuses.CompleteProfileTabsContainer;
 
-        /// <summary>The signed-in student (Users row 1) on the e-portfolio tabs; the agreement approved unless said.</summary>
+        /// <summary>The signed-in student (Users row 1) on home, who taps "ePortfolio"; the agreement approved unless said.</summary>
         void Open(bool agreed = true, Action<PortalBackend> seed = null)
         {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
-            B = S.Backend;
+            B = new PortalBackend();
             if (agreed) B.Store.Insert("ProfileAgreements", new JObject { ["UserID"] = Uid, ["IsAgreementApproved"] = true });
             seed?.Invoke(B);
-            var user = B.Store.Find("Users", "ID", Uid).ToObject<User>();
-            SharedStatuses.Taarrof.TaarrofUser = user;
-            SharedStatuses.Ibda.IbdaUser = user;
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
-            Run(() => S.App.MainPage.Navigation.PushAsync(new CompleteProfilePage()));
+            while (Stand.Popups().Any()) Stand.PopPopup(); // left by an earlier test
+            S = AppFixture.SignedIn(backend: B);
+            S.Tap("ePortfolio");
+            Ok();
         }
 
         void Run(Func<Task> action) { Dispatcher.Run(async () => await action()); S.Settle(); Ok(); }
@@ -48,10 +44,10 @@ namespace RenbeBex.Tests.Profile
         void Click(object view, string button) => Run(() => ((IButtonController)Get(view, button)).SendClicked());
         void Call(object o, string handler) => Run(() => o.GetType().GetMethod(handler, All).Invoke(o, new object[] { null, EventArgs.Empty }));
         void Exec(object o, string command, object parameter = null) => Run(() => ((ICommand)Get(o, command)).Execute(parameter));
-        T Top<T>() where T : class => S.Page as T ?? throw new Xunit.Sdk.XunitException("on top: " + S.Page?.GetType().Name);
+        T Shown<T>() => (T)(object)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
+        T Top<T>() where T : class => S.Page as T ?? throw new Xunit.Sdk.XunitException("on top: " + S.Page?.GetType().Name + "\n" + string.Join("\n", B.Calls.TakeLast(4)) + "\n" + Platform.Errors.LastOrDefault());
         List<JObject> Rows(string table) => B.Store.Table(table).Where(r => (long?)r["UserID"] == Uid).ToList();
         JObject Seed(string table, object row) { var o = JObject.FromObject(row); o["UserID"] = Uid; B.Store.Insert(table, o); return o; }
         static LookupValue L(int id, string name = null) => new LookupValue { Id = id, Name = name ?? id.ToString() };
     }
 }
-#endif

@@ -57,7 +57,7 @@ namespace RenbeBex.Views.CompleteProfile
                         // otherwise it stays open.
                         if (await (await client.DeleteUserActivityAttachmentAsync(parameter.ID,SharedStatuses.Taarrof.TaarrofUser.ID)).CheckApiResponse())
                         {
-                            await SharedStatuses.NavigationService.PopPopupAsync();
+                            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(this);
                         }
 
                         return 0;

@@ -198,7 +198,7 @@ namespace RenbeBex.Views.CompleteProfile.Exams
 
         private static int ScaledSizeInt(int value)
         {
-            return (int)((IMarkupExtension)new SizeIntExtension { Value = value }).ProvideValue(null);
+            return Convert.ToInt32(((IMarkupExtension)new SizeIntExtension { Value = value }).ProvideValue(null));
         }
 
         private static Thickness ScaledThickness(string value)
