@@ -54,20 +54,16 @@ namespace RenbeBex.Tests.Profile
         public void DashboardOpensContactDataExcellenceDependantsAndPrinting()
         {
             Open(seed: b => { Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" }); });
-            var dashboard = Show(new _DashboardTab());
-            var items = ((IEnumerable<RenbeBex.Models.MenuItem>)BindableLayout.GetItemsSource((BindableObject)Get(dashboard, "ItemsPanel"))).ToList();
-            void Tile(string title) => Run(() => items.Single(i => i.Title == title).MenuAction());
-
-            Tile("Manage communication data".Translate());
-            var contact = (_ContactInfo)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
+            Dashboard("Manage communication data");
+            var contact = Shown<_ContactInfo>();
             Run(() => ((ContactInfoVm)contact.BindingContext).SecondEmail = "me@portal.example");
             Call(contact, "SaveContactInfo_OnClicked");
             Assert.Equal("me@portal.example", (string)Rows("ProfileContacts").Single()["SecondEmail"]);
 
-            Tile("Dependants".Translate());
-            Assert.Single(((RenbeBex.Views.CompleteProfile.Followers.Dependants)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last()).RelationShips);
+            Dashboard("Dependants");
+            Assert.Single(Shown<RenbeBex.Views.CompleteProfile.Followers.Dependants>().RelationShips);
 
-            Tile("Print the profile".Translate());
+            Dashboard("Print the profile");
             Assert.Equal(2, Top<RenbeBex.Views.CompleteProfile.PrintProfile.PrintProfileView>().PrintTypes.Count);
         }
 
@@ -88,7 +84,7 @@ namespace RenbeBex.Tests.Profile
         public void EducationWithoutCountryIsNotSent()
         {
             Open();
-            Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
+            Tap("Educational and Career info Follow ups", "Follow up on educational data", "Add educational follow-up");
             var add = Top<AddEducationView>();
             Run(() => { add.AddEducationVm.StudyLevel = L(1); add.AddEducationVm.EducationStatus = L(1); });
             Dispatcher.Run(() => ((IButtonController)Get(add, "SaveEducation")).SendClicked());

@@ -46,10 +46,10 @@ namespace RenbeBex.Tests.Profile
         }
 
         [Fact] // profile-3
-        public void SchoolEducationIsAddedEditedAndDeleted()
+        public void EducationIsAddedEditedAndDeleted()
         {
             Open();
-            Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
+            Tap("Educational and Career info Follow ups", "Follow up on educational data", "Add educational follow-up");
             var add = Top<AddEducationView>();
             var vm = add.AddEducationVm;
             Run(() =>
@@ -59,41 +59,38 @@ namespace RenbeBex.Tests.Profile
                 vm.SchoolEducationVm.EducationRegion = L(1); vm.SchoolEducationVm.EducationalLevel = L(3); vm.SchoolEducationVm.School = L(101); vm.SchoolEducationVm.EducationalClass = L(11);
             });
             Click(add, "SaveEducation");
-            var row = Rows("ProfileSchoolEducation").Single();
-            Assert.Equal(101, (int)row["LK_schoolsDB_SchoolID"]);
+            Assert.Equal(101, (int)Rows("ProfileSchoolEducation").Single()["LK_schoolsDB_SchoolID"]);
 
-            var list = Show(new SchoolEducationList());
+            Tap("Public education");
+            var list = Shown<SchoolEducationList>();
             Exec(list, "EditCommand", list.SchoolEducationsList.Single());
             var edit = Top<AddEducationView>();
             Run(() => edit.AddEducationVm.SchoolEducationVm.EducationalClass = L(12));
             Click(edit, "SaveEducation");
             Assert.Equal(12, (int)Rows("ProfileSchoolEducation").Single()["LK_EducationalClassID"]);
-
-            list = Show(new SchoolEducationList());
+            list = Shown<SchoolEducationList>();
             Exec(list, "DeleteCommand", list.SchoolEducationsList.Single());
             Assert.Empty(Rows("ProfileSchoolEducation"));
             Assert.Empty(list.SchoolEducationsList);
-        }
 
-        [Fact] // profile-3, university
-        public void UniversityEducationIsSaved()
-        {
-            Open();
-            Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
-            var add = Top<AddEducationView>();
+            Run(() => Tabs.GoBackCommand.Execute(null));
+            Tap("Add educational follow-up");
+            add = Top<AddEducationView>();
             Run(() => { add.AddEducationVm.StudyLevel = L(2); add.AddEducationVm.EducationStatus = L(2); });
             var u = add.AddEducationVm.UniversityEducation;
             Run(() => { u.Country = L(1); u.City = L(1); u.University = L(1); u.Specialization = L(3); u.GraduationYear = L(2); });
             Click(add, "SaveEducation");
+            Tap("University education");
+            Assert.Single(Shown<UniversityEducationList>().UniversityEducationsList);
             Assert.Equal(1, (int)Rows("ProfileUniversityEducation").Single()["LK_UniversityID"]);
-            Assert.Single(Show(new UniversityEducationList()).UniversityEducationsList);
         }
 
         [Fact] // profile-4
         public void ExperienceIsAddedEditedDeletedWithAttachments()
         {
             Open();
-            var list = Show(new _ProfessionalSkills());
+            Tap("Educational and Career info Follow ups", "Follow up on professional experiences");
+            var list = Shown<_ProfessionalSkills>();
             Call(list, "Button_OnClicked");
             var add = Top<AddProfessionalSkillView>();
             Run(() => { var vm = add.AddProfessionalSkillVm; vm.JobTitle = "مبرمج"; vm.CompanyName = "شركة"; vm.FromDate = new DateTime(2023, 1, 1); vm.IsCurrentlyWork = true; vm.ExperianceField = L(1); vm.JobType = L(1); });
@@ -102,7 +99,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Equal("مبرمج", (string)row["JobTitle"]);
 
             row["ExperienceAttachments"] = new JArray(new JObject { ["ID"] = 5, ["Name"] = "شهادة", ["AttachmentURL"] = "/d/c.pdf" });
-            list = Show(new _ProfessionalSkills());
+            list = Shown<_ProfessionalSkills>();
             Exec(list, "DisplayAttachementsCommand", list.Experiences.Single());
             Assert.IsType<ProfessionalSkillAttachements>(Stand.Popups().Single());
             Run(() => Stand.PopPopup()); // a tap outside closes it
@@ -113,7 +110,7 @@ namespace RenbeBex.Tests.Profile
             Click(edit, "SaveProfessionalSkill");
             Assert.Equal("محلل", (string)Rows("ProfileExperiences").Single()["JobTitle"]);
 
-            list = Show(new _ProfessionalSkills());
+            list = Shown<_ProfessionalSkills>();
             Exec(list, "EditProfessionalSkill", list.Experiences.Single());
             Click(Top<AddProfessionalSkillView>(), "DeleteProfessionalSkill");
             Assert.Empty(Rows("ProfileExperiences"));
@@ -123,7 +120,8 @@ namespace RenbeBex.Tests.Profile
         public void ActivityIsAddedEditedDeletedWithAttachments()
         {
             Open();
-            var list = Show(new _ActivitiesList());
+            Tap("Educational and Career info Follow ups", "Follow-up events and activities");
+            var list = Shown<_ActivitiesList>();
             Call(list, "Button_OnClicked");
             var add = Top<AddActivityView>();
             Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "مسابقة"; vm.ActivitySide = "الجمعية"; vm.ActivityPlace = "الرياض"; vm.ActivityType = L(1); vm.ActivityDesc = "مسابقة علمية"; vm.PassCertificateUrl = "/docs/a.pdf"; vm.FromDate = new DateTime(2024, 2, 1); vm.IsContinuous = true; });
@@ -131,14 +129,14 @@ namespace RenbeBex.Tests.Profile
             var row = Rows("ProfileActivities").Single();
             Assert.Equal("مسابقة", (string)row["ActivityTitle"]);
 
-            list = Show(new _ActivitiesList());
+            list = Shown<_ActivitiesList>();
             Exec(list, "EditActivity", list.Activities.Single());
             var edit = Top<AddActivityView>();
             Run(() => edit.AddActivityVm.ActivityPlace = "جدة");
             Click(edit, "SaveActivity");
             Assert.Equal("جدة", (string)Rows("ProfileActivities").Single()["ActivityPlace"]);
 
-            list = Show(new _ActivitiesList());
+            list = Shown<_ActivitiesList>();
             Exec(list, "DisplayAttachementsCommand", list.Activities.Single());
             var popup = Assert.IsType<ActivityAttachements>(Stand.Popups().Single());
             Exec(popup, "DeleteAttachmentCommand", ((System.Collections.IEnumerable)Get(popup, "Attachements")).Cast<object>().Single());
@@ -153,7 +151,8 @@ namespace RenbeBex.Tests.Profile
         public void ChangeLogShowsTheWritesOfItsKind()
         {
             Open();
-            Call(Show(new _ActivitiesList()), "Button_OnClicked");
+            Tap("Educational and Career info Follow ups", "Follow-up events and activities");
+            Call(Shown<_ActivitiesList>(), "Button_OnClicked");
             var add = Top<AddActivityView>();
             Run(() => { var vm = add.AddActivityVm; vm.ActivityTitle = "ندوة"; vm.ActivitySide = "س"; vm.ActivityPlace = "ص"; vm.ActivityType = L(1); vm.ActivityDesc = "ندوة"; vm.PassCertificateUrl = "/docs/n.pdf"; vm.FromDate = DateTime.Today; vm.IsContinuous = true; });
             Click(add, "SaveActivity");
@@ -167,7 +166,8 @@ namespace RenbeBex.Tests.Profile
         public void InterestsAreSavedAsTags()
         {
             Open();
-            var interests = Show(new _Interests(new InterestsVm()));
+            Dashboard("Interests");
+            var interests = Shown<_Interests>();
             Call(interests, "AddInterset_OnClicked");
             var add = Top<AddIntersets>();
             Run(() => { add.InterestsVm.InterestingType = L(1, "العلوم"); add.InterestsVm.AddTagCommand.Execute(null); add.InterestsVm.TagsList[0].TagName = "فيزياء"; });
@@ -181,7 +181,8 @@ namespace RenbeBex.Tests.Profile
         public void ExamsListAndStepGrade()
         {
             Open(seed: b => Seed("ProfileExams", new { Title = "قدرات", Degree = "95", PassDate = "2024-01-10" }));
-            var exams = Show(new _Exams());
+            Tap("Exams");
+            var exams = Shown<_Exams>();
             Assert.Equal("قدرات", exams.ExamsList.Single().Title);
             Call(exams, "BtnUpdateStep_Clicked");
             Assert.Contains(B.Calls, c => c.Contains("UpdateStudentExamResults"));
@@ -191,19 +192,20 @@ namespace RenbeBex.Tests.Profile
         public void AwardIsAddedEditedAndDeleted()
         {
             Open();
-            var awards = Show(new _Awards());
+            Tap("Awards and achievements");
+            var awards = Shown<_Awards>();
             Call(awards, "Button_OnClicked");
             var add = Top<AwardDetailsView>();
             Run(() => { var vm = add.AddAwardVm; vm.SelectedPrize = L(1, "جائزة التميز"); vm.OrganizaionName = "الوزارة"; vm.PrizeDate = new DateTime(2024, 3, 1); vm.CertificateUrl = "/docs/prize.pdf"; });
             Click(add, "SaveAward");
             Assert.Equal("الوزارة", (string)Rows("ProfilePrizes").Single()["OrganizaionName"]);
-            awards = Show(new _Awards());
+            awards = Shown<_Awards>();
             Exec(awards, "EditAward", awards.AwardsList.Single());
             var edit = Top<AwardDetailsView>();
             Run(() => edit.AddAwardVm.OrganizaionName = "الجامعة");
             Click(edit, "SaveAward");
             Assert.Equal("الجامعة", (string)Rows("ProfilePrizes").Single()["OrganizaionName"]);
-            awards = Show(new _Awards());
+            awards = Shown<_Awards>();
             Exec(awards, "EditAward", awards.AwardsList.Single());
             Click(Top<AwardDetailsView>(), "DeleteAward");
             Assert.Empty(Rows("ProfilePrizes"));
@@ -213,7 +215,8 @@ namespace RenbeBex.Tests.Profile
         public void NoteIsSent()
         {
             Open();
-            var note = Show(new _SendNote());
+            Dashboard("Send a note");
+            var note = Shown<_SendNote>();
             Run(() => { var vm = (AddNoteVm)note.BindingContext; vm.MessageType = L(1, "استفسار"); vm.RequestTitle = "سؤال"; vm.RequestDetail = "متى يبدأ البرنامج؟"; });
             Click(note, "SaveNote");
             Assert.Equal("متى يبدأ البرنامج؟", (string)Rows("ProfileContactUsRequests").Single()["RequestDetail"]);
@@ -223,10 +226,12 @@ namespace RenbeBex.Tests.Profile
         public void IntroductionIsWrittenAndReadBack()
         {
             Open();
-            var intro = Show(new IntroManagement());
+            Dashboard("Introduction Managment");
+            var intro = Shown<IntroManagement>();
             Run(() => intro.UserIntro = "طالب مهتم بالعلوم");
             Click(intro, "SaveIntro");
-            Assert.Equal("طالب مهتم بالعلوم", Show(new IntroManagement()).UserIntro);
+            Dashboard("Introduction Managment");
+            Assert.Equal("طالب مهتم بالعلوم", Shown<IntroManagement>().UserIntro);
             Assert.Single(Rows("ProfileIntroductions"));
         }
 
@@ -234,7 +239,8 @@ namespace RenbeBex.Tests.Profile
         public void ParticipationCertificateOpensItsVerification()
         {
             Open(seed: b => Seed("ProfileParticipations", new { Title = "أولمبياد", TransactionEncID = "abc" }));
-            var view = Show(new _ParticipationView());
+            Tap("Student Participations");
+            var view = Shown<_ParticipationView>();
             Exec(view, "PrintParticipationCommand", view.RassedSystemList.Single());
             Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("trnID=abc"));
         }
@@ -243,14 +249,16 @@ namespace RenbeBex.Tests.Profile
         public void NotesAboutMeAreListed()
         {
             Open(seed: b => Seed("ProfileNotes", new { Note = "متميز" }));
-            Assert.Single(Show(new UserNotesView()).UsersNotes);
+            Tap("Notes");
+            Assert.Single(Shown<UserNotesView>().UsersNotes);
         }
 
         [Fact] // profile-14
         public void SurveyIsAnsweredOnce()
         {
             Open();
-            var surveys = Show(new _Surveys());
+            Additional(0);
+            var surveys = Shown<_Surveys>();
             var available = ((StackLayout)Get(surveys, "Container")).Children.OfType<AvailableSurveyDesires>().Single();
             Exec(available, "ShowUserSurveyDesires", available.UserSurveyDesires.Single());
             var page = Top<ShowOrAddUserSurveyDesireView>();
@@ -272,13 +280,14 @@ namespace RenbeBex.Tests.Profile
         public void LanguagesStartWithArabicAndEnglish()
         {
             Open();
-            var langs = Show(new _Languages());
+            Additional(1);
+            var langs = Shown<_Languages>();
             Call(langs, "Button_OnClicked");
             var basic = Top<BasicLanguagesView>();
             Run(() => { basic.ArabicSpokenLevel = basic.ArabicReadingLevel = L(3); basic.EnglishSpokenLevel = basic.EnglishReadingLevel = L(2); });
             Exec(basic, "SaveCommand");
             Assert.Equal(2, Rows("ProfileLanguages").Count);
-            langs = Show(new _Languages());
+            langs = Shown<_Languages>();
             Assert.Equal(2, langs.Languages.Count);
             Exec(langs, "EditLanguage", langs.Languages[1]);
             Click(Top<AddLanguageView>(), "DeleteLanguage");
@@ -289,9 +298,8 @@ namespace RenbeBex.Tests.Profile
         public void DataSharingChoicesAreKept()
         {
             Open();
-            var landing = Show(new _OtherDetailsLandingView());
-            Run(() => (Task)landing.GetType().GetMethod("NavigateToThirdParty", All).Invoke(landing, null));
-            var share = (_ShareWithThirdParties)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
+            Additional(2);
+            var share = Shown<_ShareWithThirdParties>();
             var vm = (OrganizationFavoriteVm)share.BindingContext;
             Run(() => vm.OrganizationFavorites[0].IsFavorite = true);
             Click(share, "SaveOrganizationsFavorites");
@@ -305,14 +313,16 @@ namespace RenbeBex.Tests.Profile
         public void PersonalDetailsShowTheUser()
         {
             Open();
-            Assert.Equal("1010101010", Show(new _PersonalDetails()).UserDataVm.Username);
+            Additional(3);
+            Assert.Equal("1010101010", Shown<_PersonalDetails>().UserDataVm.Username);
         }
 
         [Fact] // profile-18
         public void PartnershipParticipationsAreTheUsers()
         {
             Open(seed: b => { Seed("ProfileSharakah", new { ProgramName = "شراكة" }); b.Store.Insert("ProfileSharakah", new JObject { ["UserID"] = 584130 }); });
-            Assert.Single(Show(new UserSharakahParticipationsView()).UserSharakahParticipations);
+            Additional(4);
+            Assert.Single(Shown<UserSharakahParticipationsView>().UserSharakahParticipations);
         }
     }
 }

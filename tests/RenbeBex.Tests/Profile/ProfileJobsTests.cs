@@ -16,8 +16,11 @@ using Xunit;
 
 namespace RenbeBex.Tests.Profile
 {
-    public partial class ProfileJobsTests
+    public partial class ProfileJobsTests : IDisposable
     {
+        /// <summary>Closes what a test leaves open (the popup stack outlives the app).</summary>
+        public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); S?.Settle(); } }
+
         const long Uid = 1;
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         Screen S; PortalBackend B;
@@ -29,7 +32,7 @@ namespace RenbeBex.Tests.Profile
             B = new PortalBackend();
             if (agreed) B.Store.Insert("ProfileAgreements", new JObject { ["UserID"] = Uid, ["IsAgreementApproved"] = true });
             seed?.Invoke(B);
-            while (Stand.Popups().Any()) Stand.PopPopup(); // left by an earlier test
+            while (Stand.Popups().Any()) Stand.PopPopup(); // left by another part's test
             S = AppFixture.SignedIn(backend: B);
             S.Tap("ePortfolio");
             Ok();
@@ -44,6 +47,11 @@ namespace RenbeBex.Tests.Profile
         void Click(object view, string button) => Run(() => ((IButtonController)Get(view, button)).SendClicked());
         void Call(object o, string handler) => Run(() => o.GetType().GetMethod(handler, All).Invoke(o, new object[] { null, EventArgs.Empty }));
         void Exec(object o, string command, object parameter = null) => Run(() => ((ICommand)Get(o, command)).Execute(parameter));
+        void Tap(params string[] texts) { foreach (var text in texts) { S.Tap(text); Ok(); } }
+        /// <summary>The dashboard tab, then its tile.</summary>
+        void Dashboard(string tile) { Run(() => { var h = (RenbeBex.UserControls.ToggleImageButton)Tabs.FindByName("DashboardTabHeader"); h.TapCommand.Execute(h.CommandParameter); }); Tap(tile); }
+        /// <summary>"Additional Info", then its list's row.</summary>
+        void Additional(int row) { Tap("Additional Info"); S.Item(System.Text.RegularExpressions.Regex.Match(S.Render(), @"\[(\d+)\] list").Groups[1].Value, row); Ok(); }
         T Shown<T>() => (T)(object)Tabs.FindByName<Layout<View>>("ContentArea").Children.Last();
         T Top<T>() where T : class => S.Page as T ?? throw new Xunit.Sdk.XunitException("on top: " + S.Page?.GetType().Name + "\n" + string.Join("\n", B.Calls.TakeLast(4)) + "\n" + Platform.Errors.LastOrDefault());
         List<JObject> Rows(string table) => B.Store.Table(table).Where(r => (long?)r["UserID"] == Uid).ToList();

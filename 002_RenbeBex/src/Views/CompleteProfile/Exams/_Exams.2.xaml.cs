@@ -180,8 +180,9 @@ namespace RenbeBex.Views.CompleteProfile.Exams
         private static T FromResources<T>(string key)
         {
             // Throws KeyNotFoundException if the key is missing from application resources, and
-            // InvalidCastException if the stored value is not of type T.
-            return (T)Application.Current.Resources[key];
+            // InvalidCastException if the stored value is neither T nor an OnPlatform<T> (NormalFont).
+            var value = Application.Current.Resources[key];
+            return value is OnPlatform<T> onPlatform ? (T)onPlatform : (T)value;
         }
 
         private static string Translate(string value)
