@@ -19,7 +19,7 @@ namespace RenbeBex.Tests.Profile
         static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
 
         void Grade(bool confirmed) => Seed("DegreeResults", new { QiyasDegree = "1850", AnnouncementConfirm = confirmed, IsNotAcheved = false,
-            ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "1", TrackVisible = true } } });
+            ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "True", RegisterationInformationNotAccepted = "", TrackVisible = true } } });
 
         _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<Layout<View>>("ContentArea").Children.Single();
 
@@ -53,7 +53,8 @@ namespace RenbeBex.Tests.Profile
         [Fact] // profile-21
         public void DashboardOpensContactDataExcellenceDependantsAndPrinting()
         {
-            Open(seed: b => { Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" }); });
+            Open(seed: b => { Grade(confirmed: true); Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" });
+                Seed("ProfileExcellences", new { ExcellenceID = 1, ExcellenceName = "الرياضيات", ExcellencesExamples = new object[0] }); });
             Dashboard("Manage communication data");
             var contact = Shown<_ContactInfo>();
             Run(() => ((ContactInfoVm)contact.BindingContext).SecondEmail = "me@portal.example");
@@ -62,6 +63,13 @@ namespace RenbeBex.Tests.Profile
 
             Dashboard("Dependants");
             Assert.Single(Shown<RenbeBex.Views.CompleteProfile.Followers.Dependants>().RelationShips);
+
+            Dashboard("Areas of excellence");
+            Assert.Equal("الرياضيات", Shown<RenbeBex.Views.CompleteProfile.ExcellenceFields._FieldsOfExcellence>().Excellences.Single().Excellence.Name);
+
+            Dashboard("Qualifying programs");
+            Assert.Equal("برنامج موهبة", Vm<_QualifyingPrograms>(S.Page).GradesList.Single().ProgramNameArabic);
+            Run(() => S.App.MainPage.Navigation.PopAsync());
 
             Dashboard("Print the profile");
             Assert.Equal(2, Top<RenbeBex.Views.CompleteProfile.PrintProfile.PrintProfileView>().PrintTypes.Count);
