@@ -1,5 +1,7 @@
-#if PROFILE_VIEWS // the part's views wait for core (SharedStatuses, SharedCommands, ServiceCaller, controls) to come into the build
+using Host;
 using Newtonsoft.Json.Linq;
+using RenbeBex.MarkupExtension;
+using RenbeBex.Services;
 using RenbeBex.ViewModels.CompleteProfile;
 using RenbeBex.Views.CompleteProfile;
 using RenbeBex.Views.CompleteProfile.ContactInfo;
@@ -17,9 +19,9 @@ namespace RenbeBex.Tests.Profile
         static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
 
         void Grade(bool confirmed) => Seed("DegreeResults", new { QiyasDegree = "1850", AnnouncementConfirm = confirmed, IsNotAcheved = false,
-            ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "1", TrackVisible = true } } });
+            ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "True", RegisterationInformationNotAccepted = "", TrackVisible = true } } });
 
-        _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<StackLayout>("ContentArea").Children.Single();
+        _MyProfileTab ProfileTab() => (_MyProfileTab)Tabs.FindByName<Layout<View>>("ContentArea").Children.Single();
 
         [Fact] // profile-19
         public void BannerOpensTheMiqyasGrade()
@@ -51,21 +53,25 @@ namespace RenbeBex.Tests.Profile
         [Fact] // profile-21
         public void DashboardOpensContactDataExcellenceDependantsAndPrinting()
         {
-            Open(seed: b => { Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" }); });
-            var dashboard = Show(new _DashboardTab());
-            var items = ((IEnumerable<RenbeBex.Models.MenuItem>)BindableLayout.GetItemsSource((BindableObject)Get(dashboard, "ItemsPanel"))).ToList();
-            void Tile(string title) => Run(() => items.Single(i => i.Title == title).MenuAction());
-
-            Tile("Manage communication data".Translate());
-            var contact = (_ContactInfo)Tabs.FindByName<StackLayout>("ContentArea").Children.Last();
+            Open(seed: b => { Grade(confirmed: true); Seed("ProfileContacts", new { WorkPhone = "0114444444", CreatedBy = Uid }); Seed("ProfileRelationships", new { PersonID = "2020202020", FullName = "ابن" });
+                Seed("ProfileExcellences", new { ExcellenceID = 1, ExcellenceName = "الرياضيات", ExcellencesExamples = new object[0] }); });
+            Dashboard("Manage communication data");
+            var contact = Shown<_ContactInfo>();
             Run(() => ((ContactInfoVm)contact.BindingContext).SecondEmail = "me@portal.example");
             Call(contact, "SaveContactInfo_OnClicked");
             Assert.Equal("me@portal.example", (string)Rows("ProfileContacts").Single()["SecondEmail"]);
 
-            Tile("Dependants".Translate());
-            Assert.Single(((RenbeBex.Views.CompleteProfile.Followers.Dependants)Tabs.FindByName<StackLayout>("ContentArea").Children.Last()).RelationShips);
+            Dashboard("Dependants");
+            Assert.Single(Shown<RenbeBex.Views.CompleteProfile.Followers.Dependants>().RelationShips);
 
-            Tile("Print the profile".Translate());
+            Dashboard("Areas of excellence");
+            Assert.Equal("الرياضيات", Shown<RenbeBex.Views.CompleteProfile.ExcellenceFields._FieldsOfExcellence>().Excellences.Single().Excellence.Name);
+
+            Dashboard("Qualifying programs");
+            Assert.Equal("برنامج موهبة", Vm<_QualifyingPrograms>(S.Page).GradesList.Single().ProgramNameArabic);
+            Run(() => S.App.MainPage.Navigation.PopAsync());
+
+            Dashboard("Print the profile");
             Assert.Equal(2, Top<RenbeBex.Views.CompleteProfile.PrintProfile.PrintProfileView>().PrintTypes.Count);
         }
 
@@ -86,7 +92,7 @@ namespace RenbeBex.Tests.Profile
         public void EducationWithoutCountryIsNotSent()
         {
             Open();
-            Call(Show(new _FollowUpEducation()), "AddEducation_OnClicked");
+            Tap("Educational and Career info Follow ups", "Follow up on educational data", "Add educational follow-up");
             var add = Top<AddEducationView>();
             Run(() => { add.AddEducationVm.StudyLevel = L(1); add.AddEducationVm.EducationStatus = L(1); });
             Dispatcher.Run(() => ((IButtonController)Get(add, "SaveEducation")).SendClicked());
@@ -119,4 +125,3 @@ namespace RenbeBex.Tests.Profile
         }
     }
 }
-#endif
