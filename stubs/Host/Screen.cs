@@ -61,6 +61,8 @@ namespace Host
             for (int i = 0; i < 20; i++)
             {
                 Dispatcher.Settle(15000, () => Stand.Dialogs().Any());
+                // No renderer finishes a shown ScrollView's ScrollToAsync: finish it as one would.
+                Dispatcher.Run(() => Appeared().ForEach(FinishScrolls), true);
                 var now = Appeared();
                 // Shown pages have a renderer: their DisplayAlert/ActionSheet/Prompt calls reach the platform.
                 Dispatcher.Run(() => now.ForEach(p => p.IsPlatformEnabled = true), false);
@@ -79,6 +81,12 @@ namespace Host
             Chain(modal ?? App?.MainPage, list);
             list.AddRange(Stand.Popups());
             return list;
+        }
+
+        private static void FinishScrolls(Element e)
+        {
+            if (e is ScrollView s) ((IScrollViewController)s).SendScrollFinished();
+            foreach (var c in ((IElementController)e).LogicalChildren) FinishScrolls(c);
         }
 
         private static void Chain(Page p, List<Page> list)

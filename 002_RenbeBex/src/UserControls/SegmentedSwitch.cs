@@ -111,8 +111,7 @@ namespace RenbeBex.UserControls
                 VerticalOptions = LayoutOptions.Start;
                 HorizontalOptions = LayoutOptions.Center;
                 // A missing "NormalFont" resource throws here; it is logged and rethrown below.
-                // The OnPlatform value converts to the string the property expects.
-                var fontFamily = Application.Current.Resources["NormalFont"] as OnPlatform<string>;
+                var fontFamily = (string)Application.Current.Resources["NormalFont"];
                 FontFamily = fontFamily;
                 DrawControl();
                 SizeChanged += DrawOnWidthChanged;

@@ -153,7 +153,7 @@ namespace Backend
                 if (data == null || data.Length == 0 || string.IsNullOrWhiteSpace(name)) return Result("ERR00", null, "Operation Failed");
                 var row = new JObject { ["FileName"] = name, ["SiteCollection"] = r.Arg("SiteCollection"), ["DocumentLibrary"] = r.Arg("documentLibrary"), ["WebUrl"] = r.Arg("WebUrl"), ["Data"] = Convert.ToBase64String(data) };
                 var id = Store.Insert("Documents", row);
-                return Result("RES00", (string)(row["Url"] = $"https://sapi.portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Result Found");
+                return Result("OPP00", (string)(row["Url"] = $"https://sapi.portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Operation Succeeded");
             });
             Map("GET", "*/SharepointAPIProxy/Documents/*", r =>
             {

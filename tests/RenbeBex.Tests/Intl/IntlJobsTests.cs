@@ -1,9 +1,6 @@
 // The intl part's jobs (issue 9) through its landing pages, pages and view models on the host's
 // platform (Screen) and the backend stand-in. User 1 is data/Users.json's student. A student's
 // acceptance (a program link and its bill) is the staff's decision: Accept() stores it as they would.
-// Guarded until the part's files are in the build (they wait for core's NavigableVmWithTalvavia,
-// SharedStatuses.Ibda, User, user controls and account's Views/Service).
-#if INTL_VMS
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -39,10 +36,10 @@ namespace RenbeBex.Tests.Intl
 
         void Open()
         {
-            S = Screen.Show(() => new NavigationPage(new ContentPage()));
-            SharedStatuses.Ibda.IbdaUser = new User { ID = U, UserId = U, Mobile = "0500000001", Email = "student@portal.example", FullName = "محمد القحطاني" };
-            CurrentAppUser.ID = U;
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+            S = AppFixture.SignedIn();
+            Assert.Equal(U, SharedStatuses.Ibda.IbdaUser.ID);
+            SharedStatuses.NavigationService ??= S.App.MainPage.Navigation;
+            while (Stand.Popups().Any()) { Stand.PopPopup(); S.Settle(); }
         }
 
         void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); S.Settle(); }
@@ -51,7 +48,22 @@ namespace RenbeBex.Tests.Intl
         void Tap(ServiceLandingPageBase landing, string title) => Exec(Get(landing.LoadCommandsFunction).First(c => c.Title == title).Command);
         void Push(Page page) => Run(() => SharedStatuses.NavigationService.PushAsync(page));
         JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
-        string Dialog() => string.Join("|", Stand.Dialogs().Select(Stand.Describe));
+        /// <summary>A wizard step's Next, waited for until the wizard has moved on.</summary>
+        void Next(RenbeBex.ViewModels.NavigableVm vm, ICommand c)
+        {
+            var at = vm.CurrentIndex;
+            Exec(c);
+            for (var i = 0; i < 40 && vm.CurrentIndex == at; i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Assert.True(vm.CurrentIndex > at, at + Dialog());
+        }
+        /// <summary>The page on top once it is a T (loading popups and delays settled).</summary>
+        T On<T>() where T : Page
+        {
+            for (var i = 0; i < 40 && !(S.Page is T); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Assert.True(S.Page is T, S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(6)));
+            return (T)S.Page;
+        }
+        string Dialog() => string.Join("|", Stand.Dialogs().Select(d => d.ToString()));
 
         /// <summary>The staff accept the student into a program and issue its bill (unpaid).</summary>
         void Accept(string payStatus = "SPS01")
@@ -131,20 +143,23 @@ namespace RenbeBex.Tests.Intl
         public void RegisterRankAndAnswer()
         {
             Open();
-            Tap(new InternationalProgramsServiceLandingPage(), "Registration".Translate());
+            // The older landing (no opener: service 10 opens the Sofraa landing) offers a new student "تعديل التسجيل".
+            Tap(new InternationalProgramsServiceLandingPage(), "تعديل التسجيل");
             var vm = (InternationalProgramsRegistrationVm)((View)((ContentPage)S.Page).Content).BindingContext;
             var r = vm.Registration;
             r.PassportEnglishName = "Mohammed Alqahtani";
-            Exec(vm.PersonalDataGoNextCommand);
+            Next(vm, vm.PersonalDataGoNextCommand);
             r.Area = Get(r.LoadAreasFunction).ResultObject[0]; r.City = Get(r.LoadCitiesFunction).ResultObject[0];
             r.Address = "الملقا"; r.HomeTel = "0112345678";
-            Exec(vm.LivingDataGoNextCommand);
-            r.SchoolType = Get(vm.LoadSchoolTypes).ResultObject[0]; r.SchoolPhone = "0114567890";
-            Exec(vm.EducationalDataGoNextCommand);
+            Next(vm, vm.LivingDataGoNextCommand);
+            r.SchoolType = Get(vm.LoadSchoolTypes).ResultObject[0]; r.SchoolPhone = "0114567890"; vm.EducationalLevel = vm.EducationalLevels.First();
+            Next(vm, vm.EducationalDataGoNextCommand);
             r.GurdianName = "عبدالله"; r.GurdianRelationshipType = Get(r.LoadKinshipTypesFunction).ResultObject[0]; r.GurdianCareer = "مهندس";
             r.GurdianEducationalLevel = new RenbeBex.Services.CommonContracts.LookupValue { Id = 3 }; r.GurdianMobile = "0555555555"; r.GurdianEmail = "father@portal.example";
-            Exec(vm.GuardianDataGoNextCommand);
-            Exec(vm.AcceptTermsAndConditionsGoNextCommand); S.Answer("OK".Translate());
+            Next(vm, vm.GuardianDataGoNextCommand);
+            Exec(vm.AcceptTermsAndConditionsGoNextCommand);
+            Assert.True(Dialog().Contains("تم الحفظ بنجاح"), S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(8)));
+            S.Answer("OK".Translate());
             var saved = B.Store.Table("intl-Registrations").Single();
             Assert.Equal("Mohammed Alqahtani", (string)saved["PassportEnglishName"]);
 
@@ -205,7 +220,7 @@ namespace RenbeBex.Tests.Intl
             Assert.True(requests.ExemptionRequest.IsEditable);
             Assert.Equal("أرفق صك الإعالة", requests.ExemptionRequest.Note);
             Exec(requests.OenExemptionEditorCommand);
-            var editor = (ExemptionRequestEditorPage)S.Page;
+            var editor = On<ExemptionRequestEditorPage>();
             Exec(editor.SubmitCommand);
             Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
             Assert.IsType<ThankYouPage>(S.Page);
@@ -218,7 +233,7 @@ namespace RenbeBex.Tests.Intl
             Sent();
             Accept();
             Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
-            var page = (PaymentDetailsPage)S.Page;
+            var page = On<PaymentDetailsPage>();
             Assert.Equal("5000", page.Invoice.ParticipationCost);
             Assert.Equal(10, page.FeesConfiguration.RefundChargesPercent);
             Assert.True(page.ComputedFields.CanCancel);
@@ -233,14 +248,13 @@ namespace RenbeBex.Tests.Intl
             Open();
             Sent();
             Accept();
-            var page = new PaymentDetailsPage(Get(() => new RenbeBex.Services.InternationalProgramsService.Client.PaymentClient().GetStudentPaymentInstructionsForSADADAsync(U)).ResultObject,
-                Get(() => new RenbeBex.Services.Sofraa.RegisterationClient().GetRegisterationAsync(U)).ResultObject);
-            Push(page);
-            page.CurrentProgramDetailDetails = new IntlContracts.PaymentsRequestDetails { ID = 501, BillAmount = 5000 };
+            Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
+            var page = On<PaymentDetailsPage>();
             Exec(page.OpenExemptionCommand);
-            var popup = (ExemptionPopup)S.Page;
-            popup.Request.IsRelatedTheFollowingcategories = true; popup.Request.EvidenceReportURL = "/u/evidence.pdf";
+            var popup = On<ExemptionPopup>();
+            popup.Request.IsRelatedTheFollowingcategories = true; popup.Request.EvidenceReportURL = "/u/evidence.pdf"; popup.Request.StudentIdentityURL = "/u/id.pdf"; popup.Request.GuardianIdentityOrFamilyRecordURL = "/u/family.pdf";
             Exec(popup.SendCommand); S.Answer("OK".Translate());
+            Assert.True(B.Store.Table("intl-FeeExemptions").Any(), Dialog() + string.Join("\n", B.Calls.TakeLast(5)));
             Assert.Equal("ESC01", (string)B.Store.Table("intl-FeeExemptions").Single()["ExemptionStatusCode"]);
             Exec(page.CancelInvoiceCommand); S.Answer("Yeah".Translate()); S.Answer("OK".Translate());
             Assert.Equal("SPS06", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
@@ -257,7 +271,7 @@ namespace RenbeBex.Tests.Intl
             Run(vm.LoadRequestsByIdAsync);
             Assert.Equal(5000, vm.RequestModel.BillAmount);
             Exec(vm.CancelPaymentRequestCommand);
-            var popup = (RefundPopup)S.Page;
+            var popup = On<RefundPopup>();
             Assert.Equal(4500f, popup.CurrentRequest.RefundAmount);
             popup.SelectedReason = popup.ReasonsList[0];
             Exec(popup.SubmitCommand); S.Answer("OK".Translate());
@@ -272,22 +286,27 @@ namespace RenbeBex.Tests.Intl
             Open();
             Accept("SPS03");
             Tap(new InternationalProgramsServiceLandingPage(), "Upload Files".Translate());
-            var files = (_NewFollowupsPage)S.Page;
+            var files = On<_NewFollowupsPage>();
             Assert.Equal("General Files", files.PhaseTitle);
             var passport = files.FollowupFiles.First(f => f.FileTypeCode == "FFT03");
             Exec(files.OpenDetailsCommand, passport);
-            var item = (_NewEditFollowupItemPage)S.Page;
+            var item = On<_NewEditFollowupItemPage>();
+            var file = System.IO.Path.GetTempFileName() + ".pdf";
+            System.IO.File.WriteAllText(file, "passport");
+            Xamarin.Essentials.FilePicker.NextFile = file;
             Exec(item.UploadFileCommand);
+            for (var i = 0; i < 40 && !Dialog().Contains("File uploaded successfully."); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             Assert.Contains("File uploaded successfully.", Dialog());
             S.Answer("OK".Translate());
             Assert.NotNull((string)B.Store.Table("intl-GeneralUploads").Single()["FilePath"]);
 
             Exec(files.OpenCommentsPageCommand);
-            var chat = (FollowUpCommentsPage)S.Page;
+            var chat = On<FollowUpCommentsPage>();
             chat.MessageToSent = "متى موعد السفر؟";
             Exec(chat.SendMessageCommand);
+            Assert.True(B.Store.Table("intl-Comments").Count == 1, S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(6)));
             var first = B.Store.Table("intl-Comments").Single();
-            Assert.Equal("متى موعد السفر؟[General Comment]", (string)first["ApiComment"]);
+            Assert.Equal("متى موعد السفر؟[General Comment]", (string)first["Comment"]);
             chat.SetMessageCommand.Execute(new IntlContracts.FollowUpComments { ID = (int)first["ID"] });
             chat.MessageToSent = "وشكراً";
             Exec(chat.SendMessageCommand);
@@ -303,4 +322,3 @@ namespace RenbeBex.Tests.Intl
         }
     }
 }
-#endif

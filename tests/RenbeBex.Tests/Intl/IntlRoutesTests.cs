@@ -71,10 +71,10 @@ namespace RenbeBex.Tests.Intl
         [Fact]
         public void AReplyNeedsAnExistingComment()
         {
-            Assert.Equal("ERR00", Code(Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, ApiComment = "رد", ParentID = 99 })));
-            var thread = Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, ApiComment = "سؤال" });
+            Assert.Equal("ERR00", Code(Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, Comment = "رد", ParentID = 99 })));
+            var thread = Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, Comment = "سؤال" });
             var id = (int)thread["ResultObject"][0]["ID"];
-            Assert.Equal(2, ((JArray)Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, ApiComment = "رد", ParentID = id })["ResultObject"]).Count);
+            Assert.Equal(2, ((JArray)Call("POST", I + "FollowUpComments/InsertFollowUpComments", new { UserID = 1, Comment = "رد", ParentID = id })["ResultObject"]).Count);
         }
     }
 }

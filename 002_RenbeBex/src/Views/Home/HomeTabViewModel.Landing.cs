@@ -17,7 +17,7 @@ namespace RenbeBex.ViewModels.Home
                 case ServiceType.ResearchSupportServiceId: page = new Views.ResearchSupport.ResearchSupportServiceLandingPage(); break;
                 case ServiceType.ConsultationServiceId: page = new Views.Shawer.ShawerServiceLandingPage(); break;
                 case ServiceType.TamyouzServiceId: page = new Views.Tamyouz.TamyouzServiceLandingPage(); break;
-                case ServiceType.InternationalProgramsServiceId: page = new Views.InternationalPrograms.InternationalProgramsServiceLandingPage(); break;
+                case ServiceType.InternationalProgramsServiceId: page = new Views.Sofraa.SofaraaServiceLandingPage(); break;
                 case ServiceType.KangarooServiceId: page = new Views.Kangaroo.KangarooServiceLandingPage(); break;
                 case ServiceType.BebrasServiceId: page = new Views.Bebras.BebrasServiceLandingPage(); break;
             }

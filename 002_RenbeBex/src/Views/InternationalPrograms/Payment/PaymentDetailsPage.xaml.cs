@@ -421,7 +421,8 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
 
             // LoadInvoice is awaited here, so by the time ComputedFields is built below the
             // invoice has already been replaced when loadInvoice is true.
-            await Task.WhenAll(programTask, paymentSettingsTask, feesConfigurationTask, LoadInvoice(loadInvoice));
+            var requestsTask = new PaymentsRequestsClient().GetPaymentsRequestsAsync(CurrentUser.ID, -1L);
+            await Task.WhenAll(programTask, paymentSettingsTask, feesConfigurationTask, requestsTask, LoadInvoice(loadInvoice));
 
             // Checks are chained so later responses are not checked once one fails, and nothing on
             // the page is updated in that case.
@@ -443,6 +444,9 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
                 // Built from the current Invoice and the settings just loaded; refunding is always
                 // turned off here regardless of the invoice.
                 ComputedFields = new ComputedFields(Invoice, PaymentSettings) { CanRefund = false };
+                // The bill's payment request (cancel, refund and reissue act on it) and the student's requests.
+                Requests = requestsTask.Result?.ResultObject?.Select(r => JObject.FromObject(r, Newtonsoft.Json.JsonSerializer.CreateDefault(new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore })).ToObject<PaymentsRequestDetails>()).ToList();
+                CurrentProgramDetailDetails = Requests?.FirstOrDefault(r => r.ID == Invoice.PaymentId);
 
 
             }
