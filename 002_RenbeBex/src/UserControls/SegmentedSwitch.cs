@@ -111,7 +111,8 @@ namespace RenbeBex.UserControls
                 VerticalOptions = LayoutOptions.Start;
                 HorizontalOptions = LayoutOptions.Center;
                 // A missing "NormalFont" resource throws here; it is logged and rethrown below.
-                var fontFamily = (string)Application.Current.Resources["NormalFont"];
+                // The OnPlatform value converts to the string the property expects.
+                var fontFamily = Application.Current.Resources["NormalFont"] as OnPlatform<string>;
                 FontFamily = fontFamily;
                 DrawControl();
                 SizeChanged += DrawOnWidthChanged;

@@ -115,17 +115,6 @@ namespace Backend
                 var u = Store.Find("Users", "ID", r.Long("userId"));
                 return u == null ? Result("RES-1", null, "No Result Found") : Result("RES02", new JObject { ["UserID"] = u["ID"], ["Email"] = u["Email"], ["Mobile"] = u["Mobile"] });
             });
-            // The student's school as the ministry's records give it (Users' NationalID and SchoolMinistryID, data/Schools.json).
-            Map("GET", "/Yassir/api/Yassir/GetStudentEducationInformation*", r =>
-            {
-                var u = Store.Table("Users").FirstOrDefault(x => IntlSame(x["NationalID"], r.Arg("id")));
-                var school = u == null ? null : Store.Data("Schools").FirstOrDefault(x => IntlSame(x["SchoolId"], u["SchoolMinistryID"]));
-                if (school == null) return null;
-                var admin = Store.Data("EducationAdministrations").FirstOrDefault(x => IntlSame(x["ID"], school["EducationAdministrationID"]));
-                return new JObject { ["schoolID"] = school["NoorId"]?.ToString(), ["evvalixSchoolID"] = school["ID"], ["schoolNameAr"] = school["ArabicName"], ["schoolNameEn"] = school["EnglishName"],
-                    ["SchoolInfo"] = new JObject { ["AreaId"] = admin?["AreaID"], ["EducationAdministrationId"] = school["EducationAdministrationID"], ["SchoolCityId"] = school["CityID"],
-                        ["GradeId"] = school["GradeID"], ["SchoolTypeId"] = school["SchoolTypeID"], ["SchoolPhone"] = school["Phone"] } };
-            });
             Map("GET", "/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) == null ? Result("ERR00", null, "المستخدم غير معروف") : IntlOk());
 
             // ── Sofraa: registration (Services/Sofraa RegisterationClient) ──

@@ -73,13 +73,15 @@ namespace RenbeBex.Tests.Intl
                 ["Created"] = DateTime.Today, ["PaymentDays"] = 10, ["ProgramName"] = "برنامج البحث العلمي", ["HasInvoice"] = false });
         }
 
-        /// <summary>The Sofraa wizard as the landing opens it, on the student's registration.</summary>
+        /// <summary>The Sofraa wizard as the app opens it: home, the service's landing menu, the student's data confirmed.</summary>
         RegistrationViewModel SofraaWizard()
         {
-            var vm = new RegistrationViewModel { RegistrationModel = Get(() => new RenbeBex.Services.Sofraa.RegisterationClient().GetRegisterationAsync(U)).ResultObject };
-            Run(vm.InitializeViewModelAsync);
-            Push(new ServicePage(new RegistrationWizardContainerView(vm)));
-            return vm;
+            for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            S.Tap("البرامج الدولية");
+            Exec(On<LandingPage>().Actions.First(a => a.Title == "Registration".Translate()).Command);
+            ((RenbeBex.Views.Tamyouz.Registration.StudentDataConfirmationVM)On<RenbeBex.Views.StudentDataConfirmation>().BindingContext).IsAgreementChecked = true;
+            S.Tap("Confirm");
+            return (RegistrationViewModel)((View)On<ServicePage>().Content).BindingContext;
         }
 
         /// <summary>Steps 1-4 of the Sofraa wizard filled and passed.</summary>
@@ -179,6 +181,8 @@ namespace RenbeBex.Tests.Intl
             foreach (var c in new[] { wishes.SurveyPersonalDataStepMoveNext, wishes.SurveyGuardianDataStepMoveNext, wishes.SurveySchoolDataStepMoveNext, wishes.SurveyStepOneMoveNext }) Exec(c);
             Exec(wishes.SurveyStepTwoGoNextCommand);
             Assert.Equal("طموح", (string)B.Store.Table("intl-Surveys").Single()["DescribeYourself"]);
+            while (Stand.Popups().Any(p => !(p is RenbeBex.UserControls.LoadingPopup))) { Stand.PopPopup(); S.Settle(); }   // the service survey
+            On<ThankYouPage>();
         }
 
         [Fact] // intl-3: every program must be ranked before going on
