@@ -264,6 +264,9 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal("SPS06", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
             Exec(page.ReissueCommand); S.Answer("تأخرت عن السداد");
             Assert.Equal(1, (int)B.Store.Table("intl-Reissues").Single()["BillsReissueRequestStatusID"]);
+            S.Answer("OK".Translate());
+            Exec(page.OpenRequestsViewCommand);   // the bill's requests, the reissue among them
+            Assert.Equal(1, On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>().Requests.Single().BillsReissueRequestStatusID);
         }
 
         [Fact] // intl-7, intl-8: a paid bill's refund (the test marks the bill paid)
