@@ -109,14 +109,6 @@ namespace Backend
         [Routes]
         void MapIntl()
         {
-            // ── The student's data confirmation the Sofraa registration opens with (Views/StudentConfirmationProvider) ──
-            Map("GET", "/UserProfileService/api/Users/GetFullDetailsForServicesByUserId", r =>
-            {
-                var u = Store.Find("Users", "ID", r.Long("userId"));
-                return u == null ? Result("RES-1", null, "No Result Found") : Result("RES02", new JObject { ["UserID"] = u["ID"], ["Email"] = u["Email"], ["Mobile"] = u["Mobile"] });
-            });
-            Map("GET", "/UserProfileService/api/Users/CheckConfirmation", r => Store.Find("Users", "ID", r.Long("userId")) == null ? Result("ERR00", null, "المستخدم غير معروف") : IntlOk());
-
             // ── Sofraa: registration (Services/Sofraa RegisterationClient) ──
             Map("GET", SofraaApi + "Registeration/CheckUserAndSettings", IntlOpen);
             Map("GET", SofraaApi + "Registeration/GetRegisteration", r =>
