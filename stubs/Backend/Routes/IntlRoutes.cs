@@ -342,7 +342,7 @@ namespace Backend
             Map("POST", IntlApi + "FollowUpComments/InsertFollowUpComments", r =>
             {
                 var o = (JObject)r.Json;
-                if (string.IsNullOrWhiteSpace((string)o["ApiComment"])) return Result("ERR00", null, "التعليق فارغ");
+                if (string.IsNullOrWhiteSpace((string)o["Comment"])) return Result("ERR00", null, "التعليق فارغ");
                 if (o["ParentID"] != null && o["ParentID"].Type != JTokenType.Null && Store.Find("intl-Comments", "ID", o["ParentID"]) == null) return Result("ERR00", null, "التعليق الأصلي غير موجود");
                 o["ID"] = 0; o["Commented"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm"); o.Remove("Childern");
                 Store.Insert("intl-Comments", o);
