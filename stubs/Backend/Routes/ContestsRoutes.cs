@@ -86,6 +86,8 @@ namespace Backend
                         ["EducationalAdministration"] = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]),
                         ["Grade"] = new JObject { ["ID"] = school["GradeID"] }, ["Class"] = new JObject { ["ID"] = u["ClassName"]?["ID"], ["ArabicName"] = u["ClassName"]?["ArabicName"] } } } });
             });
+            // The user as UserProfileService's UsersClient reads it (the Kangaroo parent's wizard, after adding a proxy account).
+            Map("GET", "*/UserProfileService/api/Users/GetByUserId", r => CtUser(r.Long("userId")) is JObject u ? Result("RES02", PublicUser(u)) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             // OPP00 when the user's profile holds the contact data the services need.
             Map("GET", "*/UserProfileService/api/Users/CheckConfirmation", r => CtUser(r.Long("userId")) is JObject u && !string.IsNullOrEmpty((string)u["Mobile"]) && !string.IsNullOrEmpty((string)u["Email"])
                 ? Result("OPP00", true) : Result("ERR10", false, "يرجى استكمال بيانات التواصل"));

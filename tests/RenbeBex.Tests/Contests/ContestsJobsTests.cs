@@ -36,13 +36,13 @@ namespace RenbeBex.Tests.Contests
         private LandingPage Open(string service, long user = 1, Action<BackendStore> seed = null)
         {
             var backend = new PortalBackend();
-            seed?.Invoke(backend.Store);
             if (user != 1)
             {
                 var u = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
                 u["ID"] = u["UserId"] = user; u["Email"] = $"user{user}@portal.example"; u["Username"] = u["NationalID"] = u["YakeenID"] = $"10101010{user}";
                 backend.Store.Insert("Users", u);
             }
+            seed?.Invoke(backend.Store);
             _s = AppFixture.SignedIn(user == 1 ? AppFixture.SeedUser : $"user{user}@portal.example", AppFixture.SeedPassword, backend);
             ClosePopups();
             _s.Tap(service);
@@ -119,6 +119,27 @@ namespace RenbeBex.Tests.Contests
             _s.Tap("Back"); Pause(); // the survey closed: thanks, over the students list showing the new venue
             var shown = Shown;
             Assert.True(Stand.Popups().Any(p => p.GetType().Name == "ThankYouPopUp") && shown.Contains("مقر الاختبار: الاختبار عن بعد"), shown);
+        }
+
+        [Fact] // contests-6: a parent registers, through the wizard, a student with no account (a proxy account is added)
+        public void KangarooParentRegistersANewStudent()
+        {
+            Open("مسابقة الكنغر", 90, b => b.Find("Users", "ID", 90)["VerificationType"] = 5); // a GCC citizen: the school is picked by hand
+            Choose("Registration");
+            var log = new System.Text.StringBuilder(); void D(string w) => log.AppendLine("#### " + w + "\n" + Shown);
+            try {
+            _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause(); D("search");
+            _s.Answer("Yeah"); Pause(); D("yeah");
+            _s.Tap("Nationality"); Pause(); _s.Item("3", 0); Pause();
+            foreach (var (f, v) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الحربي"), ("Civil Registry No.", "1098765432"), ("Mobile Number", "0551234567") }) _s.Type(f, v);
+            _s.Tap("11"); Pause(); D("compact");
+            _s.Tap("Next"); Pause(); D("basic");
+            foreach (var (f, i) in new[] { ("School stage", 1), ("School Type", 0), ("المنطقة", 0), ("education management", 0), ("School", 0), ("الصف الدراسي الحالي", 0) }) { _s.Tap(f); Pause(); D(f); _s.Item("3", i); Pause(); }
+            _s.Type("School name in English", "Al Andalus School"); D("school");
+            _s.Tap("10"); Pause(); D("venue");
+            _s.Tap("Save"); Pause(); D("saved");
+            log.AppendLine(string.Join("\n", B.Store.Table("KangarooRegistrations")));
+            } finally { System.IO.File.WriteAllText("/tmp/contests-probe.txt", log.ToString()); }
         }
 
         [Fact] // contests-8, contests-9

@@ -469,8 +469,9 @@ namespace RenbeBex.ViewModels.Kangaroo
 
         public ICommand ValidateStudentSchoolAndMoveNextCommand => new AsyncCommand(async () =>
         {
-            // School is read before validation because IsSchoolDataValid checks it.
-            School = GetSelectedSchool();
+            // School is read before validation because IsSchoolDataValid checks it: the service's
+            // school when there is one, else the one picked by hand.
+            School = HasYassirInfo ? GetSelectedSchool() : School;
             if (await IsSchoolDataValid())
             {
                 // Exam locations are loaded before moving on so the next view has its lists ready.
@@ -510,17 +511,17 @@ namespace RenbeBex.ViewModels.Kangaroo
 
         /// <summary>
         /// Builds the request from the student's school and the chosen venue. The school-side ids
-        /// come from YasirEducationInformation.SchoolInfo, while SchoolID comes from School. The
+        /// come from YasirEducationInformation.SchoolInfo (else from the picks), while SchoolID comes from School. The
         /// venue fields must be non-null for the chosen type, so run IsExamLocationDataValid first.
         /// </summary>
         public RegistrationsToExamDTO GetRegistrationObject()
         {
             var registration = new RegistrationsToExamDTO
             {
-                AreaID = YasirEducationInformation.SchoolInfo.AreaId,
-                EduDepID = YasirEducationInformation.SchoolInfo.EducationAdministrationId,
+                AreaID = YasirEducationInformation?.SchoolInfo.AreaId ?? AdministrativeArea.Id,
+                EduDepID = YasirEducationInformation?.SchoolInfo.EducationAdministrationId ?? EducationalAdministration.Id,
                 EducationalLevelsID = EducationalLevel.Id,
-                SchoolTypeID = YasirEducationInformation.SchoolInfo.SchoolTypeId,
+                SchoolTypeID = YasirEducationInformation?.SchoolInfo.SchoolTypeId ?? SchoolType.Id,
                 SchoolID = School.Id,
                 EducationalClassesID = Class.Id,
                 UserID = CurrentUser.ID

@@ -56,7 +56,7 @@ namespace RenbeBex.ViewModels.Kangaroo
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._SearchForStudent), true),
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.ParentRegistration._CompactRegistrationData), false),
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._BasicData), true),
-            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool), true),
+            new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._StudentSchool), true, async () => EducationalLevels = await LoadEducationalLevels()),
             new WizardViewNavigationStatus(typeof(Views.Kangaroo.StudentRegistration._ExamLocationForCoordinator), true)
         };
 
