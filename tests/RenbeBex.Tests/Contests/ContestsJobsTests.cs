@@ -102,7 +102,7 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView && !shown.Contains("!!") && shown.Contains("ميدالية فضية"), shown);
         }
 
-        [Fact] // contests-6, contests-7, contests-4: a venue is set (the remote one) on the student's registration
+        [Fact] // contests-7, contests-4: a venue is set (the remote one) on the student's registration
         public void KangarooParentSeesTheStudentsHeRegisteredAndSetsTheVenue()
         {
             Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90 }));
@@ -124,22 +124,22 @@ namespace RenbeBex.Tests.Contests
         [Fact] // contests-6: a parent registers, through the wizard, a student with no account (a proxy account is added)
         public void KangarooParentRegistersANewStudent()
         {
-            Open("مسابقة الكنغر", 90, b => b.Find("Users", "ID", 90)["VerificationType"] = 5); // a GCC citizen: the school is picked by hand
+            Open("مسابقة الكنغر", 90, b => b.Find("Users", "ID", 90)["VerificationType"] = 5); // a GCC citizen: the school step's pickers
             Choose("Registration");
-            var log = new System.Text.StringBuilder(); void D(string w) => log.AppendLine("#### " + w + "\n" + Shown);
-            try {
-            _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause(); D("search");
-            _s.Answer("Yeah"); Pause(); D("yeah");
+            _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause();
+            _s.Answer("Yeah"); Pause();
             _s.Tap("Nationality"); Pause(); _s.Item("3", 0); Pause();
             foreach (var (f, v) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الحربي"), ("Civil Registry No.", "1098765432"), ("Mobile Number", "0551234567") }) _s.Type(f, v);
-            _s.Tap("11"); Pause(); D("compact");
-            _s.Tap("Next"); Pause(); D("basic");
-            foreach (var (f, i) in new[] { ("School stage", 1), ("School Type", 0), ("المنطقة", 0), ("education management", 0), ("School", 0), ("الصف الدراسي الحالي", 0) }) { _s.Tap(f); Pause(); D(f); _s.Item("3", i); Pause(); }
-            _s.Type("School name in English", "Al Andalus School"); D("school");
-            _s.Tap("10"); Pause(); D("venue");
-            _s.Tap("Save"); Pause(); D("saved");
-            log.AppendLine(string.Join("\n", B.Store.Table("KangarooRegistrations")));
-            } finally { System.IO.File.WriteAllText("/tmp/contests-probe.txt", log.ToString()); }
+            _s.Tap("11"); Pause(); // Next
+            Assert.True(_s.Render().Contains("سالم أحمد علي الحربي"), Shown); // the student's basic data
+            _s.Tap("Next"); Pause();
+            foreach (var (f, i) in new[] { ("School stage", 1), ("School Type", 0), ("المنطقة", 0), ("education management", 0), ("School", 0), ("الصف الدراسي الحالي", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
+            _s.Type("School name in English", "Al Andalus School");
+            _s.Tap("10"); Pause(); // Next: the venue, the testing body given
+            _s.Tap("Save"); Pause();
+            var reg = Row("KangarooRegistrations", "UserID", (long)Row("Users", "NationalID", "1098765432")["ID"]);
+            Assert.True(reg != null && (long)reg["CreatedBy"] == 90 && (long)reg["SchoolID"] == 2 && (long)reg["EducationalLevelsID"] == 2, Shown);
+            Assert.True(_s.Render().Contains("Search with ID number"), Shown); // back to the search, for the next student
         }
 
         [Fact] // contests-8, contests-9
