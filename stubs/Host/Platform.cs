@@ -27,6 +27,8 @@ namespace Host
         /// <summary>Installs the platform (once) and hands the app a backend (each call: a fresh one unless given).</summary>
         public static PortalBackend Init(PortalBackend backend = null)
         {
+            // The earlier app's SignalR connection is closed on the backend that holds it.
+            RenbeBex.App.CurrentSignalRClient?.CloseConnection();
             Backend = backend ?? new PortalBackend();
             if (!_installed)
             {
@@ -60,7 +62,6 @@ namespace Host
             RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             RenbeBex.CurrentAppUser.ID = 0;
-            RenbeBex.App.CurrentSignalRClient?.CloseConnection();
             RenbeBex.App.CurrentSignalRClient = null;
             // Nor do the apps of earlier runs hear the network change.
             typeof(Xamarin.Essentials.Connectivity).GetField("ConnectivityChanged", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
@@ -94,12 +95,14 @@ namespace Host
         public static readonly Dispatcher Context = new Dispatcher();
         /// <summary>async void methods (event handlers, commands) started on the main thread and not finished.</summary>
         public static int Pending;
+        /// <summary>How many of the pending handlers the last settle found waiting (on the user, on a page, on a long poll).</summary>
+        private static int _idle;
         private static int _generation;
 
         public override void Post(SendOrPostCallback d, object state) => Enqueue(() => d(state));
         public override void Send(SendOrPostCallback d, object state) => d(state);
         public override void OperationStarted() => Interlocked.Increment(ref Pending);
-        public override void OperationCompleted() => Interlocked.Decrement(ref Pending);
+        public override void OperationCompleted() { if (Interlocked.Decrement(ref Pending) < _idle) _idle = Pending; }
         public override SynchronizationContext CreateCopy() => this;
 
         public static void Enqueue(Action action, bool counts = true) => Queue.Add((action, counts));
@@ -125,6 +128,7 @@ namespace Host
             lock (Timers) { Timers.ForEach(t => t.Dispose()); Timers.Clear(); }
             while (Queue.TryTake(out _)) { }
             Pending = 0;
+            _idle = 0;
         }
 
         /// <summary>Runs the action on the main thread (this thread, under the main-thread context).</summary>
@@ -140,7 +144,8 @@ namespace Host
 
         /// <summary>
         /// Drains the queue until the app's work has settled: nothing queued, no HTTP call in flight, and
-        /// either no async handler pending or nothing happening for a while (a handler waiting on a dialog).
+        /// either no async handler pending (but those waiting on a dialog, or found waiting before) or
+        /// nothing happening for a while (a handler waiting on a page).
         /// </summary>
         public static void Settle(int timeoutMs = 15000, Func<bool> waitingOnUser = null)
         {
@@ -156,8 +161,10 @@ namespace Host
                 }
                 if (Volatile.Read(ref Platform.InFlight) > 0) { quiet.Restart(); continue; }
                 var ms = quiet.ElapsedMilliseconds;
-                if (ms >= 40 && (Pending <= 0 || (waitingOnUser?.Invoke() ?? false))) return;
-                if (ms >= 2000) return;
+                if (ms >= 40 && (Pending <= 0 || (waitingOnUser?.Invoke() ?? Stand.Dialogs().Any()))) return;
+                // Only the handlers already found waiting are left: no new work is coming from them.
+                if (ms >= 300 && Pending <= _idle) return;
+                if (ms >= 2000) { _idle = Pending; return; }
             }
         }
     }

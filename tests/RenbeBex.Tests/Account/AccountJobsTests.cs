@@ -99,7 +99,7 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
-        [Fact(Skip = "waits on the SignalR long poll past the host's settling on main; runs on the account branch")] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
+        [Fact] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
         public void ConfirmTheIdentityAfterSignIn()
         {
             AtLogin();
