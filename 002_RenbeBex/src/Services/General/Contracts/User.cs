@@ -165,9 +165,9 @@ namespace RenbeBex.Services.General.Contracts
         {
             get
             {
-                if (SharedStatuses.Ibda.IbdaUser.YakeenID != null)
+                if (YakeenID != null)
                 {
-                    return SharedStatuses.Ibda.IbdaUser.YakeenID.Value.ToString("D");
+                    return YakeenID.Value.ToString("D");
                 }
 
                 return IqamaID;
