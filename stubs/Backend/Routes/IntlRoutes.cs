@@ -69,9 +69,10 @@ namespace Backend
             var exemption = Store.Table("intl-FeeExemptions").LastOrDefault(x => IntlSame(x["PaymentID"], pid));
             var created = (DateTime)inv["Created"];
             var statusName = (string)IntlData("PayStatuses")[(string)inv["PayStatus"]];
+            var user = Store.Find("Users", "ID", inv["UserId"]);
             return new JObject
             {
-                ["ID"] = pid, ["BeneficaryUserId"] = inv["UserId"], ["BillingAccount"] = inv["BillingAccount"], ["BillAmount"] = double.Parse((string)inv["ParticipationCost"]),
+                ["ID"] = pid, ["BeneficaryUserId"] = inv["UserId"], ["NationalId"] = user?["NationalID"], ["UserArabicFullName"] = user == null ? null : $"{user["FirstName"]} {user["SecondName"]} {user["ThirdName"]} {user["FamilyName"]}", ["BillingAccount"] = inv["BillingAccount"], ["BillAmount"] = double.Parse((string)inv["ParticipationCost"]),
                 ["BillDate"] = created, ["Created"] = created, ["PayStatus"] = inv["PayStatus"], ["PayStatusName"] = statusName, ["PaymentDate"] = inv["PaymentDate"],
                 ["PaymentDays"] = inv["PaymentDays"], ["LastPaymentDate"] = created.AddDays((int)inv["PaymentDays"]), ["LastRefundDate"] = created.AddDays((int)IntlData("Settings")["RefundDays"]),
                 ["ProgramName"] = inv["ProgramName"], ["RefundStatusID"] = refund?["RefundStatusID"], ["RefundStatus"] = refund?["RefundStatusName"], ["RefundReason"] = refund?["Reason"],
@@ -256,6 +257,7 @@ namespace Backend
                 if (inv == null || (string)inv["PayStatus"] != "SPS02") return Result("ERR00", null, "لا يمكن استرجاع فاتورة غير مدفوعة");
                 if (Store.Table("intl-Refunds").Any(x => IntlSame(x["PaymentID"], inv["PaymentId"]) && (int?)x["RefundStatusID"] != 10)) return Result("ERR00", null, "يوجد طلب استرجاع سابق");
                 o["RefundStatusID"] = 1; o["RefundStatusName"] = "بانتظار المنسق";
+                if (string.IsNullOrEmpty((string)o["Reason"])) o["Reason"] = IntlData("RefundReasons").FirstOrDefault(x => IntlSame(x["ID"], o["ReasonId"]))?["Name"];
                 Store.Insert("intl-Refunds", o);
                 inv["PayStatus"] = "SPS04";
                 return IntlOk();

@@ -73,12 +73,18 @@ namespace RenbeBex.Tests.Intl
                 ["Created"] = DateTime.Today, ["PaymentDays"] = 10, ["ProgramName"] = "برنامج البحث العلمي", ["HasInvoice"] = false });
         }
 
-        /// <summary>The Sofraa wizard as the app opens it: home, the service's landing menu, the student's data confirmed.</summary>
-        RegistrationViewModel SofraaWizard()
+        /// <summary>Home, the service's landing (service 10), one entry of its menu.</summary>
+        void FromHome(string entry)
         {
             for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             S.Tap("البرامج الدولية");
-            Exec(On<LandingPage>().Actions.First(a => a.Title == "Registration".Translate()).Command);
+            Exec(On<LandingPage>().Actions.First(a => a.Title == entry).Command);
+        }
+
+        /// <summary>The Sofraa wizard as the app opens it: home, the service's landing menu, the student's data confirmed.</summary>
+        RegistrationViewModel SofraaWizard()
+        {
+            FromHome("Registration".Translate());
             ((RenbeBex.Views.Tamyouz.Registration.StudentDataConfirmationVM)On<RenbeBex.Views.StudentDataConfirmation>().BindingContext).IsAgreementChecked = true;
             S.Tap("Confirm");
             return (RegistrationViewModel)((View)On<ServicePage>().Content).BindingContext;
@@ -269,22 +275,41 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal(1, On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>().Requests.Single().BillsReissueRequestStatusID);
         }
 
-        [Fact] // intl-7, intl-8: a paid bill's refund (the test marks the bill paid)
-        public void RefundAPaidBill()
+        [Fact] // intl-8: a paid bill's refund (the test marks the bill paid), then the payment requests from home
+        public void RefundAPaidBillAndSeeTheRequests()
         {
             Open();
             Accept("SPS02");
-            var vm = new MyRequestsViewModel { Id = 501 };
-            Run(vm.LoadRequestsByIdAsync);
-            Assert.Equal(5000, vm.RequestModel.BillAmount);
-            Exec(vm.CancelPaymentRequestCommand);
+            // RequestDetails opens only through MyRequestsViewModel's own command: no page lists its requests.
+            var list = new MyRequestsViewModel();
+            Run(list.LoadRequestsAsync);
+            Exec(list.OpenRegistrationPageCommand, list.RequestsList.Single());
+            var details = On<RequestDetails>();
+            Assert.Equal(5000, ((MyRequestsViewModel)details.BindingContext).RequestModel.BillAmount);
+            S.Tap("Cancellation/refund".Translate());
             var popup = On<RefundPopup>();
             Assert.Equal(4500f, popup.CurrentRequest.RefundAmount);
+            Exec(popup.SubmitCommand);
+            Assert.Contains("يجب تحديد سبب طلب الإسترجاع", Dialog());
+            S.Answer("OK".Translate());
             popup.SelectedReason = popup.ReasonsList[0];
             Exec(popup.SubmitCommand); S.Answer("OK".Translate());
+            Assert.IsType<RequestDetails>(S.Page);   // the popup closes once the request is sent
             Assert.Equal("SPS04", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
-            Run(vm.LoadRequestsByIdAsync);
-            Assert.Equal(1, vm.RequestModel.RefundStatusID);
+            Run(((MyRequestsViewModel)details.BindingContext).LoadRequestsByIdAsync);
+            S.Tap("Cancellation/refund".Translate());   // a second refund of the same bill is refused
+            Assert.Contains("يوجد طلب إرجالع سابق على هذا  الطلب", Dialog());
+            S.Answer("OK".Translate());
+            Assert.Single(B.Store.Table("intl-Refunds"));
+
+            S.Back();
+            FromHome("استعراض القيمة المالية و تعليمات الدفع");
+            Exec(On<PaymentDetailsPage>().OpenRequestsViewCommand);
+            On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>();
+            var shown = S.Render();
+            Assert.Contains("900100501", shown);
+            Assert.Contains("4500", shown);
+            Assert.Contains((string)popup.ReasonsList[0].Name, shown);
         }
 
         [Fact] // intl-9 then intl-10: upload the follow-up files and comment with the coordinators

@@ -118,7 +118,7 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
                 if (result.ResultCode == "OPP00")
                 {
                     await UserDialogs.Instance.AlertAsync("تم ارسال طلب الاسترجاع بنجاح");
-                    await PopupNavigation.Instance.PopAsync();
+                    await PopupNavigation.Instance.RemovePageAsync(this);   // the loading popup is on top
                 }
                 else
                 {
