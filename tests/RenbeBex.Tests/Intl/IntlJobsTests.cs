@@ -317,7 +317,7 @@ namespace RenbeBex.Tests.Intl
         {
             Open();
             Accept("SPS03");
-            Tap(new InternationalProgramsServiceLandingPage(), "Upload Files".Translate());
+            FromHome("Upload Files".Translate());
             var files = On<_NewFollowupsPage>();
             Assert.Equal("General Files", files.PhaseTitle);
             var passport = files.FollowupFiles.First(f => f.FileTypeCode == "FFT03");
@@ -350,7 +350,7 @@ namespace RenbeBex.Tests.Intl
         {
             Open();
             Accept();
-            Assert.DoesNotContain(Get(new InternationalProgramsServiceLandingPage().LoadCommandsFunction), c => c.Title == "Upload Files".Translate());
+            Assert.DoesNotContain(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Upload Files".Translate());
         }
     }
 }
