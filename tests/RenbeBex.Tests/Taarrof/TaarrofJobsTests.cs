@@ -119,6 +119,10 @@ namespace RenbeBex.Tests.Taarrof
             var student = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
             student["ID"] = student["UserId"] = 2; student["Email"] = "pupil@portal.example"; student["NationalID"] = student["Username"] = "1020304050";
             backend.Store.Insert("Users", student);
+            // the student's earlier record, which the wizard reloads (personal data, class, parents, answers)
+            backend.Store.Table("taarrof-old-registrations").Add(JObject.Parse(@"{ Id: 5, NomType: 3, UserId: { UserId: 2, Mobile: '0500000002' },
+                SchoolClass: { Id: 10 }, QiyasExamLanguage: 'Arabic', GurdianName: 'عبدالله', GurdianMobile: '0500000003', HomePhone: '0112345678',
+                GurdianRelationshipType: { Id: 1, Name: 'أب' }, SurveyAnswers: [ { QId: 1, AnswerValue: 3 } ], QuestionnaireAnswers: [ { QuestionId: 1, AnswerId: 1 } ] }"));
             OpenFromBanner(backend);
             _s.Tap("Registration");
             Settle();
@@ -126,10 +130,25 @@ namespace RenbeBex.Tests.Taarrof
             _s.Type("Search by email or student ID number", "1020304050");
             _s.Tap("Search");
             Settle();
-            Assert.Contains("GET /Taarrof/api/Registeration/GetRegisteration?userId=2", B.Calls);
             Assert.Equal(2, RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser.ID);
-            TapWhenShown("Next"); // the student's record has no guardian or home phone yet
-            Assert.Contains("Please make sure all data are entered correctly.", Stand.Dialogs().Single().Message);
+            TapWhenShown("Next"); // personal data
+            _s.Tick("6"); // education: the declaration
+            _s.Tap("التالي");
+            Settle();
+            Assert.Contains("\"Home Phone No.\": \"0112345678\"", _s.Render()); // the parents step shows the reloaded record
+            _s.Tap("7"); // parents
+            Settle();
+            _s.Tap("10"); _s.Tap("16"); // attributes 2 and 3 (the first is reloaded)
+            _s.Tap("18");
+            Settle();
+            _s.Tap("3"); _s.Item("6", 1); // the second inclination (the first is reloaded)
+            _s.Tap("5");
+            Settle();
+            Assert.IsType<ThankYouPage>(Top);
+            var sent = B.Store.Table("taarrof-old-registrations").Last();
+            Assert.Equal((2, 3, "Arabic", "0112345678"), ((int)sent["UserId"]["UserId"], (int)sent["NomType"], (string)sent["QiyasExamLanguage"], (string)sent["HomePhone"]));
+            Assert.Equal(new[] { 3, 4, 5 }, sent["SurveyAnswers"].Select(a => (int)a["AnswerValue"]));
+            Assert.Equal(new[] { 1, 4 }, sent["QuestionnaireAnswers"].Select(a => (int)a["AnswerId"]));
         }
     }
 }

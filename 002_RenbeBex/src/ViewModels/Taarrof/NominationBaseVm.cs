@@ -428,6 +428,7 @@ namespace RenbeBex.ViewModels.Taarrof
             EducationInfo.City = OldRegistration.City;
             EducationInfo.School = OldRegistration.SchoolName;
             EducationInfo.WishToGoInt = OldRegistration.WishToGoInt;
+            EducationInfo.MiqyasLanguage = EducationInfo.MiqyasLanguages.FirstOrDefault(x => x.Name == OldRegistration.QiyasExamLanguage);
             // The option is matched by its display name. If no name matches, it stays null and
             // HowDidYouKnow is not sent later.
             EducationInfo.HowKnowAboutOption = EducationInfo.HowKnowAboutOptions.FirstOrDefault(x =>
