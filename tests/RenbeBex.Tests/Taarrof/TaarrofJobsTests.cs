@@ -90,6 +90,19 @@ namespace RenbeBex.Tests.Taarrof
             Assert.IsType<QiyasRequstPage>(Top);
         }
 
+        [Fact] // TAA-7: the terms run as the participation terms popup (the _TermsAndConditionsStep and _PoliciesStep views are in no wizard)
+        public void LeavingTheTermsUnacceptedOpensNoWizard()
+        {
+            OpenService();
+            Menu("التسجيل");
+            Assert.Single(Stand.Popups().OfType<RenbeBex.Views.WebViews.NewWebPagePopUp>());
+            _s.Tap("3"); // the popup's close button
+            Settle();
+            Assert.Empty(Stand.Popups().OfType<RenbeBex.Views.WebViews.NewWebPagePopUp>());
+            Assert.IsType<LandingPage>(Top);
+            Assert.Empty(B.Store.Table("taarrof-registrations"));
+        }
+
         /// <summary>Signs in and opens the program's landing view from a home banner (BannerClickPath "taarrof").</summary>
         private void OpenFromBanner(PortalBackend backend)
         {
@@ -111,8 +124,9 @@ namespace RenbeBex.Tests.Taarrof
             Assert.IsType<SelfNominationView>(((ServicePage)Top).Content);
         }
 
-        [Fact] // TAA-4
-        public void ATeacherNominatesAStudent()
+        /// <summary>A teacher (the seed user, a nominator) finds student 2, whose earlier record names the class, and
+        /// goes through the personal data step to the education step's declaration.</summary>
+        private void NominateUpToEducation(int classId)
         {
             var backend = new PortalBackend();
             backend.Store.Insert("Nominators", new JObject { ["NominatorUserId"] = 1 });
@@ -121,7 +135,7 @@ namespace RenbeBex.Tests.Taarrof
             backend.Store.Insert("Users", student);
             // the student's earlier record, which the wizard reloads (personal data, class, parents, answers)
             backend.Store.Table("taarrof-old-registrations").Add(JObject.Parse(@"{ Id: 5, NomType: 3, UserId: { UserId: 2, Mobile: '0500000002' },
-                SchoolClass: { Id: 10 }, QiyasExamLanguage: 'Arabic', GurdianName: 'عبدالله', GurdianMobile: '0500000003', HomePhone: '0112345678',
+                SchoolClass: { Id: " + classId + @" }, QiyasExamLanguage: 'Arabic', GurdianName: 'عبدالله', GurdianMobile: '0500000003', HomePhone: '0112345678',
                 GurdianRelationshipType: { Id: 1, Name: 'أب' }, SurveyAnswers: [ { QId: 1, AnswerValue: 3 } ], QuestionnaireAnswers: [ { QuestionId: 1, AnswerId: 1 } ] }"));
             OpenFromBanner(backend);
             _s.Tap("Registration");
@@ -133,6 +147,12 @@ namespace RenbeBex.Tests.Taarrof
             Assert.Equal(2, RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser.ID);
             TapWhenShown("Next"); // personal data
             _s.Tick("6"); // education: the declaration
+        }
+
+        [Fact] // TAA-4
+        public void ATeacherNominatesAStudent()
+        {
+            NominateUpToEducation(10);
             _s.Tap("التالي");
             Settle();
             Assert.Contains("\"Home Phone No.\": \"0112345678\"", _s.Render()); // the parents step shows the reloaded record
@@ -149,6 +169,16 @@ namespace RenbeBex.Tests.Taarrof
             Assert.Equal((2, 3, "Arabic", "0112345678"), ((int)sent["UserId"]["UserId"], (int)sent["NomType"], (string)sent["QiyasExamLanguage"], (string)sent["HomePhone"]));
             Assert.Equal(new[] { 3, 4, 5 }, sent["SurveyAnswers"].Select(a => (int)a["AnswerValue"]));
             Assert.Equal(new[] { 1, 4 }, sent["QuestionnaireAnswers"].Select(a => (int)a["AnswerId"]));
+        }
+
+        [Fact] // the class must suit the student's age (CheckUserAgeRange: the seed student is in grade 10)
+        public void AClassThatDoesNotSuitTheStudentStopsTheNomination()
+        {
+            NominateUpToEducation(7);
+            _s.Tap("التالي");
+            Settle();
+            Assert.Equal("The age of the student does not suit the specified grade", Stand.Dialogs().Single().Message);
+            Assert.Contains("Educational data", _s.Render());
         }
     }
 }
