@@ -249,7 +249,11 @@ namespace Backend
             });
             Map2("*/api/UserBank/GetAllUserBeneficiarieInfo", r =>
             {
+                // The portal's transfers to the user; one recorded without an account was paid into the current one.
                 var id = L(r, "userId");
+                var acc = Store.Table("UserBankAccounts").LastOrDefault(x => (long?)x["UserID"] == id && (bool?)x["IsCurrent"] != false);
+                foreach (var t in Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id && x["UserBankAccount"] == null && acc != null))
+                    t["UserBankAccount"] = new JObject { ["IBAN"] = acc["IBAN"], ["Bank"] = new JObject { ["Name"] = acc["BankName"] } };
                 return Result("RES00", new JArray(Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id)));
             });
             Map("POST", "*/api/UserBankAccounts/Save", r =>

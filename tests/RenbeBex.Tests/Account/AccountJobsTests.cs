@@ -99,7 +99,7 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
-        [Fact(Skip = "waits on the SignalR long poll past the host's settling on main; runs on the account branch")] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
+        [Fact(Skip = "about 75 s on the host: the sign-in command stays pending while the identity form is filled, so every step waits out the host settling's 2 s quiet fallback (see the account report)")] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
         public void ConfirmTheIdentityAfterSignIn()
         {
             AtLogin();
@@ -375,8 +375,8 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("الخدمة بطيئة", (string)row["Feedback"]);
         }
 
-        [Fact] // ACC-14
-        public void AddABankAccount()
+        [Fact] // ACC-14: add an account; the transactions show none, then the portal's transfer into that account
+        public void AddABankAccountThenSeeTheTransactions()
         {
             Home();
             MyAccount("Bank data");
@@ -388,6 +388,19 @@ namespace RenbeBex.Tests.Account
             var row = B.Store.Table("UserBankAccounts").Single();
             Assert.Equal(1, (long)row["UserID"]);
             Assert.Equal("SA0380000000608010167519", (string)row["IBAN"]);
+
+            S.Tap("Bank data");
+            S.Tap("Bank transactions");
+            Assert.IsType<UserBankTransactionsView>(S.Page);
+            Assert.Contains("There are no banking transactions", S.Render());
+            S.Back();
+            B.Store.Insert("BankTransactions", new JObject { ["UserId"] = 1, ["TotalMoney"] = 1500, ["StatusName"] = "Transferred",
+                ["Treatment"] = new JObject { ["ID"] = 4411, ["Department"] = new JObject { ["Name"] = "Scholarships" } } });
+            S.Tap("Bank transactions");
+            var shown = S.Render();
+            Assert.Contains("Bank transaction number 4411", shown);
+            Assert.Contains("SA0380000000608010167519", shown);
+            Assert.DoesNotContain("There are no banking transactions", shown);
         }
 
         [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal

@@ -53,6 +53,8 @@ namespace RenbeBex.ViewModels.Account
                 if (_isPage) await SharedStatuses.NavigationService.PopAsync();
             }
         });
+
+        public ICommand ShowTransactionsCommand => new AsyncCommand(() => SharedStatuses.NavigationService.PushAsync(new Views.Account.BankData.UserBankTransactionsView()));
     }
 }
 
