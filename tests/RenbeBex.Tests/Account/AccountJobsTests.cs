@@ -99,7 +99,7 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
-        [Fact(Skip = "about 75 s on the host: the sign-in command stays pending while the identity form is filled, so every step waits out the host settling's 2 s quiet fallback (see the account report)")] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
+        [Fact] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
         public void ConfirmTheIdentityAfterSignIn()
         {
             AtLogin();
