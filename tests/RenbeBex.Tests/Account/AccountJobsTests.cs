@@ -28,7 +28,8 @@ namespace RenbeBex.Tests.Account
     public class AccountJobsTests : System.IDisposable
     {
         // What a job leaves open (a dialog, a popup) is closed, so no handler of this test runs on into the next.
-        public void Dispose()
+        public void Dispose() => CloseWhatIsLeftOpen();
+        void CloseWhatIsLeftOpen()
         {
             for (int i = 0; i < 5 && S != null && (Stand.Dialogs().Any() || Stand.Popups().Any()); i++)
                 if (Stand.Dialogs().LastOrDefault() is Dialog d) S.Answer(d.Buttons.FirstOrDefault() ?? ""); else { Stand.PopPopup(); S.Settle(); }
@@ -388,6 +389,8 @@ namespace RenbeBex.Tests.Account
             var row = B.Store.Table("UserBankAccounts").Single();
             Assert.Equal(1, (long)row["UserID"]);
             Assert.Equal("SA0380000000608010167519", (string)row["IBAN"]);
+            // Bank-data popups of earlier apps' course pages still hear "BankDataSaved" and may open their cancel popup.
+            CloseWhatIsLeftOpen();
 
             S.Tap("Bank data");
             S.Tap("Bank transactions");
