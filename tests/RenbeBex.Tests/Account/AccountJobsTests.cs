@@ -28,7 +28,8 @@ namespace RenbeBex.Tests.Account
     public class AccountJobsTests : System.IDisposable
     {
         // What a job leaves open (a dialog, a popup) is closed, so no handler of this test runs on into the next.
-        public void Dispose()
+        public void Dispose() => CloseWhatIsLeftOpen();
+        void CloseWhatIsLeftOpen()
         {
             for (int i = 0; i < 5 && S != null && (Stand.Dialogs().Any() || Stand.Popups().Any()); i++)
                 if (Stand.Dialogs().LastOrDefault() is Dialog d) S.Answer(d.Buttons.FirstOrDefault() ?? ""); else { Stand.PopPopup(); S.Settle(); }
@@ -375,8 +376,8 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("الخدمة بطيئة", (string)row["Feedback"]);
         }
 
-        [Fact] // ACC-14
-        public void AddABankAccount()
+        [Fact] // ACC-14: add an account; the transactions show none, then the portal's transfer into that account
+        public void AddABankAccountThenSeeTheTransactions()
         {
             Home();
             MyAccount("Bank data");
@@ -388,6 +389,21 @@ namespace RenbeBex.Tests.Account
             var row = B.Store.Table("UserBankAccounts").Single();
             Assert.Equal(1, (long)row["UserID"]);
             Assert.Equal("SA0380000000608010167519", (string)row["IBAN"]);
+            // Bank-data popups of earlier apps' course pages still hear "BankDataSaved" and may open their cancel popup.
+            CloseWhatIsLeftOpen();
+
+            S.Tap("Bank data");
+            S.Tap("Bank transactions");
+            Assert.IsType<UserBankTransactionsView>(S.Page);
+            Assert.Contains("There are no banking transactions", S.Render());
+            S.Back();
+            B.Store.Insert("BankTransactions", new JObject { ["UserId"] = 1, ["TotalMoney"] = 1500, ["StatusName"] = "Transferred",
+                ["Treatment"] = new JObject { ["ID"] = 4411, ["Department"] = new JObject { ["Name"] = "Scholarships" } } });
+            S.Tap("Bank transactions");
+            var shown = S.Render();
+            Assert.Contains("Bank transaction number 4411", shown);
+            Assert.Contains("SA0380000000608010167519", shown);
+            Assert.DoesNotContain("There are no banking transactions", shown);
         }
 
         [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal
