@@ -3,8 +3,11 @@
 // starts it for a user who signed in on an earlier run (the seed user of stubs/Backend/data/Users.json).
 // The app and Xamarin.Forms keep static state, so tests run one at a time.
 using Backend;
+using System.Linq;
+using System.Windows.Input;
 using Host;
 using RenbeBex.Common;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,5 +27,16 @@ namespace RenbeBex.Tests
             AppSettings.Password = password;
             return Screen.Start(backend, keepStorage: true);
         }
+
+        /// <summary>Runs the command on the main thread, as a tap on its button does, and lets the screen settle.</summary>
+        public static void Exec(this Screen screen, ICommand command, object parameter = null)
+        {
+            Dispatcher.Run(() => command.Execute(parameter), false);
+            screen.Settle();
+        }
+
+        /// <summary>The view model of type T bound to the element or to one of the elements in it.</summary>
+        public static T Vm<T>(Element e) where T : class =>
+            e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
     }
 }

@@ -40,8 +40,6 @@ namespace RenbeBex.Tests.Account
         JObject Me => B.Store.Find("Users", "ID", 1);
         string Shown => S.Render() + string.Join("\n", Stand.Dialogs()) + "\n" + string.Join("\n", B.Calls.TakeLast(6));
 
-        void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
-
         Screen AtLogin()
         {
             Stand.ClearStorage();
@@ -248,10 +246,10 @@ namespace RenbeBex.Tests.Account
         public void OpenServiceByTypeReachesTheLandingPage()
         {
             Home();
-            Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.IbdaServiceId));
+            S.Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.IbdaServiceId));
             Assert.IsType<LandingPage>(S.Page);
             S.Back();
-            Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.ConsultationServiceId));
+            S.Exec(RenbeBex.Helpers.SharedCommands.OpenServiceCommand(ServiceType.ConsultationServiceId));
             Assert.IsType<ServicePage>(S.Page);
         }
 

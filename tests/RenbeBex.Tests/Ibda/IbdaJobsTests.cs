@@ -18,6 +18,7 @@ using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Service;
 using Xamarin.Forms;
 using Xunit;
+using static RenbeBex.Tests.AppFixture;
 
 namespace RenbeBex.Tests.Ibda
 {
@@ -50,8 +51,6 @@ namespace RenbeBex.Tests.Ibda
         /// <summary>Lets the steps that wait on Task.Delay (the loading of questions, validation) finish.</summary>
         void Pause() { S.Settle(); Thread.Sleep(300); S.Settle(); }
         void Tap(List<CommandData> commands, string title) { var c = commands.First(x => x.Title == title); Run(c.Command, c.CommandParameter); }
-
-        static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         T PageVm<T>() where T : class => Vm<T>(S.Page);
         JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
 

@@ -44,15 +44,14 @@ namespace RenbeBex.Tests.Intl
 
         void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); S.Settle(); }
         T Get<T>(Func<Task<T>> action) { Task<T> t = null; Dispatcher.Run(() => t = action(), false); S.Settle(); return t.Result; }
-        void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
-        void Tap(ServiceLandingPageBase landing, string title) => Exec(Get(landing.LoadCommandsFunction).First(c => c.Title == title).Command);
+        void Tap(ServiceLandingPageBase landing, string title) => S.Exec(Get(landing.LoadCommandsFunction).First(c => c.Title == title).Command);
         void Push(Page page) => Run(() => SharedStatuses.NavigationService.PushAsync(page));
         JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
         /// <summary>A wizard step's Next, waited for until the wizard has moved on.</summary>
         void Next(RenbeBex.ViewModels.NavigableVm vm, ICommand c)
         {
             var at = vm.CurrentIndex;
-            Exec(c);
+            S.Exec(c);
             for (var i = 0; i < 40 && vm.CurrentIndex == at; i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             Assert.True(vm.CurrentIndex > at, at + Dialog());
         }
@@ -78,7 +77,7 @@ namespace RenbeBex.Tests.Intl
         {
             for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             S.Tap("البرامج الدولية");
-            Exec(On<LandingPage>().Actions.First(a => a.Title == entry).Command);
+            S.Exec(On<LandingPage>().Actions.First(a => a.Title == entry).Command);
         }
 
         /// <summary>The Sofraa wizard as the app opens it: home, the service's landing menu, the student's data confirmed.</summary>
@@ -95,15 +94,15 @@ namespace RenbeBex.Tests.Intl
         {
             var vm = SofraaWizard();
             vm.ExemptModel.IsSonsOfMartyrs = true; vm.NeedExamption = true;
-            Exec(vm.MoveToNext);
+            S.Exec(vm.MoveToNext);
             Assert.Equal(1, vm.CurrentIndex);
             vm.PersonalInfoModel.PassportEnglishName = "Mohammed Alqahtani"; vm.PersonalInfoModel.CanProvideCompanion = true;
             vm.HowKnowAnswers.FirstOrDefault()?.IsSelected = true;
-            Exec(vm.MoveToNext);
+            S.Exec(vm.MoveToNext);
             Assert.Equal(3, vm.DesiresList.Count);
-            Exec(vm.MoveToNext);
+            S.Exec(vm.MoveToNext);
             vm.SelectedFutureDomain = vm.FutrueDomainsList[1];
-            Exec(vm.MoveToNext);
+            S.Exec(vm.MoveToNext);
             Assert.Equal(4, vm.CurrentIndex);
             vm.SelectedCountry = vm.EducationalCountriesList[0]; vm.PersonalInfoModel.YourselfAfterTenYears = "باحث في الطب";
             return vm;
@@ -116,7 +115,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Registration".Translate());
             var vm = FillSofraa();
             vm.TermsApproved = true;
-            Exec(vm.SendData); S.Answer("نعم");
+            S.Exec(vm.SendData); S.Answer("نعم");
             var reg = Row("intl-SofraaRegistrations", "UserID", U);
             Assert.Equal(2, (int)reg["RegistrationStatusID"]);
             Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
@@ -132,7 +131,7 @@ namespace RenbeBex.Tests.Intl
         {
             Open();
             var vm = FillSofraa();
-            Exec(vm.TempSaveCommand);
+            S.Exec(vm.TempSaveCommand);
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
@@ -142,7 +141,7 @@ namespace RenbeBex.Tests.Intl
         {
             Open();
             var vm = FillSofraa();
-            Exec(vm.SendData);
+            S.Exec(vm.SendData);
             Assert.Contains("يجب الموافقة على الشروط", Dialog());
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
@@ -165,7 +164,7 @@ namespace RenbeBex.Tests.Intl
             r.GurdianName = "عبدالله"; r.GurdianRelationshipType = Get(r.LoadKinshipTypesFunction).ResultObject[0]; r.GurdianCareer = "مهندس";
             r.GurdianEducationalLevel = new RenbeBex.Services.CommonContracts.LookupValue { Id = 3 }; r.GurdianMobile = "0555555555"; r.GurdianEmail = "father@portal.example";
             Next(vm, vm.GuardianDataGoNextCommand);
-            Exec(vm.AcceptTermsAndConditionsGoNextCommand);
+            S.Exec(vm.AcceptTermsAndConditionsGoNextCommand);
             Assert.True(Dialog().Contains("تم الحفظ بنجاح"), S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(8)));
             S.Answer("OK".Translate());
             var saved = B.Store.Table("intl-Registrations").Single();
@@ -176,16 +175,16 @@ namespace RenbeBex.Tests.Intl
             S.Settle();
             Assert.Equal(3, wishes.Wishes.Count);
             foreach (var p in wishes.Wishes.ToList()) wishes.MoveToOrderedCommand.Execute(p);
-            Exec(wishes.MoveUpCommand, wishes.OrderedWishes[2]);
-            Exec(wishes.WishesMoveNextCommand);
+            S.Exec(wishes.MoveUpCommand, wishes.OrderedWishes[2]);
+            S.Exec(wishes.WishesMoveNextCommand);
             Assert.Equal(new[] { 1, 3, 2 }, B.Store.Table("intl-Desires").OrderBy(d => (int)d["Order"]).Select(d => (int)d["ProgramID"]));
             var s = wishes.Survey;
             s.PassportEnglishName = "Mohammed Alqahtani"; s.GuardianName = "عبدالله"; s.GuardianKindershipType = r.GurdianRelationshipType; s.GuardianCareer = "مهندس";
             s.GuardianMobile = "0555555555"; s.GuardianEmail = "father@portal.example"; s.RankInFamily = "2";
             s.SchoolmasterName = "خالد"; s.SchoolmasterMobile = "0566666666"; s.SchoolmasterEmail = "head@school.example";
             s.Countries.First().IsSelected = true; s.BestThreeCourseMaterials = "الرياضيات"; s.DescribeYourself = "طموح"; s.ThreeAttributesDescribedByYourFriends = "مجتهد"; s.YourselfAfterTenYears = "طبيب";
-            foreach (var c in new[] { wishes.SurveyPersonalDataStepMoveNext, wishes.SurveyGuardianDataStepMoveNext, wishes.SurveySchoolDataStepMoveNext, wishes.SurveyStepOneMoveNext }) Exec(c);
-            Exec(wishes.SurveyStepTwoGoNextCommand);
+            foreach (var c in new[] { wishes.SurveyPersonalDataStepMoveNext, wishes.SurveyGuardianDataStepMoveNext, wishes.SurveySchoolDataStepMoveNext, wishes.SurveyStepOneMoveNext }) S.Exec(c);
+            S.Exec(wishes.SurveyStepTwoGoNextCommand);
             Assert.Equal("طموح", (string)B.Store.Table("intl-Surveys").Single()["DescribeYourself"]);
             while (Stand.Popups().Any(p => !(p is RenbeBex.UserControls.LoadingPopup))) { Stand.PopPopup(); S.Settle(); }   // the service survey
             On<ThankYouPage>();
@@ -199,7 +198,7 @@ namespace RenbeBex.Tests.Intl
             var vm = new WishesViewModel(Get(() => new RenbeBex.Services.InternationalProgramsService.Client.RegisterationClient().GetRegisterationAsync(U)).ResultObject);
             Run(vm.LoadInitials);
             vm.MoveToOrderedCommand.Execute(vm.Wishes[0]);
-            Exec(vm.WishesMoveNextCommand);
+            S.Exec(vm.WishesMoveNextCommand);
             Assert.Contains("All available programs must be arranged.".Translate(), Dialog());
             Assert.Empty(B.Store.Table("intl-Desires"));
         }
@@ -209,7 +208,7 @@ namespace RenbeBex.Tests.Intl
         {
             var vm = FillSofraa();
             vm.TermsApproved = true;
-            Exec(vm.SendData); S.Answer("نعم");
+            S.Exec(vm.SendData); S.Answer("نعم");
             return Row("intl-SofraaRegistrations", "UserID", U);
         }
 
@@ -229,9 +228,9 @@ namespace RenbeBex.Tests.Intl
             Run(requests.InitializeDataAsync);
             Assert.True(requests.ExemptionRequest.IsEditable);
             Assert.Equal("أرفق صك الإعالة", requests.ExemptionRequest.Note);
-            Exec(requests.OenExemptionEditorCommand);
+            S.Exec(requests.OenExemptionEditorCommand);
             var editor = On<ExemptionRequestEditorPage>();
-            Exec(editor.SubmitCommand);
+            S.Exec(editor.SubmitCommand);
             Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
             Assert.IsType<ThankYouPage>(S.Page);
         }
@@ -247,7 +246,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal("5000", page.Invoice.ParticipationCost);
             Assert.Equal(10, page.FeesConfiguration.RefundChargesPercent);
             Assert.True(page.ComputedFields.CanCancel);
-            Exec(page.StartPaymentCommand);
+            S.Exec(page.StartPaymentCommand);
             Assert.NotEmpty(B.Store.Table("intl-PaymentSessions"));
             Assert.Equal("SPS01", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
         }
@@ -260,18 +259,18 @@ namespace RenbeBex.Tests.Intl
             Accept();
             Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
             var page = On<PaymentDetailsPage>();
-            Exec(page.OpenExemptionCommand);
+            S.Exec(page.OpenExemptionCommand);
             var popup = On<ExemptionPopup>();
             popup.Request.IsRelatedTheFollowingcategories = true; popup.Request.EvidenceReportURL = "/u/evidence.pdf"; popup.Request.StudentIdentityURL = "/u/id.pdf"; popup.Request.GuardianIdentityOrFamilyRecordURL = "/u/family.pdf";
-            Exec(popup.SendCommand); S.Answer("OK".Translate());
+            S.Exec(popup.SendCommand); S.Answer("OK".Translate());
             Assert.True(B.Store.Table("intl-FeeExemptions").Any(), Dialog() + string.Join("\n", B.Calls.TakeLast(5)));
             Assert.Equal("ESC01", (string)B.Store.Table("intl-FeeExemptions").Single()["ExemptionStatusCode"]);
-            Exec(page.CancelInvoiceCommand); S.Answer("Yeah".Translate()); S.Answer("OK".Translate());
+            S.Exec(page.CancelInvoiceCommand); S.Answer("Yeah".Translate()); S.Answer("OK".Translate());
             Assert.Equal("SPS06", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
-            Exec(page.ReissueCommand); S.Answer("تأخرت عن السداد");
+            S.Exec(page.ReissueCommand); S.Answer("تأخرت عن السداد");
             Assert.Equal(1, (int)B.Store.Table("intl-Reissues").Single()["BillsReissueRequestStatusID"]);
             S.Answer("OK".Translate());
-            Exec(page.OpenRequestsViewCommand);   // the bill's requests, the reissue among them
+            S.Exec(page.OpenRequestsViewCommand);   // the bill's requests, the reissue among them
             Assert.Equal(1, On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>().Requests.Single().BillsReissueRequestStatusID);
         }
 
@@ -283,17 +282,17 @@ namespace RenbeBex.Tests.Intl
             // RequestDetails opens only through MyRequestsViewModel's own command: no page lists its requests.
             var list = new MyRequestsViewModel();
             Run(list.LoadRequestsAsync);
-            Exec(list.OpenRegistrationPageCommand, list.RequestsList.Single());
+            S.Exec(list.OpenRegistrationPageCommand, list.RequestsList.Single());
             var details = On<RequestDetails>();
             Assert.Equal(5000, ((MyRequestsViewModel)details.BindingContext).RequestModel.BillAmount);
             S.Tap("Cancellation/refund".Translate());
             var popup = On<RefundPopup>();
             Assert.Equal(4500f, popup.CurrentRequest.RefundAmount);
-            Exec(popup.SubmitCommand);
+            S.Exec(popup.SubmitCommand);
             Assert.Contains("يجب تحديد سبب طلب الإسترجاع", Dialog());
             S.Answer("OK".Translate());
             popup.SelectedReason = popup.ReasonsList[0];
-            Exec(popup.SubmitCommand); S.Answer("OK".Translate());
+            S.Exec(popup.SubmitCommand); S.Answer("OK".Translate());
             Assert.IsType<RequestDetails>(S.Page);   // the popup closes once the request is sent
             Assert.Equal("SPS04", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
             Run(((MyRequestsViewModel)details.BindingContext).LoadRequestsByIdAsync);
@@ -304,7 +303,7 @@ namespace RenbeBex.Tests.Intl
 
             S.Back();
             FromHome("استعراض القيمة المالية و تعليمات الدفع");
-            Exec(On<PaymentDetailsPage>().OpenRequestsViewCommand);
+            S.Exec(On<PaymentDetailsPage>().OpenRequestsViewCommand);
             On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>();
             var shown = S.Render();
             Assert.Contains("900100501", shown);
@@ -321,27 +320,27 @@ namespace RenbeBex.Tests.Intl
             var files = On<_NewFollowupsPage>();
             Assert.Equal("General Files", files.PhaseTitle);
             var passport = files.FollowupFiles.First(f => f.FileTypeCode == "FFT03");
-            Exec(files.OpenDetailsCommand, passport);
+            S.Exec(files.OpenDetailsCommand, passport);
             var item = On<_NewEditFollowupItemPage>();
             var file = System.IO.Path.GetTempFileName() + ".pdf";
             System.IO.File.WriteAllText(file, "passport");
             Xamarin.Essentials.FilePicker.NextFile = file;
-            Exec(item.UploadFileCommand);
+            S.Exec(item.UploadFileCommand);
             for (var i = 0; i < 40 && !Dialog().Contains("File uploaded successfully."); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             Assert.Contains("File uploaded successfully.", Dialog());
             S.Answer("OK".Translate());
             Assert.NotNull((string)B.Store.Table("intl-GeneralUploads").Single()["FilePath"]);
 
-            Exec(files.OpenCommentsPageCommand);
+            S.Exec(files.OpenCommentsPageCommand);
             var chat = On<FollowUpCommentsPage>();
             chat.MessageToSent = "متى موعد السفر؟";
-            Exec(chat.SendMessageCommand);
+            S.Exec(chat.SendMessageCommand);
             Assert.True(B.Store.Table("intl-Comments").Count == 1, S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(6)));
             var first = B.Store.Table("intl-Comments").Single();
             Assert.Equal("متى موعد السفر؟[General Comment]", (string)first["Comment"]);
             chat.SetMessageCommand.Execute(new IntlContracts.FollowUpComments { ID = (int)first["ID"] });
             chat.MessageToSent = "وشكراً";
-            Exec(chat.SendMessageCommand);
+            S.Exec(chat.SendMessageCommand);
             Assert.Equal((int)first["ID"], (int)B.Store.Table("intl-Comments").Last()["ParentID"]);
         }
 

@@ -10,14 +10,13 @@ using RenbeBex.Views.CompleteProfile.Intersets;
 using RenbeBex.Views.CompleteProfile.Tabs;
 using Xamarin.Forms;
 using Xunit;
+using static RenbeBex.Tests.AppFixture;
 
 namespace RenbeBex.Tests.Profile
 {
     /// <summary>The Miqyas grade (banner, confirmation of the contact data), the screens joined on the dashboard, and the rules.</summary>
     public partial class ProfileJobsTests
     {
-        static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
-
         void Grade(bool confirmed) => Seed("DegreeResults", new { QiyasDegree = "1850", AnnouncementConfirm = confirmed, IsNotAcheved = false,
             ProgramsAcceptancesStatuses = new[] { new { TrackId = 1, ProgramNameArabic = "برنامج موهبة", AcceptanceStatus = "True", RegisterationInformationNotAccepted = "", TrackVisible = true } } });
 

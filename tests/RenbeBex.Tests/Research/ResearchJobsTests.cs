@@ -33,12 +33,10 @@ namespace RenbeBex.Tests.Research
         PortalBackend B => S.Backend;
 
         void Open() => S = AppFixture.SignedIn();
-
-        void Exec(ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); S.Settle(); }
         void Run(Func<Task> a) { Dispatcher.Run(() => { _ = a(); }, false); S.Settle(); }
         /// <summary>From home: taps the service in the home tab's list and returns its landing page's menu.</summary>
         List<CommandData> Menu(string service) { Run(() => SharedStatuses.NavigationService.PopToRootAsync()); S.Tap(service); return Top<LandingPage>().Actions; }
-        void Tap(string service, string title) { var c = Menu(service).First(x => x.Title == title); Exec(c.Command, c.CommandParameter); }
+        void Tap(string service, string title) { var c = Menu(service).First(x => x.Title == title); S.Exec(c.Command, c.CommandParameter); }
         T Wizard<T>() where T : class => (((ServicePage)S.Page).Content as View)?.BindingContext as T;
         T Top<T>() where T : Page => Assert.IsType<T>(S.Page);
         List<JObject> Requests => B.Store.Table("research-requests");
@@ -46,7 +44,7 @@ namespace RenbeBex.Tests.Research
 
         void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv, bool pick = false)
         {
-            Exec(step1);
+            S.Exec(step1);
             vm.UserDataVm.Address = "الرياض، حي النخيل";
             vm.UserDataVm.Qualification = new LookupValue { Id = 2, Name = "ماجستير" };
             vm.UserDataVm.Specialization = "علم النفس التربوي";
@@ -61,7 +59,7 @@ namespace RenbeBex.Tests.Research
             }
             else if (cv) vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf";
             if (cv) vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس";
-            Exec(step2);
+            S.Exec(step2);
         }
 
         /// <summary>An information support request sent through the wizard (research-3).</summary>
@@ -75,7 +73,7 @@ namespace RenbeBex.Tests.Research
             data.ResearchTitle = "أثر برامج الإثراء على التحصيل";
             data.ResearchPlanUrl = "/uploads/plan.pdf";
             data.SpecializedInformationRequired = "أعداد الطلاب الموهوبين في المرحلة المتوسطة";
-            Exec(vm.ValidateInformationSupportDataAndSendCommand);
+            S.Exec(vm.ValidateInformationSupportDataAndSendCommand);
             return vm;
         }
 
@@ -125,7 +123,7 @@ namespace RenbeBex.Tests.Research
             PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, false);
             vm.ConsultationRequestVm.SearchTitle = "تصميم مقياس للإبداع";
             vm.ConsultationRequestVm.RequiredConsultation = "مراجعة صدق المقياس وثباته";
-            Exec(vm.ValidateConsultationDataAndSendCommand);
+            S.Exec(vm.ValidateConsultationDataAndSendCommand);
             var row = Assert.Single(Requests);
             Assert.Equal(3, (int)row["RequestType"]["Id"]);
             Assert.Equal("مراجعة صدق المقياس وثباته", (string)row["RequestedConsultation"]);
@@ -149,16 +147,16 @@ namespace RenbeBex.Tests.Research
             data.ResearchPlanUrl = "/uploads/plan.pdf";
             data.ReserachBudgetUrl = "/uploads/budget.xlsx";
             data.IsMultiOwner = true;
-            Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
+            S.Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
             Assert.Equal(ResearchSupportFinancialRequestVm.ResearchPage, vm.CurrentIndex);
-            Exec(vm.AddResearcherCommand);
+            S.Exec(vm.AddResearcherCommand);
             var page = Top<AddResearcherPage>();
             page.ResearcherVm.Fullname = "خالد الدوسري";
             page.ResearcherVm.Institute = "جامعة الملك عبدالعزيز";
             page.ResearcherVm.CVUrl = "/uploads/khalid.pdf";
             S.Back();
             Assert.Single(data.Researcherses);
-            Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
+            S.Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
             var row = Assert.Single(Requests);
             Assert.Equal(2, (int)row["Subject"]["ID"]);
             Assert.Equal("خالد الدوسري", (string)row["ResearchTeam"][0]["FullName33"]);
@@ -173,7 +171,7 @@ namespace RenbeBex.Tests.Research
             var view = MyRequests();
             var item = Assert.Single(view.ResearchSupportBaseRequestList);
             Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
-            Exec(view.DisplayCommand, item);
+            S.Exec(view.DisplayCommand, item);
             var details = Top<RequestDetailsPage>();
             var vm = Assert.IsType<ResearchSupportInformationRequestVm>(details.BindingContext);
             Assert.True(vm.ForView);
@@ -187,17 +185,17 @@ namespace RenbeBex.Tests.Research
             Open();
             SendInformationRequest();
             var view = MyRequests();
-            Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
             var vm = Wizard<ResearchSupportInformationRequestVm>();
             Assert.True(vm.IsEdit);
             vm.CurrentIndex = 2;
             vm.InformationSupportRequestVm.ResearchTitle = "أثر برامج الإثراء على الدافعية";
-            Exec(vm.ValidateInformationSupportDataAndSendCommand);
+            S.Exec(vm.ValidateInformationSupportDataAndSendCommand);
             Assert.Equal("أثر برامج الإثراء على الدافعية", (string)Assert.Single(Requests)["ResearchTitle"]);
 
             Requests[0]["Status"] = new JObject { ["Id"] = 2, ["Value"] = "قيد الدراسة" };
             view = MyRequests();
-            Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
             Assert.Same(view, S.Page);
         }
 
@@ -208,11 +206,11 @@ namespace RenbeBex.Tests.Research
             SendInformationRequest();
             SendInformationRequest();
             var view = MyRequests();
-            Exec(view.CancelRequestCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Exec(view.CancelRequestCommand, view.ResearchSupportBaseRequestList[0]);
             S.Answer("Yeah");
             Assert.Equal(4, (int)Requests[0]["Status"]["Id"]);
             Assert.Equal(4, view.ResearchSupportBaseRequestList[0].Status.Id);
-            Exec(view.DeleteRequestCommand, view.ResearchSupportBaseRequestList[1]);
+            S.Exec(view.DeleteRequestCommand, view.ResearchSupportBaseRequestList[1]);
             S.Answer("Yeah");
             Assert.Single(Requests);
             Assert.Single(view.ResearchSupportBaseRequestList);
@@ -224,11 +222,11 @@ namespace RenbeBex.Tests.Research
             Open();
             SendInformationRequest();
             var view = MyRequests();
-            Exec(view.AgreementFileCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Exec(view.AgreementFileCommand, view.ResearchSupportBaseRequestList[0]);
             var popup = Top<UploadAgreementPopup>();
             Assert.EndsWith("undertaking-template.pdf", popup.DownloadedAgreementFileUrl);
             popup.AgreementFileUrl = "/uploads/signed.pdf";
-            Exec(popup.ValidateConsultationDataAndSendCommand);
+            S.Exec(popup.ValidateConsultationDataAndSendCommand);
             S.Answer("Done");
             Assert.Equal("/uploads/signed.pdf", (string)Requests[0]["UserAgreementFileUrl"]);
             Assert.Same(view, S.Page);
@@ -257,18 +255,18 @@ namespace RenbeBex.Tests.Research
             Tap(Shawer, "Request a consultation");
             var vm = Wizard<NewConsultationVm>();
             vm.PoliciesModel.IsAccepted = true;
-            Exec(vm.MoveToNext);
+            S.Exec(vm.MoveToNext);
             vm.Consultation.SelectedAbout = new LookupValue { Id = 2 };
             vm.Consultation.SelectedCategory = vm.Consultation.Categories.First(c => c.Id == 1);
             S.Settle();
             vm.Consultation.Nationality = new LookupValue { Id = 1, Name = "سعودي" };
             vm.Consultation.SelectedAge = new LookupValue { Id = 3 };
-            Exec(vm.ValidatePersonalDataAndGoNextCommand);
+            S.Exec(vm.ValidatePersonalDataAndGoNextCommand);
             vm.Consultation.SelectedSubCategory = vm.Consultation.SubCategories.First(c => c.Id == 11);
             S.Settle();
             vm.Consultation.Title = title;
             vm.Consultation.Subject = new string('ق', 60);
-            Exec(vm.ValidateConsultationDataAndSendCommand);
+            S.Exec(vm.ValidateConsultationDataAndSendCommand);
             return vm;
         }
 
@@ -282,7 +280,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal((int)row["ID"], vm.ConsultationNumber);
             Assert.Equal(11, (int)row["SubCategory"]["Id"]);
             Assert.True(vm.Consultation.IsRelatedConsultationsExist);
-            Exec(vm.OpenRelatedConsultationsCommand);
+            S.Exec(vm.OpenRelatedConsultationsCommand);
             Assert.Contains("كيف أتعامل مع قلق الاختبارات؟", S.Render());
         }
 
@@ -302,10 +300,10 @@ namespace RenbeBex.Tests.Research
             AskConsultation("كيف أنمي موهبة ابنتي في الرسم؟");
             var view = MyConsultations();
             Assert.Equal(2, view.Consultations.Count);
-            Exec(view.SearchForConsultationCommand);
+            S.Exec(view.SearchForConsultationCommand);
             var filter = Top<FilterConsultationsPage>();
             filter.ConsultationNumber = Consultations[1]["ID"].ToString();
-            Exec(filter.FilterCommand, FilterConsultationsPage.Search);
+            S.Exec(filter.FilterCommand, FilterConsultationsPage.Search);
             Assert.Equal("كيف أنمي موهبة ابنتي في الرسم؟", Assert.Single(view.Consultations).Title);
             Assert.Contains("كيف أنمي موهبة ابنتي في الرسم؟", S.Render());
         }
@@ -316,14 +314,14 @@ namespace RenbeBex.Tests.Research
             Open();
             AskConsultation();
             var view = MyConsultations();
-            Exec(view.UpdateCommand, view.Consultations[0]);
+            S.Exec(view.UpdateCommand, view.Consultations[0]);
             var vm = Wizard<NewConsultationVm>();
             Assert.Equal(1, vm.CurrentIndex);
-            Exec(vm.ValidatePersonalDataAndGoNextCommand);
+            S.Exec(vm.ValidatePersonalDataAndGoNextCommand);
             vm.Consultation.Title = "كيف أساعد ابني على تجاوز القلق؟";
-            Exec(vm.ValidateConsultationDataAndSendCommand);
+            S.Exec(vm.ValidateConsultationDataAndSendCommand);
             Assert.Equal("كيف أساعد ابني على تجاوز القلق؟", (string)Consultations[0]["Title"]);
-            Exec(view.DeleteCommand, view.Consultations[0]);
+            S.Exec(view.DeleteCommand, view.Consultations[0]);
             S.Answer("Yeah");
             Assert.True((bool)Consultations[0]["IsDeleted"]);
             Assert.Empty(view.Consultations);
@@ -339,7 +337,7 @@ namespace RenbeBex.Tests.Research
             B.Store.Insert("shawer-replies", new JObject { ["Consultation"] = new JObject { ["Id"] = c["ID"] }, ["Reply"] = "ننصح بجدول يومي منتظم", ["ReplyType"] = 1,
                 ["ReplyBy"] = new JObject { ["UserId"] = 77, ["FullName33"] = "د. منى" }, ["CreatedOn"] = DateTime.Now });
             var view = MyConsultations();
-            Exec(view.DisplayCommand, view.Consultations[0]);
+            S.Exec(view.DisplayCommand, view.Consultations[0]);
             return Top<ConsultationReadView>();
         }
 
@@ -351,10 +349,10 @@ namespace RenbeBex.Tests.Research
             Assert.Single(page.Replies);
             Assert.True(page.Consultation.UserCanReply);
             Assert.Contains("ننصح بجدول يومي منتظم", S.Render());
-            Exec(page.ReplyCommand);
+            S.Exec(page.ReplyCommand);
             var popup = Top<ReplyPopup>();
             popup.Reply = "هل يناسب الجدول أيام الإجازة؟";
-            Exec(popup.SendReplyCommand);
+            S.Exec(popup.SendReplyCommand);
             Assert.Same(page, S.Page);
             Assert.Equal(2, page.Replies.Length);
             Assert.Equal(15, (int)Consultations[0]["Status"]);
@@ -366,11 +364,11 @@ namespace RenbeBex.Tests.Research
             Open();
             var page = Answered();
             Assert.True(page.CanEvaluate);
-            Exec(page.ReviewCommand);
+            S.Exec(page.ReviewCommand);
             var rate = Top<EvaluateConsultation>();
             rate.Evaluation.SelectedSpeed = rate.Evaluation.SelectedQuality = rate.Evaluation.SelectedSimple = rate.Evaluation.SelectedComplete = new LookupValue { Id = 1 };
             rate.Evaluation.Note = "شكرًا";
-            Exec(rate.SendEvaluationCommand);
+            S.Exec(rate.SendEvaluationCommand);
             Assert.Same(page, S.Page);
             Assert.False(page.CanEvaluate);
             Assert.Single(B.Store.Table("shawer-evaluations"));

@@ -28,6 +28,7 @@ using RenbeBex.Views.Tamyouz.UploadDeletedFiles;
 using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
+using static RenbeBex.Tests.AppFixture;
 
 namespace RenbeBex.Tests.Tamayuz
 {
@@ -39,7 +40,6 @@ namespace RenbeBex.Tests.Tamayuz
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join("\n", Microsoft.AppCenter.Crashes.Crashes.Errors.TakeLast(2)) + "\n"
             + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
         private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
-        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); }
 
         /// <summary>Signed in, the program opened from its tile on home; the menu's items by title.</summary>
         private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null, Action<PortalBackend> seed = null)
@@ -61,11 +61,10 @@ namespace RenbeBex.Tests.Tamayuz
         }
         private LandingPage Landing;
         /// <summary>Taps the landing menu's item of that title.</summary>
-        private void Menu(string title) => Exec(Landing.Actions.First(a => a.Title == title).Command);
+        private void Menu(string title) => _s.Exec(Landing.Actions.First(a => a.Title == title).Command);
 
         /// <summary>Popups the jobs leave open (thank-you, payment, alert details) are closed for the tests that follow.</summary>
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
-        private static T Vm<T>(Element e) where T : class => e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);
         private T PageVm<T>() where T : class => Vm<T>(_s.Page);
         private T Get<T>(Func<Task<T>> f) { Task<T> t = null; Dispatcher.Run(() => t = f(), false); _s.Settle(); return t.Result; }
         private void Until(Func<bool> done) { for (var i = 0; i < 50 && !done(); i++) { System.Threading.Thread.Sleep(100); _s.Settle(); } }
@@ -83,7 +82,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.True(vm != null, Shown);
             vm.Registration.Major = "Computer Science";
             vm.Registration.University = "MIT";
-            Exec(vm.StepSaveCommand);
+            _s.Exec(vm.StepSaveCommand);
             _s.Answer("Yeah".Translate());
             Assert.Equal(1, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.IsType<ThankYouPage>(Top);
@@ -92,16 +91,16 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("Register");
             vm = PageVm<TamyouzRegistrationVm>();
             Assert.Equal("MIT", vm.Registration.University);
-            Exec(vm.EducationalDataGoNext);
+            _s.Exec(vm.EducationalDataGoNext);
             vm.SelectedEnglishDegree = new LookupValue { Id = 2, Name = "TOEFL" };
             vm.SelectedEnglishDegreeScore = 100;
-            Exec(vm.AddDegreeToList);
+            _s.Exec(vm.AddDegreeToList);
             vm.Registration.GradeGPAOf9TH = 3.9;
             vm.Registration.GradeGPAOf10TH = 3.8;
-            Exec(vm.GradesGoNext);
-            Exec(vm.AttachmentsGoNext);
+            _s.Exec(vm.GradesGoNext);
+            _s.Exec(vm.AttachmentsGoNext);
             if (vm.HasQuestions) vm.HowKnowAnswers[0].IsSelected = true;
-            Exec(vm.SendRegistrationCommand);
+            _s.Exec(vm.SendRegistrationCommand);
             Assert.Equal(2, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.Equal("100", (string)Reg["TOEFLScore"]);
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
@@ -113,16 +112,16 @@ namespace RenbeBex.Tests.Tamayuz
             Open();
             Menu("Register");
             var confirm = (StudentDataConfirmationVM)_s.Page.BindingContext;
-            Exec(confirm.EditData);
+            _s.Exec(confirm.EditData);
             var edit = (StudentDataEditVM)_s.Page.BindingContext;
-            Exec(edit.OpenParentForEdit);
+            _s.Exec(edit.OpenParentForEdit);
             Assert.IsType<RenbeBex.Views.StudentDataEdit>(_s.Page);
             edit.UserFullInfo.userGuardian.GuardianEmail = "father@portal.example";
-            Exec(edit.SaveData);
+            _s.Exec(edit.SaveData);
             Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
-            Exec(edit.CancelData);
+            _s.Exec(edit.CancelData);
             confirm.IsAgreementChecked = true;
-            Exec(confirm.ConfirmData);
+            _s.Exec(confirm.ConfirmData);
             Assert.Equal("father@portal.example", PageVm<TamyouzRegistrationVm>().Registration.GurdianEmailAddress);
         }
 
@@ -143,12 +142,12 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 2, reg: r => r["UserAttachmentList"] = JArray.FromObject(new[] { new { Name = "Transcript", StatusCode = "AST03", AttachmentURL = "/f/old.pdf" } }));
             Menu("الملفات المرتجعة");
             var page = (MissedAttachmentsPage)Top;
-            Exec(page.SaveCommand);
+            _s.Exec(page.SaveCommand);
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("All deleted files must be uploaded.".Translate()));
             _s.Answer("OK".Translate());
             page.Registration.UserAttachmentList[0].AttachmentURL = "/f/new.pdf";
-            Exec(page.FileSelected, page.Registration.UserAttachmentList[0]);
-            Exec(page.SaveCommand);
+            _s.Exec(page.FileSelected, page.Registration.UserAttachmentList[0]);
+            _s.Exec(page.SaveCommand);
             Assert.IsType<ThankYouPage>(Top);
             Assert.Equal("/f/new.pdf", (string)Reg["UserAttachmentList"][0]["AttachmentURL"]);
             Assert.Equal(5, (int)Reg["RegisterationStatus"]["Id"]);
@@ -160,22 +159,22 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 3);
             Menu("المقابلة");
             var view = (InterviewsView)Top;
-            Exec(view.OpenBookInterviewPage);
+            _s.Exec(view.OpenBookInterviewPage);
             var book = (BookInterview)Top;
             book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
             _s.Settle();
-            Exec(book.PeriodSelectedCommand, book.Periods[0]);
-            Exec(book.BookAnInterviewCommand);
+            _s.Exec(book.PeriodSelectedCommand, book.Periods[0]);
+            _s.Exec(book.BookAnInterviewCommand);
             _s.Answer("OK".Translate());
             Assert.Same(view, Top);
             Assert.Single(view.Interviews);
             Assert.Equal(11, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
-            Exec(view.ChangeTimeCommand, view.Interviews[0]);
+            _s.Exec(view.ChangeTimeCommand, view.Interviews[0]);
             book = (BookInterview)Top;
             book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
             _s.Settle();
-            Exec(book.PeriodSelectedCommand, book.Periods.First(p => p.Id == 12));
-            Exec(book.BookAnInterviewCommand);
+            _s.Exec(book.PeriodSelectedCommand, book.Periods.First(p => p.Id == 12));
+            _s.Exec(book.BookAnInterviewCommand);
             _s.Answer("OK".Translate());
             _s.Answer("OK".Translate());
             Assert.Equal(12, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
@@ -188,7 +187,7 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("الرسوم");
             var page = (ViewPaymentDetails)Top;
             Assert.Equal("SPS01", page.PaymentDetails.PayStatusCode);
-            Exec(page.StartPaymentCommand);
+            _s.Exec(page.StartPaymentCommand);
             Assert.Contains(Stand.Popups(), p => p is HybridWebViewPopup);
             Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
         }
@@ -199,17 +198,17 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 17);
             Menu("الجلسات الاستشارية");
             var view = (AdvisorySessionsView)Top;
-            Exec(view.OpenBookAdvisorySession);
+            _s.Exec(view.OpenBookAdvisorySession);
             var book = (BookAdvisorySession)Top;
             book.SelectedPeriod = Get(book.LoadPeriods).ResultObject[0];
             book.SelectedDay = Get(book.LoadDays).ResultObject[0];
             book.SelectedInterviewer = Get(book.LoadInterviewers).ResultObject[0];
             Until(() => book.TimeSlots != null);
-            Exec(book.SelectTimeSlotCommand, book.TimeSlots[0]);
-            Exec(book.BookSessionCommand);
+            _s.Exec(book.SelectTimeSlotCommand, book.TimeSlots[0]);
+            _s.Exec(book.BookSessionCommand);
             _s.Answer("OK".Translate());
             Assert.Single(view.AdvisorySessions);
-            Exec(view.ExcuseAdvisorySessionCommand, view.AdvisorySessions[0]);
+            _s.Exec(view.ExcuseAdvisorySessionCommand, view.AdvisorySessions[0]);
             _s.Answer("OK".Translate());
             Assert.True((bool)B.Store.Table("TamayuzUserAdvisory").Single()["Excused"]);
             Assert.Equal(3, view.AdvisorySessions[0].AppointmentStatus.Id);
@@ -221,16 +220,16 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 17);
             Menu("متطلبات البرنامج");
             var vm = PageVm<TamyouzCourseRequirementsVm>();
-            Exec(vm.EssayMoveNextCommand);
+            _s.Exec(vm.EssayMoveNextCommand);
             Assert.Equal(0, vm.CurrentIndex);
             _s.Answer("OK".Translate());
             vm.StudentCourseRequirements.EssayURL = "/f/essay.pdf";
-            Exec(vm.EssayMoveNextCommand);
-            Exec(vm.AttachmentsNextCommand);
+            _s.Exec(vm.EssayMoveNextCommand);
+            _s.Exec(vm.AttachmentsNextCommand);
             Assert.Equal("/f/essay.pdf", (string)B.Store.Table("TamayuzCourseRequirements").Single()["EssayURL"]);
-            Exec(vm.EditPrerequisiteCommand, vm.UserPrerequisites[0]);
+            _s.Exec(vm.EditPrerequisiteCommand, vm.UserPrerequisites[0]);
             vm.CurrentUserPrerequisit.Value = "120";
-            Exec(vm.SavePrerequisiteCommand);
+            _s.Exec(vm.SavePrerequisiteCommand);
             _s.Answer("OK".Translate());
             Assert.Equal("120", (string)B.Store.Table("TamayuzUserPrerequisits").Single()["Value"]);
             Assert.Equal("120", vm.UserPrerequisites[0].Value);
@@ -244,7 +243,7 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("التنبيهات");
             var page = (AlertsPage)Top;
             Assert.Equal("موعد المقابلة غداً", page.Alerts.Single().MessageText);
-            Exec(Find<_NotificationList>(page).OpenDetailsCommand, page.Alerts[0]);
+            _s.Exec(Find<_NotificationList>(page).OpenDetailsCommand, page.Alerts[0]);
             Assert.Contains(Stand.Popups(), p => p is AlertDetailsPopup);
         }
 
@@ -264,16 +263,16 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("الجامعات والابتعاث");
             var vm = PageVm<TamyouzUniversitiesAndScholarshipVm>();
             vm.Universities[0].IsSelected = true;
-            Exec(vm.UniversitiesSubmittedInGoNext);
+            _s.Exec(vm.UniversitiesSubmittedInGoNext);
             vm.AllAcceptedUniversities[0].IsSelected = true;
             vm.AllAcceptedUniversities[0].AcceptanceLetterUrl = "/f/letter.pdf";
-            Exec(vm.UniversitiesAcceptedInCommand);
+            _s.Exec(vm.UniversitiesAcceptedInCommand);
             vm.DesiredUniversities[0].IsSelected = true;
             vm.DesiredUniversities[0].Specialization = vm.Specializations[0];
-            Exec(vm.UniversitiesWishToCommand);
+            _s.Exec(vm.UniversitiesWishToCommand);
             vm.SelectedScholarshipType = vm.ScholarshipTypes[0];
             _s.Settle();
-            Exec(vm.SendCommand);
+            _s.Exec(vm.SendCommand);
             _s.Answer("OK".Translate());
             Assert.Single(B.Store.Table("TamayuzDesiredUniversities"));
             Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
@@ -286,12 +285,12 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 2);
             Menu("بيانات الأم السعودية");
             var vm = PageVm<VerifySaudiMotherViewModel>();
-            Exec(vm.MoveToNext);
+            _s.Exec(vm.MoveToNext);
             vm.CurrentSaudiMother.MotherName = "نورة";
             vm.CurrentSaudiMother.MotherNationalId = "1020304050";
             vm.CurrentSaudiMother.MotherIdImgUrl = "/f/id.pdf";
             vm.CurrentSaudiMother.BirthIdImgUrl = "/f/birth.pdf";
-            Exec(vm.MoveToNext);
+            _s.Exec(vm.MoveToNext);
             Assert.IsType<ThankYouPage>(Top);
             Assert.Equal("ESC01", (string)B.Store.Table("TamayuzMotherInfo").Single()["StatusCode"]);
         }
@@ -302,25 +301,25 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 2);
             Menu("طلب الإعفاء");
             var requests = (MyRequestsVm)Top.BindingContext;
-            Exec(requests.OpenExceptionRequestCommand);
+            _s.Exec(requests.OpenExceptionRequestCommand);
             var vm = (ExemptRequestViewModel)Top.BindingContext;
             vm.CurrentRequest.IsSonsOfMartyrs = true;
             vm.CurrentRequest.SonsOfMartyrsReportURL = "/f/martyr.pdf";
-            Exec(vm.ConfirmAccept);
+            _s.Exec(vm.ConfirmAccept);
             _s.Answer("الرجوع للرئيسية");
             var row = B.Store.Table("TamayuzExemptRequests").Single();
             Assert.Equal("ESC01", (string)row["ExemptionStatusCode"]);
             row["ExemptionStatusCode"] = "ESC04";   // returned by an employee
-            Exec(requests.OpenExceptionRequestCommand);
+            _s.Exec(requests.OpenExceptionRequestCommand);
             vm = (ExemptRequestViewModel)Top.BindingContext;
             Assert.True(vm.CurrentRequest.CanEdit);
             vm.CurrentRequest.IsRelatedToCharities = true;
-            Exec(vm.ConfirmEdit);
+            _s.Exec(vm.ConfirmEdit);
             _s.Answer("الرجوع للرئيسية");
             Assert.True((bool)B.Store.Table("TamayuzExemptRequests").Single()["IsRelatedToCharities"]);
-            Exec(requests.OpenExceptionRequestCommand);
+            _s.Exec(requests.OpenExceptionRequestCommand);
             vm = (ExemptRequestViewModel)Top.BindingContext;
-            Exec(vm.ConfirmCancel);
+            _s.Exec(vm.ConfirmCancel);
             _s.Answer("الرجوع للرئيسية");
             Assert.Empty(B.Store.Table("TamayuzExemptRequests"));
         }
@@ -332,7 +331,7 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("طلب الإعفاء");
             var vm = (MyRequestsVm)Top.BindingContext;
             Assert.True(vm.CanCancel);
-            Exec(vm.CancelOrRefundCommand);
+            _s.Exec(vm.CancelOrRefundCommand);
             _s.Answer("ظروف عائلية");
             _s.Answer("OK".Translate());
             Assert.Equal("ظروف عائلية", (string)B.Store.Table("TamayuzCancelRequests").Single()["RefundReason"]);
@@ -364,11 +363,11 @@ namespace RenbeBex.Tests.Tamayuz
             r._SchoolType = r.SchoolTypes[0];
             r._SchoolClass = new LookupValue { Id = 10, Name = "الأول الثانوي" };
             r._SchoolName = new LookupValue { Id = 1, Name = "ثانوية الملك فهد" };
-            Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("guardian"));
             _s.Answer("OK".Translate());
             r.GurdianMobile = "0551234567";
-            Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
             _s.Answer("OK".Translate());
             var row = B.Store.Table("ScholarshipRegistrations").Single();
             Assert.Equal(10, (int)row["SchoolClass"]["Id"]);
@@ -378,7 +377,7 @@ namespace RenbeBex.Tests.Tamayuz
             vm = PageVm<ScholarshipRegistrationVm>();
             Assert.True(vm.IsEdit);
             vm.Registration.GurdianMobile = "0557654321";
-            Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
             _s.Answer("OK".Translate());
             Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Single()["GurdianMobile"]);
         }
@@ -390,7 +389,7 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Answer("No".Translate());
             var popup = (CancelRegistrationPopup)Stand.Popups().Last();
             popup.ReasonText = "التحقت بجامعة محلية";
-            Exec(popup.SendCommand);
+            _s.Exec(popup.SendCommand);
             var row = B.Store.Table("ScholarshipRegistrations").Single();
             Assert.Equal(2, (int)row["WishToContinue"]);
             Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
@@ -402,15 +401,15 @@ namespace RenbeBex.Tests.Tamayuz
             Open(Scholarship, seed: b => ScholarshipRegistered(b));
             Menu("Raise requirements".Translate());
             var list = (RequirementsListView)Top;
-            Exec(list.SendCommand);
+            _s.Exec(list.SendCommand);
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("obligatory"));
             _s.Answer("OK".Translate());
-            Exec(list.OpenDetailsCommand, list.Prerequisites[0]);
+            _s.Exec(list.OpenDetailsCommand, list.Prerequisites[0]);
             var exam = Find<_ExamOrOther>(Top);
             exam.Item.Value = "95";
-            Exec(exam.SaveCommand);
+            _s.Exec(exam.SaveCommand);
             Assert.Same(list, Top);
-            Exec(list.SendCommand);
+            _s.Exec(list.SendCommand);
             _s.Answer("OK".Translate());
             Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);
         }
@@ -442,7 +441,7 @@ namespace RenbeBex.Tests.Tamayuz
             Open(status: 3, seed: b => b.Store.Insert("TamayuzUserInterviews", new JObject { ["SlotID"] = 11, ["RegisterationID"] = 1, ["CreatedBy"] = 1 }));
             Menu("المقابلة");
             var view = (InterviewsView)Top;
-            Exec(view.OpenBookInterviewPage);
+            _s.Exec(view.OpenBookInterviewPage);
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("more that one appointment"));
             Assert.Same(view, Top);
         }
