@@ -55,7 +55,6 @@ namespace Host
             shared.GetField("_token", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             shared.GetField("_i", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, 0);
             (shared.GetField("Statuses", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
-            Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
             typeof(RenbeBex.UserControls.LoadingPopup).GetProperty("IsLoadingVisible")?.SetValue(null, false);
             // ...and no earlier app instance still listens for the connection changing.
             typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
@@ -63,8 +62,6 @@ namespace Host
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             RenbeBex.CurrentAppUser.ID = 0;
             RenbeBex.App.CurrentSignalRClient = null;
-            // Nor do the apps of earlier runs hear the network change.
-            typeof(Xamarin.Essentials.Connectivity).GetField("ConnectivityChanged", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             return Backend;
         }
 
@@ -147,7 +144,7 @@ namespace Host
         /// either no async handler pending (but those waiting on a dialog, or found waiting before) or
         /// nothing happening for a while (a handler waiting on a page).
         /// </summary>
-        public static void Settle(int timeoutMs = 15000, Func<bool> waitingOnUser = null)
+        public static void Settle(int timeoutMs = 15000)
         {
             var total = Stopwatch.StartNew();
             var quiet = Stopwatch.StartNew();
@@ -161,7 +158,7 @@ namespace Host
                 }
                 if (Volatile.Read(ref Platform.InFlight) > 0) { quiet.Restart(); continue; }
                 var ms = quiet.ElapsedMilliseconds;
-                if (ms >= 40 && (Pending <= 0 || (waitingOnUser?.Invoke() ?? Stand.Dialogs().Any()))) return;
+                if (ms >= 40 && (Pending <= 0 || Stand.Dialogs().Any())) return;
                 // Only the handlers already found waiting are left: no new work is coming from them.
                 if (ms >= 300 && Pending <= _idle) return;
                 if (ms >= 2000) { _idle = Pending; return; }

@@ -61,7 +61,7 @@ namespace Host
         {
             for (int i = 0; i < 20; i++)
             {
-                Dispatcher.Settle(15000, () => Stand.Dialogs().Any());
+                Dispatcher.Settle();
                 // No renderer finishes a shown ScrollView's ScrollToAsync: finish it as one would.
                 Dispatcher.Run(() => Appeared().ForEach(FinishScrolls), true);
                 var now = Appeared();

@@ -63,17 +63,23 @@ namespace RenbeBex.Tests.Contests
         private JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
         private JObject Bill(long service) => B.Store.Table("ContestBills").Last(b => (long)b["ServicesID"] == service);
 
-        [Fact] // contests-1, contests-2
-        public void KangarooStudentRegistersAndPays()
+        /// <summary>From home: the service's only menu item, the data confirmation, the registration page, its survey, terms and send.</summary>
+        private void RegisterFromTheMenu(string service, string menuItem, Type page)
         {
-            Open("مسابقة الكنغر");
-            Assert.Equal(new[] { "Registration" }, Menu());
-            Choose("Registration");
+            Open(service);
+            Assert.Equal(new[] { menuItem }, Menu());
+            Choose(menuItem);
             Confirm();
-            Assert.True(_s.Page is SubmitRegistrationView, Shown);
+            Assert.True(page.IsInstanceOfType(_s.Page), Shown);
             _s.Tap("كيف عرفت عن البرنامج؟"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
             Tick();
             _s.Tap("إرسال"); Pause();
+        }
+
+        [Fact] // contests-1, contests-2
+        public void KangarooStudentRegistersAndPays()
+        {
+            RegisterFromTheMenu("مسابقة الكنغر", "Registration", typeof(SubmitRegistrationView));
             var reg = Row("KangarooRegistrations", "UserID", 1);
             Assert.NotNull(reg);
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
@@ -145,14 +151,7 @@ namespace RenbeBex.Tests.Contests
         [Fact] // contests-8, contests-9
         public void BebrasRegistersPaysAndShowsTheRegistration()
         {
-            Open("مسابقة بيبراس");
-            Assert.Equal(new[] { "التسجيل" }, Menu());
-            Choose("التسجيل");
-            Confirm();
-            Assert.True(_s.Page is StartRegistrationView, Shown);
-            _s.Tap("كيف عرفت عن البرنامج؟"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
-            Tick();
-            _s.Tap("إرسال"); Pause();
+            RegisterFromTheMenu("مسابقة بيبراس", "التسجيل", typeof(StartRegistrationView));
             Assert.NotNull(B.Store.Table("BebrasRegistrations").SingleOrDefault());
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
             ClosePopups(); _s.Back();
