@@ -49,7 +49,9 @@ namespace Backend
                 {
                     t = new List<JObject>();
                     var seed = System.IO.Path.Combine(DataFolder, name + ".json");
-                    if (File.Exists(seed)) t.AddRange(JArray.Parse(File.ReadAllText(seed)).OfType<JObject>());
+                    // A table's seed is data/<table>.json, and data/<table>.<part>.json where each part seeds its own rows.
+                    foreach (var file in new[] { seed }.Concat(Directory.GetFiles(DataFolder, name + ".*.json").OrderBy(f => f)).Where(File.Exists))
+                        t.AddRange(JArray.Parse(File.ReadAllText(file)).OfType<JObject>());
                     _tables[name] = t;
                 }
                 return t;
