@@ -71,11 +71,20 @@ namespace Backend
                 reg["RegistrationId"] = Store.Insert(IbdaRegs, reg);
                 return Result("OPP00", reg["RegistrationId"]);
             });
-            Map("GET", "/Ibda/api/Registeration/GetRegisteration", r => Found(Store.Table(IbdaRegs).Where(x => x.Value<long>("UserID") == r.Long("userId") && x["SchoolID"] != null).Select(x => new JObject
+            Map("GET", "/Ibda/api/Registeration/GetRegisteration", r => Found(Store.Table(IbdaRegs).Where(x => x.Value<long>("UserID") == r.Long("userId") && x["SchoolID"] != null).Select(x =>
             {
-                ["RegistrationId"] = x["ID"], ["UserId"] = x["UserID"], ["SchoolId"] = x["SchoolID"], ["ClassId"] = x["ClassID"], ["CityId"] = x["cityId"],
-                ["MobileNumber"] = x["MobileNumber"], ["PhoneNumber"] = x["PhoneNumber"], ["GurdianName"] = x["GurdianName"],
-                ["GurdianKinshipTypeId"] = x["GurdianKinshipTypeID"], ["GurdianMobileNumber"] = x["GurdianMobileNumber"], ["GurdianEmailAddress"] = x["GurdianEmailAddress"]
+                // The names the edit form shows: the school's administration and region, the class's grade, the city and the kinship.
+                JObject Row(JToken rows, object id) => rows.OfType<JObject>().FirstOrDefault(o => o["ID"]?.ToString() == id?.ToString());
+                var school = Row(Store.Data("Schools"), x["SchoolID"]); var admin = Row(Store.Data("EducationAdministrations"), school?["EducationAdministrationID"]);
+                var area = Row(Store.Data("Areas"), admin?["AreaID"]); var cls = Row(IbdaLookup("Classes"), x["ClassID"]); var kinship = Row(Store.Data("KinshipTypes"), x["GurdianKinshipTypeID"]);
+                return new JObject
+                {
+                    ["RegistrationId"] = x["ID"], ["UserId"] = x["UserID"], ["SchoolId"] = x["SchoolID"], ["SchoolName"] = school?["ArabicName"], ["ClassId"] = x["ClassID"], ["ClassName"] = cls?["ArabicName"],
+                    ["School_Eduction_Grade_ID"] = cls?["LevelID"] ?? 0, ["CityId"] = x["cityId"], ["CityName"] = Row(Store.Data("Cities"), x["cityId"])?["ArabicName"],
+                    ["AreaId"] = area?["ID"] ?? 0, ["AreaName"] = area?["ArabicName"], ["EducationRegionsId"] = admin?["ID"] ?? 0, ["EducationRegionsName"] = admin?["ArabicName"],
+                    ["MobileNumber"] = x["MobileNumber"], ["HomePhoneNumber"] = x["PhoneNumber"], ["GurdianName"] = x["GurdianName"], ["GurdianKinshipTypeId"] = x["GurdianKinshipTypeID"],
+                    ["GurdianKinshipType"] = kinship, ["GurdianMobileNumber"] = x["GurdianMobileNumber"], ["GurdianEmailAddress"] = x["GurdianEmailAddress"]
+                };
             })));
 
             // ---- the project form ----

@@ -423,6 +423,10 @@ namespace RenbeBex.ViewModels.Ibda
             set => SetProperty(ref _templates, value);
         }
 
+        /// <summary>The sub-domains of the chosen domain (none until one is chosen), for the basic-info step.</summary>
+        public Func<Task<Services.CommonContracts.LookupListResultG>> LoadDomainDetails => async () => ProjectData?.ProjectDomain?.Id > 0
+            ? await _ibdaService.GetProjectDomainDetails(ProjectData.ProjectDomain.Id) : new Services.CommonContracts.LookupListResultG();
+
         public Command SendToArbitrationCommand
         {
             get
@@ -851,6 +855,8 @@ namespace RenbeBex.ViewModels.Ibda
                     // the thank-you page.
                     if (_ibdaLandingVm.IsProjectRegistrationClosed == false)
                     {
+                        // Registered with project registration open: the landing now shows the project (as its menu load sets it).
+                        _ibdaLandingVm.IsProjectRegistrationShown = IsProjectEditEnabled = true;
                         await MoveToNextViewAction(++CurrentIndex);
                         await LoadOldProjectData();
                     }

@@ -107,7 +107,9 @@ namespace RenbeBex.Views.Service
                     switch (selectedService.ServiceType)
                     {
                         case ServiceType.IbdaRegistration:
-                            Content = new IbdaRegistrationView();
+                            var ibdaLanding = new Views.Ibda.IbdaServiceLandingPage();
+                            await ibdaLanding.LoadCommandsFunction();
+                            Content = new IbdaRegistrationView(ibdaLanding);
                             break;
                         
                         case ServiceType.IbdaWinners:

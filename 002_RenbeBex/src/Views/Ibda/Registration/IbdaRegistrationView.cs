@@ -15,8 +15,7 @@ namespace RenbeBex.Views.Ibda.Registration
 	/// </summary>
 	public class IbdaRegistrationView : WizardContainerView
 	{
-        // Opened from the banner (ServicePage) without one, it takes a landing page in its first state (registration shown).
-        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm = null): base(new IbdaRegistrationVm(ibdaLandingVm ?? new IbdaServiceLandingPage()))
+        public IbdaRegistrationView(IbdaServiceLandingPage ibdaLandingVm): base(new IbdaRegistrationVm(ibdaLandingVm))
         {
 
 		}
