@@ -436,6 +436,9 @@ namespace Host
 
         public void Net(bool on) => Act(() => Stand.SetNetwork(on));
 
+        /// <summary>The file the phone's next file pick returns (as the user choosing it in the picker).</summary>
+        public void File(string path) => Xamarin.Essentials.FilePicker.NextFile = System.IO.File.Exists(path) ? Path.GetFullPath(path) : throw new ArgumentException($"no file {path}");
+
         /// <summary>Runs one console command and answers with the page as text (or the error).</summary>
         public string Do(string line)
         {
@@ -455,6 +458,7 @@ namespace Host
                     case "back": Back(); break;
                     case "answer": Answer(Rest(1)); break;
                     case "net": Net(Arg(1) == "on"); break;
+                    case "file": File(Rest(1)); break;
                     case "show": Settle(); break;
                     default: return "usage: " + Usage + "\n";
                 }
@@ -466,7 +470,7 @@ namespace Host
             return Render();
         }
 
-        public const string Usage = "type N text | pick N index | tick N | tap N | item N index | back | answer text | show | net on|off | quit";
+        public const string Usage = "type N text | pick N index | tick N | tap N | item N index | back | answer text | file PATH | show | net on|off | quit";
 
         // ---- helpers -----------------------------------------------------------------------------------
 
