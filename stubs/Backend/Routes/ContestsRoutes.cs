@@ -46,6 +46,7 @@ namespace Backend
             v["RegistrationsStatusID"] = paid ? 2 : 1; v["RegistrationsStatusName"] = paid ? "مؤكد" : "بانتظار السداد";
             v["ExamsSchoolName"] = venue?["Name"]; v["SchoolLocation"] = venue?["SchoolLocation"];
             v["UserArabicFullName"] = CtName(user); v["UserCellularPhoneNumber"] = user?["Mobile"];
+            v["SchoolName"] = Store.Find("Schools", "ID", reg["SchoolID"])?["ArabicName"]; v["EducationalClassesName"] = BbData["Classes"].FirstOrDefault(c => CtNum(c["ID"]) == CtNum(reg["EducationalClassesID"]))?["ArabicName"];
             return v;
         }
         List<JObject> KgRegs => Store.Table("KangarooRegistrations");
@@ -97,10 +98,11 @@ namespace Backend
                 Result("OPP00", CtNum(Store.Find("contests-kangaroo-usertypes", "UserId", r.Long("userId"))?["Type"]) is var t && t > 0 ? t : 3));
             Map("POST", Kg + "Users/AddVerifiedUser", r =>
             {
-                var b = (JObject)r.Json;
+                var b = (JObject)r.Json; var saudi = CtNum(b["Nationality"]?["ID"] ?? b["Nationality"]?["Id"]) == 1; // a Saudi's ID is his national one, anyone else's a residence ID
                 if (Store.Find("Users", "NationalID", (string)b["NationalID"]) != null) return Result("RES-2", null, "يوجد حساب مسجل برقم الهوية");
                 var u = new JObject { ["FirstName"] = b["FirstName"], ["SecondName"] = b["SecondName"], ["ThirdName"] = b["ThirdName"], ["FamilyName"] = b["FamilyName"],
                     ["NationalID"] = b["NationalID"], ["Username"] = b["NationalID"], ["Mobile"] = b["Mobile"], ["Nationality"] = b["Nationality"], ["BirthDate"] = b["BirthDate"],
+                    ["VerificationType"] = saudi ? 2 : 3, ["YakeenID"] = saudi ? b["NationalID"] : null, ["IqamaID"] = saudi ? null : b["NationalID"],
                     ["CreatedBy"] = b["CreatedBy"], ["Gender"] = true, ["IsProxy"] = true };
                 var id = Store.Insert("Users", u); u["UserId"] = id;
                 return Result("OPP00", id);
@@ -130,10 +132,15 @@ namespace Backend
             Map("POST", Kg + "Registrations/AddMobileAppRegisteration", r => { Store.Insert("KangarooMobileRegistrations", new JObject { ["UserId"] = r.Long("userId") }); return Result("OPP00", true); });
             Map("POST", Kg + "Registrations/GeneratePayment", r => CtSession(r, KgService, true, id => Store.Find("KangarooRegistrations", "ID", id), _ => KgData.Value<decimal>("Fee")));
             Map("POST", Kg + "Registrations/GetSessionData", r => CtSession(r, KgService, false, null, null));
-            Func<BackendRequest, object> student = r =>
-            { var u = Store.Find("Users", "NationalID", r.Arg("nationalId")); return u == null ? Result("NotFound", null, "لا يوجد حساب") : Result("OPP00", u); };
-            Map("GET", Kg + "Registrations/GetStudentUserByTeacher", student);
-            Map("GET", Kg + "Registrations/GetStudentUserByParent", student);
+            // A teacher (Kangaroo user type 1) or a parent (2) finds a student's account by its ID number; nobody else, and not his own.
+            Func<string, long, Func<BackendRequest, object>> student = (by, type) => r =>
+            {
+                if (CtNum(Store.Find("contests-kangaroo-usertypes", "UserId", r.Long(by))?["Type"]) != type) return Result("ERR01", null, "غير مصرح لك بتسجيل الطلاب");
+                var u = Store.Find("Users", "NationalID", r.Arg("nationalId"));
+                return u == null ? Result("NotFound", null, "لا يوجد حساب") : CtNum(u["ID"]) == r.Long(by) ? Result("ERR01", null, "لا يمكنك تسجيل نفسك") : Result("OPP00", PublicUser(u));
+            };
+            Map("GET", Kg + "Registrations/GetStudentUserByTeacher", student("teacherId", 1));
+            Map("GET", Kg + "Registrations/GetStudentUserByParent", student("parentId", 2));
             Map("GET", Kg + "Registrations/GetRegCountCapacity", r =>
             {
                 var id = r.Long("examsSchoolId"); var e = KgData["ExamEntities"].OfType<JObject>().FirstOrDefault(x => CtNum(x["ID"]) == id);
@@ -142,7 +149,7 @@ namespace Backend
             Map("GET", Kg + "Registrations/GetRegisteredStudentsByOther", r =>
             {
                 var rows = KgRegs.Where(x => CtNum(x["CreatedBy"]) == r.Long("userId") && CtNum(x["UserID"]) != r.Long("userId")).Select(KgView)
-                    .Select(v => new JObject { ["ID"] = v["UserID"], ["StudentName"] = v["UserArabicFullName"], ["ExamsSchoolMsg"] = "مقر الاختبار: " + v["ExamsSchoolName"], ["RegistrationsStatusMsg"] = v["RegistrationsStatusName"] }).ToList();
+                    .Select(v => new JObject { ["ID"] = v["ID"], ["StudentName"] = v["UserArabicFullName"], ["ExamsSchoolMsg"] = "مقر الاختبار: " + v["ExamsSchoolName"], ["RegistrationsStatusMsg"] = v["RegistrationsStatusName"] }).ToList();
                 return Result(rows.Count > 0 ? "OPP00" : "NotFound", rows);
             });
             Map("GET", Kg + "Result/GetResult", r =>
@@ -198,7 +205,7 @@ namespace Backend
                 {
                     var reg = MwReg(userId, CtNum(e["Id"])); var bill = reg == null ? null : CtBill(MwService, CtNum(reg["ID"]));
                     e["ExamRegisterationStatus"] = MwStatus(reg); e["IsRegistered"] = reg != null; e["ExamRegistertionID"] = reg?["ID"] ?? 0;
-                    e["HasInvoice"] = bill != null; e["BillsSessionID"] = bill?["ID"] ?? 0; e["BillsStatusName"] = bill == null ? null : CtPaid(bill) ? "مدفوعة" : "غير مدفوعة";
+                    e["HasInvoice"] = bill != null; e["BillsSessionID"] = bill?["ID"] ?? 0; e["BillsStatusName"] = reg == null ? null : CtPaid(bill) ? "مدفوعة" : MwStatus(reg) == 2 ? "مجانية" : "غير مدفوعة";
                     e["CurrentRegistertionCount"] = MwRegs.Count(x => CtNum(x["ExamId"]) == CtNum(e["Id"]));
                 }
                 return Result("RES00", services);

@@ -199,7 +199,7 @@ namespace RenbeBex.Tests.Contests
             Assert.Equal(new[] { "الإختبارات" }, Menu());
             var vm = Mawhoob(confirm: true);
             Assert.Equal(3, vm.Competitions.Exams.Count);
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.Equal("150", vm.SelectedExam.Amount.ToString());
             _s.Tap("بدء التسجيل"); Pause();
             _s.Tap("كيف عرفت عن البرنامج؟");
@@ -215,14 +215,14 @@ namespace RenbeBex.Tests.Contests
         {
             Open("اختبارات موهوب", seed: b => b.Insert("MawhoobRegistrations", new JObject { ["UserId"] = 1, ["ExamId"] = 1 }));
             var vm = Mawhoob(confirm: false);
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.True(vm.IsPending && vm.IsStartPaymentAllowed, Shown);
             _s.Tap("الدفع"); Pause();
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
             Assert.False((bool)Bill(17)["Paid"]);
             ClosePopups(); // the exams list again, on a new page
             vm = (MawhoobVm)Vm(_s.Page, typeof(MawhoobVm));
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.True(vm.IsViewPaymentAllowed, Shown);
             _s.Tap("إستعراض الفاتورة"); Pause(1300); // the invoice waits 1 s
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);

@@ -470,8 +470,8 @@ namespace RenbeBex.ViewModels.Kangaroo
         public ICommand ValidateStudentSchoolAndMoveNextCommand => new AsyncCommand(async () =>
         {
             // School is read before validation because IsSchoolDataValid checks it: the service's
-            // school when there is one, else the one picked by hand.
-            School = HasYassirInfo ? GetSelectedSchool() : School;
+            // school when there is one, else the one picked by hand (in the shown branch's picker).
+            School = HasYassirInfo ? GetSelectedSchool() : IsShowPassport ? School : SchoolWhenTalvaviaIsDead;
             if (await IsSchoolDataValid())
             {
                 // Exam locations are loaded before moving on so the next view has its lists ready.
