@@ -233,26 +233,12 @@ namespace RenbeBex.Views.Service
                 // Student nomination clears the teacher flag so that only one nomination mode is
                 // active.
                 SharedStatuses.Taarrof.IsTeacherNomination = false;
-                var response = await service.CheckRegisterationOpenSettings(1);
-
-                if (await SharedCommands.CheckApiResponse<object>(response))
-                {
-                    var taarrofReg = await service.GetTaarrofRegistrationData(SharedStatuses.Taarrof.TaarrofUser.ID);
-                    // The earlier registration is stored only on that result code. Otherwise
-                    // OldTaarrofRegistration keeps whatever value it already had.
-                    if (taarrofReg != null && taarrofReg.ResultCode == "RES00")
-                    {
-                        SharedStatuses.Taarrof.OldTaarrofRegistration = taarrofReg.ResultObject;
-                    }
-
-                    Content = new SelfNominationView();
-                }
-                else
-                {
-                    // When the registration check fails, the page is popped so the user never sees
-                    // a closed nomination form.
-                    await SharedStatuses.NavigationService.PopAsync();
-                }
+                // The service landing's registration: its nomination and open checks, the terms, then
+                // the initialised wizard on a page of its own; this page gives way to it.
+                var landing = new TaarrofServiceLandingPage();
+                await landing.LoadCommandsFunction();
+                await SharedStatuses.NavigationService.PopAsync();
+                landing.OpenTaarrofRegistrationCommand.Execute(null);
             }
             else if (SharedStatuses.Taarrof.IsTeacherNomination)
             {
