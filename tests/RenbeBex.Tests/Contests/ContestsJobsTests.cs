@@ -1,7 +1,7 @@
 // The contests' jobs (issue 12) as the user does them: signed in (AppFixture.SignedIn), the service tapped on home,
 // its landing menu, then the pages' own buttons on the host stand-in (Screen) and the backend stand-in.
-// User 1 (data/Users.json) is a student; 90 (a copy of it signed in under another ID) is a parent
-// (data/contests-kangaroo-usertypes.json).
+// User 1 (data/Users.json) is a student; 90 and 91 (data/Users.contests.json) are a Kangaroo parent and teacher
+// (data/contests-kangaroo-usertypes.json); the parent registered students 92 and 93 (data/KangarooRegistrations.json).
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -32,18 +32,14 @@ namespace RenbeBex.Tests.Contests
         private PortalBackend B => _s.Backend;
         private LandingPage _landing;
 
-        /// <summary>Signs in as the seed user (1) or as a copy of it with another ID, and opens the service from home.</summary>
-        private LandingPage Open(string service, long user = 1, Action<BackendStore> seed = null)
+        private const string Parent = "parent@portal.example", Teacher = "teacher@portal.example";
+
+        /// <summary>Signs in as a seed user (the student by default) and opens the service from home.</summary>
+        private LandingPage Open(string service, string user = AppFixture.SeedUser, Action<BackendStore> seed = null)
         {
             var backend = new PortalBackend();
-            if (user != 1)
-            {
-                var u = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
-                u["ID"] = u["UserId"] = user; u["Email"] = $"user{user}@portal.example"; u["Username"] = u["NationalID"] = u["YakeenID"] = $"10101010{user}";
-                backend.Store.Insert("Users", u);
-            }
             seed?.Invoke(backend.Store);
-            _s = AppFixture.SignedIn(user == 1 ? AppFixture.SeedUser : $"user{user}@portal.example", AppFixture.SeedPassword, backend);
+            _s = AppFixture.SignedIn(user, AppFixture.SeedPassword, backend);
             ClosePopups();
             _s.Tap(service);
             return _landing = (LandingPage)_s.Page;
@@ -108,44 +104,55 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView && !shown.Contains("!!") && shown.Contains("ميدالية فضية"), shown);
         }
 
-        [Fact] // contests-7, contests-4: a venue is set (the remote one) on the student's registration
+        [Fact] // contests-7, contests-4: the second student opens her own registration, whose venue is set (the remote one)
         public void KangarooParentSeesTheStudentsHeRegisteredAndSetsTheVenue()
         {
-            Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90 }));
+            Open("مسابقة الكنغر", Parent);
             Assert.Equal(new[] { "Registration", "Registered students" }, Menu());
             Choose("Registered students");
-            var list = (RenbeBex.Views.Kangaroo.ParentRegistration.StudentsListView)Top;
-            Assert.Single(list.Students);
-            Exec(list.StudentSelectedCommand, list.Students[0]);
-            Assert.IsType<RenbeBex.Views.Kangaroo.RegistrationDataView>(Top);
+            _s.Tap("نورة عبدالله سعد القحطاني"); Pause();
+            var shown = Shown;
+            Assert.True(Top is RenbeBex.Views.Kangaroo.RegistrationDataView && shown.Contains("الخامس الابتدائي") && shown.Contains("الابتدائية الأولى"), shown);
             _s.Tap("Editing registration data"); Pause();
+            while (Stand.Dialogs().Any()) _s.Answer("OK"); // the register has no school for the parent himself
             Tick();
             _s.Tap("Save"); Pause();
-            Assert.Equal(3L, (long)Row("KangarooRegistrations", "UserID", 1)["ExamsSchoolID"]); // still the student's
+            Assert.Equal(3L, (long)Row("KangarooRegistrations", "UserID", 93)["ExamsSchoolID"]); // still the student's
             _s.Tap("Back"); Pause(); // the survey closed: thanks, over the students list showing the new venue
-            var shown = Shown;
+            shown = Shown;
             Assert.True(Stand.Popups().Any(p => p.GetType().Name == "ThankYouPopUp") && shown.Contains("مقر الاختبار: الاختبار عن بعد"), shown);
         }
 
-        [Fact] // contests-6: a parent registers, through the wizard, a student with no account (a proxy account is added)
+        [Fact] // contests-6: a (Saudi) parent registers, through the wizard, a student with no account (a proxy account is added)
         public void KangarooParentRegistersANewStudent()
         {
-            Open("مسابقة الكنغر", 90, b => b.Find("Users", "ID", 90)["VerificationType"] = 5); // a GCC citizen: the school step's pickers
+            Open("مسابقة الكنغر", Parent);
             Choose("Registration");
             _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause();
             _s.Answer("Yeah"); Pause();
             _s.Tap("Nationality"); Pause(); _s.Item("3", 0); Pause();
             foreach (var (f, v) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الحربي"), ("Civil Registry No.", "1098765432"), ("Mobile Number", "0551234567") }) _s.Type(f, v);
             _s.Tap("11"); Pause(); // Next
-            Assert.True(_s.Render().Contains("سالم أحمد علي الحربي"), Shown); // the student's basic data
+            var shown = _s.Render();
+            Assert.True(shown.Contains("سالم أحمد علي الحربي") && shown.Contains("1098765432"), Shown); // the student's basic data
             _s.Tap("Next"); Pause();
-            foreach (var (f, i) in new[] { ("School stage", 1), ("School Type", 0), ("المنطقة", 0), ("education management", 0), ("School", 0), ("الصف الدراسي الحالي", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
-            _s.Type("School name in English", "Al Andalus School");
+            foreach (var (f, i) in new[] { ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Educational level", 1), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
+            _s.Type("6", "Al Andalus School"); // the school's English name
             _s.Tap("10"); Pause(); // Next: the venue, the testing body given
             _s.Tap("Save"); Pause();
             var reg = Row("KangarooRegistrations", "UserID", (long)Row("Users", "NationalID", "1098765432")["ID"]);
             Assert.True(reg != null && (long)reg["CreatedBy"] == 90 && (long)reg["SchoolID"] == 2 && (long)reg["EducationalLevelsID"] == 2, Shown);
             Assert.True(_s.Render().Contains("Search with ID number"), Shown); // back to the search, for the next student
+        }
+
+        [Fact] // contests-6: a teacher finds a student who has an account, and goes straight to his basic data
+        public void KangarooTeacherFindsAStudentWithAnAccount()
+        {
+            Open("مسابقة الكنغر", Teacher);
+            Choose("Registration");
+            _s.Type("Student ID number", "1010101010"); _s.Tap("Search"); Pause();
+            var shown = _s.Render();
+            Assert.True(shown.Contains("Basic information") && shown.Contains("محمد عبدالله سعد القحطاني"), Shown);
         }
 
         [Fact] // contests-8, contests-9
@@ -247,7 +254,7 @@ namespace RenbeBex.Tests.Contests
             _s.Back(); _s.Back();
             vm = Mawhoob(confirm: false);
             _s.Tap("اختبار التفكير الإبداعي");
-            Assert.True(vm.IsConfirmed, Shown);
+            Assert.True(vm.IsConfirmed && _s.Render().Contains("مجانية"), Shown);
             _s.Tap("تغيير التخصص");
             _s.Tap("اختبار العلوم المتقدم");
             _s.Answer("تغيير التخصص"); Pause();

@@ -1,9 +1,10 @@
 // The identification and nomination jobs (issue 13) from the app's start on the host stand-in (Screen) and the
-// backend stand-in: the seed student (data/Users.json) is nominated for grade 10 (data/taarrof-nominations.json).
+// backend stand-in: the seed student (data/Users.json) is nominated for grade 10 (data/taarrof-nominations.json);
+// the seed nominating teacher (20, data/Users.taarrof.json and Nominators.taarrof.json) nominates students 21 and 22,
+// whose earlier nominations (data/taarrof-old-registrations.json) name grades 10 and 7.
 using System.Linq;
 using Backend;
 using Host;
-using Newtonsoft.Json.Linq;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Qiyas;
 using RenbeBex.Views.Service;
@@ -51,6 +52,11 @@ namespace RenbeBex.Tests.Taarrof
         private void Register()
         {
             Menu("التسجيل");
+            AcceptTermsAndRegister();
+        }
+
+        private void AcceptTermsAndRegister()
+        {
             _s.Tap("أقر بالاطلاع والموافقة علي شروط التسجيل");
             TapWhenShown("Next");
             _s.Tap("Choose the class");
@@ -103,48 +109,45 @@ namespace RenbeBex.Tests.Taarrof
             Assert.Empty(B.Store.Table("taarrof-registrations"));
         }
 
-        /// <summary>Signs in and opens the program's landing view from a home banner (BannerClickPath "taarrof").</summary>
-        private void OpenFromBanner(PortalBackend backend)
+        /// <summary>Signs in and opens the program's landing view from its home banner (BannerClickPath "taarrof").</summary>
+        private void OpenFromBanner(string user = AppFixture.SeedUser)
         {
-            ((JArray)backend.Store.Data("HomeBanners")).Add(new JObject { ["ID"] = 9, ["BannerHoverTitle"] = "برنامج التعرف", ["BannerClickPath"] = "taarrof" });
-            _s = AppFixture.SignedIn(backend: backend);
-            _s.Item("1", 3);
-            _s.Tap("برنامج التعرف");
+            _s = AppFixture.SignedIn(user);
+            _s.Item("1", 4);
+            _s.Tap("اكتشف برنامج التعرف");
             Settle();
             Assert.IsType<TaarrofLandingView>(((ServicePage)Top).Content);
         }
 
-        [Fact] // TAA-3
-        public void TheProgramBannerLeadsToTheRegistration()
+        /// <summary>Taps the landing view's registration; a student is told he is no nominator.</summary>
+        private void TapRegistration()
         {
-            OpenFromBanner(new PortalBackend());
-            _s.Answer("OK"); // not a nominator
+            if (Stand.Dialogs().Any()) _s.Answer("OK");
             _s.Tap("Registration");
             Settle();
-            Assert.IsType<SelfNominationView>(((ServicePage)Top).Content);
+            if (Stand.Dialogs().Any()) _s.Answer("OK");
         }
 
-        /// <summary>A teacher (the seed user, a nominator) finds student 2, whose earlier record names the class, and
-        /// goes through the personal data step to the education step's declaration.</summary>
-        private void NominateUpToEducation(int classId)
+        [Fact] // TAA-3: the student's registration runs the service landing's checks, terms and wizard
+        public void TheProgramBannerLeadsToTheRegistration()
         {
-            var backend = new PortalBackend();
-            backend.Store.Insert("Nominators", new JObject { ["NominatorUserId"] = 1 });
-            var student = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
-            student["ID"] = student["UserId"] = 2; student["Email"] = "pupil@portal.example"; student["NationalID"] = student["Username"] = "1020304050";
-            backend.Store.Insert("Users", student);
-            // the student's earlier record, which the wizard reloads (personal data, class, parents, answers)
-            backend.Store.Table("taarrof-old-registrations").Add(JObject.Parse(@"{ Id: 5, NomType: 3, UserId: { UserId: 2, Mobile: '0500000002' },
-                SchoolClass: { Id: " + classId + @" }, QiyasExamLanguage: 'Arabic', GurdianName: 'عبدالله', GurdianMobile: '0500000003', HomePhone: '0112345678',
-                GurdianRelationshipType: { Id: 1, Name: 'أب' }, SurveyAnswers: [ { QId: 1, AnswerValue: 3 } ], QuestionnaireAnswers: [ { QuestionId: 1, AnswerId: 1 } ] }"));
-            OpenFromBanner(backend);
-            _s.Tap("Registration");
-            Settle();
+            OpenFromBanner();
+            TapRegistration();
+            AcceptTermsAndRegister();
+            Assert.Equal(3, (int)B.Store.Table("taarrof-registrations").Single()["NomType"]);
+            Assert.IsType<TaarrofLandingView>(((ServicePage)Top).Content);
+        }
+
+        /// <summary>The seed nominating teacher finds the student, whose earlier nomination the wizard reloads
+        /// (personal data, class, parents, answers), and goes through the personal data step to the education step's declaration.</summary>
+        private void NominateUpToEducation(string student)
+        {
+            OpenFromBanner("nominator@portal.example");
+            TapRegistration();
             Assert.IsType<TeacherNominationView>(((ServicePage)Top).Content);
-            _s.Type("Search by email or student ID number", "1020304050");
+            _s.Type("Search by email or student ID number", student);
             _s.Tap("Search");
             Settle();
-            Assert.Equal(2, RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser.ID);
             TapWhenShown("Next"); // personal data
             _s.Tick("6"); // education: the declaration
         }
@@ -152,7 +155,7 @@ namespace RenbeBex.Tests.Taarrof
         [Fact] // TAA-4
         public void ATeacherNominatesAStudent()
         {
-            NominateUpToEducation(10);
+            NominateUpToEducation("1021212121");
             _s.Tap("التالي");
             Settle();
             Assert.Contains("\"Home Phone No.\": \"0112345678\"", _s.Render()); // the parents step shows the reloaded record
@@ -166,15 +169,15 @@ namespace RenbeBex.Tests.Taarrof
             Settle();
             Assert.IsType<ThankYouPage>(Top);
             var sent = B.Store.Table("taarrof-old-registrations").Last();
-            Assert.Equal((2, 3, "Arabic", "0112345678"), ((int)sent["UserId"]["UserId"], (int)sent["NomType"], (string)sent["QiyasExamLanguage"], (string)sent["HomePhone"]));
+            Assert.Equal((21, 3, "Arabic", "0112345678"), ((int)sent["UserId"]["UserId"], (int)sent["NomType"], (string)sent["QiyasExamLanguage"], (string)sent["HomePhone"]));
             Assert.Equal(new[] { 3, 4, 5 }, sent["SurveyAnswers"].Select(a => (int)a["AnswerValue"]));
             Assert.Equal(new[] { 1, 4 }, sent["QuestionnaireAnswers"].Select(a => (int)a["AnswerId"]));
         }
 
-        [Fact] // the class must suit the student's age (CheckUserAgeRange: the seed student is in grade 10)
+        [Fact] // the class must suit the student's age (CheckUserAgeRange: student 22 is in grade 10, her earlier nomination names grade 7)
         public void AClassThatDoesNotSuitTheStudentStopsTheNomination()
         {
-            NominateUpToEducation(7);
+            NominateUpToEducation("1022222222");
             _s.Tap("التالي");
             Settle();
             Assert.Equal("The age of the student does not suit the specified grade", Stand.Dialogs().Single().Message);
