@@ -98,6 +98,8 @@ namespace Backend
         public BackendStore Store { get; } = new BackendStore();
         /// <summary>Every request answered, in order ("GET /path?query").</summary>
         public List<string> Calls { get; } = new List<string>();
+        /// <summary>The SMS and e-mails the portal sent (to whom, text), oldest first: what the phone or inbox that gets them shows.</summary>
+        public List<(string To, string Text)> Sent { get; } = new List<(string, string)>();
 
         public PortalBackend()
         {
@@ -105,6 +107,9 @@ namespace Backend
                          .Where(m => m.GetCustomAttribute<RoutesAttribute>() != null))
                 m.Invoke(this, null);
         }
+
+        /// <summary>Sends an SMS or e-mail to the address (kept in Sent).</summary>
+        protected void Send(object to, string text) { lock (Sent) Sent.Add((to?.ToString(), text)); }
 
         protected void Map(string method, string path, Func<BackendRequest, object> handler) => _routes.Add((method.ToUpperInvariant(), path, handler));
 

@@ -17,11 +17,13 @@ namespace Host
         private readonly HashSet<Element> _seen = new HashSet<Element>();
         private List<Page> _shown = new List<Page>();
         private int _inItem;
+        private int _sent;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
         private static int _assembliesSeen;
 
         public PortalBackend Backend => Platform.Backend;
+        private Screen() => _sent = Backend.Sent.Count;
         public Application App => Application.Current;
 
         /// <summary>Starts the app (RenbeBex.App) as the phone does, on a fresh backend (unless given) and, unless
@@ -467,7 +469,15 @@ namespace Host
             {
                 return "?? " + ex.Message + "\n";
             }
-            return Render();
+            return Render() + News();
+        }
+
+        /// <summary>What reached the phone since the last call: the SMS and e-mails the portal sent.</summary>
+        private string News()
+        {
+            var sb = new StringBuilder();
+            lock (Backend.Sent) for (; _sent < Backend.Sent.Count; _sent++) sb.AppendLine($"-- message to {Backend.Sent[_sent].To}: {Quote(Backend.Sent[_sent].Text)}");
+            return sb.ToString();
         }
 
         public const string Usage = "type N text | pick N index | tick N | tap N | item N index | back | answer text | file PATH | show | net on|off | quit";

@@ -31,6 +31,7 @@ namespace Backend
         {
             var code = CodeRandom.Next(1000, 10000).ToString();
             Store.Insert(table, new JObject { ["UserId"] = userId, ["To"] = to, ["Code"] = code, ["SentOn"] = DateTime.Now.ToString("s") });
+            Send(to, "رمز التحقق: " + code);
             return code;
         }
 
@@ -149,6 +150,7 @@ namespace Backend
                 var u = UserById(L(r, "userId", "id"));
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 Store.Insert("SMS", new JObject { ["UserId"] = u["ID"], ["To"] = A(r, "mobile", "mobileNumber"), ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(A(r, "mobile", "mobileNumber"), "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             });
             Map2("*/api/Users/UpdateConfirmMobileNumber", r =>
@@ -163,6 +165,7 @@ namespace Backend
                 var u = UserById(L(r, "userId", "id"));
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 Store.Insert("Emails", new JObject { ["UserId"] = u["ID"], ["To"] = A(r, "email"), ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(A(r, "email"), "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             });
 
@@ -220,6 +223,7 @@ namespace Backend
                 var to = A(r, field.ToLowerInvariant());
                 if (u == null || !string.Equals((string)u[field], to, StringComparison.OrdinalIgnoreCase)) return Result("ERR09", null, "البيانات غير مطابقة للحساب");
                 Store.Insert(table, new JObject { ["UserId"] = u["ID"], ["To"] = to, ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(to, "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             };
             Map2("*/api/CannotAccess/RequestPasswordResetByEmail", sendReset("Emails", "Email"));

@@ -250,6 +250,7 @@ namespace Backend
                 var code = new Random().Next(1000, 10000).ToString();
                 Store.Insert("QiyasCodes", new JObject { ["UserId"] = b["UserId"], ["Mobile"] = b["Mobile"], ["Code"] = code, ["GuardianName"] = b["GuardianName"], ["GuardianMobile"] = b["GuardianMobile"] });
                 Store.Insert("Sms", new JObject { ["To"] = b["Mobile"], ["Message"] = "رمز التحقق: " + code, ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(b["Mobile"], "رمز التحقق: " + code);
                 return Result("OPP00", true);
             });
             Map("GET", "/Qiyas/api/Qiyas/GetQiyasResult", r =>

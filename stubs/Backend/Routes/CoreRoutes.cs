@@ -121,12 +121,14 @@ namespace Backend
             {
                 if (string.IsNullOrWhiteSpace(r.Arg("mobile"))) return Result("ERR00", null, "Operation Failed");
                 var id = Store.Insert("Sms", new JObject { ["To"] = r.Arg("mobile"), ["Message"] = r.Arg("message"), ["SenderID"] = r.Arg("senderID"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(r.Arg("mobile"), r.Arg("message"));
                 return Result("OPP00", id.ToString(), "Operation Succeeded");
             });
             Map("POST", "*/Notifications/api/Email/SendEmail", r =>
             {
                 if (string.IsNullOrWhiteSpace(r.Arg("email"))) return Result("ERR00", null, "Operation Failed");
                 var id = Store.Insert("Emails", new JObject { ["To"] = r.Arg("email"), ["Subject"] = r.Arg("subject"), ["Title"] = r.Arg("messageTitle"), ["Message"] = r.Json, ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(r.Arg("email"), r.Arg("subject") + ": " + r.Json);
                 return Result("OPP00", id.ToString(), "Operation Succeeded");
             });
 

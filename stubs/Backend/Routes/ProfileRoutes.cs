@@ -240,6 +240,7 @@ namespace Backend
                 o["ID"] = Store.Find("DegreeSocial", "userId", uid)?["ID"] ?? 0; o["SmsCode"] = code;
                 Store.Insert("DegreeSocial", o);
                 Store.Insert("SmsMessages", new JObject { ["To"] = o["mobile"], ["UserID"] = uid, ["Code"] = code, ["Text"] = "رمز التحقق: " + code });
+                Send(o["mobile"], "رمز التحقق: " + code);
                 return Result("OPP00", uid);
             });
             Map("POST", Degree + "DegreeAnnouncement/UpdateAnnouncementConfirm", r =>

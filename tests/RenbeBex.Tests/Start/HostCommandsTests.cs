@@ -1,4 +1,7 @@
 using System.IO;
+using System.Text.RegularExpressions;
+using Host;
+using RenbeBex.Common;
 using Xunit;
 
 namespace RenbeBex.Tests.Start
@@ -16,6 +19,23 @@ namespace RenbeBex.Tests.Start
             screen.Do("file " + file);
             screen.Tap("Award / Achievement Certificate");
             Assert.Contains("\"certificate.pdf\"", screen.Render());
+        }
+
+        [Fact]
+        public void AMessageIsShownAfterTheCommandDuringWhichItArrived()
+        {
+            Stand.ClearStorage();
+            AppSettings.IsFirstUse = false;
+            var screen = Screen.Start(keepStorage: true);
+            screen.Tap("I cannot log in to my account");
+            screen.Pick("Identity type", 0);
+            screen.Type("ID Number", "1010101010");
+            screen.Tap("Check");
+            screen.Pick("Recovery Method", 1);
+            var sms = Regex.Match(screen.Do("tap Next"), "-- message to 0500000001: \"رمز التحقق: (\\d+)\"");
+            screen.Type("Verification code", sms.Groups[1].Value);
+            screen.Tap("Check");
+            Assert.Contains("Reset your password", screen.Render());
         }
     }
 }
