@@ -17,13 +17,13 @@ namespace Host
         private readonly HashSet<Element> _seen = new HashSet<Element>();
         private List<Page> _shown = new List<Page>();
         private int _inItem;
-        private int _sent;
+        private int _sent, _requests, _opened;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
         private static int _assembliesSeen;
 
         public PortalBackend Backend => Platform.Backend;
-        private Screen() => _sent = Backend.Sent.Count;
+        private Screen() => (_sent, _requests) = (Backend.Sent.Count, Xamarin.Essentials.DeviceRequests.All.Count);
         public Application App => Application.Current;
 
         /// <summary>Starts the app (RenbeBex.App) as the phone does, on a fresh backend (unless given) and, unless
@@ -472,11 +472,16 @@ namespace Host
             return Render() + News();
         }
 
-        /// <summary>What reached the phone since the last call: the SMS and e-mails the portal sent.</summary>
+        /// <summary>What reached the phone since the last call: the SMS and e-mails the portal sent, and what the app
+        /// asked the phone to open, share or pick (Xamarin.Essentials' requests and Device.OpenUri).</summary>
         private string News()
         {
             var sb = new StringBuilder();
             lock (Backend.Sent) for (; _sent < Backend.Sent.Count; _sent++) sb.AppendLine($"-- message to {Backend.Sent[_sent].To}: {Quote(Backend.Sent[_sent].Text)}");
+            var requests = Xamarin.Essentials.DeviceRequests.All;
+            foreach (var r in requests.Skip(_requests).Concat(Platform.OpenedUris.Skip(_opened).Select(u => "OpenUri: " + u)))
+                sb.AppendLine("-- device " + r.Replace("\r", "").Replace("\n", " "));
+            (_requests, _opened) = (requests.Count, Platform.OpenedUris.Count);
             return sb.ToString();
         }
 

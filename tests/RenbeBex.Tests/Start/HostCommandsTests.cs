@@ -37,5 +37,13 @@ namespace RenbeBex.Tests.Start
             screen.Tap("Check");
             Assert.Contains("Reset your password", screen.Render());
         }
+
+        [Fact]
+        public void WhatTheAppHandsToThePhoneIsShown()
+        {
+            var screen = AppFixture.SignedIn();
+            screen.Tap("More");
+            Assert.Contains("-- device Share: Application of talent services |", screen.Do("tap Share Evvalix App"));
+        }
     }
 }
