@@ -30,10 +30,10 @@ namespace RenbeBex.Helpers
         /// <summary>
         /// True when the answer's code is one of the accepted codes; the success message (if
         /// any) is then shown. Otherwise the error message (or the portal's message) is handed to
-        /// the error action and, unless hidden, shown under the service's name; false.
+        /// the error action and, when asked for, shown under the service's name; false.
         /// </summary>
         public static async Task<bool> CheckApiResponse<T>(this ApiResultG<T> response, string ignoredValidationStatuses = SuccessCodes,
-            string successMessage = null, string errorMessage = null, bool showErrorMessage = true, bool showSuccessMessage = true,
+            string successMessage = null, string errorMessage = null, bool showErrorMessage = false, bool showSuccessMessage = true,
             string serviceDisplayName = null, Action<string> errorMessageAction = null)
         {
             if (IsCodeIn(response, ignoredValidationStatuses))
@@ -56,7 +56,7 @@ namespace RenbeBex.Helpers
 
         /// <summary>True when the answer has the given code; otherwise shows the given message under the title.</summary>
         public static Task<bool> CheckApiResponse<T>(ApiResultG<T> response, string specificErrorCode, string specificErrorMassage, string title)
-            => CheckApiResponse(response, specificErrorCode, errorMessage: specificErrorMassage, serviceDisplayName: title);
+            => CheckApiResponse(response, specificErrorCode, errorMessage: specificErrorMassage, showErrorMessage: true, serviceDisplayName: title);
 
         /// <summary>The single flags set in a flags value.</summary>
         public static IEnumerable<T> GetFlags<T>(this T value) where T : Enum

@@ -6,11 +6,11 @@ using Xamarin.Forms;
 
 namespace RenbeBex.UserControls
 {
-    /// <summary>A two-item switch, Yes (Id 1) and No (Id 0), whose choice is IsYes.</summary>
+    /// <summary>A two-item switch, Yes (Id 1) and No (Id 0), whose choice is IsYes (null until answered).</summary>
     public class YesNoSelection : SegmentedSwitch
     {
         public static readonly BindableProperty IsYesProperty =
-            BindableProperty.Create(nameof(IsYes), typeof(bool), typeof(YesNoSelection), false, BindingMode.TwoWay,
+            BindableProperty.Create(nameof(IsYes), typeof(bool?), typeof(YesNoSelection), null, BindingMode.TwoWay,
                 propertyChanged: (b, o, n) => ((YesNoSelection)b).SelectAnswer());
 
         public static readonly BindableProperty YesTextProperty =
@@ -27,9 +27,9 @@ namespace RenbeBex.UserControls
             ItemSelected += item => IsYes = item?.Id == 1;
         }
 
-        public bool IsYes
+        public bool? IsYes
         {
-            get => (bool)GetValue(IsYesProperty);
+            get => (bool?)GetValue(IsYesProperty);
             set => SetValue(IsYesProperty, value);
         }
 
@@ -52,6 +52,9 @@ namespace RenbeBex.UserControls
             if (wasChosen) SelectAnswer();
         }
 
-        private void SelectAnswer() => SelectedItem = Items.First(x => x.Id == (IsYes ? 1 : 0));
+        private void SelectAnswer()
+        {
+            if (IsYes != null) SelectedItem = Items.First(x => x.Id == (IsYes == true ? 1 : 0));
+        }
     }
 }

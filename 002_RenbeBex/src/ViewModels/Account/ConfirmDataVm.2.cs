@@ -80,7 +80,7 @@ namespace RenbeBex.ViewModels.Account
                        , "OPP00|RES00|RES-1|RES02"
                        , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send the verification code to mobile")
                        , successMessage: TranslateExtension.Translate("Code sent.")
-                       , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
+                       , errorMessage: TranslateExtension.Translate("Can’t send the code right now"), showErrorMessage: true
                    ))
                 {
                     return true;
@@ -108,7 +108,7 @@ namespace RenbeBex.ViewModels.Account
                    , "OPP00|RES00|RES-1|RES02"
                    , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Send verification code to email address.")
                    , successMessage: TranslateExtension.Translate("Code sent.")
-                   , errorMessage: TranslateExtension.Translate("Can’t send the code right now")
+                   , errorMessage: TranslateExtension.Translate("Can’t send the code right now"), showErrorMessage: true
 
                    ))
                 {

@@ -318,7 +318,7 @@ namespace RenbeBex.ViewModels.Account
                            if (await SharedCommands.CheckApiResponse(result,
                                    serviceDisplayName: TranslateExtension.Translate("Edit Personal Information"),
                                    successMessage: TranslateExtension.Translate("Data has been modified."),
-                                   errorMessage: TranslateExtension.Translate("Please make sure all data are entered correctly. ")))
+                                   errorMessage: TranslateExtension.Translate("Please make sure all data are entered correctly. "), showErrorMessage: true))
                            {
                                // The cache is updated before popping, so the page underneath
                                // already has the new values when it reappears. A rejected response

@@ -482,7 +482,7 @@ namespace RenbeBex.ViewModels.Registration
                     await _registrationService.SendSMSToActivateMobileAsync(RegistrationData.MobileNumber);
                 if (await SharedCommands.CheckApiResponse(sendSmsResult,
                     "OPP00|RES00|RES-1|RES02",
-                    errorMessage: TranslateExtension.Translate("Cannot send phone code")))
+                    errorMessage: TranslateExtension.Translate("Cannot send phone code"), showErrorMessage: true))
                     _secretSmsCode = sendSmsResult.ResultObject;
 
                 return 0;

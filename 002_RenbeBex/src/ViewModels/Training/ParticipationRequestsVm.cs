@@ -361,9 +361,9 @@ namespace RenbeBex.ViewModels.Training
                             if (await SharedCommands.CheckApiResponse(response))
                             {
                                 await UserDialogs.Instance.NewAlertAsync("تم إلغاء التسجيل بنجاح", "تمت العملية بنجاح", "حسناً");
-                                // Closes the cancel popup opened by ExitCourseCommand before the
-                                // buttons are refreshed.
-                                await SharedStatuses.NavigationService.PopPopupAsync();
+                                // Closes the cancel popup opened by ExitCourseCommand (the loading popup is on top)
+                                // before the buttons are refreshed.
+                                await Rg.Plugins.Popup.Services.PopupNavigation.Instance.RemovePageAsync(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.OfType<CancelCoursePopup>().Last());
                                 await SetCourseActionButtons(Course.AvailableProgramCourse);
                             }
                         }

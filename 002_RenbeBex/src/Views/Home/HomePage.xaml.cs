@@ -103,7 +103,7 @@ namespace RenbeBex.Views.Home
             if (await SharedCommands.CheckApiResponse
            (loginResponse,
            ignoredValidationStatuses: "RES01",
-           errorMessage: TranslateExtension.Translate("Can’t log in currently."),
+           errorMessage: TranslateExtension.Translate("Can’t log in currently."), showErrorMessage: true,
            serviceDisplayName: TranslateExtension.Translate("Sign in")))
             {
                 SharedStatuses.AddStatus(SharedStatuses.Keys.UserData, loginResponse.ResultObject);

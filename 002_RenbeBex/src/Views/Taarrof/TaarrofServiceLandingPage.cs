@@ -102,8 +102,8 @@ namespace RenbeBex.Views.Taarrof
             // A fresh popup is built on each run, so the handler is attached once per popup.
             webPage.OnConditionsAccepted +=WebPage_OnConditionsAccepted;
             await LoadingPopup.Show(string.Empty);
-            await PopupNavigation.Instance.PushAsync(webPage, true);
             await LoadingPopup.Hide();
+            await PopupNavigation.Instance.PushAsync(webPage, true);
         }
         );
 
