@@ -149,7 +149,8 @@ namespace RenbeBex.Tests.Taarrof
             _s.Tap("Search");
             Settle();
             TapWhenShown("Next"); // personal data
-            _s.Tick("6"); // education: the declaration
+            _s.Tap("Yes"); // education: the mother is Saudi
+            _s.Tick("6"); // the declaration
         }
 
         [Fact] // TAA-4
