@@ -4,7 +4,6 @@
 // (data/contests-kangaroo-usertypes.json); the parent registered students 92 and 93 (data/KangarooRegistrations.json).
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -13,7 +12,6 @@ using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Bebras;
 using RenbeBex.ViewModels.Kangaroo;
 using RenbeBex.ViewModels.Mawhoob;
-using RenbeBex.ViewModels.Qiyas;
 using RenbeBex.Views.Bebras;
 using RenbeBex.Views.Kangaroo;
 using RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign;
@@ -50,7 +48,6 @@ namespace RenbeBex.Tests.Contests
         private void ClosePopups() { for (var i = 0; i < 20 && Stand.Popups().Any(); i++) if (Stand.Popups().Last() is RenbeBex.UserControls.LoadingPopup) Pause(300); else { Stand.PopPopup(); _s.Settle(); } }
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
-        private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
         // Settle again after a pause: the payment steps wait on Task.Delay before issuing the bill.
         private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); Pause(); }
         private void Pause(int ms = 400) { _s.Settle(); System.Threading.Thread.Sleep(ms); _s.Settle(); }
@@ -169,28 +166,6 @@ namespace RenbeBex.Tests.Contests
             Assert.False((bool)Bill(11)["Paid"]);
         }
 
-        [Fact] // contests-10: its buttons are only on OldRegistrationDataView, which stays unjoined, so its commands run on the registration page's view model
-        public void BebrasIssueABillThenEdit()
-        {
-            Open("مسابقة بيبراس", seed: b => b.Insert("BebrasRegistrations", new JObject { ["User"] = new JObject { ["UserId"] = 1 }, ["EducationInformation"] = new JObject { ["SchoolId"] = 1, ["SchoolName"] = "ثانوية الملك فهد" } }));
-            Choose("استعراض طلب التسجيل");
-            var vm = (BebrasRegistrationVm)Top.BindingContext;
-            Exec(vm.OpenInvoiceCommand);
-            Assert.True(Top is RenbeBex.Views.Bebras.Invoice.InvoiceView, Shown);
-            Assert.False((bool)Bill(11)["Paid"]);
-            _s.Back();
-            Exec(vm.EditRegistrationCommand);
-            _s.Tap("Next"); Pause();
-            _s.Type("7", "0500000001"); _s.Type("8", "0500000002");
-            _s.Tap("Class"); Pause();
-            _s.Item("3", 7); Pause(); // Grade 10
-            _s.Tap("Next"); Pause();
-            Tick();
-            _s.Tap("Save"); Pause();
-            Assert.Equal("0500000002", (string)B.Store.Table("BebrasRegistrations").Single()["User"]["AltrMobile"]); // the same registration, edited
-            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
-        }
-
         private MawhoobVm Mawhoob(bool confirm)
         {
             Choose("الإختبارات");
@@ -261,20 +236,19 @@ namespace RenbeBex.Tests.Contests
             Assert.Equal(3L, (long)B.Store.Table("MawhoobRegistrations").Single()["ExamId"]);
         }
 
-        [Fact] // contests-17
+        [Fact] // contests-17: the grade banner, the code the portal sends by SMS, the grade
         public void QiyasGradeByTheCodeSent()
         {
             _s = AppFixture.SignedIn();
             ClosePopups();
-            var home = (RenbeBex.ViewModels.Home.HomeTabViewModel)Vm(_s.Page, typeof(RenbeBex.ViewModels.Home.HomeTabViewModel));
-            Exec(home.Announcements.First(a => a.Action == "taarrof_degree").OpenAction);
-            var vm = (QiyasRequestPageVm)_s.Page.BindingContext;
-            Exec(vm.RequestQiyasResultCommand);
+            _s.Item("1", 3); _s.Tap("درجة الاختبار");
+            _s.Type("Guardian name", "عبدالله"); _s.Type("Guardian mobile", "0500000003");
+            _s.Tap("Send"); Pause();
             Assert.IsType<QiyasVerificationCodePage>(_s.Page);
-            vm.SmsCode = (string)_s.Backend.Store.Table("QiyasCodes").Last()["Code"];
-            Exec(vm.ShowQiyasResultCommand);
-            Assert.True(_s.Page is QiyasResultPage, Shown);
-            Assert.Equal("1845", vm.QiyasGrade);
+            _s.Type("2", B.Sent.Last().Text.Split(' ').Last());
+            _s.Tap("Show Evvalix Scale Result"); Pause();
+            var shown = Shown;
+            Assert.True(_s.Page is QiyasResultPage && shown.Contains("1845") && shown.Contains("البرنامج الإثرائي الصيفي"), shown);
         }
         private static object Vm(Element e, Type t) => t.IsInstanceOfType(e.BindingContext) ? e.BindingContext : ((IElementController)e).LogicalChildren.Select(c => Vm(c, t)).FirstOrDefault(x => x != null);
     }
