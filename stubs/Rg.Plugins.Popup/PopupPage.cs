@@ -53,6 +53,9 @@ namespace Rg.Plugins.Popup.Pages
             set => SetValue(AnimationProperty, value);
         }
 
+        /// <summary>Not handled: the back key closes the top popup (the page's own default would pop a modal page instead).</summary>
+        protected override bool OnBackButtonPressed() => false;
+
         /// <summary>For the host: a tap outside the popup closes it when CloseWhenBackgroundIsClicked.</summary>
         public void SendBackgroundClick()
         {

@@ -2,6 +2,8 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Host;
 using RenbeBex.Common;
+using RenbeBex.Views.Service;
+using RenbeBex.Views.WebViews.Payment;
 using Xunit;
 
 namespace RenbeBex.Tests.Start
@@ -44,6 +46,25 @@ namespace RenbeBex.Tests.Start
             var screen = AppFixture.SignedIn();
             screen.Tap("More");
             Assert.Contains("-- device Share: Application of talent services |", screen.Do("tap Share Evvalix App"));
+        }
+
+        [Fact]
+        public void BackClosesAPopupThatDoesNotHandleIt()
+        {
+            var screen = AppFixture.SignedIn();
+            screen.Tap("اختبارات موهوب");
+            screen.Tap("2"); // the menu
+            screen.Tap("الإختبارات");
+            screen.Tick("3");
+            screen.Tap("Confirm");
+            screen.Tap("اختبار موهبة الرياضيات");
+            screen.Tap("بدء التسجيل");
+            screen.Tap("كيف عرفت عن البرنامج؟");
+            screen.Tick("3");
+            screen.Tap("حفظ و إستكمال");
+            Assert.IsType<HybridWebViewPopup>(screen.Page);
+            screen.Back();
+            Assert.IsType<ThankYouWithRatingPopup>(screen.Page);
         }
     }
 }
