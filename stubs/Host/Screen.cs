@@ -217,7 +217,9 @@ namespace Host
                 for (int g = 0; g < items.Count; g++)
                 {
                     var group = items.GetGroup(g);
-                    Line(sb, depth + 1, $"group {Quote(group.Name ?? group.HeaderContent?.ToString())}");
+                    // A group header template's cell is shown as a phone shows it; else the group's name.
+                    if (lv.GroupHeaderTemplate != null) RenderCell(group.HeaderContent, -1, sb, depth + 1);
+                    else Line(sb, depth + 1, $"group {Quote(group.Name ?? group.HeaderContent?.ToString())}");
                     global++;
                     for (int i = 0; i < group.Count; i++, global++) RenderCell(group[i], global, sb, depth + 2);
                 }
@@ -229,7 +231,7 @@ namespace Host
         private void RenderCell(Cell cell, int index, StringBuilder sb, int depth)
         {
             var selected = cell.Parent is ListView lv && lv.SelectedItem != null && Equals(lv.SelectedItem, cell.BindingContext);
-            Line(sb, depth, $"{index}:" + (selected ? " (selected)" : ""));
+            Line(sb, depth, index < 0 ? "group:" : $"{index}:" + (selected ? " (selected)" : ""));
             switch (cell)
             {
                 case ViewCell vc: _inItem++; Walk(vc.View, sb, depth + 1); _inItem--; break;

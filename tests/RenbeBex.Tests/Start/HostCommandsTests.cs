@@ -66,5 +66,15 @@ namespace RenbeBex.Tests.Start
             screen.Back();
             Assert.IsType<ThankYouWithRatingPopup>(screen.Page);
         }
+
+        [Fact]
+        public void AGroupHeaderIsShownFromItsTemplate()
+        {
+            var screen = AppFixture.SignedIn();
+            screen.Tap("أولمبياد إبداع");
+            screen.Tap("2"); // the menu
+            screen.Tap("Winners");
+            Assert.Contains("group:\n      \"المركز الأول\"", screen.Render());
+        }
     }
 }
