@@ -1,6 +1,7 @@
 using ServiceUser = RenbeBex.Services.UserProfileService.Client;
 using ServiceGeneralContracts = RenbeBex.Services.General.Contracts;
 using RenbeBex.Services;
+using RenbeBex.Services.CommonContracts;
 using Plugin.InputKit.Shared.Controls;
 using System;
 using System.Threading.Tasks;
@@ -45,16 +46,25 @@ namespace RenbeBex.ViewModels.Account
 
             if (string.IsNullOrEmpty(MobileNumber))
                 MobileNumber = _currentUser.Mobile;
+            await ConfirmCode<JToken>(async () => await _usersClient.UpdateConfirmMobileNumberAsync(_currentUser.ID, true, _currentUser.ID),
+                TranslateExtension.Translate("Mobile number has been verified."), TranslateExtension.Translate("Verify your mobile number"),
+                nameof(SharedStatuses.Ibda.IbdaUser.MobileActivation));
+        }
+
+        /// <summary>A code that matches the one sent is told to the portal (confirm); then the signed-in user's
+        /// activation flag is set and the page closes.</summary>
+        async Task ConfirmCode<T>(Func<Task<ApiResultG<T>>> confirm, string verifiedMessage, string serviceName, string activation)
+        {
             await ServiceCaller.CallServiceFunction(async () =>
            {
                int.TryParse(VerificationCode, out var code);
                if ((_secretCode != null) && (int.Parse(_secretCode) == code))
                {
-                   if (await SharedCommands.CheckApiResponse(await _usersClient.UpdateConfirmMobileNumberAsync(_currentUser.ID, true, _currentUser.ID), "OPP00|RES00|RES-1|RES02",
-                      TranslateExtension.Translate("Mobile number has been verified.")
-                            , showSuccessMessage: true, serviceDisplayName: TranslateExtension.Translate("Verify your mobile number")))
+                   if (await SharedCommands.CheckApiResponse(await confirm(), "OPP00|RES00|RES-1|RES02",
+                      verifiedMessage
+                            , showSuccessMessage: true, serviceDisplayName: serviceName))
                    {
-                       SharedStatuses.Ibda.IbdaUser.SetPropertye(nameof(SharedStatuses.Ibda.IbdaUser.MobileActivation), true);
+                       SharedStatuses.Ibda.IbdaUser.SetPropertye(activation, true);
                        await SharedStatuses.NavigationService.PopAsync();
                    }
                }
@@ -122,7 +132,11 @@ namespace RenbeBex.ViewModels.Account
         }
         async Task ConfirmEmail()
         {
-
+            if (string.IsNullOrEmpty(Email))
+                Email = _currentUser.Email;
+            await ConfirmCode(() => new ViewModels.Registration.RegisterationClient().UpdateRegisterationEmailActivatedAsync(_currentUser.ID, Email),
+                TranslateExtension.Translate("Email has been verified."), TranslateExtension.Translate("Email Verification"),
+                nameof(SharedStatuses.Ibda.IbdaUser.EmailActivation));
         }
     }
 }
