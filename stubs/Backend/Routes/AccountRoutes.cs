@@ -247,15 +247,12 @@ namespace Backend
                 return Result("RES00", new JArray(Store.Table("UserServices").Where(x => (long?)x["UserId"] == id)
                     .Select(x => new JObject { ["Name"] = x["Name"], ["URL"] = x["URL"] })));
             });
+            // The portal's transfers to the user (data/BankTransactions*.json: the staff make them), each with the account it was paid into.
             Map2("*/api/UserBank/GetAllUserBeneficiarieInfo", r =>
-            {
-                // The portal's transfers to the user; one recorded without an account was paid into the current one.
-                var id = L(r, "userId");
-                var acc = Store.Table("UserBankAccounts").LastOrDefault(x => (long?)x["UserID"] == id && (bool?)x["IsCurrent"] != false);
-                foreach (var t in Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id && x["UserBankAccount"] == null && acc != null))
-                    t["UserBankAccount"] = new JObject { ["IBAN"] = acc["IBAN"], ["Bank"] = new JObject { ["Name"] = acc["BankName"] } };
-                return Result("RES00", new JArray(Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id)));
-            });
+                Result("RES00", new JArray(Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == L(r, "userId")))));
+            Map2("*/api/UserBank/GetUserBankInfo", r =>
+                Store.Table("UserBankAccounts").LastOrDefault(x => (long?)x["UserID"] == L(r, "userId") && (bool?)x["IsCurrent"] != false) is JObject acc
+                    ? Result("RES00", acc) : Result("ERR09", null, "لا توجد بيانات بنكية"));
             Map("POST", "*/api/UserBankAccounts/Save", r =>
             {
                 var o = (JObject)r.Json;

@@ -26,11 +26,18 @@ namespace RenbeBex.ViewModels.Account
         public string IBAN { get => _iban; set => SetProperty(ref _iban, value); }
         public string SwiftCode { get => _swiftCode; set => SetProperty(ref _swiftCode, value); }
 
-        public void Initialized(bool isPage = true)
+        /// <summary>Fills the form with the user's saved account, if any; the owner's name defaults to the user's.</summary>
+        public async void Initialized(bool isPage = true)
         {
             _isPage = isPage;
             var user = SharedStatuses.Ibda.IbdaUser;
-            if (user != null && string.IsNullOrWhiteSpace(OwnerName)) OwnerName = user.FullName;
+            if (user == null) return;
+            if ((await new UserBankClient().GetUserBankInfoAsync(user.ID)).ResultObject is UserBankAccountDTO saved)
+            {
+                BankType = new LookupValue { Id = saved.BankType?.ID ?? 0, Name = saved.BankType?.ArabicName };
+                (BankName, OwnerName, IBAN, SwiftCode) = (saved.BankName, saved.OwnerName, saved.IBAN, saved.SwiftCode);
+            }
+            if (string.IsNullOrWhiteSpace(OwnerName)) OwnerName = user.FullName;
         }
 
         public ICommand SaveCommand => new AsyncCommand(async () =>
