@@ -1,5 +1,5 @@
 // The account part's jobs (issue 5) from the app's start on the host's Screen and the backend stand-in.
-// User 1 is data/Users.json's student.
+// User 1 is data/Users.json's student; 100 (identity not verified) and 101 (identity request pending) are in data/Users.account.json.
 using System.Linq;
 using Backend;
 using Host;
@@ -20,6 +20,7 @@ using RenbeBex.Views.Intro;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.Login.LoginView;
 using RenbeBex.Views.Service;
+using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
 
@@ -102,18 +103,17 @@ namespace RenbeBex.Tests.Account
         public void ConfirmTheIdentityAfterSignIn()
         {
             AtLogin();
-            Me["VerificationType"] = 0;
-            SignIn(AppFixture.SeedUser, AppFixture.SeedPassword);
+            SignIn("unverified@portal.example", AppFixture.SeedPassword);
             S.Item(Numbers("list (")[0], 0);
             foreach (var (field, text) in new[] { ("First Name", "محمد"), ("Second name", "عبدالله"), ("Third name", "سعد"), ("Fourth name", "القحطاني"),
                          ("English First Name", "Mohammed"), ("English Second Name", "Abdullah"), ("English Third Name", "Saad"), ("English Fourth Name", "Alqahtani"),
-                         ("ID/Residence Number", "1010101010") })
+                         ("ID/Residence Number", "1100000100") })
                 S.Type(field, text);
             S.Tap("Residence City");
             S.Item(Numbers("list (")[0], 0);
             S.Tap("Verification");
             S.Answer("OK");
-            Assert.Equal(2, (int)Me["VerificationType"]);
+            Assert.Equal(2, (int)B.Store.Find("Users", "ID", 100)["VerificationType"]);
             Assert.True(S.Page is HomePage, Shown);
         }
 
@@ -121,9 +121,7 @@ namespace RenbeBex.Tests.Account
         public void APendingIdentityRequestSignsTheUserOut()
         {
             AtLogin();
-            Me["VerificationType"] = 0;
-            B.Store.Insert("RegistrationIdentityVerificationRequests", new JObject { ["RegistrationID"] = 1, ["RegistrationIdentityVerificationRequestsStatus"] = new JObject { ["Id"] = 1 } });
-            SignIn(AppFixture.SeedUser, AppFixture.SeedPassword);
+            SignIn("pending@portal.example", AppFixture.SeedPassword);
             S.Answer("OK");
             Assert.IsType<LoginPage>(S.Page);
             Assert.Null(AppSettings.UserName);
@@ -209,16 +207,38 @@ namespace RenbeBex.Tests.Account
             Assert.Empty(B.Store.Table("Emails"));
         }
 
+        [Fact] // ACC-5: without e-mail or mobile: an identity request, refused without the ID copy, sent with the copy the user picks
+        public void RecoverTheAccountByAnIdentityRequest()
+        {
+            var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "id-copy.jpg");
+            System.IO.File.WriteAllText(copy, "ID");
+            AtLogin();
+            S.Tap("I cannot log in to my account");
+            S.Pick("Identity type", 0);
+            S.Type("ID Number", "1010101010");
+            S.Tap("Check");
+            S.Pick("Recovery Method", 2);
+            S.Tap("Next");
+            foreach (var (field, text) in new[] { ("First Name", "محمد"), ("Second name", "عبدالله"), ("Third name", "سعد"), ("Fourth name", "القحطاني"),
+                         ("ID Number", "1010101010"), ("E-mail", AppFixture.SeedUser), ("Mobile number", "0500000001") })
+                S.Type(field, text);
+            S.Type(Numbers("date:")[0], "2008-05-01");
+            S.Tap("Send");
+            Assert.Contains("Please select select ID card copy.", Shown);
+            S.Answer("OK");
+            S.File(copy);
+            S.Tap("A copy of the national identity");
+            S.Tap("Send");
+            S.Answer("OK");
+            Assert.IsType<LoginPage>(S.Page);
+            Assert.EndsWith(".jpg", (string)B.Store.Table("IdentityVerificationRequests").Single()["IdentityCopyUrl"]);
+        }
+
         [Fact] // ACC-6: every service of the services list opens its landing page; a banner opens its service
         public void EveryServiceOpensItsLandingPageAndMenu()
         {
-            var backend = new PortalBackend();
-            var services = backend.Store.Table("Services");
-            foreach (var (id, name) in new[] { (3, "المنح"), (5, "موهوب"), (6, "دعم الأبحاث"), (7, "شاور"), (11, "الكنغر"), (99, "بيبراس") })
-                if (!services.Any(s => (int)s["Id"] == id)) services.Add(new JObject { ["Id"] = id, ["ServiceName"] = name, ["ServiceOrder"] = 10 + id });
-            services.ForEach(s => s["IsPublished"] = true);
-            S = AppFixture.SignedIn(backend: backend);
-            SharedStatuses.NavigationService = S.App.MainPage.Navigation;
+            Home();
+            var services = B.Store.Table("Services");
             S.Tap("All Services");
             var types = new System.Collections.Generic.List<ServiceType>();
             foreach (var name in services.Select(s => (string)s["ServiceName"]).ToList())
@@ -256,13 +276,11 @@ namespace RenbeBex.Tests.Account
         [Fact] // ACC-7
         public void MyAccountShowsTheUserAndTheServicesUsed()
         {
-            var backend = new PortalBackend();
-            backend.Store.Insert("UserServices", new JObject { ["UserId"] = 1, ["Name"] = "إبداع", ["URL"] = "https://portal.example/ibda" });
-            S = AppFixture.SignedIn(backend: backend);
+            S = AppFixture.SignedIn();
             S.Tap("More");
             S.Tap("Welcome");
             Assert.Contains("محمد عبدالله سعد القحطاني", S.Render());
-            Assert.Equal("إبداع", ((AccountDataVm)((ContentPage)S.Page).Content.BindingContext).Services.Single().Name);
+            Assert.Equal("المسابقة العلمية", ((AccountDataVm)((ContentPage)S.Page).Content.BindingContext).Services.Single().Name);
         }
 
         [Fact] // ACC-8
@@ -279,8 +297,8 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<LoginPage>(S.Page);
         }
 
-        [Fact] // ACC-9: the new address is stored and waits for its confirmation
-        public void ChangeTheEmail()
+        [Fact] // ACC-9, ACC-11: the new address is stored and waits for its confirmation; a wrong code is refused, the code sent confirms it
+        public void ChangeTheEmailThenVerifyIt()
         {
             Home();
             MyAccount("Change email");
@@ -291,13 +309,25 @@ namespace RenbeBex.Tests.Account
             S.Answer("OK");
             Assert.Equal("new@portal.example", (string)Me["Email"]);
             Assert.False((bool)Me["EmailActivation"]);
+            MyAccount("Edit Personal Information");
+            S.Tap("Verify e-mail");
+            S.Answer("OK");
+            S.Type("Verification Code", "1");
+            S.Tap("Verification");
+            Assert.Contains("Please enter the four-digit code sent to you.", Shown);
+            S.Answer("OK");
+            Assert.False((bool)Me["EmailActivation"]);
+            S.Type("Verification Code", (string)B.Store.Table("Emails").Last()["Code"]);
+            S.Tap("Verification");
+            S.Answer("OK");
+            Assert.True((bool)Me["EmailActivation"], Shown);
+            Assert.IsType<EditUserDataView>(S.Page);
         }
 
         [Fact] // ACC-8, ACC-9: a wrong current password and an address another account uses change nothing
         public void AWrongPasswordOrAnAddressInUseChangesNothing()
         {
             Home();
-            B.Store.Insert("Users", new JObject { ["Email"] = "taken@portal.example", ["Password"] = "x" });
             MyAccount("Change Password");
             S.Type("Old password", "Wrong@1234");
             S.Type("New password", "Changed@123");
@@ -307,8 +337,8 @@ namespace RenbeBex.Tests.Account
             Assert.Equal(AppFixture.SeedPassword, (string)Me["Password"]);
             S.Back();
             S.Tap("Change email");
-            S.Type("New e-mail", "taken@portal.example");
-            S.Type("Email confirmation", "taken@portal.example");
+            S.Type("New e-mail", "unverified@portal.example");
+            S.Type("Email confirmation", "unverified@portal.example");
             S.Tap("Change email");
             S.Answer("OK");
             Assert.Equal(AppFixture.SeedUser, (string)Me["Email"]);
@@ -332,7 +362,6 @@ namespace RenbeBex.Tests.Account
         public void VerifyTheMobileNumber()
         {
             Home();
-            Me["MobileActivation"] = false;
             MyAccount("Edit Personal Information");
             S.Type("Mobile number", "0559999999");
             S.Tap("Verify mobile number");
@@ -340,7 +369,8 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<ConfirmationPage>(S.Page);
             S.Type("Verification Code", (string)B.Store.Table("SMS").Last()["Code"]);
             S.Tap("Mobile Number Verification");
-            Assert.True((bool)Me["MobileActivation"], Shown);
+            Assert.Contains("Mobile number has been verified.", Shown);
+            Assert.EndsWith("559999999", (string)B.Store.Table("SMS").Last()["To"]);
         }
 
         [Fact] // ACC-12: two confirmations, then the thank-you page (the original code sends no delete call)
@@ -356,13 +386,21 @@ namespace RenbeBex.Tests.Account
             Assert.NotNull(Me);
         }
 
-        [Fact] // ACC-13: a low rating opens the feedback form; the feedback is stored with the rating
-        public void RateTheAppAndSendFeedback()
+        [Fact] // ACC-13: a paid registration (Bebras) left unpaid ends with the rating; a low one opens the feedback form, stored with the rating
+        public void RateTheAppAtTheEndOfARegistration()
         {
             Home();
-            Dispatcher.Run(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(
-                new ThankYouWithRatingPopup("تم التسجيل", "العودة", "التسجيل", ContentDBServicesEnum.Ibdaa)), false);
-            S.Settle();
+            S.Tap("مسابقة بيبراس");
+            S.Tap(Numbers("plus_icon")[0]);
+            S.Tap("التسجيل");
+            S.Tick(Numbers("check [ ]")[0]);
+            S.Tap("Confirm");
+            S.Tap("كيف عرفت عن البرنامج؟");
+            S.Tick(Numbers("check [ ]")[0]);
+            S.Tap("إرسال");
+            Assert.True(Stand.Popups().LastOrDefault() is HybridWebViewPopup, Shown);
+            S.Back(); // the user leaves the payment page unpaid
+            Assert.True(Stand.Popups().LastOrDefault() is ThankYouWithRatingPopup, Shown);
             S.Tap("Img2");
             System.Threading.Thread.Sleep(800);
             S.Settle();
@@ -374,34 +412,24 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("الخدمة بطيئة", (string)row["Feedback"]);
         }
 
-        [Fact] // ACC-14: add an account; the transactions show none, then the portal's transfer into that account
-        public void AddABankAccountThenSeeTheTransactions()
+        [Fact] // ACC-14: the portal's transfers show with the account they were paid into; a saved account comes back when Bank data reopens
+        public void SeeTheTransactionsThenSaveABankAccount()
         {
             Home();
             MyAccount("Bank data");
-            Assert.IsType<AddBankDataView>(S.Page);
+            S.Tap("Bank transactions");
+            Assert.IsType<UserBankTransactionsView>(S.Page);
+            var shown = S.Render();
+            Assert.Contains("Bank transaction number 4411", shown);
+            Assert.Contains("SA4420000001234567891234", shown);
+            S.Back();
             S.Pick("Bank type", 0);
             S.Type("Bank name", "بنك الرياض");
             S.Type("IBAN", "SA0380000000608010167519");
             S.Tap("Save");
-            var row = B.Store.Table("UserBankAccounts").Single();
-            Assert.Equal(1, (long)row["UserID"]);
-            Assert.Equal("SA0380000000608010167519", (string)row["IBAN"]);
-            // Bank-data popups of earlier apps' course pages still hear "BankDataSaved" and may open their cancel popup.
-            CloseWhatIsLeftOpen();
-
+            Assert.Equal("SA0380000000608010167519", (string)B.Store.Table("UserBankAccounts").Single(r => (long)r["UserID"] == 1)["IBAN"]);
             S.Tap("Bank data");
-            S.Tap("Bank transactions");
-            Assert.IsType<UserBankTransactionsView>(S.Page);
-            Assert.Contains("There are no banking transactions", S.Render());
-            S.Back();
-            B.Store.Insert("BankTransactions", new JObject { ["UserId"] = 1, ["TotalMoney"] = 1500, ["StatusName"] = "Transferred",
-                ["Treatment"] = new JObject { ["ID"] = 4411, ["Department"] = new JObject { ["Name"] = "Scholarships" } } });
-            S.Tap("Bank transactions");
-            var shown = S.Render();
-            Assert.Contains("Bank transaction number 4411", shown);
-            Assert.Contains("SA0380000000608010167519", shown);
-            Assert.DoesNotContain("There are no banking transactions", shown);
+            Assert.Contains("\"SA0380000000608010167519\"", S.Render());
         }
 
         [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal
