@@ -85,6 +85,13 @@ namespace RenbeBex.Models.Login
             set => SetProperty(ref _nationality, value);
         }
 
+        private string _idImageUrl;
+        public string IdImageUrl
+        {
+            get => _idImageUrl;
+            set => SetProperty(ref _idImageUrl, value);
+        }
+
         private DateTime _idExpiryDate;
         public DateTime IdExpiryDate
         {
@@ -236,7 +243,7 @@ namespace RenbeBex.Models.Login
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please enter the Id No.")); 
                 if (!Validator.IsNumber(IdNumber))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please enter numbers only on the ID card box.")); 
-                if (string.IsNullOrWhiteSpace(IdCardImageUrl))
+                if (string.IsNullOrWhiteSpace(IdImageUrl))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please select select ID card copy.")); 
             }
             else if (IsMuqeem)
@@ -247,7 +254,7 @@ namespace RenbeBex.Models.Login
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please enter the Id No.")); 
                 if (!Validator.IsNumber(IdNumber))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("A number must be entered in the ID number field\u00A0.\u00A0")); 
-                if (string.IsNullOrWhiteSpace(IdCardImageUrl))
+                if (string.IsNullOrWhiteSpace(IdImageUrl))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please select select ID card copy.")); 
             }
             else if (IsGulf)
@@ -262,21 +269,21 @@ namespace RenbeBex.Models.Login
                 // Comparing with it is how "no expiry date chosen" is detected.
                 if (IdExpiryDate == default(DateTime))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("The expiry date of the ID must be chosen.")); 
-                if (string.IsNullOrWhiteSpace(IdCardImageUrl))
+                if (string.IsNullOrWhiteSpace(IdImageUrl))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Please select select ID card copy.")); 
             }
             else if (IsBedon)
             {
                 // For IsBedon, the image is the only required identity field. No nationality or id
                 // number is checked.
-                if (string.IsNullOrWhiteSpace(IdCardImageUrl))
+                if (string.IsNullOrWhiteSpace(IdImageUrl))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("A copy of the mobility card must be entered\u00A0.\u00A0")); 
             }
             else if (IsVisitor)
             {
                 if (Nationality == null)
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("Nationality must be chosen.")); 
-                if (string.IsNullOrWhiteSpace(IdCardImageUrl))
+                if (string.IsNullOrWhiteSpace(IdImageUrl))
                     messageBuilder.AppendLine("• " + TranslateExtension.Translate("An image must be chosen from the border card.")); 
             }
            

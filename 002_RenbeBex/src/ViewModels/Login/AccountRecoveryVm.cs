@@ -261,7 +261,7 @@ namespace RenbeBex.ViewModels.Login
                 LastName = IdentityRequestData.FourthNameArabic,
                 BirthDate = IdentityRequestData.BirthDate.ToString("M/d/yyyy"),
                 IdentityNumber = IdentityRequestData.IdNumber,
-                IdentityCopyUrl = IdentityRequestData.IdCardImageUrl,
+                IdentityCopyUrl = IdentityRequestData.IdImageUrl,
                 Nationality = IdentityRequestData.Nationality,
                 IdentityExpireDate = IdentityRequestData.IdExpiryDate.ToString("M/d/yyyy"),
                 QiyasIdentifier = IdentityRequestData.QiyasId,
