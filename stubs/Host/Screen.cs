@@ -17,11 +17,13 @@ namespace Host
         private readonly HashSet<Element> _seen = new HashSet<Element>();
         private List<Page> _shown = new List<Page>();
         private int _inItem;
+        private int _sent, _requests, _opened;
         private static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         private static List<BindableProperty> _effectCommands;
         private static int _assembliesSeen;
 
         public PortalBackend Backend => Platform.Backend;
+        private Screen() => (_sent, _requests) = (Backend.Sent.Count, Xamarin.Essentials.DeviceRequests.All.Count);
         public Application App => Application.Current;
 
         /// <summary>Starts the app (RenbeBex.App) as the phone does, on a fresh backend (unless given) and, unless
@@ -215,7 +217,9 @@ namespace Host
                 for (int g = 0; g < items.Count; g++)
                 {
                     var group = items.GetGroup(g);
-                    Line(sb, depth + 1, $"group {Quote(group.Name ?? group.HeaderContent?.ToString())}");
+                    // A group header template's cell is shown as a phone shows it; else the group's name.
+                    if (lv.GroupHeaderTemplate != null) RenderCell(group.HeaderContent, -1, sb, depth + 1);
+                    else Line(sb, depth + 1, $"group {Quote(group.Name ?? group.HeaderContent?.ToString())}");
                     global++;
                     for (int i = 0; i < group.Count; i++, global++) RenderCell(group[i], global, sb, depth + 2);
                 }
@@ -227,7 +231,7 @@ namespace Host
         private void RenderCell(Cell cell, int index, StringBuilder sb, int depth)
         {
             var selected = cell.Parent is ListView lv && lv.SelectedItem != null && Equals(lv.SelectedItem, cell.BindingContext);
-            Line(sb, depth, $"{index}:" + (selected ? " (selected)" : ""));
+            Line(sb, depth, index < 0 ? "group:" : $"{index}:" + (selected ? " (selected)" : ""));
             switch (cell)
             {
                 case ViewCell vc: _inItem++; Walk(vc.View, sb, depth + 1); _inItem--; break;
@@ -467,7 +471,20 @@ namespace Host
             {
                 return "?? " + ex.Message + "\n";
             }
-            return Render();
+            return Render() + News();
+        }
+
+        /// <summary>What reached the phone since the last call: the SMS and e-mails the portal sent, and what the app
+        /// asked the phone to open, share or pick (Xamarin.Essentials' requests and Device.OpenUri).</summary>
+        private string News()
+        {
+            var sb = new StringBuilder();
+            lock (Backend.Sent) for (; _sent < Backend.Sent.Count; _sent++) sb.AppendLine($"-- message to {Backend.Sent[_sent].To}: {Quote(Backend.Sent[_sent].Text)}");
+            var requests = Xamarin.Essentials.DeviceRequests.All;
+            foreach (var r in requests.Skip(_requests).Concat(Platform.OpenedUris.Skip(_opened).Select(u => "OpenUri: " + u)))
+                sb.AppendLine("-- device " + r.Replace("\r", "").Replace("\n", " "));
+            (_requests, _opened) = (requests.Count, Platform.OpenedUris.Count);
+            return sb.ToString();
         }
 
         public const string Usage = "type N text | pick N index | tick N | tap N | item N index | back | answer text | file PATH | show | net on|off | quit";

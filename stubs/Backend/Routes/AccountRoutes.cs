@@ -31,6 +31,7 @@ namespace Backend
         {
             var code = CodeRandom.Next(1000, 10000).ToString();
             Store.Insert(table, new JObject { ["UserId"] = userId, ["To"] = to, ["Code"] = code, ["SentOn"] = DateTime.Now.ToString("s") });
+            Send(to, "رمز التحقق: " + code);
             return code;
         }
 
@@ -149,6 +150,7 @@ namespace Backend
                 var u = UserById(L(r, "userId", "id"));
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 Store.Insert("SMS", new JObject { ["UserId"] = u["ID"], ["To"] = A(r, "mobile", "mobileNumber"), ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(A(r, "mobile", "mobileNumber"), "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             });
             Map2("*/api/Users/UpdateConfirmMobileNumber", r =>
@@ -163,6 +165,7 @@ namespace Backend
                 var u = UserById(L(r, "userId", "id"));
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 Store.Insert("Emails", new JObject { ["UserId"] = u["ID"], ["To"] = A(r, "email"), ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(A(r, "email"), "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             });
 
@@ -220,6 +223,7 @@ namespace Backend
                 var to = A(r, field.ToLowerInvariant());
                 if (u == null || !string.Equals((string)u[field], to, StringComparison.OrdinalIgnoreCase)) return Result("ERR09", null, "البيانات غير مطابقة للحساب");
                 Store.Insert(table, new JObject { ["UserId"] = u["ID"], ["To"] = to, ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
+                Send(to, "رمز التحقق: " + A(r, "code"));
                 return Result("OPP00", true);
             };
             Map2("*/api/CannotAccess/RequestPasswordResetByEmail", sendReset("Emails", "Email"));
@@ -247,15 +251,12 @@ namespace Backend
                 return Result("RES00", new JArray(Store.Table("UserServices").Where(x => (long?)x["UserId"] == id)
                     .Select(x => new JObject { ["Name"] = x["Name"], ["URL"] = x["URL"] })));
             });
+            // The portal's transfers to the user (data/BankTransactions*.json: the staff make them), each with the account it was paid into.
             Map2("*/api/UserBank/GetAllUserBeneficiarieInfo", r =>
-            {
-                // The portal's transfers to the user; one recorded without an account was paid into the current one.
-                var id = L(r, "userId");
-                var acc = Store.Table("UserBankAccounts").LastOrDefault(x => (long?)x["UserID"] == id && (bool?)x["IsCurrent"] != false);
-                foreach (var t in Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id && x["UserBankAccount"] == null && acc != null))
-                    t["UserBankAccount"] = new JObject { ["IBAN"] = acc["IBAN"], ["Bank"] = new JObject { ["Name"] = acc["BankName"] } };
-                return Result("RES00", new JArray(Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == id)));
-            });
+                Result("RES00", new JArray(Store.Table("BankTransactions").Where(x => (long?)x["UserId"] == L(r, "userId")))));
+            Map2("*/api/UserBank/GetUserBankInfo", r =>
+                Store.Table("UserBankAccounts").LastOrDefault(x => (long?)x["UserID"] == L(r, "userId") && (bool?)x["IsCurrent"] != false) is JObject acc
+                    ? Result("RES00", acc) : Result("ERR09", null, "لا توجد بيانات بنكية"));
             Map("POST", "*/api/UserBankAccounts/Save", r =>
             {
                 var o = (JObject)r.Json;
