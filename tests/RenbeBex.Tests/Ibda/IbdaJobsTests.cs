@@ -137,8 +137,8 @@ namespace RenbeBex.Tests.Ibda
             S.Tap("التسجيل كمحكم متطوع");
             Do("tap 2", "tap 2", "item 3 1", "type 3 جامعة الملك سعود", "type 4 الفيزياء", "type 5 فيزياء المواد", "tap 6", "item 8 0", "tap 7",
                "tap 2", "item 6 1", "tap 3", "item 6 2", "tap 4", "item 6 2", "tap 5",
-               "type 2 جامعة الملك سعود", "type 3 أستاذ مشارك", "tap 5", "tap 7", "tap 9", "tap 11", "tap 12",
-               "tap 3", "file " + Pdf("cv"), "tap 5", "tick 6", "tap 8");
+               "type 2 جامعة الملك سعود", "type 3 أستاذ مشارك", "tap 5", "tap 7", "tap 8", "tap 9", "tap 11", "tap 12",   // Ibda judging before: yes, then no
+               "tap 3", "file " + Pdf("cv"), "tap 4", "tick 5", "tap 7");
             Assert.Contains("تم التسجيل بنجاح", S.Render());
             Assert.Single(B.Store.Table("ibda-volunteers"));
             Do("answer الرجوع للرئيسية");
