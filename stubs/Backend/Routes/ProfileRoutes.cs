@@ -16,6 +16,34 @@ namespace Backend
         private static object Rows(IEnumerable<JToken> rows) { var list = rows.ToList(); return Result(list.Count > 0 ? "RES00" : "RES-1", list); }
         private List<JObject> UserRows(string table, long uid) => Store.Table(table).Where(x => OwnedBy(x, uid)).ToList();
 
+        /// <summary>A stored id and the lookup that names it: the portal answers a record with the names of what it holds.</summary>
+        private static readonly (string Id, string Name, string Lookup)[] ProfileNamed =
+        {
+            ("LK_CountriesID", "CountryName", "GetCountries"), ("LK_CitiesID", "CityName", "GetCities"), ("LK_AreaID", "AreaName", "GetAreas"),
+            ("LK_EducationRegionsID", "EducationRegionsName", "GetEducationalAdministrationByAreaID"), ("LK_EducationalLevelsID", "EducationalLevelsName", "GetEducationalLevels"),
+            ("LK_schoolsDB_SchoolID", "SchoolName", "GetSchools"), ("LK_EducationalClassID", "ClassName", "GetEducationalClasses"),
+            ("LK_EducationStatusID", "EducationStatusName", "GetEducationStatus"), ("LK_GraduationYearID", "GraduationYearName", "GetGraduationYears"),
+            ("UniversityJoiningYearID", "UniversityJoiningYearName", "GetGraduationYears"), ("LK_UniversityStudyTypeID", "UniversityStudyTypeName", "GetUniversityStudyType"),
+            ("LK_UniversityTypeID", "UniversityTypeName", "GetUniversityType"), ("LK_UniversityID", "UniversityName", "GetUniversities"),
+            ("LK_SpecializationID", "SpecializationName", "GetUniversitiesSpecialities"), ("LK_GraduateStudiesTypeID", "GraduateStudiesTypeName", "GetGraduateStudiesType"),
+            ("LK_JobTypeID", "JobTypeName", "GetJobType"), ("ExperianceFieldID", "ExperianceFieldName", "GetExperianceFieldsAllOrByID"),
+            ("LanguageID", "LanguageName", "GetLanguages"), ("SpeakLevelID", "SpeakLevelName", "GetLanguageLevels"), ("ReadAndWriteLevelID", "ReadAndWriteLevelName", "GetLanguageLevels"),
+            ("ExcellenceID", "ExcellenceName", "GetExcellences"),
+        };
+
+        /// <summary>Fills each name of the record from its lookup (a school's id is its SchoolId plus ID, as the app builds it).</summary>
+        private JObject ProfileNames(JObject o)
+        {
+            foreach (var (id, name, lookup) in ProfileNamed.Where(n => o.Value<long?>(n.Id) is long v && v > 0))
+            {
+                var row = ProfileData(lookup).FirstOrDefault(x => x.Value<long>("ID") + (x.Value<long?>("SchoolId") ?? 0) == o.Value<long>(id));
+                if (row != null) o[name] = row["ArabicName"] ?? row["Name"] ?? row["FieldName"] ?? row["SchoolName"];
+            }
+            var user = Store.Find("Users", "ID", o.Value<long?>("UserID") ?? 0);
+            if (user != null) o["UserFullName"] = o["CreatedByFullName"] = o["UpdatedByFullName"] = o["CreatedByName"] = o["UpdatedByName"] = user["FullName"];
+            return o;
+        }
+
         private void ProfileLog(int logType, string action, string table, long uid)
         {
             if (logType == 0) return;
@@ -54,7 +82,7 @@ namespace Backend
                 old.Merge(o, new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge, MergeArrayHandling = MergeArrayHandling.Replace });
                 o = old;
             }
-            var id = Store.Insert(table, o);
+            var id = Store.Insert(table, ProfileNames(o));
             foreach (var a in (o["ActivityAttachments"] as JArray ?? new JArray()).OfType<JObject>().Where(a => a.Value<long>("ID") == 0))
             { a["ID"] = Store.Insert("ProfileAttachments", new JObject()); a["UserActivityID"] = id; }
             ProfileLog(logType, insert ? "Insert" : "Update", table, uid);
@@ -89,7 +117,7 @@ namespace Backend
             });
             Map("POST", CP + "UserLanguages/InsertUserLanguages", r =>
             {
-                var ids = ((JArray)r.Json).OfType<JObject>().Select(o => { o["UserID"] = ProfileUid(r); o["CreatedBy"] = r.Long("createdBy"); o["ID"] = 0; return Store.Insert("ProfileLanguages", o); }).ToList();
+                var ids = ((JArray)r.Json).OfType<JObject>().Select(o => { o["UserID"] = ProfileUid(r); o["CreatedBy"] = r.Long("createdBy"); o["ID"] = 0; return Store.Insert("ProfileLanguages", ProfileNames(o)); }).ToList();
                 return Result("OPP00", ids);
             });
             // After the routes above: of two routes on one path, the first mapped answers.
@@ -208,6 +236,20 @@ namespace Backend
             ProfileLookup(CP + "UserActivities/GetActivitiesType", "GetActivitiesType");
             ProfileLookup(CP + "UserPrizes/GetPrizes", "GetPrizes");
             ProfileLookup(CP + "Printing/GetPrintingTypes", "GetPrintingTypes");
+
+            // The national register's exam results (data/profile-exam-register.json): updating copies the student's result into the portal's exams.
+            JObject Exam(BackendRequest r) => Store.Data("profile-exam-register").OfType<JObject>().FirstOrDefault(x => (string)x["NationalID"] == r.Arg("id")
+                && (string)x["ExamType"] == r.Arg("examType") && (string)x["ExamPeriod"] == r.Arg("examPeriod") && (r.Arg("examCode") == null || (string)x["ExamCode"] == r.Arg("examCode")));
+            Map("GET", "*/api/Yassir/GetStudentExamResultsFromTalvavia", r => Exam(r) is JObject e ? Result("RES00", new JObject { ["ExamResult"] = e["ExamResult"] }) : Result("RES-1", null, "No Result Found"));
+            Map("GET", "*/api/Yassir/UpdateStudentExamResults", r =>
+            {
+                var e = Exam(r); var uid = FindUser(r.Arg("id"))?.Value<long?>("ID") ?? 0;
+                if (e == null || uid == 0) return Result("RES-1", false, "No Result Found");
+                var row = UserRows("ProfileExams", uid).FirstOrDefault(x => (string)x["ExamCode"] == (string)e["ExamCode"]) ?? new JObject { ["UserID"] = uid, ["ExamCode"] = e["ExamCode"], ["IsEvvalixExams"] = true };
+                row["Title"] = e["Title"]; row["Degree"] = e["ExamResult"]; row["PassDate"] = e["PassDate"]; row["Updated"] = DateTime.Now;
+                Store.Insert("ProfileExams", row);
+                return Result("RES00", true);
+            });
 
             // Grades announcement: DegreeResults (one row per student, written by the exam body), DegreeExcluded, DegreeSocial.
             Map("GET", Degree + "UnifiedRegisteration/CheckGradesVisibility", r =>

@@ -206,7 +206,7 @@ namespace RenbeBex.ViewModels.CompleteProfile
                     // through Convert.ToInt32, so a value it cannot convert throws instead of
                     // adding an error. For example, Degree 5 with MaxDegree 4 is reported, while 4
                     // with 4 passes.
-                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && Validator.IsFilled(vm.UniversityEducation.Degree) && vm.UniversityEducation.MaxDegree != null && Convert.ToInt32(vm.UniversityEducation.Degree) > Convert.ToInt32(vm.UniversityEducation.MaxDegree.Value))
+                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && Validator.IsFilled(vm.UniversityEducation.Degree) && vm.UniversityEducation.MaxDegree != null && Convert.ToInt32(vm.UniversityEducation.Degree) > Convert.ToInt32(vm.UniversityEducation.MaxDegree.Name))
                         addressError.AppendLine(TranslateExtension.Translate("* The cumulative rate should be less than or equal to the value of the value "));
                     break;
                 case 3:

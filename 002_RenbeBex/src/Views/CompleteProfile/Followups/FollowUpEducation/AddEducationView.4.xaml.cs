@@ -117,7 +117,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                         AccurateSpecialization = AddEducationVm.UniversityEducation.AccurateSpecialization,
                         LK_EducationStatusID = AddEducationVm.EducationStatus?.Id,
                         Degrees = AddEducationVm.UniversityEducation.Degree,
-                        MaxDegrees = AddEducationVm.UniversityEducation.MaxDegree?.Value,
+                        MaxDegrees = AddEducationVm.UniversityEducation.MaxDegree?.Name,
                         LK_GraduationYearID = AddEducationVm.UniversityEducation.GraduationYear?.Id,
                         StudyYear = AddEducationVm.UniversityEducation.StudyYear?.Name,
                         CertificateURL = AddEducationVm.UniversityEducation.GraduationCertificateUrl,

@@ -94,6 +94,8 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 GraduateUnivertsityEducationCity.SelectedItemChanged -= GraduateUnivertsityEducationCity_OnSelectedItemChanged;
             }
             #endregion
+            // Bound only now, so that in edit mode the saved values reach the controls with the handlers above detached.
+            BindingContext = this;
         }
         [Newtonsoft.Json.JsonIgnore]
         public Func<Task<LookupListResultG>> LoadCountries
