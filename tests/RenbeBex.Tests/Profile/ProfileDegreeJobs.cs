@@ -11,7 +11,7 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap 5", "tap Next", "type Mobile Number: 0555555555", "tap تعديل");
             var code = (string)S.Backend.Store.Table("SmsMessages").Last()["Code"];
-            Do("type Code: " + code, "tap Confirm");
+            Do("type Code: " + code, "tap تأكيد");
             Shows("1850", "البرنامج الإثرائي الصيفي");
             Do("tap ePortfolio", "tick 3", "tap Qualifying programs");
             Shows("البرنامج الإثرائي الصيفي");
@@ -31,7 +31,7 @@ namespace RenbeBex.Tests.Profile
         public void WrongSmsCodeLeavesTheGradeUnconfirmed()
         {
             Open();
-            Do("tap 5", "tap Next", "type Mobile Number: 0555555555", "tap تعديل", "type Code: 0", "tap Confirm");
+            Do("tap 5", "tap Next", "type Mobile Number: 0555555555", "tap تعديل", "type Code: 0", "tap تأكيد");
             Assert.False((bool)Rows("DegreeResults").Single()["AnnouncementConfirm"]);
         }
 

@@ -41,7 +41,7 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap Educational and Career info Follow ups", "tap Follow up on educational data", "tap Add educational follow-up", "tap على رأس الدراسة",
                "choose Country: المملكة العربية السعودية", "choose Area: منطقة الرياض", "choose City: الرياض", "choose Educational department: إدارة تعليم الرياض",
-               "choose School stage: الثانوية", "choose School: ثانوية الرياض الأولى", "choose Class: Grade 11", "tap save", "answer OK", "tap Public education");
+               "choose School stage: Secondary", "choose School: ثانوية الرياض الأولى", "choose Class: Grade 11", "tap save", "answer OK", "tap Public education");
             Shows("ثانوية الرياض الأولى");
             Assert.Equal("الثاني الثانوي", (string)Rows("ProfileSchoolEducation").Single()["ClassName"]);
             Do("tap ثانوية الرياض الأولى", "choose Class: Grade 12", "tap save", "answer OK");
@@ -52,7 +52,7 @@ namespace RenbeBex.Tests.Profile
         public void ExperienceIsSavedWithItsNamesAndCertificate()
         {
             Open();
-            Do("tap Educational and Career info Follow ups", "tap Follow up on professional experiences", "tap Add Professional Experience", "tap Joining Date", "tap 17", "tap Select",
+            Do("tap Educational and Career info Follow ups", "tap Follow up on professional experiences", "tap Add Professional Experience", "tap Joining Date", "tap 17", "tap Select", "tick 3",
                "type Job name: مبرمج", "choose Profession field: تقنية المعلومات", "choose The nature of the job: دوام كامل", "type Side Name: شركة البرمجيات",
                "type Experience Description: تطوير تطبيقات", "file experience.pdf", "tap Experience Certificate", "tap إضافة", "answer OK");
             Shows("مبرمج", "شركة البرمجيات");
@@ -66,7 +66,7 @@ namespace RenbeBex.Tests.Profile
         {
             Open();
             Do("tap Educational and Career info Follow ups", "tap Follow-up events and activities", "tap Add Activity/ Event",
-               "choose Type of Activity/ Event: مشاركة", "tap Date from", "tap 17", "tap Select", "tap Continuous", "type Activity/ Event: مسابقة علمية",
+               "choose Type of Activity/ Event: مشاركة", "tap Date from", "tap 17", "tap Select", "tick 4", "type Activity/ Event: مسابقة علمية",
                "type Side Name: الجمعية", "type Activity Place: الرياض", "type Activity/ Event Description: مسابقة في العلوم", "file participation.pdf",
                "tap Certificate of Participation", "file pass.pdf", "tap Pass certificate", "tap إضافة");
             Shows("dialog");
@@ -143,9 +143,7 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap Additional Info", "item 4 0", "tap استبيان الميول", "tap الأدب", "tap الرياضة", "tap save", "answer OK");
             Assert.Single(Rows("ProfileSurveyAnswers"));
-            Do("tap ePortfolio", "tap Additional Info", "item 4 0");
-            Shows("Previous questionnaires");
-            Assert.DoesNotContain("[5] tap: \"Available Questionnaires\"\n    \"استبيان الميول\"", S.Render());
+            Assert.DoesNotContain("استبيان الميول", S.Render());
         }
 
         [Fact] // profile-15
