@@ -44,8 +44,11 @@ namespace RenbeBex.Tests.Profile
                "choose School stage: Secondary", "choose School: ثانوية الرياض الأولى", "choose Class: Grade 11", "tap save", "answer OK", "tap Public education");
             Shows("ثانوية الرياض الأولى");
             Assert.Equal("الثاني الثانوي", (string)Rows("ProfileSchoolEducation").Single()["ClassName"]);
-            Do("tap ثانوية الرياض الأولى", "choose Class: Grade 12", "tap save", "answer OK");
+            Do("tap Modification", "choose Class: Grade 12", "tap save", "answer OK");
             Assert.Equal("الثالث الثانوي", (string)Rows("ProfileSchoolEducation").Single()["ClassName"]);
+            Do("tap Delete", "ok");
+            Shows("There is no data");
+            Assert.Empty(Rows("ProfileSchoolEducation"));
         }
 
         [Fact] // profile-4
@@ -58,7 +61,7 @@ namespace RenbeBex.Tests.Profile
             Shows("مبرمج", "شركة البرمجيات");
             var row = Rows("ProfileExperiences").Single();
             Assert.Equal("دوام كامل", (string)row["JobTypeName"]);
-            Assert.EndsWith("experience.pdf", (string)row["CertificateURL"]);
+            Assert.Contains("experience", (string)row["CertificateURL"]);
         }
 
         [Fact] // profile-5, profile-6

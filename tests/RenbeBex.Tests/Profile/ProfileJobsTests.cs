@@ -21,7 +21,7 @@ namespace RenbeBex.Tests.Profile
         }
 
         /// <summary>Host commands, plus "type Placeholder: text", "choose Picker: option" (the picker's list, then
-        /// the option) and "file NAME" (a file of that name chosen at the next pick). Returns the screen.</summary>
+        /// the option) and "file NAME" (a file of that name chosen at the next pick), "ok" (the dialog's first button). Returns the screen.</summary>
         string Do(params string[] lines)
         {
             foreach (var line in lines)
@@ -37,6 +37,7 @@ namespace RenbeBex.Tests.Profile
                         var m = Regex.Match(S.Render(), @"\[(\d+)\] list[\s\S]*?\n\s*(\d+):\s*\n\s*""" + Regex.Escape(rest[(colon + 2)..]) + "\"");
                         S.Item(m.Groups[1].Value, int.Parse(m.Groups[2].Value));
                     }
+                    else if (verb == "ok") S.Answer(Stand.Dialogs().Last().Buttons[0]);
                     else if (verb == "file") { var f = Path.Combine(Path.GetTempPath(), rest); File.WriteAllText(f, "%PDF-1.4"); S.File(f); }
                     else if (S.Do(line) is string o && o.StartsWith("??")) throw new InvalidOperationException(o);
                 }
