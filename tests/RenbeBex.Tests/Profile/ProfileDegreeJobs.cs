@@ -13,7 +13,7 @@ namespace RenbeBex.Tests.Profile
             var code = (string)S.Backend.Store.Table("SmsMessages").Last()["Code"];
             Do("type Code: " + code, "tap تأكيد");
             Shows("1850", "البرنامج الإثرائي الصيفي");
-            Do("back", "tick 3", "tap Qualifying programs");
+            Do("back", "answer Yeah", "tick 3", "tap Qualifying programs");
             Shows("البرنامج الإثرائي الصيفي");
         }
 
