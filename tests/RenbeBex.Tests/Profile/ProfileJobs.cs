@@ -76,7 +76,7 @@ namespace RenbeBex.Tests.Profile
             Do("answer OK");
             Shows("مسابقة علمية");
             Do("tap 4");
-            Shows("محمد عبدالله سعد القحطاني");
+            Shows("Insert ProfileActivities", "by محمد عبدالله سعد القحطاني");
         }
 
         [Fact] // profile-7
