@@ -10,7 +10,7 @@ namespace RenbeBex.Tests.Profile
         {
             Open();
             Do("tap 5", "tap Next", "type Mobile Number: 0555555555", "tap تعديل");
-            var code = (string)S.Backend.Store.Table("SmsMessages").Last()["Code"];
+            var code = System.Text.RegularExpressions.Regex.Match(S.Backend.Sent.Last().Text, @"\d+").Value; // the SMS the phone received
             Do("type Code: " + code, "tap تأكيد");
             Shows("1850", "البرنامج الإثرائي الصيفي");
             Do("back", "answer Yeah", "tick 3", "tap Qualifying programs");
