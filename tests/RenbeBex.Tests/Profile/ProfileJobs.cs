@@ -147,6 +147,9 @@ namespace RenbeBex.Tests.Profile
             Do("tap Additional Info", "item 4 0", "tap استبيان الميول", "tap الأدب", "tap الرياضة", "tap save", "answer OK");
             Assert.Single(Rows("ProfileSurveyAnswers"));
             Assert.DoesNotContain("استبيان الميول", S.Render());
+            Do("tap Main", "tap ePortfolio", "tap Additional Info", "item 4 0");
+            var r = S.Render(); var survey = r.IndexOf("استبيان الميول");
+            Assert.True(survey > r.IndexOf("Previous questionnaires") && survey < r.IndexOf("Available Questionnaires"), r);
         }
 
         [Fact] // profile-15
