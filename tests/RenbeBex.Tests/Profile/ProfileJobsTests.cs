@@ -16,7 +16,7 @@ namespace RenbeBex.Tests.Profile
         void Open(bool accept = true)
         {
             S = AppFixture.SignedIn();
-            Do("tap ePortfolio");
+            Do("show", "tap ePortfolio");
             if (accept) Do("tap Acceptance");
         }
 
