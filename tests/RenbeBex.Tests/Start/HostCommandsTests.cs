@@ -57,7 +57,7 @@ namespace RenbeBex.Tests.Start
             screen.Tap("الإختبارات");
             screen.Tick("3");
             screen.Tap("Confirm");
-            screen.Tap("اختبار موهبة الرياضيات");
+            screen.Tap("اختبار الرياضيات");
             screen.Tap("بدء التسجيل");
             screen.Tap("كيف عرفت عن البرنامج؟");
             screen.Tick("3");
