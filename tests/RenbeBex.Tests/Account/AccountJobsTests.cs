@@ -136,7 +136,6 @@ namespace RenbeBex.Tests.Account
             S.Tap("Create a new account");
             S.Type("Civil Registration/ Residency No.", "1023456789");
             S.Tap("Verification");
-            S.Answer("OK");
             S.Type("E-mail", "new@portal.example");
             S.Type("Confirm e-mail", "new@portal.example");
             S.Type("Password", "NewPass@12345");

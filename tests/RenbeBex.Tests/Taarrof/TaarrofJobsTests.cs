@@ -118,7 +118,6 @@ namespace RenbeBex.Tests.Taarrof
         public void TheProgramBannerLeadsToTheRegistration()
         {
             OpenFromBanner(new PortalBackend());
-            _s.Answer("OK"); // not a nominator
             _s.Tap("Registration");
             Settle();
             Assert.IsType<SelfNominationView>(((ServicePage)Top).Content);

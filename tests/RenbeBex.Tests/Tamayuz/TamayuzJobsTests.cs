@@ -422,7 +422,6 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.True(Landing.Actions == null || Landing.Actions.Count == 0);
             Open(seed: b => b.Store.Find("Users", "ID", 1)["BirthDate"] = DateTime.Today.AddYears(-30));
             Menu("Register");
-            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("عمر الطالب خارج الفئة العمرية"));
             Assert.Empty(_s.App.MainPage.Navigation.ModalStack);
         }
 

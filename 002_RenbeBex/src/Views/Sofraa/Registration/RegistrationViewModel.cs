@@ -373,12 +373,12 @@ namespace RenbeBex.Views.Sofraa.Registration
         {
             if (PersonalInfoModel.HasInternationalProgramsBefore == true)
             {
-                if (string.IsNullOrEmpty(PersonalInfoModel.InternationalProgramsBeforeName.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.InternationalProgramsBeforeName?.Trim()))
                 {
                     ValidationsList["InternationalProgramsBeforeName"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("اسم المسابقة مطلوب");
                 }
-                if (string.IsNullOrEmpty(PersonalInfoModel.InternationalProgramsBeforePrize.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.InternationalProgramsBeforePrize?.Trim()))
                 {
                     ValidationsList["InternationalProgramsBeforePrize"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("اسم الجائزة مطلوب");
@@ -390,13 +390,13 @@ namespace RenbeBex.Views.Sofraa.Registration
                 }
             }
 
-            if (PersonalInfoModel.HasCertificatesfromPreviousParticipates == true && string.IsNullOrEmpty(PersonalInfoModel.CertificatesfromPreviousParticipatesDetails.Trim()))
+            if (PersonalInfoModel.HasCertificatesfromPreviousParticipates == true && string.IsNullOrEmpty(PersonalInfoModel.CertificatesfromPreviousParticipatesDetails?.Trim()))
             {
                 ValidationsList["CertificatesfromPreviousParticipatesDetails"] = "Required field".Translate();
                 await UserDialogs.Instance.NewAlertAsync("اسماء الشهادات مطلوبة");
             }
 
-            if (PersonalInfoModel.HasScientificResearchBefore == true && string.IsNullOrEmpty(PersonalInfoModel.ScientificResearchBeforeDetails.Trim()))
+            if (PersonalInfoModel.HasScientificResearchBefore == true && string.IsNullOrEmpty(PersonalInfoModel.ScientificResearchBeforeDetails?.Trim()))
             {
                 ValidationsList["ScientificResearchBeforeDetails"] = "Required field".Translate();
                 await UserDialogs.Instance.NewAlertAsync("يجب إدخال اسم البحث ومجاله");
@@ -420,7 +420,7 @@ namespace RenbeBex.Views.Sofraa.Registration
                 await UserDialogs.Instance.NewAlertAsync("البلد مطلوبة");
                 return;
             }
-            else if (string.IsNullOrEmpty(PersonalInfoModel.YourselfAfterTenYears.Trim()))
+            else if (string.IsNullOrEmpty(PersonalInfoModel.YourselfAfterTenYears?.Trim()))
             {
                 ValidationsList["YourselfAfterTenYears"] = "Required field".Translate();
                 await UserDialogs.Instance.NewAlertAsync("اين ترى نفسك بعد عشر سنوات مطلوب");
@@ -429,7 +429,7 @@ namespace RenbeBex.Views.Sofraa.Registration
 
             if (PersonalInfoModel.HasIELTSBefore == true)
             {
-                if (string.IsNullOrEmpty(PersonalInfoModel.IELTSDetails.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.IELTSDetails?.Trim()))
                 {
                     ValidationsList["IELTSDetails"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("درجة IELTS مطلوبة");
@@ -445,7 +445,7 @@ namespace RenbeBex.Views.Sofraa.Registration
 
             if (PersonalInfoModel.HasSATBefore == true)
             {
-                if (string.IsNullOrEmpty(PersonalInfoModel.SATDetails.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.SATDetails?.Trim()))
                 {
                     ValidationsList["SATDetails"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("درجة SAT مطلوبة");
@@ -461,7 +461,7 @@ namespace RenbeBex.Views.Sofraa.Registration
 
             if (PersonalInfoModel.HasTOEICBefore == true)
             {
-                if (string.IsNullOrEmpty(PersonalInfoModel.HasTOEICBeforeDetail.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.HasTOEICBeforeDetail?.Trim()))
                 {
                     ValidationsList["HasTOEICBeforeDetail"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("درجة TOEIC مطلوبة");
@@ -477,7 +477,7 @@ namespace RenbeBex.Views.Sofraa.Registration
 
             if (PersonalInfoModel.HasTOEFLBefore == true)
             {
-                if (string.IsNullOrEmpty(PersonalInfoModel.TOEFLDetails.Trim()))
+                if (string.IsNullOrEmpty(PersonalInfoModel.TOEFLDetails?.Trim()))
                 {
                     ValidationsList["TOEFLDetails"] = "Required field".Translate();
                     await UserDialogs.Instance.NewAlertAsync("درجة TOEFL مطلوبة");
