@@ -1,7 +1,7 @@
 // The research part's jobs (issue 11): research support requests and Shawer consultations, each from the
 // service's landing menu through the app's pages and view models on the host stand-in and the backend
 // stand-in (tables research-requests, shawer-*). A consultant's reply is the one thing the app cannot
-// make, so the tests that read replies add it to the backend's store as the consultant's side would.
+// make: the seed user advisee@portal.example (data/Users.research.json) holds a consultation answered.
 using System.Windows.Input;
 using Backend;
 using Host;
@@ -40,7 +40,7 @@ namespace RenbeBex.Tests.Research
         T Wizard<T>() where T : class => (((ServicePage)S.Page).Content as View)?.BindingContext as T;
         T Top<T>() where T : Page => Assert.IsType<T>(S.Page);
         List<JObject> Requests => B.Store.Table("research-requests");
-        List<JObject> Consultations => B.Store.Table("shawer-consultations");
+        List<JObject> Consultations => B.Store.Table("shawer-consultations").Where(c => (int)c["CreatedBy"]["UserId"] == 1).ToList();
 
         void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv, bool pick = false)
         {
@@ -327,51 +327,39 @@ namespace RenbeBex.Tests.Research
             Assert.Empty(view.Consultations);
         }
 
-        /// <summary>A sent consultation that the consultant has answered (status 6 and a reply).</summary>
+        /// <summary>The seed advisee's consultation, which the consultant has answered (status 6 and a reply), opened from the list.</summary>
         ConsultationReadView Answered()
         {
-            AskConsultation();
-            var c = Consultations[0];
-            c["Status"] = 6;
-            c["Consultant"] = new JObject { ["UserId"] = 77, ["FullName33"] = "د. منى" };
-            B.Store.Insert("shawer-replies", new JObject { ["Consultation"] = new JObject { ["Id"] = c["ID"] }, ["Reply"] = "ننصح بجدول يومي منتظم", ["ReplyType"] = 1,
-                ["ReplyBy"] = new JObject { ["UserId"] = 77, ["FullName33"] = "د. منى" }, ["CreatedOn"] = DateTime.Now });
-            var view = MyConsultations();
-            S.Exec(view.DisplayCommand, view.Consultations[0]);
+            S = AppFixture.SignedIn("advisee@portal.example");
+            MyConsultations();
+            S.Tap("Details");
             return Top<ConsultationReadView>();
         }
 
         [Fact] // research-18, research-19
         public void ReadAConsultationAndAskForClarification()
         {
-            Open();
             var page = Answered();
-            Assert.Single(page.Replies);
-            Assert.True(page.Consultation.UserCanReply);
             Assert.Contains("ننصح بجدول يومي منتظم", S.Render());
-            S.Exec(page.ReplyCommand);
-            var popup = Top<ReplyPopup>();
-            popup.Reply = "هل يناسب الجدول أيام الإجازة؟";
-            S.Exec(popup.SendReplyCommand);
+            S.Tap("2");   // reply
+            S.Type("Write here", "هل يناسب الجدول أيام الإجازة؟");
+            S.Tap("Send a reply");
             Assert.Same(page, S.Page);
-            Assert.Equal(2, page.Replies.Length);
-            Assert.Equal(15, (int)Consultations[0]["Status"]);
+            Assert.Contains("هل يناسب الجدول أيام الإجازة؟", S.Render());
+            Assert.Equal(15, (int)B.Store.Find("shawer-consultations", "ID", 1)["Status"]);
         }
 
         [Fact] // research-20: rated once, then no more
         public void RateAConsultation()
         {
-            Open();
             var page = Answered();
-            Assert.True(page.CanEvaluate);
-            S.Exec(page.ReviewCommand);
-            var rate = Top<EvaluateConsultation>();
-            rate.Evaluation.SelectedSpeed = rate.Evaluation.SelectedQuality = rate.Evaluation.SelectedSimple = rate.Evaluation.SelectedComplete = new LookupValue { Id = 1 };
-            rate.Evaluation.Note = "شكرًا";
-            S.Exec(rate.SendEvaluationCommand);
+            S.Tap("3");   // review
+            foreach (var excellent in new[] { "2", "5", "8", "11" }) S.Tap(excellent);
+            S.Type("Write here", "شكرًا");
+            S.Tap("Send");
             Assert.Same(page, S.Page);
             Assert.False(page.CanEvaluate);
-            Assert.Single(B.Store.Table("shawer-evaluations"));
+            Assert.Equal(80, (int)Assert.Single(B.Store.Table("shawer-evaluations"))["User"]["UserId"]);
         }
     }
 }
