@@ -1,6 +1,7 @@
 // The intl part's jobs (issue 9) through its landing pages, pages and view models on the host's
-// platform (Screen) and the backend stand-in. User 1 is data/Users.json's student. A student's
-// acceptance (a program link and its bill) is the staff's decision: Accept() stores it as they would.
+// platform (Screen) and the backend stand-in. User 1 is data/Users.json's student; the staff's decisions
+// (an accepted application with its bill, a returned exemption, an exempted bill) are held by the seed users
+// of data/Users.intl.json (60-62).
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -64,14 +65,6 @@ namespace RenbeBex.Tests.Intl
         }
         string Dialog() => string.Join("|", Stand.Dialogs().Select(d => d.ToString()));
 
-        /// <summary>The staff accept the student into a program and issue its bill (unpaid).</summary>
-        void Accept(string payStatus = "SPS01")
-        {
-            B.Store.Insert("intl-LinkPrograms", new JObject { ["UserId"] = U, ["ID"] = 1, ["ProgramID"] = 1, ["LinkProgramStudentID"] = 31, ["ProgramName"] = "برنامج البحث العلمي", ["CurrentFollowUpStatusID"] = 1, ["FollowUpTerminated"] = false });
-            B.Store.Insert("intl-Invoices", new JObject { ["UserId"] = U, ["PaymentId"] = 501, ["ParticipationCost"] = "5000", ["PayStatus"] = payStatus, ["BillingAccount"] = "900100501",
-                ["Created"] = DateTime.Today, ["PaymentDays"] = 10, ["ProgramName"] = "برنامج البحث العلمي", ["HasInvoice"] = false });
-        }
-
         /// <summary>Home, the service's landing (service 10), one entry of its menu.</summary>
         void FromHome(string entry)
         {
@@ -90,7 +83,7 @@ namespace RenbeBex.Tests.Intl
         }
 
         /// <summary>Steps 1-4 of the Sofraa wizard filled and passed.</summary>
-        RegistrationViewModel FillSofraa()
+        RegistrationViewModel FillSofraa(string tenYears = "باحث في الطب")
         {
             var vm = SofraaWizard();
             vm.ExemptModel.IsSonsOfMartyrs = true; vm.NeedExamption = true;
@@ -104,7 +97,7 @@ namespace RenbeBex.Tests.Intl
             vm.SelectedFutureDomain = vm.FutrueDomainsList[1];
             S.Exec(vm.MoveToNext);
             Assert.Equal(4, vm.CurrentIndex);
-            vm.SelectedCountry = vm.EducationalCountriesList[0]; vm.PersonalInfoModel.YourselfAfterTenYears = "باحث في الطب";
+            vm.SelectedCountry = vm.EducationalCountriesList[0]; vm.PersonalInfoModel.YourselfAfterTenYears = tenYears;
             return vm;
         }
 
@@ -190,6 +183,17 @@ namespace RenbeBex.Tests.Intl
             On<ThankYouPage>();
         }
 
+        [Fact] // intl-1: a required text left empty shows its check's message, and nothing is sent
+        public void SofraaSendNeedsTheTexts()
+        {
+            Open();
+            var vm = FillSofraa(tenYears: null);
+            vm.TermsApproved = true;
+            S.Exec(vm.SendData);
+            Assert.Contains("اين ترى نفسك بعد عشر سنوات مطلوب", Dialog());
+            Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
+        }
+
         [Fact] // intl-3: every program must be ranked before going on
         public void WishesNeedEveryProgramRanked()
         {
@@ -203,153 +207,126 @@ namespace RenbeBex.Tests.Intl
             Assert.Empty(B.Store.Table("intl-Desires"));
         }
 
-        /// <summary>A sent Sofraa registration (the app's own calls), with the exemption the student asked for.</summary>
-        JObject Sent()
+        /// <summary>A seed user of data/Users.intl.json signed in, the service's landing opened from home and its menu shown.</summary>
+        void Landing(string user, PortalBackend backend = null)
         {
-            var vm = FillSofraa();
-            vm.TermsApproved = true;
-            S.Exec(vm.SendData); S.Answer("نعم");
-            return Row("intl-SofraaRegistrations", "UserID", U);
+            S = AppFixture.SignedIn(user, backend: backend);
+            for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            S.Tap("البرامج الدولية");
+            S.Tap("2");   // the menu
         }
 
-        [Fact] // intl-4 then intl-5: my requests; an exemption returned for changes is sent again
+        const string Accepted = "intl-accepted@portal.example", Returned = "intl-returned@portal.example", Exempted = "intl-exempted@portal.example";
+
+        /// <summary>The accepted student's bill (seed: program linked, bill 60 unpaid) from the landing's menu.</summary>
+        PaymentDetailsPage Fees(PortalBackend backend = null)
+        {
+            Landing(Accepted, backend);
+            S.Tap("استعراض القيمة المالية و تعليمات الدفع");
+            return On<PaymentDetailsPage>();
+        }
+
+        void PickFile(string target)
+        {
+            var file = System.IO.Path.GetTempFileName() + ".pdf";
+            System.IO.File.WriteAllText(file, "%PDF-1.4");
+            S.File(file);
+            S.Tap(target);
+        }
+
+        [Fact] // intl-4 then intl-5: my requests; the exemption the committee returned (seed, ESC04) is sent again
         public void SeeMyRequestsAndResendTheExemption()
         {
-            Open();
-            var reg = Sent();
-            Tap(new SofaraaServiceLandingPage(), "My requests".Translate());
-            var requests = (RequestsViewModel)S.Page.BindingContext;
-            Assert.Equal((int)reg["RegistrationId"], requests.CurrentRegisteration.Id);
-            Assert.True(requests.HasExemptionRequest);
-            Assert.False(requests.ExemptionRequest.IsEditable);
-
-            var ex = Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"]);
-            ex["ExemptionStatusCode"] = "ESC04"; ex["Note"] = "أرفق صك الإعالة";   // the committee returns it
-            Run(requests.InitializeDataAsync);
-            Assert.True(requests.ExemptionRequest.IsEditable);
-            Assert.Equal("أرفق صك الإعالة", requests.ExemptionRequest.Note);
-            S.Exec(requests.OenExemptionEditorCommand);
-            var editor = On<ExemptionRequestEditorPage>();
-            S.Exec(editor.SubmitCommand);
-            Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
-            Assert.IsType<ThankYouPage>(S.Page);
+            Landing(Returned);
+            S.Tap("My requests");
+            On<RequestsIndex>();
+            Assert.Contains("أرفق صك الإعالة", S.Render());
+            S.Tap("3");   // the exemption request's details
+            On<ExemptionRequestEditorPage>();
+            S.Tap("Send");
+            Assert.IsType<ThankYouPage>(On<ThankYouPage>());
+            Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", 61)["ExemptionStatusCode"]);
         }
 
         [Fact] // intl-6: the fees and paying them; the bill stays unpaid until the gateway says so
         public void SeeTheFeesAndPay()
         {
-            Open();
-            Sent();
-            Accept();
-            Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
-            var page = On<PaymentDetailsPage>();
-            Assert.Equal("5000", page.Invoice.ParticipationCost);
-            Assert.Equal(10, page.FeesConfiguration.RefundChargesPercent);
-            Assert.True(page.ComputedFields.CanCancel);
-            S.Exec(page.StartPaymentCommand);
-            Assert.NotEmpty(B.Store.Table("intl-PaymentSessions"));
-            Assert.Equal("SPS01", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
+            Fees();
+            Assert.Contains("غير مدفوعة", S.Render());
+            S.Tap("الدفع");
+            On<RenbeBex.Views.WebViews.Payment.HybridWebViewPage>();
+            Assert.Single(B.Store.Table("intl-PaymentSessions"), x => (int)x["PaymentId"] == 60);
+            Assert.Equal("SPS01", (string)Row("intl-Invoices", "PaymentId", 60)["PayStatus"]);
         }
 
-        [Fact] // intl-7: cancel the bill, then ask for it to be reissued; ask for an exemption from a new bill
+        [Fact] // intl-7: ask for an exemption from the bill, cancel the bill, then ask for it to be reissued
         public void CancelReissueAndAskForExemption()
         {
-            Open();
-            Sent();
-            Accept();
-            Tap(new SofaraaServiceLandingPage(), "استعراض القيمة المالية و تعليمات الدفع");
-            var page = On<PaymentDetailsPage>();
-            S.Exec(page.OpenExemptionCommand);
-            var popup = On<ExemptionPopup>();
-            popup.Request.IsRelatedTheFollowingcategories = true; popup.Request.EvidenceReportURL = "/u/evidence.pdf"; popup.Request.StudentIdentityURL = "/u/id.pdf"; popup.Request.GuardianIdentityOrFamilyRecordURL = "/u/family.pdf";
-            S.Exec(popup.SendCommand); S.Answer("OK".Translate());
-            Assert.True(B.Store.Table("intl-FeeExemptions").Any(), Dialog() + string.Join("\n", B.Calls.TakeLast(5)));
-            Assert.Equal("ESC01", (string)B.Store.Table("intl-FeeExemptions").Single()["ExemptionStatusCode"]);
-            S.Exec(page.CancelInvoiceCommand); S.Answer("Yeah".Translate()); S.Answer("OK".Translate());
-            Assert.Equal("SPS06", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
-            S.Exec(page.ReissueCommand); S.Answer("تأخرت عن السداد");
-            Assert.Equal(1, (int)B.Store.Table("intl-Reissues").Single()["BillsReissueRequestStatusID"]);
-            S.Answer("OK".Translate());
-            S.Exec(page.OpenRequestsViewCommand);   // the bill's requests, the reissue among them
-            Assert.Equal(1, On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>().Requests.Single().BillsReissueRequestStatusID);
-        }
-
-        [Fact] // intl-8: a paid bill's refund (the test marks the bill paid), then the payment requests from home
-        public void RefundAPaidBillAndSeeTheRequests()
-        {
-            Open();
-            Accept("SPS02");
-            // RequestDetails opens only through MyRequestsViewModel's own command: no page lists its requests.
-            var list = new MyRequestsViewModel();
-            Run(list.LoadRequestsAsync);
-            S.Exec(list.OpenRegistrationPageCommand, list.RequestsList.Single());
-            var details = On<RequestDetails>();
-            Assert.Equal(5000, ((MyRequestsViewModel)details.BindingContext).RequestModel.BillAmount);
-            S.Tap("Cancellation/refund".Translate());
-            var popup = On<RefundPopup>();
-            Assert.Equal(4500f, popup.CurrentRequest.RefundAmount);
-            S.Exec(popup.SubmitCommand);
-            Assert.Contains("يجب تحديد سبب طلب الإسترجاع", Dialog());
-            S.Answer("OK".Translate());
-            popup.SelectedReason = popup.ReasonsList[0];
-            S.Exec(popup.SubmitCommand); S.Answer("OK".Translate());
-            Assert.IsType<RequestDetails>(S.Page);   // the popup closes once the request is sent
-            Assert.Equal("SPS04", (string)Row("intl-Invoices", "PaymentId", 501)["PayStatus"]);
-            Run(((MyRequestsViewModel)details.BindingContext).LoadRequestsByIdAsync);
-            S.Tap("Cancellation/refund".Translate());   // a second refund of the same bill is refused
-            Assert.Contains("يوجد طلب إرجالع سابق على هذا  الطلب", Dialog());
-            S.Answer("OK".Translate());
-            Assert.Single(B.Store.Table("intl-Refunds"));
-
-            S.Back();
-            FromHome("استعراض القيمة المالية و تعليمات الدفع");
-            S.Exec(On<PaymentDetailsPage>().OpenRequestsViewCommand);
+            Fees();
+            S.Tap("Request for exemption from payment");
+            S.Tap("Yes");
+            foreach (var n in new[] { "6", "7", "8" }) PickFile(n);   // the proof, the student's and the guardian's identities
+            S.Tap("Send the request");
+            S.Answer("OK");
+            Assert.Equal("ESC01", (string)Row("intl-FeeExemptions", "PaymentID", 60)["ExemptionStatusCode"]);
+            S.Tap("Cancel");
+            S.Answer("Yeah");
+            S.Answer("OK");
+            Assert.Contains("ملغاة", S.Render());
+            S.Tap("Reissue the invoice");
+            S.Answer("تأخرت عن السداد");
+            S.Answer("OK");
+            Assert.Equal(1, (int)Row("intl-Reissues", "PaymentID", 60)["BillsReissueRequestStatusID"]);
+            S.Tap("All requests");   // the bill's requests, the reissue among them
             On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>();
-            var shown = S.Render();
-            Assert.Contains("900100501", shown);
-            Assert.Contains("4500", shown);
-            Assert.Contains((string)popup.ReasonsList[0].Name, shown);
+            Assert.Contains("بانتظار المنسق", S.Render());
         }
 
-        [Fact] // intl-9 then intl-10: upload the follow-up files and comment with the coordinators
+        [Fact] // intl-8: a paid bill (the test marks the seed bill paid) is listed among the requests; the page offers no refund
+        public void APaidBillAndItsRequests()
+        {
+            var backend = new PortalBackend();
+            backend.Store.Find("intl-Invoices", "PaymentId", 60)["PayStatus"] = "SPS02";
+            Fees(backend);
+            Assert.Contains("مدفوعة", S.Render());
+            Assert.DoesNotContain("Retrieve", S.Render());   // the first commit turns refunding off on this page
+            S.Tap("All requests");
+            On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>();
+            Assert.Contains("900100060", S.Render());
+            Assert.Contains("مدفوعة", S.Render());
+        }
+
+        [Fact] // intl-9 then intl-10: the exempted student (seed bill SPS03) uploads a follow-up file and comments with the coordinators
         public void UploadFollowUpFilesAndComment()
         {
-            Open();
-            Accept("SPS03");
-            FromHome("Upload Files".Translate());
-            var files = On<_NewFollowupsPage>();
-            Assert.Equal("General Files", files.PhaseTitle);
-            var passport = files.FollowupFiles.First(f => f.FileTypeCode == "FFT03");
-            S.Exec(files.OpenDetailsCommand, passport);
-            var item = On<_NewEditFollowupItemPage>();
-            var file = System.IO.Path.GetTempFileName() + ".pdf";
-            System.IO.File.WriteAllText(file, "passport");
-            Xamarin.Essentials.FilePicker.NextFile = file;
-            S.Exec(item.UploadFileCommand);
+            Landing(Exempted);
+            S.Tap("Upload Files");
+            On<_NewFollowupsPage>();
+            S.Tap("6");   // the passport's card
+            On<_NewEditFollowupItemPage>();
+            PickFile("Upload your file");
             for (var i = 0; i < 40 && !Dialog().Contains("File uploaded successfully."); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
-            Assert.Contains("File uploaded successfully.", Dialog());
-            S.Answer("OK".Translate());
-            Assert.NotNull((string)B.Store.Table("intl-GeneralUploads").Single()["FilePath"]);
+            S.Answer("OK");
+            Assert.NotNull((string)Row("intl-GeneralUploads", "UserID", 62)["FilePath"]);
 
-            S.Exec(files.OpenCommentsPageCommand);
-            var chat = On<FollowUpCommentsPage>();
-            chat.MessageToSent = "متى موعد السفر؟";
-            S.Exec(chat.SendMessageCommand);
-            Assert.True(B.Store.Table("intl-Comments").Count == 1, S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(6)));
-            var first = B.Store.Table("intl-Comments").Single();
+            S.Tap("8");   // the comments
+            On<FollowUpCommentsPage>();
+            S.Type("Write here", "متى موعد السفر؟");
+            S.Tap("3");   // send
+            var first = Row("intl-Comments", "UserID", 62);
             Assert.Equal("متى موعد السفر؟[General Comment]", (string)first["Comment"]);
-            chat.SetMessageCommand.Execute(new IntlContracts.FollowUpComments { ID = (int)first["ID"] });
-            chat.MessageToSent = "وشكراً";
-            S.Exec(chat.SendMessageCommand);
+            S.Tap("Reply");
+            S.Type("Write here", "وشكراً");
+            S.Tap("5");   // send
             Assert.Equal((int)first["ID"], (int)B.Store.Table("intl-Comments").Last()["ParentID"]);
         }
 
         [Fact] // intl-9: an unpaid bill keeps the follow-ups closed
         public void FollowUpsWaitForThePayment()
         {
-            Open();
-            Accept();
-            Assert.DoesNotContain(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Upload Files".Translate());
+            Landing(Accepted);
+            Assert.Contains("استعراض القيمة المالية و تعليمات الدفع", S.Render());
+            Assert.DoesNotContain("Upload Files", S.Render());
         }
     }
 }
