@@ -70,34 +70,41 @@ namespace RenbeBex.Tests.Intl
         {
             for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
             S.Tap("البرامج الدولية");
-            S.Exec(On<LandingPage>().Actions.First(a => a.Title == entry).Command);
+            S.Tap("2");   // the menu
+            S.Tap(entry);
         }
 
         /// <summary>The Sofraa wizard as the app opens it: home, the service's landing menu, the student's data confirmed.</summary>
         RegistrationViewModel SofraaWizard()
         {
             FromHome("Registration".Translate());
-            ((RenbeBex.Views.Tamyouz.Registration.StudentDataConfirmationVM)On<RenbeBex.Views.StudentDataConfirmation>().BindingContext).IsAgreementChecked = true;
+            On<RenbeBex.Views.StudentDataConfirmation>();
+            S.Tick("3");
             S.Tap("Confirm");
             return (RegistrationViewModel)((View)On<ServicePage>().Content).BindingContext;
         }
 
-        /// <summary>Steps 1-4 of the Sofraa wizard filled and passed.</summary>
+        /// <summary>Steps 1-4 of the Sofraa wizard filled through its pages (a martyr's son asking for the exemption), the last step's answers given.</summary>
         RegistrationViewModel FillSofraa(string tenYears = "باحث في الطب")
         {
             var vm = SofraaWizard();
-            vm.ExemptModel.IsSonsOfMartyrs = true; vm.NeedExamption = true;
-            S.Exec(vm.MoveToNext);
+            foreach (var n in new[] { "4", "6", "7" }) S.Tap(n);   // no, no, a martyr's son
+            PickFile("9");
+            S.Tap("11"); S.Tap("12");   // no deed; a partial exemption asked for
+            S.Tap("Next");
             Assert.Equal(1, vm.CurrentIndex);
-            vm.PersonalInfoModel.PassportEnglishName = "Mohammed Alqahtani"; vm.PersonalInfoModel.CanProvideCompanion = true;
-            vm.HowKnowAnswers.FirstOrDefault()?.IsSelected = true;
-            S.Exec(vm.MoveToNext);
+            S.Type("3", "Mohammed Alqahtani");
+            foreach (var n in new[] { "6", "7", "9" }) S.Tap(n);   // no health problems, a companion, how they heard
+            S.Tap("Next");
             Assert.Equal(3, vm.DesiresList.Count);
-            S.Exec(vm.MoveToNext);
-            vm.SelectedFutureDomain = vm.FutrueDomainsList[1];
-            S.Exec(vm.MoveToNext);
+            S.Tap("Next");
+            S.Tap("4"); S.Item("3", 1);   // the future domain
+            foreach (var n in new[] { "7", "9", "11", "13", "15" }) S.Tap(n);
+            S.Tap("Next");
             Assert.Equal(4, vm.CurrentIndex);
-            vm.SelectedCountry = vm.EducationalCountriesList[0]; vm.PersonalInfoModel.YourselfAfterTenYears = tenYears;
+            S.Tap("3"); S.Item("3", 0);   // the country
+            foreach (var n in new[] { "6", "10", "12", "14" }) S.Tap(n);
+            if (tenYears != null) S.Type("8", tenYears);
             return vm;
         }
 
@@ -106,9 +113,9 @@ namespace RenbeBex.Tests.Intl
         {
             Open();
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Registration".Translate());
-            var vm = FillSofraa();
-            vm.TermsApproved = true;
-            S.Exec(vm.SendData); S.Answer("نعم");
+            FillSofraa();
+            S.Tick("15");   // the pledge
+            S.Tap("Send"); S.Answer("نعم");
             var reg = Row("intl-SofraaRegistrations", "UserID", U);
             Assert.Equal(2, (int)reg["RegistrationStatusID"]);
             Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", reg["RegistrationId"])["ExemptionStatusCode"]);
@@ -123,19 +130,18 @@ namespace RenbeBex.Tests.Intl
         public void SofraaDraftStaysEditable()
         {
             Open();
-            var vm = FillSofraa();
-            S.Exec(vm.TempSaveCommand);
+            FillSofraa();
+            S.Tap("حفظ");
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
-        [Fact] // intl-1: sending needs the terms accepted
+        [Fact] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
         public void SofraaSendNeedsTheTerms()
         {
             Open();
-            var vm = FillSofraa();
-            S.Exec(vm.SendData);
-            Assert.Contains("يجب الموافقة على الشروط", Dialog());
+            FillSofraa();
+            Assert.Contains("disabled", Assert.Throws<InvalidOperationException>(() => S.Tap("Send")).Message);
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
 
@@ -187,9 +193,9 @@ namespace RenbeBex.Tests.Intl
         public void SofraaSendNeedsTheTexts()
         {
             Open();
-            var vm = FillSofraa(tenYears: null);
-            vm.TermsApproved = true;
-            S.Exec(vm.SendData);
+            FillSofraa(tenYears: null);
+            S.Tick("15");
+            S.Tap("Send");
             Assert.Contains("اين ترى نفسك بعد عشر سنوات مطلوب", Dialog());
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
