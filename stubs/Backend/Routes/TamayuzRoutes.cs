@@ -240,7 +240,7 @@ namespace Backend
             });
             Map("GET", Tz + "UserPrerequisits/GetAllPrerequisitesWithUserPrerequisit", r => Result("RES00", new JArray(Store.Data("tamayuz-prerequisits").OfType<JObject>().Select(p =>
                 Store.Table("TamayuzUserPrerequisits").FirstOrDefault(u => TzNum(u["UserId"]) == r.Long("userId") && TzNum(u["Prerequisit"]) == p.Value<long>("ID"))
-                ?? new JObject { ["Prerequisit"] = p, ["UserId"] = new JObject { ["UserID"] = r.Long("userId") } }))));
+                ?? new JObject { ["Prerequisit"] = p, ["UserId"] = new JObject { ["UserID"] = r.Long("userId") }, ["Status"] = TzStatus(0, "لم يتم الإدخال") }))));
             Map("POST", Tz + "UserPrerequisits/SaveUserPrerequisit", r =>
             {
                 var b = TzBody(r); var old = Store.Table("TamayuzUserPrerequisits").FirstOrDefault(u => TzNum(u["UserId"]) == TzNum(b["UserId"]) && TzNum(u["Prerequisit"]) == TzNum(b["Prerequisit"]));
@@ -260,6 +260,7 @@ namespace Backend
             Func<string, JObject, long> keep = (t, b) =>
             {
                 var reg = TzNum(b["RegistrationID"] ?? b["RegisterationID"]); var uni = TzNum(b["University"]);
+                (b["University"] as JObject)?.Remove("IsSelected"); (b["University"] as JObject)?.Remove("IsOldSelected");   // the screen's ticks, not the record's
                 Store.Table(t).RemoveAll(x => TzNum(x["RegistrationID"] ?? x["RegisterationID"]) == reg && (uni == 0 || TzNum(x["University"]) == uni));
                 return Store.Insert(t, b);
             };

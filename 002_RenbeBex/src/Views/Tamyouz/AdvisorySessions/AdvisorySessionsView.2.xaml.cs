@@ -1,15 +1,16 @@
 using RenbeBex.Common;
 using RenbeBex.MarkupExtension;
 using RenbeBex.UserControls;
-using RenbeBex.Views.Tamyouz.AdvisorySessions.Item;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Tamyouz.AdvisorySessions
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AdvisorySessionsView : ContentPage
 	{
+		private AdvisorySessionsView ThisView;
+		private ListView AdvisorySessionsList;
+
 		/// <summary>
 		/// Builds the page in code rather than XAML. Field assignments must come first: the binding
 		/// context and the empty-list label both reference AdvisorySessionsList and ThisView.
@@ -56,14 +57,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
 			AdvisorySessionsList.RowHeight = (int)new SizeIntExtension { Value = 220 }.ProvideValue(null);
 			AdvisorySessionsList.VerticalOptions = LayoutOptions.FillAndExpand;
 
-			AdvisorySessionsList.ItemTemplate = new DataTemplate(() =>
-			{
-                // Each item receives the list it belongs to.
-                AdvisorySessionListItem advisorySessionListItem = new AdvisorySessionListItem(AdvisorySessionsList);
-				// "." binds the row to its own session object.
-				advisorySessionListItem.SetBinding(BindingContextProperty, ".");
-				return advisorySessionListItem;
-			});
+			AdvisorySessionsList.ItemTemplate = CreateSessionTemplate();
 
 			stack.Children.Add(AdvisorySessionsList);
 

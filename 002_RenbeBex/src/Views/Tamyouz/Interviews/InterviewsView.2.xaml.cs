@@ -64,7 +64,7 @@ namespace RenbeBex.Views.Tamyouz.Interviews
                 SeparatorVisibility = SeparatorVisibility.None,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
-                ItemTemplate = new DataTemplate(LoadDataTemplate)
+                ItemTemplate = new DataTemplate(CreateInterviewCell)
             };
             InterviewsList.SetBinding(ListView.ItemsSourceProperty, "Interviews");
 
@@ -104,7 +104,7 @@ namespace RenbeBex.Views.Tamyouz.Interviews
 
             LblNote = new Label
             {
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 FontSize = ProvideValue<double>(new SizeExtension { Value = 12d }),
                 HorizontalOptions = LayoutOptions.Center,
                 HorizontalTextAlignment = TextAlignment.Center,

@@ -144,7 +144,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                             var responseModel = generatePaymentResult.ResultObject;
 
                             await LoadingPopup.Show("");
-                            HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Bebras);
+                            HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Tamayoz);
                             (hybridWebViewPopup as HybridWebViewPopup).Disappearing += PaymentPage_Disappearing;
                             await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                             await LoadingPopup.Hide();
@@ -180,7 +180,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                             var responseModel = generatePaymentResult.ResultObject;
 
                             await LoadingPopup.Show("");
-                            HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Bebras);
+                            HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Tamayoz);
                             (hybridWebViewPopup as HybridWebViewPopup).Disappearing += PaymentPage_Disappearing;
                             await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                             await LoadingPopup.Hide();

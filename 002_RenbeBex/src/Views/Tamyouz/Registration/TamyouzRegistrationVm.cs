@@ -198,7 +198,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 },
                 EmailAddress = ibdaUser.Email,
                 Mobile = ibdaUser.Mobile,
-                IsSaudiMother = false
+                IsSaudiMother = ibdaUser.IsSaudiMother ?? false
             };
 
 

@@ -94,6 +94,8 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
         {
             await ServiceCaller.CallServiceFunction(async () =>
             {
+                if (!await IsUniversitiesSubmittedInSelected())
+                    return 0;
                 // IsOldSelected marks universities the server already holds, so only new
                 // selections are added.
                 var universities = Universities.Where(x => x.IsSelected && !x.IsOldSelected);
