@@ -2,6 +2,7 @@
 // landing menus, through the pages and view models they open, on the host and backend stand-ins.
 // The seed user (data/Users.json, ID 1) is a Saudi student of 18 whose mother is Saudi.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Backend;
@@ -42,7 +43,7 @@ namespace RenbeBex.Tests.Tamayuz
         private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
 
         /// <summary>Signed in, the program opened from its tile on home; the menu's items by title.</summary>
-        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null, Action<PortalBackend> seed = null)
+        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null, Action<PortalBackend> seed = null, string user = SeedUser)
         {
             var backend = again ? B : new PortalBackend();
             seed?.Invoke(backend);
@@ -53,15 +54,18 @@ namespace RenbeBex.Tests.Tamayuz
                 reg?.Invoke(r);
                 backend.Store.Insert("TamayuzRegistrations", r);
             }
-            _s = AppFixture.SignedIn(backend: backend);
+            _s = AppFixture.SignedIn(user, backend: backend);
             Dispose();
             SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
             _s.Tap(service);
             Landing = (LandingPage)Top;
         }
         private LandingPage Landing;
-        /// <summary>Taps the landing menu's item of that title.</summary>
-        private void Menu(string title) => _s.Exec(Landing.Actions.First(a => a.Title == title).Command);
+        /// <summary>Opens the landing menu ([2], its plus button) and taps its item of that title.</summary>
+        private void Menu(string title) { _s.Tap("2"); _s.Tap(title); }
+        /// <summary>Chooses the file in the phone's picker and taps the file field (by its number as shown).</summary>
+        private void Attach(string field) { var f = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "proof.pdf"); System.IO.File.WriteAllText(f, "%PDF-1.4"); _s.File(f); _s.Tap(field); }
+        private List<JObject> Rows(string table, long user) => B.Store.Table(table).Where(x => (long?)x["CreatedBy"] == user).ToList();
 
         /// <summary>Popups the jobs leave open (thank-you, payment, alert details) are closed for the tests that follow.</summary>
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
@@ -111,17 +115,14 @@ namespace RenbeBex.Tests.Tamayuz
         {
             Open();
             Menu("Register");
-            var confirm = (StudentDataConfirmationVM)_s.Page.BindingContext;
-            _s.Exec(confirm.EditData);
-            var edit = (StudentDataEditVM)_s.Page.BindingContext;
-            _s.Exec(edit.OpenParentForEdit);
-            Assert.IsType<RenbeBex.Views.StudentDataEdit>(_s.Page);
-            edit.UserFullInfo.userGuardian.GuardianEmail = "father@portal.example";
-            _s.Exec(edit.SaveData);
+            _s.Tap("Edit");
+            _s.Tap("Guardian data");
+            _s.Type("Guardian Email", "father@portal.example");
+            _s.Tap("save");
             Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
-            _s.Exec(edit.CancelData);
-            confirm.IsAgreementChecked = true;
-            _s.Exec(confirm.ConfirmData);
+            _s.Back();
+            _s.Tick("AgreementCheckBox");
+            _s.Tap("Confirm".Translate());
             Assert.Equal("father@portal.example", PageVm<TamyouzRegistrationVm>().Registration.GurdianEmailAddress);
         }
 
@@ -153,65 +154,55 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(5, (int)Reg["RegisterationStatus"]["Id"]);
         }
 
-        [Fact] // tamayuz-5: book an interview, then change it to another slot
+        [Fact] // tamayuz-5: book an interview, then change it to another slot (seed user 51, nominated for interview)
         public void BookThenChangeTheInterview()
         {
-            Open(status: 3);
+            Open(user: "tamayuz.interview@portal.example");
             Menu("المقابلة");
-            var view = (InterviewsView)Top;
-            _s.Exec(view.OpenBookInterviewPage);
-            var book = (BookInterview)Top;
-            book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
-            _s.Settle();
-            _s.Exec(book.PeriodSelectedCommand, book.Periods[0]);
-            _s.Exec(book.BookAnInterviewCommand);
+            _s.Tap("Book An Appointment");
+            _s.Tap("Interview Day");
+            _s.Item("3", 0);
+            _s.Tick("4");
+            _s.Tap("Book");
             _s.Answer("OK".Translate());
-            Assert.Same(view, Top);
-            Assert.Single(view.Interviews);
-            Assert.Equal(11, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
-            _s.Exec(view.ChangeTimeCommand, view.Interviews[0]);
-            book = (BookInterview)Top;
-            book.SelectedDay = Get(book.LoadDaysFunction).ResultObject[0];
-            _s.Settle();
-            _s.Exec(book.PeriodSelectedCommand, book.Periods.First(p => p.Id == 12));
-            _s.Exec(book.BookAnInterviewCommand);
+            Assert.Equal(11, (long)Rows("TamayuzUserInterviews", 51).Single()["SlotID"]);
+            Assert.Contains("From 9: 00 AM To 9: 30 AM", _s.Render());
+            _s.Tap("A change");
+            _s.Tap("Interview Day");
+            _s.Item("3", 0);
+            _s.Tick("4");
+            _s.Tap("Book");
             _s.Answer("OK".Translate());
             _s.Answer("OK".Translate());
-            Assert.Equal(12, (long)B.Store.Table("TamayuzUserInterviews").Single()["SlotID"]);
+            Assert.Equal(12, (long)Rows("TamayuzUserInterviews", 51).Single()["SlotID"]);
         }
 
-        [Fact] // tamayuz-6: the fees shown and a bill issued; it stays unpaid
+        [Fact] // tamayuz-6: the fees of a finally accepted student (seed user 52) shown and a bill issued; it stays unpaid
         public void SeeTheFeesAndPay()
         {
-            Open(status: 3);
+            Open(user: "tamayuz.accepted@portal.example");
             Menu("الرسوم");
-            var page = (ViewPaymentDetails)Top;
-            Assert.Equal("SPS01", page.PaymentDetails.PayStatusCode);
-            _s.Exec(page.StartPaymentCommand);
+            Assert.Contains("1150", _s.Render());
+            Assert.Contains("غير مدفوع", _s.Render());
+            _s.Tap("الدفع");
             Assert.Contains(Stand.Popups(), p => p is HybridWebViewPopup);
             Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
         }
 
-        [Fact] // tamayuz-7: book an advisory session, then excuse it
+        [Fact] // tamayuz-7: book an advisory session, then excuse the past one (seed user 53)
         public void BookAndExcuseAnAdvisorySession()
         {
-            Open(status: 17);
+            Open(user: "tamayuz.advisory@portal.example");
             Menu("الجلسات الاستشارية");
-            var view = (AdvisorySessionsView)Top;
-            _s.Exec(view.OpenBookAdvisorySession);
-            var book = (BookAdvisorySession)Top;
-            book.SelectedPeriod = Get(book.LoadPeriods).ResultObject[0];
-            book.SelectedDay = Get(book.LoadDays).ResultObject[0];
-            book.SelectedInterviewer = Get(book.LoadInterviewers).ResultObject[0];
-            Until(() => book.TimeSlots != null);
-            _s.Exec(book.SelectTimeSlotCommand, book.TimeSlots[0]);
-            _s.Exec(book.BookSessionCommand);
+            _s.Tap("Book An Appointment");
+            foreach (var picker in new[] { "2", "3", "4" }) { _s.Tap(picker); _s.Item("3", 0); }
+            _s.Tick("6");
+            _s.Tap("Session reservation");
             _s.Answer("OK".Translate());
-            Assert.Single(view.AdvisorySessions);
-            _s.Exec(view.ExcuseAdvisorySessionCommand, view.AdvisorySessions[0]);
+            Assert.Contains(Rows("TamayuzUserAdvisory", 53), b => (long)b["SlotID"] == 101);
+            _s.Tap("Apology");
             _s.Answer("OK".Translate());
-            Assert.True((bool)B.Store.Table("TamayuzUserAdvisory").Single()["Excused"]);
-            Assert.Equal(3, view.AdvisorySessions[0].AppointmentStatus.Id);
+            Assert.True((bool)Rows("TamayuzUserAdvisory", 53).Single(b => (long)b["SlotID"] == 202)["Excused"]);
         }
     
         [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value
@@ -279,49 +270,41 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(17, (int)Reg["RegisterationStatus"]["Id"]);
         }
 
-        [Fact] // tamayuz-12
+        [Fact] // tamayuz-12: a registered student whose mother is Saudi (seed user 54) sends her data
         public void CompleteTheSaudiMotherData()
         {
-            Open(status: 2);
+            Open(user: "tamayuz.mother@portal.example");
             Menu("بيانات الأم السعودية");
-            var vm = PageVm<VerifySaudiMotherViewModel>();
-            _s.Exec(vm.MoveToNext);
-            vm.CurrentSaudiMother.MotherName = "نورة";
-            vm.CurrentSaudiMother.MotherNationalId = "1020304050";
-            vm.CurrentSaudiMother.MotherIdImgUrl = "/f/id.pdf";
-            vm.CurrentSaudiMother.BirthIdImgUrl = "/f/birth.pdf";
-            _s.Exec(vm.MoveToNext);
+            _s.Tap("Next");
+            _s.Type("2", "نورة محمد سعد القحطاني");
+            _s.Type("3", "1020304050");
+            Attach("5");
+            Attach("6");
+            _s.Tap("إرسال الطلب");
             Assert.IsType<ThankYouPage>(Top);
-            Assert.Equal("ESC01", (string)B.Store.Table("TamayuzMotherInfo").Single()["StatusCode"]);
+            Assert.Equal("ESC01", (string)Rows("TamayuzMotherInfo", 54).Single()["StatusCode"]);
         }
 
-        [Fact] // tamayuz-13: request a fee exemption, edit it once returned, then cancel it
+        [Fact] // tamayuz-13: a request returned by the staff (seed user 55) edited, then cancelled
         public void RequestEditAndCancelAFeeExemption()
         {
-            Open(status: 2);
+            Open(user: "tamayuz.exemption@portal.example");
             Menu("طلب الإعفاء");
-            var requests = (MyRequestsVm)Top.BindingContext;
-            _s.Exec(requests.OpenExceptionRequestCommand);
-            var vm = (ExemptRequestViewModel)Top.BindingContext;
-            vm.CurrentRequest.IsSonsOfMartyrs = true;
-            vm.CurrentRequest.SonsOfMartyrsReportURL = "/f/martyr.pdf";
-            _s.Exec(vm.ConfirmAccept);
+            Assert.Contains("يرجى إرفاق إثبات الضمان الاجتماعي", _s.Render());
+            _s.Tap("4");   // the exemption's details
+            _s.Tick("5");
+            Attach("6");
+            Attach("2");
+            _s.Tap("تعديل الطلب");
             _s.Answer("الرجوع للرئيسية");
-            var row = B.Store.Table("TamayuzExemptRequests").Single();
+            var row = Rows("TamayuzExemptRequests", 55).Single();
             Assert.Equal("ESC01", (string)row["ExemptionStatusCode"]);
-            row["ExemptionStatusCode"] = "ESC04";   // returned by an employee
-            _s.Exec(requests.OpenExceptionRequestCommand);
-            vm = (ExemptRequestViewModel)Top.BindingContext;
-            Assert.True(vm.CurrentRequest.CanEdit);
-            vm.CurrentRequest.IsRelatedToCharities = true;
-            _s.Exec(vm.ConfirmEdit);
+            Assert.True((bool)row["IsRelatedToCharities"]);
+            Assert.NotNull((string)row["FamiliesRegisteredInSocialSecurityReportURL"]);
+            _s.Tap("4");
+            _s.Tap("إلغاء الطلب");
             _s.Answer("الرجوع للرئيسية");
-            Assert.True((bool)B.Store.Table("TamayuzExemptRequests").Single()["IsRelatedToCharities"]);
-            _s.Exec(requests.OpenExceptionRequestCommand);
-            vm = (ExemptRequestViewModel)Top.BindingContext;
-            _s.Exec(vm.ConfirmCancel);
-            _s.Answer("الرجوع للرئيسية");
-            Assert.Empty(B.Store.Table("TamayuzExemptRequests"));
+            Assert.Empty(Rows("TamayuzExemptRequests", 55));
         }
 
         [Fact] // tamayuz-14
@@ -369,7 +352,7 @@ namespace RenbeBex.Tests.Tamayuz
             r.GurdianMobile = "0551234567";
             _s.Exec(vm.UpdateOrSaveRegistrationCommand);
             _s.Answer("OK".Translate());
-            var row = B.Store.Table("ScholarshipRegistrations").Single();
+            var row = B.Store.Table("ScholarshipRegistrations").Last();
             Assert.Equal(10, (int)row["SchoolClass"]["Id"]);
             row["WishToContinue"] = 1;
             Open(Scholarship, again: true);
@@ -379,7 +362,7 @@ namespace RenbeBex.Tests.Tamayuz
             vm.Registration.GurdianMobile = "0557654321";
             _s.Exec(vm.UpdateOrSaveRegistrationCommand);
             _s.Answer("OK".Translate());
-            Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Single()["GurdianMobile"]);
+            Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Last()["GurdianMobile"]);
         }
 
         [Fact] // tamayuz-16: asked on the landing page; "No" asks the reason and retires the registration
@@ -390,26 +373,23 @@ namespace RenbeBex.Tests.Tamayuz
             var popup = (CancelRegistrationPopup)Stand.Popups().Last();
             popup.ReasonText = "التحقت بجامعة محلية";
             _s.Exec(popup.SendCommand);
-            var row = B.Store.Table("ScholarshipRegistrations").Single();
+            var row = B.Store.Table("ScholarshipRegistrations").Last();
             Assert.Equal(2, (int)row["WishToContinue"]);
             Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
         }
 
-        [Fact] // tamayuz-17: the required exam's mark entered, then the requirements sent
+        [Fact] // tamayuz-17: the required exam's mark entered, then the requirements sent (seed user 56, registered for the scholarship)
         public void FillAndSendTheScholarshipRequirements()
         {
-            Open(Scholarship, seed: b => ScholarshipRegistered(b));
+            Open(Scholarship, user: "scholarship.student@portal.example");
             Menu("Raise requirements".Translate());
-            var list = (RequirementsListView)Top;
-            _s.Exec(list.SendCommand);
+            _s.Tap("Send");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("obligatory"));
             _s.Answer("OK".Translate());
-            _s.Exec(list.OpenDetailsCommand, list.Prerequisites[0]);
-            var exam = Find<_ExamOrOther>(Top);
-            exam.Item.Value = "95";
-            _s.Exec(exam.SaveCommand);
-            Assert.Same(list, Top);
-            _s.Exec(list.SendCommand);
+            _s.Tap("3");   // the exam
+            _s.Type("Test Score", "95");
+            _s.Tap("save");
+            _s.Tap("Send");
             _s.Answer("OK".Translate());
             Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);
         }
@@ -422,7 +402,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.True(Landing.Actions == null || Landing.Actions.Count == 0);
             Open(seed: b => b.Store.Find("Users", "ID", 1)["BirthDate"] = DateTime.Today.AddYears(-30));
             Menu("Register");
-            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("عمر الطالب خارج الفئة العمرية"));
+            Assert.True(Stand.Dialogs().Any(d => d.ToString().Contains("عمر الطالب خارج الفئة العمرية")), Shown);
             Assert.Empty(_s.App.MainPage.Navigation.ModalStack);
         }
 

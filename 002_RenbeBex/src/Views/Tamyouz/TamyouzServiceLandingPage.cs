@@ -119,7 +119,7 @@ namespace RenbeBex.Views.Tamyouz
                   // Age must be a numeric string, since int.Parse throws otherwise.
                   ApiResultG<bool> validAgeResponse = await registerationClient.IsValidAgeAsync(int.Parse(SharedStatuses.Ibda.IbdaUser.Age));
 
-                  if (await SharedCommands.CheckApiResponse(validAgeResponse, "CHK01"))
+                  if (await SharedCommands.CheckApiResponse(validAgeResponse, "CHK01", showErrorMessage: true))
                   {
                       // Navigation runs on the UI thread. With a registration already loaded, the
                       // confirmation page is skipped.
