@@ -340,7 +340,7 @@ namespace Backend
             {
                 var x = Store.Find("ScholarshipRegistrations", "ID", r.Long("registrationId")); if (x == null) return Result("RES-1", null);
                 var wish = r.Arg("wishToContinue") == "true";
-                x["WishToContinue"] = wish ? 1 : 2; x["RetireReason"] = wish ? null : r.Arg("reason");
+                x["WishToContinue"] = wish ? 1 : 2; if (wish) x.Remove("RetireReason"); else x["RetireReason"] = r.Arg("reason");   // the contract allows no null reason
                 if (!wish) x["AccountStatus"] = new JObject { ["Id"] = 2, ["Name"] = "InActive" };
                 return Result("OPP00", true);
             });

@@ -354,9 +354,8 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Answer("OK".Translate());
             var row = B.Store.Table("ScholarshipRegistrations").Last();
             Assert.Equal(10, (int)row["SchoolClass"]["Id"]);
-            row["WishToContinue"] = 1;
             Open(Scholarship, again: true);
-            Menu("Registration".Translate());
+            _s.Answer("Yeah".Translate());   // the continue question opens the form (the registration read back)
             vm = PageVm<ScholarshipRegistrationVm>();
             Assert.True(vm.IsEdit);
             vm.Registration.GurdianMobile = "0557654321";
