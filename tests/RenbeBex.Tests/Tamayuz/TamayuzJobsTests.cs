@@ -137,21 +137,22 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains("MIT", _s.Render());
         }
 
-        [Fact] // tamayuz-4: every returned file must be uploaded again before sending
+        [Fact] // tamayuz-4: every returned file must be uploaded again before sending (seed user 50, files returned by the staff)
         public void UploadTheReturnedFilesAgain()
         {
-            Open(status: 2, reg: r => r["UserAttachmentList"] = JArray.FromObject(new[] { new { Name = "Transcript", StatusCode = "AST03", AttachmentURL = "/f/old.pdf" } }));
+            Open(user: "tamayuz.returned@portal.example");
             Menu("الملفات المرتجعة");
-            var page = (MissedAttachmentsPage)Top;
-            _s.Exec(page.SaveCommand);
+            _s.Tap("Send");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("All deleted files must be uploaded.".Translate()));
             _s.Answer("OK".Translate());
-            page.Registration.UserAttachmentList[0].AttachmentURL = "/f/new.pdf";
-            _s.Exec(page.FileSelected, page.Registration.UserAttachmentList[0]);
-            _s.Exec(page.SaveCommand);
+            _s.Tap("3");   // the returned file: delete the old one, then choose another
+            _s.Tap("Delete");
+            Attach("3");
+            _s.Tap("Send");
             Assert.IsType<ThankYouPage>(Top);
-            Assert.Equal("/f/new.pdf", (string)Reg["UserAttachmentList"][0]["AttachmentURL"]);
-            Assert.Equal(5, (int)Reg["RegisterationStatus"]["Id"]);
+            var reg = B.Store.Find("TamayuzRegistrations", "ID", 50);
+            Assert.NotEqual("/files/transcript-old.pdf", (string)reg["UserAttachmentList"][0]["AttachmentURL"]);
+            Assert.Equal(5, (int)reg["RegisterationStatus"]["Id"]);
         }
 
         [Fact] // tamayuz-5: book an interview, then change it to another slot (seed user 51, nominated for interview)

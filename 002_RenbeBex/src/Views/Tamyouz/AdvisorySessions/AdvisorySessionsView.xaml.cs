@@ -18,8 +18,8 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
     public partial class AdvisorySessionsView : ContentPage
     {
         /// <summary>
-        /// The XAML binds through x:Reference ThisView, so the commands and AdvisorySessions are
-        /// read from this page, not from BindingContext.
+        /// The page built in AdvisorySessionsView.2 is its own BindingContext, so the commands and
+        /// AdvisorySessions are read from this page.
         /// </summary>
         private readonly Registeration _registration;
         private List<AdvisoryMeetingsSchedualeDetailsViewModel> _advisorySessions;
