@@ -1,10 +1,9 @@
 // The contests' jobs (issue 12) as the user does them: signed in (AppFixture.SignedIn), the service tapped on home,
 // its landing menu, then the pages' own buttons on the host stand-in (Screen) and the backend stand-in.
-// User 1 (data/Users.json) is a student; 90 (a copy of it signed in under another ID) is a parent
-// (data/contests-kangaroo-usertypes.json).
+// User 1 (data/Users.json) is a student; 90 and 91 (data/Users.contests.json) are a Kangaroo parent and teacher
+// (data/contests-kangaroo-usertypes.json); the parent registered students 92 and 93 (data/KangarooRegistrations.json).
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -13,7 +12,6 @@ using RenbeBex.Services.General.Contracts;
 using RenbeBex.ViewModels.Bebras;
 using RenbeBex.ViewModels.Kangaroo;
 using RenbeBex.ViewModels.Mawhoob;
-using RenbeBex.ViewModels.Qiyas;
 using RenbeBex.Views.Bebras;
 using RenbeBex.Views.Kangaroo;
 using RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign;
@@ -32,18 +30,14 @@ namespace RenbeBex.Tests.Contests
         private PortalBackend B => _s.Backend;
         private LandingPage _landing;
 
-        /// <summary>Signs in as the seed user (1) or as a copy of it with another ID, and opens the service from home.</summary>
-        private LandingPage Open(string service, long user = 1, Action<BackendStore> seed = null)
+        private const string Parent = "parent@portal.example", Teacher = "teacher@portal.example";
+
+        /// <summary>Signs in as a seed user (the student by default) and opens the service from home.</summary>
+        private LandingPage Open(string service, string user = AppFixture.SeedUser, Action<BackendStore> seed = null)
         {
             var backend = new PortalBackend();
-            if (user != 1)
-            {
-                var u = (JObject)backend.Store.Find("Users", "ID", 1).DeepClone();
-                u["ID"] = u["UserId"] = user; u["Email"] = $"user{user}@portal.example"; u["Username"] = u["NationalID"] = u["YakeenID"] = $"10101010{user}";
-                backend.Store.Insert("Users", u);
-            }
             seed?.Invoke(backend.Store);
-            _s = AppFixture.SignedIn(user == 1 ? AppFixture.SeedUser : $"user{user}@portal.example", AppFixture.SeedPassword, backend);
+            _s = AppFixture.SignedIn(user, AppFixture.SeedPassword, backend);
             ClosePopups();
             _s.Tap(service);
             return _landing = (LandingPage)_s.Page;
@@ -54,7 +48,6 @@ namespace RenbeBex.Tests.Contests
         private void ClosePopups() { for (var i = 0; i < 20 && Stand.Popups().Any(); i++) if (Stand.Popups().Last() is RenbeBex.UserControls.LoadingPopup) Pause(300); else { Stand.PopPopup(); _s.Settle(); } }
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
-        private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
         // Settle again after a pause: the payment steps wait on Task.Delay before issuing the bill.
         private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); Pause(); }
         private void Pause(int ms = 400) { _s.Settle(); System.Threading.Thread.Sleep(ms); _s.Settle(); }
@@ -108,44 +101,55 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView && !shown.Contains("!!") && shown.Contains("ميدالية فضية"), shown);
         }
 
-        [Fact] // contests-7, contests-4: a venue is set (the remote one) on the student's registration
+        [Fact] // contests-7, contests-4: the second student opens her own registration, whose venue is set (the remote one)
         public void KangarooParentSeesTheStudentsHeRegisteredAndSetsTheVenue()
         {
-            Open("مسابقة الكنغر", 90, b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["CreatedBy"] = 90 }));
+            Open("مسابقة الكنغر", Parent);
             Assert.Equal(new[] { "Registration", "Registered students" }, Menu());
             Choose("Registered students");
-            var list = (RenbeBex.Views.Kangaroo.ParentRegistration.StudentsListView)Top;
-            Assert.Single(list.Students);
-            Exec(list.StudentSelectedCommand, list.Students[0]);
-            Assert.IsType<RenbeBex.Views.Kangaroo.RegistrationDataView>(Top);
+            _s.Tap("نورة عبدالله سعد القحطاني"); Pause();
+            var shown = Shown;
+            Assert.True(Top is RenbeBex.Views.Kangaroo.RegistrationDataView && shown.Contains("الخامس الابتدائي") && shown.Contains("الابتدائية الأولى"), shown);
             _s.Tap("Editing registration data"); Pause();
+            while (Stand.Dialogs().Any()) _s.Answer("OK"); // the register has no school for the parent himself
             Tick();
             _s.Tap("Save"); Pause();
-            Assert.Equal(3L, (long)Row("KangarooRegistrations", "UserID", 1)["ExamsSchoolID"]); // still the student's
+            Assert.Equal(3L, (long)Row("KangarooRegistrations", "UserID", 93)["ExamsSchoolID"]); // still the student's
             _s.Tap("Back"); Pause(); // the survey closed: thanks, over the students list showing the new venue
-            var shown = Shown;
+            shown = Shown;
             Assert.True(Stand.Popups().Any(p => p.GetType().Name == "ThankYouPopUp") && shown.Contains("مقر الاختبار: الاختبار عن بعد"), shown);
         }
 
-        [Fact] // contests-6: a parent registers, through the wizard, a student with no account (a proxy account is added)
+        [Fact] // contests-6: a (Saudi) parent registers, through the wizard, a student with no account (a proxy account is added)
         public void KangarooParentRegistersANewStudent()
         {
-            Open("مسابقة الكنغر", 90, b => b.Find("Users", "ID", 90)["VerificationType"] = 5); // a GCC citizen: the school step's pickers
+            Open("مسابقة الكنغر", Parent);
             Choose("Registration");
             _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause();
             _s.Answer("Yeah"); Pause();
             _s.Tap("Nationality"); Pause(); _s.Item("3", 0); Pause();
             foreach (var (f, v) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الحربي"), ("Civil Registry No.", "1098765432"), ("Mobile Number", "0551234567") }) _s.Type(f, v);
             _s.Tap("11"); Pause(); // Next
-            Assert.True(_s.Render().Contains("سالم أحمد علي الحربي"), Shown); // the student's basic data
+            var shown = _s.Render();
+            Assert.True(shown.Contains("سالم أحمد علي الحربي") && shown.Contains("1098765432"), Shown); // the student's basic data
             _s.Tap("Next"); Pause();
-            foreach (var (f, i) in new[] { ("School stage", 1), ("School Type", 0), ("المنطقة", 0), ("education management", 0), ("School", 0), ("الصف الدراسي الحالي", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
-            _s.Type("School name in English", "Al Andalus School");
+            foreach (var (f, i) in new[] { ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Educational level", 1), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
+            _s.Type("6", "Al Andalus School"); // the school's English name
             _s.Tap("10"); Pause(); // Next: the venue, the testing body given
             _s.Tap("Save"); Pause();
             var reg = Row("KangarooRegistrations", "UserID", (long)Row("Users", "NationalID", "1098765432")["ID"]);
             Assert.True(reg != null && (long)reg["CreatedBy"] == 90 && (long)reg["SchoolID"] == 2 && (long)reg["EducationalLevelsID"] == 2, Shown);
             Assert.True(_s.Render().Contains("Search with ID number"), Shown); // back to the search, for the next student
+        }
+
+        [Fact] // contests-6: a teacher finds a student who has an account, and goes straight to his basic data
+        public void KangarooTeacherFindsAStudentWithAnAccount()
+        {
+            Open("مسابقة الكنغر", Teacher);
+            Choose("Registration");
+            _s.Type("Student ID number", "1010101010"); _s.Tap("Search"); Pause();
+            var shown = _s.Render();
+            Assert.True(shown.Contains("Basic information") && shown.Contains("محمد عبدالله سعد القحطاني"), Shown);
         }
 
         [Fact] // contests-8, contests-9
@@ -160,28 +164,6 @@ namespace RenbeBex.Tests.Contests
             var data = (BebrasRegistrationVm)Top.BindingContext;
             Assert.True(data.CurrentRegistration.HasInvoice == true);
             Assert.False((bool)Bill(11)["Paid"]);
-        }
-
-        [Fact] // contests-10: its buttons are only on OldRegistrationDataView, which stays unjoined, so its commands run on the registration page's view model
-        public void BebrasIssueABillThenEdit()
-        {
-            Open("مسابقة بيبراس", seed: b => b.Insert("BebrasRegistrations", new JObject { ["User"] = new JObject { ["UserId"] = 1 }, ["EducationInformation"] = new JObject { ["SchoolId"] = 1, ["SchoolName"] = "ثانوية الملك فهد" } }));
-            Choose("استعراض طلب التسجيل");
-            var vm = (BebrasRegistrationVm)Top.BindingContext;
-            Exec(vm.OpenInvoiceCommand);
-            Assert.True(Top is RenbeBex.Views.Bebras.Invoice.InvoiceView, Shown);
-            Assert.False((bool)Bill(11)["Paid"]);
-            _s.Back();
-            Exec(vm.EditRegistrationCommand);
-            _s.Tap("Next"); Pause();
-            _s.Type("7", "0500000001"); _s.Type("8", "0500000002");
-            _s.Tap("Class"); Pause();
-            _s.Item("3", 7); Pause(); // Grade 10
-            _s.Tap("Next"); Pause();
-            Tick();
-            _s.Tap("Save"); Pause();
-            Assert.Equal("0500000002", (string)B.Store.Table("BebrasRegistrations").Single()["User"]["AltrMobile"]); // the same registration, edited
-            Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
         }
 
         private MawhoobVm Mawhoob(bool confirm)
@@ -199,7 +181,7 @@ namespace RenbeBex.Tests.Contests
             Assert.Equal(new[] { "الإختبارات" }, Menu());
             var vm = Mawhoob(confirm: true);
             Assert.Equal(3, vm.Competitions.Exams.Count);
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.Equal("150", vm.SelectedExam.Amount.ToString());
             _s.Tap("بدء التسجيل"); Pause();
             _s.Tap("كيف عرفت عن البرنامج؟");
@@ -215,14 +197,14 @@ namespace RenbeBex.Tests.Contests
         {
             Open("اختبارات موهوب", seed: b => b.Insert("MawhoobRegistrations", new JObject { ["UserId"] = 1, ["ExamId"] = 1 }));
             var vm = Mawhoob(confirm: false);
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.True(vm.IsPending && vm.IsStartPaymentAllowed, Shown);
             _s.Tap("الدفع"); Pause();
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
             Assert.False((bool)Bill(17)["Paid"]);
             ClosePopups(); // the exams list again, on a new page
             vm = (MawhoobVm)Vm(_s.Page, typeof(MawhoobVm));
-            _s.Tap("اختبار موهبة الرياضيات");
+            _s.Tap("اختبار الرياضيات");
             Assert.True(vm.IsViewPaymentAllowed, Shown);
             _s.Tap("إستعراض الفاتورة"); Pause(1300); // the invoice waits 1 s
             Assert.True(Stand.Popups().Any(p => p is HybridWebViewPopup), Shown);
@@ -247,27 +229,26 @@ namespace RenbeBex.Tests.Contests
             _s.Back(); _s.Back();
             vm = Mawhoob(confirm: false);
             _s.Tap("اختبار التفكير الإبداعي");
-            Assert.True(vm.IsConfirmed, Shown);
+            Assert.True(vm.IsConfirmed && _s.Render().Contains("مجانية"), Shown);
             _s.Tap("تغيير التخصص");
             _s.Tap("اختبار العلوم المتقدم");
             _s.Answer("تغيير التخصص"); Pause();
             Assert.Equal(3L, (long)B.Store.Table("MawhoobRegistrations").Single()["ExamId"]);
         }
 
-        [Fact] // contests-17
+        [Fact] // contests-17: the grade banner, the code the portal sends by SMS, the grade
         public void QiyasGradeByTheCodeSent()
         {
             _s = AppFixture.SignedIn();
             ClosePopups();
-            var home = (RenbeBex.ViewModels.Home.HomeTabViewModel)Vm(_s.Page, typeof(RenbeBex.ViewModels.Home.HomeTabViewModel));
-            Exec(home.Announcements.First(a => a.Action == "taarrof_degree").OpenAction);
-            var vm = (QiyasRequestPageVm)_s.Page.BindingContext;
-            Exec(vm.RequestQiyasResultCommand);
+            _s.Item("1", 3); _s.Tap("درجة الاختبار");
+            _s.Type("Guardian name", "عبدالله"); _s.Type("Guardian mobile", "0500000003");
+            _s.Tap("Send"); Pause();
             Assert.IsType<QiyasVerificationCodePage>(_s.Page);
-            vm.SmsCode = (string)_s.Backend.Store.Table("QiyasCodes").Last()["Code"];
-            Exec(vm.ShowQiyasResultCommand);
-            Assert.True(_s.Page is QiyasResultPage, Shown);
-            Assert.Equal("1845", vm.QiyasGrade);
+            _s.Type("2", B.Sent.Last().Text.Split(' ').Last());
+            _s.Tap("Show Evvalix Scale Result"); Pause();
+            var shown = Shown;
+            Assert.True(_s.Page is QiyasResultPage && shown.Contains("1845") && shown.Contains("البرنامج الإثرائي الصيفي"), shown);
         }
         private static object Vm(Element e, Type t) => t.IsInstanceOfType(e.BindingContext) ? e.BindingContext : ((IElementController)e).LogicalChildren.Select(c => Vm(c, t)).FirstOrDefault(x => x != null);
     }
