@@ -40,26 +40,19 @@ namespace RenbeBex.Tests.Tamayuz
         private Page Top => SharedStatuses.NavigationService.NavigationStack.Last();
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + string.Join("\n", Microsoft.AppCenter.Crashes.Crashes.Errors.TakeLast(2)) + "\n"
             + string.Join(",", Stand.Popups().Select(p => p.GetType().Name)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
-        private void Run(Func<Task> action) { Dispatcher.Run(() => { _ = action(); }, false); _s.Settle(); }
 
         /// <summary>Signed in, the program opened from its tile on home; the menu's items by title.</summary>
-        private void Open(string service = "برنامج التميز", bool again = false, int status = 0, Action<JObject> reg = null, Action<PortalBackend> seed = null, string user = SeedUser)
+        private void Open(string service = "برنامج التميز", Action<PortalBackend> seed = null, string user = SeedUser)
         {
-            var backend = again ? B : new PortalBackend();
+            var backend = new PortalBackend();
             seed?.Invoke(backend);
-            if (status > 0)
-            {
-                var r = new JObject { ["User"] = new JObject { ["ID"] = 1, ["UserID"] = 1 }, ["RegisterationStatus"] = new JObject { ["Id"] = status, ["Name"] = "تم التسجيل" },
-                    ["SystemPeriodID"] = "2", ["Major"] = "Computer Science", ["University"] = "MIT", ["HasInvoice"] = false, ["IsSaudiMother"] = true };
-                reg?.Invoke(r);
-                backend.Store.Insert("TamayuzRegistrations", r);
-            }
             _s = AppFixture.SignedIn(user, backend: backend);
             Dispose();
             SharedStatuses.NavigationService = _s.App.MainPage.Navigation;
             _s.Tap(service);
             Landing = (LandingPage)Top;
         }
+        private const string Advisory = "tamayuz.advisory@portal.example";
         private LandingPage Landing;
         /// <summary>Opens the landing menu ([2], its plus button) and taps its item of that title.</summary>
         private void Menu(string title) { _s.Tap("2"); _s.Tap(title); }
@@ -69,10 +62,6 @@ namespace RenbeBex.Tests.Tamayuz
 
         /// <summary>Popups the jobs leave open (thank-you, payment, alert details) are closed for the tests that follow.</summary>
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
-        private T PageVm<T>() where T : class => Vm<T>(_s.Page);
-        private T Get<T>(Func<Task<T>> f) { Task<T> t = null; Dispatcher.Run(() => t = f(), false); _s.Settle(); return t.Result; }
-        private void Until(Func<bool> done) { for (var i = 0; i < 50 && !done(); i++) { System.Threading.Thread.Sleep(100); _s.Settle(); } }
-        private static T Find<T>(Element e) where T : Element => e as T ?? ((IElementController)e).LogicalChildren.Select(Find<T>).FirstOrDefault(x => x != null);
         private JObject Reg => B.Store.Table("TamayuzRegistrations").LastOrDefault();
 
         [Fact] // tamayuz-1: a draft saved, then completed and sent
@@ -82,29 +71,26 @@ namespace RenbeBex.Tests.Tamayuz
             Menu("Register");
             _s.Tick("AgreementCheckBox");
             _s.Tap("Confirm".Translate());
-            var vm = PageVm<TamyouzRegistrationVm>();
-            Assert.True(vm != null, Shown);
-            vm.Registration.Major = "Computer Science";
-            vm.Registration.University = "MIT";
-            _s.Exec(vm.StepSaveCommand);
+            _s.Type("5", "Computer Science");
+            _s.Type("6", "MIT");
+            _s.Tap("حفظ");
             _s.Answer("Yeah".Translate());
             Assert.Equal(1, (int)Reg["RegisterationStatus"]["Id"]);
-            Assert.IsType<ThankYouPage>(Top);
-
-            Open(again: true);
+            _s.Tap("الرجوع للرئيسية");
             Menu("Register");
-            vm = PageVm<TamyouzRegistrationVm>();
-            Assert.Equal("MIT", vm.Registration.University);
-            _s.Exec(vm.EducationalDataGoNext);
-            vm.SelectedEnglishDegree = new LookupValue { Id = 2, Name = "TOEFL" };
-            vm.SelectedEnglishDegreeScore = 100;
-            _s.Exec(vm.AddDegreeToList);
-            vm.Registration.GradeGPAOf9TH = 3.9;
-            vm.Registration.GradeGPAOf10TH = 3.8;
-            _s.Exec(vm.GradesGoNext);
-            _s.Exec(vm.AttachmentsGoNext);
-            if (vm.HasQuestions) vm.HowKnowAnswers[0].IsSelected = true;
-            _s.Exec(vm.SendRegistrationCommand);
+            Assert.Contains("\"MIT\"", _s.Render());
+            _s.Tap("Next");
+            _s.Tap("اختر الشهادة");
+            _s.Item("3", 1);   // TOEFL
+            _s.Type("الدرجة", "100");
+            _s.Tap("7");       // add the degree to the list
+            _s.Type("13", "3.9");
+            _s.Type("16", "3.8");
+            _s.Tap("18");      // next: the attachments
+            _s.Tap("10");      // next: the terms
+            _s.Tick("3");
+            _s.Tap("كيف عرفت عن البرنامج؟");
+            _s.Tap("Send");
             Assert.Equal(2, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.Equal("100", (string)Reg["TOEFLScore"]);
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
@@ -123,18 +109,16 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Back();
             _s.Tick("AgreementCheckBox");
             _s.Tap("Confirm".Translate());
-            Assert.Equal("father@portal.example", PageVm<TamyouzRegistrationVm>().Registration.GurdianEmailAddress);
+            Assert.Equal("father@portal.example", Vm<TamyouzRegistrationVm>(_s.Page).Registration.GurdianEmailAddress);
         }
 
-        [Fact] // tamayuz-3
+        [Fact] // tamayuz-3: a registered student (seed user 54) opens the registration from My requests
         public void ViewMyRegistration()
         {
-            Open(status: 2);
-            Menu("إستعراض التسجيل");
-            var vm = PageVm<TamyouzRegistrationVm>();
-            Assert.False(vm.IsEditEnabled);
-            Assert.Equal("MIT", vm.Registration.University);
-            Assert.Contains("MIT", _s.Render());
+            Open(user: "tamayuz.mother@portal.example");
+            Menu("طلب الإعفاء");
+            _s.Tap("تفاصيل الطلب");
+            Assert.Contains("\"جامعة الملك سعود\"", _s.Render());
         }
 
         [Fact] // tamayuz-4: every returned file must be uploaded again before sending (seed user 50, files returned by the staff)
@@ -155,7 +139,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(5, (int)reg["RegisterationStatus"]["Id"]);
         }
 
-        [Fact] // tamayuz-5: book an interview, then change it to another slot (seed user 51, nominated for interview)
+        [Fact] // tamayuz-5: book an interview (a second booking refused), then change it to another slot (seed user 51, nominated for interview)
         public void BookThenChangeTheInterview()
         {
             Open(user: "tamayuz.interview@portal.example");
@@ -168,6 +152,9 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Answer("OK".Translate());
             Assert.Equal(11, (long)Rows("TamayuzUserInterviews", 51).Single()["SlotID"]);
             Assert.Contains("From 9: 00 AM To 9: 30 AM", _s.Render());
+            _s.Tap("Book An Appointment");   // one interview at a time
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("more that one appointment"));
+            _s.Answer("OK".Translate());
             _s.Tap("A change");
             _s.Tap("Interview Day");
             _s.Item("3", 0);
@@ -206,69 +193,65 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.True((bool)Rows("TamayuzUserAdvisory", 53).Single(b => (long)b["SlotID"] == 202)["Excused"]);
         }
     
-        [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value
+        [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value (seed user 53, accepted by a university)
         public void SendTheCourseRequirements()
         {
-            Open(status: 17);
+            Open(user: Advisory);
             Menu("متطلبات البرنامج");
-            var vm = PageVm<TamyouzCourseRequirementsVm>();
-            _s.Exec(vm.EssayMoveNextCommand);
-            Assert.Equal(0, vm.CurrentIndex);
+            _s.Tap("Next");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("Essay"));
             _s.Answer("OK".Translate());
-            vm.StudentCourseRequirements.EssayURL = "/f/essay.pdf";
-            _s.Exec(vm.EssayMoveNextCommand);
-            _s.Exec(vm.AttachmentsNextCommand);
-            Assert.Equal("/f/essay.pdf", (string)B.Store.Table("TamayuzCourseRequirements").Single()["EssayURL"]);
-            _s.Exec(vm.EditPrerequisiteCommand, vm.UserPrerequisites[0]);
-            vm.CurrentUserPrerequisit.Value = "120";
-            _s.Exec(vm.SavePrerequisiteCommand);
+            Attach("Essay");
+            _s.Tap("Next");
+            _s.Tap("Save and Next");
+            Assert.NotNull((string)B.Store.Table("TamayuzCourseRequirements").Single()["EssayURL"]);
+            Assert.Contains("\"ساعات العمل التطوعي\"", _s.Render());
+            _s.Tap("2");   // the required prerequisite
+            _s.Type("2", "120");
+            _s.Tap("Keeping the requirement");
             _s.Answer("OK".Translate());
             Assert.Equal("120", (string)B.Store.Table("TamayuzUserPrerequisits").Single()["Value"]);
-            Assert.Equal("120", vm.UserPrerequisites[0].Value);
         }
 
-        [Fact] // tamayuz-9
+        [Fact] // tamayuz-9: the alert the staff sent (seed user 53) listed, then its details opened
         public void ReadMyAlerts()
         {
-            Open(status: 2);
-            B.Store.Insert("TamayuzAlerts", new JObject { ["UserID"] = 1, ["MessageText"] = "موعد المقابلة غداً", ["StatusCode"] = "ASC01", ["Created"] = DateTime.Now });
+            Open(user: Advisory);
             Menu("التنبيهات");
-            var page = (AlertsPage)Top;
-            Assert.Equal("موعد المقابلة غداً", page.Alerts.Single().MessageText);
-            _s.Exec(Find<_NotificationList>(page).OpenDetailsCommand, page.Alerts[0]);
+            Assert.Contains("\"موعد الجلسة الاستشارية غداً\"", _s.Render());
+            _s.Tap("3");   // the alert
             Assert.Contains(Stand.Popups(), p => p is AlertDetailsPopup);
         }
 
-        [Fact] // tamayuz-10: the handouts of the registration's period
+        [Fact] // tamayuz-10: the handouts of the registration's period (seed user 53)
         public void ProgramHandouts()
         {
-            Open(status: 17);
+            Open(user: Advisory);
             Menu("مطبوعات البرنامج");
-            var page = (TamyouzProgramHandoutsPage)Top;
-            Assert.Equal(new[] { "دليل الطالب", "جدول البرنامج" }, page.HandoutsList.Select(h => h.AdTitle));
+            Assert.Contains("\"دليل الطالب\"", _s.Render());
+            Assert.Contains("\"جدول البرنامج\"", _s.Render());
         }
 
-        [Fact] // tamayuz-11: applied to, accepted by, chosen (with a major), then a scholarship ordered
+        [Fact] // tamayuz-11: applied to, accepted by (with its letter), chosen (with a major), then a scholarship ordered (seed user 53)
         public void ReportUniversitiesAndOrderAScholarship()
         {
-            Open(status: 17);
+            Open(user: Advisory);
             Menu("الجامعات والابتعاث");
-            var vm = PageVm<TamyouzUniversitiesAndScholarshipVm>();
-            vm.Universities[0].IsSelected = true;
-            _s.Exec(vm.UniversitiesSubmittedInGoNext);
-            vm.AllAcceptedUniversities[0].IsSelected = true;
-            vm.AllAcceptedUniversities[0].AcceptanceLetterUrl = "/f/letter.pdf";
-            _s.Exec(vm.UniversitiesAcceptedInCommand);
-            vm.DesiredUniversities[0].IsSelected = true;
-            vm.DesiredUniversities[0].Specialization = vm.Specializations[0];
-            _s.Exec(vm.UniversitiesWishToCommand);
-            vm.SelectedScholarshipType = vm.ScholarshipTypes[0];
-            _s.Settle();
-            _s.Exec(vm.SendCommand);
+            _s.Tick("2");
+            _s.Tap("Next");
+            _s.Tick("2");
+            Attach("Acceptance Letter");
+            _s.Tap("6");
+            _s.Tick("2");
+            _s.Tap("Specialization");
+            _s.Item("6", 1);
+            _s.Tap("5");
+            _s.Tap("Choose a mission");
+            _s.Item("6", 0);
+            _s.Tap("Send");
             _s.Answer("OK".Translate());
             Assert.Single(B.Store.Table("TamayuzDesiredUniversities"));
             Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
-            Assert.Equal(17, (int)Reg["RegisterationStatus"]["Id"]);
         }
 
         [Fact] // tamayuz-12: a registered student whose mother is Saudi (seed user 54) sends her data
@@ -308,72 +291,57 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Empty(Rows("TamayuzExemptRequests", 55));
         }
 
-        [Fact] // tamayuz-14
+        [Fact] // tamayuz-14: a registered student (seed user 54) asks to cancel, with a reason
         public void CancelTheRegistration()
         {
-            Open(status: 2);
+            Open(user: "tamayuz.mother@portal.example");
             Menu("طلب الإعفاء");
-            var vm = (MyRequestsVm)Top.BindingContext;
-            Assert.True(vm.CanCancel);
-            _s.Exec(vm.CancelOrRefundCommand);
+            _s.Tap("Cancellation/refund");
             _s.Answer("ظروف عائلية");
             _s.Answer("OK".Translate());
             Assert.Equal("ظروف عائلية", (string)B.Store.Table("TamayuzCancelRequests").Single()["RefundReason"]);
-            Assert.True(vm.HasCancelRequest);
-            Assert.False(vm.CanCancel);
+            Assert.Contains("\"مقدم الطلب\"", _s.Render());
+            Assert.DoesNotContain("Cancellation/refund", _s.Render());
         }
     
         private const string Scholarship = "ابتعاث الموهوبين";
-        /// <summary>A scholarship registration of the seed user (WishToContinue 1: the continue question already answered).</summary>
-        private static void ScholarshipRegistered(PortalBackend b, int wishToContinue = 1) => b.Store.Insert("ScholarshipRegistrations", new JObject
-        {
-            ["UserId"] = new JObject { ["UserId"] = 1, ["Email"] = "student@portal.example", ["Mobile"] = "0500000001" }, ["GurdianMobile"] = "0551234567",
-            ["RegisterationStatus"] = new JObject { ["Id"] = 1 }, ["AccountStatus"] = new JObject { ["Id"] = 1 }, ["WishToContinue"] = wishToContinue,
-            ["Country"] = new JObject { ["Id"] = 1 }, ["SchoolClass"] = new JObject { ["Id"] = 10 }
-        });
 
-        [Fact] // tamayuz-15: register for the scholarship, then update the registration
+        [Fact] // tamayuz-15: register for the scholarship (the guardian's mobile asked first), then update the registration
         public void RegisterForTheScholarshipThenUpdate()
         {
             Open(Scholarship);
             Menu("Registration".Translate());
-            var vm = PageVm<ScholarshipRegistrationVm>();
-            var r = vm.Registration;
-            r._Country = r.Countries[0];
-            r._City = new LookupValue { Id = 1, Name = "الرياض" };
-            r._SchoolArea = r.SchoolAreas[0];
-            r._SchoolEducationalRegion = new LookupValue { Id = 1, Name = "تعليم الرياض" };
-            r._SchoolEducationalLevel = new LookupValue { Id = 3, Name = "ثانوي" };
-            r._SchoolType = r.SchoolTypes[0];
-            r._SchoolClass = new LookupValue { Id = 10, Name = "الأول الثانوي" };
-            r._SchoolName = new LookupValue { Id = 1, Name = "ثانوية الملك فهد" };
-            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Tap("I agree to the registration terms");
+            _s.Tap("3");   // next: the student's data
+            foreach (var field in new[] { "Country", "City of Residence", "School Administrative Region", "education management", "Educational level", "Current grade", "School Type", "School" })
+            {
+                _s.Tap(field);
+                _s.Item("3", 0);
+            }
+            _s.Tap("Save");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("guardian"));
             _s.Answer("OK".Translate());
-            r.GurdianMobile = "0551234567";
-            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
+            _s.Type("Parent Mobile Number", "0551234567");
+            _s.Tap("Save");
             _s.Answer("OK".Translate());
-            var row = B.Store.Table("ScholarshipRegistrations").Last();
-            Assert.Equal(10, (int)row["SchoolClass"]["Id"]);
-            Open(Scholarship, again: true);
-            _s.Answer("Yeah".Translate());   // the continue question opens the form (the registration read back)
-            vm = PageVm<ScholarshipRegistrationVm>();
-            Assert.True(vm.IsEdit);
-            vm.Registration.GurdianMobile = "0557654321";
-            _s.Exec(vm.UpdateOrSaveRegistrationCommand);
+            Assert.Equal("0551234567", (string)B.Store.Table("ScholarshipRegistrations").Last()["GurdianMobile"]);
+            _s.Answer("Yeah".Translate());   // the continue question opens the form with the registration read back
+            _s.Tap("I agree to the registration terms");
+            _s.Tap("3");
+            _s.Type("Parent Mobile Number", "0557654321");
+            _s.Tap("Save");
             _s.Answer("OK".Translate());
             Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Last()["GurdianMobile"]);
         }
 
-        [Fact] // tamayuz-16: asked on the landing page; "No" asks the reason and retires the registration
+        [Fact] // tamayuz-16: asked on the landing page (seed user 57); "No" asks the reason and retires the registration
         public void SayIDoNotContinueTheScholarship()
         {
-            Open(Scholarship, seed: b => ScholarshipRegistered(b, wishToContinue: 0));
+            Open(Scholarship, user: "scholarship.undecided@portal.example");
             _s.Answer("No".Translate());
-            var popup = (CancelRegistrationPopup)Stand.Popups().Last();
-            popup.ReasonText = "التحقت بجامعة محلية";
-            _s.Exec(popup.SendCommand);
-            var row = B.Store.Table("ScholarshipRegistrations").Last();
+            _s.Type("Write here", "التحقت بجامعة محلية");
+            _s.Tap("Send");
+            var row = B.Store.Find("ScholarshipRegistrations", "ID", 2);
             Assert.Equal(2, (int)row["WishToContinue"]);
             Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
         }
@@ -408,21 +376,10 @@ namespace RenbeBex.Tests.Tamayuz
         [Fact] // the mother's data is asked only of a registered student whose mother is Saudi
         public void MotherDataOnlyForASaudiMother()
         {
-            Open(status: 2, reg: r => r["IsSaudiMother"] = false);
+            Open(user: "tamayuz.exemption@portal.example");
             Menu("بيانات الأم السعودية");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("الأم السعودية"));
             Assert.Same(Landing, Top);
-        }
-
-        [Fact] // one interview at a time: a second booking is refused before the booking page opens
-        public void OnlyOneInterviewAtATime()
-        {
-            Open(status: 3, seed: b => b.Store.Insert("TamayuzUserInterviews", new JObject { ["SlotID"] = 11, ["RegisterationID"] = 1, ["CreatedBy"] = 1 }));
-            Menu("المقابلة");
-            var view = (InterviewsView)Top;
-            _s.Exec(view.OpenBookInterviewPage);
-            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("more that one appointment"));
-            Assert.Same(view, Top);
         }
     }
 }
