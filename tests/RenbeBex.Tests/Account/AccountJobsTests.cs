@@ -394,7 +394,7 @@ namespace RenbeBex.Tests.Account
             S.Tap("التسجيل");
             S.Tick(Numbers("check [ ]")[0]);
             S.Tap("Confirm");
-            S.Tap("كيف عرفت عن البرنامج؟");
+            S.Tap("المدرسة");
             S.Tick(Numbers("check [ ]")[0]);
             S.Tap("إرسال");
             Assert.True(Stand.Popups().LastOrDefault() is HybridWebViewPopup, Shown);

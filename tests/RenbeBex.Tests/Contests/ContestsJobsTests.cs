@@ -64,7 +64,7 @@ namespace RenbeBex.Tests.Contests
             Choose(menuItem);
             Confirm();
             Assert.True(page.IsInstanceOfType(_s.Page), Shown);
-            _s.Tap("كيف عرفت عن البرنامج؟"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
+            _s.Tap("المدرسة"); // the survey answer before the terms tick: the answer's own change is counted only at the next change
             Tick();
             _s.Tap("إرسال"); Pause();
         }
@@ -184,7 +184,7 @@ namespace RenbeBex.Tests.Contests
             _s.Tap("اختبار الرياضيات");
             Assert.Equal("150", vm.SelectedExam.Amount.ToString());
             _s.Tap("بدء التسجيل"); Pause();
-            _s.Tap("كيف عرفت عن البرنامج؟");
+            _s.Tap("المدرسة");
             Tick();
             _s.Tap("حفظ و إستكمال"); Pause();
             Assert.NotNull(MawhoobReg(1));
@@ -222,7 +222,7 @@ namespace RenbeBex.Tests.Contests
             var vm = Mawhoob(confirm: true);
             _s.Tap("اختبار التفكير الإبداعي");
             _s.Tap("بدء التسجيل"); Pause();
-            _s.Tap("كيف عرفت عن البرنامج؟");
+            _s.Tap("المدرسة");
             Tick();
             _s.Tap("حفظ و إستكمال"); Pause();
             Assert.True(Top is ThankYouPage, Shown);

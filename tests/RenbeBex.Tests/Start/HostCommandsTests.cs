@@ -59,7 +59,7 @@ namespace RenbeBex.Tests.Start
             screen.Tap("Confirm");
             screen.Tap("اختبار الرياضيات");
             screen.Tap("بدء التسجيل");
-            screen.Tap("كيف عرفت عن البرنامج؟");
+            screen.Tap("المدرسة");
             screen.Tick("3");
             screen.Tap("حفظ و إستكمال");
             Assert.IsType<HybridWebViewPopup>(screen.Page);
