@@ -89,7 +89,7 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("18");      // next: the attachments
             _s.Tap("10");      // next: the terms
             _s.Tick("3");
-            _s.Tap("كيف عرفت عن البرنامج؟");
+            _s.Tap("المدرسة");   // how I knew of the program
             _s.Tap("Send");
             Assert.Equal(2, (int)Reg["RegisterationStatus"]["Id"]);
             Assert.Equal("100", (string)Reg["TOEFLScore"]);
