@@ -2,30 +2,17 @@
 // landing menus, through the pages and view models they open, on the host and backend stand-ins.
 // The seed user (data/Users.json, ID 1) is a Saudi student of 18 whose mother is Saudi.
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Services;
 using RenbeBex.MarkupExtension;
-using RenbeBex.Services.CommonContracts;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.LandingView;
 using RenbeBex.ViewModels.Tamyouz;
-using RenbeBex.Views.Scholarship;
-using RenbeBex.Views.Scholarship.Registration;
-using RenbeBex.Views.Scholarship.Requirements;
-using RenbeBex.Views.Tamyouz.AdvisorySessions;
 using RenbeBex.Views.Tamyouz.Alerts;
-using RenbeBex.Views.Tamyouz.CourseRequirements;
-using RenbeBex.Views.Tamyouz.ProgramHandouts;
-using RenbeBex.Views.Tamyouz.UniversityScholarship;
-using RenbeBex.Views.Tamyouz.Interviews;
-using RenbeBex.Views.Tamyouz.Payments;
 using RenbeBex.Views.Tamyouz.Registration;
-using RenbeBex.Views.Tamyouz.UploadDeletedFiles;
 using RenbeBex.Views.WebViews.Payment;
 using Xamarin.Forms;
 using Xunit;
