@@ -215,6 +215,8 @@ namespace RenbeBex.ViewModels.Training
                         Course.AvailableProgramCourse);
                     trainingViewCoursesVm.Registration = CurrentRegisteration;
 
+                    await trainingViewCoursesVm.InitialzeStepsAsync();
+                    await trainingViewCoursesVm.AllowExemptionAsync();
                     await trainingViewCoursesVm.LoadInitials();
 
                     await SharedStatuses.NavigationService.PushAsync(new ServicePage(new Views.Training.BrowseCourses.TrainingViewCoursesView(trainingViewCoursesVm),

@@ -43,13 +43,14 @@ namespace RenbeBex.ViewModels.Training
 		}
 
         /// <summary>
-        /// These are positions compared with CurrentIndex in MoveNextForRegisterationAsync. They
-        /// are not keys into WizardItemsSource, so removing a step does not change them.
+        /// These are positions compared with CurrentIndex in MoveNextForRegisterationAsync: the
+        /// wizard opens on the personal data it edits (0), then the survey (1) and the exemption (2).
+        /// They are not keys into WizardItemsSource, so removing a step does not change them.
         /// </summary>
-        public const int StepPersonalData = 0;
-        public const int StepPersonalDataEditPart = 1;
-        public const int StepCategoryQuestions = 2;
-        public const int StepRequestForExemption = 3;
+        public const int StepPersonalData = -1;
+        public const int StepPersonalDataEditPart = 0;
+        public const int StepCategoryQuestions = 1;
+        public const int StepRequestForExemption = 2;
 
 		public bool IsCreatingExemption {get;set;}
 

@@ -21,15 +21,26 @@ namespace RenbeBex.Views.Account.BankData
         {
             InitializeComponent();
             Vm.Initialized(false);
-            // Any "BankDataSaved" message from Application.Current closes every open popup, then
-            // waits 200 ms before raising SavedAndSent, so callers hear of the save only after the
-            // close.
-            MessagingCenter.Subscribe<Application>(Application.Current, "BankDataSaved", async sender =>
+        }
+
+        // While shown, a "BankDataSaved" message from Application.Current closes every open popup,
+        // then waits 200 ms before raising SavedAndSent, so callers hear of the save only after the
+        // close.
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Subscribe<Application>(this, "BankDataSaved", async sender =>
             {
                 await SharedStatuses.NavigationService.PopAllPopupAsync(animate: true);
                 await Task.Delay(200);
                 SavedAndSent?.Invoke();
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<Application>(this, "BankDataSaved");
         }
 
         public List<LookupValue> BankTypes => new List<LookupValue>
