@@ -50,7 +50,7 @@ namespace Backend
             if (old != null)
             {
                 var paid = (decimal)old["FeesWhenRegistered"];
-                d["OldCourseName"] = TrCourse((int)old["CourseID"])["CourseName"]; d["RelocatedCourseFeesdifference"] = fees - paid;
+                d["OldCourseName"] = TrCourse((int)old["CourseID"])["CourseName"]; d["transferredCourseFees"] = paid; d["RelocatedCourseFeesdifference"] = fees - paid;
                 d["IsRelocatedCourseWillHaveNewBill"] = fees > paid; d["IsRelocatedCourseWillHaveNewRefundRequest"] = fees < paid;
             }
             return d;
@@ -90,7 +90,8 @@ namespace Backend
 
             // Program reports (agreement requests): 1 requested, 2 accepted, 3 rejected, 4 returned
             Map("GET", A + "NominationStudents/GetProgramNominationStudentAggreementRequests", r =>
-                TrFound(TrMine("TrainingReports", r).Where(x => (long)x["Program"]["ID"] == r.Long("programID"))));
+                TrFound(TrMine("TrainingReports", r).Where(x => (long)x["Program"]["ID"] == r.Long("programID")).Select(x =>
+                { var o = (JObject)x.DeepClone(); o["Program"] = TrFull(TrL("Programs").First(p => (long)p["ID"] == (long)x["Program"]["ID"]), "Program"); return o; })));
             Map("POST", A + "NominationStudents/InsertProgramNominationStudentAggreementRequests", r =>
             {
                 var o = (JObject)r.Json; if (string.IsNullOrEmpty((string)o["FileUrl"])) return Result("RES-20", null, "The report file is required");
