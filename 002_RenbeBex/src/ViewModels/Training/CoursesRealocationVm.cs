@@ -992,11 +992,12 @@ namespace RenbeBex.ViewModels.Training
         }
         /// <summary>
         /// Attached only to the popup shown after a successful move. It closes the wizard's popup
-        /// (RealocatePopup); RelocateCourseCommand leaves the course page.
+        /// (RealocatePopup) when the thank-you's own back (which closes every popup) has not;
+        /// RelocateCourseCommand leaves the course page.
         /// </summary>
         private void Popup_Disappearing(object sender, EventArgs e)
         {
-            Device.BeginInvokeOnMainThread(async () => { await NavigationService.PopPopupAsync(); });
+            Device.BeginInvokeOnMainThread(async () => { if (PopupNavigation.Instance.PopupStack.Any()) await NavigationService.PopPopupAsync(); });
         }
         #endregion To Lookup Values
     }
