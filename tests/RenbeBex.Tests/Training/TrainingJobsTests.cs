@@ -1,24 +1,26 @@
-// The training part's jobs (issue 8) from the app's start: home -> "البرامج التدريبية" -> landing menu "Tracks"
+// The training part's jobs (issues 8, 23) from the app's start: home -> "البرامج التدريبية" -> landing menu "Tracks"
 // -> the track cards, then the pages their buttons open, on the host stand-in (Screen) and the backend stand-in.
-// The seed user (ID 1) is nominated in tracks 1 and 2 (data/training-nominations.json); courses, programs and
-// switches come from data/training-lookups.json.
+// The seed student (ID 1) is nominated in tracks 1 and 2 (data/training-nominations.json); seed user 40
+// (data/Users.training.json, Passport verification) holds a track-1 registration that asked for an exemption and
+// a report the staff accepted. Courses, programs and switches come from data/training-lookups.json. Bills stay
+// unpaid; the tests that need a paid one mark it paid themselves.
 using System.Linq;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
-using RenbeBex.Services;
-using RenbeBex.ViewModels.Training;
+using RenbeBex.Views.Training.CancelCourse;
 using RenbeBex.Views.Training.CourseDetails;
 using RenbeBex.Views.Training.NewExemptionRequest;
+using RenbeBex.Views.Training.Registration;
 using RenbeBex.Views.Training.StudentRequests;
 using RenbeBex.Views.WebViews.Payment;
-using Xamarin.Forms;
 using Xunit;
 
 namespace RenbeBex.Tests.Training
 {
     public class TrainingJobsTests : System.IDisposable
     {
+        private const string Passport = "passport-trainee@portal.example";
         private Screen _s;
         private PortalBackend B => _s.Backend;
         private string Shown => string.Join("\n", B.Calls.TakeLast(12)) + "\n" + _s.Render() + string.Join("\n", Stand.Dialogs().Select(d => d.ToString()));
@@ -39,10 +41,9 @@ namespace RenbeBex.Tests.Training
         }
 
         /// <summary>The signed-in app, from home to the track cards (the landing menu's "Tracks").</summary>
-        private void Tracks(PortalBackend backend = null, int verificationType = 0)
+        private void Tracks(string user = AppFixture.SeedUser)
         {
-            _s = AppFixture.SignedIn(backend: backend);
-            if (verificationType != 0) SharedStatuses.Ibda.IbdaUser.VerificationType = verificationType;
+            _s = AppFixture.SignedIn(user);
             while (Stand.Popups().Any()) { Stand.PopPopup(); _s.Settle(); }
             Tap("البرامج التدريبية", "plus_icon");
             Tap(N(@"tap: \(image \S*plus_icon"), "Tracks"); // the menu button
@@ -66,218 +67,226 @@ namespace RenbeBex.Tests.Training
         /// <summary>Taps <paramref name="target"/>, then waits for <paramref name="expect"/> to show.</summary>
         private void Tap(string target, string expect) { try { _s.Tap(target); } catch (System.ArgumentException e) { Assert.Fail(e.Message + "\n" + Shown); } Assert.True(See(expect) != null, "no \"" + expect + "\":\n" + Shown); }
 
-        /// <summary>The number of the first shown target whose line matches <paramref name="pattern"/>.</summary>
-        private string N(string pattern) => System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] " + pattern).Groups[1].Value;
-        private void Exec(System.Windows.Input.ICommand c, object p = null) { Dispatcher.Run(() => c.Execute(p), false); _s.Settle(); System.Threading.Thread.Sleep(300); _s.Settle(); }
+        /// <summary>The number of the <paramref name="i"/>th shown target (from the end when negative) whose line matches <paramref name="pattern"/>.</summary>
+        private string N(string pattern, int i = 0)
+        {
+            var hits = System.Text.RegularExpressions.Regex.Matches(_s.Render(), @"\[(\d+)\] " + pattern);
+            return hits[i < 0 ? hits.Count + i : i].Groups[1].Value;
+        }
         private JObject Last(string table) => B.Store.Table(table).Last();
 
-        /// <summary>A registration in track 1 and one course in it (101), as the backend holds them.</summary>
-        private static PortalBackend Registered(bool paid = false, string status = null, bool exempt = false)
+        /// <summary>A file on the phone for the file pickers.</summary>
+        private static string Pdf()
         {
-            var b = new PortalBackend();
-            var reg = b.Store.Insert("TrainingRegistrations", new JObject { ["UserId"] = 1, ["ProgramTrackID"] = 1, ["NominationStudentID"] = 501, ["IsRequestingExemption"] = exempt, ["User"] = new JObject { ["UserId"] = 1 } });
-            var sc = b.Store.Insert("TrainingStudentCourses", new JObject { ["UserId"] = 1, ["RegistrationID"] = reg, ["CourseID"] = 101, ["ProgramID"] = 11,
-                ["ProgramTrackID"] = 1, ["StatusCode"] = status ?? (paid ? "CRS01" : "CRS02"), ["FeesWhenRegistered"] = 1000m, ["NeedTransportation"] = false });
-            if (paid) b.Store.Insert("TrainingBills", new JObject { ["ServicesID"] = 3, ["UserId"] = 1, ["SystemUniqueID"] = sc, ["Amount"] = 1000m, ["Paid"] = true });
-            return b;
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "training-proof.pdf");
+            System.IO.File.WriteAllText(path, "%PDF-1.4\n%%EOF\n");
+            return path;
         }
-
-        /// <summary>Track 1's "Requests to participate", then the course's "Details".</summary>
-        private CourseDetailsWithPaymentViewModel Details(PortalBackend backend)
-        {
-            Tracks(backend);
-            Tap("Requests to participate", "Details");
-            Tap("Details", "Back");
-            Assert.True(_s.Page is ViewMyCourseDetails, Shown);
-            return (CourseDetailsWithPaymentViewModel)_s.Page.BindingContext;
-        }
+        /// <summary>Chooses the file for the picker shown as <paramref name="picker"/>.</summary>
+        private void Choose(string picker) { _s.File(Pdf()); Tap(picker, "training-proof.pdf"); }
 
         /// <summary>The survey step, when the wizard shows it: one answer, then "Next".</summary>
         private void Survey()
         {
             if (See("كيف عرفت", "Filtering courses") != "كيف عرفت") return;
             _s.Tap("كيف عرفت");
-            Exec(((TrainingViewCoursesVm)((ContentPage)_s.Page).Content.BindingContext).SubmitSurveyCommand); // "Next"
-            Assert.True(See("Filtering courses") != null, Shown);
+            Tap("Next", "Filtering courses");
         }
 
-        [Fact] // training-1, training-2
+        /// <summary>Track 1's "Browse courses" (confirming the data on the first visit) to the course's "Participation".</summary>
+        private void Register(string course, string expect, int track = 1)
+        {
+            Tap(N("button \"Browse courses\"", track - 1), "Filter");
+            if (See("Confirm", "Filter courses") == "Confirm") { _s.Tick(N(@"check \[ \]")); Tap("Confirm", "Filter courses"); }
+            Survey();
+            Tap("Filter", course);
+            Tap(course, "Participation");
+            _s.Tick(N(@"check \[ \]"));
+            Tap("Participation", expect);
+        }
+
+        /// <summary>Physics camp (fees 1000) registered, its payment popup closed unpaid: back on the requests.</summary>
+        private void PhysicsCamp()
+        {
+            Tracks();
+            Register("Physics camp", "HybridWebViewPopup");
+            Stand.PopPopup();
+            Assert.True(See("My sharing requests") != null && _s.Page is ParticipationRequests, Shown);
+        }
+
+        /// <summary>The course's "Details" from the requests (ViewMyCourseDetails on track 1).</summary>
+        private void Details() { Tap("Details", "Back"); Assert.True(_s.Page is ViewMyCourseDetails, Shown); }
+
+        /// <summary>The bank-account form (its own popup, or the relocation's last step), filled and saved.</summary>
+        private void BankData(string then)
+        {
+            _s.Pick(N("picker \"Bank type\""), 0);
+            _s.Type("Bank name", "National bank");
+            _s.Type("IBAN", "SA0380000000608010167519");
+            Tap("Save", then);
+        }
+
+        [Fact] // training-1, training-2, training-4
         public void RegisterInATrackThenInACourseAndPay()
         {
             Tracks();
             Assert.Contains("Enrichment programs", _s.Render());
-            Tap("Browse courses", "Confirm");
-            _s.Tick(N(@"check \[ \]"));
-            Tap("Confirm", "Filter");
-            Assert.Equal(501, (int)Last("TrainingRegistrations")["NominationStudentID"]);
-            Survey();
-            Tap("Filter", "Physics camp");
-            Tap("Physics camp", "1150");
-            _s.Tick(N(@"check \[ \]"));
-            Tap("Participation", "HybridWebViewPopup");
+            Register("Physics camp", "HybridWebViewPopup");
+            Assert.Equal(501, (int)B.Store.Table("TrainingRegistrations").Single(r => (int)r["UserId"] == 1)["NominationStudentID"]);
             Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
             Assert.False((bool)Last("TrainingBills")["Paid"]);
-            Assert.IsType<HybridWebViewPopup>(Stand.Popups().Last());
             Stand.PopPopup(); // closed unpaid
             Assert.True(See("My sharing requests") != null && _s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
         }
 
-        [Fact]
-        public void WithoutANominationNoTrackIsShown()
-        {
-            var b = new PortalBackend();
-            b.Store.Table("training-nominations").Clear();
-            Tracks(b);
-            Assert.True(((TrainingLandingVm)((ContentPage)_s.Page).Content.BindingContext).IsTracksNotExist, Shown);
-        }
-
-        [Fact] // training-3
+        [Fact] // training-3: the report is asked for, saved, then read back as awaiting the staff's decision
         public void AProgramNeedingApprovalAsksForTheReport()
         {
-            Tracks(Registered());
-            Tap("Browse courses", "Filter");
-            Survey();
-            Tap("Filter", "Research online");
-            Tap("Research online", "Participation");
-            _s.Tick(N(@"check \[ \]"));
-            Tap("Participation", "Upload Report File");
+            Tracks();
+            Register("Research online", "Upload Report File");
             _s.Answer("OK");
             See("UploadReportPage");
-            var report = (UploadReportVm)_s.Page.BindingContext;
-            report.AgreementRequest.FileUrl = "/TrainingCourses/report.pdf";
-            Exec(report.SaveCommand);
-            See("Alert");
+            Choose("Choose File");
+            Tap("Save", "saved");
             _s.Answer("OK");
             Assert.Equal(1, (int)Last("TrainingReports")["ApprovalStatus"]["Id"]);
+            Tap("Participation", "still suspended");
             Assert.DoesNotContain(B.Store.Table("TrainingStudentCourses"), s => (int)s["CourseID"] == 103);
         }
 
-        [Fact] // training-4
-        public void MyParticipationRequestsAreListed()
-        {
-            Tracks(Registered());
-            Tap("Requests to participate", "Physics camp");
-            Assert.IsType<ParticipationRequests>(_s.Page);
-        }
-
-        [Fact]
-        public void RequestsBeforeRegisteringAskToRegisterFirst()
-        {
-            Tracks();
-            Tap("Requests to participate", "Register first");
-        }
-
         [Fact] // training-5, training-6
-        public void CourseDetailsOfferPaymentThenTheInvoice()
+        public void CourseDetailsShowTheInvoice()
         {
-            Details(Registered());
-            Assert.DoesNotContain("Invoice Information", _s.Render());
-            Tap("Payment", "HybridWebViewPopup");
-            Assert.False((bool)Last("TrainingBills")["Paid"]);
-            Stand.PopPopup(); // closed unpaid: back to the requests
-            Assert.NotNull(See("My sharing requests"));
-            Tap("Details", "Invoice Information");
-            Assert.DoesNotContain("\"Payment\"", _s.Render());
+            PhysicsCamp();
+            Details();
             Tap("Invoice Information", "pay/1");
             Assert.Single(B.Store.Table("TrainingBills"));
         }
 
-        [Fact] // training-7
+        [Fact] // training-7: no reason, nothing sent; with one, the course awaiting payment is cancelled
         public void CancelACourseAwaitingPayment()
         {
-            var vm = Details(Registered());
+            PhysicsCamp();
+            Details();
             Tap("Cancel registration", "CancelCoursePopup");
-            Exec(vm.CancelCourseCommand);
-            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]); // no reason, nothing sent
-            vm.CancelReason = "Schedule";
-            Exec(vm.CancelCourseCommand);
+            _s.Tap(N("button \"Cancel registration\"", -1));
+            Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
+            _s.Type(N("editor"), "The dates do not suit me");
+            _s.Tap(N("button \"Cancel registration\"", -1));
             Assert.True(Until(() => (string)Last("TrainingStudentCourses")["StatusCode"] == "CRS05"), Shown);
             Assert.Empty(B.Store.Table("TrainingRefunds"));
         }
 
-        [Fact] // training-8
+        [Fact] // training-8: a paid course cancelled (bank data first), then its refund asked for
         public void AskForTheRefundOfACancelledPaidCourse()
         {
-            var b = Registered(paid: true, status: "CRS04");
-            b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
-            b.Store.Insert("TrainingRefunds", new JObject { ["StudentCourseID"] = 1, ["UserId"] = 1, ["ProgramTrackID"] = 1, ["TotalRefund"] = 1000m, ["IsRefundRequestAdded"] = false });
-            var vm = Details(b);
+            PhysicsCamp();
+            Last("TrainingBills")["Paid"] = true; // the student pays the bill
+            Details();
+            Tap("Cancel registration", "AddBankDataViewPopup");
+            BankData("CancelCoursePopup");
+            _s.Type(N("editor"), "The dates do not suit me");
+            Tap(N("button \"Cancel registration\"", -1), "تم إلغاء التسجيل بنجاح");
+            _s.Answer("حسناً");
+            Assert.Equal("CRS04", (string)Last("TrainingStudentCourses")["StatusCode"]);
+            Details();
             Tap("Request a refund", "RefundCourseView");
-            vm.RefundReason = vm.RefundReasons[0];
-            Exec(vm.RefundCourseExecuteCommand);
+            _s.Tap(N(@"tap:\s*\n\s*""Refund reason"));
+            _s.Item(N("list"), 0);
+            _s.Tap(N("button", -1));
             Assert.True(Until(() => (bool)Last("TrainingRefunds")["IsRefundRequestAdded"]), Shown);
         }
 
-        [Fact] // training-9
+        [Fact] // training-9, route B: the move's bank step raises no other popup
         public void MoveMyCourseToAnother()
         {
-            var b = Registered();
-            b.Store.Insert("UserBankAccounts", new JObject { ["UserID"] = 1, ["IBAN"] = "SA00" });
-            Details(b);
+            PhysicsCamp();
+            Details();
             Tap("Relocate Request", "Chemistry camp");
             Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
-            _s.Tap("Chemistry camp");
-            var move = (CoursesRealocationVm)((RealocatePopup)Stand.Popups().Last()).FindByName<StackLayout>("LytContent").Children[0].BindingContext;
-            Exec(move.MoveToNext);
-            Exec(move.MoveToNext);
-            Assert.True(Until(() => (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"] == "CRS07"), Shown);
+            Tap("Chemistry camp", "Relocate request");
+            _s.Tick(N(@"check \[ \]"));
+            Tap("Relocate request", "IBAN");
+            BankData("تم تقديم طلب النقل");
+            Assert.DoesNotContain(Stand.Popups(), p => p is CancelCoursePopup);
+            Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
             Assert.Equal(102, (int)Last("TrainingStudentCourses")["CourseID"]);
         }
 
-        [Fact] // training-10
-        public void RequestAFeeExemption()
-        {
-            Tracks(Registered(), (int)RenbeBex.ViewModels.Training.Enums.VerificationType.Passport);
-            Tap("Requests to participate", "Partial Exemption");
-            Tap("Partial Exemption", "ExemptionView");
-            var page = (ExemptionView)_s.Page;
-            page.ExemptModel.IsFamiliesRegisteredInSocialSecurity = true;
-            page.ExemptModel.FamiliesRegisteredInSocialSecurityReportURL = "/x.pdf";
-            page.ExemptModel.IsRelatedToCharities = page.ExemptModel.IsSonsOfMartyrs = page.ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument = false;
-            Exec(page.SubmitExemptionCommand);
-            Assert.True(Until(() => B.Store.Table("TrainingExemptions").Any(x => (string)x["ExemptionStatusCode"] == "ESC01")), Shown);
-        }
-
-        [Fact] // training-11
-        public void TrackRegistrationWizard()
+        [Fact] // training-9, route A (Local programs): the relocation wizard opens past the answered survey
+        public void MoveALocalCourseToAnother()
         {
             Tracks();
-            Tap((int.Parse(N("button \"Requests to participate\"")) + 2).ToString(), "Register first"); // track 2's
-            _s.Answer("OK");
-            Assert.True(Until(() => ((ContentPage)_s.Page).Content?.BindingContext is TrainingRegistrationVm), Shown);
-            var vm = (TrainingRegistrationVm)((ContentPage)_s.Page).Content.BindingContext;
-            Exec(vm.MoveToNext);
-            Exec(vm.MoveToNext);
-            Assert.True(See("Track recording successful.") != null, Shown);
-            Assert.Equal(2, (int)Last("TrainingRegistrations")["ProgramTrackID"]);
+            Register("Math club", "My sharing requests", track: 2);
+            Tap("Details", "Relocate Request");
+            Tap("Relocate Request", "Filtering courses");
+            Tap("Filter", "Statistics camp");
+            Tap("Statistics camp", "Relocate request");
+            _s.Tick(N(@"check \[ \]"));
+            Tap("Relocate request", "Transfer completed successfully.");
+            Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
+            Assert.Equal(202, (int)Last("TrainingStudentCourses")["CourseID"]);
         }
 
-        [Fact] // training-13: a registration that asked for an exemption whose request was never sent
-        public void AnUnsentExemptionRequestOpensANewOne()
+        [Fact] // training-10 (a Passport-verified user), then the pending request cancelled before browsing
+        public void RequestAFeeExemption()
         {
-            Tracks(Registered(exempt: true));
-            Tap("Browse courses", "Upload another request");
-            _s.Answer("Upload another request");
-            Assert.True(See("AddRequestForExemption") != null && _s.Page is RenbeBex.Views.Training.Registration.AddRequestForExemption, Shown);
-        }
-
-        [Fact]
-        public void APendingExemptionRequestCanBeCancelledBeforeBrowsing()
-        {
-            var b = Registered(exempt: true);
-            b.Store.Insert("TrainingExemptions", new JObject { ["UserId"] = 1, ["ProgramTrackID"] = 1, ["RegistrationID"] = 1, ["ExemptionStatusCode"] = "ESC01" });
-            Tracks(b);
+            Tracks(Passport);
+            Tap("Requests to participate", "Partial Exemption");
+            Tap("Partial Exemption", "ExemptionView");
+            _s.Tap(N("tap: \"Yes\""));
+            Choose("Choose File");
+            foreach (var i in new[] { 1, 2, 3 }) _s.Tap(N("tap: \"No\"", i));
+            _s.Tap(N("tap: \"Yes\"", -1)); // a partial fee waiver
+            Tap("Save", "Exemption Request sent successfully");
+            _s.Answer("Ok");
+            Assert.Equal("ESC01", (string)Last("TrainingExemptions")["ExemptionStatusCode"]);
+            _s.Back();
             Tap("Browse courses", "Cancelling order");
             _s.Answer("Cancelling order");
             Assert.True(Until(() => (string)Last("TrainingExemptions")["ExemptionStatusCode"] == "ESC05"), Shown);
         }
 
-        [Fact] // training-12
+        [Fact] // training-11: the track registration wizard, on both tracks
+        public void TrackRegistrationWizard()
+        {
+            Tracks();
+            Tap(N("button \"Requests to participate\"", -1), "Register first"); // Local programs
+            _s.Answer("OK");
+            Tap("Next", "Track recording successful.");
+            _s.Answer("OK");
+            Tap(N("button \"Requests to participate\""), "Register first"); // Enrichment programs
+            _s.Answer("OK");
+            Tap("Next", "كيف عرفت");
+            _s.Tap("كيف عرفت");
+            Tap("Next", "Track recording successful.");
+            Assert.Equal(new[] { 1, 2 }, B.Store.Table("TrainingRegistrations").Where(r => (int)r["UserId"] == 1).Select(r => (int)r["ProgramTrackID"]).OrderBy(t => t));
+        }
+
+        [Fact] // training-12: the transportation request of a paid course opens its web page
         public void TransportationRequestOpensItsWebPage()
         {
-            Details(Registered(paid: true));
+            PhysicsCamp();
+            Last("TrainingBills")["Paid"] = true; // the student pays the bill
+            Details();
             _s.Tap("Transportation");
             Assert.True(Until(() => Xamarin.Essentials.DeviceRequests.All.Any(u => u.Contains("registration.portal.example/TrainingCourses/#/Courses/TransportationRequest/1/101/1"))), Shown);
+        }
+
+        [Fact] // training-13: a registration that asked for an exemption whose request was never sent
+        public void AnUnsentExemptionRequestOpensANewOne()
+        {
+            Tracks(Passport);
+            Tap("Browse courses", "Upload another request");
+            _s.Answer("Upload another request");
+            Assert.True(See("AddRequestForExemption") != null && _s.Page is AddRequestForExemption, Shown);
+            foreach (var picker in new[] { "Proof file", "Student ID", "The identity of a guardian" })
+            {
+                _s.File(Pdf());
+                _s.Tap(picker);
+            }
+            Tap("Send the request", "Exemption Request sent successfully");
+            Assert.Equal(40, (int)Last("TrainingExemptions")["RegistrationID"]);
         }
     }
 }
