@@ -96,7 +96,7 @@ namespace RenbeBex.Tests.Training
         /// <summary>Track 1's "Browse courses" (confirming the data on the first visit) to the course's "Participation".</summary>
         private void Register(string course, string expect, int track = 1)
         {
-            Tap(N("button \"Browse courses\"", track - 1), "Filter");
+            _s.Tap(N("button \"Browse courses\"", track - 1));
             if (See("Confirm", "Filter courses") == "Confirm") { _s.Tick(N(@"check \[ \]")); Tap("Confirm", "Filter courses"); }
             Survey();
             Tap("Filter", course);
@@ -146,7 +146,7 @@ namespace RenbeBex.Tests.Training
             Register("Research online", "Upload Report File");
             _s.Answer("OK");
             See("UploadReportPage");
-            Choose("Choose File");
+            Choose("The file");
             Tap("Save", "saved");
             _s.Answer("OK");
             Assert.Equal(1, (int)Last("TrainingReports")["ApprovalStatus"]["Id"]);
@@ -169,7 +169,8 @@ namespace RenbeBex.Tests.Training
             PhysicsCamp();
             Details();
             Tap("Cancel registration", "CancelCoursePopup");
-            _s.Tap(N("button \"Cancel registration\"", -1));
+            Tap(N("button \"Cancel registration\"", -1), "must be written");
+            _s.Answer("OK");
             Assert.Equal("CRS02", (string)Last("TrainingStudentCourses")["StatusCode"]);
             _s.Type(N("editor"), "The dates do not suit me");
             _s.Tap(N("button \"Cancel registration\"", -1));
@@ -191,9 +192,10 @@ namespace RenbeBex.Tests.Training
             Assert.Equal("CRS04", (string)Last("TrainingStudentCourses")["StatusCode"]);
             Details();
             Tap("Request a refund", "RefundCourseView");
-            _s.Tap(N(@"tap:\s*\n\s*""Refund reason"));
+            Tap("سبب الإسترجاع", "Schedule conflict");
             _s.Item(N("list"), 0);
-            _s.Tap(N("button", -1));
+            Tap("Course refund", "في إنتظار الموافقة");
+            _s.Answer("OK");
             Assert.True(Until(() => (bool)Last("TrainingRefunds")["IsRefundRequestAdded"]), Shown);
         }
 
@@ -206,7 +208,7 @@ namespace RenbeBex.Tests.Training
             Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
             Tap("Chemistry camp", "Relocate request");
             _s.Tick(N(@"check \[ \]"));
-            Tap("Relocate request", "IBAN");
+            Tap(N(@"tap:\s*\n\s*""Relocate request"""), "IBAN");
             BankData("تم تقديم طلب النقل");
             Assert.DoesNotContain(Stand.Popups(), p => p is CancelCoursePopup);
             Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
@@ -234,8 +236,8 @@ namespace RenbeBex.Tests.Training
             Tracks(Passport);
             Tap("Requests to participate", "Partial Exemption");
             Tap("Partial Exemption", "ExemptionView");
-            _s.Tap(N("tap: \"Yes\""));
-            Choose("Choose File");
+            Tap(N("tap: \"Yes\""), "Identification files");
+            Choose("Identification files");
             foreach (var i in new[] { 1, 2, 3 }) _s.Tap(N("tap: \"No\"", i));
             _s.Tap(N("tap: \"Yes\"", -1)); // a partial fee waiver
             Tap("Save", "Exemption Request sent successfully");
@@ -257,8 +259,8 @@ namespace RenbeBex.Tests.Training
             _s.Answer("OK");
             Tap(N("button \"Requests to participate\""), "Register first"); // Enrichment programs
             _s.Answer("OK");
-            Tap("Next", "كيف عرفت");
-            _s.Tap("كيف عرفت");
+            Tap("Next", "School");
+            _s.Tap("School");
             Tap("Next", "Track recording successful.");
             Assert.Equal(new[] { 1, 2 }, B.Store.Table("TrainingRegistrations").Where(r => (int)r["UserId"] == 1).Select(r => (int)r["ProgramTrackID"]).OrderBy(t => t));
         }
