@@ -86,11 +86,11 @@ namespace RenbeBex.Tests.Training
         private void Choose(string picker) { _s.File(Pdf()); Tap(picker, "training-proof.pdf"); }
 
         /// <summary>The survey step, when the wizard shows it: one answer, then "Next".</summary>
-        private void Survey()
+        private void Survey(string next = "Filtering courses")
         {
-            if (See("كيف عرفت", "Filtering courses") != "كيف عرفت") return;
+            if (See("كيف عرفت", next) != "كيف عرفت") return;
             _s.Tap("كيف عرفت");
-            Tap("Next", "Filtering courses");
+            Tap("Next", next);
         }
 
         /// <summary>Track 1's "Browse courses" (confirming the data on the first visit) to the course's "Participation".</summary>
@@ -247,6 +247,20 @@ namespace RenbeBex.Tests.Training
             Tap("Browse courses", "Cancelling order");
             _s.Answer("Cancelling order");
             Assert.True(Until(() => (string)Last("TrainingExemptions")["ExemptionStatusCode"] == "ESC05"), Shown);
+        }
+
+        [Fact] // training-10 for a Fund-verified user: the browse wizard's Partial Exemption step sends the request
+        public void TheBrowseWizardAsksAFundUserForTheExemption()
+        {
+            Tracks("fund-trainee@portal.example");
+            _s.Tap("Browse courses");
+            Survey("Request for exemption");
+            Tap(N("tap: \"Yes\""), "Identification files");
+            Choose("Identification files");
+            foreach (var i in new[] { 1, 2, 3 }) _s.Tap(N("tap: \"No\"", i));
+            _s.Tap(N("tap: \"Yes\"", -1)); // a partial fee waiver
+            Tap("Next", "تم تقديم طلب إعفاء بنجاح");
+            Assert.Equal(41, (int)Last("TrainingExemptions")["RegistrationID"]);
         }
 
         [Fact] // training-11: the track registration wizard, on both tracks
