@@ -88,8 +88,8 @@ namespace RenbeBex.Tests.Training
         /// <summary>The survey step, when the wizard shows it: one answer, then "Next".</summary>
         private void Survey(string next = "Filtering courses")
         {
-            if (See("كيف عرفت", next) != "كيف عرفت") return;
-            _s.Tap("كيف عرفت");
+            if (See("ماهي الوسائل", next) != "ماهي الوسائل") return;
+            _s.Tap("المدرسة");
             Tap("Next", next);
         }
 
