@@ -36,7 +36,7 @@ namespace RenbeBex.Tests.Core
             Assert.DoesNotContain("أبناء الشهداء", s.Render());
             s.Tap("حفظ");
             s.Answer("Yeah");
-            Assert.False((bool)s.Backend.Store.Table("TamayuzRegistrations").Single()["IsRelatedTheFollowingcategories"]);
+            Assert.False((bool)s.Backend.Store.Table("TamayuzRegistrations").Single(r => (long)r["User"]["ID"] == 1)["IsRelatedTheFollowingcategories"]);
         }
 
         [Fact] // TAA-7: declining the participation terms leaves no loading popup behind

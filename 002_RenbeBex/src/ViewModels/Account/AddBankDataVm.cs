@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -11,12 +12,11 @@ using Xamarin.Forms;
 
 namespace RenbeBex.ViewModels.Account
 {
-    /// <summary>The bank account form of AddBankDataView(Popup): saves the current user's account and
-    /// announces "BankDataSaved" (the popup closes on it; the page pops).</summary>
+    /// <summary>The bank account form of AddBankDataView(Popup) and the wizards' bank data step: saves the current
+    /// user's account and announces "BankDataSaved" (the popup closes on it, the wizard goes on; the page pops).</summary>
     public class AddBankDataVm : ViewModelBase
     {
         private readonly UserBankAccountsClient _client = new UserBankAccountsClient();
-        private bool _isPage = true;
         private LookupValue _bankType;
         private string _bankName, _ownerName, _iban, _swiftCode;
 
@@ -26,13 +26,12 @@ namespace RenbeBex.ViewModels.Account
         public string IBAN { get => _iban; set => SetProperty(ref _iban, value); }
         public string SwiftCode { get => _swiftCode; set => SetProperty(ref _swiftCode, value); }
 
-        /// <summary>Fills the form with the user's saved account, if any; the owner's name defaults to the user's.</summary>
-        public async void Initialized(bool isPage = true)
+        /// <summary>Fills the form with the user's saved account, if any and asked; the owner's name defaults to the user's.</summary>
+        public async void Initialized(bool loadSaved = true)
         {
-            _isPage = isPage;
             var user = SharedStatuses.Ibda.IbdaUser;
             if (user == null) return;
-            if ((await new UserBankClient().GetUserBankInfoAsync(user.ID)).ResultObject is UserBankAccountDTO saved)
+            if (loadSaved && (await new UserBankClient().GetUserBankInfoAsync(user.ID)).ResultObject is UserBankAccountDTO saved)
             {
                 BankType = new LookupValue { Id = saved.BankType?.ID ?? 0, Name = saved.BankType?.ArabicName };
                 (BankName, OwnerName, IBAN, SwiftCode) = (saved.BankName, saved.OwnerName, saved.IBAN, saved.SwiftCode);
@@ -57,7 +56,8 @@ namespace RenbeBex.ViewModels.Account
             if (await SharedCommands.CheckApiResponse(result, "OPP00"))
             {
                 MessagingCenter.Send(Application.Current, "BankDataSaved");
-                if (_isPage) await SharedStatuses.NavigationService.PopAsync();
+                if (SharedStatuses.NavigationService.NavigationStack.LastOrDefault() is Views.Account.BankData.AddBankDataView)
+                    await SharedStatuses.NavigationService.PopAsync();
             }
         });
 
