@@ -21,7 +21,7 @@ namespace RenbeBex.Helpers
         {
             var before = navigation.NavigationStack.ToList();
             await navigation.PushAsync(page);
-            foreach (var old in before.Skip(Math.Max(1, before.Count - count)).Reverse())
+            foreach (var old in before.Skip(Math.Max(0, before.Count - count)).Reverse())
                 navigation.RemovePage(old);
         }
 
