@@ -166,13 +166,7 @@ namespace RenbeBex.Tests.Account
         [Fact] // ACC-5: recover by e-mail code, reset the password, then sign in with it
         public void RecoverTheAccountByEmailCode()
         {
-            AtLogin();
-            S.Tap("I cannot log in to my account");
-            S.Pick("Identity type", 0);
-            S.Type("ID Number", "1010101010");
-            S.Tap("Check");
-            S.Pick("Recovery Method", 0);
-            S.Tap("Next");
+            StartRecovery(0);
             S.Type("Verification code", (string)B.Store.Table("Emails").Last()["Code"]);
             S.Tap("Check");
             S.Type(Numbers("entry")[0], "NewPass@99");
@@ -183,6 +177,18 @@ namespace RenbeBex.Tests.Account
             S.Answer("OK"); // the new login page tries the kept user name without a password
             SignIn(AppFixture.SeedUser, "NewPass@99");
             Assert.IsType<HomePage>(S.Page);
+        }
+
+        /// <summary>From the login page, the seed student's account recovery by the given method, up to its form.</summary>
+        void StartRecovery(int method)
+        {
+            AtLogin();
+            S.Tap("I cannot log in to my account");
+            S.Pick("Identity type", 0);
+            S.Type("ID Number", "1010101010");
+            S.Tap("Check");
+            S.Pick("Recovery Method", method);
+            S.Tap("Next");
         }
 
         [Fact] // ACC-4, ACC-5: an identity number already registered cannot open a second account; one unknown cannot be recovered
@@ -211,13 +217,7 @@ namespace RenbeBex.Tests.Account
         {
             var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "id-copy.jpg");
             System.IO.File.WriteAllText(copy, "ID");
-            AtLogin();
-            S.Tap("I cannot log in to my account");
-            S.Pick("Identity type", 0);
-            S.Type("ID Number", "1010101010");
-            S.Tap("Check");
-            S.Pick("Recovery Method", 2);
-            S.Tap("Next");
+            StartRecovery(2);
             foreach (var (field, text) in new[] { ("First Name", "محمد"), ("Second name", "عبدالله"), ("Third name", "سعد"), ("Fourth name", "القحطاني"),
                          ("ID Number", "1010101010"), ("E-mail", AppFixture.SeedUser), ("Mobile number", "0500000001") })
                 S.Type(field, text);
