@@ -160,7 +160,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains("1150", _s.Render());
             Assert.Contains("غير مدفوع", _s.Render());
             _s.Tap("الدفع");
-            Assert.Contains(Stand.Popups(), p => p is HybridWebViewPopup);
+            Assert.IsType<HybridWebViewPopup>(Assert.Single(Stand.Popups())); // no loading popup left under it
             Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
         }
 

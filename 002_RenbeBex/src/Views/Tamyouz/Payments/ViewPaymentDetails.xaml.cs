@@ -146,8 +146,8 @@ namespace RenbeBex.Views.Tamyouz.Payments
                             await LoadingPopup.Show("");
                             HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Tamayoz);
                             (hybridWebViewPopup as HybridWebViewPopup).Disappearing += PaymentPage_Disappearing;
-                            await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                             await LoadingPopup.Hide();
+                            await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                         }
                         else
                         {
@@ -182,8 +182,8 @@ namespace RenbeBex.Views.Tamyouz.Payments
                             await LoadingPopup.Show("");
                             HybridWebViewPopup hybridWebViewPopup = new HybridWebViewPopup(responseModel, ServicesVariables.Tamayoz);
                             (hybridWebViewPopup as HybridWebViewPopup).Disappearing += PaymentPage_Disappearing;
-                            await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                             await LoadingPopup.Hide();
+                            await PopupNavigation.Instance.PushAsync(hybridWebViewPopup);
                         }
                         else
                         {
