@@ -63,7 +63,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains("تسجيل المشروع", S.Render());
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // ibda-2, ibda-3: the registered student fills the project form and saves it, then sends it from the saved form
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-2, ibda-3: the registered student fills the project form and saves it, then sends it from the saved form
         public void FillSaveAndSendTheProject()
         {
             Menu("projectstudent@portal.example");
@@ -130,7 +130,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(14, Project(2).Value<int>("ProjectStatusID"));
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // ibda-9, and a second sign-up is refused
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-9, and a second sign-up is refused
         public void VolunteerAsAJudge()
         {
             Menu();
@@ -196,7 +196,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project, saved
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project, saved
         public void RegisterAndSaveTheProjectThroughTheOlderWizard()
         {
             S = SignedIn();

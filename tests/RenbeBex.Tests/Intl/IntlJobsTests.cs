@@ -108,7 +108,7 @@ namespace RenbeBex.Tests.Intl
             return vm;
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // intl-1: apply to Sofraa and send
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: apply to Sofraa and send
         public void ApplyToSofraaAndSend()
         {
             Open();
@@ -126,7 +126,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains("My requests".Translate(), titles);
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // intl-1: the header's save keeps a draft that can still be changed
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: the header's save keeps a draft that can still be changed
         public void SofraaDraftStaysEditable()
         {
             Open();
@@ -136,7 +136,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
         public void SofraaSendNeedsTheTerms()
         {
             Open();
@@ -189,7 +189,7 @@ namespace RenbeBex.Tests.Intl
             On<ThankYouPage>();
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // intl-1: a required text left empty shows its check's message, and nothing is sent
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: a required text left empty shows its check's message, and nothing is sent
         public void SofraaSendNeedsTheTexts()
         {
             Open();

@@ -79,7 +79,7 @@ namespace RenbeBex.Tests.Profile
             Shows("Insert ProfileActivities", "by محمد عبدالله سعد القحطاني");
         }
 
-        [Fact(Skip = "fails on a clean clone's run, passes in the working tree: a setup difference not yet found")] // profile-7
+        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // profile-7
         public void InterestsAreSavedAsTags()
         {
             Open();
