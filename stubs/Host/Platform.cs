@@ -89,17 +89,19 @@ namespace Host
     {
         private static readonly BlockingCollection<(Action Action, bool Counts)> Queue = new BlockingCollection<(Action, bool)>();
         private static readonly List<Timer> Timers = new List<Timer>();
-        public static readonly Dispatcher Context = new Dispatcher();
+        /// <summary>The running app's main thread: each start gets a new one, and what an earlier app still posts or
+        /// finishes on its own (an HTTP answer coming late, an async handler ending) is dropped with that app.</summary>
+        public static Dispatcher Context { get; private set; } = new Dispatcher();
         /// <summary>async void methods (event handlers, commands) started on the main thread and not finished.</summary>
         public static int Pending;
         /// <summary>How many of the pending handlers the last settle found waiting (on the user, on a page, on a long poll).</summary>
         private static int _idle;
         private static int _generation;
 
-        public override void Post(SendOrPostCallback d, object state) => Enqueue(() => d(state));
+        public override void Post(SendOrPostCallback d, object state) { if (this == Context) Enqueue(() => d(state)); }
         public override void Send(SendOrPostCallback d, object state) => d(state);
-        public override void OperationStarted() => Interlocked.Increment(ref Pending);
-        public override void OperationCompleted() { if (Interlocked.Decrement(ref Pending) < _idle) _idle = Pending; }
+        public override void OperationStarted() { if (this == Context) Interlocked.Increment(ref Pending); }
+        public override void OperationCompleted() { if (this == Context && Interlocked.Decrement(ref Pending) < _idle) _idle = Pending; }
         public override SynchronizationContext CreateCopy() => this;
 
         public static void Enqueue(Action action, bool counts = true) => Queue.Add((action, counts));
@@ -122,6 +124,7 @@ namespace Host
         internal static void Reset()
         {
             _generation++;
+            Context = new Dispatcher();
             lock (Timers) { Timers.ForEach(t => t.Dispose()); Timers.Clear(); }
             while (Queue.TryTake(out _)) { }
             Pending = 0;
