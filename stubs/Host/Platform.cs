@@ -60,8 +60,15 @@ namespace Host
             typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
-            RenbeBex.CurrentAppUser.ID = 0;
+            (RenbeBex.Services.SharedStatuses.NavigationService, RenbeBex.Services.SharedStatuses.TabsContainer, RenbeBex.Services.SharedStatuses.CompleteProfileTabsContainer) = (null, null, null);
+            (RenbeBex.Services.SharedStatuses.CurrentPopUp, RenbeBex.Services.SharedStatuses.ItemsSelectorIsPopup) = (null, false);
+            (RenbeBex.CurrentAppUser.ID, RenbeBex.CurrentAppUser.NationalID, RenbeBex.CurrentAppUser.IsSaudi) = (0, null, false);
+            (RenbeBex.CurrentAppUser.MawhoobConditionsAccepted, RenbeBex.CurrentAppUser.CurrentMawhoobExam) = (true, 0);
+            RenbeBex.App.CurrentQyiasDegreeModel = null;
+            RenbeBex.Views.Tamyouz.TamyouzHelper.CurrentPeriodId = null;
             RenbeBex.App.CurrentSignalRClient = null;
+            // ...and no page or view model of an earlier app still hears the messages the new one publishes.
+            (typeof(PubSub.Hub).GetField("_handlers", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(PubSub.Hub.Default) as System.Collections.IList)?.Clear();
             return Backend;
         }
 

@@ -1,6 +1,7 @@
 // The host's view of the other stand-ins and of Xamarin.Forms' own dialogs: Rg.Plugins.Popup's stack, the
 // dialogs open (Acr.UserDialogs' and Page.DisplayAlert/DisplayActionSheet/DisplayPromptAsync, which the
 // phone's platform shows), the loading state, Xamarin.Essentials' connectivity and storage.
+using System.Reflection;
 using Acr.UserDialogs;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
@@ -34,6 +35,14 @@ namespace Host
         {
             UserDialogs.Opened += d => Show(new Dialog { Kind = d.Kind, Title = d.Title, Message = d.Message, Buttons = d.Buttons, Placeholder = d.Placeholder,
                 Answer = d.Answer, IsOpen = () => UserDialogs.Open.Contains(d) });
+        }
+
+        /// <summary>The pages' alerts, action sheets and prompts, which the platform shows: the only messages heard
+        /// at a start (the pages and view models of an earlier app no longer hear the new one's).</summary>
+        private static void Listen()
+        {
+            var clear = typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic);
+            clear.Invoke(clear.IsStatic ? null : MessagingCenter.Instance, null);
             MessagingCenter.Subscribe<Page, AlertArguments>(Subscriber, Xamarin.Forms.Page.AlertSignalName, (p, a) => PageDialog(new Dialog
                 { Kind = a.Accept == null ? "Alert" : "Confirm", Title = a.Title, Message = a.Message, Buttons = new[] { a.Accept, a.Cancel }.Where(b => b != null).ToList() },
                 t => a.SetResult(a.Accept != null && string.Equals(t, a.Accept, StringComparison.OrdinalIgnoreCase))));
@@ -55,7 +64,7 @@ namespace Host
         private static void Show(Dialog d) { lock (Shown) Shown.Add(d); }
 
         // A fresh start has no popups: those left by an earlier run are dropped unclosed (their handlers belong to that run).
-        internal static void Reset() { lock (Shown) Shown.Clear(); PopupNavigation.Instance = new PopupNavigation(); }
+        internal static void Reset() { lock (Shown) Shown.Clear(); PopupNavigation.Instance = new PopupNavigation(); Listen(); }
 
         /// <summary>Open dialogs, oldest first.</summary>
         public static IReadOnlyList<Dialog> Dialogs() { lock (Shown) { Shown.RemoveAll(d => !d.IsOpen()); return Shown.ToList(); } }
