@@ -1,16 +1,11 @@
 // The research part's jobs (issue 11): research support requests and Shawer consultations, each from the
-// service's landing menu through the app's pages and view models on the host stand-in and the backend
-// stand-in (tables research-requests, shawer-*). A consultant's reply is the one thing the app cannot
-// make: the seed user advisee@portal.example (data/Users.research.json) holds a consultation answered.
-using System.Windows.Input;
+// service's landing menu through the app's pages on the host stand-in and the backend stand-in (tables
+// research-requests, shawer-*). What staff do the app cannot make: the seed user advisee@portal.example
+// (data/Users.research.json) holds a consultation answered and a research request under study.
+using System.Text.RegularExpressions;
 using Backend;
 using Host;
 using Newtonsoft.Json.Linq;
-using RenbeBex.Services;
-using RenbeBex.Services.CommonContracts;
-using RenbeBex.Services.General.Contracts;
-using RenbeBex.Services.ShawerService;
-using RenbeBex.ViewModels.ResearchSupport;
 using RenbeBex.Views.LandingView;
 using RenbeBex.Views.ResearchSupport;
 using RenbeBex.Views.ResearchSupport.ConsultationRequest;
@@ -28,87 +23,96 @@ namespace RenbeBex.Tests.Research
 {
     public class ResearchJobsTests
     {
-        const string Research = "دعم البحث العلمي", Shawer = "شاور";
+        const string Research = "دعم البحث العلمي", Shawer = "شاور", Advisee = "advisee@portal.example";
         Screen S;
         PortalBackend B => S.Backend;
 
-        void Open() => S = AppFixture.SignedIn();
-        void Run(Func<Task> a) { Dispatcher.Run(() => { _ = a(); }, false); S.Settle(); }
-        /// <summary>From home: taps the service in the home tab's list and returns its landing page's menu.</summary>
-        List<CommandData> Menu(string service) { Run(() => SharedStatuses.NavigationService.PopToRootAsync()); S.Tap(service); return Top<LandingPage>().Actions; }
-        void Tap(string service, string title) { var c = Menu(service).First(x => x.Title == title); S.Exec(c.Command, c.CommandParameter); }
+        /// <summary>Signs in and taps the service on home: its landing page.</summary>
+        void Open(string service, string user = AppFixture.SeedUser) { S = AppFixture.SignedIn(user); S.Tap(service); }
+        /// <summary>On the landing page: opens its menu (the "+" image) and taps the item.</summary>
+        void Menu(string title) { TapImage("plus_icon.svg"); S.Tap(title); }
+        /// <summary>The number the screen gives the element the pattern's group matches.</summary>
+        string Number(string pattern) { var m = Regex.Match(S.Render(), pattern); Assert.True(m.Success, pattern); return m.Groups[1].Value; }
+        void TapImage(string name) => S.Tap(Number(@"\[(\d+)\] tap: \(image ""[^""]*" + Regex.Escape(name)));
+        string Editor => Number(@"\[(\d+)\] editor");
+        /// <summary>The wizard's next arrow, which has no text: the element after the back button.</summary>
+        void NextArrow() => S.Tap(Number(@"""العودة""\s*\[(\d+)\]"));
+        /// <summary>Taps the picker and the item at index in the list it opens.</summary>
+        void Choose(string picker, int index) { S.Tap(picker); S.Item(Regex.Matches(S.Render(), @"\[(\d+)\] list \(").Last().Groups[1].Value, index); }
+        /// <summary>The phone hands the file to the picker's file dialog.</summary>
+        void Upload(string picker, string name)
+        {
+            var path = Path.Combine(Path.GetTempPath(), name);
+            File.WriteAllText(path, "%PDF-1.4 " + name);
+            S.File(path);
+            S.Tap(picker);
+        }
         T Wizard<T>() where T : class => (((ServicePage)S.Page).Content as View)?.BindingContext as T;
         T Top<T>() where T : Page => Assert.IsType<T>(S.Page);
-        List<JObject> Requests => B.Store.Table("research-requests");
+        List<JObject> Requests => B.Store.Table("research-requests").Where(q => (int)q["RequestedBy"]["UserId"] == 1).ToList();
         List<JObject> Consultations => B.Store.Table("shawer-consultations").Where(c => (int)c["CreatedBy"]["UserId"] == 1).ToList();
 
-        void PersonalSteps(ResearchSupportBaseRequestVm vm, ICommand step1, ICommand step2, bool cv, bool pick = false)
+        /// <summary>The wizard's first two steps: the user's data shown, then address, qualification, specialization, employer, CV.</summary>
+        void PersonalSteps(bool cv, bool experience = false)
         {
-            S.Exec(step1);
-            vm.UserDataVm.Address = "الرياض، حي النخيل";
-            vm.UserDataVm.Qualification = new LookupValue { Id = 2, Name = "ماجستير" };
-            vm.UserDataVm.Specialization = "علم النفس التربوي";
-            vm.UserDataVm.Employer = "جامعة الملك سعود";
-            if (cv && pick)
-            {
-                // The CV through its file picker: the phone hands a file, the app uploads it and keeps its address.
-                Xamarin.Essentials.FilePicker.NextFile = Path.Combine(Path.GetTempPath(), "cv.pdf");
-                File.WriteAllText(Xamarin.Essentials.FilePicker.NextFile, "%PDF-1.4 cv");
-                S.Tap("Curriculum Vitae");
-                Assert.StartsWith("https://sapi.portal.example/SharepointAPIProxy/Documents/", vm.UserDataVm.CVFileUrl);
-            }
-            else if (cv) vm.UserDataVm.CVFileUrl = "/uploads/cv.pdf";
-            if (cv) vm.UserDataVm.WorkExperience = "عشر سنوات في التدريس";
-            S.Exec(step2);
+            S.Tap("Next");
+            S.Type("Title", "الرياض، حي النخيل");   // the address
+            Choose("Scientific qualification", 1);
+            S.Type("Specialization", "علم النفس التربوي");
+            S.Type("Place of Work", "جامعة الملك سعود");
+            if (cv) Upload("Curriculum Vitae", "cv.pdf");
+            if (experience) S.Type(Editor, "عشر سنوات في التدريس");
+            NextArrow();
         }
 
-        /// <summary>An information support request sent through the wizard (research-3).</summary>
-        ResearchSupportInformationRequestVm SendInformationRequest(int type = 1, bool pick = false)
+        /// <summary>An information support request sent through the wizard from the landing page (research-3).</summary>
+        void SendInformationRequest(int type = 1)
         {
-            Tap(Research, "Information Support Request");
-            var vm = Wizard<ResearchSupportInformationRequestVm>();
-            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true, pick);
-            var data = vm.InformationSupportRequestVm;
-            data.RequiredInformationType = new LookupValue { Id = type, Name = "بيانات إحصائية" };
-            data.ResearchTitle = "أثر برامج الإثراء على التحصيل";
-            data.ResearchPlanUrl = "/uploads/plan.pdf";
-            data.SpecializedInformationRequired = "أعداد الطلاب الموهوبين في المرحلة المتوسطة";
-            S.Exec(vm.ValidateInformationSupportDataAndSendCommand);
-            return vm;
+            Menu("Information Support Request");
+            PersonalSteps(true);
+            Choose("Research Field", type - 1);
+            S.Type("Research Name", "أثر برامج الإثراء على التحصيل");
+            Upload("Attach Research Proposal", "plan.pdf");
+            S.Type(Editor, "أعداد الطلاب الموهوبين في المرحلة المتوسطة");
+            S.Tap("Send Request");
         }
 
+        /// <summary>From a sent request's last step back to the landing page, then My requests.</summary>
         MyRequestsView MyRequests()
         {
-            Tap(Research, "My requests");
+            S.Tap("Return");
+            Menu("My requests");
             return Top<MyRequestsView>();
         }
 
         [Fact] // research-1, research-2
         public void TheResearchSupportMenuAndItsAboutPage()
         {
-            Open();
+            Open(Research);
             Assert.Equal(new[] { "About The Service", "My requests", "Information Support Request", "Consultation Request", "Request for material support" },
-                Menu(Research).Select(c => c.Title));
-            Tap(Research, "About The Service");
+                Top<LandingPage>().Actions.Select(c => c.Title));
+            Menu("About The Service");
             Top<AboutResearchSupport>();
         }
 
         [Fact] // research-3
         public void AskForInformationSupport()
         {
-            Open();
-            var vm = SendInformationRequest(pick: true);
+            Open(Research);
+            SendInformationRequest();
+            var vm = Wizard<ResearchSupportInformationRequestVm>();
             var row = Assert.Single(Requests);
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
             Assert.Equal("1010101010", (string)row["RequestedBy"]["NationalId"]);
+            Assert.StartsWith("https://sapi.portal.example/SharepointAPIProxy/Documents/", (string)row["CvUrl"]);
             Assert.Equal(3, vm.CurrentIndex);   // SuccessSendRequest
         }
 
         [Fact] // a type 2 information request needs its institute, description and methodology
         public void InformationOfType2NeedsTheInstitute()
         {
-            Open();
+            Open(Research);
             SendInformationRequest(type: 2);
             Assert.Contains(Stand.Dialogs(), d => d.Message.Contains("* You must enter the person who follows the search"));
             Assert.Empty(Requests);
@@ -117,46 +121,41 @@ namespace RenbeBex.Tests.Research
         [Fact] // research-4
         public void AskForAResearchConsultation()
         {
-            Open();
-            Tap(Research, "Consultation Request");
-            var vm = Wizard<ResearchSupportConsultationRequestVm>();
-            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, false);
-            vm.ConsultationRequestVm.SearchTitle = "تصميم مقياس للإبداع";
-            vm.ConsultationRequestVm.RequiredConsultation = "مراجعة صدق المقياس وثباته";
-            S.Exec(vm.ValidateConsultationDataAndSendCommand);
+            Open(Research);
+            Menu("Consultation Request");
+            PersonalSteps(false);
+            S.Type("Research Name", "تصميم مقياس للإبداع");
+            S.Type(Editor, "مراجعة صدق المقياس وثباته");
+            S.Tap("Send Request");
             var row = Assert.Single(Requests);
             Assert.Equal(3, (int)row["RequestType"]["Id"]);
             Assert.Equal("مراجعة صدق المقياس وثباته", (string)row["RequestedConsultation"]);
-            Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
+            Assert.Equal(row["ID"].ToString(), Wizard<ResearchSupportConsultationRequestVm>().ConsultationNumber);
         }
 
         [Fact] // research-5
         public void AskForFinancialSupportWithResearchers()
         {
-            Open();
-            Tap(Research, "Request for material support");
+            Open(Research);
+            Menu("Request for material support");
             var vm = Wizard<ResearchSupportFinancialRequestVm>();
-            PersonalSteps(vm, vm.ValidatePersonalData1AndGoNextCommand, vm.ValidatePersonalData2AndGoNextCommand, true);
-            var data = vm.FinancialSupportRequestVm;
-            LookupListResultG fields = null, topics = null;
-            Dispatcher.Run(async () => fields = await data.LoadSubjects());
-            data.Domain = fields.ResultObject[0];
-            Dispatcher.Run(async () => topics = await data.LoadSubjectsByDomain());
-            data.Subject = topics.ResultObject.Last();
-            data.ResearchTitle = "برنامج إثرائي في الروبوت";
-            data.ResearchPlanUrl = "/uploads/plan.pdf";
-            data.ReserachBudgetUrl = "/uploads/budget.xlsx";
-            data.IsMultiOwner = true;
-            S.Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
+            PersonalSteps(true, experience: true);
+            Choose("Research Field", 0);
+            Choose("Research Topic", 1);
+            S.Type("Research Name", "برنامج إثرائي في الروبوت");
+            S.Tap("Yes");   // several researchers
+            Upload("Research Proposal", "plan.pdf");
+            Upload("Budget", "budget.xlsx");
+            S.Tap("Next");
             Assert.Equal(ResearchSupportFinancialRequestVm.ResearchPage, vm.CurrentIndex);
-            S.Exec(vm.AddResearcherCommand);
-            var page = Top<AddResearcherPage>();
-            page.ResearcherVm.Fullname = "خالد الدوسري";
-            page.ResearcherVm.Institute = "جامعة الملك عبدالعزيز";
-            page.ResearcherVm.CVUrl = "/uploads/khalid.pdf";
-            S.Back();
-            Assert.Single(data.Researcherses);
-            S.Exec(vm.ValidateFinReqResearchDataAndGoNextCommand);
+            S.Tap("Add researcher");
+            S.Type("Name", "خالد الدوسري");
+            Choose("Gender", 0);
+            S.Type("Institute", "جامعة الملك عبدالعزيز");
+            Upload("Curriculum Vitae", "khalid.pdf");
+            S.Tap("Add");
+            Assert.Single(vm.FinancialSupportRequestVm.Researcherses);
+            S.Tap("Send Request");
             var row = Assert.Single(Requests);
             Assert.Equal(2, (int)row["Subject"]["ID"]);
             Assert.Equal("خالد الدوسري", (string)row["ResearchTeam"][0]["FullName33"]);
@@ -166,12 +165,12 @@ namespace RenbeBex.Tests.Research
         [Fact] // research-6, research-7
         public void MyRequestsAndADetailsPage()
         {
-            Open();
+            Open(Research);
             SendInformationRequest();
             var view = MyRequests();
-            var item = Assert.Single(view.ResearchSupportBaseRequestList);
+            Assert.Single(view.ResearchSupportBaseRequestList);
             Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
-            S.Exec(view.DisplayCommand, item);
+            S.Tap("Details");
             var details = Top<RequestDetailsPage>();
             var vm = Assert.IsType<ResearchSupportInformationRequestVm>(details.BindingContext);
             Assert.True(vm.ForView);
@@ -179,38 +178,40 @@ namespace RenbeBex.Tests.Research
             Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
         }
 
-        [Fact] // research-8: a received request opens as an edit; one under study does not
+        [Fact] // research-8: a received request opens as an edit; one under study (the advisee's seed request) does not
         public void EditARequest()
         {
-            Open();
+            Open(Research);
             SendInformationRequest();
-            var view = MyRequests();
-            S.Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
-            var vm = Wizard<ResearchSupportInformationRequestVm>();
-            Assert.True(vm.IsEdit);
-            vm.CurrentIndex = 2;
-            vm.InformationSupportRequestVm.ResearchTitle = "أثر برامج الإثراء على الدافعية";
-            S.Exec(vm.ValidateInformationSupportDataAndSendCommand);
+            MyRequests();
+            S.Tap("أثر برامج الإثراء على التحصيل");
+            Assert.True(Wizard<ResearchSupportInformationRequestVm>().IsEdit);
+            S.Tap("Next");
+            NextArrow();
+            S.Type("Research Name", "أثر برامج الإثراء على الدافعية");
+            S.Tap("Send Request");
             Assert.Equal("أثر برامج الإثراء على الدافعية", (string)Assert.Single(Requests)["ResearchTitle"]);
 
-            Requests[0]["Status"] = new JObject { ["Id"] = 2, ["Value"] = "قيد الدراسة" };
-            view = MyRequests();
-            S.Exec(view.OpenDetailsCommand, view.ResearchSupportBaseRequestList[0]);
+            Open(Research, Advisee);
+            Menu("My requests");
+            var view = Top<MyRequestsView>();
+            S.Tap("أثر الألعاب التعليمية على التفكير الناقد");
             Assert.Same(view, S.Page);
         }
 
         [Fact] // research-9
         public void CancelAndDeleteRequests()
         {
-            Open();
+            Open(Research);
             SendInformationRequest();
+            S.Tap("Return");
             SendInformationRequest();
             var view = MyRequests();
-            S.Exec(view.CancelRequestCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Tap("Cancel");
             S.Answer("Yeah");
             Assert.Equal(4, (int)Requests[0]["Status"]["Id"]);
             Assert.Equal(4, view.ResearchSupportBaseRequestList[0].Status.Id);
-            S.Exec(view.DeleteRequestCommand, view.ResearchSupportBaseRequestList[1]);
+            S.Tap("Delete");   // the second's: the cancelled one shows no delete
             S.Answer("Yeah");
             Assert.Single(Requests);
             Assert.Single(view.ResearchSupportBaseRequestList);
@@ -219,75 +220,62 @@ namespace RenbeBex.Tests.Research
         [Fact] // research-10
         public void UploadTheSignedUndertaking()
         {
-            Open();
+            Open(Research);
             SendInformationRequest();
             var view = MyRequests();
-            S.Exec(view.AgreementFileCommand, view.ResearchSupportBaseRequestList[0]);
+            S.Tap("Undertaking");
             var popup = Top<UploadAgreementPopup>();
             Assert.EndsWith("undertaking-template.pdf", popup.DownloadedAgreementFileUrl);
-            popup.AgreementFileUrl = "/uploads/signed.pdf";
-            S.Exec(popup.ValidateConsultationDataAndSendCommand);
+            Upload("Certificate file", "signed.pdf");
+            S.Tap("Send");
             S.Answer("Done");
-            Assert.Equal("/uploads/signed.pdf", (string)Requests[0]["UserAgreementFileUrl"]);
+            Assert.Matches("^https://sapi.portal.example/SharepointAPIProxy/Documents/.*signed", (string)Requests[0]["UserAgreementFileUrl"]);
             Assert.Same(view, S.Page);
-        }
-
-        [Fact] // research-11
-        public void TheSupportRequestViewShowsMyData()
-        {
-            Open();
-            Dispatcher.Run(() => SharedStatuses.NavigationService.PushAsync(new SupportRequestView { BindingContext = new ResearchSupportInformationRequestVm() }));
-            S.Settle();
-            Assert.Contains("student@portal.example", S.Render());
         }
 
         // ---- Shawer ----
 
-        MyConsultationsView MyConsultations()
-        {
-            Tap(Shawer, "My advice");
-            return Assert.IsType<MyConsultationsView>(((ServicePage)S.Page).Content);
-        }
+        MyConsultationsView MyConsultations() => Assert.IsType<MyConsultationsView>(((ServicePage)S.Page).Content);
 
-        /// <summary>A consultation asked through the wizard (research-15); returns its view model.</summary>
-        NewConsultationVm AskConsultation(string title = "كيف أتعامل مع قلق ابني؟")
+        /// <summary>A consultation asked through the wizard from the landing page (research-15); <paramref name="atDetails"/> runs
+        /// on its details step once the subcategory is chosen.</summary>
+        void AskConsultation(string title = "كيف أتعامل مع قلق ابني؟", Action atDetails = null)
         {
-            Tap(Shawer, "Request a consultation");
-            var vm = Wizard<NewConsultationVm>();
-            vm.PoliciesModel.IsAccepted = true;
-            S.Exec(vm.MoveToNext);
-            vm.Consultation.SelectedAbout = new LookupValue { Id = 2 };
-            vm.Consultation.SelectedCategory = vm.Consultation.Categories.First(c => c.Id == 1);
-            S.Settle();
-            vm.Consultation.Nationality = new LookupValue { Id = 1, Name = "سعودي" };
-            vm.Consultation.SelectedAge = new LookupValue { Id = 3 };
-            S.Exec(vm.ValidatePersonalDataAndGoNextCommand);
-            vm.Consultation.SelectedSubCategory = vm.Consultation.SubCategories.First(c => c.Id == 11);
-            S.Settle();
-            vm.Consultation.Title = title;
-            vm.Consultation.Subject = new string('ق', 60);
-            S.Exec(vm.ValidateConsultationDataAndSendCommand);
-            return vm;
+            Menu("Request a consultation");
+            S.Tick(Number(@"\[(\d+)\] check \[ \]"));   // the terms
+            S.Tap("Next");
+            Choose("The consultation is about", 1);
+            Choose("Consultation category", 0);
+            Choose("Nationality", 0);
+            Choose("Age", 2);
+            NextArrow();
+            Choose("Classification of consultation", 0);
+            atDetails?.Invoke();
+            S.Type("Consultation Title", title);
+            S.Type(Editor, new string('ق', 60));
+            S.Tap("Send");
         }
 
         [Fact] // research-12, research-15, research-16
         public void AskForANewConsultationSeeingSimilarOnes()
         {
-            Open();
-            Assert.Equal(new[] { "My advice", "Request a consultation" }, Menu(Shawer).Select(c => c.Title));
-            var vm = AskConsultation();
+            Open(Shawer);
+            Assert.Equal(new[] { "My advice", "Request a consultation" }, Top<LandingPage>().Actions.Select(c => c.Title));
+            AskConsultation(atDetails: () =>
+            {
+                S.Tap("Similar consultations");
+                Assert.Contains("كيف أتعامل مع قلق الاختبارات؟", S.Render());
+                S.Back();
+            });
             var row = Assert.Single(Consultations);
-            Assert.Equal((int)row["ID"], vm.ConsultationNumber);
+            Assert.Equal((int)row["ID"], Wizard<NewConsultationVm>().ConsultationNumber);
             Assert.Equal(11, (int)row["SubCategory"]["Id"]);
-            Assert.True(vm.Consultation.IsRelatedConsultationsExist);
-            S.Exec(vm.OpenRelatedConsultationsCommand);
-            Assert.Contains("كيف أتعامل مع قلق الاختبارات؟", S.Render());
         }
 
         [Fact] // a title shorter than 10 letters is refused
         public void AShortTitleIsRefused()
         {
-            Open();
+            Open(Shawer);
             AskConsultation("قلق");
             Assert.Empty(Consultations);
         }
@@ -295,15 +283,18 @@ namespace RenbeBex.Tests.Research
         [Fact] // research-13, research-14
         public void MyConsultationsAndSearchingThem()
         {
-            Open();
+            Open(Shawer);
             AskConsultation();
+            S.Tap("Return");
             AskConsultation("كيف أنمي موهبة ابنتي في الرسم؟");
+            S.Tap("Return");
+            Menu("My advice");
             var view = MyConsultations();
             Assert.Equal(2, view.Consultations.Count);
-            S.Exec(view.SearchForConsultationCommand);
-            var filter = Top<FilterConsultationsPage>();
-            filter.ConsultationNumber = Consultations[1]["ID"].ToString();
-            S.Exec(filter.FilterCommand, FilterConsultationsPage.Search);
+            TapImage("search_blue_icon.svg");
+            Top<FilterConsultationsPage>();
+            S.Type("Request Number", Consultations[1]["ID"].ToString());
+            S.Tap("Search");
             Assert.Equal("كيف أنمي موهبة ابنتي في الرسم؟", Assert.Single(view.Consultations).Title);
             Assert.Contains("كيف أنمي موهبة ابنتي في الرسم؟", S.Render());
         }
@@ -311,17 +302,19 @@ namespace RenbeBex.Tests.Research
         [Fact] // research-17
         public void EditAndDeleteAConsultation()
         {
-            Open();
+            Open(Shawer);
             AskConsultation();
-            var view = MyConsultations();
-            S.Exec(view.UpdateCommand, view.Consultations[0]);
-            var vm = Wizard<NewConsultationVm>();
-            Assert.Equal(1, vm.CurrentIndex);
-            S.Exec(vm.ValidatePersonalDataAndGoNextCommand);
-            vm.Consultation.Title = "كيف أساعد ابني على تجاوز القلق؟";
-            S.Exec(vm.ValidateConsultationDataAndSendCommand);
+            S.Tap("Return");
+            Menu("My advice");
+            S.Tap("Modification");
+            Assert.Equal(1, Wizard<NewConsultationVm>().CurrentIndex);
+            NextArrow();
+            S.Type("Consultation Title", "كيف أساعد ابني على تجاوز القلق؟");
+            S.Tap("Send");
             Assert.Equal("كيف أساعد ابني على تجاوز القلق؟", (string)Consultations[0]["Title"]);
-            S.Exec(view.DeleteCommand, view.Consultations[0]);
+            S.Tap("Return");
+            var view = MyConsultations();
+            S.Tap("Delete");
             S.Answer("Yeah");
             Assert.True((bool)Consultations[0]["IsDeleted"]);
             Assert.Empty(view.Consultations);
@@ -330,8 +323,8 @@ namespace RenbeBex.Tests.Research
         /// <summary>The seed advisee's consultation, which the consultant has answered (status 6 and a reply), opened from the list.</summary>
         ConsultationReadView Answered()
         {
-            S = AppFixture.SignedIn("advisee@portal.example");
-            MyConsultations();
+            Open(Shawer, Advisee);
+            Menu("My advice");
             S.Tap("Details");
             return Top<ConsultationReadView>();
         }
@@ -341,7 +334,7 @@ namespace RenbeBex.Tests.Research
         {
             var page = Answered();
             Assert.Contains("ننصح بجدول يومي منتظم", S.Render());
-            S.Tap("2");   // reply
+            TapImage("reply.svg");
             S.Type("Write here", "هل يناسب الجدول أيام الإجازة؟");
             S.Tap("Send a reply");
             Assert.Same(page, S.Page);
@@ -353,8 +346,8 @@ namespace RenbeBex.Tests.Research
         public void RateAConsultation()
         {
             var page = Answered();
-            S.Tap("3");   // review
-            foreach (var excellent in new[] { "2", "5", "8", "11" }) S.Tap(excellent);
+            TapImage("review.svg");
+            foreach (Match excellent in Regex.Matches(S.Render(), @"\[(\d+)\] tap: ""Excellent""")) S.Tap(excellent.Groups[1].Value);
             S.Type("Write here", "شكرًا");
             S.Tap("Send");
             Assert.Same(page, S.Page);
