@@ -82,6 +82,7 @@ namespace Backend
                 return Result("RES02", new JObject((JObject)u.DeepClone()) { ["Password"] = null, ["UserID"] = u["ID"],
                     ["UserContact"] = new JObject { ["UserID"] = u["ID"], ["Email"] = u["Email"], ["Mobile"] = u["Mobile"] },
                     ["userGuardian"] = u["userGuardian"] ?? new JObject { ["UserID"] = u["ID"] },
+                    ["userBankAccount"] = TzBankAccount(u["ID"]),
                     ["userEducation"] = new JObject { ["UserID"] = u["ID"], ["IsStudent"] = true, ["School"] = school == null ? null : new JObject {
                         ["ID"] = school["ID"], ["NoorId"] = school["NoorId"], ["SchoolName"] = school["ArabicName"], ["SchoolEnglishName"] = school["EnglishName"], ["CityId"] = school["CityID"],
                         ["EducationalAdministration"] = Store.Find("EducationAdministrations", "ID", school["EducationAdministrationID"]),

@@ -25,6 +25,14 @@ namespace Backend
         long ScInsert(string table, JObject o) { var id = Store.Insert(table, ScNorm(o)); return id; }
         /// <summary>The user's sessions carry their dates as the service writes them ("M/d/yyyy h:m:s tt", DateConverter).</summary>
         static string TzUsDate(JToken t) => t.Value<DateTime>().ToString("M/d/yyyy h:m:s tt", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+        /// <summary>The user's current bank account (saved by the bank routes, AccountRoutes, or the data confirmation's bank tab) as the profile
+        /// answers it (ContestsRoutes); its bank always carries an ID (0: none chosen).</summary>
+        JObject TzBankAccount(JToken userId)
+        {
+            var acc = (JObject)Store.Table("UserBankAccounts").LastOrDefault(x => TzNum(x["UserID"]) == TzNum(userId) && (bool?)x["IsCurrent"] != false)?.DeepClone() ?? new JObject { ["UserID"] = userId };
+            acc["Bank"] = new JObject { ["ID"] = TzNum(acc["Bank"]), ["Name"] = (acc["Bank"] as JObject)?["Name"] };
+            return acc;
+        }
         JObject TzBill(long regId) => Store.Table("TamayuzBills").LastOrDefault(b => b.Value<long>("RegistrationID") == regId);
 
         [Routes]
@@ -32,6 +40,23 @@ namespace Backend
         {
             // The guardian's data corrected from the confirmation page (the profile itself: IbdaRoutes)
             Map("POST", "*/UserProfileService/api/Users/UpdateUsersSocialInformations", r => Store.Find("Users", "ID", TzNum(r.Json["UserID"])) is JObject u ? Result("OPP00", u["userGuardian"] = r.Json) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            // Its contact, class and bank tabs: kept where the profile answer (ContestsRoutes) and the bank routes (AccountRoutes) read them
+            Action<string, Func<JObject, JObject, object>> upd = (action, save) => Map("POST", "*/UserProfileService/api/Users/" + action, r =>
+                Store.Find("Users", "ID", TzNum(r.Json["UserID"])) is JObject u ? save(u, (JObject)r.Json) : Result("ERR09", null, "معرف المستخدم غير موجود"));
+            upd("UpdateUserContacts", (u, b) =>
+            {
+                if (UserByKey((string)b["Email"]) is JObject other && other != u) return Result("ERR02", null, "البريد الإلكتروني مستخدم من قبل");
+                u["Email"] = b["Email"]; u["Mobile"] = b["Mobile"];
+                return Result("OPP00", true);
+            });
+            upd("UpdateUserEducationalInformation", (u, b) => Result("OPP00", u["ClassName"] = new JObject { ["ID"] = TzNum(b["School"]?["Class"]), ["ArabicName"] = b["School"]?["Class"]?["ArabicName"] ?? b["School"]?["Class"]?["Name"] }));
+            Map("GET", "*/UserProfileService/api/UserBank/GetAllLocalBanks", r => Result("RES00", Store.Data("BankTypes")));   // the Saudi banks (data/BankTypes.json)
+            upd("UpdateUserBankInfo", (u, b) =>
+            {
+                foreach (var old in Store.Table("UserBankAccounts").Where(x => TzNum(x["UserID"]) == TzNum(u["ID"]))) old["IsCurrent"] = false;
+                b["ID"] = 0; b["IsCurrent"] = true;
+                return Result("OPP00", Store.Insert("UserBankAccounts", b));
+            });
             // Lookups and settings
             Map("GET", Tz + "Lookups/GetPeriods", r => Result("RES00", Store.Data("tamayuz-periods")));
             Map("GET", Tz + "Lookups/GetFollowUpPeriods", r => Result("RES00", Store.Data("tamayuz-periods")));
@@ -90,10 +115,10 @@ namespace Backend
             {
                 var b = TzBody(r);
                 if (TzWhere("TamayuzCancelRequests", "UserID", b.Value<long>("UserID")).Any()) return Result("ERR01", null, "يوجد طلب سابق");
-                var bill = TzBill(b.Value<long>("RegisterationID"));
+                var bill = TzBill(b.Value<long>("RegisterationID")); var u = Store.Find("Users", "ID", b.Value<long>("UserID"));
                 return Result("OPP00", Store.Insert("TamayuzCancelRequests", new JObject
                 {
-                    ["UserID"] = b["UserID"], ["RegistrationID"] = b["RegisterationID"], ["RefundReason"] = b["Reason"], ["RefundScienario"] = b["RefundScienario"],
+                    ["UserID"] = b["UserID"], ["FullName"] = string.Join(" ", new[] { "FirstName", "SecondName", "ThirdName", "FamilyName" }.Select(k => (string)u?[k])), ["IdentityNo"] = u?["NationalID"], ["RegistrationID"] = b["RegisterationID"], ["RefundReason"] = b["Reason"], ["RefundScienario"] = b["RefundScienario"],
                     ["StatusCode"] = b["StatusCode"], ["StatusCodeName"] = "تحت الإجراء", ["TotalRefund"] = bill?.Value<bool>("Paid") == true ? bill["TotalFees"]?.ToString() : "0"
                 }));
             });
@@ -178,7 +203,7 @@ namespace Backend
                 {
                     ["ID"] = b["ID"], ["AdvisoryMeetingsSchedualeDetailsID"] = s["ID"], ["AdvisoryMeetingsSchedualeID"] = s["PhaseID"], ["SessionName"] = s["SessionName"],
                     ["SessionStartDate"] = TzUsDate(s["SessionStartDate"]), ["SessionEndDate"] = TzUsDate(s["SessionEndDate"]), ["Duration"] = s["Duration"], ["InterviewDay"] = TzUsDate(s["Day"]),
-                    ["Interviewer"] = s["Interviewer"], ["CreatedBy"] = b["CreatedBy"], ["AppointmentStatus"] = b.Value<bool>("Excused") ? TzStatus(3, "معتذر") : TzStatus(1, "محجوز")
+                    ["Interviewer"] = s["Interviewer"], ["CreatedBy"] = b["CreatedBy"], ["AppointmentStatus"] = b.Value<bool>("Excused") ? TzStatus(4, "معتذر") : TzStatus(1, "محجوز")
                 };
             })));
             Map("POST", Tz + "UserAdvisoryMeetingsScheduale/UpdateUserAdvisoryMeetingsSchedualeDetailsExcuse", r =>
@@ -268,7 +293,8 @@ namespace Backend
             Map("POST", U + "DeleteMultiyUserPresentedUniversities", r =>
             { var b = TzBody(r); return Result("OPP00", Store.Table("TamayuzPresentedUniversities").RemoveAll(x => TzNum(x["RegisterationID"]) == TzNum(b["RegisterationID"]) && x["University"]?.Value<string>("UniversityId") == r.Arg("universityId"))); });
             Map("POST", U + "AddUserAcceptedUniversities", r => Result("OPP00", keep("TamayuzAcceptedUniversities", TzBody(r))));
-            Map("POST", U + "AddUserDesiredUniversities", r => Result("OPP00", keep("TamayuzDesiredUniversities", TzBody(r))));
+            Map("POST", U + "AddUserDesiredUniversities", r =>
+            { var b = TzBody(r); b["Specialization"] = Store.Data("tamayuz-specializations").FirstOrDefault(s => TzNum(s["ID"]) == TzNum(b["SpecializationID"]))?["Name"]; return Result("OPP00", keep("TamayuzDesiredUniversities", b)); });
             Map("POST", U + "AddUserUniversityScholarshipInfo", r =>
             {
                 var b = TzBody(r); var reg = TzRegById(TzNum(b["RegistrationID"]));
@@ -350,7 +376,7 @@ namespace Backend
                 if (old != null && r.Path.EndsWith("SaveRegisteration") && old.Value<int?>("WishToContinue") != 2) return Result("ERR01", null, "يوجد تسجيل سابق");
                 b["ID"] = old?["ID"] ?? 0; b["UserId"] = new JObject { ["UserId"] = u, ["Email"] = b["EmailAddress"], ["Mobile"] = b["Mobile"] };
                 b["RegisterationStatus"] = new JObject { ["Id"] = 1, ["Name"] = "Registered" }; b["AccountStatus"] = new JObject { ["Id"] = 1, ["Name"] = "Active" };
-                b["WishToContinue"] = 0;
+                b["WishToContinue"] = old?.Value<int?>("WishToContinue") is int w && w != 2 ? w : 1;   // a new registration continues; an update keeps the answer
                 return Result("OPP00", Store.Insert("ScholarshipRegistrations", b));
             };
             Map("POST", R + "SaveRegisteration", saveReg);
@@ -365,7 +391,6 @@ namespace Backend
             Func<string, BackendRequest, object> add = (t, r) =>
             {
                 var b = ScNorm(TzBody(r));
-                if (b["UserId"] is JObject) b["UserId"] = TzNum(b["UserId"]);
                 if (t == "ScholarshipChecklists") b["ID"] = Store.Table(t).FirstOrDefault(x => TzNum(x["UserId"]) == TzNum(b["UserId"]) && TzNum(x["PrerequisitId"]) == TzNum(b["PrerequisitId"]))?["ID"] ?? 0;
                 var id = Store.Insert(t, b);
                 var part = Store.Table("ScholarshipParticipations").FirstOrDefault(x => TzNum(x["UserId"]) == TzNum(b["UserId"]) && TzNum(x["PrerequisitId"]) == TzNum(b["PrerequisitId"]));

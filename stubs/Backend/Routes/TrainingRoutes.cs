@@ -49,7 +49,7 @@ namespace Backend
             };
             if (old != null)
             {
-                var paid = (decimal)old["FeesWhenRegistered"];
+                var paid = Store.Table("TrainingBills").Any(b => (long)b["SystemUniqueID"] == (long)old["ID"] && (bool)b["Paid"]) ? (decimal)old["FeesWhenRegistered"] : 0;
                 d["OldCourseName"] = TrCourse((int)old["CourseID"])["CourseName"]; d["transferredCourseFees"] = paid; d["RelocatedCourseFeesdifference"] = fees - paid;
                 d["IsRelocatedCourseWillHaveNewBill"] = fees > paid; d["IsRelocatedCourseWillHaveNewRefundRequest"] = fees < paid;
             }

@@ -134,6 +134,8 @@ namespace RenbeBex.ViewModels.Training
         PaymentClient _paymentClient = new PaymentClient();
 
         public AvailableProgramCourseV2 CurrentCourse { get => _course; set => SetProperty(ref _course, value); }
+        /// <summary>The course and its refund flag as the shared payment card (_PaymentDetails) binds them.</summary>
+        public AvailableCoursesForStudentDetailed Course => new AvailableCoursesForStudentDetailed { AvailableProgramCourse = CurrentCourse, IsRefundDataVisible = IsRefundDataVisible };
         public string CourseClassesString { get => _courseClassesString; set => SetProperty(ref _courseClassesString, value); }
 
         private AvailableProgramCourseV2 _course;

@@ -225,6 +225,10 @@ namespace RenbeBex.Views.Tamyouz.Payments
                 // Replacing the whole object raises one change notification, so the HasInvoice and
                 // IsFinallyAccepted bindings are read again.
                 Registration = registrationResponse.ResultObject;
+                // The pay step may have issued the bill, so its session is read again too.
+                var paymentResponse = await _paymentClient.GetStudentPaymentsInFoAsync(-1, SharedStatuses.Ibda.IbdaUser.ID);
+                if (await SharedCommands.CheckApiResponse(paymentResponse, "OPP00|RES00|RES-1|RES02"))
+                    PaymentDetails = paymentResponse.ResultObject;
 
                 return 0;
             });

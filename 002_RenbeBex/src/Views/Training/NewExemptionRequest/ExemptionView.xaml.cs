@@ -212,7 +212,7 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
                         // A placeholder record with ID 0 has no request yet. Its categories are
                         // set to false rather than null, so Validate's "all answered" check passes
                         // until the user changes them.
-                        ExemptModel.ExemptionStatusName = TranslateExtension.Translate("The request has not yet been sent");
+                        StatusName = TranslateExtension.Translate("The request has not yet been sent");
                         ExemptModel.IsFamiliesRegisteredInSocialSecurity = false;
                         ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument = false;
                         ExemptModel.IsRelatedToCharities = false;
