@@ -93,6 +93,12 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Type("Guardian Email", "father@portal.example");
             _s.Tap("save");
             Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
+            _s.Tap("Bank data");
+            _s.Type("IBAN", "SA3210000000000000123456");
+            _s.Tap("save");
+            _s.Tap("Bank data");   // read back from the profile
+            Assert.Contains("\"SA3210000000000000123456\"", _s.Render());
+            _s.Tap("Cancel");
             _s.Back();
             _s.Tick("AgreementCheckBox");
             _s.Tap("Confirm".Translate());
@@ -162,6 +168,9 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("الدفع");
             Assert.IsType<HybridWebViewPopup>(Assert.Single(Stand.Popups())); // no loading popup left under it
             Assert.False((bool)B.Store.Table("TamayuzBills").Single()["Paid"]);
+            _s.Back();   // closed unpaid: the bill issued is shown again
+            _s.Tap("إستعراض الفاتورة");
+            Assert.IsType<HybridWebViewPopup>(Assert.Single(Stand.Popups()));
         }
 
         [Fact] // tamayuz-7: book an advisory session, then excuse the past one (seed user 53)
@@ -178,6 +187,7 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("Apology");
             _s.Answer("OK".Translate());
             Assert.True((bool)Rows("TamayuzUserAdvisory", 53).Single(b => (long)b["SlotID"] == 202)["Excused"]);
+            Assert.DoesNotContain("Apology", _s.Render());   // excused once only
         }
     
         [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value (seed user 53, accepted by a university)
@@ -237,7 +247,7 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Item("6", 0);
             _s.Tap("Send");
             _s.Answer("OK".Translate());
-            Assert.Single(B.Store.Table("TamayuzDesiredUniversities"));
+            Assert.Equal("الهندسة", (string)B.Store.Table("TamayuzDesiredUniversities").Single()["Specialization"]);
             Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
         }
 
@@ -288,6 +298,7 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Answer("OK".Translate());
             Assert.Equal("ظروف عائلية", (string)B.Store.Table("TamayuzCancelRequests").Single()["RefundReason"]);
             Assert.Contains("\"مقدم الطلب\"", _s.Render());
+            Assert.Contains("\"2054545454\"", _s.Render());
             Assert.DoesNotContain("Cancellation/refund", _s.Render());
         }
     
@@ -312,7 +323,8 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("Save");
             _s.Answer("OK".Translate());
             Assert.Equal("0551234567", (string)B.Store.Table("ScholarshipRegistrations").Last()["GurdianMobile"]);
-            _s.Answer("Yeah".Translate());   // the continue question opens the form with the registration read back
+            Assert.DoesNotContain(Stand.Dialogs(), d => d.ToString().Contains("Do you want to complete?".Translate()));   // asked of earlier registrations only
+            Menu("Registration".Translate());   // the form with the registration read back
             _s.Tap("I agree to the registration terms");
             _s.Tap("3");
             _s.Type("Parent Mobile Number", "0557654321");
@@ -344,6 +356,9 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("3");   // the exam
             _s.Type("Test Score", "95");
             _s.Tap("save");
+            _s.Tap("3");   // read back
+            Assert.Contains("\"95\"", _s.Render());
+            _s.Back();
             _s.Tap("Send");
             _s.Answer("OK".Translate());
             Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);

@@ -159,6 +159,7 @@ namespace RenbeBex.Tests.Training
         {
             PhysicsCamp();
             Details();
+            Assert.DoesNotContain("رقم طلب الاسترجاع", _s.Render());   // no refund asked for
             Tap("Invoice Information", "pay/1");
             Assert.Single(B.Store.Table("TrainingBills"));
         }
@@ -207,6 +208,7 @@ namespace RenbeBex.Tests.Training
             Tap("Relocate Request", "Chemistry camp");
             Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
             Tap("Chemistry camp", "Relocate request");
+            Assert.Contains("القيمة المطلوب سدادها", _s.Render());   // nothing was paid, so nothing is refunded
             _s.Tick(N(@"check \[ \]"));
             Tap(N(@"tap:\s*\n\s*""Relocate request"""), "IBAN");
             BankData("تم تقديم طلب النقل");
@@ -236,6 +238,7 @@ namespace RenbeBex.Tests.Training
             Tracks(Passport);
             Tap("Requests to participate", "Partial Exemption");
             Tap("Partial Exemption", "ExemptionView");
+            Assert.Contains("The request has not yet been sent", _s.Render());
             Tap(N("tap: \"Yes\""), "Identification files");
             Choose("Identification files");
             foreach (var i in new[] { 1, 2, 3 }) _s.Tap(N("tap: \"No\"", i));
