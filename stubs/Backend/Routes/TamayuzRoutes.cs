@@ -38,7 +38,7 @@ namespace Backend
         [Routes]
         void MapTamayuz()
         {
-            // The guardian's data corrected from the confirmation page (the profile itself: IbdaRoutes)
+            // The guardian's data corrected from the confirmation page (the profile itself: ContestsRoutes)
             Map("POST", "*/UserProfileService/api/Users/UpdateUsersSocialInformations", r => Store.Find("Users", "ID", TzNum(r.Json["UserID"])) is JObject u ? Result("OPP00", u["userGuardian"] = r.Json) : Result("ERR09", null, "معرف المستخدم غير موجود"));
             // Its contact, class and bank tabs: kept where the profile answer (ContestsRoutes) and the bank routes (AccountRoutes) read them
             Action<string, Func<JObject, JObject, object>> upd = (action, save) => Map("POST", "*/UserProfileService/api/Users/" + action, r =>
