@@ -198,6 +198,8 @@ namespace RenbeBex.Tests.Training
             Tap("Course refund", "في إنتظار الموافقة");
             _s.Answer("OK");
             Assert.True(Until(() => (bool)Last("TrainingRefunds")["IsRefundRequestAdded"]), Shown);
+            _s.Back(); Details();
+            Assert.Contains("رقم طلب الاسترجاع", _s.Render());   // the refund asked for shows with the course
         }
 
         [Fact] // training-9, route B: the move's bank step raises no other popup
