@@ -11,9 +11,10 @@ namespace RenbeBex.Helpers
 {
     public static class ParseHelper
     {
-        /// <summary>The date the text holds, else the fallback (null when none is given).</summary>
+        /// <summary>The date the text holds (first as the views write it, dd/MM/yyyy), else the fallback (null when none is given).</summary>
         public static DateTime? ParseDate(string value, DateTime? fallback = null)
-            => DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) || DateTime.TryParse(value, out d) ? d : fallback;
+            => DateTime.TryParseExact(value, "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var d)
+               || DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out d) || DateTime.TryParse(value, out d) ? d : fallback;
     }
 }
 
