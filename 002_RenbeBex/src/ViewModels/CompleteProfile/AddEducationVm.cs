@@ -202,11 +202,10 @@ namespace RenbeBex.ViewModels.CompleteProfile
                     if (vm.EducationStatus != null && vm.EducationStatus.Id == 1 && vm.UniversityEducation.StudyYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* The year of study must be chosen "));
 
-                    // Runs only for status 2 with a filled Degree and a MaxDegree. Both values go
-                    // through Convert.ToInt32, so a value it cannot convert throws instead of
-                    // adding an error. For example, Degree 5 with MaxDegree 4 is reported, while 4
-                    // with 4 passes.
-                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && Validator.IsFilled(vm.UniversityEducation.Degree) && vm.UniversityEducation.MaxDegree != null && Convert.ToInt32(vm.UniversityEducation.Degree) > Convert.ToInt32(vm.UniversityEducation.MaxDegree.Name))
+                    // Runs only for status 2 with a filled Degree and a MaxDegree. Both values are
+                    // compared as decimals. For example, Degree 5 with MaxDegree 4 is reported, while
+                    // 4.5 with 5 passes.
+                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && Validator.IsFilled(vm.UniversityEducation.Degree) && vm.UniversityEducation.MaxDegree != null && Convert.ToDecimal(vm.UniversityEducation.Degree) > Convert.ToDecimal(vm.UniversityEducation.MaxDegree.Name))
                         addressError.AppendLine(TranslateExtension.Translate("* The cumulative rate should be less than or equal to the value of the value "));
                     break;
                 case 3:

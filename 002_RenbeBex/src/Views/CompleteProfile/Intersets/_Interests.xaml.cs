@@ -61,9 +61,10 @@ namespace RenbeBex.Views.CompleteProfile.Intersets
         {
             get => new AsyncCommand<InterestsVm>(async (interest) =>
             {
-                // Only the tapped card's type reaches the edit page, through the shared view
+                // The tapped card's type and tags reach the edit page, through the shared view
                 // model.
                 InterestsVm.InterestingType = interest.InterestingType;
+                InterestsVm.TagsList = new ObservableCollection<UserTags>(interest.TagsList);
                 var page = new AddIntersets(InterestsVm);
                 // Every push subscribes, so the list reloads from the server each time the pushed
                 // page disappears.
