@@ -28,12 +28,23 @@ namespace Backend
             ("LK_SpecializationID", "SpecializationName", "GetUniversitiesSpecialities"), ("LK_GraduateStudiesTypeID", "GraduateStudiesTypeName", "GetGraduateStudiesType"),
             ("LK_JobTypeID", "JobTypeName", "GetJobType"), ("ExperianceFieldID", "ExperianceFieldName", "GetExperianceFieldsAllOrByID"),
             ("LanguageID", "LanguageName", "GetLanguages"), ("SpeakLevelID", "SpeakLevelName", "GetLanguageLevels"), ("ReadAndWriteLevelID", "ReadAndWriteLevelName", "GetLanguageLevels"),
-            ("ExcellenceID", "ExcellenceName", "GetExcellences"),
+            ("ExcellenceID", "ExcellenceName", "GetExcellences"), ("DesireExperianceFieldID", "DesireExperianceFieldName", "GetExperianceFieldsAllOrByID"),
+            ("WorkVolunteerExperianceFieldID", "WorkVolunteerExperianceFieldName", "GetExperianceFieldsAllOrByID"),
         };
 
-        /// <summary>Fills each name of the record from its lookup (a school's id is its SchoolId plus ID, as the app builds it).</summary>
+        /// <summary>The name of a code (a status, an attachment type) in its list of profile-lookups.json.</summary>
+        private JToken ProfileCodeName(string list, JToken code) => ProfileData(list).FirstOrDefault(x => (string)x["Code"] == (string)code)?["ArabicName"];
+
+        /// <summary>Fills each name of the record from its lookup (a school's id is its SchoolId plus ID, as the app builds it),
+        /// its status name, and its attachments' names and statuses (the user may delete one until the staff publish it).</summary>
         private JObject ProfileNames(JObject o)
         {
+            if (o["Status"] != null) o["StatusName"] = ProfileCodeName("Statuses", o["Status"]);
+            foreach (var a in new[] { "ActivityAttachments", "ExperienceAttachments" }.SelectMany(k => (o[k] as JArray ?? new JArray()).OfType<JObject>()))
+            {
+                a["Name"] = ProfileCodeName("AttachmentTypes", a["AttachmentTypeCode"]); a["StatusName"] = ProfileCodeName("Statuses", a["StatusCode"]);
+                a["CanDeleteIt"] = (string)a["StatusCode"] != "AST02";
+            }
             foreach (var (id, name, lookup) in ProfileNamed.Where(n => o.Value<long?>(n.Id) is long v && v > 0))
             {
                 var row = ProfileData(lookup).FirstOrDefault(x => x.Value<long>("ID") + (x.Value<long?>("SchoolId") ?? 0) == o.Value<long>(id));
@@ -54,11 +65,13 @@ namespace Backend
             });
         }
 
-        /// <summary>Get(id, userId) (-1: all the user's rows), Insert/Update/Delete of the JSON entity (Delete by its ID and UserID or UpdatedBy).</summary>
-        private void ProfileTable(string controller, string entity, string table, int logType, string getAction = null)
+        /// <summary>Get(id, userId) (-1: all the user's rows, each with the table's <paramref name="columns"/>, null where empty, as the portal
+        /// answers them), Insert/Update/Delete of the JSON entity (Delete by its ID and UserID or UpdatedBy).</summary>
+        private void ProfileTable(string controller, string entity, string table, int logType, string getAction = null, string columns = "")
         {
             Map("GET", CP + controller + "/" + (getAction ?? "Get" + entity), r =>
-                Rows(UserRows(table, ProfileUid(r)).Where(x => r.Long("id") <= 0 || x.Value<long>("ID") == r.Long("id"))));
+                Rows(UserRows(table, ProfileUid(r)).Where(x => r.Long("id") <= 0 || x.Value<long>("ID") == r.Long("id"))
+                    .Select(x => { foreach (var c in columns.Split(' ', StringSplitOptions.RemoveEmptyEntries).Where(c => x[c] == null)) x[c] = JValue.CreateNull(); return x; })));
             Map("POST", CP + controller + "/Insert" + entity, r => ProfileSave(table, (JObject)r.Json, true, logType));
             Map("POST", CP + controller + "/Update" + entity, r => ProfileSave(table, (JObject)r.Json, false, logType));
             Map("POST", CP + controller + "/Delete" + entity, r =>
@@ -123,7 +136,10 @@ namespace Backend
             // After the routes above: of two routes on one path, the first mapped answers.
             ProfileTable("EducationsInfo", "SchoolEducationInfo", "ProfileSchoolEducation", 2);
             ProfileTable("EducationsInfo", "UniversityEducationInfo", "ProfileUniversityEducation", 2);
-            ProfileTable("EducationsInfo", "GraduateStudiesInfo", "ProfileGraduateStudies", 2);
+            ProfileTable("EducationsInfo", "GraduateStudiesInfo", "ProfileGraduateStudies", 2, null, "LK_GraduateStudiesTypeID GraduateStudiesTypeName LK_UniversityStudyTypeID UniversityStudyTypeName "
+                + "ScholarshipsSide LK_UniversityTypeID UniversityTypeName LK_CountriesID CountryName OtherCountry LK_CitiesID CityName OtherCity LK_UniversityID UniversityName OtherUniversity "
+                + "LK_SpecializationID SpecializationName OtheSpecialization AccurateSpecialization LK_EducationStatusID EducationStatusName LK_GraduationYearID GraduationYearName CertificateURL "
+                + "UniversityJoiningYearID UniversityJoiningYearName PostGraduateProgramName GraduationDegree Created CreatedBy CreatedByName Updated UpdatedBy UpdatedByName IsDeleted GraduateStudiesAttachments");
             ProfileTable("UserExperiences", "UserExperiences", "ProfileExperiences", 3, "GetUserExperiencesByIDOrUserID");
             ProfileTable("UserActivities", "UserActivities", "ProfileActivities", 10);
             ProfileTable("UserExams", "UserExams", "ProfileExams", 0, "GetAllUserExams");
@@ -267,10 +283,15 @@ namespace Backend
                 var u = Store.Find("Users", "ID", ProfileUid(r));
                 if (u == null) return Result("RES-1", null, "No Result Found");
                 var social = Store.Find("DegreeSocial", "userId", ProfileUid(r));
+                // The school, its administration and stage: the national register's record of the student.
+                var school = StudentEducation((string)u["Email"]);
+                var stage = Store.Data("EducationalLevels").FirstOrDefault(l => (string)l["ID"] == (string)school?["SchoolInfo"]?["GradeId"]);
                 return Result("RES00", new JObject
                 {
                     ["Id"] = u["ID"], ["ArabicFullName"] = u["FullName"], ["Email"] = social?["Email"] ?? u["Email"], ["Mobile"] = social?["mobile"] ?? u["Mobile"],
-                    ["LinkedinProfileUrl"] = social?["linkedInProfile"], ["TweeterUrl"] = social?["tweeter"], ["PersonalWebsite"] = social?["website"]
+                    ["LinkedinProfileUrl"] = social?["linkedInProfile"], ["TweeterUrl"] = social?["tweeter"], ["PersonalWebsite"] = social?["website"],
+                    ["EnglishFullName"] = u["EnglishFullName"], ["ResidenceCity"] = (u["ResidenceCity"] as JObject)?["ArabicName"], ["EducationAdministration"] = school?["educationAreaNameAr"],
+                    ["EducationStage"] = stage?["ArabicName"], ["EducationClass"] = (u["ClassName"] as JObject)?["ArabicName"], ["SchoolName"] = u["SchoolName"] ?? school?["schoolNameAr"]
                 });
             });
             // Saving the contact data sends a verification code by SMS (kept in SmsMessages); confirming it confirms the announcement.
