@@ -9,12 +9,16 @@ namespace RenbeBex.Tests.Profile
         public void ContactDataIsConfirmedBySmsBeforeTheGrade()
         {
             Open();
-            Do("tap 5", "tap Next", "type Mobile Number: 0555555555", "tap تعديل");
+            Do("tap نتيجة مقياس موهبة");
+            Shows("Mohammed Abdullah Saad Alqahtani", "الإدارة العامة للتعليم بمنطقة الرياض (بنين)", "ثانوي", "الأول الثانوي", "ثانوية الملك فهد");
+            Do("tap Next", "type Mobile Number: 0555555555", "tap تعديل");
             var code = System.Text.RegularExpressions.Regex.Match(S.Backend.Sent.Last().Text, @"\d+").Value; // the SMS the phone received
             Do("type Code: " + code, "tap تأكيد");
             Shows("1850", "البرنامج الإثرائي الصيفي");
+            Do("tap الرابط");
+            Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("programs/summer"));
             Do("back", "answer Yeah", "tick 3", "tap Qualifying programs");
-            Shows("البرنامج الإثرائي الصيفي");
+            Shows("البرنامج الإثرائي الصيفي", "مؤهل");
         }
 
         [Fact] // profile-21
@@ -24,7 +28,7 @@ namespace RenbeBex.Tests.Profile
             Do("tick 3", "tap Manage communication data");
             Shows("0114444444");
             Do("tick 3", "tap Dependants");
-            Shows("سارة محمد القحطاني");
+            Shows("سارة محمد القحطاني", "2020202020");
         }
 
         [Fact]

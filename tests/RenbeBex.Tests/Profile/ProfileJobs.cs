@@ -27,12 +27,22 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap Educational and Career info Follow ups", "tap Follow up on educational data", "tap Add educational follow-up", "tap جامعي", "tap متخرج",
                "choose Country: المملكة العربية السعودية", "choose City: الرياض", "choose University: جامعة الملك سعود", "choose Specialization: علوم الحاسب",
-               "choose Joining year: 2022", "choose Graduation year: 2024", "type Cumulative rate: 5", "choose Out of: 4", "tap save");
+               "choose Joining year: 2022", "choose Graduation year: 2024", "type Cumulative rate: 4.5", "choose Out of: 4", "tap save");
             Shows("The cumulative rate should be less than or equal");
             Do("answer OK", "choose Out of: 5", "tap save", "answer OK", "tap University education");
             Shows("متخرج - جامعة الملك سعود - علوم الحاسب (2022-2024)");
             Do("tap متخرج - جامعة الملك سعود");
-            Shows("الرياض", "جامعة الملك سعود", "\"5\"");
+            Shows("الرياض", "جامعة الملك سعود", "\"4.5\"");
+        }
+
+        [Fact] // profile-3
+        public void GraduateStudiesRecordIsListed()
+        {
+            Open();
+            Do("tap Educational and Career info Follow ups", "tap Follow up on educational data", "tap Add educational follow-up", "tap دراسات عليا", "tap متخرج", "tap ماجستير",
+               "choose Country: المملكة العربية السعودية", "choose City: الرياض", "choose University: جامعة الملك سعود", "choose Specialization: علوم الحاسب",
+               "choose Joining year: 2022", "choose Graduation year: 2024", "type Graduation degree: 90", "type Graduation certificate: https://files.example/c.pdf", "tap save", "answer Done", "tap Graduate Studies");
+            Shows("جامعة الملك سعود", "علوم الحاسب", "Modification");
         }
 
         [Fact] // profile-3
@@ -58,7 +68,7 @@ namespace RenbeBex.Tests.Profile
             Do("tap Educational and Career info Follow ups", "tap Follow up on professional experiences", "tap Add Professional Experience", "tap Joining Date", "tap 17", "tap Select", "tick 3",
                "type Job name: مبرمج", "choose Profession field: تقنية المعلومات", "choose The nature of the job: دوام كامل", "type Side Name: شركة البرمجيات",
                "type Experience Description: تطوير تطبيقات", "file experience.pdf", "tap Experience Certificate", "tap إضافة", "answer OK");
-            Shows("مبرمج", "شركة البرمجيات");
+            Shows("مبرمج", "شركة البرمجيات", "From 08 / 01 / 0001");
             var row = Rows("ProfileExperiences").Single();
             Assert.Equal("دوام كامل", (string)row["JobTypeName"]);
             Assert.Contains("experience", (string)row["CertificateURL"]);
@@ -79,12 +89,14 @@ namespace RenbeBex.Tests.Profile
             Shows("Insert ProfileActivities", "by محمد عبدالله سعد القحطاني");
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // profile-7
+        [Fact] // profile-7
         public void InterestsAreSavedAsTags()
         {
             Open();
-            Do("tick 3", "tap Interests", "tap Add Area of Interest", "choose Area of: العلوم", "tap 3", "type 5 فيزياء", "tap save", "answer OK");
-            Shows("العلوم", "فيزياء");
+            Do("tick 3", "tap Interests", "tap Add Area of Interest", "choose Area of: العلوم", "tap BtnAddItem", "type 5 فيزياء", "tap save", "answer Done");
+            Shows("Interest management", "العلوم", "فيزياء");
+            Do("tap العلوم", "tap BtnAddItem", "type 6 الروبوتات", "tap save", "answer Done");
+            Shows("Interest management", "فيزياء,الروبوتات");
         }
 
         [Fact] // profile-8
