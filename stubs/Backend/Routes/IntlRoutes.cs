@@ -22,6 +22,9 @@ namespace Backend
 
         static object IntlDetails(object result, string details) { ((JObject)result)["MoreDetails"] = details; return result; }
 
+        // Answers once the caller's current work is done, as over a network.
+        static async System.Threading.Tasks.Task<object> IntlLater(Func<object> answer) { await System.Threading.Tasks.Task.Yield(); return answer(); }
+
         static bool IntlSame(JToken a, object b) => a != null && a.Type != JTokenType.Null && a.ToString() == b?.ToString();
 
         // Registration is open while the current period's settings say so.
@@ -308,20 +311,24 @@ namespace Backend
                 var linked = Store.Table("intl-LinkPrograms").Any(x => IntlSame(x["UserId"], user) && (bool?)x["FollowUpTerminated"] != true);
                 return IntlFound(linked && new[] { "SPS02", "SPS03" }.Contains((string)IntlInvoice(user)?["PayStatus"]));
             });
-            Map("GET", IntlApi + "FollowUpFiles/IsGeneralFollowUpFilesApproved", r =>
+            Map("GET", IntlApi + "FollowUpFiles/IsGeneralFollowUpFilesApproved", r => IntlLater(() =>
             {
-                // Approved when the coordinators processed every general file the student uploaded.
+                // Approved when the coordinators processed every general file the student uploaded. Answered
+                // later, as over a network: the follow-ups page asks before it has built its controls.
                 var user = r.Long("userId");
                 var general = IntlData("GeneralFiles");
                 var ups = Store.Table("intl-GeneralUploads").Where(x => IntlSame(x["UserID"], user)).ToList();
                 return Result("OPP00", general.All(t => ups.Any(u => IntlSame(u["FileID"], t["FileID"]) && (bool?)u["IsProcessed"] == true)));
-            });
+            }));
             Map("GET", IntlApi + "FollowUpFiles/GetGeneralFiles", r =>
             {
                 var user = r.Long("userId");
                 return IntlFound(IntlFiles(IntlData("GeneralFiles"), "intl-GeneralUploads", x => IntlSame(x["UserID"], user), new JObject { ["UserID"] = user, ["IsGeneral"] = true }));
             });
             Map("GET", IntlApi + "FollowUpFiles/GetFollowUpStatuses", r => IntlFound(IntlData("FollowUpStatuses")));
+            // The templates the lookups name (a general file's GeneralFilePath, a stage file's ProgramFilePath), each held as data/<path>.
+            foreach (var path in IntlData("GeneralFiles").Concat(IntlData("StageFiles")).Select(t => ((string)t["GeneralFilePath"] ?? (string)t["ProgramFilePath"])?.TrimStart('/')).Where(p => p != null))
+                Map("GET", "/" + path, r => System.IO.File.ReadAllBytes(System.IO.Path.Combine(BackendStore.DataFolder, path)));
             Map("POST", IntlApi + "FollowUpFiles/InsertGeneralFollowupFiles", r => IntlSaveFile("intl-GeneralUploads", r, "FileID"));
             Map("POST", IntlApi + "FollowUpFiles/InsertLinkProgramStudentFollowupFiles", r => IntlSaveFile("intl-StageUploads", r, "FileID", "LinkProgramStudentID"));
             Map("GET", IntlApi + "FollowUpFiles/DeleteLinkProgramStudentFollowupFiles", r =>
