@@ -56,9 +56,9 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
             if (!await ValidateSelectedFileDefault(pickedFile))
                 return;
 
-            // Extension of the program template, lowercased. It is null for a GeneralFollowupFile
-            // or when ProgramFilePath is null.
-            var st = Path.GetExtension((FollowupFile as LinkProgramStudentFollowupFile)?.ProgramFilePath)?.ToLower();
+            // Extension of the template (a stage file's ProgramFilePath, a general file's
+            // GeneralFilePath), lowercased. It is null when the file has no template.
+            var st = Path.GetExtension((FollowupFile as LinkProgramStudentFollowupFile)?.ProgramFilePath ?? (FollowupFile as GeneralFollowupFile)?.GeneralFilePath)?.ToLower();
             var isSameFile = st != null && (pickedFile.FilePath.ToLower().EndsWith(st)
                                             || pickedFile.FileName.ToLower().EndsWith(st));
             // FFT02 items must be uploaded with the same extension as the downloaded template.
