@@ -265,7 +265,7 @@ namespace Backend
                 var sent = Store.Table("QiyasCodes").LastOrDefault(c => CtNum(c["UserId"]) == r.Long("userId"));
                 if (sent == null || (string)sent["Code"] != r.Arg("code")) return Result("ERR02", null, "رمز التحقق غير صحيح");
                 var q = (JObject)Store.Data("contests-qiyas"); var g = q["Grades"].OfType<JObject>().FirstOrDefault(x => CtNum(x["UserId"]) == r.Long("userId"));
-                if (g == null) return Result("RES-1", null, "لا توجد درجة مسجلة لك");
+                if (g == null) return Result("ERR01", null, "لا توجد درجة مسجلة لك");
                 var qualified = CtNum(g["Grade"]) >= q.Value<long>("PassGrade");
                 return Result("RES00", new JObject { ["Grade"] = g["Grade"], ["QualifiedPrograms"] = qualified ? q["QualifiedPrograms"] : new JArray(), ["ExplainGrades"] = q["ExplainGrades"] });
             });

@@ -57,7 +57,7 @@ namespace RenbeBex.ViewModels.Qiyas
             await ServiceCaller.CallServiceFunction(async () =>
             {
                 var response = await _client.GetQiyasResultAsync(SharedStatuses.Ibda.IbdaUser.ID, SmsCode);
-                if (await response.CheckApiResponse(showSuccessMessage: false))
+                if (await response.CheckApiResponse(showErrorMessage: true, showSuccessMessage: false))
                 {
                     QiyasGrade = response.ResultObject.Grade;
                     QualifiedPrograms = response.ResultObject.QualifiedPrograms;
