@@ -385,8 +385,7 @@ namespace RenbeBex.Models.Taarrof
                         "To confirm the validity of the chosen chapter..."));
                     var result = await _taarrofService.ValidateClass(SharedStatuses.Taarrof.TaarrofUser.ID, value.Id);
                     // Any result code other than "CHK01" counts as failure: the user is warned,
-                    // the class is flagged invalid and false is returned. This method never sets
-                    // the flag back to true.
+                    // the class is flagged invalid and false is returned; "CHK01" flags it valid.
                     if (result.ResultCode != "CHK01")
                     {
                         await Application.Current.MainPage.DisplayAlert(TranslateExtension.Translate("Error"),
@@ -395,6 +394,7 @@ namespace RenbeBex.Models.Taarrof
                         IsClassValid = false;
                         return false;
                     }
+                    IsClassValid = true;
                 }
 
                 return true;

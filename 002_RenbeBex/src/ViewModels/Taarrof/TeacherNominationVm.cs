@@ -63,9 +63,14 @@ namespace RenbeBex.ViewModels.Taarrof
             SharedStatuses.Taarrof.IsTeacherNomination = true;
             SharedStatuses.Taarrof.OldTaarrofRegistration = null;
             IsEditEnabled = true;
+            PropertyChanged += (s, e) => { if (e.PropertyName == nameof(EducationInfo)) { OnPropertyChanged(nameof(Classes)); OnPropertyChanged(nameof(SelectedClass)); } };
         }
 
         public override string Title => "The National Gifted Scout Program".Translate();
+
+        // The educational step's grade picker binds Classes and SelectedClass: the teacher's grades and choice are EducationInfo's.
+        public System.Collections.Generic.List<LookupValue> Classes => EducationInfo?.ClassTypes;
+        public LookupValue SelectedClass { get => EducationInfo?.Class; set => EducationInfo.Class = value; }
 
 
         public override string[] StepIndicatorTitles => new[] { "Search for a student".Translate(), "Student Information".Translate(), "Features".Translate(), "Personality and tendencies".Translate() };
