@@ -49,6 +49,9 @@ namespace RenbeBex.Tests.Taarrof
             throw new System.Exception(target + " never shown\n" + _s.Render() + string.Join("\n", B.Calls.TakeLast(10)));
         }
 
+        /// <summary>Picks an option of the options list on top (its page, or its popup where selectors are popups).</summary>
+        private void Option(int index) => _s.Item(System.Text.RegularExpressions.Regex.Matches(_s.Render(), @"\[(\d+)\] list").Last().Groups[1].Value, index);
+
         private void Register()
         {
             Menu("التسجيل");
@@ -60,7 +63,7 @@ namespace RenbeBex.Tests.Taarrof
             _s.Tap("أقر بالاطلاع والموافقة علي شروط التسجيل");
             TapWhenShown("Next");
             _s.Tap("Choose the class");
-            _s.Item("3", 0);
+            Option(0);
             _s.Tick("4");
             _s.Tap("التسجيل");
             Settle();
@@ -175,7 +178,7 @@ namespace RenbeBex.Tests.Taarrof
             Assert.Equal(new[] { 1, 4 }, sent["QuestionnaireAnswers"].Select(a => (int)a["AnswerId"]));
         }
 
-        [Fact] // the class must suit the student's age (CheckUserAgeRange: student 22 is in grade 10, her earlier nomination names grade 7)
+        [Fact] // the class must suit the student's age (CheckUserAgeRange: student 22 is in grade 10, her earlier nomination names grade 7); another grade is chosen
         public void AClassThatDoesNotSuitTheStudentStopsTheNomination()
         {
             NominateUpToEducation("1022222222");
@@ -183,6 +186,11 @@ namespace RenbeBex.Tests.Taarrof
             Settle();
             Assert.Equal("The age of the student does not suit the specified grade", Stand.Dialogs().Single().Message);
             Assert.Contains("Educational data", _s.Render());
+            _s.Answer("OK");
+            _s.Tap("Grade 7"); Option(2); // the teacher's grades: 3, 6, 9
+            _s.Tap("التالي");
+            Settle();
+            Assert.Contains("Guardian Information", _s.Render());
         }
     }
 }
