@@ -53,6 +53,8 @@ namespace RenbeBex.Tests.Contests
         private void Pause(int ms = 400) { _s.Settle(); System.Threading.Thread.Sleep(ms); _s.Settle(); }
         private void Confirm() { Tick(); _s.Tap("Confirm"); Pause(); }
         private void Tick() => _s.Tick(System.Text.RegularExpressions.Regex.Match(_s.Render(), @"\[(\d+)\] check \[ \]").Groups[1].Value);
+        /// <summary>Picks an option of the options list on top (its page, or its popup where selectors are popups).</summary>
+        private void Option(int index) => _s.Item(System.Text.RegularExpressions.Regex.Matches(_s.Render(), @"\[(\d+)\] list").Last().Groups[1].Value, index);
         private JObject Row(string table, string key, object value) => B.Store.Find(table, key, value);
         private JObject Bill(long service) => B.Store.Table("ContestBills").Last(b => (long)b["ServicesID"] == service);
 
@@ -99,6 +101,8 @@ namespace RenbeBex.Tests.Contests
             Choose("Result");
             var shown = Shown;
             Assert.True(Top is RenbeBex.Views.Kangaroo.ResultView && !shown.Contains("!!") && shown.Contains("ميدالية فضية"), shown);
+            _s.Tap("Medal");
+            Assert.EndsWith("/kangaroo/appreciation?userId=MQ==", Xamarin.Essentials.DeviceRequests.All.Last());
         }
 
         [Fact] // contests-7, contests-4: the second student opens her own registration, whose venue is set (the remote one)
@@ -127,13 +131,13 @@ namespace RenbeBex.Tests.Contests
             Choose("Registration");
             _s.Type("Student ID number", "1098765432"); _s.Tap("Search"); Pause();
             _s.Answer("Yeah"); Pause();
-            _s.Tap("Nationality"); Pause(); _s.Item("3", 0); Pause();
+            _s.Tap("Nationality"); Pause(); Option(0); Pause();
             foreach (var (f, v) in new[] { ("First Name", "سالم"), ("Second name", "أحمد"), ("Third name", "علي"), ("Fourth name", "الحربي"), ("Civil Registry No.", "1098765432"), ("Mobile Number", "0551234567") }) _s.Type(f, v);
             _s.Tap("11"); Pause(); // Next
             var shown = _s.Render();
             Assert.True(shown.Contains("سالم أحمد علي الحربي") && shown.Contains("1098765432"), Shown); // the student's basic data
             _s.Tap("Next"); Pause();
-            foreach (var (f, i) in new[] { ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Educational level", 1), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); _s.Item("3", i); Pause(); }
+            foreach (var (f, i) in new[] { ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Educational level", 1), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); Option(i); Pause(); }
             _s.Type("6", "Al Andalus School"); // the school's English name
             _s.Tap("10"); Pause(); // Next: the venue, the testing body given
             _s.Tap("Save"); Pause();
