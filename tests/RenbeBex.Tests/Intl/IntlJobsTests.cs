@@ -53,24 +53,56 @@ namespace RenbeBex.Tests.Intl
         {
             var at = vm.CurrentIndex;
             S.Exec(c);
-            for (var i = 0; i < 40 && vm.CurrentIndex == at; i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Wait(() => vm.CurrentIndex > at);
             Assert.True(vm.CurrentIndex > at, at + Dialog());
         }
         /// <summary>The page on top once it is a T (loading popups and delays settled).</summary>
         T On<T>() where T : Page
         {
-            for (var i = 0; i < 40 && !(S.Page is T); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Wait(() => S.Page is T);
             Assert.True(S.Page is T, S.Render() + Dialog() + string.Join("\n", B.Calls.TakeLast(6)));
             return (T)S.Page;
         }
         string Dialog() => string.Join("|", Stand.Dialogs().Select(d => d.ToString()));
+        /// <summary>Lets the screen settle until the condition holds (4 s at most).</summary>
+        void Wait(Func<bool> done) { for (var i = 0; i < 40 && !done(); i++) { System.Threading.Thread.Sleep(100); S.Settle(); } }
+        /// <summary>The number shown now for the first element whose line matches the pattern, after the text <paramref name="after"/>.</summary>
+        string N(string pattern, string after = "")
+        {
+            var shown = S.Render();
+            var m = System.Text.RegularExpressions.Regex.Match(shown.Substring(Math.Max(0, shown.IndexOf(after))), @"\[(\d+)\] " + pattern);
+            Assert.True(m.Success, pattern + " after " + after + "\n" + shown);
+            return m.Groups[1].Value;
+        }
+        /// <summary>Taps the answer shown first after the question's text.</summary>
+        void Reply(string question, string answer) => S.Tap(N($"tap: \"{answer}\"", question));
+        /// <summary>Waits until the text is shown (the page loaded and settled).</summary>
+        void Shows(string text)
+        {
+            Wait(() => S.Render().Contains(text));
+            Assert.True(S.Render().Contains(text), text + "\n" + S.Render() + Dialog());
+        }
+        /// <summary>The landing's menu, opened by its button (the plus icon), once its entries are shown.</summary>
+        void Menu(string entry)
+        {
+            Shows("plus_icon");
+            S.Tap(N(@"tap: \(image \S*plus_icon"));
+            Shows(entry);
+        }
+        /// <summary>The Sofraa wizard's Next, waited for until the wizard shows the step.</summary>
+        void Next(RegistrationViewModel vm, int step)
+        {
+            S.Tap("Next");
+            Wait(() => vm.CurrentIndex == step);
+            Assert.True(vm.CurrentIndex == step, step + Dialog() + S.Render());
+        }
 
         /// <summary>Home, the service's landing (service 10), one entry of its menu.</summary>
         void FromHome(string entry)
         {
-            for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Shows("البرامج الدولية");
             S.Tap("البرامج الدولية");
-            S.Tap("2");   // the menu
+            Menu(entry);
             S.Tap(entry);
         }
 
@@ -79,7 +111,7 @@ namespace RenbeBex.Tests.Intl
         {
             FromHome("Registration".Translate());
             On<RenbeBex.Views.StudentDataConfirmation>();
-            S.Tick("3");
+            S.Tick(N(@"check \[ \]"));
             S.Tap("Confirm");
             return (RegistrationViewModel)((View)On<ServicePage>().Content).BindingContext;
         }
@@ -88,33 +120,32 @@ namespace RenbeBex.Tests.Intl
         RegistrationViewModel FillSofraa(string tenYears = "باحث في الطب")
         {
             var vm = SofraaWizard();
-            foreach (var n in new[] { "4", "6", "7" }) S.Tap(n);   // no, no, a martyr's son
-            PickFile("9");
-            S.Tap("11"); S.Tap("12");   // no deed; a partial exemption asked for
-            S.Tap("Next");
-            Assert.Equal(1, vm.CurrentIndex);
-            S.Type("3", "Mohammed Alqahtani");
-            foreach (var n in new[] { "6", "7", "9" }) S.Tap(n);   // no health problems, a companion, how they heard
-            S.Tap("Next");
+            Shows("الضمان الاجتماعي");
+            Reply("الضمان الاجتماعي", "No"); Reply("الجمعيات الخيرية", "No"); Reply("ابناء الشهداء", "Yes");   // no, no, a martyr's son
+            PickFile("الملفات الثبوتية");
+            Reply("بصك شرعي", "No"); Reply("الإعفاء الجزئي", "Yes");   // no deed; a partial exemption asked for
+            Next(vm, 1);
+            S.Type(N("entry", "English Name in your Passport"), "Mohammed Alqahtani");
+            Reply("health problems", "No"); Reply("companion", "Yes"); S.Tap("المدرسة");   // no health problems, a companion, how they heard
+            Next(vm, 2);
             Assert.Equal(3, vm.DesiresList.Count);
-            S.Tap("Next");
-            S.Tap("4"); S.Item("3", 1);   // the future domain
-            foreach (var n in new[] { "7", "9", "11", "13", "15" }) S.Tap(n);
-            S.Tap("Next");
-            Assert.Equal(4, vm.CurrentIndex);
-            S.Tap("3"); S.Item("3", 0);   // the country
-            foreach (var n in new[] { "6", "10", "12", "14" }) S.Tap(n);
-            if (tenYears != null) S.Type("8", tenYears);
+            Next(vm, 3);
+            Reply("في المستقبل", "Select"); S.Item(N("list", "-- popup"), 1);   // the future domain
+            foreach (var q in new[] { "مسابقات دولية", "برامج للموهوبين", "شهادات", "اهتمام في البحث العلمي", "بحث علمي من قبل" }) Reply(q, "No");
+            Next(vm, 4);
+            Reply("أي بلاد تفضل", "Select"); S.Item(N("list", "-- popup"), 0);   // the country
+            foreach (var q in new[] { "خارج المملكة", "IELTS", "SAT ", "TOEFL" }) Reply(q, "No");
+            if (tenYears != null) S.Type(N("editor", "بعد 10 سنوات"), tenYears);
             return vm;
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: apply to Sofraa and send
+        [Fact] // intl-1: apply to Sofraa and send
         public void ApplyToSofraaAndSend()
         {
             Open();
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Registration".Translate());
             FillSofraa();
-            S.Tick("15");   // the pledge
+            S.Tick(N(@"check \[ \]"));   // the pledge
             S.Tap("Send"); S.Answer("نعم");
             var reg = Row("intl-SofraaRegistrations", "UserID", U);
             Assert.Equal(2, (int)reg["RegistrationStatusID"]);
@@ -126,7 +157,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains("My requests".Translate(), titles);
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: the header's save keeps a draft that can still be changed
+        [Fact] // intl-1: the header's save keeps a draft that can still be changed
         public void SofraaDraftStaysEditable()
         {
             Open();
@@ -136,7 +167,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
+        [Fact] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
         public void SofraaSendNeedsTheTerms()
         {
             Open();
@@ -189,12 +220,12 @@ namespace RenbeBex.Tests.Intl
             On<ThankYouPage>();
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // intl-1: a required text left empty shows its check's message, and nothing is sent
+        [Fact] // intl-1: a required text left empty shows its check's message, and nothing is sent
         public void SofraaSendNeedsTheTexts()
         {
             Open();
             FillSofraa(tenYears: null);
-            S.Tick("15");
+            S.Tick(N(@"check \[ \]"));
             S.Tap("Send");
             Assert.Contains("اين ترى نفسك بعد عشر سنوات مطلوب", Dialog());
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
@@ -217,9 +248,9 @@ namespace RenbeBex.Tests.Intl
         void Landing(string user, PortalBackend backend = null)
         {
             S = AppFixture.SignedIn(user, backend: backend);
-            for (var i = 0; i < 40 && !S.Render().Contains("البرامج الدولية"); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            Shows("البرامج الدولية");
             S.Tap("البرامج الدولية");
-            S.Tap("2");   // the menu
+            Menu("My requests");
         }
 
         const string Accepted = "intl-accepted@portal.example", Returned = "intl-returned@portal.example", Exempted = "intl-exempted@portal.example";
@@ -308,10 +339,13 @@ namespace RenbeBex.Tests.Intl
             Landing(Exempted);
             S.Tap("Upload Files");
             On<_NewFollowupsPage>();
-            S.Tap("6");   // the passport's card
+            S.Tap(N("tap:\\s+\"Last updated[^\"]*\"\\s+\"موافقة ولي الأمر\""));   // the guardian's consent, a form to download and fill (FFT02)
             On<_NewEditFollowupItemPage>();
-            PickFile("Upload your file");
-            for (var i = 0; i < 40 && !Dialog().Contains("File uploaded successfully."); i++) { System.Threading.Thread.Sleep(100); S.Settle(); }
+            var before = Xamarin.Essentials.DeviceRequests.All.Count;
+            S.Tap("Download template");
+            Assert.EndsWith(".pdf", Xamarin.Essentials.DeviceRequests.All.Skip(before).Single());
+            PickFile("Upload your file");   // a file of the template's type
+            Wait(() => Dialog().Contains("File uploaded successfully."));
             S.Answer("OK");
             Assert.NotNull((string)Row("intl-GeneralUploads", "UserID", 62)["FilePath"]);
 
