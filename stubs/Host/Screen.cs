@@ -347,9 +347,17 @@ namespace Host
             Settle();
         }
 
+        /// <summary>The element, unless it or a layout it sits in is disabled (a phone passes no touch through those).</summary>
+        private static Element Enabled(string target, Element e)
+        {
+            for (var p = e; p != null; p = p.Parent)
+                if (p is VisualElement ve && !ve.IsEnabled) throw new InvalidOperationException($"\"{target}\" is disabled");
+            return e;
+        }
+
         public void Type(string target, string text)
         {
-            var e = Find(target);
+            var e = Enabled(target, Find(target));
             if (!(e is InputView || e is Picker || e is DatePicker || e is TimePicker)) throw new InvalidOperationException("not a field to type in");
             Act(() =>
             {
@@ -367,14 +375,14 @@ namespace Host
 
         public void Pick(string target, int index)
         {
-            var e = Find(target);
+            var e = Enabled(target, Find(target));
             if (Get(e, "SelectedIndex") == null) throw new InvalidOperationException("not a picker");
             Act(() => Set(e, "SelectedIndex", index));
         }
 
         public void Tick(string target)
         {
-            var e = Find(target);
+            var e = Enabled(target, Find(target));
             if (e is View tv && Tappable(tv)) { Act(() => TapView(tv)); return; }
             var name = e is RadioButton ? null : Get(e, "IsToggled") is bool ? "IsToggled" : Get(e, "IsChecked") is bool ? "IsChecked" : throw new InvalidOperationException("nothing to tick");
             Act(() => { if (name == null) ((RadioButton)e).IsChecked = true; else Set(e, name, !(bool)Get(e, name)); });
@@ -382,8 +390,7 @@ namespace Host
 
         public void Tap(string target)
         {
-            var e = Find(target, "tap");
-            if (e is VisualElement ve && !ve.IsEnabled) throw new InvalidOperationException($"\"{target}\" is disabled");
+            var e = Enabled(target, Find(target, "tap"));
             if (e is Switch || e is RadioButton || Get(e, "IsChecked") is bool) { Tick(target); return; }
             Action tap = e switch
             {

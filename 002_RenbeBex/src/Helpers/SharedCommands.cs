@@ -54,9 +54,9 @@ namespace RenbeBex.Helpers
             return false;
         }
 
-        /// <summary>True when the answer has the given code; otherwise shows the given message under the title.</summary>
-        public static Task<bool> CheckApiResponse<T>(ApiResultG<T> response, string specificErrorCode, string specificErrorMassage, string title)
-            => CheckApiResponse(response, specificErrorCode, errorMessage: specificErrorMassage, showErrorMessage: true, serviceDisplayName: title);
+        /// <summary>True when the answer has one of the codes, then shows the success message; otherwise shows the error message.</summary>
+        public static Task<bool> CheckApiResponse<T>(ApiResultG<T> response, string codes, string successMessage, string errorMessage)
+            => CheckApiResponse(response, codes, successMessage, errorMessage, showErrorMessage: true);
 
         /// <summary>The single flags set in a flags value.</summary>
         public static IEnumerable<T> GetFlags<T>(this T value) where T : Enum

@@ -1,3 +1,4 @@
+using System;
 using RenbeBex.Common;
 using RenbeBex.MarkupExtension;
 using Xamarin.Essentials;
@@ -6,7 +7,7 @@ using Xamarin.Forms;
 namespace RenbeBex.UserControls
 {
     /// <summary>
-    /// A link (LabelText, "View" by default) that opens BaseUrl + FileToOpenUrl, in the app or,
+    /// A link (LabelText, "View" by default) that opens BaseUrl + FileToOpenUrl (a full address as it is), in the app or,
     /// with OpenInSystemBrowser, in the phone's browser. Hidden while there is no file.
     /// </summary>
     public class ViewFileButton : Label
@@ -33,7 +34,7 @@ namespace RenbeBex.UserControls
             IsVisible = false;
             GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(async () =>
             {
-                var url = BaseUrl + FileToOpenUrl;
+                var url = Uri.IsWellFormedUriString(FileToOpenUrl, UriKind.Absolute) ? FileToOpenUrl : BaseUrl + FileToOpenUrl;
                 if (OpenInSystemBrowser) await Browser.OpenAsync(url);
                 else await LinkLauncher.OpenAsync(url);
             }) });

@@ -149,7 +149,7 @@ namespace Backend
                 Map(verb, "*/signalr/abort", r => { Store.Table("SignalRConnections").RemoveAll(c => (string)c["Token"] == r.Arg("connectionToken")); return new JObject(); });
             }
 
-            // Documents: an upload is kept and its address answered (OPP00, the code the app takes for an upload done); a GET of that address gives the bytes back.
+            // Documents: an upload is kept and its full address on the portal's own host answered (as the project file cells open it; OPP00, the code the app takes for an upload done); a GET of that address gives the bytes back.
             Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
             {
                 var data = r.Files.Count > 0 ? r.Files[0].Data
@@ -158,7 +158,7 @@ namespace Backend
                 if (data == null || data.Length == 0 || string.IsNullOrWhiteSpace(name)) return Result("ERR00", null, "Operation Failed");
                 var row = new JObject { ["FileName"] = name, ["SiteCollection"] = r.Arg("SiteCollection"), ["DocumentLibrary"] = r.Arg("documentLibrary"), ["WebUrl"] = r.Arg("WebUrl"), ["Data"] = Convert.ToBase64String(data) };
                 var id = Store.Insert("Documents", row);
-                return Result("OPP00", (string)(row["Url"] = $"https://sapi.portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Result Found");
+                return Result("OPP00", (string)(row["Url"] = $"https://services.foundation-portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Result Found");
             });
             Map("GET", "*/SharepointAPIProxy/Documents/*", r =>
             {

@@ -117,6 +117,27 @@ namespace RenbeBex.Tests.Account
             Assert.True(S.Page is HomePage, Shown);
         }
 
+        [Fact] // ACC-3: a Gulf citizen's request goes with his birth date and the Gulf nationality he picks, then he reaches home
+        public void SendAGulfCitizensIdentityRequest()
+        {
+            AtLogin();
+            SignIn("unverified@portal.example", AppFixture.SeedPassword);
+            S.Item(Numbers("list (")[0], 3);
+            foreach (var (field, text) in new[] { ("First Name", "محمد"), ("Second name", "عبدالله"), ("Third name", "سعد"), ("Fourth name", "القحطاني"),
+                         ("English First Name", "Mohammed"), ("English Second Name", "Abdullah"), ("English Third Name", "Saad"), ("English Last Name", "Alqahtani") })
+                S.Type(field, text);
+            S.Tap("Nationality");
+            S.Item(Numbers("list (")[0], 0);
+            S.Type(Numbers("entry \"\"")[0], "784123456");
+            S.Type(Numbers("entry \"\"")[1], "https://files.example/id.png");
+            S.Type(Numbers("date:")[0], "2030-01-01");
+            S.Tap("Verification");
+            S.Answer("OK");
+            var request = B.Store.Table("RegistrationIdentityVerificationRequests").Single(r => (long)r["RegistrationID"] == 100);
+            Assert.Equal("إماراتي", (string)request["Nationality"]["ArabicName"]);
+            Assert.True(S.Page is HomePage, Shown);
+        }
+
         [Fact] // ACC-3: an identity request still pending sends the user back to the login page
         public void APendingIdentityRequestSignsTheUserOut()
         {
@@ -174,7 +195,7 @@ namespace RenbeBex.Tests.Account
             S.Tap("Change Password");
             S.Answer("OK");
             Assert.Equal("NewPass@99", (string)Me["Password"]);
-            S.Answer("OK"); // the new login page tries the kept user name without a password
+            Assert.Empty(Stand.Dialogs()); // the new login page keeps the user name and signs in by itself only with a password
             SignIn(AppFixture.SeedUser, "NewPass@99");
             Assert.IsType<HomePage>(S.Page);
         }
@@ -355,6 +376,9 @@ namespace RenbeBex.Tests.Account
             S.Tap("Save");
             S.Answer("OK");
             Assert.Equal("Mohamed", (string)Me["EnglishFirstName"]);
+            Assert.True((bool)Me["Gender"], Shown); // the untouched gender stays
+            MyAccount("Edit Personal Information");
+            Assert.Contains("picker \"City\": \"جدة\"", S.Render());
         }
 
         [Fact] // ACC-11: the code sent to the new mobile number confirms it
@@ -383,6 +407,8 @@ namespace RenbeBex.Tests.Account
             S.Settle();
             Assert.IsType<ThankYouPage>(S.Page);
             Assert.NotNull(Me);
+            S.Back();
+            Assert.IsType<HomePage>(S.Page);
         }
 
         [Fact] // ACC-13: a paid registration (Bebras) left unpaid ends with the rating; a low one opens the feedback form, stored with the rating
@@ -429,6 +455,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("SA0380000000608010167519", (string)B.Store.Table("UserBankAccounts").Single(r => (long)r["UserID"] == 1)["IBAN"]);
             S.Tap("Bank data");
             Assert.Contains("\"SA0380000000608010167519\"", S.Render());
+            Assert.Contains("picker \"Bank type\": \"Local Bank", S.Render());
         }
 
         [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal

@@ -53,6 +53,13 @@ namespace RenbeBex.Services.CommonContracts
             var name = names.FirstOrDefault(ExtendedProperties.ContainsKey) ?? names[0];
             ExtendedProperties[name] = value == null ? JValue.CreateNull() : JToken.FromObject(value);
         }
+
+        /// <summary>Two objects of one type that hold the same Id ("ID" or "Id") are equal (a lookup read twice).</summary>
+        private string IdKey => GetExtendedProp<string>("ID", "Id");
+        public override bool Equals(object obj) => ReferenceEquals(this, obj) || obj is ApiObject other && other.GetType() == GetType() && IdKey != null && IdKey == other.IdKey;
+        public override int GetHashCode() => IdKey?.GetHashCode() ?? base.GetHashCode();
+        public static bool operator ==(ApiObject a, ApiObject b) => a?.Equals(b) ?? b is null;
+        public static bool operator !=(ApiObject a, ApiObject b) => !(a == b);
     }
 
     /// <summary>An unexpected HTTP answer from the portal.</summary>

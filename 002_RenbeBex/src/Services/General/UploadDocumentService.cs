@@ -138,10 +138,10 @@ namespace RenbeBex.Services.General
                 var filenamewithoutextention = Path.GetFileNameWithoutExtension(fileName);
                 var logoImageName = string.Format("{0}_{1:N}{2}", filenamewithoutextention, Guid.NewGuid(), extension);
                 var uploadImageResult = await _service.UploadFile(logoImageName, fileContent, siteCollection, documentLibrary, webUrl);
-                // OPP00 is the error code paired with the translated "couldn't be uploaded"
-                // message. Only a passing check returns true; otherwise the result is (false,
+                // OPP00 is the code of a done upload; otherwise the translated "couldn't be uploaded"
+                // message is shown. Only a passing check returns true; otherwise the result is (false,
                 // null).
-                if (await SharedCommands.CheckApiResponse<JToken>(uploadImageResult, specificErrorCode: "OPP00", specificErrorMassage: "Image couldn’t be uploaded".Translate(), title: "Upload file".Translate()))
+                if (await SharedCommands.CheckApiResponse<JToken>(uploadImageResult, "OPP00", errorMessage: "Image couldn’t be uploaded".Translate(), showErrorMessage: true, serviceDisplayName: "Upload file".Translate()))
                 {
                     return (true, uploadImageResult);
                 }

@@ -132,12 +132,12 @@ namespace RenbeBex.ViewModels.Account
                         await LoadingPopup.Hide();
 
 
-                        // Only a successful response replaces the current page; otherwise the user
-                        // stays on the account screen.
+                        // Only a successful response opens the thank-you page over the account screen
+                        // (back returns to it); otherwise the user stays on the account screen.
                         if (await servicesResponse.CheckApiResponseShort<ServiceName[]>())
                         {
                             ThankYouPage page = new ThankYouPage("سيتم موافاتكم بعد معالجة الطلب", "العودة", "تمت العملية بنجاح");
-                            await UiHelper.ReplaceTopPage(SharedStatuses.NavigationService, page);
+                            await SharedStatuses.NavigationService.PushAsync(page);
                         }
                     }
                 }

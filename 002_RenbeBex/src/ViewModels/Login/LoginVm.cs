@@ -110,7 +110,7 @@ namespace RenbeBex.ViewModels.Login
                 EmailOrUserName = AppSettings.UserName;
                 IsUserNameValid = true;
             }
-            if (await Login())
+            if (IsUserNameValid && IsPasswordValid && await Login())
             {
                 await ShowHome();
             }

@@ -48,6 +48,8 @@ namespace RenbeBex.Views.Account.ConfirmationViews
                 // An Id with no matching case below leaves ContentView empty.
                 var type = (IdentityType)identityType.Id;
                 _vm.NoIdentityVerificationData.Category = identityType; 
+                _vm.NoIdentityVerificationData.Nationality = SharedStatuses.Ibda.IbdaUser.Nationality;
+                _vm.NoIdentityVerificationData.BirthDate = DateTime.TryParse(SharedStatuses.Ibda.IbdaUser.BirthDate, out var birthDate) ? birthDate : (DateTime?)null;
                 // The category is fixed because it was already picked in the popup.
                 _vm.NoIdentityVerificationData.IsCategoryEnabled = false;
                 _vm.NoIdentityVerificationData.IsInConfirmationPage = true;
