@@ -105,7 +105,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
             Assert.Equal("1010101010", (string)row["RequestedBy"]["NationalId"]);
-            Assert.StartsWith("https://sapi.portal.example/SharepointAPIProxy/Documents/", (string)row["CvUrl"]);
+            Assert.StartsWith("https://services.foundation-portal.example/SharepointAPIProxy/Documents/", (string)row["CvUrl"]);
             Assert.Equal(3, vm.CurrentIndex);   // SuccessSendRequest
         }
 
@@ -229,7 +229,7 @@ namespace RenbeBex.Tests.Research
             Upload("Certificate file", "signed.pdf");
             S.Tap("Send");
             S.Answer("Done");
-            Assert.Matches("^https://sapi.portal.example/SharepointAPIProxy/Documents/.*signed", (string)Requests[0]["UserAgreementFileUrl"]);
+            Assert.Matches("^https://services.foundation-portal.example/SharepointAPIProxy/Documents/.*signed", (string)Requests[0]["UserAgreementFileUrl"]);
             Assert.Same(view, S.Page);
         }
 
