@@ -26,6 +26,10 @@ namespace Backend
             var v = (JObject)p.DeepClone();
             var domain = IbdaLookup("Domains").FirstOrDefault(d => d.Value<int>("ProjectDomainId") == p.Value<int>("ProjectDomainID"));
             v["ProjectDomainName"] = domain?["ArabicName"]; v["ConcatProjectDomainName"] = domain?["ConcatName"];
+            v["ProjectDomainDetailName"] = IbdaLookup("DomainDetails").FirstOrDefault(d => d["ProjectDomainDetailID"].ToString() == p["ProjectDomainDetailID"]?.ToString())?["ArabicName"];
+            v["ProjectStatusName"] = IbdaLookup("ProjectStatuses").FirstOrDefault(s => s.Value<int>("ID") == p.Value<int>("ProjectStatusID"))?["ArabicName"];
+            var school = Store.Data("Schools").FirstOrDefault(s => s["ID"].ToString() == Store.Find(IbdaRegs, "UserID", p["userId"])?["SchoolID"]?.ToString());
+            v["EducationRegionName"] = Store.Data("EducationAdministrations").FirstOrDefault(a => a["ID"].ToString() == school?["EducationAdministrationID"]?.ToString())?["ArabicName"];
             v["IsUserProjectFileSaved"] = Store.Table(IbdaFiles).Any(f => f.Value<long>("ProjectID") == p.Value<long>("ProjectID"));
             v["ArbitratorTotalEvaluations"] = Store.Table(IbdaArbitrations).Count(a => a["Project"]?.Value<long>("ProjectID") == p.Value<long>("ProjectID") && a["ArbitrationStatus"]?.Value<int>("Id") == 2);
             return v;
@@ -110,6 +114,7 @@ namespace Backend
                 p["ProjectID"] = id;
                 p["ProjectCode"] = old?["ProjectCode"] ?? $"IB{id:D5}";
                 p["ProjectDate"] = old?["ProjectDate"] ?? DateTime.Today.ToString("yyyy-MM-dd");
+                p["ProjectStartDate"] = DateTime.Parse((string)p["ProjectStartDate"], System.Globalization.CultureInfo.InvariantCulture).ToString("yyyy-MM-dd");   // kept as a date, answered in the portal's form
                 p["ProjectStatusID"] = old != null && old.Value<int>("ProjectStatusID") > 1 ? old["ProjectStatusID"] : p.Value<bool>("IsSend") ? 11 : 1;
                 if (p.Value<bool>("IsSend")) p["SendDate"] = old?["SendDate"] ?? DateTime.Today.ToString("yyyy-MM-dd");
                 return Result("OPP00", IbdaProjectView(p));
@@ -181,7 +186,8 @@ namespace Backend
                 return Result("OPP00", p["ProjectID"]);
             });
             Map("GET", "/Ibda/api/CompleteProjects/GetUserProjectFile", r => Found(Store.Table(IbdaFiles).Where(f => f.Value<long>("ProjectID") == r.Long("projectId")
-                && (r.Long("userId") <= 0 || IbdaProject(r.Long("projectId"))?.Value<long>("userId") == r.Long("userId")))));
+                && (r.Long("userId") <= 0 || IbdaProject(r.Long("projectId"))?.Value<long>("userId") == r.Long("userId")))
+                .Select(f => new JObject(f) { ["ProjectFileArURL"] = IbdaLookup("FileTemplates").FirstOrDefault(t => t["FileID"].ToString() == (string)f["AttachmentTypeCode"])?["ArabicFilePath"] })));
             Map("POST", "/Ibda/api/CompleteProjects/IsDeleted", r =>
             {
                 var f = Store.Find(IbdaFiles, "ID", r.Long("userProjectFileId"));
@@ -200,7 +206,8 @@ namespace Backend
             });
             Map("GET", "/Ibda/api/ScientificCommittees/GetProjectAssignForScientificCommittee", r =>
                 Store.Find(IbdaRoles, "UserID", r.Long("userId"))?.Value<int>("RoleID") != 11 ? Result("RES-401", null, "غير مصرح")
-                : Found(Store.Table(IbdaProjects).Where(p => p.Value<int>("ProjectStatusID") >= 14 && p.Value<int>("ProjectStatusID") <= 17).Select(IbdaProjectView)));
+                : Found(Store.Table(IbdaProjects).Where(p => p.Value<int>("ProjectStatusID") >= 14 && p.Value<int>("ProjectStatusID") <= 17
+                    && (string.IsNullOrEmpty(r.Arg("projectCode")) || p.Value<string>("ProjectCode") == r.Arg("projectCode")) && (IbdaInt(r, "projectDomainId") <= 0 || p.Value<int>("ProjectDomainID") == IbdaInt(r, "projectDomainId"))).Select(IbdaProjectView)));
 
             // ---- roles ----
             Map("GET", "/Ibda/api/Lookups/GetSystemUsers", r => Found(Store.Table(IbdaRoles).Where(x => x.Value<long>("UserID") == r.Long("userID"))));
@@ -251,9 +258,10 @@ namespace Backend
             Map("GET", "/Ibda/api/Arbitration/GetProjectArbitration", r =>
             {
                 long pid = r.Long("projectID"), uid = r.Long("userId");
-                var saved = Store.Table(IbdaArbitrations).FirstOrDefault(x => x["Project"]?.Value<long>("ProjectID") == pid && x["Arbitrator"]?.Value<long>("UserID") == uid);
+                var saved = Store.Table(IbdaArbitrations).FirstOrDefault(x => x["Project"]?.Value<long>("ProjectID") == pid && (uid == -1 || x["Arbitrator"]?.Value<long>("UserID") == uid));   // -1: the project's arbitration, whoever judged it
                 if (saved == null && !Store.Table(IbdaAssign).Any(a => a.Value<long>("ProjectID") == pid && a.Value<long>("UserID") == uid)) return Result("RES-1", null);
                 var answer = (JObject)(saved?.DeepClone() ?? new JObject { ["Project"] = new JObject { ["ProjectID"] = pid } });
+                if (saved != null) answer["Arbitrator"] = IbdaJudge(saved["Arbitrator"].Value<long>("UserID"))?.DeepClone() ?? saved["Arbitrator"];
                 var results = saved?["ArbitrationData"] as JArray ?? new JArray();
                 answer["ArbitratorProjectCriteriaResults"] = new JArray(IbdaLookup("Criteria").Select(c =>
                 {
@@ -284,7 +292,8 @@ namespace Backend
 
             // ---- central exhibition ----
             Map("GET", "/Ibda/api/CentralExhibition/GetProjectsForFinalArbitrationForEvaluatorOfCentralExhibition", r => Found(Store.Table(IbdaProjects)
-                .Where(p => (p.Value<int>("ProjectStatusID") == 17 || p.Value<int>("ProjectStatusID") == 18) && (IbdaInt(r, "projectDomainId") <= 0 || p.Value<int>("ProjectDomainID") == IbdaInt(r, "projectDomainId"))).Select(IbdaProjectView)));
+                .Where(p => (p.Value<int>("ProjectStatusID") == 17 || p.Value<int>("ProjectStatusID") == 18) && (IbdaInt(r, "projectDomainId") <= 0 || p.Value<int>("ProjectDomainID") == IbdaInt(r, "projectDomainId"))
+                    && (string.IsNullOrEmpty(r.Arg("projectCode")) || p.Value<string>("ProjectCode") == r.Arg("projectCode"))).Select(IbdaProjectView)));
             Map("GET", "/Ibda/api/CentralExhibition/GetCentralExhibitionEvaluationType", r => Result("RES00", new JArray(IbdaLookup("EvaluationTypes").Select(x => new JObject { ["Id"] = x["ID"], ["Name"] = x["ArabicName"], ["ArabicName"] = x["ArabicName"] }))));
             Map("GET", "/Ibda/api/CentralExhibition/GetProjectEvaluatorOfCentralExhibitionAssignProjects", r =>
                 Store.Find(IbdaEvaluations, "ProjectID", r.Long("projectId")) is JObject e ? Result("RES00", e) : Result("RES-1", null));

@@ -96,7 +96,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
 
                 newArgument.projectCode = ProjectCode;
 
-                var resultService = await _exhibitionClient.GetProjectsForFinalArbitrationForEvaluatorOfCentralExhibitionAsync(projectField, null, null);
+                var resultService = await _exhibitionClient.GetProjectsForFinalArbitrationForEvaluatorOfCentralExhibitionAsync(projectField, projectCode, null);
                 // The list page is pushed only on a Founded result code. Any other result leaves
                 // Projects unchanged and does not navigate.
                 if (resultService.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())

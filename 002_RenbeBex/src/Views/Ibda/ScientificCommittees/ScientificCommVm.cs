@@ -104,8 +104,8 @@ namespace RenbeBex.Views.Ibda.ScientificCommittees
            {
                var res = await _committeesClient.GetProjectAssignForScientificCommitteeAsync
                            (-1, IbdaUser.ID,
-                               null,
-                               null);
+                               projectField,
+                               projectCode);
                // Projects is replaced and the results page pushed only for the Founded code; any
                // other code leaves Projects as it was and stays here.
                if (res.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
