@@ -8,6 +8,7 @@ using Host;
 using Newtonsoft.Json.Linq;
 using RenbeBex.Services;
 using RenbeBex.ViewModels.Ibda;
+using RenbeBex.Ibda.CentralExhibitions;
 using RenbeBex.Views.Home;
 using RenbeBex.Views.Ibda;
 using RenbeBex.Views.Service;
@@ -41,8 +42,11 @@ namespace RenbeBex.Tests.Ibda
             foreach (var c in commands) { var shown = S.Do(c); Assert.False(shown.StartsWith("??"), c + ": " + shown + S.Render()); }
         }
 
-        /// <summary>Lets the loads that the page starts without waiting (the saved project) finish.</summary>
-        void Pause() { S.Settle(); Thread.Sleep(500); S.Settle(); }
+        /// <summary>Settles until the page shows the text: a load that the page starts without waiting (the saved project, the menu) ends later.</summary>
+        void Until(string text) { for (var i = 0; i < 50 && !S.Render().Contains(text); i++) { Thread.Sleep(100); S.Settle(); } Assert.Contains(text, S.Render()); }
+
+        /// <summary>The start date, picked as a user picks it: the year (its label shows the form's unset year 1) searched, September, then Select.</summary>
+        void PickStartDate() => Do("tap Project start Date", "tap 5", "type Search 2024", "item 43 0", "tap January", "item 42 8", "tap Select");
 
         static string Pdf(string name) { var path = Path.Combine(Path.GetTempPath(), name + ".pdf"); File.WriteAllText(path, "%PDF-1.4 " + name); return path; }
         static string Words(int n) => string.Join(" ", Enumerable.Repeat("خلية", n));
@@ -63,25 +67,25 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains("تسجيل المشروع", S.Render());
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-2, ibda-3: the registered student fills the project form and saves it, then sends it from the saved form
+        [Fact] // ibda-2, ibda-3: the registered student fills the project form and saves it, then sends it from the saved form
         public void FillSaveAndSendTheProject()
         {
             Menu("projectstudent@portal.example");
-            S.Tap("تسجيل المشروع"); Pause();
-            // The start date's picker opens at year 1 (the form's date is unset): the date is given as the picker gives it back.
-            Vm<IbdaProjectRegistrationVm>(S.Page).ProjectData.ProjectStartDate = new DateTime(2024, 9, 1);
-            Do("type 3 خلية شمسية مرنة", "tap 5", "item 3 0", "tap 9", "item 3 0", "tap 12", "tap 14",
-               "type 2 " + Words(90), "tap 5", "file " + Pdf("plan"), "tap 3", "tap 6",
-               "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap 14",
-               "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap 14",
-               "tap 7", "tap 2", "tap 5");
+            Until("تسجيل المشروع"); S.Tap("تسجيل المشروع"); Until("Project start Date");
+            PickStartDate();
+            Do("type 3 خلية شمسية مرنة", "tap اختر مجال المشروع", "item 3 0", "tap اختر المجال الفرعي", "item 3 0", "tap Arabic", "tap Next",
+               "type 2 " + Words(90), "tap Next", "file " + Pdf("plan"), "tap ملف تفاصيل المشروع", "tap Next",
+               "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap Next",
+               "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap Next",
+               "tap Next", "tap ممتازة", "tap حفظ");
             Assert.IsType<ThankYouPage>(S.Page);
             var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == 38);
             Assert.False(saved.Value<bool>("IsSend"));
 
-            Do("tap 2", "tap 2");
-            S.Tap("Project Details"); Pause();
-            Do("tap 14", "tap 5", "tap 6", "tap 14", "tap 14", "tap 7", "tap 2", "tap 6", "answer موافق");
+            Do("tap العودة", "tap 2");
+            Until("Project Details"); S.Tap("Project Details"); Until(saved.Value<string>("ProjectCode"));
+            Assert.Contains("الطاقة المتجددة", S.Render());   // the sub-field, read back
+            Do("tap Next", "tap Next", "tap Next", "tap Next", "tap Next", "tap Next", "tap ممتازة", "tap حفظ وإرسال المشروع", "answer موافق");
             Assert.True(Project(saved.Value<int>("ProjectID")).Value<bool>("IsSend"));
         }
 
@@ -90,13 +94,15 @@ namespace RenbeBex.Tests.Ibda
         {
             Menu("releasestudent@portal.example");
             S.Tap("تعديل نموذج المشروع");
-            Do("type 3 خلية شمسية معدلة", "tap 14", "tap 5", "tap 6", "tap 14", "tap 14", "tap 7", "tap 2", "tap 6", "answer موافق");
+            Do("type 3 خلية شمسية معدلة", "tap 14", "tap 5", "tap ملف تفاصيل المشروع", "tap Delete", "file " + Pdf("plan-amended"), "tap ملف تفاصيل المشروع",   // the release opens the plan
+               "tap 6", "tap 14", "tap 14", "tap 7", "tap 2", "tap 6", "answer موافق");
             Assert.Contains("تم إرسال المشروع للتحكيم بنجاح", S.Render());
             Assert.Equal(2, B.Store.Find("ibda-releases", "Id", 1).Value<int>("ReleaseState"));
             Assert.Equal("خلية شمسية معدلة", Project(1).Value<string>("ProjectName"));
+            Assert.Contains("plan-amended", Project(1).Value<string>("ProjectPlanFile"));
 
             Do("tap 2", "tap 2");   // the landing's menu, without the release
-            S.Tap("Project Details"); Pause();
+            Until("Project Details"); S.Tap("Project Details"); Until("IB00001");
             Do("tap 14", "tap 5", "tap 6", "tap 14", "tap 14", "tap 7", "tap 6");   // [6]: print the card
             Assert.Contains(Platform.OpenedUris, u => u.ToString().Contains("frmPrintCard.aspx?ProID="));
         }
@@ -116,7 +122,9 @@ namespace RenbeBex.Tests.Ibda
             Do("answer حسناً");
             SignInAs("committee@portal.example"); Menu();
             S.Tap("مراجعة نماذج المشاريع");
-            Do("tap 4", "item 2 0", "tap 10", "tap 10", "type 26 التوقيع غير واضح", "tap 27", "answer حسناً");
+            Do("type 2 IB00002", "tap 4");
+            Assert.Contains("list (1 items)", S.Render()); Assert.Contains("الإدارة العامة للتعليم بمنطقة الرياض (بنين)", S.Render());   // found by its code, with its administration
+            Do("item 2 0", "tap 10", "tap 10", "type 26 التوقيع غير واضح", "tap 27", "answer حسناً");
             S.Tap("إرجاع الملفات للطالب"); Do("answer OK");
             Assert.Equal(15, Project(2).Value<int>("ProjectStatusID"));
 
@@ -124,26 +132,27 @@ namespace RenbeBex.Tests.Ibda
             S.Tap("إستكمال بيانات المشروع");
             Do("tap 10");
             Assert.Contains("التوقيع غير واضح", S.Render());
+            Do("tap رابط النموذج"); Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.EndsWith("/files/ibda/1-ar.pdf"));   // the file type's template
             Do("file " + Pdf("supervisor-signed"), "tap 9", "tap 20");
             Assert.Contains("تم رفع الملفات", S.Render());
             Assert.Contains(B.Store.Table("ibda-user-files"), f => f.ToString().Contains("supervisor-signed"));
             Assert.Equal(14, Project(2).Value<int>("ProjectStatusID"));
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-9, and a second sign-up is refused
+        [Fact] // ibda-9, and a second sign-up is refused
         public void VolunteerAsAJudge()
         {
             Menu();
-            S.Tap("التسجيل كمحكم متطوع");
-            Do("tap 2", "tap 2", "item 3 1", "type 3 جامعة الملك سعود", "type 4 الفيزياء", "type 5 فيزياء المواد", "tap 6", "item 8 0", "tap 7",
-               "tap 2", "item 6 1", "tap 3", "item 6 2", "tap 4", "item 6 2", "tap 5",
-               "type 2 جامعة الملك سعود", "type 3 أستاذ مشارك", "tap 5", "tap 7", "tap 8", "tap 9", "tap 11", "tap 12",   // Ibda judging before: yes, then no
-               "tap 3", "file " + Pdf("cv"), "tap 4", "tick 5", "tap 7");
+            Until("التسجيل كمحكم متطوع"); S.Tap("التسجيل كمحكم متطوع");
+            Do("tap Next", "tap الدرجة العلمية", "item 3 1", "type 3 جامعة الملك سعود", "type 4 الفيزياء", "type 5 فيزياء المواد", "tap سنة الحصول على آخر شهادة علمية", "item 8 0", "tap Next",
+               "tap المجال الأول", "item 6 1", "tap المجال الثاني", "item 6 2", "tap المجال الثالث", "item 6 2", "tap Next",
+               "type 2 جامعة الملك سعود", "type 3 أستاذ مشارك", "tap 5", "tap 7", "tap 8", "tap 9", "tap 11", "tap Next",   // Ibda judging before: yes, then no
+               "tap 3", "file " + Pdf("cv"), "tap السيرة الذاتية", "tick 5", "tap حفظ");
             Assert.Contains("تم التسجيل بنجاح", S.Render());
             Assert.Single(B.Store.Table("ibda-volunteers"));
             Do("answer الرجوع للرئيسية");
             while (!(S.Page is HomePage)) S.Back();
-            Menu(); S.Tap("التسجيل كمحكم متطوع");
+            Menu(); Until("التسجيل كمحكم متطوع"); S.Tap("التسجيل كمحكم متطوع");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("لايمكنك التسجيل مرتين"));
         }
 
@@ -152,7 +161,11 @@ namespace RenbeBex.Tests.Ibda
         {
             Menu("evaluator@portal.example");
             S.Tap("تقييم مشاريع المعرض المركزي");
-            Do("tap 4", "item 2 0", "tap 3", "tap 3", "tap 4", "tap 2", "type 4 أحسنت", "type 5 مشروع متميز", "tap 8");
+            Do("type 2 IB99999", "tap 4");
+            Assert.IsType<CentralExhibitionsSearch>(S.Page);   // no project of that code
+            Do("type 2 IB00003", "tap 4", "item 2 0", "tap 3");
+            Assert.Contains("د. خالد العلي", S.Render());   // the judging results: the judge's sent arbitration
+            Do("tap 3", "tap 4", "tap 2", "type 4 أحسنت", "type 5 مشروع متميز", "tap 8");
             Assert.Contains("تم إرسال تقييم المشروع بنجاح", S.Render());
             Assert.Equal(18, Project(3).Value<int>("ProjectStatusID"));
             Assert.Equal("مشروع متميز", B.Store.Find("ibda-evaluations", "ProjectID", 3).Value<string>("EvaluatorOfCentralExhibitionNote"));
@@ -196,22 +209,29 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
         }
 
-        [Fact(Skip = "fails in some full runs after other tests and passes alone: state an earlier test leaves, not yet found")] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project, saved
+        [Fact] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project, saved; it reopens with its start date
         public void RegisterAndSaveTheProjectThroughTheOlderWizard()
         {
             S = SignedIn();
-            Do("tap 2", "tap Next", "tap 2", "item 3 0", "tap 3", "item 3 0", "tap 4", "item 3 0", "tap 5", "item 3 1", "tap 6", "item 3 1", "tap 7", "item 3 0",
-               "type 8 0500000001", "type 9 0110000000", "tap 11",
-               "type 2 عبدالله", "tap 3", "item 3 0", "type 4 0500000009", "type 5 father@portal.example", "tap 7",
-               "tick 2", "tap 5");   // the terms, accepted: registers
+            Until("التسجيل في إبداع مفتوح"); S.Tap("التسجيل في إبداع مفتوح");
+            Do("tap Next", "tap Administrative area", "item 3 0", "tap Education Administration", "item 3 0", "tap Name of school", "item 3 0",
+               "tap Educational level", "item 3 1", "tap Class", "item 3 1", "tap Residence City", "item 3 0",
+               "type 8 0500000001", "type 9 0110000000", "tap 11",   // [11]: the step's next button, which has no text
+               "type 2 عبدالله", "tap Kinship", "item 3 0", "type 4 0500000009", "type 5 father@portal.example", "tap 7",
+               "tick 2", "tap التسجيل");   // the terms, accepted: registers
             Assert.Equal("1", B.Store.Find("ibda-registrations", "UserID", 1).Value<string>("SchoolID"));
-            Do("type 3 خلية شمسية مرنة", "tap 5", "item 3 0", "tap 9", "item 3 0", "tap 12", "tap 14",
-               "type 2 " + Words(90), "tap 5", "file " + Pdf("plan"), "tap 3", "tap 6",
-               "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap 14",
-               "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap 14",
-               "tap 2", "tap 5");
+            Until("Project start Date"); PickStartDate();
+            Do("type 3 خلية شمسية مرنة", "tap اختر مجال المشروع", "item 3 0", "tap اختر المجال الفرعي", "item 3 0", "tap Arabic", "tap Next",
+               "type 2 " + Words(90), "tap Next", "file " + Pdf("plan"), "tap ملف تفاصيل المشروع", "tap Next",
+               "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap Next",
+               "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap Next",
+               "tap ممتازة", "tap حفظ");
             Assert.Contains("The project data has been saved", S.Render());
             Assert.Equal("خلية شمسية مرنة", B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == 1).Value<string>("ProjectName"));
+
+            Do("tap العودة", "tap أولمبياد إبداع", "tap 2");
+            Until("Project Details"); S.Tap("Project Details"); Until("IB0000");
+            Assert.Contains("01/09/2024", S.Render());   // the start date the wizard sent (M/d/yyyy), read back
         }
     }
 }
