@@ -58,7 +58,8 @@ namespace Host
             typeof(RenbeBex.UserControls.LoadingPopup).GetProperty("IsLoadingVisible")?.SetValue(null, false);
             // ...and no earlier app instance still listens for the connection changing.
             typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
-            RenbeBex.Services.SharedStatuses.Ibda.IbdaUser = null;
+            foreach (var p in typeof(RenbeBex.Services.SharedStatuses.Ibda).GetProperties(BindingFlags.Static | BindingFlags.Public).Where(p => p.CanWrite))
+                p.SetValue(null, p.PropertyType.IsValueType ? Activator.CreateInstance(p.PropertyType) : null);   // the Ibda user, role, project, judge
             RenbeBex.Services.SharedStatuses.Taarrof.TaarrofUser = null;
             (RenbeBex.Services.SharedStatuses.NavigationService, RenbeBex.Services.SharedStatuses.TabsContainer, RenbeBex.Services.SharedStatuses.CompleteProfileTabsContainer) = (null, null, null);
             (RenbeBex.Services.SharedStatuses.CurrentPopUp, RenbeBex.Services.SharedStatuses.ItemsSelectorIsPopup) = (null, false);

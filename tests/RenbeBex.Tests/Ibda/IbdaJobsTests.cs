@@ -95,7 +95,7 @@ namespace RenbeBex.Tests.Ibda
             Menu("releasestudent@portal.example");
             S.Tap("تعديل نموذج المشروع");
             Do("type 3 خلية شمسية معدلة", "tap 14", "tap 5", "tap ملف تفاصيل المشروع", "tap Delete", "file " + Pdf("plan-amended"), "tap ملف تفاصيل المشروع",   // the release opens the plan
-               "tap 6", "tap 14", "tap 14", "tap 7", "tap 2", "tap 6", "answer موافق");
+               "tap 6", "tap 14", "tap 14", "tap 7", "tap 6", "answer موافق");   // the sent project's survey stays as answered
             Assert.Contains("تم إرسال المشروع للتحكيم بنجاح", S.Render());
             Assert.Equal(2, B.Store.Find("ibda-releases", "Id", 1).Value<int>("ReleaseState"));
             Assert.Equal("خلية شمسية معدلة", Project(1).Value<string>("ProjectName"));
@@ -185,7 +185,7 @@ namespace RenbeBex.Tests.Ibda
             S.Tap("Arbitration");
             Do("tap 5", "item 3 0", "tap 3", "tick 2");
             foreach (var criteria in new[] { 6, 8, 10 }) Do("tap " + criteria, "tap 15", "tap 18");
-            Do("type 11 مشروع متقن", "tap 13");
+            Do("type 11 مشروع متقن", "tap 13", "answer OK");
             Assert.Contains("cannot be amended", S.Render());
             Assert.Equal(6, Project(1).Value<int>("ProjectStatusID"));
         }
