@@ -308,7 +308,10 @@ namespace RenbeBex.Tests.Research
             Menu("My advice");
             S.Tap("Modification");
             Assert.Equal(1, Wizard<NewConsultationVm>().CurrentIndex);
+            Assert.Contains("\"ابن / ابنة\"", S.Render());   // the saved "about" and category show
+            Assert.Contains("\"نفسية\"", S.Render());
             NextArrow();
+            Assert.Contains("\"القلق\"", S.Render());   // and the classification
             S.Type("Consultation Title", "كيف أساعد ابني على تجاوز القلق؟");
             S.Tap("Send");
             Assert.Equal("كيف أساعد ابني على تجاوز القلق؟", (string)Consultations[0]["Title"]);

@@ -303,11 +303,11 @@ namespace RenbeBex.Services.ShawerService
 
         public void SetSelectedValues()
         {
-            SelectedAbout = new LookupValue { Id = (int)About.GetValueOrDefault() };
-            SelectedCategory = new LookupValue { Id = (int)(Category?.Id ?? 0) };
+            SelectedAbout = new LookupValue { Id = (int)About.GetValueOrDefault(), Name = AboutToDisplay };
+            SelectedCategory = new LookupValue { Id = (int)(Category?.Id ?? 0), Name = Category?.CategoryName };
             SelectedAge = new LookupValue { Id = (int)Age.GetValueOrDefault(), Name = AgeGroupToDisplay };
 
-            SelectedSubCategory = new LookupValue { Id = (int)(SubCategory?.Id ?? 0) };
+            SelectedSubCategory = new LookupValue { Id = (int)(SubCategory?.Id ?? 0), Name = SubCategory?.CategoryName };
 
             SelectedGender = Gender == true
                 ? new LookupValue { Id = 1, Name = TranslateExtension.Translate("Male") }
