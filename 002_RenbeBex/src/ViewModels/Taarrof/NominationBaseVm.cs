@@ -487,8 +487,8 @@ namespace RenbeBex.ViewModels.Taarrof
         public async Task<bool> LoadFromExistingRegistration(bool isEditEnabled)
         {
             // These placeholders are set before the null check, so bindings get non-null objects
-            // even when this returns false.
-            CurrentRegisteration = new Registration();
+            // even when this returns false. The nominating teacher picks the grade (the age check may refuse it).
+            CurrentRegisteration = new Registration { IsClassEditable = true };
             EducationInfo = new EducationInfo
             {
                 Class = new LookupValue
