@@ -104,7 +104,6 @@ namespace Host
         public static int Pending;
         /// <summary>How many of the pending handlers the last settle found waiting (on the user, on a page, on a long poll).</summary>
         private static int _idle;
-        private static int _generation;
 
         public override void Post(SendOrPostCallback d, object state) { if (this == Context) Enqueue(() => d(state)); }
         public override void Send(SendOrPostCallback d, object state) => d(state);
@@ -117,11 +116,11 @@ namespace Host
         /// <summary>A timer posting its callback to the main thread until the callback answers false.</summary>
         public static void StartTimer(TimeSpan interval, Func<bool> callback)
         {
-            var generation = _generation;
+            var context = Context;
             Timer timer = null;
             timer = new Timer(_ => Enqueue(() =>
             {
-                if (generation != _generation || timer == null) return;
+                if (context != Context || timer == null) return;
                 bool again = false;
                 again = callback();
                 if (!again) { timer?.Dispose(); lock (Timers) Timers.Remove(timer); timer = null; }
@@ -131,7 +130,6 @@ namespace Host
 
         internal static void Reset()
         {
-            _generation++;
             Context = new Dispatcher();
             lock (Timers) { Timers.ForEach(t => t.Dispose()); Timers.Clear(); }
             while (Queue.TryTake(out _)) { }
