@@ -405,8 +405,15 @@ namespace Backend
 
             const string Q = Sc + "PrerequisitsParticipations/";
             Func<long, List<JObject>> parts = u => Store.Table("ScholarshipParticipations").Where(x => TzNum(x["UserId"]) == u).ToList();
+            // An obligatory requirement is complete once entered, with the value and the file it marks required (as its form checks them).
+            Func<JObject, long, bool> complete = (p, u) =>
+            {
+                var row = Store.Table("ScholarshipChecklists").FirstOrDefault(x => TzNum(x["UserId"]) == u && TzNum(x["PrerequisitId"]) == TzNum(p["Id"]));
+                Func<string, string, bool> has = (flag, field) => p.Value<bool?>(flag) != true || !string.IsNullOrWhiteSpace((string)row?[field]);
+                return parts(u).Any(x => TzNum(x["PrerequisitId"]) == TzNum(p["Id"])) && has("IsValueRequired", "Value") && has("IsFileRequired", "FilePath");
+            };
             Map("GET", Q + "CheckRequiredPrerequisitCompleted", r => Result("RES00", Store.Data("scholarship-prerequisites").OfType<JObject>()
-                .Where(p => p.Value<bool?>("IsRequired") == true).All(p => parts(r.Long("userId")).Any(x => TzNum(x["PrerequisitId"]) == TzNum(p["Id"])))));
+                .Where(p => p.Value<bool?>("IsRequired") == true).All(p => complete(p, r.Long("userId")))));
             Map("POST", Q + "SubmitUserParticipation", r => { var l = parts(r.Long("userId")); l.ForEach(x => x["Status"] = 2); return Result(l.Count > 0 ? "OPP00" : "ERR01", l.Count, l.Count > 0 ? "" : "لا توجد متطلبات مدخلة"); });
             Map("GET", Q + "GetUsersPrerequisitsParticipations", r => Result("RES00", new JArray(parts(r.Long("userId"))
                 .Where(x => r.Long("status") <= 0 || x.Value<long>("Status") == r.Long("status"))

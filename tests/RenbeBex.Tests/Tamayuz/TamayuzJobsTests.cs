@@ -345,7 +345,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
         }
 
-        [Fact] // tamayuz-17: the required exam's mark entered, then the requirements sent (seed user 56, registered for the scholarship)
+        [Fact] // tamayuz-17: the obligatory aptitude test refused without its mark and file, saved with them, then the requirements sent (seed user 56, registered for the scholarship)
         public void FillAndSendTheScholarshipRequirements()
         {
             Open(Scholarship, user: "scholarship.student@portal.example");
@@ -353,8 +353,12 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("Send");
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("obligatory"));
             _s.Answer("OK".Translate());
-            _s.Tap("3");   // the exam
-            _s.Type("Test Score", "95");
+            _s.Tap("3");   // the aptitude test
+            _s.Tap("save");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("A file must be attached") && d.ToString().Contains("A value must be introduced"));
+            _s.Answer("OK".Translate());
+            _s.Type("Value", "95");
+            Attach("3");
             _s.Tap("save");
             _s.Tap("3");   // read back
             Assert.Contains("\"95\"", _s.Render());
