@@ -113,8 +113,9 @@ namespace RenbeBex.Tests.Profile
         public void AwardIsSavedWithItsCertificate()
         {
             Open();
-            Do("tap Awards and achievements", "tap Add Prize", "choose Award / Achievement Name: جائزة التميز", "type Write here: الوزارة", "tap Date", "tap 17", "tap Select", "file prize.pdf",
-               "tap Award / Achievement Certificate", "tap save", "answer OK");
+            Do("tap Awards and achievements", "tap Add Prize", "choose Award / Achievement Name: جائزة التميز");
+            Shows("تمنح للطلاب المتفوقين في التحصيل الدراسي");   // the picked award's description
+            Do("type Write here: الوزارة", "tap Date", "tap 17", "tap Select", "file prize.pdf", "tap Award / Achievement Certificate", "tap save", "answer OK");
             Shows("جائزة التميز", "الوزارة");
         }
 
@@ -186,6 +187,9 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap Additional Info", "item 4 3");
             Shows("Mohammed Abdullah Saad Alqahtani", "Student", "Enabled");
+            Open(user: "tamayuz.mother@portal.example");   // the resident seed user 54: his iqama's end date
+            Do("tap Additional Info", "item 4 3");
+            Shows("End date", "8/20/2027");
         }
 
         [Fact] // profile-18
