@@ -12,10 +12,10 @@ namespace RenbeBex.Tests.Profile
     {
         Screen S;
 
-        /// <summary>The seed student on the ePortfolio tab, the user agreement accepted unless said.</summary>
-        void Open(bool accept = true)
+        /// <summary>The seed student (or the seed user named) on the ePortfolio tab, the user agreement accepted unless said.</summary>
+        void Open(bool accept = true, string user = AppFixture.SeedUser)
         {
-            S = AppFixture.SignedIn();
+            S = AppFixture.SignedIn(user);
             Do("show", "tap ePortfolio");
             if (accept) Do("tap Acceptance");
         }
