@@ -301,6 +301,7 @@ namespace RenbeBex.Tests.Training
             Tap("Browse courses", "Upload another request");
             _s.Answer("Upload another request");
             Assert.True(See("AddRequestForExemption") != null && _s.Page is AddRequestForExemption, Shown);
+            Assert.Matches("\"ID Number\"\\s*\"4040404040\"", _s.Render());   // his ID number (seed user 40's YakeenID)
             foreach (var picker in new[] { "Proof file", "Student ID", "The identity of a guardian" })
             {
                 _s.File(Pdf());
