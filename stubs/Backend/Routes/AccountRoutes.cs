@@ -35,6 +35,14 @@ namespace Backend
             return code;
         }
 
+        // Whether a code to confirm this address was sent to the user (RequestConfirm...WithoutCode) since it was last saved.
+        bool Confirmed(JObject u, string to)
+        {
+            var sent = Store.Table("ContactConfirmations").LastOrDefault(x => (long?)x["UserId"] == (long?)u["ID"] && (string)x["To"] == to && x["SavedOn"] == null);
+            if (sent != null) sent["SavedOn"] = DateTime.Now.ToString("s");
+            return sent != null;
+        }
+
         // The app sends passwords of the change-password call encrypted (Common/EncryptorHelper).
         static string DecryptPassword(string cipher)
         {
@@ -133,7 +141,7 @@ namespace Backend
                 var email = A(r, "email", "newEmail");
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 if (UserByKey(email) is JObject other && other != u) return Result("ERR02", null, "البريد الإلكتروني مستخدم من قبل");
-                u["Email"] = email; u["EmailActivation"] = false;
+                u["Email"] = email; u["EmailActivation"] = Confirmed(u, email);
                 return Result("OPP00", true);
             });
             Map("POST", "*/api/Users/UpdatePassword", r =>
@@ -166,6 +174,27 @@ namespace Backend
                 if (u == null) return Result("ERR09", null, "الحساب غير موجود");
                 Store.Insert("Emails", new JObject { ["UserId"] = u["ID"], ["To"] = A(r, "email"), ["Code"] = A(r, "code"), ["SentOn"] = DateTime.Now.ToString("s") });
                 Send(A(r, "email"), "رمز التحقق: " + A(r, "code"));
+                return Result("OPP00", true);
+            });
+            // The confirmation page's verification buttons (StudentDataEditVM): the portal makes the code, sends it and hands
+            // it back in MoreDetails, encrypted by the app's own EncryptorHelper (the app reads it with Decrypt() and checks
+            // what is typed); the address then saved with it (UpdateEmailAddress, UpdateMobileWithSepratedCode) is confirmed.
+            Func<BackendRequest, string, object> codeToConfirm = (r, to) =>
+            {
+                var u = UserById(L(r, "userId", "id"));
+                if (u == null) return Result("ERR09", null, "الحساب غير موجود");
+                var answer = (JObject)Result("OPP00", true);
+                answer["MoreDetails"] = RenbeBex.Common.EncryptorHelper.EncryptString(NewCode("ContactConfirmations", (long)u["ID"], to));
+                return answer;
+            };
+            Map2("*/api/Users/RequestConfirmMobileNumberWithoutCode", r => codeToConfirm(r, A(r, "mobile", "mobileNumber")));
+            Map2("*/api/Users/RequestConfirmEmailAddressWithoutCode", r => codeToConfirm(r, A(r, "email")));
+            Map2("*/api/Users/UpdateMobileWithSepratedCode", r =>
+            {
+                var u = UserById(L(r, "userId", "id"));
+                if (u == null) return Result("ERR09", null, "الحساب غير موجود");
+                var mobile = A(r, "mobile", "mobileNumber");
+                u["Mobile"] = mobile; u["MobileActivation"] = Confirmed(u, mobile);
                 return Result("OPP00", true);
             });
 

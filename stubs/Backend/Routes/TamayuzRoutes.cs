@@ -50,7 +50,7 @@ namespace Backend
                 return Result("OPP00", true);
             });
             upd("UpdateUserEducationalInformation", (u, b) => Result("OPP00", u["ClassName"] = new JObject { ["ID"] = TzNum(b["School"]?["Class"]), ["ArabicName"] = b["School"]?["Class"]?["ArabicName"] ?? b["School"]?["Class"]?["Name"] }));
-            Map("GET", "*/UserProfileService/api/UserBank/GetAllLocalBanks", r => Result("RES00", Store.Data("BankTypes")));   // the Saudi banks (data/BankTypes.json)
+            Map("GET", "*/UserProfileService/api/UserBank/GetAllLocalBanks", r => Result("RES00", Store.Data("Banks")));   // the Saudi banks (data/Banks.json)
             upd("UpdateUserBankInfo", (u, b) =>
             {
                 foreach (var old in Store.Table("UserBankAccounts").Where(x => TzNum(x["UserID"]) == TzNum(u["ID"]))) old["IsCurrent"] = false;

@@ -83,21 +83,50 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
         }
     
-        [Fact] // tamayuz-2: the guardian's data corrected from the confirmation page, then the wizard opens with it
+        /// <summary>Types the code into the verification popup and taps its button ([12]).</summary>
+        private void TypeTheCode(string code) { _s.Type("Verification Code", code); _s.Tap("12"); }
+        private string CodeSent => B.Sent.Last().Text.Split(' ').Last();
+
+        [Fact] // tamayuz-2: a new mobile and e-mail verified by the code sent (a wrong one refused), the guardian's and bank data corrected from the confirmation page, then the wizard opens with them
         public void CorrectMyProfileBeforeRegistering()
         {
             Open();
             Menu("Register");
             _s.Tap("Edit");
+            _s.Tap("Communication data");
+            _s.Type("Mobile Number", "0555123456");
+            _s.Tap("Mobile Number Verification");
+            TypeTheCode("1");
+            Assert.Contains("كود التحقق غير صحيح", Shown);
+            _s.Answer("Error");
+            var me = B.Store.Find("Users", "ID", 1);
+            Assert.Equal("0500000001", (string)me["Mobile"]);
+            TypeTheCode(CodeSent);
+            Assert.True((string)me["Mobile"] == "0555123456" && (bool)me["MobileActivation"], Shown);
+            _s.Type("E-Mail", "mohammed.q@portal.example");
+            _s.Tap("Email verification");
+            TypeTheCode(CodeSent);
+            Assert.True((string)me["Email"] == "mohammed.q@portal.example" && (bool)me["EmailActivation"], Shown);
+            _s.Tap("Cancel");
             _s.Tap("Guardian data");
             _s.Type("Guardian Email", "father@portal.example");
             _s.Tap("save");
             Assert.Equal("father@portal.example", (string)B.Store.Find("Users", "ID", 1)["userGuardian"]["GuardianEmail"]);
             _s.Tap("Bank data");
+            _s.Tap("Bank type");
+            Assert.Contains("list (2 items)", _s.Render());
+            _s.Item("13", 1);      // international: its country asked, no bank
+            Assert.Contains("\"Country\"", _s.Render());
+            _s.Tap("Bank type");
+            _s.Item("13", 0);      // local: its bank from the banks list
+            _s.Tap("4");
+            _s.Item("13", 2);
             _s.Type("IBAN", "SA3210000000000000123456");
             _s.Tap("save");
             _s.Tap("Bank data");   // read back from the profile
             Assert.Contains("\"SA3210000000000000123456\"", _s.Render());
+            Assert.Contains("\"بنك محلي\"", _s.Render());
+            Assert.Contains("\"بنك الرياض\"", _s.Render());
             _s.Tap("Cancel");
             _s.Back();
             _s.Tick("AgreementCheckBox");
