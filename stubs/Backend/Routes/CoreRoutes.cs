@@ -113,8 +113,10 @@ namespace Backend
             Map("GET", "*/api/Schools/GetSchools", Schools);
             Map("GET", "*/api/Lookup*/GetSchools", Schools);
 
-            // The national education register (Yassir): the school of the student whose record names it (SchoolMinistryID).
-            Map("GET", "*/api/Yassir/GetStudentEducationInformation*", r => StudentEducation(r.Arg("id")) ?? (object)JValue.CreateNull());
+            // The national education register (Yassir): the school of the student whose record names it (SchoolMinistryID);
+            // for a student whose record marks the register unavailable (RegisterUnavailable) it cannot answer (503).
+            Map("GET", "*/api/Yassir/GetStudentEducationInformation*", r => FindUser(r.Arg("id"))?.Value<bool?>("RegisterUnavailable") == true
+                ? new BackendResponse(HttpStatusCode.ServiceUnavailable) : StudentEducation(r.Arg("id")) ?? (object)JValue.CreateNull());
 
             // Notifications: what was sent is kept for tests to read (e.g. the code in an SMS).
             Map("POST", "*/Notifications/api/SMS/SendSMS", r =>

@@ -209,16 +209,22 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("دواء من الطحالب", vm.Winners.Single().Single().ProjectName);
         }
 
-        [Fact] // ibda-16: the older wizard, from the home banner: the student's school, the guardian, the terms, then the project, saved; it reopens with its start date
+        /// <summary>From home, the banner's wizard at its school step.</summary>
+        void SchoolStep() { Until("التسجيل في إبداع مفتوح"); S.Tap("التسجيل في إبداع مفتوح"); Do("tap Next"); }
+
+        /// <summary>The school step's class, city and phones, the guardian and the terms: registers.</summary>
+        void RegisterFromTheSchoolStep(int firstField) => Do("tap Educational level", "item 3 1", "tap Class", "item 3 1", "tap Residence City", "item 3 0",
+            $"type {firstField} 0500000001", $"type {firstField + 1} 0110000000", $"tap {firstField + 3}",   // the step's next button, which has no text
+            "type 2 عبدالله", "tap Kinship", "item 3 0", "type 4 0500000009", "type 5 father@portal.example", "tap 7", "tick 2", "tap التسجيل");
+
+        [Fact] // ibda-16: the older wizard, from the home banner: the student's school (the school service's, shown, no picker), the guardian, the terms, then the project, saved; it reopens with its start date
         public void RegisterAndSaveTheProjectThroughTheOlderWizard()
         {
             S = SignedIn();
-            Until("التسجيل في إبداع مفتوح"); S.Tap("التسجيل في إبداع مفتوح");
-            Do("tap Next", "tap Administrative area", "item 3 0", "tap Education Administration", "item 3 0", "tap Name of school", "item 3 0",
-               "tap Educational level", "item 3 1", "tap Class", "item 3 1", "tap Residence City", "item 3 0",
-               "type 8 0500000001", "type 9 0110000000", "tap 11",   // [11]: the step's next button, which has no text
-               "type 2 عبدالله", "tap Kinship", "item 3 0", "type 4 0500000009", "type 5 father@portal.example", "tap 7",
-               "tick 2", "tap التسجيل");   // the terms, accepted: registers
+            SchoolStep();
+            Assert.Contains("\"ثانوية الملك فهد\"", S.Render());
+            Assert.StartsWith("??", S.Do("tap Name of school"));   // the request sends the service's school: nothing to pick
+            RegisterFromTheSchoolStep(5);
             Assert.Equal("1", B.Store.Find("ibda-registrations", "UserID", 1).Value<string>("SchoolID"));
             Until("Project start Date"); PickStartDate();
             Do("type 3 خلية شمسية مرنة", "tap اختر مجال المشروع", "item 3 0", "tap اختر المجال الفرعي", "item 3 0", "tap Arabic", "tap Next",
@@ -232,6 +238,21 @@ namespace RenbeBex.Tests.Ibda
             Do("tap العودة", "tap أولمبياد إبداع", "tap 2");
             Until("Project Details"); S.Tap("Project Details"); Until("IB0000");
             Assert.Contains("01/09/2024", S.Render());   // the start date the wizard sent (M/d/yyyy), read back
+        }
+
+        [Fact] // ibda-16 when the school service fails (seed user 39): the school picked by hand is sent, and shown on reopening
+        public void RegisterWithTheSchoolPickedByHandWhenTheSchoolServiceFails()
+        {
+            S = SignedIn("noregister@portal.example");
+            SchoolStep();
+            Do("tap Administrative area", "item 3 1", "tap Education Administration", "item 3 0", "tap Name of school", "item 3 0");   // مكة، جدة، ثانوية جدة النموذجية
+            RegisterFromTheSchoolStep(8);
+            Assert.Equal("6", B.Store.Find("ibda-registrations", "UserID", 39).Value<string>("SchoolID"));
+            Do("back", "answer Yeah");
+            SchoolStep();
+            var shown = S.Render();
+            Assert.True(shown.Contains("\"إدارة تعليم جدة\"") && shown.Contains("\"ثانوية جدة النموذجية\""), shown);
+            Assert.StartsWith("??", S.Do("tap Educational level"));   // registered: read only
         }
     }
 }
