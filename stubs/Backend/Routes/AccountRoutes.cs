@@ -3,8 +3,6 @@
 // Users live in Store.Table("Users") (seeded from data/Users.json); login is CoreRoutes.cs.
 using System;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Newtonsoft.Json.Linq;
 
 namespace Backend
@@ -43,20 +41,10 @@ namespace Backend
             return sent != null;
         }
 
-        // The app sends passwords of the change-password call encrypted (Common/EncryptorHelper).
+        // The app sends passwords of the change-password call encrypted (Common/EncryptorHelper), which the portal reads with the app's own Decrypt.
         static string DecryptPassword(string cipher)
         {
-            try
-            {
-                using (var aes = Aes.Create())
-                {
-                    const string pass = "<ENCRYPTION_KEY>";
-                    using (var sha = SHA256.Create()) aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(pass));
-                    using (var md5 = MD5.Create()) aes.IV = md5.ComputeHash(Encoding.UTF8.GetBytes(pass));
-                    var bytes = Convert.FromBase64String(cipher);
-                    return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(bytes, 0, bytes.Length));
-                }
-            }
+            try { return RenbeBex.Common.EncryptorHelper.Decrypt(cipher); }
             catch (Exception) { return cipher; }
         }
 

@@ -26,11 +26,12 @@ namespace Backend
         /// <summary>The user's sessions carry their dates as the service writes them ("M/d/yyyy h:m:s tt", DateConverter).</summary>
         static string TzUsDate(JToken t) => t.Value<DateTime>().ToString("M/d/yyyy h:m:s tt", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
         /// <summary>The user's current bank account (saved by the bank routes, AccountRoutes, or the data confirmation's bank tab) as the profile
-        /// answers it (ContestsRoutes); its bank always carries an ID (0: none chosen).</summary>
+        /// answers it (ContestsRoutes); its bank always carries an ID (0: none chosen), its bank type is named from data/BankTypes.json.</summary>
         JObject TzBankAccount(JToken userId)
         {
             var acc = (JObject)Store.Table("UserBankAccounts").LastOrDefault(x => TzNum(x["UserID"]) == TzNum(userId) && (bool?)x["IsCurrent"] != false)?.DeepClone() ?? new JObject { ["UserID"] = userId };
             acc["Bank"] = new JObject { ["ID"] = TzNum(acc["Bank"]), ["Name"] = (acc["Bank"] as JObject)?["Name"] };
+            if (Store.Data("BankTypes").FirstOrDefault(t => TzNum(t) == TzNum(acc["BankType"])) is JToken type) acc["BankType"] = type.DeepClone();
             return acc;
         }
         JObject TzBill(long regId) => Store.Table("TamayuzBills").LastOrDefault(b => b.Value<long>("RegistrationID") == regId);
