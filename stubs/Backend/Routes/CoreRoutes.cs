@@ -149,7 +149,7 @@ namespace Backend
                 Map(verb, "*/signalr/abort", r => { Store.Table("SignalRConnections").RemoveAll(c => (string)c["Token"] == r.Arg("connectionToken")); return new JObject(); });
             }
 
-            // Documents: an upload is kept and its full address on the portal's own host answered (as the project file cells open it; OPP00, the code the app takes for an upload done); a GET of that address gives the bytes back.
+            // Documents: an upload is kept and its full address on the portal's own host answered (as the project file cells open it; OPP00, the code the app takes for an upload done); a GET of that address, or of its path on any of the hosts the views put in front of it, gives the bytes back.
             Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
             {
                 var data = r.Files.Count > 0 ? r.Files[0].Data
@@ -166,6 +166,10 @@ namespace Backend
                 return doc != null ? Convert.FromBase64String((string)doc["Data"]) : new BackendResponse(HttpStatusCode.NotFound);
             });
         }
+
+        /// <summary>A document's address as a record keeps it for a view that puts its own host in front of it: the path of a full address, any other text as it is.</summary>
+        static string DocumentPath(string address) =>
+            Uri.TryCreate(address, UriKind.Absolute, out var u) && (u.Scheme == Uri.UriSchemeHttps || u.Scheme == Uri.UriSchemeHttp) ? u.AbsolutePath : address;
 
         private TaskCompletionSource<bool> _notified = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
