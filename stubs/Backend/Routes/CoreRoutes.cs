@@ -149,7 +149,8 @@ namespace Backend
                 Map(verb, "*/signalr/abort", r => { Store.Table("SignalRConnections").RemoveAll(c => (string)c["Token"] == r.Arg("connectionToken")); return new JObject(); });
             }
 
-            // Documents: an upload is kept and its full address on the portal's own host answered (as the project file cells open it; OPP00, the code the app takes for an upload done); a GET of that address, or of its path on any of the hosts the views put in front of it, gives the bytes back.
+            // Documents: an upload is kept and answered (OPP00, the code the app takes for an upload done) as the views of its library open it: its full address on the portal's own host,
+            // or the path of that address for a library whose views put their own host in front (PathLibraries); a GET of that address, or of its path on any host, gives the bytes back.
             Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
             {
                 var data = r.Files.Count > 0 ? r.Files[0].Data
@@ -158,7 +159,8 @@ namespace Backend
                 if (data == null || data.Length == 0 || string.IsNullOrWhiteSpace(name)) return Result("ERR00", null, "Operation Failed");
                 var row = new JObject { ["FileName"] = name, ["SiteCollection"] = r.Arg("SiteCollection"), ["DocumentLibrary"] = r.Arg("documentLibrary"), ["WebUrl"] = r.Arg("WebUrl"), ["Data"] = Convert.ToBase64String(data) };
                 var id = Store.Insert("Documents", row);
-                return Result("OPP00", (string)(row["Url"] = $"https://services.foundation-portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}"), "Result Found");
+                var url = (string)(row["Url"] = $"https://services.foundation-portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}");
+                return Result("OPP00", PathLibraries.Contains(r.Arg("SiteCollection") + r.Arg("documentLibrary")) ? new Uri(url).AbsolutePath : url, "Result Found");
             });
             Map("GET", "*/SharepointAPIProxy/Documents/*", r =>
             {
@@ -167,9 +169,9 @@ namespace Backend
             });
         }
 
-        /// <summary>A document's address as a record keeps it for a view that puts its own host in front of it: the path of a full address, any other text as it is.</summary>
-        static string DocumentPath(string address) =>
-            Uri.TryCreate(address, UriKind.Absolute, out var u) && (u.Scheme == Uri.UriSchemeHttps || u.Scheme == Uri.UriSchemeHttp) ? u.AbsolutePath : address;
+        /// <summary>The libraries (site collection and library) whose every view opens an upload behind its own host: the Ibda project files (the attachments' "تحميل",
+        /// the file picker's view, the plan's and the project file cells' links) and the international programs' follow-up files ("View your file", the file picker's view).</summary>
+        static readonly string[] PathLibraries = { "/ibda/Project/ProjectImage", "/EvvalixPrograms/InternationalPrograms/2015/FollowUpFiles" };
 
         private TaskCompletionSource<bool> _notified = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 

@@ -104,8 +104,6 @@ namespace Backend
             Func<BackendRequest, object> saveProject = r =>
             {
                 var p = (JObject)r.Json;
-                foreach (var a in p["projectAttachmentList"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
-                    a["AttachmentURL"] = DocumentPath((string)a["AttachmentURL"]);   // kept as the attachments step opens it, behind its own host
                 var old = IbdaProject(p.Value<long>("ProjectID"));
                 if (old == null && IbdaProjectsOf(p.Value<long>("userId")).Any()) old = IbdaProjectsOf(p.Value<long>("userId")).First();
                 if (old == null && IbdaSetting("ProjectRegistrationClosed")) return Result("ERR00", null, "عفواً التسجيل في المشروع غير متاح الآن");

@@ -106,7 +106,7 @@ namespace Backend
             if (string.IsNullOrEmpty((string)o["FilePath"])) return Result("ERR00", null, "لم يرفع ملف");
             var row = Store.Table(table).FirstOrDefault(x => IntlSame(x["UserID"], user) && keys.All(k => IntlSame(x[k], o[k]))) ?? new JObject();
             foreach (var k in keys) row[k] = o[k];
-            row["UserID"] = user; row["FilePath"] = DocumentPath((string)o["FilePath"]); row["Modified"] = DateTime.Now; row["IsProcessed"] = false;   // the path as "View your file" opens it, behind its own host
+            row["UserID"] = user; row["FilePath"] = o["FilePath"]; row["Modified"] = DateTime.Now; row["IsProcessed"] = false;
             return IntlOk(Store.Insert(table, row));
         }
 

@@ -79,7 +79,9 @@ namespace RenbeBex.Tests.Ibda
                "type 2 " + Words(90), "tap Next", "file " + Pdf("plan"), "tap ملف تفاصيل المشروع", "tap Next",
                "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap Next",
                "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap Next",
-               "type 3 ملف التجربة", "file " + Pdf("attachment"), "tap اختر ملف", "tap 5", "tap Next", "tap ممتازة", "tap حفظ");
+               "type 3 ملف التجربة", "file " + Pdf("attachment"), "tap اختر ملف", "tap 5", "tap تحميل");
+            Assert.Equal(File.ReadAllBytes(Pdf("attachment")), Opened());   // the attachment just added opens the uploaded file
+            Do("tap Next", "tap ممتازة", "tap حفظ");
             Assert.IsType<ThankYouPage>(S.Page);
             var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == 38);
             Assert.False(saved.Value<bool>("IsSend"));
