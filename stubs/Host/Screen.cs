@@ -129,8 +129,9 @@ namespace Host
                 Walk(popup, sb, 1);
             }
             if (Stand.Loading() is string loading) sb.AppendLine(loading);
-            foreach (var d in Stand.Dialogs().Reverse())
-                sb.AppendLine("-- dialog " + d);
+            var dialogs = Stand.Dialogs().Reverse().ToList();   // the top first; those beneath wait for it
+            foreach (var d in dialogs)
+                sb.AppendLine("-- dialog " + (d == dialogs[0] ? "" : "(waiting) ") + d);
             foreach (var e in Platform.Errors)
                 sb.AppendLine("!! " + e.GetType().Name + ": " + e.Message + " " + (Environment.GetEnvironmentVariable("HOST_TRACE") != null ? e.StackTrace : e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()));
             Platform.Errors.Clear();

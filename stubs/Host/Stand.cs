@@ -66,8 +66,9 @@ namespace Host
         // A fresh start has no popups: those left by an earlier run are dropped unclosed (their handlers belong to that run).
         internal static void Reset() { lock (Shown) Shown.Clear(); PopupNavigation.Instance = new PopupNavigation(); Listen(); }
 
-        /// <summary>Open dialogs, oldest first.</summary>
-        public static IReadOnlyList<Dialog> Dialogs() { lock (Shown) { Shown.RemoveAll(d => !d.IsOpen()); return Shown.ToList(); } }
+        /// <summary>Open dialogs, bottom first. The phone shows one dialog at a time: one that opens while another is
+        /// shown waits beneath it until that one closes, so the top (last) is the one that opened first.</summary>
+        public static IReadOnlyList<Dialog> Dialogs() { lock (Shown) { Shown.RemoveAll(d => !d.IsOpen()); return Enumerable.Reverse(Shown).ToList(); } }
 
         /// <summary>Open popups, bottom first.</summary>
         public static IReadOnlyList<Page> Popups() => PopupNavigation.Instance.PopupStack.Cast<Page>().ToList();

@@ -311,8 +311,12 @@ namespace RenbeBex.Tests.Intl
             S.Answer("OK");
             Assert.Contains("ملغاة", S.Render());
             S.Tap("Reissue the invoice");
+            S.Answer("");   // no reason: the check's alert opens over the reason prompt and is answered first
+            Assert.Contains("must be written", Stand.Dialogs().Last().Message);
+            S.Answer("OK");
             S.Answer("تأخرت عن السداد");
             S.Answer("OK");
+            Assert.Equal("تأخرت عن السداد", (string)Row("intl-Reissues", "PaymentID", 60)["Reason"]);
             Assert.Equal(1, (int)Row("intl-Reissues", "PaymentID", 60)["BillsReissueRequestStatusID"]);
             S.Tap("All requests");   // the bill's requests, the reissue among them
             On<RenbeBex.Views.InternationalPrograms.Payment.PaymentRequests.PaymentRequestsView>();
