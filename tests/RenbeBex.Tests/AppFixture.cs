@@ -35,6 +35,14 @@ namespace RenbeBex.Tests
             screen.Settle();
         }
 
+        /// <summary>What the backend gives for the address the phone was last asked to open.</summary>
+        public static byte[] Opened(this Screen screen)
+        {
+            var a = Xamarin.Essentials.DeviceRequests.All.Last();
+            using var c = new System.Net.Http.HttpClient(screen.Backend, false);
+            return c.GetByteArrayAsync(a.Substring(a.IndexOf(": ") + 2)).Result;
+        }
+
         /// <summary>The view model of type T bound to the element or to one of the elements in it.</summary>
         public static T Vm<T>(Element e) where T : class =>
             e.BindingContext as T ?? ((IElementController)e).LogicalChildren.Select(Vm<T>).FirstOrDefault(x => x != null);

@@ -151,8 +151,9 @@ namespace Backend
                 Map(verb, "*/signalr/abort", r => { Store.Table("SignalRConnections").RemoveAll(c => (string)c["Token"] == r.Arg("connectionToken")); return new JObject(); });
             }
 
-            // Documents: an upload is kept and answered (OPP00, the code the app takes for an upload done) as the views of its library open it: its full address on the portal's own host,
-            // or the path of that address for a library whose views put their own host in front (PathLibraries); a GET of that address, or of its path on any host, gives the bytes back.
+            // Documents: an upload is kept and answered (OPP00, the code the app takes for an upload done) as the views of its library open it: the path of its address on the portal's own host,
+            // as the file picker's "Show" and the views put their own host in front, or the full address for a library that a view opens as it is (FullAddressLibraries); a GET of that address,
+            // or of its path on any host, gives the bytes back.
             Map("POST", "*/SharepointAPIProxy/api/Documents/UploadDocument", r =>
             {
                 var data = r.Files.Count > 0 ? r.Files[0].Data
@@ -162,7 +163,7 @@ namespace Backend
                 var row = new JObject { ["FileName"] = name, ["SiteCollection"] = r.Arg("SiteCollection"), ["DocumentLibrary"] = r.Arg("documentLibrary"), ["WebUrl"] = r.Arg("WebUrl"), ["Data"] = Convert.ToBase64String(data) };
                 var id = Store.Insert("Documents", row);
                 var url = (string)(row["Url"] = $"https://services.foundation-portal.example/SharepointAPIProxy/Documents/{id}/{Uri.EscapeDataString(name)}");
-                return Result("OPP00", PathLibraries.Contains(r.Arg("SiteCollection") + r.Arg("documentLibrary")) ? new Uri(url).AbsolutePath : url, "Result Found");
+                return Result("OPP00", FullAddressLibraries.Contains(r.Arg("SiteCollection") + r.Arg("documentLibrary")) ? url : new Uri(url).AbsolutePath, "Result Found");
             });
             Map("GET", "*/SharepointAPIProxy/Documents/*", r =>
             {
@@ -171,9 +172,10 @@ namespace Backend
             });
         }
 
-        /// <summary>The libraries (site collection and library) whose every view opens an upload behind its own host: the Ibda project files (the attachments' "تحميل",
-        /// the file picker's view, the plan's and the project file cells' links) and the international programs' follow-up files ("View your file", the file picker's view).</summary>
-        static readonly string[] PathLibraries = { "/ibda/Project/ProjectImage", "/EvvalixPrograms/InternationalPrograms/2015/FollowUpFiles" };
+        /// <summary>The libraries (site collection and library) that a view opens as it is, so kept as a full address: Taarrof's identity documents (the mother
+        /// data's "View" links have no host of their own). Every other library's views put their own host in front (the file picker's "Show", the Tamayuz returned
+        /// files and course requirement attachments, the ePortfolio attachments, the exams' certificate link) or take either form (research, training, intl "View").</summary>
+        static readonly string[] FullAddressLibraries = { "/EvvalixPrograms/NationalProject/2015/IdentityDocs" };
 
         private TaskCompletionSource<bool> _notified = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 

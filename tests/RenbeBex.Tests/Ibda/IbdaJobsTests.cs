@@ -51,8 +51,6 @@ namespace RenbeBex.Tests.Ibda
         static string Pdf(string name) { var path = Path.Combine(Path.GetTempPath(), name + ".pdf"); File.WriteAllText(path, "%PDF-1.4 " + name); return path; }
         static string Words(int n) => string.Join(" ", Enumerable.Repeat("خلية", n));
         JObject Project(int id) => B.Store.Find("ibda-projects", "ProjectID", id);
-        /// <summary>What the backend gives for the address the phone was last asked to open.</summary>
-        byte[] Opened() { var a = Xamarin.Essentials.DeviceRequests.All.Last(); using var c = new HttpClient(B, false); return c.GetByteArrayAsync(a.Substring(a.IndexOf(": ") + 2)).Result; }
 
         [Fact] // ibda-1, from home: the data confirmation, the terms and the survey, then the landing offers the project
         public void Register()
@@ -80,7 +78,7 @@ namespace RenbeBex.Tests.Ibda
                "tap 3", "type 4 جامعة الملك سعود", "tap 6", "tap 8", "tap 10", "tap 12", "tap Next",
                "type 2 أحمد المشرف", "type 5 966500000002", "type 6 supervisor@portal.example", "type 7 ثانوية الملك فهد", "tap Next",
                "type 3 ملف التجربة", "file " + Pdf("attachment"), "tap اختر ملف", "tap 5", "tap تحميل");
-            Assert.Equal(File.ReadAllBytes(Pdf("attachment")), Opened());   // the attachment just added opens the uploaded file
+            Assert.Equal(File.ReadAllBytes(Pdf("attachment")), S.Opened());   // the attachment just added opens the uploaded file
             Do("tap Next", "tap ممتازة", "tap حفظ");
             Assert.IsType<ThankYouPage>(S.Page);
             var saved = B.Store.Table("ibda-projects").Single(p => p.Value<int>("userId") == 38);
@@ -90,7 +88,7 @@ namespace RenbeBex.Tests.Ibda
             Until("Project Details"); S.Tap("Project Details"); Until(saved.Value<string>("ProjectCode"));
             Assert.Contains("الطاقة المتجددة", S.Render());   // the sub-field, read back
             Do("tap Next", "tap Next", "tap Next", "tap Next", "tap Next", "tap تحميل");
-            Assert.Equal(File.ReadAllBytes(Pdf("attachment")), Opened());   // the saved attachment opens the uploaded file
+            Assert.Equal(File.ReadAllBytes(Pdf("attachment")), S.Opened());   // the saved attachment opens the uploaded file
             Do("tap Next", "tap ممتازة", "tap حفظ وإرسال المشروع", "answer موافق");
             Assert.True(Project(saved.Value<int>("ProjectID")).Value<bool>("IsSend"));
         }

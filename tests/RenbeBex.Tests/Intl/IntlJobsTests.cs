@@ -76,8 +76,6 @@ namespace RenbeBex.Tests.Intl
         }
         /// <summary>Taps the answer shown first after the question's text.</summary>
         void Reply(string question, string answer) => S.Tap(N($"tap: \"{answer}\"", question));
-        /// <summary>What the backend gives for the address the phone was last asked to open.</summary>
-        string Opened() { var a = Xamarin.Essentials.DeviceRequests.All.Last(); using var c = new System.Net.Http.HttpClient(B, false); return c.GetStringAsync(a.Substring(a.IndexOf(": ") + 2)).Result; }
         /// <summary>Waits until the text is shown (the page loaded and settled).</summary>
         void Shows(string text)
         {
@@ -356,7 +354,7 @@ namespace RenbeBex.Tests.Intl
             Assert.NotNull((string)Row("intl-GeneralUploads", "UserID", 62)["FilePath"]);
             On<_NewFollowupsPage>(); S.Tap(N("tap:\\s+\"Last updated[^\"]*\"\\s+\"موافقة ولي الأمر\""));
             On<_NewEditFollowupItemPage>(); S.Tap("View your file");
-            Assert.Equal("%PDF-1.4", Opened());   // the uploaded file
+            Assert.Equal("%PDF-1.4", System.Text.Encoding.ASCII.GetString(S.Opened()));   // the uploaded file
             S.Back();
 
             S.Tap("8");   // the comments

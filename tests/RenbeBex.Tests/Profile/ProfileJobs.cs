@@ -85,6 +85,8 @@ namespace RenbeBex.Tests.Profile
             Shows("dialog");
             Do("answer OK");
             Shows("مسابقة علمية");
+            Do("tap Attachments", "item 14 1", "back");   // the pass certificate opens the uploaded file
+            Assert.Equal("%PDF-1.4", System.Text.Encoding.ASCII.GetString(S.Opened()));
             Do("tap 4");
             Shows("Insert ProfileActivities", "by محمد عبدالله سعد القحطاني");
         }

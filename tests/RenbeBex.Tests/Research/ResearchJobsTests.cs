@@ -105,7 +105,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
             Assert.Equal(2, (int)row["RequestType"]["Id"]);
             Assert.Equal("1010101010", (string)row["RequestedBy"]["NationalId"]);
-            Assert.StartsWith("https://services.foundation-portal.example/SharepointAPIProxy/Documents/", (string)row["CvUrl"]);
+            Assert.StartsWith("/SharepointAPIProxy/Documents/", (string)row["CvUrl"]);
             Assert.Equal(3, vm.CurrentIndex);   // SuccessSendRequest
         }
 
@@ -176,6 +176,8 @@ namespace RenbeBex.Tests.Research
             Assert.True(vm.ForView);
             Assert.Equal("أعداد الطلاب الموهوبين في المرحلة المتوسطة", vm.InformationSupportRequestVm.SpecializedInformationRequired);
             Assert.Contains("أثر برامج الإثراء على التحصيل", S.Render());
+            S.Tap("3");   // the CV's "View" opens the uploaded file
+            Assert.Equal("%PDF-1.4 cv.pdf", System.Text.Encoding.ASCII.GetString(S.Opened()));
         }
 
         [Fact] // research-8: a received request opens as an edit; one under study (the advisee's seed request) does not
@@ -229,7 +231,7 @@ namespace RenbeBex.Tests.Research
             Upload("Certificate file", "signed.pdf");
             S.Tap("Send");
             S.Answer("Done");
-            Assert.Matches("^https://services.foundation-portal.example/SharepointAPIProxy/Documents/.*signed", (string)Requests[0]["UserAgreementFileUrl"]);
+            Assert.Matches("^/SharepointAPIProxy/Documents/.*signed", (string)Requests[0]["UserAgreementFileUrl"]);
             Assert.Same(view, S.Page);
         }
 

@@ -154,6 +154,8 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("3");   // the returned file: delete the old one, then choose another
             _s.Tap("Delete");
             Attach("3");
+            _s.Tap("2");   // its link opens the new file
+            Assert.Equal("%PDF-1.4", System.Text.Encoding.ASCII.GetString(_s.Opened()));
             _s.Tap("Send");
             Assert.IsType<ThankYouPage>(Top);
             var reg = B.Store.Find("TamayuzRegistrations", "ID", 50);
