@@ -137,8 +137,8 @@ namespace RenbeBex.Tests.Contests
             var shown = _s.Render();
             Assert.True(shown.Contains("سالم أحمد علي الحربي") && shown.Contains("1098765432"), Shown); // the student's basic data
             _s.Tap("Next"); Pause();
-            foreach (var (f, i) in new[] { ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Educational level", 1), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); Option(i); Pause(); }
-            _s.Type("6", "Al Andalus School"); // the school's English name
+            foreach (var (f, i) in new[] { ("Educational level", 1), ("Administrative area", 0), ("Education Administration", 0), ("School Type", 0), ("Name of school", 0), ("Class", 0) }) { _s.Tap(f); Pause(); Option(i); Pause(); }
+            _s.Type("7", "Al Andalus School"); // the school's English name
             _s.Tap("10"); Pause(); // Next: the venue, the testing body given
             _s.Tap("Save"); Pause();
             var reg = Row("KangarooRegistrations", "UserID", (long)Row("Users", "NationalID", "1098765432")["ID"]);

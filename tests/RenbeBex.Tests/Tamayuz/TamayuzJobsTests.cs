@@ -116,7 +116,13 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Tap("Bank type");
             Assert.Contains("list (2 items)", _s.Render());
             _s.Item("13", 1);      // international: its country asked, no bank
-            Assert.Contains("\"Country\"", _s.Render());
+            _s.Type("IBAN", "GB82WEST12345698765432");
+            _s.Tap("Country");
+            _s.Item("13", 5);      // المملكة المتحدة
+            _s.Tap("save");
+            Assert.Equal("المملكة المتحدة", (string)B.Store.Table("UserBankAccounts").Last()["Country"]["ArabicName"]);   // the country sent
+            _s.Tap("Bank data");   // read back from the profile
+            Assert.Contains("\"المملكة المتحدة\"", _s.Render());
             _s.Tap("Bank type");
             _s.Item("13", 0);      // local: its bank from the banks list
             _s.Tap("4");
