@@ -253,7 +253,7 @@ namespace Backend
         {
             var rows = Store.Data("Schools").OfType<JObject>()
                 .Where(o => By(r, o, "EducationAdministrationID", "DepId", "School_Educational_Administration_ID", "educationalAdministrationId", "eduAdminId")
-                            && By(r, o, "GradeID", "GradeId", "Eduction_Grade_ID", "gradeId")
+                            && By(r, o, "GradeID", "GradeId", "Eduction_Grade_ID", "gradeId", "educationalLevels")
                             && By(r, o, "SchoolTypeID", "SchoolTypeId", "schoolTypeId")
                             && By(r, o, "Gender", "School_Gender_ID", "gender", "isMale", "genderId")
                             && By(r, o, "CityID", "cityId")

@@ -244,12 +244,14 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains("01/09/2024", S.Render());   // the start date the wizard sent (M/d/yyyy), read back
         }
 
-        [Fact] // ibda-16 when the school service fails (seed user 39): the school picked by hand is sent, and shown on reopening
+        [Fact] // ibda-16 when the school service fails (seed user 39): the schools offered are the picked stage's; the school picked by hand is sent, and shown on reopening
         public void RegisterWithTheSchoolPickedByHandWhenTheSchoolServiceFails()
         {
             S = SignedIn("noregister@portal.example");
             SchoolStep();
-            Do("tap Administrative area", "item 3 1", "tap Education Administration", "item 3 0", "tap Name of school", "item 3 0");   // مكة، جدة، ثانوية جدة النموذجية
+            Do("tap Educational level", "item 3 1", "tap Administrative area", "item 3 2", "tap Education Administration", "item 3 0");   // ثانوي، الشرقية
+            Assert.Contains("(0 items)", S.Do("tap Name of school"));   // the Eastern region's only school is intermediate
+            Do("back", "tap Administrative area", "item 3 1", "tap Education Administration", "item 3 0", "tap Name of school", "item 3 0");   // مكة، جدة، ثانوية جدة النموذجية
             RegisterFromTheSchoolStep(8);
             Assert.Equal("6", B.Store.Find("ibda-registrations", "UserID", 39).Value<string>("SchoolID"));
             Do("back", "answer Yeah");
