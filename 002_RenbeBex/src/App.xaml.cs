@@ -181,6 +181,7 @@ namespace RenbeBex
                         if (!versionDataResponse.ResultObject)
                         {
                             MainPage = new UpdatePage();
+                            SharedStatuses.NavigationService = MainPage?.Navigation;
                         }
                         else
                         {
@@ -189,6 +190,7 @@ namespace RenbeBex
                             if (MainPage.GetType() == typeof(UpdatePage))
                             {
                                 MainPage = new NavigationPage(new HomePage());
+                                SharedStatuses.NavigationService = MainPage?.Navigation;
                             }
                         }
                     }
