@@ -168,6 +168,12 @@ namespace RenbeBex.Behaviors
                 // If the measured height matches the remembered one, no second resize is needed.
                 if (actualHeight == _panelHeight)
                 {
+                    if (IconToToggle != null)
+                    {
+                        await Task.Delay(100);
+                        IconToToggle.FadeTo(1, 250);
+                    }
+
                     return;
                 }
 
