@@ -149,6 +149,9 @@ namespace RenbeBex.Tests.Ibda
             Menu();
             Until("التسجيل كمحكم متطوع"); S.Tap("التسجيل كمحكم متطوع");
             Do("tap Next", "tap الدرجة العلمية", "item 3 1", "type 3 جامعة الملك سعود", "type 4 الفيزياء", "type 5 فيزياء المواد", "tap سنة الحصول على آخر شهادة علمية", "item 8 0", "tap Next",
+               "tap المجال الأول", "item 6 0", "tap المجال الثاني", "item 6 2", "tap المجال الثالث", "item 6 2", "tap Next");
+            Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("يجب إدخال المجالات"));   // the picker's prompt entry is no domain
+            Do("answer OK",
                "tap المجال الأول", "item 6 1", "tap المجال الثاني", "item 6 2", "tap المجال الثالث", "item 6 2", "tap Next",
                "type 2 جامعة الملك سعود", "type 3 أستاذ مشارك", "tap 5", "tap 7", "tap 8", "tap 9", "tap 11", "tap Next",   // Ibda judging before: yes, then no
                "tap 3", "file " + Pdf("cv"), "tap السيرة الذاتية", "tick 5", "tap حفظ");

@@ -108,7 +108,8 @@ namespace RenbeBex.Ibda.Volunteers
 
                 // All three domains must be chosen before MoveToNext reads their Id values.
                 case 2:
-                    if (ArbitratorDomainLookup1 == null || ArbitratorDomainLookup2 == null || ArbitratorDomainLookup3 == null)
+                    if (ArbitratorDomainLookup1 == null || ArbitratorDomainLookup2 == null || ArbitratorDomainLookup3 == null
+                        || ArbitratorDomainLookup1.Id == -1 || ArbitratorDomainLookup2.Id == -1 || ArbitratorDomainLookup3.Id == -1)
                         errors.AppendLine("يجب إدخال المجالات التي يمكنكم تحكيم مشاريعها");
                     break;
 
@@ -236,8 +237,9 @@ namespace RenbeBex.Ibda.Volunteers
                                 break;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        UserDialogs.Instance.Alert(ex.Message, "تنبيه", "حسناً");
                     }
                 });
         
