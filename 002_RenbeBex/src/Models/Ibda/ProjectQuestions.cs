@@ -50,7 +50,7 @@ namespace RenbeBex.Models.Ibda
         /// Joins each question's SelectedAnswers in list order, e.g. "2" and "5" give "2,5"; null
         /// when Questions is null.
         /// </summary>
-        public string QuestionAnswers => Questions?.Select(x => x.SelectedAnswers).Aggregate((x, y) => x + "," + y);
+        public string QuestionAnswers => Questions == null ? null : string.Join(",", Questions.Select(x => x.SelectedAnswers));
 
         public string SurveyAnswers
         {
