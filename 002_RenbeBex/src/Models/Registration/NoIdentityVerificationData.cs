@@ -110,7 +110,13 @@ namespace RenbeBex.Models.Registration
      public bool IsGulf
      {
          get => _isGulf;
-         set => SetProperty(ref _isGulf, value);
+         set => SetProperty(ref _isGulf, value, nameof(IsGulf), () =>
+         {
+             // The labels below are computed from IsGulf, so their bindings are told to re-read.
+             OnPropertyChanged(nameof(IdNumberLabel));
+             OnPropertyChanged(nameof(IdImageUrlLabel));
+             OnPropertyChanged(nameof(IdExpiryDateLabel));
+         });
      }
 
      public List<LookupValue> Nationalities
