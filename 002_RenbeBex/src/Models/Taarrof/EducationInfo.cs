@@ -343,8 +343,8 @@ namespace RenbeBex.Models.Taarrof
         }
 
         /// <summary>
-        /// The administration is checked before the class. Either missing choice shows its own
-        /// warning and returns an empty result without a service call.
+        /// The administration is checked before the class, then the school type. Each missing choice
+        /// shows its own warning and returns an empty result without a service call.
         /// </summary>
         private async Task<LookupListResultG> LoadSchoolsMethod()
         {
@@ -360,6 +360,14 @@ namespace RenbeBex.Models.Taarrof
             {
                 await Application.Current.MainPage.DisplayAlert(TranslateExtension.Translate("Error"),
                     TranslateExtension.Translate("Please select the Class first"),
+                    TranslateExtension.Translate("OK"));
+                return new LookupListResultG();
+            }
+
+            if (SchoolType == null)
+            {
+                await Application.Current.MainPage.DisplayAlert(TranslateExtension.Translate("Error"),
+                    TranslateExtension.Translate("Please select the school type first."),
                     TranslateExtension.Translate("OK"));
                 return new LookupListResultG();
             }
