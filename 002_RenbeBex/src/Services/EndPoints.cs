@@ -82,7 +82,7 @@ namespace RenbeBex.Services
 
             //Survey
             public const string GetProjectSurveyQuestions = "/Ibda/api/Projects/GetProjecQuestiontData";
-            public const string EncryptData = "/Ibda/api/Helpers/GetEncrypt Data";
+            public const string EncryptData = "/Ibda/api/Helpers/GetEncryptData";
             public const string GetRegisteration = "/Ibda/api/Registeration/GetRegisteration";
             public const string GetYears = "/Ibda/api/Lookups/GetYears";
             public const string GetWinners = "/Ibda/api/Winners/GetWinners";
