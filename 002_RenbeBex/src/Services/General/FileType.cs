@@ -14,7 +14,7 @@ namespace RenbeBex.Services.General
         Word = 4,
         Document = 14,
         Compressed = 16,
-        MP4 = 17,
-        All = 48,
+        MP4 = 32,
+        All = Image | Document | Compressed | MP4,
     }
 }
