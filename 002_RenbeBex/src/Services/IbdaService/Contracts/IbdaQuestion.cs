@@ -93,7 +93,7 @@ namespace RenbeBex.Services.IbdaService.Contracts
         /// Comma-joined IDs of the selected answers, in list order. For example, 3 and 5 give
         /// "3,5".
         /// </summary>
-        public string SelectedAnswers => QuestionAnswers?.Where(x => x.IsSelected).Select(x => x.AnswerID.ToString()).Aggregate((x, y) => $"{x},{y}");
+        public string SelectedAnswers => QuestionAnswers == null ? null : string.Join(",", QuestionAnswers.Where(x => x.IsSelected).Select(x => x.AnswerID.ToString()));
 
         /// <summary>
         /// JsonIgnore members are neither written to nor read from JSON.
