@@ -51,9 +51,9 @@ namespace RenbeBex.Services
         private static int _i;
         public static async Task<bool> SetAuthenticationHeader()
         {
-            // The setup runs only while the shared client has no default headers. Once AppOS and
-            // the others are added, later calls skip it and return true.
-            if (!HttpClient.DefaultRequestHeaders.Any())
+            // The setup runs only while the shared client has no Authorization header. Once the
+            // token is added, later calls skip it and return true.
+            if (!HttpClient.DefaultRequestHeaders.Contains("Authorization"))
             {
                 try
                 {
@@ -62,9 +62,12 @@ namespace RenbeBex.Services
                     var os = Device.RuntimePlatform == Device.iOS ? "ios" : "android";
                     var v = Device.RuntimePlatform == Device.iOS ? AppConstants.IOSAppNumber : AppConstants.AndroidAppNumber;
 
-                    HttpClient.DefaultRequestHeaders.Add("AppOS", os);
-                    HttpClient.DefaultRequestHeaders.Add("AppVersion", v);
-                    HttpClient.DefaultRequestHeaders.Add("Accept-Language", "ar");
+                    if (!HttpClient.DefaultRequestHeaders.Contains("AppOS"))
+                    {
+                        HttpClient.DefaultRequestHeaders.Add("AppOS", os);
+                        HttpClient.DefaultRequestHeaders.Add("AppVersion", v);
+                        HttpClient.DefaultRequestHeaders.Add("Accept-Language", "ar");
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -75,7 +78,7 @@ namespace RenbeBex.Services
                 do
                 {
                     // The counter is static and nothing here resets it, so it counts attempts
-                    // across recursive calls and across separate calls to this method.
+                    // across separate calls to this method.
                     _i++;
 
                     try
@@ -102,7 +105,7 @@ namespace RenbeBex.Services
                         }
                         else
                         {
-                            await SetAuthenticationHeader();
+                            continue;
                         }
                     }
                     catch (Exception ex)
@@ -111,7 +114,7 @@ namespace RenbeBex.Services
                         // returned.
                         if (_i < 4)
                         {
-                            await SetAuthenticationHeader();
+                            continue;
                         }
                         else
                         {
@@ -122,6 +125,8 @@ namespace RenbeBex.Services
                         }
                     }
                 } while (_i < 4);
+
+                return false;
             }
 
             return true;
