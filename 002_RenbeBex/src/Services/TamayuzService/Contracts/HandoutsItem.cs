@@ -23,7 +23,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
         {
             get
             {
-                if (ProgramHandoutsDetails.Length == 0) return string.Empty;
+                if (ProgramHandoutsDetails == null || ProgramHandoutsDetails.Length == 0) return string.Empty;
                 return ProgramHandoutsDetails[0].AttachmentURL;
             }
         }
