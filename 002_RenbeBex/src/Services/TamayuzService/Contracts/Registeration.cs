@@ -544,11 +544,6 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 			if (OtherExamScoreReportURL != null)
 				UserAttachmentList.Add(new UserAttachment { Name = "OtherExamScoreReport", AttachmentTypeCode = "AFT12", AttachmentURL = OtherExamScoreReportURL, StatusCode = "AST01" });
 
-			if (OtherExamScoreReportURL != null)
-				UserAttachmentList.Add(new UserAttachment { Name = "OtherExamScoreReport", AttachmentTypeCode = "AFT12", AttachmentURL = OtherExamScoreReportURL, StatusCode = "AST01" });
-
-			if (OtherExamScoreReportURL != null)
-				UserAttachmentList.Add(new UserAttachment { Name = "OtherExamScoreReport", AttachmentTypeCode = "AFT12", AttachmentURL = OtherExamScoreReportURL, StatusCode = "AST01" });
 			if (PassportURL != null)
 				UserAttachmentList.Add(new UserAttachment { Name = "AFT01", AttachmentTypeCode = "AFT01", AttachmentURL = PassportURL, StatusCode = "AST01" });
 		}
