@@ -115,10 +115,11 @@ namespace RenbeBex.UserControls
         {
             Commands.SetTap(YearLabel, new Command(async () =>
             {
-                // The list covers 160 years starting 100 years before the current year in the
-                // active calendar, so current year Y offers Y-100 through Y+59.
+                // The list covers up to 160 years starting 100 years before the current year in the
+                // active calendar, so current year Y offers Y-100 through Y+59, stopping at the
+                // calendar's last supported year in Hijri mode.
                 var first = (IsHijri ? _umAlQuraCalendar.GetYear(DateTime.Now) : DateTime.Now.Year) - 100;
-                var years = Enumerable.Range(first, 160).ToList();
+                var years = Enumerable.Range(first, IsHijri ? Math.Min(160, _umAlQuraCalendar.GetYear(_umAlQuraCalendar.MaxSupportedDateTime) - first + 1) : 160).ToList();
                 var current = await SharedCommands.ShowSelectItemPopup("Year".Translate(), "Cancel".Translate(), years, ".",
                     searchText => years.Where(x => x.ToString().Contains(searchText)), null);
                 // 0 is treated as no selection, since no listed year is 0.
@@ -247,7 +248,7 @@ namespace RenbeBex.UserControls
             // DayOfWeek runs from Sunday = 0, so a month starting on Sunday gives 1 and day 1
             // lands in column 1. The result is the number of hidden leading cells, at most 6.
             var index = (int) firstDayInMonth.DayOfWeek + 1;
-            if (index == 7) return 6;
+            if (index == 7) return 0;
 
             return index;
         }
@@ -256,7 +257,7 @@ namespace RenbeBex.UserControls
         {
             // _currentMonth and _currentYear start at 0, which no real month or year equals, so
             // the first call in the constructor always sets the label.
-            if (_currentMonth == month) return;
+            if (_currentMonth == month && MonthLabel.Text == MonthNames[month]) return;
 
             _currentMonth = month;
             MonthLabel.Text = MonthNames[month];
@@ -397,7 +398,7 @@ namespace RenbeBex.UserControls
                 {
                     // The selector has already switched, so the fields still hold Gregorian
                     // values. They are converted here.
-                    var currentDate = new DateTime(_currentYear, _currentMonth, _currentDay);
+                    var currentDate = new DateTime(_currentYear, _currentMonth, Math.Min(_currentDay, DateTime.DaysInMonth(_currentYear, _currentMonth)));
                     ChangeYear(_umAlQuraCalendar.GetYear(currentDate));
                     ChangeMonth(_umAlQuraCalendar.GetMonth(currentDate));
                     _currentDay = _umAlQuraCalendar.GetDayOfMonth(currentDate);
@@ -410,9 +411,9 @@ namespace RenbeBex.UserControls
                     // read as an Um Al-Qura year and converted; otherwise it is taken as
                     // Gregorian.
                     if (_currentYear < 1500)
-                        currentDate = _umAlQuraCalendar.ToDateTime(_currentYear, _currentMonth, _currentDay, 0, 0, 0, 0);
+                        currentDate = _umAlQuraCalendar.ToDateTime(_currentYear, _currentMonth, Math.Min(_currentDay, _umAlQuraCalendar.GetDaysInMonth(_currentYear, _currentMonth)), 0, 0, 0, 0);
                     else
-                        currentDate = new DateTime(_currentYear, _currentMonth, _currentDay, 0, 0, 0, 0);
+                        currentDate = new DateTime(_currentYear, _currentMonth, Math.Min(_currentDay, DateTime.DaysInMonth(_currentYear, _currentMonth)), 0, 0, 0, 0);
 
                     ChangeYear(currentDate.Year);
                     ChangeMonth(currentDate.Month);
@@ -427,9 +428,10 @@ namespace RenbeBex.UserControls
 
         private async void SelectDayButtonClicked(object sender, EventArgs e)
         {
+            var day = Math.Min(_currentDay, IsHijri ? _umAlQuraCalendar.GetDaysInMonth(_currentYear, _currentMonth) : DateTime.DaysInMonth(_currentYear, _currentMonth));
             var result = IsHijri
-                ? _umAlQuraCalendar.ToDateTime(_currentYear, _currentMonth, _currentDay, 0, 0, 0, 0)
-                : new DateTime(_currentYear, _currentMonth, _currentDay);
+                ? _umAlQuraCalendar.ToDateTime(_currentYear, _currentMonth, day, 0, 0, 0, 0)
+                : new DateTime(_currentYear, _currentMonth, day);
 
             // The result is set before popping, so the awaiting caller gets the date even though
             // the page is closing.
