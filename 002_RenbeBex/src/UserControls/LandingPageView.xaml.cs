@@ -129,6 +129,9 @@ namespace RenbeBex.UserControls
 
         private void ParentScroll_Scrolled(object sender, ScrolledEventArgs e)
         {
+            if (sender is ScrollView scrollView)
+                _maxScrollValue = scrollView.ContentSize.Height - scrollView.Height;
+
             //I have this check, because if the user first open his device on a screen
             //which was saved one time with a scrolled off position the scrolling cannot be done.
             //Because last scroll was never at the top.
@@ -175,9 +178,9 @@ namespace RenbeBex.UserControls
                 // This fires on every downward event past half the header, not just once.
                 if (e.ScrollY > _halfHeaderSize) OnToHalfHeader();
 
-                if (e.ScrollY > _maxScrollValue) OnScrollMatchedButtomEnd();
+                if (e.ScrollY >= _maxScrollValue) OnScrollMatchedButtomEnd();
 
-                if (height < 0)
+                if (height > 0)
                     height = 0;
             }
             else
