@@ -104,6 +104,12 @@ namespace RenbeBex.UserControls
                 _nextButton.SetValue(Grid.ColumnProperty, 0);
                 _nextButton.SetValue(Grid.ColumnSpanProperty, 2);
             }
+            else
+            {
+                _previousButton.IsVisible = true;
+                _nextButton.SetValue(Grid.ColumnProperty, 1);
+                _nextButton.SetValue(Grid.ColumnSpanProperty, 1);
+            }
         }
         
         public string NextButtonText
