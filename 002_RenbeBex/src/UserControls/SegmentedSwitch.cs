@@ -70,7 +70,7 @@ namespace RenbeBex.UserControls
         {
             if (value == null)
                 return;
-            var firstItem = Items.FirstOrDefault(x => x.Name == SelectedItem.Name || x.Id == SelectedItem.Id);
+            var firstItem = Items.FirstOrDefault(x => x.Name == value.Name || x.Id == value.Id);
             if (firstItem == null)
                 return;
             var index = Items.IndexOf(firstItem);
@@ -148,6 +148,9 @@ namespace RenbeBex.UserControls
             // Every redraw rebuilds all frames and labels, so Labels and SelectionFrame are
             // replaced and earlier references go stale.
             Children.Clear();
+            PreviousLabelIndex = -1;
+            if (Items == null)
+                return;
             // With no items the white background frame is skipped, but the selection frame and an
             // empty grid are still added.
             if (Items != null && Items.Any())
@@ -326,7 +329,7 @@ namespace RenbeBex.UserControls
 
         private void CornerRadiusChanged(double oldValue, double newValue)
         {
-            SelectionFrame.CornerRadius = (float) SizeExtension.GetValue(SizeExtension.GetValue(newValue));
+            SelectionFrame.CornerRadius = (float) SizeExtension.GetValue(newValue);
             MainFrame.CornerRadius = SizeFloatExtension.GetValue(newValue);
         }
 
@@ -351,7 +354,7 @@ namespace RenbeBex.UserControls
             DrawControl();
             // After a redraw the selection comes from the item flagged IsSelected, or null if none
             // is flagged.
-            SelectedItem = Items.FirstOrDefault(x => x.IsSelected);
+            SelectedItem = Items?.FirstOrDefault(x => x.IsSelected);
         }
 
         /// <summary>
@@ -375,11 +378,11 @@ namespace RenbeBex.UserControls
             // A null selection, or one whose Id is not among Items, falls back to the first item,
             // but only when something was selected before. The reassignment re-enters this
             // callback.
-            if ((newValue == null || Items.FirstOrDefault(x => x.Id == newValue.Id) is null) && oldValue != null)
-                SelectedItem = Items.FirstOrDefault();
+            if ((newValue == null || Items?.FirstOrDefault(x => x.Id == newValue.Id) is null) && oldValue != null)
+                SelectedItem = Items?.FirstOrDefault();
             // Moves and notifies only on the first selection or when the Id changes, so re-setting
             // an item with the same Id does neither.
-            if (newValue != null
+            else if (newValue != null
                 && (oldValue == null || oldValue != null && newValue != null && oldValue.Id != newValue.Id))
             {
                 await MoveToItem(newValue);
