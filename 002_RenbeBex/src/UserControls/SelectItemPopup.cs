@@ -224,7 +224,7 @@ namespace RenbeBex.UserControls
                 completionSource.SetResult(SelectedItem);
             };
 
-            SharedStatuses.NavigationService.PopPopupAsync();
+            await SharedStatuses.NavigationService.PushPopupAsync(this);
             return await completionSource.Task;
         }
     }
