@@ -220,10 +220,13 @@ namespace RenbeBex.UserControls
         private void AddSelectionItems()
         {
             Children.Clear();
+            _lastSelected = -1;
             // A null list leaves the group empty. The Children.Clear above still removes the old
             // rows.
             if (Items == null)
                 return;
+            if (_getDisplayProp == null)
+                _getDisplayProp = GetterSetterHelper.GetPropGetter<T, string>(DisplayProp);
             for (int i = 0; i < Items.Count; i++)
             {
                 var item = Items[i];
