@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Globalization;
 using System.Threading.Tasks;
 using System;
 using System.Collections.Generic;
@@ -163,7 +164,7 @@ namespace RenbeBex.ViewModels.Account
                 {
                     // Id 1 shows the city picker, which is filled from GetSaudiCitiesAsync. Any
                     // other country shows the free-text CityText instead.
-                    if (_residenceCountry.Id == 1)//المملكة العربية السعودية
+                    if (_residenceCountry?.Id == 1)//المملكة العربية السعودية
                     {
                         IsCityTextVisible = false;
                         IsResidenceCityVisible = true;
@@ -398,9 +399,9 @@ namespace RenbeBex.ViewModels.Account
             userData.YakeenID = user.YakeenID;
             userData.IqamaID = user.IqamaID;
             // default(DateTime) means no expiry date was parsed or picked, so the cached string is
-            // sent as it was. Otherwise 5 March 2025 becomes "3/5/2025". The "/" in the format is
-            // replaced by the current culture's date separator.
-            userData.IqamaExpirationDate = IqamaExpiryDate != default(DateTime) ?  IqamaExpiryDate.ToString("M/d/yyyy") :user.IqamaExpirationDate;
+            // sent as it was. Otherwise 5 March 2025 becomes "3/5/2025". The invariant culture is
+            // used, so the "/" and the Gregorian calendar are kept on every device.
+            userData.IqamaExpirationDate = IqamaExpiryDate != default(DateTime) ?  IqamaExpiryDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture) :user.IqamaExpirationDate;
             return userData;
         }
         private string _personalImageUrl;
@@ -476,8 +477,8 @@ namespace RenbeBex.ViewModels.Account
             Gender = user.Gender ? DummyData.Genders[0] : DummyData.Genders[1];
             // TryParse writes the backing field directly, so no change notification is raised for
             // BirthDate. If the cached text does not parse, the field becomes default(DateTime),
-            // which IsDataValid treats as not chosen. Parsing follows the current culture.
-            DateTime.TryParse(user.BirthDate, out _birthDate);
+            // which IsDataValid treats as not chosen. Parsing uses the invariant culture.
+            DateTime.TryParse(user.BirthDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out _birthDate);
             BirthPlace = user.BirthPlace;
             // The ResidenceCountry setter sets IsResidenceCityVisible and IsCityTextVisible. This
             // method runs after ShowFieldsBasedOnType, so the loaded country decides which city
@@ -489,7 +490,7 @@ namespace RenbeBex.ViewModels.Account
             // This works the same as BirthDate: it writes the field directly, raises no
             // notification, and gives default(DateTime) when the text does not parse. GetUserData
             // then sends the cached string unchanged.
-            DateTime.TryParse(user.IqamaExpirationDate, out _iqamaExpiryDate);
+            DateTime.TryParse(user.IqamaExpirationDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out _iqamaExpiryDate);
             Nid = user.YakeenID;
             NidPlace = user.YakeenIssuePlace;
             PersonalImageUrl = user.PersonalImageUrl;
@@ -532,13 +533,13 @@ namespace RenbeBex.ViewModels.Account
             // The cache stores true only when the selected gender has Id 1. A null selection
             // stores false.
             user.SetPropertye(nameof(user.Gender), Gender != null && Gender.Id == 1);
-            user.SetPropertye(nameof(user.BirthDate), BirthDate.ToString("M/d/yyyy"));
+            user.SetPropertye(nameof(user.BirthDate), BirthDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture));
             user.SetPropertye(nameof(user.BirthPlace), BirthPlace);
             user.SetPropertye(nameof(user.ResidenceCountry), ResidenceCountry);
             user.SetPropertye(nameof(user.ResidenceCity), ResidenceCity);
             user.SetPropertye(nameof(user.ResidenceOtherCity), CityText);
             user.SetPropertye(nameof(user.IqamaID), IqamaaNumber);
-            user.SetPropertye(nameof(user.IqamaExpirationDate), IqamaExpiryDate.ToString("M/d/yyyy"));
+            user.SetPropertye(nameof(user.IqamaExpirationDate), IqamaExpiryDate != default(DateTime) ? IqamaExpiryDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture) : user.IqamaExpirationDate);
             user.SetPropertye(nameof(user.YakeenID), Nid);
             user.SetPropertye(nameof(user.YakeenIssuePlace), NidPlace);
         }
