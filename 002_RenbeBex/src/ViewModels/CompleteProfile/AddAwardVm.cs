@@ -148,7 +148,7 @@ namespace RenbeBex.ViewModels.CompleteProfile
         public int UpdatedBy
         {
             get => _updatedBy;
-            set => SetProperty(ref _createdBy, value);
+            set => SetProperty(ref _updatedBy, value);
 
         }
 
