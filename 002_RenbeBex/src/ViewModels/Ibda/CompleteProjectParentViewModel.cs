@@ -209,6 +209,7 @@ namespace RenbeBex.ViewModels.Ibda
                    }
                    catch (Exception ex)
                    {
+                       await Application.Current.MainPage.DisplayAlert("حدث خطأ", "لم يتم إتمام العملية", MarkupExtension.TranslateExtension.Translate("OK"));
                        return 0;
                    }
                });
