@@ -98,7 +98,10 @@ namespace RenbeBex.ViewModels.Ibda
 
             PropertyChanged += IbdaRegistrationServiceVm_PropertyChanged;
             SelectedProjectAttach = new ProjectAttachmentDTO();
-            ProjectData.projectAttachmentList = new List<ProjectAttachmentDTO>();
+            if (ProjectData != null)
+            {
+                ProjectData.projectAttachmentList = new List<ProjectAttachmentDTO>();
+            }
         }
 
         public override string Title => Translate("Ibdaa");
@@ -611,7 +614,7 @@ namespace RenbeBex.ViewModels.Ibda
 
                 ProjectDomainID = ProjectData.ProjectDomain.Id,
                 ProjectDomainName = ProjectData.ProjectDomain.Name,
-                ProjectStartDate = ProjectData.ProjectStartDate.ToString("yyyy-MM-dd"),
+                ProjectStartDate = ProjectData.ProjectStartDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
                 IsContainProduct = ProjectData.IsContainProduct,
                 IsApplyTest = ProjectData.IsApplyTest,
                 IsProjectComplementary = ProjectData.IsProjectComplementary,
@@ -820,7 +823,7 @@ namespace RenbeBex.ViewModels.Ibda
                     // The server stores the start date as yyyy-MM-dd. If parsing fails, startDate
                     // stays at default(DateTime), and step one then reports the date as invalid.
                     DateTime.TryParseExact(_project.ProjectStartDate, "yyyy-MM-dd",
-                        CultureInfo.CurrentUICulture,
+                        CultureInfo.InvariantCulture,
                         DateTimeStyles.AssumeLocal, out var startDate);
                     this.ProjectData.ProjectStartDate = startDate;
 
@@ -1028,7 +1031,7 @@ namespace RenbeBex.ViewModels.Ibda
         #endregion
         /// <summary>
         /// The checks run in a fixed order: title, file, then the limit. Adding is refused once the
-        /// list holds 5 items. A new item's ID is the list count plus one at the time it is added.
+        /// list holds 5 items. A new item's ID is one more than the largest ID in the list.
         /// </summary>
         public System.Windows.Input.ICommand AddFileToList => new AsyncCommand(async () =>
         {
@@ -1054,7 +1057,7 @@ namespace RenbeBex.ViewModels.Ibda
 
                 ProjectAttachFiles.Add(new ProjectAttachmentDTO
                 {
-                    ID = ProjectAttachFiles.Count + 1,
+                    ID = (ProjectAttachFiles.Any() ? ProjectAttachFiles.Max(a => a.ID) : 0) + 1,
                     Name = SelectedProjectAttach.Name ?? "",
                     AttachmentURL = SelectedProjectAttach.AttachmentURL
                 });
