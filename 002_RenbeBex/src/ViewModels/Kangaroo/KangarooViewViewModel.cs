@@ -87,6 +87,11 @@ namespace RenbeBex.ViewModels.Kangaroo
                     // A null result counts as closed.
                     var isRegistrationOpen = isRegistrationOpenCloseStatusResponse
                     .ResultObject ?? false;
+                    if (!isRegistrationOpen)
+                    {
+                        Acr.UserDialogs.UserDialogs.Instance.Alert(isRegistrationOpenCloseStatusResponse.ResultMessage, "خطأ");
+                        return 0;
+                    }
 
                     var StudentRegistration = new StudentRegistrationVm();
                     // The wizard is filled from CurrentRegistration before its view is built.
