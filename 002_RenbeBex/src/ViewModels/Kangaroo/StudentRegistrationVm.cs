@@ -70,10 +70,6 @@ namespace RenbeBex.ViewModels.Kangaroo
             SetStudent(registrationsToExamViewModel);
             await LoadExamLocations();
             FillDataFromOldRegistration(registrationsToExamViewModel);
-            // Capacity is read for School2 when IsSchoolLocation is set, otherwise for
-            // ExamLocation. It runs before ExamLocation is replaced from the old registration
-            // below, so it uses the location held before that replacement.
-            await GetCapacityDetails(IsSchoolLocation ? School2 : ExamLocation);
             if (registrationsToExamViewModel != null)
             {
                 // The exam location is restored only when the old registration has an exam school
@@ -86,6 +82,9 @@ namespace RenbeBex.ViewModels.Kangaroo
                     };
 
             }
+            // Capacity is read for School2 when IsSchoolLocation is set, otherwise for
+            // ExamLocation, after the exam location is restored from the old registration.
+            await GetCapacityDetails(IsSchoolLocation ? School2 : ExamLocation);
             EducationalLevels = await LoadEducationalLevels();
             await UpdateSchoolFromYasirAsync(false);
             
@@ -108,7 +107,7 @@ namespace RenbeBex.ViewModels.Kangaroo
         /// </summary>
         private void SetStudent(RegistrationsToExamViewModel registrationsToExamViewModel)
         {
-            if (registrationsToExamViewModel.UserID == SharedStatuses.Ibda.IbdaUser.ID)
+            if (registrationsToExamViewModel == null || registrationsToExamViewModel.UserID == SharedStatuses.Ibda.IbdaUser.ID)
             {
                 Student = SharedStatuses.Ibda.IbdaUser;
             }
@@ -125,6 +124,8 @@ namespace RenbeBex.ViewModels.Kangaroo
         private void FillDataFromOldRegistration(RegistrationsToExamViewModel registrationsToExamViewModel)
         {
             OldRegistration = registrationsToExamViewModel;
+            if (OldRegistration == null)
+                return;
             AdministrativeArea = new LookupValue
             {
                 Id = OldRegistration.AreaID.GetValueOrDefault(),
