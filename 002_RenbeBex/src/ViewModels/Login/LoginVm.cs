@@ -193,9 +193,15 @@ namespace RenbeBex.ViewModels.Login
                         {
                             vm.RegistrationData.MobileNumber = userResponse.ResultObject.Mobile;
                             vm.VerificationData.Nationality = userResponse.ResultObject.Nationality;
-                            vm.VerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
+                            if (userResponse.ResultObject.BirthDate != null)
+                            {
+                                vm.VerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
+                            }
                             vm.NoIdentityVerificationData.Nationality = userResponse.ResultObject.Nationality;
-                            vm.NoIdentityVerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
+                            if (userResponse.ResultObject.BirthDate != null)
+                            {
+                                vm.NoIdentityVerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
+                            }
                         }
                         catch (Exception e)
                         {
