@@ -449,10 +449,12 @@ namespace RenbeBex.ViewModels.Mawhoob
                 ExamRegistration.Id = 0;
                 ExamRegistration.Exam = _selectedExam;
 
-                // This replaces the Class that ValidateStudentData built. It becomes null when no
+                // This replaces the Class that ValidateStudentData built. It is kept when no
                 // exam class has the selected class id.
-                ExamRegistration.EducationInformation.Class = _selectedExam.ExamClasses.FirstOrDefault(x =>
+                var matchedClass = _selectedExam.ExamClasses?.FirstOrDefault(x =>
                     x.Id == ExamRegistration.EducationInformation.SelectedClass.Id);
+                if (matchedClass != null)
+                    ExamRegistration.EducationInformation.Class = matchedClass;
                 ExamRegistration.CreatedBy = new Services.Mawhoob.Contracts.User() { UserId = IbdaUser.ID };
                 ExamRegistration.User.UserId = IbdaUser.ID;
                 ExamRegistration.User.VerificationType = (UserVerificationType)IbdaUser.VerificationType;
