@@ -27,10 +27,10 @@ namespace RenbeBex.ViewModels
             get
             {
                 if (WizardItems == null) return 0;
-                // Counts stage starts strictly before CurrentIndex, e.g. flags [true, false, true]
-                // at index 2 give 1.
-                var stageIndex = WizardItems.Take(CurrentIndex).Count(x => x.IsStartForNewStage);
-                if (!WizardItems[0].IsStartForNewStage) stageIndex--;
+                // Counts stage starts after the first item up to and including CurrentIndex, the first
+                // item always opening stage 0, e.g. flags [true, false, true] at index 2 give 1.
+                var stageIndex = WizardItems.Take(CurrentIndex + 1).Count(x => x.IsStartForNewStage);
+                if (WizardItems[0].IsStartForNewStage) stageIndex--;
                 return stageIndex;
             }
         }
