@@ -490,8 +490,15 @@ namespace RenbeBex.ViewModels
                     // cleared, so the chosen Class survives a level change there.
                     if (CurrentService == ServicesEnum.Bebras)
                     {
-                        var res = await _bebrasClient.GetEducationalClassesAsync(value.Id);
-                        Classes = res.ResultObject;
+                        try
+                        {
+                            var res = await _bebrasClient.GetEducationalClassesAsync(value.Id);
+                            Classes = res.ResultObject;
+                        }
+                        catch (Exception e)
+                        {
+
+                        }
                         return;
                     }
                     Class = null;
