@@ -155,7 +155,7 @@ namespace RenbeBex.ViewModels.Registration
         {
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                if (_secretSmsCode == MobileVerificationCode)
+                if (!string.IsNullOrEmpty(_secretSmsCode) && _secretSmsCode == MobileVerificationCode)
                 {
                     UsersClient changePasswordClient = new UsersClient();
                     Task<ApiResult> changeMobileNumberTask =
@@ -408,7 +408,7 @@ namespace RenbeBex.ViewModels.Registration
         {
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                if (_secretEmailCode == EmailVerificationCode)
+                if (!string.IsNullOrEmpty(_secretEmailCode) && _secretEmailCode == EmailVerificationCode)
                 {
                     var markActivatedResponse =
                         await _registrationService.UpdateRegisterationEmailActivatedAsync(RegistrationUserId,
