@@ -14,6 +14,7 @@ using Octane.Xamarin.Forms.VideoPlayer;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -215,8 +216,10 @@ namespace RenbeBex.ViewModels.Taarrof
 
         protected async Task ValidateAndMoveNext(bool validationCheck, int? index = null, string errorMessage = null)
         {
-            // When no index is given, CurrentIndex moves forward by one and becomes the target.
-            if (index == null)
+            // When no index is given, CurrentIndex moves forward by one and becomes the target;
+            // it moves back when the step fails validation.
+            bool isAutoIndex = index == null;
+            if (isAutoIndex)
             {
                 CurrentIndex += 1;
                 index = CurrentIndex;
@@ -237,6 +240,11 @@ namespace RenbeBex.ViewModels.Taarrof
             }
             else
             {
+                if (isAutoIndex)
+                {
+                    CurrentIndex -= 1;
+                }
+
                 await UserDialogs.Instance.NewAlertAsync(
                     errorMessage ??
                    "Please make sure all data are entered correctly.".Translate(), "Error".Translate(), null);
@@ -285,7 +293,7 @@ namespace RenbeBex.ViewModels.Taarrof
             User user = SharedStatuses.Taarrof.TaarrofUser;
             TaarrofRegistration result = new TaarrofRegistration
             {
-                CreatedOn = DateTime.Now.ToString("M/d/yyyy"),
+                CreatedOn = DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 NomBy = new RenbeBex.Services.TaarrofService.User()
                 {
                     UserId = user.ID
@@ -295,7 +303,7 @@ namespace RenbeBex.ViewModels.Taarrof
                 {
                     UserId = user.ID
                 },
-                UpdatedOn = DateTime.Now.ToString("M/d/yyyy")
+                UpdatedOn = DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture)
             };
 
             if (EducationInfo != null)
@@ -566,9 +574,9 @@ namespace RenbeBex.ViewModels.Taarrof
 
             var answersResponse = await TaarrofService.GetInclinationQuestionsAnswers(OldRegistration.Id, NominationType);
             var answersResult = await SharedCommands.CheckApiResponseShort(answersResponse, "RES00");
-            if (answersResult)
+            if (answersResult && InclinationQuestions != null)
             {
-                // Join throws ArgumentNullException if InclinationQuestions is null, which happens
+                // Nothing is restored if InclinationQuestions is null, which happens
                 // when the class was null and the questions were never loaded. Answers whose id
                 // matches no offered answer are skipped.
                 answersResponse.ResultObject
