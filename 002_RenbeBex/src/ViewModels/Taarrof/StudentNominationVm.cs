@@ -233,6 +233,8 @@ namespace RenbeBex.ViewModels.Taarrof
                     }
                     catch (Exception)
                     {
+                        await LoadingPopup.Hide();
+                        await UserDialogs.Instance.NewAlertAsync("عفوا يُرجى الإتصال بخدمة العملاء", "Error".Translate());
                     }
                     break;
                 case MotherDataStep:
