@@ -15,6 +15,7 @@ using RenbeBex.Services.TamayuzService.Contracts;
 using RenbeBex.Views.Service;
 using RenbeBex.Views.Tamyouz.SaudiMother;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -217,8 +218,9 @@ namespace RenbeBex.ViewModels.Tamyouz
                 {
                     UserDialogs.Instance.ShowLoading("جاري الإرسال ...");
                     CurrentSaudiMother.SaudiMotherChk = true;
-                    var apiresult = await saudiMotherInfoClient.InsertSaudiMotherInfoAsync(CurrentSaudiMother);
-                    UserDialogs.Instance.HideLoading();
+                    ApiResultG<JToken> apiresult;
+                    try { apiresult = await saudiMotherInfoClient.InsertSaudiMotherInfoAsync(CurrentSaudiMother); }
+                    finally { UserDialogs.Instance.HideLoading(); }
 
                     if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
                     {
@@ -255,8 +257,9 @@ namespace RenbeBex.ViewModels.Tamyouz
 
                     CurrentSaudiMother.ModifiedBy = CurrentUser.ID;
 
-                    var apiresult = await saudiMotherInfoClient.UpdateReturnedSaudiMotherInfoAsync(CurrentSaudiMother);
-                    UserDialogs.Instance.HideLoading();
+                    ApiResultG<JToken> apiresult;
+                    try { apiresult = await saudiMotherInfoClient.UpdateReturnedSaudiMotherInfoAsync(CurrentSaudiMother); }
+                    finally { UserDialogs.Instance.HideLoading(); }
                     if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
                     {
                         await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية");
