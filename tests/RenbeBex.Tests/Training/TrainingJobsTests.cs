@@ -193,6 +193,8 @@ namespace RenbeBex.Tests.Training
             Assert.Equal("CRS04", (string)Last("TrainingStudentCourses")["StatusCode"]);
             Details();
             Tap("Request a refund", "RefundCourseView");
+            Tap("Course refund", "The reason for retrieval must be chosen.");   // no reason picked yet: nothing is sent
+            _s.Answer("OK");
             Tap("سبب الإسترجاع", "Schedule conflict");
             _s.Item(N("list"), 0);
             Tap("Course refund", "في إنتظار الموافقة");

@@ -226,8 +226,10 @@ namespace RenbeBex.ViewModels.Training
                         }
                     return 0;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Crashes.TrackError(e);
+                    await UserDialogs.Instance.NewAlertAsync("There was a problem accessing the service and getting a correct result.".Translate(), "Error".Translate(), "OK".Translate());
                     return 0;
                 }
             });
@@ -256,9 +258,9 @@ namespace RenbeBex.ViewModels.Training
             SystemConfigurationClient systemConfigurationClient = new SystemConfigurationClient();
 
             var cancelationStatesResult = await allowedClient.Student_CancelMyCourse_Allowed_StudentCourseStatuses(TrackId);
-            // Aggregate without a seed throws on an empty list. For example, ["A","B","C"] becomes
+            // An empty list gives an empty string. For example, ["A","B","C"] becomes
             // "A,B,C".
-            var statesForCancelation = cancelationStatesResult.ResultObject.Aggregate((x, y) => x + "," + y);
+            var statesForCancelation = string.Join(",", cancelationStatesResult.ResultObject);
 
             IsCancelAllowed = (await systemConfigurationClient.Student_CancelMyCourse_IsEnabledAsync(TrackId)).ResultObject;
 
@@ -332,7 +334,7 @@ namespace RenbeBex.ViewModels.Training
             if (IsRelocateAllowed)
             {
                 var result = await allowedClient.Student_RelocateMyCourse_Allowed_StudentCourseStatuses(TrackId);
-                var states = result.ResultObject.Aggregate((x, y) => x + "," + y);
+                var states = string.Join(",", result.ResultObject);
                 var relocateResult = await studentsCoursesClient.GetStudentCoursesForRelocationAsync(SharedStatuses.Ibda.IbdaUser.ID, TrackId, states, course.StudentCourseID);
 
                 // Same narrowing as cancel. Relocation needs the switch on and at least one course
@@ -509,9 +511,22 @@ namespace RenbeBex.ViewModels.Training
                 // After the popup reports a save, the server is asked again whether a bank account
                 // exists. Only a true result lets cancellation continue; false or null shows the
                 // alert.
-                var refundCoursesResponse = await userProfileClient.IsUserBankAccountExists(SharedStatuses.Ibda.IbdaUser.ID);
-                await LoadingPopup.Hide();
-                if (refundCoursesResponse.ResultObject != true)
+                bool hasBankAccount;
+                try
+                {
+                    var refundCoursesResponse = await userProfileClient.IsUserBankAccountExists(SharedStatuses.Ibda.IbdaUser.ID);
+                    hasBankAccount = refundCoursesResponse.ResultObject == true;
+                }
+                catch (Exception e)
+                {
+                    Crashes.TrackError(e);
+                    return;
+                }
+                finally
+                {
+                    await LoadingPopup.Hide();
+                }
+                if (!hasBankAccount)
                 {
                     await UserDialogs.Instance.NewAlertAsync("يجب إدخال البيانات البنكية قبل عملية إلغاء التسجيل", null, "OK".Translate());
                     return;
@@ -593,29 +608,38 @@ namespace RenbeBex.ViewModels.Training
             isPaymentStarted = true;
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var request = new InvoiceDataModel
+                try
                 {
-                    ServicesID = 3,
-                    UserId = SharedStatuses.Ibda.IbdaUser.ID,
-                    SystemUniqueID = CurrentCourse.StudentCourseID
-                };
+                    var request = new InvoiceDataModel
+                    {
+                        ServicesID = 3,
+                        UserId = SharedStatuses.Ibda.IbdaUser.ID,
+                        SystemUniqueID = CurrentCourse.StudentCourseID
+                    };
 
-                var response = await _paymentClient.GeneratePaymentAsync(request);
-                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
-                {
-                    var sessionResult = response.ResultObject;
+                    var response = await _paymentClient.GeneratePaymentAsync(request);
+                    if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    {
+                        var sessionResult = response.ResultObject;
 
-                    await LoadingPopup.Show(string.Empty);
+                        await LoadingPopup.Show(string.Empty);
 
-                    var page = new HybridWebViewPopup(sessionResult, ServicesVariables.Training);
-                    // Closing the payment popup also pops this page. See PaymentPage_Disappearing.
-                    page.Disappearing += PaymentPage_Disappearing;
+                        var page = new HybridWebViewPopup(sessionResult, ServicesVariables.Training);
+                        // Closing the payment popup also pops this page. See PaymentPage_Disappearing.
+                        page.Disappearing += PaymentPage_Disappearing;
 
-                    await LoadingPopup.Hide();
-                    await PopupNavigation.Instance.PushAsync(page);
+                        await LoadingPopup.Hide();
+                        await PopupNavigation.Instance.PushAsync(page);
+                    }
+                    else
+                    {
+                        UserDialogs.Instance.Alert("تعذر إصدار الفاتورة", "خطأ");
+                        isPaymentStarted = false;
+                    }
                 }
-                else
+                catch (Exception e)
                 {
+                    Crashes.TrackError(e);
                     UserDialogs.Instance.Alert("تعذر إصدار الفاتورة", "خطأ");
                     isPaymentStarted = false;
                 }
@@ -683,7 +707,7 @@ namespace RenbeBex.ViewModels.Training
             {
                 PaymentClient paymentClient = new PaymentClient();
 
-                if (RefundReason != null)
+                if (RefundReason != null && !string.IsNullOrWhiteSpace(RefundReason.Name))
                 {
                     // Sends the id captured in SetCourseActionButtons together with the chosen
                     // reason's Name.
