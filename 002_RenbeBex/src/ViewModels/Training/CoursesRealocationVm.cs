@@ -61,10 +61,8 @@ namespace RenbeBex.ViewModels.Training
             await SharedCommands.DisplayEndOfWizardMsg();
         }
         /// <summary>
-        /// Resolves once CompleteRelocationAsync has run: true when the move request passed the
-        /// response check, false otherwise. Until then the task stays pending. A
-        /// TaskCompletionSource can be completed only once, so CompleteRelocationAsync may finish
-        /// at most once per instance; a second SetResult throws.
+        /// Resolves with true once a move request passes the response check in
+        /// CompleteRelocationAsync; a rejected request leaves it pending so the user can try again.
         /// </summary>
         public async Task<bool> RelocateDone() => await _relocateCompletionSource.Task;
         /// <summary>
@@ -265,7 +263,7 @@ namespace RenbeBex.ViewModels.Training
             // The handler runs MoveToNext. At StepReviseDataStep, in moving mode, this repeats the
             // bank-account check and then submits the move, so saving bank data in the wizard
             // continues the flow without another tap.
-            Xamarin.Forms.MessagingCenter.Subscribe<Application>(Application.Current, "BankDataSavedWizard", async (sender) =>
+            Xamarin.Forms.MessagingCenter.Subscribe<Application>(this, "BankDataSavedWizard", async (sender) =>
             {
                 MoveToNext.Execute(null);
             });
@@ -428,13 +426,25 @@ namespace RenbeBex.ViewModels.Training
                                     if (_isRelocate)
                                     {
                                         UserDialogs.Instance.ShowLoading("جاري التحقق..");
-                                        var hasBankResponse =
-                                            await userProfileClient.IsUserBankAccountExists(IbdaUser
-                                                                                                .ID);
-                                        UserDialogs.Instance.HideLoading();
-                                        // Comparing with true means a null ResultObject counts as
-                                        // having no bank account.
-                                        if (hasBankResponse.ResultObject == true)
+                                        bool hasBankAccount;
+                                        try
+                                        {
+                                            var hasBankResponse =
+                                                await userProfileClient.IsUserBankAccountExists(IbdaUser
+                                                                                                    .ID);
+                                            // Comparing with true means a null ResultObject counts as
+                                            // having no bank account.
+                                            hasBankAccount = hasBankResponse.ResultObject == true;
+                                        }
+                                        catch (Exception)
+                                        {
+                                            break;
+                                        }
+                                        finally
+                                        {
+                                            UserDialogs.Instance.HideLoading();
+                                        }
+                                        if (hasBankAccount)
                                         {
                                             // do reallocate
                                             await RelocateCourse();
@@ -755,11 +765,7 @@ namespace RenbeBex.ViewModels.Training
                                               "العودة", "الدورات التدريبية");
                 popup.Disappearing += Popup_Disappearing;
                 await NavigationService.PushPopupAsync(popup);
-                _relocateCompletionSource.SetResult(true);
-            }
-            else
-            {
-                _relocateCompletionSource.SetResult(false);
+                _relocateCompletionSource.TrySetResult(true);
             }
         }
 
