@@ -113,6 +113,11 @@ namespace RenbeBex.ViewModels.Training
                 else
                 {
                     var oldRegistration = await GetOldRegistration();
+                    if (oldRegistration == null)
+                    {
+                        Acr.UserDialogs.UserDialogs.Instance.Alert("You are not registered with the track, you must register first.".Translate(), "تنبيه", "حسناً");
+                        return false;
+                    }
                     ExemptFeeRequest.RegistrationID = oldRegistration.ID;
                 }
 
