@@ -97,6 +97,7 @@ namespace RenbeBex.ViewModels.Training
                                         }
                                         catch (System.Exception ex)
                                         {
+                                            await UserDialogs.Instance.NewAlertAsync("There was a problem accessing the service and getting a correct result.".Translate(), "Error".Translate(), "OK".Translate());
                                         }
                                     }));
                             confirmationProvider.OpenStudentDataConfirmationPage();
