@@ -484,7 +484,7 @@ namespace RenbeBex.ViewModels.Training
 
 
         /// <summary>
-        /// Only OPP00 counts as success here. The outcome is reported through
+        /// Only OPP00 counts as success here. A successful transfer is reported through
         /// _relocateCompletionSource to whoever awaits RelocateDone.
         /// </summary>
         private async Task RelocateCourse()
@@ -499,11 +499,7 @@ namespace RenbeBex.ViewModels.Training
                     await Acr.UserDialogs.UserDialogs.Instance.NewAlertAsync("Transfer completed successfully.".Translate(), null, "OK".Translate());
                     await SharedStatuses.NavigationService.PopAsync();
 
-                    _relocateCompletionSource.SetResult(true);
-                }
-                else
-                {
-                    _relocateCompletionSource.SetResult(false);
+                    _relocateCompletionSource.TrySetResult(true);
                 }
 
                 return 0;
@@ -534,8 +530,8 @@ namespace RenbeBex.ViewModels.Training
             ShowAttendenceTypeDetails = !(SelectedAttendanceType.Id == 2);
             if (SelectedAttendanceType.Id != 2)
             {
-                City.Id = -2;
-                Agency.Id = -1;
+                City = new LookupValue() { Id = -2, Name = "All".Translate() };
+                Agency = new LookupValue() { Id = -1, Name = "All".Translate() };
             }
 
             var programsResponse =
@@ -606,7 +602,7 @@ namespace RenbeBex.ViewModels.Training
             decimal fees = SelectedCourse.CourseFees;
             var registerResponse = await _studentsCoursesClient.RegisterStudentCourseAsync(SelectedCourse.AvailableProgramCourse.CourseID,
                 SharedStatuses.Ibda.IbdaUser.ID, SharedStatuses.Ibda.IbdaUser.ID,
-                SelectedCourse.AvailableProgramCourse.ProgramID, false, SelectedCourse.AvailableProgramCourse.ProgramTrackID);
+                SelectedCourse.AvailableProgramCourse.ProgramID, SelectedCourse.NeedTransportation, SelectedCourse.AvailableProgramCourse.ProgramTrackID);
             if (await SharedCommands.CheckApiResponse(registerResponse, "OPP00|RES00|RES-1|RES02"))
             {
                 if (SelectedCourse.CourseFees == 0.0m)
@@ -745,7 +741,7 @@ namespace RenbeBex.ViewModels.Training
                     Courses = coursesResponse.ResultObject;
 
 
-                    if (Courses != null && !Courses.Any())
+                    if (Courses == null || !Courses.Any())
                     {
                         await Acr.UserDialogs.UserDialogs.Instance.NewAlertAsync("There are no courses to register for.".Translate(), "Error".Translate(), "OK".Translate());
                         return false;
@@ -811,8 +807,8 @@ namespace RenbeBex.ViewModels.Training
         }
 
         /// <summary>
-        /// Completes only when RelocateCourse reaches SetResult. The result is true after a
-        /// successful transfer and false after a rejected one.
+        /// Completes only when RelocateCourse reaches TrySetResult. The result is true after a
+        /// successful transfer; a rejected attempt leaves it pending so the user can try again.
         /// </summary>
         public async Task<bool> RelocateDone()
         {
