@@ -95,7 +95,7 @@ namespace RenbeBex.Views.Account.ConfirmationViews
             user.SetPropertye(nameof(user.IsIdentityConfirmed),user.IsIdentityConfirmed);
             // Backing out reports the current IsIdentityConfirmed value. This is false unless the
             // user was confirmed meanwhile.
-            _completionSource.SetResult(user.IsIdentityConfirmed);
+            _completionSource.TrySetResult(user.IsIdentityConfirmed);
             return base.OnBackButtonPressed();
         }
 
@@ -108,7 +108,7 @@ namespace RenbeBex.Views.Account.ConfirmationViews
             {
                 var user = SharedStatuses.Ibda.IbdaUser;
                 user.SetPropertye(nameof(user.IsIdentityConfirmed), user.IsIdentityConfirmed);
-              _completionSource.SetResult(user.IsIdentityConfirmed);
+              _completionSource.TrySetResult(user.IsIdentityConfirmed);
             };
             this.CancelWhenBack(_completionSource);
             return await _completionSource.Task;
