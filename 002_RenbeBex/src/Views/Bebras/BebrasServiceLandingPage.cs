@@ -84,30 +84,37 @@ namespace RenbeBex.Views.Bebras
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await LoadingPopup.Show("جاري التحقق ...");
-                APIResult registrationResult = await _RegisterationClient.GetRegisterationAsync(Services.SharedStatuses.Ibda.IbdaUser.ID);
-                if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                try
                 {
-                    _currentRegisteration = JsonConvert.DeserializeObject<BebrasRegistertion>(registrationResult.ResultObject.ToString());
-                    if (_currentRegisteration != null && _currentRegisteration.User != null)
-                        if (_currentRegisteration.User.UserId > 0)
-                        {
-                            // The popup is hidden before the alert because this path returns
-                            // before the later Hide call.
-                            await LoadingPopup.Hide();
-                            await Application.Current.MainPage.DisplayAlert("انت مسجل بالفعل", "انت بالفعل مسجل في مسابقة بيبراس", "حسناً");
-                            return;
-                        }
+                    await LoadingPopup.Show("جاري التحقق ...");
+                    APIResult registrationResult = await _RegisterationClient.GetRegisterationAsync(Services.SharedStatuses.Ibda.IbdaUser.ID);
+                    if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    {
+                        _currentRegisteration = JsonConvert.DeserializeObject<BebrasRegistertion>(registrationResult.ResultObject.ToString());
+                        if (_currentRegisteration != null && _currentRegisteration.User != null)
+                            if (_currentRegisteration.User.UserId > 0)
+                            {
+                                // The popup is hidden before the alert because this path returns
+                                // before the later Hide call.
+                                await LoadingPopup.Hide();
+                                await Application.Current.MainPage.DisplayAlert("انت مسجل بالفعل", "انت بالفعل مسجل في مسابقة بيبراس", "حسناً");
+                                return;
+                            }
+                    }
+                    StudentDataConfirmationVM dataConfirmVM = new StudentDataConfirmationVM();
+                    await dataConfirmVM.InitializeDataAsync();
+                    await LoadingPopup.Hide();
+                    StudentDataConfirmation studentConfirmPage = new StudentDataConfirmation("مسابقة بيبراس", dataConfirmVM);
+                    // Confirming the data continues to the registration form. Asking to edit opens the
+                    // student edit page instead.
+                    studentConfirmPage.OnDataConfimred += DataConfirmationPage_OnDataConfimred;
+                    studentConfirmPage.OnDataEditRequeted += DataConfirmationPage_OnDataEditRequeted;
+                    await NavigationService.PushModalAsync(studentConfirmPage);
                 }
-                StudentDataConfirmationVM dataConfirmVM = new StudentDataConfirmationVM();
-                await dataConfirmVM.InitializeDataAsync();
-                await LoadingPopup.Hide();
-                StudentDataConfirmation studentConfirmPage = new StudentDataConfirmation("مسابقة بيبراس", dataConfirmVM);
-                // Confirming the data continues to the registration form. Asking to edit opens the
-                // student edit page instead.
-                studentConfirmPage.OnDataConfimred += DataConfirmationPage_OnDataConfimred;
-                studentConfirmPage.OnDataEditRequeted += DataConfirmationPage_OnDataEditRequeted;
-                await NavigationService.PushModalAsync(studentConfirmPage);
+                catch (Exception)
+                {
+                    await LoadingPopup.Hide();
+                }
             });
         });
 
