@@ -42,6 +42,7 @@ namespace RenbeBex.Views
         }
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
             var viewModel = BindingContext as StudentDataEditVM;
         }
         protected override void OnAppearing()
@@ -75,6 +76,7 @@ namespace RenbeBex.Views
                 }
                 catch (Exception)
                 {
+                    UserDialogs.Instance.HideLoading();
                 }
             });
         }
