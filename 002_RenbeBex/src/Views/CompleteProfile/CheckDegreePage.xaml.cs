@@ -72,6 +72,7 @@ namespace RenbeBex.Views.CompleteProfile
             // Every path returns 0, so the value handed back to ServiceCaller carries no outcome.
             await ServiceCaller.CallServiceFunction(async () =>
             {
+                bool modalPopped = false;
                 try
                 {
                     UnifiedRegisterationClient serviceClient = new UnifiedRegisterationClient();
@@ -125,6 +126,7 @@ namespace RenbeBex.Views.CompleteProfile
                     // The modal closes before grades load, so a failure in LoadStudentGrade
                     // reaches the catch with the modal already gone.
                     await SharedStatuses.NavigationService.PopModalAsync();
+                    modalPopped = true;
 
                     var gradesViewModel = new _MiqyasGradesViewModel();
                     await gradesViewModel.LoadStudentGrade();
@@ -136,7 +138,8 @@ namespace RenbeBex.Views.CompleteProfile
                 catch (Exception ex)
                 {
                     await Application.Current.MainPage.DisplayAlert("حدث خطأ", "تعذر إسترجاع البيانات. برجاء المحاولة لاحقاً", TranslateExtension.Translate("OK"));
-                    await SharedStatuses.NavigationService.PopAsync();
+                    if (!modalPopped)
+                        await SharedStatuses.NavigationService.PopModalAsync();
                     return 0;
                 }
 
