@@ -154,8 +154,13 @@ namespace RenbeBex.Views.CompleteProfile.Exams
             // Runs on the main thread because the reload writes to TxtStep and LytStepExamValue.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await yassirClient.UpdateStudentExamResultsAsync(CurrentAppUser.NationalID.ToString(), "04", "01", "103", 1, 1);
-                await LoadExamsWithLoader();
+                await CallServiceFunction(async () =>
+                {
+                    var result = await yassirClient.UpdateStudentExamResultsAsync(CurrentAppUser.NationalID.ToString(), "04", "01", "103", 1, 1);
+                    if (await result.CheckApiResponse("RES00", showErrorMessage: true))
+                        await LoadExamsWithLoader();
+                    return 0;
+                });
             });
         }
     }
