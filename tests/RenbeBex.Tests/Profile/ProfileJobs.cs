@@ -89,6 +89,8 @@ namespace RenbeBex.Tests.Profile
             Assert.Equal("%PDF-1.4", System.Text.Encoding.ASCII.GetString(S.Opened()));
             Do("tap 4");
             Shows("Insert ProfileActivities", "by محمد عبدالله سعد القحطاني");
+            Do("back", "tap مسابقة علمية", "tap Delete", "ok");
+            Shows("There is no data");   // the list empties with its last activity
         }
 
         [Fact] // profile-7

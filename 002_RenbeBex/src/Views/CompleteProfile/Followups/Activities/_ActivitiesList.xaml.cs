@@ -132,7 +132,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                                 // empty URLs are dropped, while ID keeps the server value. Three
                                 // attachments with one empty URL give Ids 1 and 2.
                                 var id = 1;
-                                var att = resObj.FirstOrDefault();
+                                var att = resObj.FirstOrDefault(c => c.ID == parameter.Id);
                                     if(att !=null)
                                 {
                                     var attachPopup = new ActivityAttachements(data: new ObservableCollection<ActivityAttachement>(att.ActivityAttachments.Where(a => a.AttachmentURL != "").ToList().Select(z => new ActivityAttachement
@@ -246,10 +246,14 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                         });
                     }
                 }
+                else
+                {
+                    Activities = new ObservableCollection<AddActivityVm>();
+                }
 
             }
 
-            // The collection is replaced only when the response holds at least one item, and the
+            // The collection is replaced whenever the response is accepted, and the
             // label shows whenever the current collection is empty.
             LblNoData.IsVisible = !(activities != null && activities.Any());
         }
