@@ -113,7 +113,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             {
                 // FindIndex yields -1 when the stored level is not in the loaded list.
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.StudyLevel.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -134,7 +134,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.EducationStatus.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -265,7 +265,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0 && AddEducationVm.UniversityEducation.UniversityStudyType != null)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.UniversityEducation.UniversityStudyType.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -285,7 +285,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0 && AddEducationVm.UniversityEducation.UniversityType != null)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.UniversityEducation.UniversityType.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -366,7 +366,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0 && AddEducationVm.GraduateStudiesEducation.GraduateStudiesType != null)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.GraduateStudiesEducation.GraduateStudiesType.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -390,7 +390,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0 && AddEducationVm.GraduateStudiesEducation.UniversityStudyType != null)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.GraduateStudiesEducation.UniversityStudyType.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
@@ -438,7 +438,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
             else if (!IsAddView && lookupValues != null && lookupValues.Count > 0 && AddEducationVm.GraduateStudiesEducation.UniversityType != null)
             {
                 int index = lookupValues.FindIndex(c => c.Id == AddEducationVm.GraduateStudiesEducation.UniversityType.Id);
-                if (index > 0)
+                if (index >= 0)
                 {
                     lookupValues[index].IsSelected = true;
                 }
