@@ -48,7 +48,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                         LK_AreaID = AddEducationVm.SchoolEducationVm.Area?.Id,
                         LK_EducationRegionsID = AddEducationVm.SchoolEducationVm.EducationRegion?.Id,
                         LK_EducationalLevelsID = AddEducationVm.SchoolEducationVm.EducationalLevel?.Id,
-                        LK_schoolsDB_SchoolID = AddEducationVm.SchoolEducationVm.School?.Id,
+                        LK_schoolsDB_SchoolID = AddEducationVm.SchoolEducationVm.School?.Id == -1 ? null : AddEducationVm.SchoolEducationVm.School?.Id,
                         OtherSchool = AddEducationVm.SchoolEducationVm.School == null || (AddEducationVm.SchoolEducationVm.School != null && AddEducationVm.SchoolEducationVm.School.Id == -1) ? AddEducationVm.SchoolEducationVm.OtherSchool : null,
                         LK_EducationalClassID = AddEducationVm.SchoolEducationVm.EducationalClass?.Id,
                         LK_EducationStatusID = AddEducationVm.EducationStatus?.Id,
