@@ -133,7 +133,8 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                                 // Attachment rows are numbered from 1, and only one attachment is
                                 // added to the popup.
                                 int i = 1;
-                                var attachment = response.ResultObject.FirstOrDefault()
+                                var attachment = response.ResultObject.FirstOrDefault(c => c.ID == parameter.Id &&
+                                                                                           c.ExperienceAttachments is {Count: > 0})
                                     .ExperienceAttachments.FirstOrDefault();
                                 ProfessionalSkillAttachementsVm attachemetItem = new ProfessionalSkillAttachementsVm()
                                 {
