@@ -55,6 +55,7 @@ namespace RenbeBex.Views.CompleteProfile
                 // already holds.
                 if (isValid && response.ResultObject != null)
                 {
+                    Id = response.ResultObject.ID ?? 0;
                     UserIntro = response.ResultObject.IntroText;
                 }
 
