@@ -94,6 +94,11 @@ namespace RenbeBex.Views.CompleteProfile.Languages
         /// </summary>
         public IAsyncCommand SaveCommand => new AsyncCommand(async () =>
         {
+            if (ArabicSpokenLevel == null || ArabicReadingLevel == null || EnglishSpokenLevel == null || EnglishReadingLevel == null)
+            {
+                await UserDialogs.Instance.NewAlertAsync("Please fill in the required fields.".Translate());
+                return;
+            }
             await ServiceCaller.CallServiceFunction(async () =>
             {
                 var userLanguages = new List<Services.CompleteProfileService.UserLanguages>
