@@ -97,7 +97,7 @@ namespace RenbeBex.Views.CompleteProfile.PrintProfile
                         // because both tasks have finished.
                         await Task.WhenAll(userIdResponse, typeIDsResponse);
                         
-                        var url = $"https://services.evvalix.example/Users/EPortfolio/Users/Pages/PrintUserProfile.aspx?/typeIDs={ typeIDsResponse.Result.ResultObject}&usid={ userIdResponse.Result.ResultObject}";
+                        var url = $"https://services.evvalix.example/Users/EPortfolio/Users/Pages/PrintUserProfile.aspx?typeIDs={ Uri.EscapeDataString(typeIDsResponse.Result.ResultObject.ToString())}&usid={ Uri.EscapeDataString(userIdResponse.Result.ResultObject.ToString())}";
 
                         await SharedStatuses.NavigationService.PushAsync(new NewWebPage(TranslateExtension.Translate("Print the mass file"), url));
 
