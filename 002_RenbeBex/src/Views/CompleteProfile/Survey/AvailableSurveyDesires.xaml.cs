@@ -177,7 +177,14 @@ namespace RenbeBex.Views.CompleteProfile.Survey
         /// </summary>
         private async void Page_Disappearing(object sender, EventArgs e)
         {
-            await LoadUserSurveyDesires();
+            try
+            {
+                await LoadUserSurveyDesires();
+            }
+            catch (Exception)
+            {
+                // On a failed reload the previous list stays.
+            }
         }
     }
 }
