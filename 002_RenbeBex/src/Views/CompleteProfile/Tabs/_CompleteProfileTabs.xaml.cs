@@ -32,7 +32,14 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
             // loads before tabs are set up and the container is shared.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await LoadUserData();
+                try
+                {
+                    await LoadUserData();
+                }
+                catch (Exception)
+                {
+                    // Tabs are still set up when the user data cannot be loaded.
+                }
                 SetTabCommands();
                 SharedStatuses.CompleteProfileTabsContainer = this;
                 GetCheckUserApproveAgreement();
@@ -164,7 +171,10 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
         async void TapGestureRecognizer_Tapped(System.Object sender, System.EventArgs e)
         {
             // Pushed without clearing the stack, so Back returns to the current tab view.
-            await SharedStatuses.CompleteProfileTabsContainer.NavigateToView(new Notifications.Notifications());
+            var container = SharedStatuses.CompleteProfileTabsContainer;
+            if (container == null)
+                return;
+            await container.NavigateToView(new Notifications.Notifications());
         }
 
         #endregion
