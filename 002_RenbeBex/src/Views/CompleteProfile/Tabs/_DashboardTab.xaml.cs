@@ -132,7 +132,7 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
                          // Interests collection.
                          await SharedStatuses.CompleteProfileTabsContainer.NavigateToView(new _Interests(new InterestsVm
                          {
-                             Interests = new System.Collections.ObjectModel.ObservableCollection<InterestsVm>(data)
+                             Interests = new System.Collections.ObjectModel.ObservableCollection<InterestsVm>(data ?? new List<InterestsVm>())
                          }));
                      }
 
