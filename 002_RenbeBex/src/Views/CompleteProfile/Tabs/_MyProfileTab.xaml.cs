@@ -268,8 +268,13 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
                     ListItems.ItemsSource = MenuItems;
                     ListItems.IsVisible = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                    UserDialogs.Instance.HideLoading();
+                    BindingContext = this;
+                    ListItems.ItemsSource = MenuItems;
+                    ListItems.IsVisible = true;
                 }
             });
         }
