@@ -418,15 +418,14 @@ namespace RenbeBex.Views.CompleteProfile
                                 ExcludeInfoVisible = true;
                                 return 0;
                             }
-                            // The empty-degree check is reached only when the exclusion lookup
-                            // succeeded but deserialized to null. If the lookup fails, the grade
-                            // is shown without this check.
-                            if (string.IsNullOrEmpty(gradesAnnouncement.ResultObject.QiyasDegree))
-                            {
-                                NoDegreeVisible = true;
-                                DegreeVisible = false;
-                                return 0;
-                            }
+                        }
+                        // The empty-degree check runs for every student who is not excluded,
+                        // whether or not the exclusion lookup found a record.
+                        if (string.IsNullOrEmpty(gradesAnnouncement.ResultObject.QiyasDegree))
+                        {
+                            NoDegreeVisible = true;
+                            DegreeVisible = false;
+                            return 0;
                         }
                         DegreeNameVisible = gradesAnnouncement.ResultObject.QiyasDegreeRangeVisible == true;
                         if (AppSettings.EPortDegreesSettings != null)
@@ -497,19 +496,19 @@ namespace RenbeBex.Views.CompleteProfile
                         foreach (var program in programs)
                         {
                             program.StatusColor = (program.AcceptanceStatus == "True" || program.AcceptanceStatus == "1") ? "Green" : "DarkGray";
-                            // Conditions are hidden only for the exact string "True", while the
-                            // qualified checks below also accept "1".
-                            program.ConditionsIsVisible = (program.AcceptanceStatus != "True");
+                            // Conditions are hidden for "True" and "1", the same values the
+                            // qualified checks below accept.
+                            program.ConditionsIsVisible = !(program.AcceptanceStatus == "True" || program.AcceptanceStatus == "1");
                             program.IsQualified = (program.AcceptanceStatus == "True" || program.AcceptanceStatus == "1");
                             // The server flag can only be narrowed here: the register button stays
                             // visible only if the server allowed it and the status counts as
                             // qualified.
                             program.RegisterButtonVisible = program.RegisterButtonVisible && (program.AcceptanceStatus == "True" || program.AcceptanceStatus == "1");
                             // This overwrites the raw status with display text, so it must stay
-                            // after every line above that tests the raw value. Only the exact
-                            // string "True" picks the accepted text; "1" picks the not-accepted
+                            // after every line above that tests the raw value. "True" and "1"
+                            // pick the accepted text; any other value picks the not-accepted
                             // text.
-                            program.AcceptanceStatus = program.AcceptanceStatus == "True" ? program.RegisterationInformationAccepted: program.RegisterationInformationNotAccepted;
+                            program.AcceptanceStatus = (program.AcceptanceStatus == "True" || program.AcceptanceStatus == "1") ? program.RegisterationInformationAccepted: program.RegisterationInformationNotAccepted;
                            
                         }
                         // The height is the program count times the value from 120d.GetValue().
