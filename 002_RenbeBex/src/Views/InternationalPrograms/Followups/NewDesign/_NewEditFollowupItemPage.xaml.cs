@@ -145,10 +145,16 @@ namespace RenbeBex.Views.InternationalPrograms.Followups.NewDesign
                         case LinkProgramStudentFollowupFile studentFollowupFile:
                             // Drops the first character so the path can be appended to the base
                             // URL, which already ends in "/". For example, "/a/b.docx" becomes
-                            // "a/b.docx". A path of length 0 or 1 leaves fileUrl empty.
-                            if(studentFollowupFile.ProgramFilePath.Length>1)
+                            // "a/b.docx". A missing path, or one of length 0 or 1, leaves fileUrl
+                            // empty, which is reported as a file that can't be downloaded.
+                            if(studentFollowupFile.ProgramFilePath?.Length>1)
                                 fileUrl = studentFollowupFile.ProgramFilePath.Substring(1);
                             break;
+                    }
+                    if (string.IsNullOrEmpty(fileUrl))
+                    {
+                        await UserDialogs.Instance.NewAlertAsync("Can't download file.", null, TranslateExtension.Translate("OK"));
+                        return 0;
                     }
                     using (var response = await SharedStatuses.HttpClient.GetAsync(new Uri("https://services.portal.example/" + fileUrl)))
                     {
