@@ -70,6 +70,7 @@ namespace RenbeBex.Views.InternationalPrograms
         /// </summary>
         public Command OpenFollowupsPage => new Command(() =>
         {
+            if (_programs == null || _programs.Count == 0) return;
             NavigationService.PushAsync(new _NewFollowupsPage(_programs));
         });
 
@@ -172,6 +173,7 @@ namespace RenbeBex.Views.InternationalPrograms
             bool hasProgram =
                 await SharedCommands.CheckApiResponse(currentProgramTask.Result, showErrorMessage: false,
                     showSuccessMessage: true, errorMessageAction: SetErrorMessage) &&
+                currentProgramTask.Result.ResultObject != null &&
                 currentProgramTask.Result.ResultObject.Length > 0;
             
             bool hasInvoice =
@@ -193,7 +195,7 @@ namespace RenbeBex.Views.InternationalPrograms
                 {
                     LinkProgramStudentsClient av = new LinkProgramStudentsClient();
 
-                    InternationalProgram[] av2 = av.GetFollowupStudentProgramsAsync(CurrentUser.ID).Result?.ResultObject;
+                    InternationalProgram[] av2 = (await av.GetFollowupStudentProgramsAsync(CurrentUser.ID))?.ResultObject;
                 }
 
 
@@ -213,7 +215,7 @@ namespace RenbeBex.Views.InternationalPrograms
                 _followupsButton = showFollowUpsTask.Result.ResultObject && !followupTerminated;
             }
 
-            else if (_invoice.PayStatus == "SPS02" || _invoice.PayStatus == "SPS03")
+            else if (_invoice != null && (_invoice.PayStatus == "SPS02" || _invoice.PayStatus == "SPS03"))
             {
                 _followupsButton = !followupTerminated;
             }
