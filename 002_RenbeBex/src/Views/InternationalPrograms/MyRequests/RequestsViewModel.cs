@@ -59,7 +59,7 @@ namespace RenbeBex.Views.InternationalPrograms.MyRequests
             {
                 var registrationRequestResult = await Service.GetRegistrationRequestAsync(SharedStatuses.Ibda.IbdaUser.ID);
 
-                CurrentRegisteration = registrationRequestResult.ResultObject;
+                CurrentRegisteration = registrationRequestResult.ResultObject ?? new RequestDto();
 
 
                 // Needs the registration Id, so this call must wait until the registration request
