@@ -79,6 +79,6 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
 
         public event Func<bool, Task> Done;
 
-        protected virtual Task OnDone(bool arg) => Done?.Invoke(arg);
+        protected virtual Task OnDone(bool arg) => Done?.Invoke(arg) ?? Task.CompletedTask;
     }
 }
