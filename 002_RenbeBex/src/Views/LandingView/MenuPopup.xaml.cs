@@ -23,6 +23,7 @@ namespace RenbeBex.Views.LandingView
 
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
             var val = BindingContext;
         }
 
