@@ -34,15 +34,22 @@ public partial class OldLandingPage
             // replacing Actions each time.
             Appearing += async (sender, args) =>
             {
-                var commands = await serviceLandingPage.LoadCommandsFunction();
-                Actions = commands;
-                if (Actions.HasAny())
+                try
                 {
-                    // With at least one action, exactly one shows the single button and two or
-                    // more show the list. An empty result leaves IsSingleButton and SingleCommand
-                    // at their previous values.
-                    IsSingleButton = Actions.Count < 2;
-                    SingleCommand = Actions.First();
+                    var commands = await serviceLandingPage.LoadCommandsFunction();
+                    Actions = commands;
+                    if (Actions.HasAny())
+                    {
+                        // With at least one action, exactly one shows the single button and two or
+                        // more show the list. An empty result leaves IsSingleButton and SingleCommand
+                        // at their previous values.
+                        IsSingleButton = Actions.Count < 2;
+                        SingleCommand = Actions.First();
+                    }
+                }
+                catch (Exception)
+                {
+                    // On a failed load the previous actions stay.
                 }
             };
         }
