@@ -43,6 +43,7 @@ namespace RenbeBex.Views.LandingView
 
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
             var x = this.BindingContext;
         }
 
