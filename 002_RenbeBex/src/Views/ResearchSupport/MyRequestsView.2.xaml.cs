@@ -164,15 +164,15 @@ namespace RenbeBex.Views.ResearchSupport
                 IsEdit = true
             };
 
-            // RequestType.Id and Status.Id are read through .Value, so both must be present or
-            // this throws InvalidOperationException.
+            // RequestType.Id is read through .Value, so it must be present or this throws
+            // InvalidOperationException; a null Status maps to an empty LookupValue.
             result.RequestType = new LookupValue()
             {
                 Id = request.RequestType.Id.Value,
                 Name = request.RequestType.Value
             };
 
-            result.Status = new LookupValue()
+            result.Status = request.Status == null ? new LookupValue() : new LookupValue()
             {
                 Id = request.Status.Id.Value,
                 Name = request.Status.Value
@@ -264,7 +264,7 @@ namespace RenbeBex.Views.ResearchSupport
                 Name = request.RequestType.Value
             };
 
-            result.Status = new LookupValue()
+            result.Status = request.Status == null ? new LookupValue() : new LookupValue()
             {
                 Id = request.Status.Id.Value,
                 Name = request.Status.Value
