@@ -142,6 +142,7 @@ namespace RenbeBex.Views.Scholarship.Requirements
 
         private async Task<bool> IsDataValid()
         {
+            if (Item == null) return false;
             var message = new StringBuilder();
             if (Prerequisite.IsFileRequired && !Validator.IsFilled(Item.FilePath))
                 message.AppendLine(
