@@ -405,6 +405,20 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(2, (int)B.Store.Table("ScholarshipParticipations").Single()["Status"]);
         }
     
+        [Fact] // a university admission pairs the university with a specialty of its own
+        public void AChangedUniversityDropsTheOtherUniversitysSpecialty()
+        {
+            Open(Scholarship, user: "scholarship.student@portal.example");
+            Menu("Raise requirements".Translate());
+            _s.Tap("5");   // the university admission
+            _s.Tap("2"); _s.Item("3", 0);   // King Saud University
+            _s.Tap("3"); _s.Item("3", 0);   // one of its specialties
+            _s.Tap("2"); _s.Item("3", 1);   // then KFUPM
+            Attach("4");
+            _s.Tap("5");
+            Assert.Equal(-1, (int)B.Store.Table("ScholarshipAdmissions").Single()["SpecializationName"]["Id"]);
+        }
+
         [Fact] // the registration's gates: closed registration without a registration empties the menu; an age outside the range opens no form
         public void RegistrationClosedOrOutOfAgeOpensNoForm()
         {

@@ -110,6 +110,7 @@ public partial class _UniversityAdmission : StackLayout {
         set {
             if (value == _university) return;
             _university = value;
+            Specialization = null;
             OnPropertyChanged();
         }
     }
