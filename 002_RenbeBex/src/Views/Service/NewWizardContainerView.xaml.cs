@@ -70,7 +70,7 @@ namespace RenbeBex.Views.Service
             // the new step list.
             _stepIndicator.SelectedIndex = 0;
             _stepIndicator.MoveForwardToIndex(Vm.CurrentStageIndex);
-            _stepIndicator.SelectedIndex = Vm.CurrentIndex;
+            _stepIndicator.SelectedIndex = Vm.CurrentStageIndex;
         }
         private void HandelEditButton()
         {
@@ -231,10 +231,11 @@ namespace RenbeBex.Views.Service
         /// </summary>
         async void WizardItemsChanged(WizardViewNavigationStatus[] oldValue, WizardViewNavigationStatus[] newValue)
         {
+            if (WizardItems.Length == 0)
+                return;
             WizardPanel.Children.Add(InitiateWizardItem(0));
             _stepIndicator.SelectNext();
-            if (WizardItems.Length != 0)
-                WizardItems[0].ActionWhenAccess?.Invoke();
+            WizardItems[0].ActionWhenAccess?.Invoke();
         }
         #endregion
         
