@@ -73,7 +73,7 @@ namespace RenbeBex.Views.Service
             // stage.
             _stepIndicator.SelectedIndex = 0;
             _stepIndicator.MoveForwardToIndex(Vm.CurrentStageIndex);
-            _stepIndicator.SelectedIndex = Vm.CurrentIndex;
+            _stepIndicator.SelectedIndex = Vm.CurrentStageIndex;
         }
 
         private void HandelEditButton()
@@ -247,12 +247,12 @@ namespace RenbeBex.Views.Service
         {
             // This runs when LinkNavigableVm assigns WizardItems, so step 0 becomes the panel's
             // only child and the indicator moves to the first stage.
-            WizardPanel.Children.Add(InitiateWizardItem(0));
-            _stepIndicator.SelectNext();
             if (!WizardItems.Any())
             {
                 return;
             }
+            WizardPanel.Children.Add(InitiateWizardItem(0));
+            _stepIndicator.SelectNext();
             WizardItems[0].ActionWhenAccess?.Invoke();
 		}
 
