@@ -128,7 +128,7 @@ namespace RenbeBex.Views.Shawer.ConsultationReadView
 
                     if (isEvaluatedResponse.Result != null)
                     {
-                        var hasReplies = Replies.Any();
+                        var hasReplies = Replies != null && Replies.Any();
                         // The rate button appears only when there is at least one reply and the
                         // user has not rated yet.
                         CanEvaluate = hasReplies && !isEvaluatedResponse.Result.ResultObject;
