@@ -232,9 +232,9 @@ namespace RenbeBex.Views.Sofraa.Registration
         private static StackLayout CreateAttachmentSection(string flagPath, string attachmentPath)
         {
             var section = new StackLayout();
-            // Unlike the score entry, this binding has no converter, so the flag value is used as
-            // is for visibility.
-            section.SetBinding(VisualElement.IsVisibleProperty, new Binding(flagPath));
+            // Unlike the score entry, this binding has no converter; an unanswered (null) flag
+            // hides the section, as the score entry's converter does.
+            section.SetBinding(VisualElement.IsVisibleProperty, new Binding(flagPath) { TargetNullValue = false });
 
             var picker = new FilePicker();
             picker.SetValue(SelectionControl.ChangeValueTextProperty, "الملفات الثبوتية");
