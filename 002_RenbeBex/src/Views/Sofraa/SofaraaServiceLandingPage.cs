@@ -243,6 +243,7 @@ namespace RenbeBex.Views.Sofraa
                                                                  null,
                                                                  SetErrorMessage)
                                                              &&
+                                                             currentProgramTask.Result.ResultObject != null &&
                                                              currentProgramTask.Result.ResultObject.Length > 0));
 
             var searchForInvoice = (await SharedCommands.CheckApiResponse<Invoice>(invoiceTask.Result,
@@ -264,7 +265,7 @@ namespace RenbeBex.Views.Sofraa
                 {
                     var followupClient = new LinkProgramStudentsClient();
 
-                    var programs = followupClient.GetFollowupStudentProgramsAsync(DataContext.CurrentUser.ID).Result?.ResultObject;
+                    var programs = (await followupClient.GetFollowupStudentProgramsAsync(DataContext.CurrentUser.ID))?.ResultObject;
                 }
 
                 // Only the first returned program decides whether follow-ups are closed.
@@ -283,7 +284,7 @@ namespace RenbeBex.Views.Sofraa
             }
             else
             {
-                if (_invoice.PayStatus == "SPS02" || _invoice.PayStatus == "SPS03")
+                if (_invoice != null && (_invoice.PayStatus == "SPS02" || _invoice.PayStatus == "SPS03"))
                 {
                     _followupsButton = !closed;
                 }
