@@ -92,6 +92,7 @@ namespace RenbeBex.Views
         #endregion
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
             // A cleared context starts no load.
             if (BindingContext == null)
                 return;
@@ -110,15 +111,17 @@ namespace RenbeBex.Views
            
 
             // Subscribe for events beacuse of popup popping
+            MessagingCenter.Unsubscribe<StudentDataEditVM, bool>(this, "Confirmed");
+            MessagingCenter.Unsubscribe<StudentDataEditVM, bool>(this, "BankTypeSelected");
             MessagingCenter.Subscribe<StudentDataEditVM, bool>(this, "Confirmed", (s, isConfirmed) =>
             {
                 ConfirmedChanged(isConfirmed);
-            });
+            }, BindingContext as StudentDataEditVM);
 
             MessagingCenter.Subscribe<StudentDataEditVM, bool>(this, "BankTypeSelected", (s, isConfirmed) =>
             {
                 BankTypeChanged(isConfirmed);
-            });
+            }, BindingContext as StudentDataEditVM);
 
             // Set on every appearance; ConfirmedChanged clears it before popping.
             SharedStatuses.ItemsSelectorIsPopup = true;
