@@ -31,6 +31,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
         private LookupValue _selectedPeriod;
         private AdvisoryMeetingsSchedualeDetails _selectedTimeSlot;
         private List<AdvisoryMeetingsSchedualeDetails> _timeSlots;
+        private int _timeSlotsRequest;
         private readonly AdvisoryMeetingsSchedualeDetailsViewModel _selectedAdvisorySession;
 
         public BookAdvisorySession(Registeration registration, List<AdvisoryMeetingsSchedualeDetailsViewModel> advisorySessions, AdvisoryMeetingsSchedualeDetailsViewModel selectedAdvisorySession = null)
@@ -125,6 +126,9 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
                 if (value == _selectedDay) return;
                 _selectedDay = value;
                 OnPropertyChanged();
+                // Interviewers and slots are loaded per day, so a new day empties them.
+                TimeSlots = null;
+                SelectedInterviewer = null;
             }
         }
 
@@ -208,13 +212,26 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
                 if (value == _selectedInterviewer) return;
                 _selectedInterviewer = value;
                 OnPropertyChanged();
-                // Slots are fetched on a worker task so the setter returns at once. The list
+                // Slots are fetched asynchronously so the setter returns at once. The list
                 // arrives through TimeSlots, which also clears SelectedTimeSlot. The period id is
                 // the first argument, and the day reaches the service through
                 // FormattedInterviewDay.
-                Task.Run(async () =>
-                    TimeSlots = await GetTimeSlotsList(SelectedPeriod.Id, value?.Id));
+                _ = LoadTimeSlotsAsync(value);
             }
+        }
+
+        private async Task LoadTimeSlotsAsync(LookupValue interviewer)
+        {
+            var request = ++_timeSlotsRequest;
+            // No interviewer chosen (a new day cleared it) means no slots yet.
+            if (interviewer == null)
+            {
+                TimeSlots = null;
+                return;
+            }
+            var slots = await GetTimeSlotsList(SelectedPeriod.Id, interviewer?.Id);
+            if (request == _timeSlotsRequest)
+                TimeSlots = slots;
         }
         public List<AdvisoryMeetingsSchedualeDetails> TimeSlots
         {
