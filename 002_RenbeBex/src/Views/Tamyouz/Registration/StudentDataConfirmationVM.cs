@@ -108,7 +108,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             });
 
             // Each "RefreshRequired" message reloads the whole screen on the main thread.
-            MessagingCenter.Subscribe<Application>(Application.Current, "RefreshRequired", (s) => { RefreshRequired(); });
+            MessagingCenter.Subscribe<Application>(this, "RefreshRequired", (s) => { RefreshRequired(); });
         }
 
         private void RefreshRequired()
@@ -154,7 +154,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 if (UserFullInfo.userBankAccount != null)
                 {
                     Type = new LookupValue() { Id = UserFullInfo.userBankAccount.BankType.ID, Name = UserFullInfo.userBankAccount.BankType.ArabicName, EnglishName = UserFullInfo.userBankAccount.BankType.EnglishName };
-                    var bankname = UserFullInfo.userBankAccount.Bank.Name;
+                    var bankname = UserFullInfo.userBankAccount.Bank?.Name;
                     if (UserFullInfo.userBankAccount.BankType.ID > 0)
                     {
                         this.Type = new LookupValue() { Id = UserFullInfo.userBankAccount.BankType.ID, Name = UserFullInfo.userBankAccount.BankType.ArabicName, EnglishName = UserFullInfo.userBankAccount.BankType.EnglishName };
