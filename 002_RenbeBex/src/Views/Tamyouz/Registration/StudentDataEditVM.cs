@@ -194,7 +194,11 @@ namespace RenbeBex.Views.Tamyouz.Registration
 
                 if (_type?.Id == 1)
                 {
-                    LocalBank = new LookupValue() { Name = UserFullInfo.userBankAccount.Bank.Name, Id = UserFullInfo.userBankAccount.Bank.ID.Value };
+                    var bank = UserFullInfo?.userBankAccount?.Bank;
+                    if (bank?.ID != null)
+                    {
+                        LocalBank = new LookupValue() { Name = bank.Name, Id = bank.ID.Value };
+                    }
                     IsLocalBank = true;
                     IsInternationalBank = false;
                 }
@@ -455,7 +459,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 }
                 catch (Exception e)
                 {
-
+                    UserDialogs.Instance.HideLoading();
                 }
             });
         }
@@ -717,7 +721,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 try
                 {
 
-                    SelectedCode = new LookupValue { Code = "966", Id = 1 };
+                    SelectedCode = SelectedCode ?? new LookupValue { Code = "966", Id = 1 };
                     if (SelectedCode == null || SelectedCode.Id <= 0)
                     {
                         UserDialogs.Instance.NewAlertAsync("يجب إختيار كود الدولة", null, TranslateExtension.Translate("OK"));
