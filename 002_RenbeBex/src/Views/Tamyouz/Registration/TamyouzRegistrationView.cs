@@ -42,14 +42,14 @@ namespace RenbeBex.Views.Tamyouz.Registration
                    =>
                    {
                        // Marshalled to the main thread so subscribers can touch UI. The payload is
-                       // a new empty Registeration, not this view model's Registration.
+                       // this view model's Registration, or a new empty Registeration when it is null.
                        Device.BeginInvokeOnMainThread(()=> 
 
                        MessagingCenter.Send(
 
                        Application.Current,
                        "TamayozUpdateYesNo",
-                       new Services.TamayuzService.Contracts.Registeration()
+                       registrationVm.Registration ?? new Services.TamayuzService.Contracts.Registeration()
                        )
                        );
                      
