@@ -155,8 +155,8 @@ namespace RenbeBex.Views.Tamyouz.Registration
         public RenbeBex.Services.CommonContracts.LookupValue EducationalLevel
         {
             get => _educationalLevel;
-            // The level picks a slice of AllClasses by position: level 1 gives IDs 1-4, level 2
-            // gives IDs 5-7, level 3 gives IDs 8-10, and any other level gives all twelve.
+            // The level picks a slice of AllClasses by position: level 1 gives IDs 1-6, level 2
+            // gives IDs 7-9, level 3 gives IDs 10-12, and any other level gives all twelve.
             set => SetProperty(ref _educationalLevel, value, onChanged: () =>
             {
                 if (EducationalLevel == null)
@@ -172,14 +172,14 @@ namespace RenbeBex.Views.Tamyouz.Registration
                 switch (EducationalLevel.Id)
                 {
                     case 1:
-                        Classes = AllClasses.Take(4).ToList();
+                        Classes = AllClasses.Take(6).ToList();
                         break;
                     case 2:
-                        Classes = AllClasses.Skip(4).Take(3).ToList();
+                        Classes = AllClasses.Skip(6).Take(3).ToList();
                         break;
 
                     case 3:
-                        Classes = AllClasses.Skip(7).Take(3).ToList();
+                        Classes = AllClasses.Skip(9).Take(3).ToList();
                         break;
 
                     default:
