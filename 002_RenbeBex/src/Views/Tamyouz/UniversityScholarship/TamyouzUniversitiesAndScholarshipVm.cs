@@ -117,6 +117,7 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
                     if (!(await SharedCommands.CheckApiResponse(response, ignoredValidationStatuses: "OPP00|RES00|RES-1|RES02")))
                     {
                         errorOccured = true;
+                        continue;
                     }
 
                     university.IsOldSelected = true;
@@ -145,11 +146,11 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
                         break;
                     }
 
-                    university.IsOldSelected = true;
+                    university.IsOldSelected = false;
                 }
-                // The step moves on unless both the add loop and the delete loop reported a
+                // The step moves on only when neither the add loop nor the delete loop reported a
                 // failure.
-                if (!errorOccured || !errorOccured2)
+                if (!errorOccured && !errorOccured2)
                 {
                     MoveToNext.Execute(null);
                 }
