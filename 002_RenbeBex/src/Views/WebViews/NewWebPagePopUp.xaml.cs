@@ -25,6 +25,7 @@ namespace RenbeBex.Views.WebViews
         private bool _hideHeaderAndButtons;
         private double pageHeight;
         private double totalTransition;
+        private double panStartTranslation;
         private readonly string _javascript = "$(\".container\").css({\"margin-top\": \"0px\", \"border-top\": \"0px\" , \"border-radius\": \"0px\"}); $(\".dfwp-list\").hide(); $(\"a.btn\").hide(); $(\".SitePageTitle-Edit\").hide(); $(\"#s4-workspace\").html($(\"#s4-bodyContainer\"));";
         public Dictionary<string, string> Cookies { get; set; } = new Dictionary<string, string>();
         private uint duration = 350;
@@ -186,11 +187,15 @@ namespace RenbeBex.Views.WebViews
             {
                 try
                 {
-                    if (e.StatusType == GestureStatus.Running)
+                    if (e.StatusType == GestureStatus.Started)
+                    {
+                        panStartTranslation = ContainerView.TranslationY;
+                    }
+                    else if (e.StatusType == GestureStatus.Running)
                     {
                         var page_y = e.TotalY;
 
-                        totalTransition = ContainerView.TranslationY + (page_y * .75);
+                        totalTransition = panStartTranslation + (page_y * .75);
 
                         // Only positive offsets are applied, so dragging up never lifts the sheet
                         // above its opening position.
