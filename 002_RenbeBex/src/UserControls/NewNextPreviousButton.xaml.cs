@@ -96,8 +96,8 @@ namespace RenbeBex.UserControls
             (bindable as NewNextPreviousButton)?.IsPreviousVisibleChanged((bool)newValue);
         }
         /// <summary>
-        /// Acts only when set to false. It hides back and moves next to column 0, spanning both
-        /// columns, so next fills the row.
+        /// False hides back and moves next to column 0, spanning both columns, so next fills the
+        /// row; true puts them back side by side.
         /// </summary>
         void IsPreviousVisibleChanged(bool newValue)
         {
@@ -106,6 +106,12 @@ namespace RenbeBex.UserControls
                 _previousButton.IsVisible = false;
                 Grid.SetColumn(_nextButton, 0);
                 Grid.SetColumnSpan(_nextButton, 2);
+            }
+            else
+            {
+                _previousButton.IsVisible = true;
+                Grid.SetColumn(_nextButton, 1);
+                Grid.SetColumnSpan(_nextButton, 1);
             }
         }
 
