@@ -53,6 +53,7 @@ namespace RenbeBex.Views.Home
                     (versionDataResponse, "OPP00|RES00|RES-1|RES02", null, null, true, true, null, null) && !versionDataResponse.ResultObject)
                 {
                     Application.Current.MainPage = new UpdatePage();
+                    SharedStatuses.NavigationService = Application.Current.MainPage.Navigation;
                 }
             }
             catch (System.Exception ex)
