@@ -449,10 +449,9 @@ namespace RenbeBex.ViewModels.Training
 
             async Task CheckIsRelocateAllowed()
             {
-                // Aggregate throws on an empty or null status list, so the server must return at
-                // least one allowed status. Statuses are joined with commas, e.g. ["A","B"] gives
-                // "A,B".
-                string statusesString = (await allowedClient.Student_RelocateMyCourse_Allowed_StudentCourseStatuses(_trackId)).ResultObject.Aggregate((x, y) => x + "," + y);
+                // Statuses are joined with commas, e.g. ["A","B"] gives "A,B"; an empty list gives
+                // an empty string.
+                string statusesString = string.Join(",", (await allowedClient.Student_RelocateMyCourse_Allowed_StudentCourseStatuses(_trackId)).ResultObject);
                 var statusesResp = await studentsCoursesClient.GetStudentCoursesForRelocationAsync(SharedStatuses.Ibda.IbdaUser.ID, _trackId, statusesString, course.StudentCourseID);
                 // Relocation is allowed only when the server returns at least one matching course
                 // for this student course.
@@ -461,7 +460,7 @@ namespace RenbeBex.ViewModels.Training
 
             async Task CheckIsCancelAllowed()
             {
-                string statusesString = (await allowedClient.Student_CancelMyCourse_Allowed_StudentCourseStatuses(_trackId)).ResultObject.Aggregate((x, y) => x + "," + y);
+                string statusesString = string.Join(",", (await allowedClient.Student_CancelMyCourse_Allowed_StudentCourseStatuses(_trackId)).ResultObject);
 
                 var statusesResp = await studentsCoursesClient.GetStudentCourses_ForCancelation(SharedStatuses.Ibda.IbdaUser.ID, _trackId, statusesString, course.StudentCourseID);
                 // Cancellation is allowed only when the server returns at least one matching
