@@ -785,7 +785,7 @@ namespace RenbeBex.ViewModels.Ibda
                 ProjectDomainID = ProjectData.ProjectDomain.Id,
                 ProjectDomainName = ProjectData.ProjectDomain.Name,
                 ProjectStartDate =
-                _project?.IsCandidateToFinalShow == true ? origianlStartDate : ProjectData.ProjectStartDate.ToString("M/d/yyyy"),
+                _project?.IsCandidateToFinalShow == true ? origianlStartDate : ProjectData.ProjectStartDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 IsContainProduct = ProjectData.IsContainProduct,
                 IsApplyTest = ProjectData.IsApplyTest,
                 IsProjectComplementary = ProjectData.IsProjectComplementary,
