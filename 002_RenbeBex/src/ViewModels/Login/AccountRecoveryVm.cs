@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using System.Globalization;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using RenbeBex.Views.Login.RecoverAccount;
@@ -259,11 +260,11 @@ namespace RenbeBex.ViewModels.Login
                 SecondName = IdentityRequestData.SecondNameArabic,
                 ThirdName = IdentityRequestData.ThirdNameArabic,
                 LastName = IdentityRequestData.FourthNameArabic,
-                BirthDate = IdentityRequestData.BirthDate.ToString("M/d/yyyy"),
+                BirthDate = IdentityRequestData.BirthDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 IdentityNumber = IdentityRequestData.IdNumber,
                 IdentityCopyUrl = IdentityRequestData.IdImageUrl,
                 Nationality = IdentityRequestData.Nationality,
-                IdentityExpireDate = IdentityRequestData.IdExpiryDate.ToString("M/d/yyyy"),
+                IdentityExpireDate = IdentityRequestData.IdExpiryDate.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 QiyasIdentifier = IdentityRequestData.QiyasId,
                 NewEmail = IdentityRequestData.Email,
                 NewMobile = IdentityRequestData.Mobile,
