@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using System.Globalization;
 using Acr.UserDialogs;
 using RenbeBex.Helpers;
 using RenbeBex.MarkupExtension;
@@ -45,9 +46,9 @@ namespace RenbeBex.Views.CompleteProfile.Followups.ProfessionalSkills
                 {
                     ID = AddProfessionalSkillVm.Id,
                     UserID = SharedStatuses.Taarrof.TaarrofUser.ID,
-                    FromDate = AddProfessionalSkillVm.FromDate.ToString("dd/MM/yyyy"),
+                    FromDate = AddProfessionalSkillVm.FromDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture),
                     ToDate = AddProfessionalSkillVm.IsCurrentlyWork ? string.Empty :
-                        AddProfessionalSkillVm.ToDate.HasValue ? AddProfessionalSkillVm.ToDate.Value.ToString("dd/MM/yyyy") : string.Empty,
+                        AddProfessionalSkillVm.ToDate.HasValue ? AddProfessionalSkillVm.ToDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : string.Empty,
                     JobTitle = AddProfessionalSkillVm.JobTitle,
                     LK_JobTypeID = AddProfessionalSkillVm.JobType.Id,
                     CompanyName = AddProfessionalSkillVm.CompanyName,
