@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Globalization;
 using Acr.UserDialogs;
 using RenbeBex.Common;
 using RenbeBex.Helpers;
@@ -54,8 +55,8 @@ namespace RenbeBex.Views.CompleteProfile.Followups.Activities
                 {
                     ID = AddActivityVm.Id,
                     UserID = SharedStatuses.Taarrof.TaarrofUser.ID,
-                    FromDate = AddActivityVm.FromDate.ToString("dd/MM/yyyy"),
-                    ToDate = AddActivityVm.IsContinuous ? string.Empty : AddActivityVm.ToDate?.ToString("dd/MM/yyyy") ?? string.Empty,
+                    FromDate = AddActivityVm.FromDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture),
+                    ToDate = AddActivityVm.IsContinuous ? string.Empty : AddActivityVm.ToDate?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) ?? string.Empty,
                     ActivityTitle = AddActivityVm.ActivityTitle,
                     ActivitySide = AddActivityVm.ActivitySide,
                     ActivityPlace = AddActivityVm.ActivityPlace,
