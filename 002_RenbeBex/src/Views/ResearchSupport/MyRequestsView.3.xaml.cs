@@ -31,8 +31,8 @@ namespace RenbeBex.Views.ResearchSupport
         #region Mapper To Financial RES
 
         /// <summary>
-        /// Turns a stored request into an edit-mode form model. RequestType and Status must be
-        /// non-null with an Id, because their Ids are read through .Value. Optional lookups map to
+        /// Turns a stored request into an edit-mode form model. RequestType must be non-null with
+        /// an Id, because its Id is read through .Value. A null Status and optional lookups map to
         /// an empty LookupValue instead of null, so form bindings always get an object.
         /// </summary>
         private static ResearchSupportFinancialRequestVm MapToResearchSupportFinancialRequestVm(FinancialSupportRequest request)
@@ -44,7 +44,7 @@ namespace RenbeBex.Views.ResearchSupport
                 Id = request.Id,
                 IsEdit= true,
                 RequestType = new LookupValue { Id = request.RequestType.Id.Value, Name = request.RequestType.Value},
-                Status = new LookupValue { Id = request.Status.Id.Value, Name = request.Status.Value},
+                Status = request.Status == null ? new LookupValue() : new LookupValue { Id = request.Status.Id.Value, Name = request.Status.Value},
                 UserDataVm = new UserDataVm()
                 {
                     UserId = request.RequestedBy.UserId,
