@@ -85,12 +85,12 @@ namespace RenbeBex.Views.Service
         private async void WizardItemsChanged(WizardViewNavigationStatus[] oldValue,
             WizardViewNavigationStatus[] newValue)
         {
-            // Every change to WizardItems adds the first item's view to the panel and advances the
-            // step indicator.
+            // Every change to a non-empty WizardItems adds the first item's view to the panel and
+            // advances the step indicator.
+            if (WizardItems.Length == 0) return;
             WizardPanel.Children.Add(InitiateWizardItem(0));
             _stepIndicator.SelectNext();
             
-            if (WizardItems.Length == 0) return;
             WizardItems[0].ActionWhenAccess?.Invoke();
         }
 
@@ -141,7 +141,7 @@ namespace RenbeBex.Views.Service
             // stage.
             _stepIndicator.SelectedIndex = 0;
             _stepIndicator.MoveForwardToIndex(Vm.CurrentStageIndex);
-            _stepIndicator.SelectedIndex = Vm.CurrentIndex;
+            _stepIndicator.SelectedIndex = Vm.CurrentStageIndex;
         }
 
         private void HandelEditButton()
