@@ -78,7 +78,7 @@ namespace RenbeBex.Views
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
                 catch
-                (Exception ex) { }
+                (Exception ex) { Acr.UserDialogs.UserDialogs.Instance.HideLoading(); }
             });
         }
 
