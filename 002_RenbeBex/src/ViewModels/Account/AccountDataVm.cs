@@ -203,6 +203,7 @@ namespace RenbeBex.ViewModels.Account
                 }
                 catch (Exception)
                 {
+                    UserDialogs.Instance.HideLoading();
                 }
 
             });
