@@ -45,6 +45,7 @@ namespace RenbeBex.Views
 
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
             if (BindingContext == null) return;
 
             // Queued on the main thread, so the load runs after the constructor finishes
