@@ -42,8 +42,15 @@ namespace RenbeBex.Views.LandingView
                 // page is shown.
                 Appearing += async (sender, args) =>
                 {
-                    var res = await serviceLandingPage.LoadCommandsFunction();
-                    Actions = res;
+                    try
+                    {
+                        var res = await serviceLandingPage.LoadCommandsFunction();
+                        Actions = res;
+                    }
+                    catch (Exception)
+                    {
+                        // On a failed load the previous actions stay.
+                    }
                 };
             }
 
