@@ -37,8 +37,15 @@ namespace RenbeBex.Views.LandingView
                 // when the list instance differs.
                 this.Appearing += async (sender, args) =>
                 {
-                    var cmds = await serviceLandingPage.LoadCommandsFunction.Invoke();
-                    this.Actions = cmds;
+                    try
+                    {
+                        var cmds = await serviceLandingPage.LoadCommandsFunction.Invoke();
+                        this.Actions = cmds;
+                    }
+                    catch (Exception)
+                    {
+                        // On a failed load the previous actions stay.
+                    }
                 };
             }
             _serviceType = serviceLandingPage.ServiceInfo.ServiceType;
