@@ -68,6 +68,11 @@ namespace RenbeBex.Views.CompleteProfile.Languages
                     return 0;
 
                 }
+                if (AddLanguageVm.SpokenLevel == null || AddLanguageVm.ReadingLevel == null)
+                {
+                    await UserDialogs.Instance.NewAlertAsync("Please fill in the required fields.".Translate());
+                    return 0;
+                }
 
                 // On edit the original creator is kept and the current user is recorded as
                 // updater. On insert UpdatedBy stays null.
