@@ -149,7 +149,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
                             // Drops the first character of the stored path; a path of one
                             // character or less leaves fileUrl empty, so the request goes to the
                             // base address alone.
-                            if (programStudentFollowupFile.ProgramFilePath.Length > 1)
+                            if (programStudentFollowupFile.ProgramFilePath?.Length > 1)
                                 fileUrl = programStudentFollowupFile.ProgramFilePath.Substring(1);
                                 break;
                         }
