@@ -1,4 +1,4 @@
-// The account part's jobs (issue 5) from the app's start on the host's Screen and the backend stand-in.
+// The account part's jobs from the app's start on the host's Screen and the backend stand-in.
 // User 1 is data/Users.json's student; 100 (identity not verified) and 101 (identity request pending) are in data/Users.account.json.
 using System.Linq;
 using Backend;
@@ -65,7 +65,7 @@ namespace RenbeBex.Tests.Account
 
         void MyAccount(string button) { S.Tap("My Account"); S.Tap(button); }
 
-        [Fact] // ACC-1
+        [Fact]
         public void FirstRunShowsTheIntroThenTheLoginPage()
         {
             S = Screen.Start();
@@ -75,7 +75,7 @@ namespace RenbeBex.Tests.Account
             Assert.False(AppSettings.IsFirstUse);
         }
 
-        [Fact] // ACC-2
+        [Fact]
         public void SignInOpensHomeAndTheNextStartSignsInFromTheSavedCredentials()
         {
             AtLogin();
@@ -89,7 +89,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal(1, SharedStatuses.Ibda.IbdaUser.ID);
         }
 
-        [Fact] // ACC-2: a wrong password keeps the login page and saves nothing
+        [Fact] // a wrong password keeps the login page and saves nothing
         public void AWrongPasswordIsRefused()
         {
             AtLogin();
@@ -99,7 +99,7 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
-        [Fact] // ACC-3: a user whose identity is not verified verifies it after sign-in, then reaches home
+        [Fact] // a user whose identity is not verified verifies it after sign-in, then reaches home
         public void ConfirmTheIdentityAfterSignIn()
         {
             AtLogin();
@@ -117,7 +117,7 @@ namespace RenbeBex.Tests.Account
             Assert.True(S.Page is HomePage, Shown);
         }
 
-        [Fact] // ACC-3: a Gulf citizen's request goes with his birth date and the Gulf nationality he picks, then he reaches home
+        [Fact] // a Gulf citizen's request goes with his birth date and the Gulf nationality he picks, then he reaches home
         public void SendAGulfCitizensIdentityRequest()
         {
             AtLogin();
@@ -138,7 +138,7 @@ namespace RenbeBex.Tests.Account
             Assert.True(S.Page is HomePage, Shown);
         }
 
-        [Fact] // ACC-3: an identity request still pending sends the user back to the login page
+        [Fact] // an identity request still pending sends the user back to the login page
         public void APendingIdentityRequestSignsTheUserOut()
         {
             AtLogin();
@@ -148,7 +148,7 @@ namespace RenbeBex.Tests.Account
             Assert.Null(AppSettings.UserName);
         }
 
-        [Fact] // ACC-4: identity number, data, e-mail code, SMS code, identity check; then the new account signs in
+        [Fact] // identity number, data, e-mail code, SMS code, identity check; then the new account signs in
         public void CreateAnAccount()
         {
             AtLogin();
@@ -184,7 +184,7 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<HomePage>(S.Page);
         }
 
-        [Fact] // ACC-5: recover by e-mail code, reset the password, then sign in with it
+        [Fact] // recover by e-mail code, reset the password, then sign in with it
         public void RecoverTheAccountByEmailCode()
         {
             StartRecovery(0);
@@ -212,7 +212,7 @@ namespace RenbeBex.Tests.Account
             S.Tap("Next");
         }
 
-        [Fact] // ACC-4, ACC-5: an identity number already registered cannot open a second account; one unknown cannot be recovered
+        [Fact] // an identity number already registered cannot open a second account; one unknown cannot be recovered
         public void AKnownIdentityCannotRegisterAndAnUnknownOneCannotRecover()
         {
             AtLogin();
@@ -233,7 +233,7 @@ namespace RenbeBex.Tests.Account
             Assert.Empty(B.Store.Table("Emails"));
         }
 
-        [Fact] // ACC-5: without e-mail or mobile: an identity request, refused without the ID copy, sent with the copy the user picks
+        [Fact] // without e-mail or mobile: an identity request, refused without the ID copy, sent with the copy the user picks
         public void RecoverTheAccountByAnIdentityRequest()
         {
             var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "id-copy.jpg");
@@ -254,7 +254,7 @@ namespace RenbeBex.Tests.Account
             Assert.EndsWith(".jpg", (string)B.Store.Table("IdentityVerificationRequests").Single()["IdentityCopyUrl"]);
         }
 
-        [Fact] // ACC-6: every service of the services list opens its landing page; a banner opens its service
+        [Fact] // every service of the services list opens its landing page; a banner opens its service
         public void EveryServiceOpensItsLandingPageAndMenu()
         {
             Home();
@@ -282,7 +282,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal(ServiceType.IbdaRegistration, SharedStatuses.CurrentServiceType);
         }
 
-        [Fact] // ACC-6: a service without a ServicePage case, opened by its type, reaches its landing page
+        [Fact] // a service without a ServicePage case, opened by its type, reaches its landing page
         public void OpenServiceByTypeReachesTheLandingPage()
         {
             Home();
@@ -293,7 +293,7 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<ServicePage>(S.Page);
         }
 
-        [Fact] // ACC-7
+        [Fact]
         public void MyAccountShowsTheUserAndTheServicesUsed()
         {
             S = AppFixture.SignedIn();
@@ -303,7 +303,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("المسابقة العلمية", ((AccountDataVm)((ContentPage)S.Page).Content.BindingContext).Services.Single().Name);
         }
 
-        [Fact] // ACC-8
+        [Fact]
         public void ChangeThePasswordThenSignInAgain()
         {
             Home();
@@ -317,7 +317,7 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<LoginPage>(S.Page);
         }
 
-        [Fact] // ACC-9, ACC-11: the new address is stored and waits for its confirmation; a wrong code is refused, the code sent confirms it
+        [Fact] // the new address is stored and waits for its confirmation; a wrong code is refused, the code sent confirms it
         public void ChangeTheEmailThenVerifyIt()
         {
             Home();
@@ -344,7 +344,7 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<EditUserDataView>(S.Page);
         }
 
-        [Fact] // ACC-8, ACC-9: a wrong current password and an address another account uses change nothing
+        [Fact] // a wrong current password and an address another account uses change nothing
         public void AWrongPasswordOrAnAddressInUseChangesNothing()
         {
             Home();
@@ -364,7 +364,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal(AppFixture.SeedUser, (string)Me["Email"]);
         }
 
-        [Fact] // ACC-10
+        [Fact]
         public void EditPersonalData()
         {
             Home();
@@ -381,7 +381,7 @@ namespace RenbeBex.Tests.Account
             Assert.Contains("picker \"City\": \"جدة\"", S.Render());
         }
 
-        [Fact] // ACC-11: the code sent to the new mobile number confirms it
+        [Fact] // the code sent to the new mobile number confirms it
         public void VerifyTheMobileNumber()
         {
             Home();
@@ -396,7 +396,7 @@ namespace RenbeBex.Tests.Account
             Assert.EndsWith("559999999", (string)B.Store.Table("SMS").Last()["To"]);
         }
 
-        [Fact] // ACC-12: two confirmations, then the thank-you page (the original code sends no delete call)
+        [Fact] // two confirmations, then the thank-you page (the original code sends no delete call)
         public void RequestTheDeletionOfTheAccount()
         {
             Home();
@@ -411,7 +411,7 @@ namespace RenbeBex.Tests.Account
             Assert.IsType<HomePage>(S.Page);
         }
 
-        [Fact] // ACC-13: a paid registration (Bebras) left unpaid ends with the rating; a low one opens the feedback form, stored with the rating
+        [Fact] // a paid registration (Bebras) left unpaid ends with the rating; a low one opens the feedback form, stored with the rating
         public void RateTheAppAtTheEndOfARegistration()
         {
             Home();
@@ -437,7 +437,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("الخدمة بطيئة", (string)row["Feedback"]);
         }
 
-        [Fact] // ACC-14: the portal's transfers show with the account they were paid into; a saved account comes back when Bank data reopens
+        [Fact] // the portal's transfers show with the account they were paid into; a saved account comes back when Bank data reopens
         public void SeeTheTransactionsThenSaveABankAccount()
         {
             Home();
@@ -458,7 +458,7 @@ namespace RenbeBex.Tests.Account
             Assert.Contains("picker \"Bank type\": \"Local Bank", S.Render());
         }
 
-        [Fact] // ACC-15: a message without an e-mail is refused; with one it reaches the portal
+        [Fact] // a message without an e-mail is refused; with one it reaches the portal
         public void ContactUs()
         {
             AtLogin();
@@ -474,7 +474,7 @@ namespace RenbeBex.Tests.Account
             Assert.Equal("استفسار", (string)B.Store.Table("ContactUsMessages").Single()["MessageBody"]);
         }
 
-        [Fact] // ACC-16: an about page, then sign out
+        [Fact] // an about page, then sign out
         public void AboutAndSignOutFromTheMenu()
         {
             Home();

@@ -1,4 +1,4 @@
-// The contests' jobs (issue 12) as the user does them: signed in (AppFixture.SignedIn), the service tapped on home,
+// The contests' jobs as the user does them: signed in (AppFixture.SignedIn), the service tapped on home,
 // its landing menu, then the pages' own buttons on the host stand-in (Screen) and the backend stand-in.
 // User 1 (data/Users.json) is a student; 90 and 91 (data/Users.contests.json) are a Kangaroo parent and teacher
 // (data/contests-kangaroo-usertypes.json); the parent registered students 92 and 93 (data/KangarooRegistrations.json).
@@ -71,7 +71,7 @@ namespace RenbeBex.Tests.Contests
             _s.Tap("إرسال"); Pause();
         }
 
-        [Fact] // contests-1, contests-2
+        [Fact]
         public void KangarooStudentRegistersAndPays()
         {
             RegisterFromTheMenu("مسابقة الكنغر", "Registration", typeof(SubmitRegistrationView));
@@ -83,7 +83,7 @@ namespace RenbeBex.Tests.Contests
             Assert.Equal("Registration Data", Menu()[0]);
         }
 
-        [Fact] // contests-1 (a registered student), contests-3, contests-5
+        [Fact] // a registered student
         public void KangarooMyRegistrationInvoiceAndResult()
         {
             Open("مسابقة الكنغر", seed: b => b.Insert("KangarooRegistrations", new JObject { ["UserID"] = 1, ["ExamsSchoolID"] = 1, ["TypeOfExamPremises"] = 2 }));
@@ -105,7 +105,7 @@ namespace RenbeBex.Tests.Contests
             Assert.EndsWith("/kangaroo/appreciation?userId=MQ==", Xamarin.Essentials.DeviceRequests.All.Last());
         }
 
-        [Fact] // contests-7, contests-4: the second student opens her own registration, whose venue is set (the remote one)
+        [Fact] // the second student opens her own registration, whose venue is set (the remote one)
         public void KangarooParentSeesTheStudentsHeRegisteredAndSetsTheVenue()
         {
             Open("مسابقة الكنغر", Parent);
@@ -124,7 +124,7 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Stand.Popups().Any(p => p.GetType().Name == "ThankYouPopUp") && shown.Contains("مقر الاختبار: الاختبار عن بعد"), shown);
         }
 
-        [Fact] // contests-6: a (Saudi) parent registers, through the wizard, a student with no account (a proxy account is added)
+        [Fact] // a (Saudi) parent registers, through the wizard, a student with no account (a proxy account is added)
         public void KangarooParentRegistersANewStudent()
         {
             Open("مسابقة الكنغر", Parent);
@@ -146,7 +146,7 @@ namespace RenbeBex.Tests.Contests
             Assert.True(_s.Render().Contains("Search with ID number"), Shown); // back to the search, for the next student
         }
 
-        [Fact] // contests-6: a teacher finds a student who has an account, and goes straight to his basic data
+        [Fact] // a teacher finds a student who has an account, and goes straight to his basic data
         public void KangarooTeacherFindsAStudentWithAnAccount()
         {
             Open("مسابقة الكنغر", Teacher);
@@ -156,7 +156,7 @@ namespace RenbeBex.Tests.Contests
             Assert.True(shown.Contains("Basic information") && shown.Contains("محمد عبدالله سعد القحطاني"), Shown);
         }
 
-        [Fact] // contests-8, contests-9
+        [Fact]
         public void BebrasRegistersPaysAndShowsTheRegistration()
         {
             RegisterFromTheMenu("مسابقة بيبراس", "التسجيل", typeof(StartRegistrationView));
@@ -178,7 +178,7 @@ namespace RenbeBex.Tests.Contests
         }
         private JObject MawhoobReg(long exam) => B.Store.Table("MawhoobRegistrations").SingleOrDefault(r => (long)r["ExamId"] == exam);
 
-        [Fact] // contests-16 (first registration: data confirmed first), contests-11, contests-12 (a paid exam)
+        [Fact] // first registration: data confirmed first; a paid exam
         public void MawhoobBrowseAndRegisterForAPaidExam()
         {
             Open("اختبارات موهوب");
@@ -196,7 +196,7 @@ namespace RenbeBex.Tests.Contests
             Assert.False((bool)Bill(17)["Paid"]);
         }
 
-        [Fact] // contests-16 (a registered user goes straight to the exams), contests-13, contests-14
+        [Fact] // a registered user goes straight to the exams
         public void MawhoobPayThenCancelAPendingRegistration()
         {
             Open("اختبارات موهوب", seed: b => b.Insert("MawhoobRegistrations", new JObject { ["UserId"] = 1, ["ExamId"] = 1 }));
@@ -219,7 +219,7 @@ namespace RenbeBex.Tests.Contests
             Assert.True(Top is ThankYouPage, Shown);
         }
 
-        [Fact] // contests-12 (a free exam), contests-15
+        [Fact] // a free exam
         public void MawhoobRegisterForAFreeExamThenChangeIt()
         {
             Open("اختبارات موهوب");
@@ -240,7 +240,7 @@ namespace RenbeBex.Tests.Contests
             Assert.Equal(3L, (long)B.Store.Table("MawhoobRegistrations").Single()["ExamId"]);
         }
 
-        [Fact] // contests-17: the grade banner, the code the portal sends by SMS, the grade
+        [Fact] // the grade banner, the code the portal sends by SMS, the grade
         public void QiyasGradeByTheCodeSent()
         {
             _s = AppFixture.SignedIn();

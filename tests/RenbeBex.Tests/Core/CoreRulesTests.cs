@@ -1,4 +1,4 @@
-// Core rules (issue 19) through the pages the seed student sees: the shared answer check shows an error only when
+// Core rules through the pages the seed student sees: the shared answer check shows an error only when
 // its caller asks, the yes/no switch writes a first "No", and the loading popup is not left under another popup.
 using System.Linq;
 using Host;
@@ -11,7 +11,7 @@ namespace RenbeBex.Tests.Core
 {
     public class CoreRulesTests
     {
-        [Fact] // TAA-1: the nominator check fails for a student, and its caller asked for no message
+        [Fact] // the nominator check fails for a student, and its caller asked for no message
         public void AFailedCheckShowsNoMessageItsCallerDidNotAskFor()
         {
             var s = AppFixture.SignedIn();
@@ -20,7 +20,7 @@ namespace RenbeBex.Tests.Core
             Assert.Empty(Stand.Dialogs());
         }
 
-        [Fact] // tamayuz-1: the categories question stays unanswered until a tap; a first "No" is written
+        [Fact] // the categories question stays unanswered until a tap; a first "No" is written
         public void AFirstNoIsWritten()
         {
             var s = AppFixture.SignedIn();
@@ -39,7 +39,7 @@ namespace RenbeBex.Tests.Core
             Assert.False((bool)s.Backend.Store.Table("TamayuzRegistrations").Single(r => (long)r["User"]["ID"] == 1)["IsRelatedTheFollowingcategories"]);
         }
 
-        [Fact] // TAA-7: declining the participation terms leaves no loading popup behind
+        [Fact] // declining the participation terms leaves no loading popup behind
         public void NoLoadingPopupIsLeftUnderTheTerms()
         {
             var s = AppFixture.SignedIn();

@@ -1,4 +1,4 @@
-// Core UI (issue 3): the texts the pages translate, and the shared controls as the host shows and taps them.
+// Core UI: the texts the pages translate, and the shared controls as the host shows and taps them.
 using System.Collections.ObjectModel;
 using Host;
 using RenbeBex.CustomRender;

@@ -1,4 +1,4 @@
-// The competition's jobs (issue 6) on the signed-in app (host and backend stand-ins), as a user goes through
+// The competition's jobs on the signed-in app (host and backend stand-ins), as a user goes through
 // them: the seed student registers from the home list and through the older wizard of the home banner; the Ibda
 // seed users of data/Users.ibda.json (a student with a release, one at the completion stage, the committee
 // member, the exhibition evaluator, the head judge and the judges) take the landing page's commands. One
@@ -52,7 +52,7 @@ namespace RenbeBex.Tests.Ibda
         static string Words(int n) => string.Join(" ", Enumerable.Repeat("خلية", n));
         JObject Project(int id) => B.Store.Find("ibda-projects", "ProjectID", id);
 
-        [Fact] // ibda-1, from home: the data confirmation, the terms and the survey, then the landing offers the project
+        [Fact] // from home: the data confirmation, the terms and the survey, then the landing offers the project
         public void Register()
         {
             Menu();
@@ -67,7 +67,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains("تسجيل المشروع", S.Render());
         }
 
-        [Fact] // ibda-2, ibda-3: the registered student fills the project form and saves it, then sends it from the saved form
+        [Fact] // the registered student fills the project form and saves it, then sends it from the saved form
         public void FillSaveAndSendTheProject()
         {
             Menu("projectstudent@portal.example");
@@ -93,7 +93,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.True(Project(saved.Value<int>("ProjectID")).Value<bool>("IsSend"));
         }
 
-        [Fact] // ibda-4, then ibda-5: the student amends the title under the release the staff opened, sends, and then prints the card
+        [Fact] // the student amends the title under the release the staff opened, sends, and then prints the card
         public void AmendUnderAReleaseThenPrintTheCard()
         {
             Menu("releasestudent@portal.example");
@@ -111,7 +111,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains(Platform.OpenedUris, u => u.ToString().Contains("frmPrintCard.aspx?ProID="));
         }
 
-        [Fact] // ibda-6, ibda-8, ibda-7: the student uploads the files, the committee returns one, the student uploads it again
+        [Fact] // the student uploads the files, the committee returns one, the student uploads it again
         public void CompleteTheFilesThenTheCommitteeReturnsOneThenItIsUploadedAgain()
         {
             Menu("completionstudent@portal.example");
@@ -143,7 +143,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(14, Project(2).Value<int>("ProjectStatusID"));
         }
 
-        [Fact] // ibda-9, and a second sign-up is refused
+        [Fact] // a judge volunteers; a second sign-up is refused
         public void VolunteerAsAJudge()
         {
             Menu();
@@ -163,7 +163,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains(Stand.Dialogs(), d => d.ToString().Contains("لايمكنك التسجيل مرتين"));
         }
 
-        [Fact] // ibda-10: the evaluator sends the central exhibition's evaluation of the project the committee passed
+        [Fact] // the evaluator sends the central exhibition's evaluation of the project the committee passed
         public void EvaluateInTheCentralExhibition()
         {
             Menu("evaluator@portal.example");
@@ -178,7 +178,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal("مشروع متميز", B.Store.Find("ibda-evaluations", "ProjectID", 3).Value<string>("EvaluatorOfCentralExhibitionNote"));
         }
 
-        [Fact] // ibda-13, ibda-11, ibda-12: the head judge assigns, the judge sees the project and sends his marks
+        [Fact] // the head judge assigns, the judge sees the project and sends his marks
         public void AssignAJudgeWhoSendsHisMarks()
         {
             Menu("headjudge@portal.example");
@@ -197,7 +197,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(6, Project(1).Value<int>("ProjectStatusID"));
         }
 
-        [Fact] // ibda-14: the head judge gives an assigned project to another judge
+        [Fact] // the head judge gives an assigned project to another judge
         public void ReassignAProject()
         {
             Menu("headjudge@portal.example");
@@ -206,7 +206,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Equal(31, B.Store.Table("ibda-assignments").Single().Value<int>("UserID"));
         }
 
-        [Fact] // ibda-15
+        [Fact]
         public void WinnersByYear()
         {
             Menu();
@@ -224,7 +224,7 @@ namespace RenbeBex.Tests.Ibda
             $"type {firstField} 0500000001", $"type {firstField + 1} 0110000000", $"tap {firstField + 3}",   // the step's next button, which has no text
             "type 2 عبدالله", "tap Kinship", "item 3 0", "type 4 0500000009", "type 5 father@portal.example", "tap 7", "tick 2", "tap التسجيل");
 
-        [Fact] // ibda-16: the older wizard, from the home banner: the student's school (the school service's, shown, no picker), the guardian, the terms, then the project, saved; it reopens with its start date
+        [Fact] // the older wizard, from the home banner: the student's school (the school service's, shown, no picker), the guardian, the terms, then the project, saved; it reopens with its start date
         public void RegisterAndSaveTheProjectThroughTheOlderWizard()
         {
             S = SignedIn();
@@ -247,7 +247,7 @@ namespace RenbeBex.Tests.Ibda
             Assert.Contains("01/09/2024", S.Render());   // the start date the wizard sent (M/d/yyyy), read back
         }
 
-        [Fact] // ibda-16 when the school service fails (seed user 39): the schools offered are the picked stage's; the school picked by hand is sent, and shown on reopening
+        [Fact] // the older wizard when the school service fails (seed user 39): the schools offered are the picked stage's; the school picked by hand is sent, and shown on reopening
         public void RegisterWithTheSchoolPickedByHandWhenTheSchoolServiceFails()
         {
             S = SignedIn("noregister@portal.example");

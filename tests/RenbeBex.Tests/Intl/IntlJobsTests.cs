@@ -1,4 +1,4 @@
-// The intl part's jobs (issue 9) through its landing pages, pages and view models on the host's
+// The intl part's jobs through its landing pages, pages and view models on the host's
 // platform (Screen) and the backend stand-in. User 1 is data/Users.json's student; the staff's decisions
 // (an accepted application with its bill, a returned exemption, an exempted bill) are held by the seed users
 // of data/Users.intl.json (60-62).
@@ -139,7 +139,7 @@ namespace RenbeBex.Tests.Intl
             return vm;
         }
 
-        [Fact] // intl-1: apply to Sofraa and send
+        [Fact] // apply to Sofraa and send
         public void ApplyToSofraaAndSend()
         {
             Open();
@@ -157,7 +157,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains("My requests".Translate(), titles);
         }
 
-        [Fact] // intl-1: the header's save keeps a draft that can still be changed
+        [Fact] // the header's save keeps a draft that can still be changed
         public void SofraaDraftStaysEditable()
         {
             Open();
@@ -167,7 +167,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
-        [Fact] // intl-1: sending needs the pledge ticked (Send stays disabled until then)
+        [Fact] // sending needs the pledge ticked (Send stays disabled until then)
         public void SofraaSendNeedsTheTerms()
         {
             Open();
@@ -176,7 +176,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
 
-        [Fact] // intl-2 then intl-3: register for the programs, rank them and answer the questionnaire
+        [Fact] // register for the programs, rank them and answer the questionnaire
         public void RegisterRankAndAnswer()
         {
             Open();
@@ -200,7 +200,7 @@ namespace RenbeBex.Tests.Intl
             var saved = B.Store.Table("intl-Registrations").Single();
             Assert.Equal("Mohammed Alqahtani", (string)saved["PassportEnglishName"]);
 
-            // intl-3 opens at the end of the registration
+            // the ranking opens at the end of the registration
             var wishes = (WishesViewModel)((View)((ContentPage)S.Page).Content).BindingContext;
             S.Settle();
             Assert.Equal(3, wishes.Wishes.Count);
@@ -220,7 +220,7 @@ namespace RenbeBex.Tests.Intl
             On<ThankYouPage>();
         }
 
-        [Fact] // intl-1: a required text left empty shows its check's message, and nothing is sent
+        [Fact] // a required text left empty shows its check's message, and nothing is sent
         public void SofraaSendNeedsTheTexts()
         {
             Open();
@@ -231,7 +231,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
 
-        [Fact] // intl-3: every program must be ranked before going on
+        [Fact] // every program must be ranked before going on
         public void WishesNeedEveryProgramRanked()
         {
             Open();
@@ -271,7 +271,7 @@ namespace RenbeBex.Tests.Intl
             S.Tap(target);
         }
 
-        [Fact] // intl-4 then intl-5: my requests; the exemption the committee returned (seed, ESC04) is sent again
+        [Fact] // my requests; the exemption the committee returned (seed, ESC04) is sent again
         public void SeeMyRequestsAndResendTheExemption()
         {
             Landing(Returned);
@@ -285,7 +285,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal("ESC01", (string)Row("intl-SofraaExemptions", "RegistrationID", 61)["ExemptionStatusCode"]);
         }
 
-        [Fact] // intl-6: the fees and paying them; the bill stays unpaid until the gateway says so
+        [Fact] // the fees and paying them; the bill stays unpaid until the gateway says so
         public void SeeTheFeesAndPay()
         {
             Fees();
@@ -296,7 +296,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal("SPS01", (string)Row("intl-Invoices", "PaymentId", 60)["PayStatus"]);
         }
 
-        [Fact] // intl-7: ask for an exemption from the bill, cancel the bill, then ask for it to be reissued
+        [Fact] // ask for an exemption from the bill, cancel the bill, then ask for it to be reissued
         public void CancelReissueAndAskForExemption()
         {
             Fees();
@@ -323,7 +323,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains("بانتظار المنسق", S.Render());
         }
 
-        [Fact] // intl-8: a paid bill (the test marks the seed bill paid) is listed among the requests; the page offers no refund
+        [Fact] // a paid bill (the test marks the seed bill paid) is listed among the requests; the page offers no refund
         public void APaidBillAndItsRequests()
         {
             var backend = new PortalBackend();
@@ -337,7 +337,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains("مدفوعة", S.Render());
         }
 
-        [Fact] // intl-9 then intl-10: the exempted student (seed bill SPS03) uploads a follow-up file and comments with the coordinators
+        [Fact] // the exempted student (seed bill SPS03) uploads a follow-up file and comments with the coordinators
         public void UploadFollowUpFilesAndComment()
         {
             Landing(Exempted);
@@ -369,7 +369,7 @@ namespace RenbeBex.Tests.Intl
             Assert.Equal((int)first["ID"], (int)B.Store.Table("intl-Comments").Last()["ParentID"]);
         }
 
-        [Fact] // intl-9: an unpaid bill keeps the follow-ups closed
+        [Fact] // an unpaid bill keeps the follow-ups closed
         public void FollowUpsWaitForThePayment()
         {
             Landing(Accepted);

@@ -5,7 +5,7 @@ namespace RenbeBex.Tests.Profile
     /// <summary>The grade announcement (its banner, the contact data confirmed by SMS before it), the dashboard's other tiles, and the rules.</summary>
     public partial class ProfileJobsTests
     {
-        [Fact] // profile-20, profile-19
+        [Fact]
         public void ContactDataIsConfirmedBySmsBeforeTheGrade()
         {
             Open();
@@ -21,7 +21,7 @@ namespace RenbeBex.Tests.Profile
             Shows("البرنامج الإثرائي الصيفي", "مؤهل");
         }
 
-        [Fact] // profile-21
+        [Fact]
         public void DashboardOpensContactDataAndDependants()
         {
             Open();

@@ -4,7 +4,7 @@ namespace RenbeBex.Tests.Profile
 {
     public partial class ProfileJobsTests
     {
-        [Fact] // profile-1
+        [Fact]
         public void UserAgreementIsAskedUntilAccepted()
         {
             Open(accept: false);
@@ -13,7 +13,7 @@ namespace RenbeBex.Tests.Profile
             Assert.DoesNotContain("Non-disclosure agreement", S.Render());
         }
 
-        [Fact] // profile-2
+        [Fact]
         public void NotificationsShowTheUsersOwn()
         {
             Open();
@@ -21,7 +21,7 @@ namespace RenbeBex.Tests.Profile
             Shows("Notifications", "تم قبولك في البرنامج الصيفي للعلوم");
         }
 
-        [Fact] // profile-3
+        [Fact]
         public void UniversityRecordIsSavedWithItsNamesAndReopensAsSaved()
         {
             Open();
@@ -35,7 +35,7 @@ namespace RenbeBex.Tests.Profile
             Shows("الرياض", "جامعة الملك سعود", "\"4.5\"");
         }
 
-        [Fact] // profile-3
+        [Fact]
         public void GraduateStudiesRecordIsListed()
         {
             Open();
@@ -45,7 +45,7 @@ namespace RenbeBex.Tests.Profile
             Shows("جامعة الملك سعود", "علوم الحاسب", "Modification");
         }
 
-        [Fact] // profile-3
+        [Fact]
         public void SchoolRecordIsEditedAndDeleted()
         {
             Open();
@@ -61,7 +61,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Empty(Rows("ProfileSchoolEducation"));
         }
 
-        [Fact] // profile-4
+        [Fact]
         public void ExperienceIsSavedWithItsNamesAndCertificate()
         {
             Open();
@@ -74,7 +74,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Contains("experience", (string)row["CertificateURL"]);
         }
 
-        [Fact] // profile-5, profile-6
+        [Fact]
         public void ActivityIsSavedAndShownInTheChangeLog()
         {
             Open();
@@ -93,7 +93,7 @@ namespace RenbeBex.Tests.Profile
             Shows("There is no data");   // the list empties with its last activity
         }
 
-        [Fact] // profile-7
+        [Fact]
         public void InterestsAreSavedAsTags()
         {
             Open();
@@ -103,7 +103,7 @@ namespace RenbeBex.Tests.Profile
             Shows("Interest management", "فيزياء,الروبوتات");
         }
 
-        [Fact] // profile-8
+        [Fact]
         public void StepGradeUpdateBringsItIntoTheExams()
         {
             Open();
@@ -113,7 +113,7 @@ namespace RenbeBex.Tests.Profile
             Shows("اختبار اللغة الإنجليزية");
         }
 
-        [Fact] // profile-9
+        [Fact]
         public void AwardIsSavedWithItsCertificate()
         {
             Open();
@@ -123,7 +123,7 @@ namespace RenbeBex.Tests.Profile
             Shows("جائزة التميز", "الوزارة");
         }
 
-        [Fact] // profile-10
+        [Fact]
         public void NoteIsSent()
         {
             Open();
@@ -131,7 +131,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Equal("متى يبدأ البرنامج؟", (string)Rows("ProfileContactUsRequests").Single()["RequestDetail"]);
         }
 
-        [Fact] // profile-11
+        [Fact]
         public void IntroductionIsWrittenAndReadBack()
         {
             Open();
@@ -139,7 +139,7 @@ namespace RenbeBex.Tests.Profile
             Shows("طالب مهتم بالعلوم");
         }
 
-        [Fact] // profile-12
+        [Fact]
         public void ParticipationCertificateOpensItsVerification()
         {
             Open();
@@ -149,7 +149,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Contains(Xamarin.Essentials.DeviceRequests.All, u => u.Contains("trnID=c2VlZC0x"));
         }
 
-        [Fact] // profile-13
+        [Fact]
         public void NotesAboutMeAreListed()
         {
             Open();
@@ -157,7 +157,7 @@ namespace RenbeBex.Tests.Profile
             Shows("طالب متميز في العمل الجماعي والمشاركة", "مشرف البرنامج");
         }
 
-        [Fact] // profile-14
+        [Fact]
         public void SurveyIsAnsweredOnce()
         {
             Open();
@@ -169,7 +169,7 @@ namespace RenbeBex.Tests.Profile
             Assert.True(survey > r.IndexOf("Previous questionnaires") && survey < r.IndexOf("Available Questionnaires"), r);
         }
 
-        [Fact] // profile-15
+        [Fact]
         public void LanguagesStartWithArabicAndEnglish()
         {
             Open();
@@ -177,7 +177,7 @@ namespace RenbeBex.Tests.Profile
             Shows("العربية", "الإنجليزية", "متقدم", "متوسط");
         }
 
-        [Fact] // profile-16
+        [Fact]
         public void DataSharingChoicesAreKept()
         {
             Open();
@@ -185,7 +185,7 @@ namespace RenbeBex.Tests.Profile
             Assert.Equal(new[] { true, false }, Rows("ProfileOrgFavorites").Select(r => (bool)r["IsFavorite"]));
         }
 
-        [Fact] // profile-17
+        [Fact]
         public void PersonalDetailsSayWhoTheUserIs()
         {
             Open();
@@ -196,7 +196,7 @@ namespace RenbeBex.Tests.Profile
             Shows("End date", "8/20/2027");
         }
 
-        [Fact] // profile-18
+        [Fact]
         public void PartnershipParticipationsAreTheUsers()
         {
             Open();

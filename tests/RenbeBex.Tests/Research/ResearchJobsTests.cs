@@ -1,4 +1,4 @@
-// The research part's jobs (issue 11): research support requests and Shawer consultations, each from the
+// The research part's jobs: research support requests and Shawer consultations, each from the
 // service's landing menu through the app's pages on the host stand-in and the backend stand-in (tables
 // research-requests, shawer-*). What staff do the app cannot make: the seed user advisee@portal.example
 // (data/Users.research.json) holds a consultation answered and a research request under study.
@@ -65,7 +65,7 @@ namespace RenbeBex.Tests.Research
             NextArrow();
         }
 
-        /// <summary>An information support request sent through the wizard from the landing page (research-3).</summary>
+        /// <summary>An information support request sent through the wizard from the landing page.</summary>
         void SendInformationRequest(int type = 1)
         {
             Menu("Information Support Request");
@@ -85,7 +85,7 @@ namespace RenbeBex.Tests.Research
             return Top<MyRequestsView>();
         }
 
-        [Fact] // research-1, research-2
+        [Fact]
         public void TheResearchSupportMenuAndItsAboutPage()
         {
             Open(Research);
@@ -95,7 +95,7 @@ namespace RenbeBex.Tests.Research
             Top<AboutResearchSupport>();
         }
 
-        [Fact] // research-3
+        [Fact]
         public void AskForInformationSupport()
         {
             Open(Research);
@@ -118,7 +118,7 @@ namespace RenbeBex.Tests.Research
             Assert.Empty(Requests);
         }
 
-        [Fact] // research-4
+        [Fact]
         public void AskForAResearchConsultation()
         {
             Open(Research);
@@ -133,7 +133,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal(row["ID"].ToString(), Wizard<ResearchSupportConsultationRequestVm>().ConsultationNumber);
         }
 
-        [Fact] // research-5
+        [Fact]
         public void AskForFinancialSupportWithResearchers()
         {
             Open(Research);
@@ -162,7 +162,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal(row["ID"].ToString(), vm.ConsultationNumber);
         }
 
-        [Fact] // research-6, research-7
+        [Fact]
         public void MyRequestsAndADetailsPage()
         {
             Open(Research);
@@ -180,7 +180,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal("%PDF-1.4 cv.pdf", System.Text.Encoding.ASCII.GetString(S.Opened()));
         }
 
-        [Fact] // research-8: a received request opens as an edit; one under study (the advisee's seed request) does not
+        [Fact] // a received request opens as an edit; one under study (the advisee's seed request) does not
         public void EditARequest()
         {
             Open(Research);
@@ -201,7 +201,7 @@ namespace RenbeBex.Tests.Research
             Assert.Same(view, S.Page);
         }
 
-        [Fact] // research-9
+        [Fact]
         public void CancelAndDeleteRequests()
         {
             Open(Research);
@@ -219,7 +219,7 @@ namespace RenbeBex.Tests.Research
             Assert.Single(view.ResearchSupportBaseRequestList);
         }
 
-        [Fact] // research-10
+        [Fact]
         public void UploadTheSignedUndertaking()
         {
             Open(Research);
@@ -239,7 +239,7 @@ namespace RenbeBex.Tests.Research
 
         MyConsultationsView MyConsultations() => Assert.IsType<MyConsultationsView>(((ServicePage)S.Page).Content);
 
-        /// <summary>A consultation asked through the wizard from the landing page (research-15); <paramref name="atDetails"/> runs
+        /// <summary>A consultation asked through the wizard from the landing page; <paramref name="atDetails"/> runs
         /// on its details step once the subcategory is chosen.</summary>
         void AskConsultation(string title = "كيف أتعامل مع قلق ابني؟", Action atDetails = null)
         {
@@ -258,7 +258,7 @@ namespace RenbeBex.Tests.Research
             S.Tap("Send");
         }
 
-        [Fact] // research-12, research-15, research-16
+        [Fact]
         public void AskForANewConsultationSeeingSimilarOnes()
         {
             Open(Shawer);
@@ -282,7 +282,7 @@ namespace RenbeBex.Tests.Research
             Assert.Empty(Consultations);
         }
 
-        [Fact] // research-13, research-14
+        [Fact]
         public void MyConsultationsAndSearchingThem()
         {
             Open(Shawer);
@@ -301,7 +301,7 @@ namespace RenbeBex.Tests.Research
             Assert.Contains("كيف أنمي موهبة ابنتي في الرسم؟", S.Render());
         }
 
-        [Fact] // research-17
+        [Fact]
         public void EditAndDeleteAConsultation()
         {
             Open(Shawer);
@@ -334,7 +334,7 @@ namespace RenbeBex.Tests.Research
             return Top<ConsultationReadView>();
         }
 
-        [Fact] // research-18, research-19
+        [Fact]
         public void ReadAConsultationAndAskForClarification()
         {
             var page = Answered();
@@ -347,7 +347,7 @@ namespace RenbeBex.Tests.Research
             Assert.Equal(15, (int)B.Store.Find("shawer-consultations", "ID", 1)["Status"]);
         }
 
-        [Fact] // research-20: rated once, then no more
+        [Fact] // rated once, then no more
         public void RateAConsultation()
         {
             var page = Answered();

@@ -1,4 +1,4 @@
-// The identification and nomination jobs (issue 13) from the app's start on the host stand-in (Screen) and the
+// The identification and nomination jobs from the app's start on the host stand-in (Screen) and the
 // backend stand-in: the seed student (data/Users.json) is nominated for grade 10 (data/taarrof-nominations.json);
 // the seed nominating teacher (20, data/Users.taarrof.json and Nominators.taarrof.json) nominates students 21 and 22,
 // whose earlier nominations (data/taarrof-old-registrations.json) name grades 10 and 7.
@@ -69,7 +69,7 @@ namespace RenbeBex.Tests.Taarrof
             Settle();
         }
 
-        [Fact] // TAA-1, TAA-2
+        [Fact]
         public void StudentRegistersAndIsSignedOnToQiyas()
         {
             Assert.Equal(new[] { "التسجيل", "Display the degree of measurement" }, OpenService());
@@ -82,7 +82,7 @@ namespace RenbeBex.Tests.Taarrof
             Assert.IsType<LandingPage>(Top);
         }
 
-        [Fact] // TAA-6, TAA-5
+        [Fact]
         public void StudentViewsTheRegistrationAndOpensTheQiyasScore()
         {
             OpenService();
@@ -99,7 +99,7 @@ namespace RenbeBex.Tests.Taarrof
             Assert.IsType<QiyasRequstPage>(Top);
         }
 
-        [Fact] // TAA-7: the terms run as the participation terms popup (the _TermsAndConditionsStep and _PoliciesStep views are in no wizard)
+        [Fact] // the terms run as the participation terms popup (the _TermsAndConditionsStep and _PoliciesStep views are in no wizard)
         public void LeavingTheTermsUnacceptedOpensNoWizard()
         {
             OpenService();
@@ -131,7 +131,7 @@ namespace RenbeBex.Tests.Taarrof
             if (Stand.Dialogs().Any()) _s.Answer("OK");
         }
 
-        [Fact] // TAA-3: the student's registration runs the service landing's checks, terms and wizard
+        [Fact] // the student's registration runs the service landing's checks, terms and wizard
         public void TheProgramBannerLeadsToTheRegistration()
         {
             OpenFromBanner();
@@ -156,7 +156,7 @@ namespace RenbeBex.Tests.Taarrof
             _s.Tick("6"); // the declaration
         }
 
-        [Fact] // TAA-4
+        [Fact]
         public void ATeacherNominatesAStudent()
         {
             NominateUpToEducation("1021212121");

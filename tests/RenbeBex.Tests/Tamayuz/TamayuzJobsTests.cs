@@ -1,4 +1,4 @@
-// The excellence program's and the scholarship's jobs (issue 7) from the home page's service tile and the
+// The excellence program's and the scholarship's jobs from the home page's service tile and the
 // landing menus, through the pages and view models they open, on the host and backend stand-ins.
 // The seed user (data/Users.json, ID 1) is a Saudi student of 18 whose mother is Saudi.
 using System;
@@ -51,7 +51,7 @@ namespace RenbeBex.Tests.Tamayuz
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
         private JObject Reg => B.Store.Table("TamayuzRegistrations").LastOrDefault();
 
-        [Fact] // tamayuz-1: a draft saved, then completed and sent
+        [Fact] // a draft saved, then completed and sent
         public void RegisterForTheProgram()
         {
             Open();
@@ -87,7 +87,7 @@ namespace RenbeBex.Tests.Tamayuz
         private void TypeTheCode(string code) { _s.Type("Verification Code", code); _s.Tap("12"); }
         private string CodeSent => B.Sent.Last().Text.Split(' ').Last();
 
-        [Fact] // tamayuz-2: a new mobile and e-mail verified by the code sent (a wrong one refused), the guardian's and bank data corrected from the confirmation page, then the wizard opens with them
+        [Fact] // a new mobile and e-mail verified by the code sent (a wrong one refused), the guardian's and bank data corrected from the confirmation page, then the wizard opens with them
         public void CorrectMyProfileBeforeRegistering()
         {
             Open();
@@ -140,7 +140,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("father@portal.example", Vm<TamyouzRegistrationVm>(_s.Page).Registration.GurdianEmailAddress);
         }
 
-        [Fact] // tamayuz-3: a registered student (seed user 54) opens the registration from My requests
+        [Fact] // a registered student (seed user 54) opens the registration from My requests
         public void ViewMyRegistration()
         {
             Open(user: "tamayuz.mother@portal.example");
@@ -149,7 +149,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains("\"جامعة الملك سعود\"", _s.Render());
         }
 
-        [Fact] // tamayuz-4: every returned file must be uploaded again before sending (seed user 50, files returned by the staff)
+        [Fact] // every returned file must be uploaded again before sending (seed user 50, files returned by the staff)
         public void UploadTheReturnedFilesAgain()
         {
             Open(user: "tamayuz.returned@portal.example");
@@ -169,7 +169,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(5, (int)reg["RegisterationStatus"]["Id"]);
         }
 
-        [Fact] // tamayuz-5: book an interview (a second booking refused), then change it to another slot (seed user 51, nominated for interview)
+        [Fact] // book an interview (a second booking refused), then change it to another slot (seed user 51, nominated for interview)
         public void BookThenChangeTheInterview()
         {
             Open(user: "tamayuz.interview@portal.example");
@@ -195,7 +195,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal(12, (long)Rows("TamayuzUserInterviews", 51).Single()["SlotID"]);
         }
 
-        [Fact] // tamayuz-6: the fees of a finally accepted student (seed user 52) shown and a bill issued; it stays unpaid
+        [Fact] // the fees of a finally accepted student (seed user 52) shown and a bill issued; it stays unpaid
         public void SeeTheFeesAndPay()
         {
             Open(user: "tamayuz.accepted@portal.example");
@@ -210,7 +210,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.IsType<HybridWebViewPopup>(Assert.Single(Stand.Popups()));
         }
 
-        [Fact] // tamayuz-7: book an advisory session, then excuse the past one (seed user 53)
+        [Fact] // book an advisory session, then excuse the past one (seed user 53)
         public void BookAndExcuseAnAdvisorySession()
         {
             Open(user: "tamayuz.advisory@portal.example");
@@ -227,7 +227,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.DoesNotContain("Apology", _s.Render());   // excused once only
         }
     
-        [Fact] // tamayuz-8: the essay, the files, then a required prerequisite's value (seed user 53, accepted by a university)
+        [Fact] // the essay, the files, then a required prerequisite's value (seed user 53, accepted by a university)
         public void SendTheCourseRequirements()
         {
             Open(user: Advisory);
@@ -247,7 +247,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("120", (string)B.Store.Table("TamayuzUserPrerequisits").Single()["Value"]);
         }
 
-        [Fact] // tamayuz-9: the alert the staff sent (seed user 53) listed, then its details opened
+        [Fact] // the alert the staff sent (seed user 53) listed, then its details opened
         public void ReadMyAlerts()
         {
             Open(user: Advisory);
@@ -257,7 +257,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains(Stand.Popups(), p => p is AlertDetailsPopup);
         }
 
-        [Fact] // tamayuz-10: the handouts of the registration's period (seed user 53)
+        [Fact] // the handouts of the registration's period (seed user 53)
         public void ProgramHandouts()
         {
             Open(user: Advisory);
@@ -266,7 +266,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Contains("\"جدول البرنامج\"", _s.Render());
         }
 
-        [Fact] // tamayuz-11: applied to, accepted by (with its letter), chosen (with a major), then a scholarship ordered (seed user 53)
+        [Fact] // applied to, accepted by (with its letter), chosen (with a major), then a scholarship ordered (seed user 53)
         public void ReportUniversitiesAndOrderAScholarship()
         {
             Open(user: Advisory);
@@ -288,7 +288,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Single(B.Store.Table("TamayuzScholarshipOrders"));
         }
 
-        [Fact] // tamayuz-12: a registered student whose mother is Saudi (seed user 54) sends her data
+        [Fact] // a registered student whose mother is Saudi (seed user 54) sends her data
         public void CompleteTheSaudiMotherData()
         {
             Open(user: "tamayuz.mother@portal.example");
@@ -303,7 +303,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("ESC01", (string)Rows("TamayuzMotherInfo", 54).Single()["StatusCode"]);
         }
 
-        [Fact] // tamayuz-13: a request returned by the staff (seed user 55) edited, then cancelled
+        [Fact] // a request returned by the staff (seed user 55) edited, then cancelled
         public void RequestEditAndCancelAFeeExemption()
         {
             Open(user: "tamayuz.exemption@portal.example");
@@ -325,7 +325,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Empty(Rows("TamayuzExemptRequests", 55));
         }
 
-        [Fact] // tamayuz-14: a registered student (seed user 54) asks to cancel, with a reason
+        [Fact] // a registered student (seed user 54) asks to cancel, with a reason
         public void CancelTheRegistration()
         {
             Open(user: "tamayuz.mother@portal.example");
@@ -341,7 +341,7 @@ namespace RenbeBex.Tests.Tamayuz
     
         private const string Scholarship = "ابتعاث الموهوبين";
 
-        [Fact] // tamayuz-15: register for the scholarship (the guardian's mobile asked first), then update the registration
+        [Fact] // register for the scholarship (the guardian's mobile asked first), then update the registration
         public void RegisterForTheScholarshipThenUpdate()
         {
             Open(Scholarship);
@@ -370,7 +370,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("0557654321", (string)B.Store.Table("ScholarshipRegistrations").Last()["GurdianMobile"]);
         }
 
-        [Fact] // tamayuz-16: asked on the landing page (seed user 57); "No" asks the reason and retires the registration
+        [Fact] // asked on the landing page (seed user 57); "No" asks the reason and retires the registration
         public void SayIDoNotContinueTheScholarship()
         {
             Open(Scholarship, user: "scholarship.undecided@portal.example");
@@ -382,7 +382,7 @@ namespace RenbeBex.Tests.Tamayuz
             Assert.Equal("التحقت بجامعة محلية", (string)row["RetireReason"]);
         }
 
-        [Fact] // tamayuz-17: the obligatory aptitude test refused without its mark and file, saved with them, then the requirements sent (seed user 56, registered for the scholarship)
+        [Fact] // the obligatory aptitude test refused without its mark and file, saved with them, then the requirements sent (seed user 56, registered for the scholarship)
         public void FillAndSendTheScholarshipRequirements()
         {
             Open(Scholarship, user: "scholarship.student@portal.example");

@@ -1,4 +1,4 @@
-// The training part's jobs (issues 8, 23) from the app's start: home -> "البرامج التدريبية" -> landing menu "Tracks"
+// The training part's jobs from the app's start: home -> "البرامج التدريبية" -> landing menu "Tracks"
 // -> the track cards, then the pages their buttons open, on the host stand-in (Screen) and the backend stand-in.
 // The seed student (ID 1) is nominated in tracks 1 and 2 (data/training-nominations.json); seed user 40
 // (data/Users.training.json, Passport verification) holds a track-1 registration that asked for an exemption and
@@ -126,7 +126,7 @@ namespace RenbeBex.Tests.Training
             Tap("Save", then);
         }
 
-        [Fact] // training-1, training-2, training-4
+        [Fact]
         public void RegisterInATrackThenInACourseAndPay()
         {
             Tracks();
@@ -139,7 +139,7 @@ namespace RenbeBex.Tests.Training
             Assert.True(See("My sharing requests") != null && _s.Page is ParticipationRequests && _s.Render().Contains("Physics camp"), Shown);
         }
 
-        [Fact] // training-3: the report is asked for, saved, then read back as awaiting the staff's decision
+        [Fact] // the report is asked for, saved, then read back as awaiting the staff's decision
         public void AProgramNeedingApprovalAsksForTheReport()
         {
             Tracks();
@@ -154,7 +154,7 @@ namespace RenbeBex.Tests.Training
             Assert.DoesNotContain(B.Store.Table("TrainingStudentCourses"), s => (int)s["CourseID"] == 103);
         }
 
-        [Fact] // training-5, training-6
+        [Fact]
         public void CourseDetailsShowTheInvoice()
         {
             PhysicsCamp();
@@ -164,7 +164,7 @@ namespace RenbeBex.Tests.Training
             Assert.Single(B.Store.Table("TrainingBills"));
         }
 
-        [Fact] // training-7: no reason, nothing sent; with one, the course awaiting payment is cancelled
+        [Fact] // no reason, nothing sent; with one, the course awaiting payment is cancelled
         public void CancelACourseAwaitingPayment()
         {
             PhysicsCamp();
@@ -179,7 +179,7 @@ namespace RenbeBex.Tests.Training
             Assert.Empty(B.Store.Table("TrainingRefunds"));
         }
 
-        [Fact] // training-8: a paid course cancelled (bank data first), then its refund asked for
+        [Fact] // a paid course cancelled (bank data first), then its refund asked for
         public void AskForTheRefundOfACancelledPaidCourse()
         {
             PhysicsCamp();
@@ -204,7 +204,7 @@ namespace RenbeBex.Tests.Training
             Assert.Contains("رقم طلب الاسترجاع", _s.Render());   // the refund asked for shows with the course
         }
 
-        [Fact] // training-9, route B: the move's bank step raises no other popup
+        [Fact] // route B: the move's bank step raises no other popup
         public void MoveMyCourseToAnother()
         {
             PhysicsCamp();
@@ -221,7 +221,7 @@ namespace RenbeBex.Tests.Training
             Assert.Equal(102, (int)Last("TrainingStudentCourses")["CourseID"]);
         }
 
-        [Fact] // training-9, route A (Local programs): the relocation wizard opens past the answered survey
+        [Fact] // route A (Local programs): the relocation wizard opens past the answered survey
         public void MoveALocalCourseToAnother()
         {
             Tracks();
@@ -236,7 +236,7 @@ namespace RenbeBex.Tests.Training
             Assert.Equal(202, (int)Last("TrainingStudentCourses")["CourseID"]);
         }
 
-        [Fact] // training-10 (a Passport-verified user), then the pending request cancelled before browsing
+        [Fact] // a Passport-verified user's exemption, then the pending request cancelled before browsing
         public void RequestAFeeExemption()
         {
             Tracks(Passport);
@@ -256,7 +256,7 @@ namespace RenbeBex.Tests.Training
             Assert.True(Until(() => (string)Last("TrainingExemptions")["ExemptionStatusCode"] == "ESC05"), Shown);
         }
 
-        [Fact] // training-10 for a Fund-verified user: the browse wizard's Partial Exemption step sends the request
+        [Fact] // the exemption for a Fund-verified user: the browse wizard's Partial Exemption step sends the request
         public void TheBrowseWizardAsksAFundUserForTheExemption()
         {
             Tracks("fund-trainee@portal.example");
@@ -270,7 +270,7 @@ namespace RenbeBex.Tests.Training
             Assert.Equal(41, (int)Last("TrainingExemptions")["RegistrationID"]);
         }
 
-        [Fact] // training-11: the track registration wizard, on both tracks
+        [Fact] // the track registration wizard, on both tracks
         public void TrackRegistrationWizard()
         {
             Tracks();
@@ -286,7 +286,7 @@ namespace RenbeBex.Tests.Training
             Assert.Equal(new[] { 1, 2 }, B.Store.Table("TrainingRegistrations").Where(r => (int)r["UserId"] == 1).Select(r => (int)r["ProgramTrackID"]).OrderBy(t => t));
         }
 
-        [Fact] // training-12: the transportation request of a paid course opens its web page
+        [Fact] // the transportation request of a paid course opens its web page
         public void TransportationRequestOpensItsWebPage()
         {
             PhysicsCamp();
@@ -296,7 +296,7 @@ namespace RenbeBex.Tests.Training
             Assert.True(Until(() => Xamarin.Essentials.DeviceRequests.All.Any(u => u.Contains("registration.portal.example/TrainingCourses/#/Courses/TransportationRequest/1/101/1"))), Shown);
         }
 
-        [Fact] // training-13: a registration that asked for an exemption whose request was never sent
+        [Fact] // a registration that asked for an exemption whose request was never sent
         public void AnUnsentExemptionRequestOpensANewOne()
         {
             Tracks(Passport);
