@@ -488,19 +488,19 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 		[System.Runtime.Serialization.OnDeserialized]
 		internal void OnDeserializedMethod(System.Runtime.Serialization.StreamingContext context)
 		{
-			thm(ref _sATScore);
-			thm(ref _tOEFLScore);
-			thm(ref _iELTSScore);
-			thm(ref _TOEICScore);
-			thm(ref _DUOLINGOScore);
-			thm(ref _biologyScore);
-			thm(ref _mathScore);
-			thm(ref _physicsScore);
-			thm(ref _chemistryScore);
-			thm(ref _englishScore);
-			thm(ref _iTScore);
-			thm(ref _gradePercentageOf10TH);
-			thm(ref _gradePercentageOf9TH);
+			NullIfZero(ref _sATScore);
+			NullIfZero(ref _tOEFLScore);
+			NullIfZero(ref _iELTSScore);
+			NullIfZero(ref _TOEICScore);
+			NullIfZero(ref _DUOLINGOScore);
+			NullIfZero(ref _biologyScore);
+			NullIfZero(ref _mathScore);
+			NullIfZero(ref _physicsScore);
+			NullIfZero(ref _chemistryScore);
+			NullIfZero(ref _englishScore);
+			NullIfZero(ref _iTScore);
+			NullIfZero(ref _gradePercentageOf10TH);
+			NullIfZero(ref _gradePercentageOf9TH);
 			SchoolClass = new LookupValue { Id = 11, Name = RenbeBex.MarkupExtension.TranslateExtension.Translate("Grade 11") };
 			SchoolEducationalLevel = new LookupValue { Id = 3, Name = RenbeBex.MarkupExtension.TranslateExtension.Translate("Secondary") };
 		}
@@ -728,7 +728,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 		public string BillsStatusName { get; set; }
 		public string BillsStatusNameEnglish { get; set; }
 
-		internal static void thm(ref string score)
+		internal static void NullIfZero(ref string score)
 		{
 			double result;
 			if (double.TryParse(score, out result) && result == 0)
