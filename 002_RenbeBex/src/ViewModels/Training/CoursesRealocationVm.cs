@@ -606,10 +606,10 @@ namespace RenbeBex.ViewModels.Training
                                                             ToLookupList(programsTask.Result
                                                                                      .ResultObject);
                                                         ProgramTypes =
-                                                            ToLookupList2(categoriesTask.Result
+                                                            ToLookupList(categoriesTask.Result
                                                                                         .ResultObject);
                                                         Agencies =
-                                                            ToLookupList1(agenciesTask.Result
+                                                            ToLookupList(agenciesTask.Result
                                                                                       .ResultObject);
                                                         _systemPeriod = systemPeriodTask.Result
                                                                                         .ResultObject.Id;
@@ -961,7 +961,7 @@ namespace RenbeBex.ViewModels.Training
         /// A null input returns null with no "All" entry. Otherwise "All" with Id -1 goes first,
         /// and each name is "Name-Description"; name "A" with description "B" gives "A-B".
         /// </summary>
-        private List<LookupValue> ToLookupList2(List<CourseCategoryName> courseCategoryNames)
+        private List<LookupValue> ToLookupList(List<CourseCategoryName> courseCategoryNames)
         {
             var lookupValues =
                 courseCategoryNames?.Select(x => new LookupValue
@@ -978,7 +978,7 @@ namespace RenbeBex.ViewModels.Training
         /// A null agency name becomes an empty string. A null list returns null with no "All"
         /// entry.
         /// </summary>
-        private List<LookupValue> ToLookupList1(List<AgencyName> agencies)
+        private List<LookupValue> ToLookupList(List<AgencyName> agencies)
         {
             var lookupValues =
                 agencies?.Select(x => new LookupValue {Id = x.ID, Name = x.Name ?? "",}).ToList();

@@ -514,7 +514,7 @@ namespace RenbeBex.ViewModels.Training
             await ServiceCaller.CallWithLoading(async () =>
             {
                 var agenciesResponse = await _lookupsClient.GetExecutingAgenciesViewModelAsync(-1, _selectedTrackId, true, City.Id);
-                var agenciesList = ToLookupList1(agenciesResponse.ResultObject);
+                var agenciesList = ToLookupList(agenciesResponse.ResultObject);
 
                 Agencies = agenciesList;
                 return 0;
@@ -562,7 +562,7 @@ namespace RenbeBex.ViewModels.Training
                 await Task.WhenAll(attendencTypesTask, categoriesTask, systemPeriodTask, citiesTask);
 
                 AttendanceTypesList = ToAttendenceTypesLookup(attendencTypesTask.Result.ResultObject);
-                ProgramTypes = ToLookupList2(categoriesTask.Result.ResultObject);
+                ProgramTypes = ToLookupList(categoriesTask.Result.ResultObject);
                 Cities = ToCitiesLookupList(citiesTask.Result.ResultObject);
                 _systemPeriod = systemPeriodTask.Result.ResultObject.Id;
                 IsStartEndDateVisible = (bool)viewStartEndTask.Result.ResultObject;
@@ -764,13 +764,13 @@ namespace RenbeBex.ViewModels.Training
         /// The name and description are joined with a dash. For example, name "Math" and
         /// description "Basics" give "Math-Basics".
         /// </summary>
-        private List<LookupValue> ToLookupList2(List<CourseCategoryName> courseCategoryNames) =>
+        private List<LookupValue> ToLookupList(List<CourseCategoryName> courseCategoryNames) =>
             courseCategoryNames?.Select(x => new LookupValue() { Id = x.ID, Name = x.Name + "-" + x.Description }).ToList();
 
         /// <summary>
         /// A missing agency name becomes an empty string, so an entry's text is never null.
         /// </summary>
-        private List<LookupValue> ToLookupList1(List<AgencyName> agencies) =>
+        private List<LookupValue> ToLookupList(List<AgencyName> agencies) =>
             agencies?.Select(x => new LookupValue() { Id = x.ID, Name =  x.Name ?? "" }).ToList();
 
         private List<LookupValue> ToLookupList(List<ProgramShortDetails> programs) =>
