@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeBex.Views.Shawer {
     public partial class MyConsultationsView : StackLayout {
-        private sealed partial class he {
+        private sealed partial class ConsultationCellTemplate {
             internal object LoadDataTemplate() {
                 var viewCell = new ViewCell();
                 // A fresh name scope per cell keeps names registered inside this template from

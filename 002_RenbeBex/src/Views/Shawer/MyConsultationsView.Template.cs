@@ -7,11 +7,11 @@ namespace RenbeBex.Views.Shawer
         /// <summary>The rows of ConsultationsList (.4's card template, its buttons bound to this view); the empty label hides the list.</summary>
         private void AttachRowTemplate()
         {
-            ConsultationsList.ItemTemplate = new DataTemplate(new he { parentValues = new object[] { this } }.LoadDataTemplate);
+            ConsultationsList.ItemTemplate = new DataTemplate(new ConsultationCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             EmptyListLabel.ViewToHide = ConsultationsList;
         }
 
-        private sealed partial class he
+        private sealed partial class ConsultationCellTemplate
         {
             /// <summary>The elements whose name scopes hold "ThisView".</summary>
             internal object[] parentValues;
