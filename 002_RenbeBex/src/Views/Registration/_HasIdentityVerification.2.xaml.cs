@@ -224,17 +224,17 @@ namespace RenbeBex.Views.Registration
         {
             // The extension is called with a null service provider, so it must not need one to
             // produce its value.
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         private static double GetSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static string Translate(string value)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Value = value }).ProvideValue(null);
+            return new TranslateExtension { Value = value }.ProvideValue(null);
         }
 
         /// <summary>

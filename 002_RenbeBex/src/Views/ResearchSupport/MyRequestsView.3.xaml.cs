@@ -110,7 +110,7 @@ namespace RenbeBex.Views.ResearchSupport
 
             var titleBar = new TitleBar
             {
-                Title = (string)((IMarkupExtension)new TranslateExtension { Value = "My Research Requests List" }).ProvideValue(null)
+                Title = new TranslateExtension { Value = "My Research Requests List" }.ProvideValue(null)
             };
             layout.Children.Add(titleBar);
 
@@ -118,7 +118,7 @@ namespace RenbeBex.Views.ResearchSupport
             {
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
                 SeparatorVisibility = SeparatorVisibility.None,
-                RowHeight = (int)((IMarkupExtension)new SizeIntExtension { Value = 220 }).ProvideValue(null),
+                RowHeight = (int)new SizeIntExtension { Value = 220 }.ProvideValue(null),
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             MyRequests.SetBinding(ListView.ItemsSourceProperty, "ResearchSupportBaseRequestList");

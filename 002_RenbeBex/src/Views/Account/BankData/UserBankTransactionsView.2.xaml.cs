@@ -21,17 +21,17 @@ namespace RenbeBex.Views.Account.BankData
 
             var titleBar = new TitleBar
             {
-                Margin = (Thickness)((IMarkupExtension)new ThicknessExtension { Value = "0,0,0,10" }).ProvideValue(null),
-                Title = (string)((IMarkupExtension)new TranslateExtension { Value = "Bank transactions" }).ProvideValue(null)
+                Margin = (Thickness)new ThicknessExtension { Value = "0,0,0,10" }.ProvideValue(null),
+                Title = new TranslateExtension { Value = "Bank transactions" }.ProvideValue(null)
             };
 
             var noDataLabel = new Label
             {
-                Margin = (Thickness)((IMarkupExtension)new ThicknessExtension { Value = "10" }).ProvideValue(null),
+                Margin = (Thickness)new ThicknessExtension { Value = "10" }.ProvideValue(null),
                 FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 TextColor = Color.OrangeRed,
                 HorizontalOptions = LayoutOptions.Center,
-                Text = (string)((IMarkupExtension)new TranslateExtension { Value = "There are no banking transactions" }).ProvideValue(null)
+                Text = new TranslateExtension { Value = "There are no banking transactions" }.ProvideValue(null)
             };
             noDataLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsDataExist",
                 converter: (IValueConverter)Application.Current.Resources["NegateBooleanConverter"]));

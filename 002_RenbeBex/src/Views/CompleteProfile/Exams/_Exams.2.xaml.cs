@@ -189,22 +189,22 @@ namespace RenbeBex.Views.CompleteProfile.Exams
         {
             // ProvideValue receives a null service provider, so these extensions must not depend
             // on one.
-            return (string)((IMarkupExtension)new TranslateExtension { Value = value }).ProvideValue(null);
+            return new TranslateExtension { Value = value }.ProvideValue(null);
         }
 
         private static double ScaledSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static int ScaledSizeInt(int value)
         {
-            return Convert.ToInt32(((IMarkupExtension)new SizeIntExtension { Value = value }).ProvideValue(null));
+            return Convert.ToInt32(new SizeIntExtension { Value = value }.ProvideValue(null));
         }
 
         private static Thickness ScaledThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
 #if EXAMS_EDITOR_VARIANT

@@ -17,8 +17,8 @@ namespace RenbeBex.Views.InternationalPrograms.WishesViews
         {
             var label = new Label
             {
-                Margin = (Thickness)((IMarkupExtension)new MarkupExtension.ThicknessExtension { Value = "10,0" }).ProvideValue(null),
-                FontSize = (double)((IMarkupExtension)new MarkupExtension.SizeExtension { Value = 14d }).ProvideValue(null),
+                Margin = (Thickness)new MarkupExtension.ThicknessExtension { Value = "10,0" }.ProvideValue(null),
+                FontSize = (double)new MarkupExtension.SizeExtension { Value = 14d }.ProvideValue(null),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 TextColor = Color.Black,
                 VerticalOptions = LayoutOptions.FillAndExpand,

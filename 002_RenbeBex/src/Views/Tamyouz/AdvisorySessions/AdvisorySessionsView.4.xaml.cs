@@ -236,22 +236,22 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
         /// </summary>
         private static Thickness ProvideThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         private static double ProvideSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static float ProvideSizeFloat(float value)
         {
-            return (float)((IMarkupExtension)new SizeFloatExtension { Value = value }).ProvideValue(null);
+            return (float)new SizeFloatExtension { Value = value }.ProvideValue(null);
         }
 
         private static string ProvideTranslation(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Value = key }).ProvideValue(null);
+            return new TranslateExtension { Value = key }.ProvideValue(null);
         }
     }
 }

@@ -199,17 +199,17 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
         {
             // ProvideValue is called with a null service provider, so these extensions must not
             // depend on it.
-            return (string)((IMarkupExtension)new TranslateExtension { Value = text }).ProvideValue(null);
+            return new TranslateExtension { Value = text }.ProvideValue(null);
         }
 
         private static Thickness ScaledThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         private static double ScaledSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static T Resource<T>(string key)

@@ -206,17 +206,17 @@ namespace RenbeBex.Views.Training.NewExemptionRequest
         {
             // ProvideValue gets a null service provider, so this only works while
             // TranslateExtension ignores it; the same holds for the two helpers below.
-            return (string)((IMarkupExtension)new TranslateExtension { Value = key }).ProvideValue(null);
+            return new TranslateExtension { Value = key }.ProvideValue(null);
         }
 
         private static double ScaledSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static Thickness ScaledThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace RenbeBex.Views.Training.Transportation
                 Content = new StackLayout
                 {
                     VerticalOptions = LayoutOptions.FillAndExpand,
-                    WidthRequest = (double)((IMarkupExtension)sizePercent).ProvideValue(null),
+                    WidthRequest = (double)sizePercent.ProvideValue(null),
                     Children =
                     {
                         titleBar,
@@ -167,7 +167,7 @@ namespace RenbeBex.Views.Training.Transportation
                     {
                         HeightRequest = ScaledSize(15d),
                         HorizontalOptions = LayoutOptions.End,
-                        Source = (ImageSource)((IMarkupExtension)arrow).ProvideValue(null),
+                        Source = arrow.ProvideValue(null),
                         VerticalOptions = LayoutOptions.Center,
                         WidthRequest = ScaledSize(15d)
                     }
@@ -204,7 +204,7 @@ namespace RenbeBex.Views.Training.Transportation
         /// </summary>
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Value = key }).ProvideValue(null);
+            return new TranslateExtension { Value = key }.ProvideValue(null);
         }
 
         /// <summary>
@@ -213,17 +213,17 @@ namespace RenbeBex.Views.Training.Transportation
         /// </summary>
         private static Thickness ScaledThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         private static double ScaledSize(double value)
         {
-            return (double)((IMarkupExtension)new SizeExtension { Value = value }).ProvideValue(null);
+            return (double)new SizeExtension { Value = value }.ProvideValue(null);
         }
 
         private static float ScaledFloat(float value)
         {
-            return (float)((IMarkupExtension)new SizeFloatExtension { Value = value }).ProvideValue(null);
+            return (float)new SizeFloatExtension { Value = value }.ProvideValue(null);
         }
     }
 }

@@ -8,12 +8,12 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
     {
         private static Thickness ScaledThickness(string value)
         {
-            return (Thickness)((IMarkupExtension)new ThicknessExtension { Value = value }).ProvideValue(null);
+            return (Thickness)new ThicknessExtension { Value = value }.ProvideValue(null);
         }
 
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Value = key }).ProvideValue(null);
+            return new TranslateExtension { Value = key }.ProvideValue(null);
         }
 
         #region Layout 
@@ -38,7 +38,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                 RequestCard.Padding = ScaledThickness("0");
                 RequestCard.Margin = ScaledThickness("20,10");
                 RequestCard.Elevation = 15;
-                RequestCard.CornerRadius = (float)((IMarkupExtension)new SizeFloatExtension { Value = 15f }).ProvideValue(null);
+                RequestCard.CornerRadius = (float)new SizeFloatExtension { Value = 15f }.ProvideValue(null);
 
                 Grid rootGrid = new Grid { ColumnSpacing = 0, RowSpacing = 0 };
                 // Four equal columns hold label and value pairs side by side: columns 0 and 1 for
