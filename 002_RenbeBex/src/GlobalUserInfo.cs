@@ -17,7 +17,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.GetFullDetailsForServicesByUserIdAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                if (result.ResultCode == Models.UsersCodesEnum.UserFound.ResultCode.ToString())
+                if (result.ResultCode == Models.UsersCodesEnum.UserFound.ResultCode)
                     return result.ResultObject as UserFullInfoParentAndBank;
                 else
                 {
@@ -38,7 +38,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.CheckConfirmationAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -61,7 +61,7 @@ namespace RenbeBex
                 if (profile.userGuardian.UserID <= 0)
                     profile.userGuardian.UserID = profile.UserID;
                 var result = await _usersClient.UpdateUsersSocialInformationsAsync(profile.userGuardian);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -83,7 +83,7 @@ namespace RenbeBex
                 if (profile.UserContact.UserID <= 0)
                     profile.UserContact.UserID = profile.UserID;
                 var result = await _usersClient.UpdateUserContactsAsync(profile.UserContact);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -105,7 +105,7 @@ namespace RenbeBex
                 if (profile.userEducation.UserID <= 0)
                     profile.userEducation.UserID = profile.UserID;
                 var result = await _usersClient.UpdateUserEducationalInformationAsync(profile.userEducation);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -127,7 +127,7 @@ namespace RenbeBex
                 if (profile.userBankAccount.UserID <= 0)
                     profile.userBankAccount.UserID = profile.UserID;
                 var result = await _usersClient.UpdateUserBankInfoAsync(profile.userBankAccount);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -147,7 +147,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.RequestConfirmEmailAddressWithoutCodeAsync(profile.UserID, profile.UserContact.Email);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return result.MoreDetails.ToString().Decrypt();
                 else
                 {
@@ -167,7 +167,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.RequestConfirmMobileNumberWithoutCodeAsync(profile.UserID, countryCode, profile.UserContact.Mobile);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return result.MoreDetails.ToString().Decrypt();
                 else
                 {
@@ -187,7 +187,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.UpdateEmailAddressAsync(profile.UserID, profile.UserContact.Email);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {
@@ -207,7 +207,7 @@ namespace RenbeBex
             try
             {
                 var result = await _usersClient.UpdateMobileWithSepratedCodeAsync(profile.UserID, profile.UserContact.Mobile, countryCode);
-                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == Models.GenericAPIResultEnum.Succeeded.ResultCode)
                     return true;
                 else
                 {

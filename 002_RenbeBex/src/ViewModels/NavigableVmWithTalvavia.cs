@@ -642,7 +642,7 @@ namespace RenbeBex.ViewModels
         public async Task<List<LookupValue>> LoadEducationalLevels()
         {
             var res = await _lookupService.GetEducationalLevelsAsync();
-            if (res.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+            if (res.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
             {
                 List<LookupValue> levels;
                 if (CurrentService == ServicesEnum.Tamayoz)

@@ -99,7 +99,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
                 var resultService = await _exhibitionClient.GetProjectsForFinalArbitrationForEvaluatorOfCentralExhibitionAsync(projectField, projectCode, null);
                 // The list page is pushed only on a Founded result code. Any other result leaves
                 // Projects unchanged and does not navigate.
-                if (resultService.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (resultService.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
                     Projects = JsonConvert.DeserializeObject<List<RenbeBex.Services.IbdaService.Contracts.Project>>(resultService.ResultObject.ToString());
 

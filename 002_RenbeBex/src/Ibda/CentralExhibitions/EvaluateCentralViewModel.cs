@@ -168,7 +168,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
                 // Loads any saved evaluation so a draft resumes with its notes and type. A saved
                 // type that is not in the fetched list leaves nothing selected.
                 var result = await _exhibitionClient.GetProjectEvaluatorOfCentralExhibitionAssignProjectsAsync(Project.ProjectID, -1);
-                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
 
 
@@ -229,7 +229,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
                 var result2 = await _exhibitionClient.GetCentralExhibitionEvaluationTypeAsync();
 
 
-                if (result2.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (result2.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
 
                     List<LookupValue> _centralExhibitionEvaluationType = (List<LookupValue>)JsonConvert.DeserializeObject<List<LookupValue>>(result2.ResultObject.ToString());
@@ -326,7 +326,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
                       // The existing evaluation is looked up again at save time, so its ID
                       // reflects the server's current state. 0 is sent when none is found.
                       var result = await _exhibitionClient.GetProjectEvaluatorOfCentralExhibitionAssignProjectsAsync(Project.ProjectID, -1);
-                      if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                      if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                       {
                           var evulation = JsonConvert.DeserializeObject<ProjectCentralExhibitionEvaluation>(result.ResultObject.ToString());
                           if (evulation != null)
@@ -339,7 +339,7 @@ namespace RenbeBex.Ibda.CentralExhibitions
                       var saveResult = await _exhibitionClient.SaveEvaluatorOfCentralExhibitionAsync(existingEvaluationId, SharedStatuses.Ibda.ExhibitionUserId, Project.ProjectID, statusid, typeid,noteForStudent, note, SharedStatuses.Ibda.IbdaUser.ID, parameter == "1");
                       // On success the confirmation depends on submit or draft, then the page
                       // closes. On failure the page stays open and the entered notes are kept.
-                      if (saveResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                      if (saveResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                       {
                           await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", parameter == "1" ? "تم إرسال تقييم المشروع بنجاح" : "تم حفظ التعديلات بنجاح", "OK".Translate());
                           await EndOfWizard();

@@ -219,7 +219,7 @@ namespace RenbeBex.Ibda.Volunteers
                                 var result = await volunteerClient.SaveRegisterationAsync(CurrentVolunteer);
                                 // Success is found by comparing the returned code, as a string,
                                 // with the Succeeded code.
-                                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                                 {
                                     await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "تم التسجيل بنجاح", "الرجوع للرئيسية");
                                     await EndOfWizard();

@@ -200,7 +200,7 @@ namespace RenbeBex.ViewModels.Bebras
                                 if (regId == 0)
                                 {
                                     var result = await bebrasAPIClient.GetRegisterationAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                                     {
                                         BebrasRegistertion bebrasRegisteration = JsonConvert.DeserializeObject<BebrasRegistertion>(result.ResultObject.ToString());
                                         if (bebrasRegisteration != null)
@@ -224,7 +224,7 @@ namespace RenbeBex.ViewModels.Bebras
 
                                 ApiResultG<SessionResult> result1 = await bebrasAPIClient.GeneratePaymentAsync(invoiceDataModel);
 
-                                if (result1.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                                if (result1.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                                 {
                                     SessionResult sessionResult = result1.ResultObject;
                                     var page = new HybridWebViewPopup(sessionResult, ServicesVariables.Bebras);
@@ -286,7 +286,7 @@ namespace RenbeBex.ViewModels.Bebras
                             SystemUniqueID = CurrentRegistration.BillsSessionID,
                         };
                         var result = await bebrasAPIClient.GetSessionDataAsync(invoiceDataModel);
-                        if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             SessionResult sessionResult = result.ResultObject;
                             await LoadingPopup.Show(string.Empty);
@@ -541,7 +541,7 @@ namespace RenbeBex.ViewModels.Bebras
                 UserDialogs.Instance.HideLoading();
 
                 if (apiResult != null &&
-                    apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     // Failures while saving the survey are logged and then ignored, so payment
                     // still starts after a successful registration.

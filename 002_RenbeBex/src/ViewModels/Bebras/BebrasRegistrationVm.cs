@@ -191,7 +191,7 @@ namespace RenbeBex.ViewModels.Bebras
                     // positive id; otherwise the blank registration built above stays. IsEdit
                     // stays false either way.
                     var apiResult = await bebrasAPIClient.GetRegisterationAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                    if (apiResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (apiResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         var br = JsonConvert.DeserializeObject<BebrasRegistertion>(apiResult.ResultObject.ToString());
                         if (br != null && br.User != null && br.User.UserId > 0)
@@ -268,7 +268,7 @@ namespace RenbeBex.ViewModels.Bebras
 
                 UserDialogs.Instance.HideLoading();
 
-                if (result != null && result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result != null && result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     // A successful insert goes straight to payment in thank-you mode, so closing
                     // payment leads to the survey and the thank-you page.
@@ -407,9 +407,9 @@ namespace RenbeBex.ViewModels.Bebras
 
                 if (servicesIdTask.Result != null && userIdTask.Result != null&&registrationIdTask.Result!=null)
                 {
-                    if (registrationIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString()&&
-                        servicesIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString() &&
-                                            userIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (registrationIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode&&
+                        servicesIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode &&
+                                            userIdTask.Result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
 
 
@@ -477,7 +477,7 @@ namespace RenbeBex.ViewModels.Bebras
                     if (regId == 0)
                     {
                         var apiResult = await bebrasAPIClient.GetRegisterationAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                        if (apiResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                        if (apiResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                         {
                             var br = JsonConvert.DeserializeObject<BebrasRegistertion>(apiResult.ResultObject.ToString());
                             if (br != null)
@@ -495,7 +495,7 @@ namespace RenbeBex.ViewModels.Bebras
                         SystemUniqueID = regId
                     };
                     var paymentResponse = await bebrasAPIClient.GeneratePaymentAsync(billDto);
-                    if (paymentResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (paymentResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var result = paymentResponse.ResultObject;
 
@@ -551,7 +551,7 @@ namespace RenbeBex.ViewModels.Bebras
                 };
 
                 var paymentResponse = await bebrasAPIClient.GetSessionDataAsync(dto);
-                if (paymentResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (paymentResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var result = paymentResponse.ResultObject;
 
@@ -681,7 +681,7 @@ namespace RenbeBex.ViewModels.Bebras
         public async Task<List<LookupValue>> LoadSchoolsTypes()
         {
             var result = await _lookupsClient.GetSchoolTypesWithEnglishAsync();
-            if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+            if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
             {
                 return result.ResultObject.Select(a => new LookupValue
                 {

@@ -60,7 +60,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 var studentsRegistrationsResponse = await registrationsClient
                     .GetRegistrationsToExamAsync(-1, IbdaUser.ID, -1, -1);
 
-                if (studentsRegistrationsResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (studentsRegistrationsResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     // Only the first result is used. An empty list throws here, and the catch
                     // below leaves the current value in place.
@@ -118,7 +118,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 };
 
                 var sessionResponse = await registrationsClient.GeneratePaymentAsync(invoiceData);
-                if (sessionResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (sessionResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     // Get And display Session
                     var sessionResult = sessionResponse.ResultObject;
@@ -157,7 +157,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 };
 
                 var sessionResponse = await registrationsClient.GetSessionDataAsync(invoiceData);
-                if (sessionResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (sessionResponse.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     // Get And display Session
                     var sessionResult = sessionResponse.ResultObject;

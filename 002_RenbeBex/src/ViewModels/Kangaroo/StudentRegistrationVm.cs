@@ -303,7 +303,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                         // With no registration held, this takes the first registration the server
                         // returns for the current user as the one to pay for.
                         var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, (long)SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
-                        if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             OldRegistration = dataOldRegistration.ResultObject[0];
                             if (OldRegistration != null)
@@ -336,7 +336,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     if (regId == 0)
                     {
                         var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, (long)SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
-                        if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             var latestRegistration = dataOldRegistration.ResultObject[0];
                             if (latestRegistration != null)
@@ -354,7 +354,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     };
                     var apiResult = await registrationsClient.GeneratePaymentAsync(model);
 
-                    if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var sessionResult = apiResult.ResultObject;
                         var page = new HybridWebViewPopup(sessionResult, ServicesVariables.kangaroo);
@@ -406,7 +406,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 };
                 var apiResult = await registrationsClient.GetSessionDataAsync(model);
 
-                if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var sessionResult = apiResult.ResultObject;
                     await LoadingPopup.Show(string.Empty);

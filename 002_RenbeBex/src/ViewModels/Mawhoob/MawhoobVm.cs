@@ -1007,7 +1007,7 @@ namespace RenbeBex.ViewModels.Mawhoob
 
                     var result = await _mawhoobServicesClient.GeneratePaymentAsync(model);
                     // The result code is compared as a string against the succeeded code.
-                    if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var sessionResult = result.ResultObject;
                         HybridWebViewPopup page = new HybridWebViewPopup(sessionResult, ServicesVariables.MawhoobPayment);
@@ -1058,7 +1058,7 @@ namespace RenbeBex.ViewModels.Mawhoob
                 model.SystemUniqueID = SelectedExam.BillsSessionID;
 
                 var result = await _mawhoobServicesClient.GetSessionDataAsync(model);
-                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var sessionResult = result.ResultObject;
 

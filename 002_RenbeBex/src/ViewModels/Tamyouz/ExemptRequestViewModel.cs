@@ -192,7 +192,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
                     var req = await reqClient.GetStudentRegisterationAsync(CurrentUser.ID, 0);
 
-                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode)
                     {
                         UserDialogs.Instance.HideLoading();
                         await Application.Current.MainPage.DisplayAlert("خطأ", req.ResultMessage, "إغلاق");
@@ -206,7 +206,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     CurrentRequest.RegistrationID = req.ResultObject.ID;
                     var apiresult = await exemptRequestClient.InsertExemptFeeRequestAsync(CurrentRequest);
                     UserDialogs.Instance.HideLoading();
-                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية");
                        
@@ -236,7 +236,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
                     var req = await reqClient.GetStudentRegisterationAsync(CurrentUser.ID, 0);
 
-                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode)
                     {
                         UserDialogs.Instance.HideLoading();
                         await Application.Current.MainPage.DisplayAlert("خطأ", req.ResultMessage, "إغلاق");
@@ -250,7 +250,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     CurrentRequest.ExemptionStatusCode = "ESC01"; // تحت الاجراء
                     var apiresult = await exemptRequestClient.UpdateExemptFeeRequestsAsync(CurrentRequest);
                     UserDialogs.Instance.HideLoading();
-                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية");
                      
@@ -280,7 +280,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
                     var req = await reqClient.GetStudentRegisterationAsync(CurrentUser.ID, 0);
 
-                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (req.ResultCode != GenericAPIResultEnum.Founded.ResultCode)
                     {
                         UserDialogs.Instance.HideLoading();
                         await Application.Current.MainPage.DisplayAlert("خطأ", req.ResultMessage, "إغلاق");
@@ -293,7 +293,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     // values were assigned on the two lines above.
                     var apiresult = await exemptRequestClient.CancelExemptionRequestAsync((int)CurrentRequest.RegistrationID, (long)CurrentRequest.CreatedBy);
                     UserDialogs.Instance.HideLoading();
-                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية");
                     

@@ -140,7 +140,7 @@ namespace RenbeBex.ViewModels.Tamyouz
 
                     var res = await cc.GetStudentRegisterationAsync(CurrentUser.ID, 0);
 
-                    if (res.ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (res.ResultCode != GenericAPIResultEnum.Founded.ResultCode)
                     {
                         await Application.Current.MainPage.DisplayAlert("خطأ", res.ResultMessage, "إغلاق");
                         return 0;
@@ -222,7 +222,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     try { apiresult = await saudiMotherInfoClient.InsertSaudiMotherInfoAsync(CurrentSaudiMother); }
                     finally { UserDialogs.Instance.HideLoading(); }
 
-                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
 
                         await UiHelper.ReplaceTopPage(SharedStatuses.NavigationService, new ThankYouPage("لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية", ""), 1);
@@ -260,7 +260,7 @@ namespace RenbeBex.ViewModels.Tamyouz
                     ApiResultG<JToken> apiresult;
                     try { apiresult = await saudiMotherInfoClient.UpdateReturnedSaudiMotherInfoAsync(CurrentSaudiMother); }
                     finally { UserDialogs.Instance.HideLoading(); }
-                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiresult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         await Application.Current.MainPage.DisplayAlert("تمت العملية بنجاح", "لقد تم استلام طلبك وهو قيد المراجعة من قبل الإدارة", "الرجوع للرئيسية");
 

@@ -187,7 +187,7 @@ namespace RenbeBex.ViewModels.Training
                 try
                 {
                     var coursesResponse = await _studentsCoursesClient.GetMyCoursesAsync(CourseId, RegId);
-                    if (coursesResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (coursesResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                         if (coursesResponse.ResultObject.Any())
                         {
                             // Only the first returned course is used, even if the service returns
@@ -285,7 +285,7 @@ namespace RenbeBex.ViewModels.Training
             {
                 var refundResult = await _studentsCoursesClient.GetCanceledStudentCourseHaveRefundsByIdAsync(course.StudentCourseID);
 
-                if (refundResult != null && refundResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString()
+                if (refundResult != null && refundResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode
                     && refundResult.ResultObject != null)
                 {
                     var refundCoursesResponse = refundResult.ResultObject;
@@ -618,7 +618,7 @@ namespace RenbeBex.ViewModels.Training
                     };
 
                     var response = await _paymentClient.GeneratePaymentAsync(request);
-                    if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var sessionResult = response.ResultObject;
 
@@ -658,7 +658,7 @@ namespace RenbeBex.ViewModels.Training
                 };
 
                 var response = await _paymentClient.GetSessionDataAsync(request);
-                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var sessionResult = response.ResultObject;
                     await LoadingPopup.Show(string.Empty);

@@ -521,7 +521,7 @@ namespace RenbeBex.ViewModels.Training
 
                     // Success is detected by comparing against the string form of the succeeded
                     // result code.
-                    if (paymentSessionResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (paymentSessionResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var sessionResult = paymentSessionResult.ResultObject;
                         await LoadingPopup.Show(string.Empty);

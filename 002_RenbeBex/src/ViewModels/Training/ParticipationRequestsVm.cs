@@ -137,7 +137,7 @@ namespace RenbeBex.ViewModels.Training
                 var haveRefund = await studentsCoursesClient.GetCanceledStudentCourseHaveRefundsAsync(SharedStatuses.Ibda.IbdaUser.ID, _trackId);
                 // If this course has no entry in a non-empty refund list, IsRefundDataVisible
                 // keeps the value it came with in the response.
-                if (haveRefund != null && haveRefund.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString() &&
+                if (haveRefund != null && haveRefund.ResultCode == GenericAPIResultEnum.Founded.ResultCode &&
                     haveRefund.ResultObject != null && haveRefund.ResultObject.Any())
                 {
                     var refund = haveRefund.ResultObject

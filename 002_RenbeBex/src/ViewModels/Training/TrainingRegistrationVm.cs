@@ -519,7 +519,7 @@ namespace RenbeBex.ViewModels.Training
                     var responseAnswers = await _registerationClient.GetQuestionAnswersAsync(-1);
                     // The answers are loaded only for the Founded result code. For any other code,
                     // HowKnowAnswers keeps its previous value.
-                    if (responseAnswers.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (responseAnswers.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode)
                     {
                         var answers = Newtonsoft.Json.JsonConvert.DeserializeObject<List<QuestionnaireAnswers>>(responseAnswers.ResultObject.ToString());
                         HowKnowAnswers = answers.Select(a => new LookupValue { Id = a.Id, Name = a.Answer }).ToList();

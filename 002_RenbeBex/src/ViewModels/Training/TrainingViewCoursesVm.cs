@@ -423,7 +423,7 @@ namespace RenbeBex.ViewModels.Training
                 ApiResultG<SessionResult> response =
                     await _paymentClient.GeneratePaymentAsync(invoiceDataModel);
 
-                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var sessionResult = response.ResultObject;
 
@@ -1339,7 +1339,7 @@ namespace RenbeBex.ViewModels.Training
                 };
                 ApiResultG<SessionResult> response = await _paymentClient.GeneratePaymentAsync(invoiceDataModel);
 
-                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     var sessionResult = response.ResultObject;
                     await LoadingPopup.Show(string.Empty);

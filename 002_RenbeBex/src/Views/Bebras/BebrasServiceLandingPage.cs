@@ -58,7 +58,7 @@ namespace RenbeBex.Views.Bebras
             APIResult registrationResult = await _RegisterationClient.GetRegisterationAsync(Ibda.IbdaUser.ID);
             UserDialogs.Instance.HideLoading();
             List<CommandData> data = new List<CommandData>();
-            if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+            if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
             {
                 // This cached registration is what ViewRegistrationCommand and the confirmation
                 // handler read later.
@@ -88,7 +88,7 @@ namespace RenbeBex.Views.Bebras
                 {
                     await LoadingPopup.Show("جاري التحقق ...");
                     APIResult registrationResult = await _RegisterationClient.GetRegisterationAsync(Services.SharedStatuses.Ibda.IbdaUser.ID);
-                    if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (registrationResult.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         _currentRegisteration = JsonConvert.DeserializeObject<BebrasRegistertion>(registrationResult.ResultObject.ToString());
                         if (_currentRegisteration != null && _currentRegisteration.User != null)

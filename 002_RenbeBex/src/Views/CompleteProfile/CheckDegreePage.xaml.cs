@@ -79,14 +79,14 @@ namespace RenbeBex.Views.CompleteProfile
 
 
                     ApiResultG<AnnounceDegreeResultVM> result = await serviceClient.GetAcceptanceResultAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         // A null AnnouncementConfirm counts as unconfirmed. Unconfirmed students
                         // not on the excluded-degree list go to the data form; confirmed or
                         // excluded ones fall through to the grade check.
                         if (result.ResultObject.AnnouncementConfirm != true)
                         {
-                            if ((await serviceClient.GetStudentsExcludedDegreeAsync(SharedStatuses.Ibda.IbdaUser.ID)).ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString())
+                            if ((await serviceClient.GetStudentsExcludedDegreeAsync(SharedStatuses.Ibda.IbdaUser.ID)).ResultCode != GenericAPIResultEnum.Founded.ResultCode)
                             {
                                 await SharedStatuses.NavigationService.PopModalAsync();
                                 await SharedCommands.OpenViewInServicePage(new CompleteDataView());
@@ -107,7 +107,7 @@ namespace RenbeBex.Views.CompleteProfile
 
                     // Only Founded with true continues; every other outcome alerts and closes the
                     // modal.
-                    if (apiResultCheckUserHasGrade.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (apiResultCheckUserHasGrade.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         if (apiResultCheckUserHasGrade.ResultObject != true)
                         {

@@ -125,7 +125,7 @@ namespace RenbeBex.Views.CompleteProfile
 
                     // When no stored registration is found, SocialData keeps the blank links. The
                     // originals stay as taken from the signed-in user.
-                    if (resultapi2.ResultCode != GenericAPIResultEnum.Founded.ResultCode.ToString()) return;
+                    if (resultapi2.ResultCode != GenericAPIResultEnum.Founded.ResultCode) return;
                     CurrentPersonalData = resultapi2.ResultObject;
                     SocialData.Mobile = CurrentPersonalData.Mobile;
                     SocialData.LinkedInProfile = CurrentPersonalData.LinkedinProfileUrl;
@@ -253,7 +253,7 @@ namespace RenbeBex.Views.CompleteProfile
                 var result = await unifiedRegisterationClient.UpdateMobileAndSocialReferencesAsync(SocialData);
                 
                 
-                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     return true;
                 }
@@ -282,7 +282,7 @@ namespace RenbeBex.Views.CompleteProfile
                 }
                 var dto = new AnnounceDegreeSMSConfirmDTO() { UserId = currentUser.ID, SmsConfirm = ConfirmationSmsCode };
                 var result = await unifiedRegisterationClient.UpdateAnnouncementConfirmAsync(dto);
-                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     return true;
                 }
@@ -326,7 +326,7 @@ namespace RenbeBex.Views.CompleteProfile
             var updateResponse = await ServiceCaller.CallServiceFunction(async () =>
             {
                 var result = await unifiedRegisterationClient.UpdateMobileAndSocialReferencesAsync(SocialData);
-                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 {
                     return true;
                 }

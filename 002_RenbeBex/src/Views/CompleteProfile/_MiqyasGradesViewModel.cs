@@ -376,7 +376,7 @@ namespace RenbeBex.Views.CompleteProfile
                     var chekc = await unifiedRegisterationClient.GetRegisterationInformationAsync(SharedStatuses.Ibda.IbdaUser.ID);
                     // Result codes are compared as strings against the text of the found enum
                     // value.
-                    if (chekc.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (chekc.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         CurrentPersonalData = chekc.ResultObject;
                     }
@@ -403,12 +403,12 @@ namespace RenbeBex.Views.CompleteProfile
                     }
 
                     var gradesAnnouncement = await unifiedRegisterationClient.GetAcceptanceResultAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                    if (gradesAnnouncement.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (gradesAnnouncement.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         // The exclusion lookup runs only once a grade was found. An exclusion wins
                         // over the grade: it hides the degree and programs and stops loading.
                         var result2 = await unifiedRegisterationClient.GetStudentsExcludedDegreeAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                        if (result2.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                        if (result2.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                         {
                             ExcludeInfo = JsonConvert.DeserializeObject<StudentsExcludedDegree>(result2.ResultObject.ToString());
                             if (ExcludeInfo != null)
@@ -489,7 +489,7 @@ namespace RenbeBex.Views.CompleteProfile
                 try
                 {
                     var result = await unifiedRegisterationClient.GetTrackAcceptanceResultAsync(SharedStatuses.Ibda.IbdaUser.ID);
-                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                    if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                     {
                         List<ProgramAcceptanceVM> programs = result.ResultObject;
                         

@@ -82,7 +82,7 @@ namespace RenbeBex.Views.CompleteProfile
 
                 // Only the Founded result code is treated as data; any other code shows the
                 // server's message.
-                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
                     var degreeResult = result.ResultObject;
                     // A null payload returns without changing GradesList or DataIsVisible.

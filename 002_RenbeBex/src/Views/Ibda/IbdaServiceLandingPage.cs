@@ -76,7 +76,7 @@ namespace RenbeBex.Views.Ibda
                 // A Founded result never navigates. It alerts when Id is above zero and does
                 // nothing when the data is null or Id is zero or below. Only a non-Founded result
                 // opens the sign-up page.
-                if (volunteerDataResult.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (volunteerDataResult.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode)
                 {
                     var volunteerData =
                         JsonConvert.DeserializeObject<VolunteerArbitrator>(volunteerDataResult.ResultObject.ToString());

@@ -273,7 +273,7 @@ namespace RenbeBex.Views.Kangaroo
                                     // A student who already has a registration gets registration
                                     // data instead of the registration entry. The first returned
                                     // registration is the one kept.
-                                    if (data.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                                    if (data.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                                     {
                                         OldRegistration = data.ResultObject[0];
 
@@ -290,7 +290,7 @@ namespace RenbeBex.Views.Kangaroo
 
                                         // The Result entry appears only when the result call
                                         // reports Founded, not merely Succeeded.
-                                        IsResultVisible = resultResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString();
+                                        IsResultVisible = resultResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode;
                                     }
                                     else
                                     {

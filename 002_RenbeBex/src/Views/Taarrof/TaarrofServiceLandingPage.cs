@@ -204,7 +204,7 @@ namespace RenbeBex.Views.Taarrof
                 .GetRegisterationAsync((int)CurrentAppUser.ID);
             // Both branches offer registration; a found registration can also be viewed. The else branch
             // makes sure registration is never null before OpenTaarrofRegistrationCommand writes to it.
-            if(res.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+            if(res.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
             {
                 registration = res.ResultObject;
                 commands.Add(new CommandData(OpenTaarrofRegistrationCommand, "التسجيل"));

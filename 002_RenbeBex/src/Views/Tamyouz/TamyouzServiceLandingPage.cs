@@ -215,7 +215,7 @@ namespace RenbeBex.Views.Tamyouz
                 ApiResultG<JToken> result = await _userAttachmentsClient.GetUserAttachmentsAsync(Registration.ID);
                 // Only the Founded code opens the page. Attachments are sorted by StatusCode,
                 // highest first, and a null list stays null.
-                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
                     var list = JsonConvert.DeserializeObject<List<UserAttachment>>(result.ResultObject.ToString());
                     Registration.UserAttachmentList = list?.OrderByDescending(x => x.StatusCode).ToList();
@@ -446,7 +446,7 @@ namespace RenbeBex.Views.Tamyouz
             {
                 SettingsAndTermsAndConditionsClient settingsAndTermsAndConditionsClient = new SettingsAndTermsAndConditionsClient();
                 ApiResultG<bool> CompletedRequestDateExpired = await settingsAndTermsAndConditionsClient.IsCompletedRequestDateExpiredAsync(SharedStatuses.Ibda.IbdaUser.ID, currentPeriod);
-                if (CompletedRequestDateExpired.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                if (CompletedRequestDateExpired.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                 {
                     if (CompletedRequestDateExpired.ResultObject == false)
                     {

@@ -233,7 +233,7 @@ namespace RenbeBex.Services.UserProfileService.Client
             var educationalLevelsResult = await lookupsClient.GetEducationalLevelsWithEnglishAsync();
             // The result code is compared as text. Any other code yields an empty list rather than
             // null. Each name joins both languages, so "X" and "Y" become "X - Y".
-            if (educationalLevelsResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+            if (educationalLevelsResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                 return educationalLevelsResult.ResultObject.Select(a => new LookupValue() { Name = a.ArabicName + " - " + a.EnglishName, Id = a.ID }).ToList();
             return new List<LookupValue>();
         }

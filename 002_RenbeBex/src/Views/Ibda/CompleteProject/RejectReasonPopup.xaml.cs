@@ -70,7 +70,7 @@ namespace RenbeBex.Views.Ibda.CompleteProject
                     // ResultCode arrives as a string, so the success code is converted to text
                     // before comparing.
                     if (result.ResultCode ==
-                        GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         await UserDialogs.Instance.NewAlertAsync(
                             "تم إرجاع الملف", "تمت العملية بنجاح", "حسناً");

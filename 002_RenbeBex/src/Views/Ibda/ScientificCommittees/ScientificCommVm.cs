@@ -108,7 +108,7 @@ namespace RenbeBex.Views.Ibda.ScientificCommittees
                                projectCode);
                // Projects is replaced and the results page pushed only for the Founded code; any
                // other code leaves Projects as it was and stays here.
-               if (res.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+               if (res.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                {
                    // ResultObject is turned back into text and parsed, so its ToString must be a
                    // JSON array of projects.

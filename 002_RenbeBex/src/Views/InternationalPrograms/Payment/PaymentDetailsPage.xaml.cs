@@ -533,7 +533,7 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
 
                         // Generating a payment is treated as successful only for the Succeeded
                         // code, compared as a string.
-                        if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (response.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             var paymentIntentResult = response.ResultObject;
                             // The loading popup covers the modal push and is hidden once the push
@@ -579,7 +579,7 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
 
                         // Viewing an existing invoice expects the Founded code rather than
                         // Succeeded.
-                        if (response.ResultCode == GenericAPIResultEnum.Founded.ResultCode.ToString())
+                        if (response.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
                         {
                             var paymentIntentResult = response.ResultObject;
                             await LoadingPopup.Show(string.Empty);

@@ -136,7 +136,7 @@ namespace RenbeBex.Views.Tamyouz.Alerts
                 SettingsAndTermsAndConditionsClient client = new SettingsAndTermsAndConditionsClient();
                 var getCurrentSettingResponse = await client.GetCurrentSettingsAsync(Services.TamayuzService.Client.Client.Settings.ExemptionRequestastDate);
 
-                bool isSuccess = getCurrentSettingResponse.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode.ToString();
+                bool isSuccess = getCurrentSettingResponse.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode;
             }
             catch (Exception)
             {

@@ -139,7 +139,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                         var generatePaymentResult = await _paymentClient.GeneratePaymentAsync(requestModel);
                         // The popup opens only when generation succeeds; any other result code
                         // shows an error, and the page stays as it was.
-                        if (generatePaymentResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (generatePaymentResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             var responseModel = generatePaymentResult.ResultObject;
 
@@ -175,7 +175,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
                             SystemUniqueID = PaymentDetails.BillsSessionID
                         };
                         var generatePaymentResult = await _paymentClient.GetSessionDataAsync(requestModel);
-                        if (generatePaymentResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                        if (generatePaymentResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             var responseModel = generatePaymentResult.ResultObject;
 

@@ -140,7 +140,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
         {
             var result = await _lookupsClient.GetEducationalLevelsWithEnglishAsync();
 
-            if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+            if (result.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
             {
                 return result.ResultObject.Select(x => new RenbeBex.Services.CommonContracts.LookupValue
                 {

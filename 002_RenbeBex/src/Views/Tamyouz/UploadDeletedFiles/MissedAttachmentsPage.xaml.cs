@@ -133,7 +133,7 @@ namespace RenbeBex.Views.Tamyouz.UploadDeletedFiles
                 var appSettingList0 = await _settingsAndTermsAndConditionsClient.GetCurrentSettingsAsync(
                      36,
                      -1);
-                if (appSettingList0.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode.ToString()
+                if (appSettingList0.ResultCode == Models.GenericAPIResultEnum.Founded.ResultCode
                     && appSettingList0.ResultObject != null
                     && appSettingList0.ResultObject.Any())
                 {

@@ -370,7 +370,7 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                     // GenericAPIResultEnum rather than from a service response.
                     return new LookupListResultG()
                     {
-                        ResultCode = GenericAPIResultEnum.Succeeded.ResultCode.ToString(),
+                        ResultCode = GenericAPIResultEnum.Succeeded.ResultCode,
                         ResultObject = SchoolClasses,
                         MoreDetails = "",
                         ResultMessage = ""

@@ -281,7 +281,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
                     var apiResult = await registrationsClient.GeneratePaymentAsync(dataModel);
                     // The result code is compared as a string against the Succeeded code's string
                     // form.
-                    if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+                    if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                     {
                         var result = apiResult.ResultObject;
                         HybridWebViewPopup page = new HybridWebViewPopup(result, ServicesVariables.kangaroo);
@@ -380,7 +380,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
             };
             var apiResult = await registrationsClient.CreateAsync(registrationDTO);
             // On any other result code the method stops here, with no invoice and no survey sent.
-            if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode.ToString())
+            if (apiResult.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
             {
                 // Runs only after a successful create, before the registration list is refetched.
                 await registrationsClient.AddMobileAppRegisterationAsync(IbdaUser.ID);
