@@ -237,7 +237,7 @@ namespace RenbeBex.UserControls
         private void TextSizeChanged(double oldValue, double newValue)
         {
             // The value is converted through SizeExtension before reaching the label as a float.
-            ButtonText.FontSize = ((float)(SizeExtension.GetValue(newValue)));
+            ButtonText.FontSize = (float)SizeExtension.GetValue(newValue);
 
         }
     }

@@ -361,7 +361,7 @@ namespace RenbeBex.ViewModels.Account
             // unchanged.
             var user = SharedStatuses.Ibda.IbdaUser;
             UserProfileGenService.User userData = new UserProfileGenService.User();
-            userData.ID = (long)SharedStatuses.Ibda.IbdaUser.ID;
+            userData.ID = SharedStatuses.Ibda.IbdaUser.ID;
             userData.EnglishFirstName = FirstNameEnglish;
             userData.EnglishSecondName = SecondNameEnglish;
             userData.EnglishThirdName = ThirdNameEnglish;

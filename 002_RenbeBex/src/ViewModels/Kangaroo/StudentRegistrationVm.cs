@@ -302,7 +302,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     {
                         // With no registration held, this takes the first registration the server
                         // returns for the current user as the one to pay for.
-                        var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, (long)SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
+                        var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
                         if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             OldRegistration = dataOldRegistration.ResultObject[0];
@@ -335,7 +335,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                     // again and its first entry is used.
                     if (regId == 0)
                     {
-                        var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, (long)SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
+                        var dataOldRegistration = await registrationsClient.GetRegistrationsToExamAsync(-1, SharedStatuses.Ibda.IbdaUser.ID, -1, -1);
                         if (dataOldRegistration.ResultCode == GenericAPIResultEnum.Succeeded.ResultCode)
                         {
                             var latestRegistration = dataOldRegistration.ResultObject[0];

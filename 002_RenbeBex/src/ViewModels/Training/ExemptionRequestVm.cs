@@ -122,7 +122,7 @@ namespace RenbeBex.ViewModels.Training
                 }
 
                 ExemptFeeRequest.IdentityNo = Ibda.IbdaUser.IdNumber;
-                ExemptFeeRequest.CreatedBy = (long)Ibda.IbdaUser.ID;
+                ExemptFeeRequest.CreatedBy = Ibda.IbdaUser.ID;
 
 
                 // Status is derived from ExemptionStatusCode, so it must be read before the code
@@ -154,7 +154,7 @@ namespace RenbeBex.ViewModels.Training
         private async Task<Registeration> GetOldRegistration()
         {
             var client = new RegisterationClient();
-            var oldRegisterationResponse = await client.GetRegisterationAsync((long)Ibda.IbdaUser.ID, -1, -1, _trackId);
+            var oldRegisterationResponse = await client.GetRegisterationAsync(Ibda.IbdaUser.ID, -1, -1, _trackId);
 
             // Returns null when the user has no registration for the track.
             return oldRegisterationResponse.ResultObject.Any() ? oldRegisterationResponse.ResultObject[0] : null;
@@ -184,7 +184,7 @@ namespace RenbeBex.ViewModels.Training
             {
 
                 // The request is cancelled by its registration; a request without one sends 0.
-                var response = await _exemptFeeRequestsClient.CancelExemptionRequestAsync(ExemptFeeRequest.RegistrationID.GetValueOrDefault(), (long)Ibda.IbdaUser.ID);
+                var response = await _exemptFeeRequestsClient.CancelExemptionRequestAsync(ExemptFeeRequest.RegistrationID.GetValueOrDefault(), Ibda.IbdaUser.ID);
 
                 var requestFinished = await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
 

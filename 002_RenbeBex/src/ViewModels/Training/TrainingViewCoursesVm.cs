@@ -1019,7 +1019,7 @@ namespace RenbeBex.ViewModels.Training
             return await ServiceCaller.CallWithLoading(async () =>
             {
                 var userService = new UserService();
-                bool result = await userService.CheckIfAnsweredSurvey((int)User.ID, 3);//3=training service that this survey is required for
+                bool result = await userService.CheckIfAnsweredSurvey(User.ID, 3);//3=training service that this survey is required for
                 if (result)
                 {
                     RemoveStep(StepsKeys.Survey);

@@ -28,7 +28,7 @@ namespace RenbeBex.Views.CompleteProfile
                 await ServiceCaller.CallServiceFunction(async () =>
                 {
                     var client = new CommonClient();
-                    var result = await client.UpdateUserAgreementApprovalAsync((long)SharedStatuses.Taarrof.TaarrofUser.ID, true);
+                    var result = await client.UpdateUserAgreementApprovalAsync(SharedStatuses.Taarrof.TaarrofUser.ID, true);
                     if (await SharedCommands.CheckApiResponse(result, "OPP00|RES00|RES-1|RES02", null, null, true, true, "Approve Agreement", null))
                     {
                         // Close only when the response check passes; otherwise the popup stays

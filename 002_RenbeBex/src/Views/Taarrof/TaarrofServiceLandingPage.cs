@@ -81,7 +81,7 @@ namespace RenbeBex.Views.Taarrof
             // The open-registration check uses the nomination type returned above, not a stored
             // value.
             var canregster = SharedCommands.GetValueFromApiResponse(await _registerationV2Client.CheckRegisterationOpenSettingsForUserAsync(nomReponse.Item1,
-                    (long)TaarrofUser.ID), false, "CHK01");
+                    TaarrofUser.ID), false, "CHK01");
             if (!canregster.Item1)
             {
                 await UserDialogs.Instance.NewAlertAsync(canregster.Item2, null, TranslateExtension.Translate("OK"));

@@ -52,7 +52,7 @@ namespace RenbeBex.Views.CompleteProfile.Survey
                         UserSurveyDesiresClient client = new UserSurveyDesiresClient();
                         // Details are fetched for the signed-in user and the tapped item, so the
                         // opened page carries that user's earlier answers.
-                        var response = await client.GetAssaignSurveyDesiresDetailsAsync((long)SharedStatuses.Taarrof.TaarrofUser.ID, data.ID);
+                        var response = await client.GetAssaignSurveyDesiresDetailsAsync(SharedStatuses.Taarrof.TaarrofUser.ID, data.ID);
                         if (await response.CheckApiResponse())
                         {
                             // When the details come back empty, nothing opens; only the first
@@ -149,7 +149,7 @@ namespace RenbeBex.Views.CompleteProfile.Survey
         async Task LoadUserSurveyDesires()
         {
             UserSurveyDesiresClient client = new UserSurveyDesiresClient();
-            var response = await client.GetAvailableSurveyDesiresAsync((long)SharedStatuses.Taarrof.TaarrofUser.ID);
+            var response = await client.GetAvailableSurveyDesiresAsync(SharedStatuses.Taarrof.TaarrofUser.ID);
             if (await response.CheckApiResponse())
             {
                 // The whole collection is replaced so both the item layout and the empty notice

@@ -151,7 +151,7 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
         {
             var client = new CommonClient();
             var checkResponse = await
-                client.CheckUserAgreementAsync((long)SharedStatuses.Taarrof.TaarrofUser.ID);
+                client.CheckUserAgreementAsync(SharedStatuses.Taarrof.TaarrofUser.ID);
             // The popup shows only when the first result is unapproved; a null or empty result
             // shows nothing.
             if (await checkResponse.CheckApiResponse("OPP00|RES00|RES-1|RES02") && checkResponse.ResultObject != null && checkResponse.ResultObject.Length != 0 && !checkResponse.ResultObject[0].IsAgreementApproved)
@@ -161,7 +161,7 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
         private async Task LoadUserData()
         {
             var client = new UsersClient();
-            var response = await client.GetByUserIdAsync((long)SharedStatuses.Taarrof.TaarrofUser.ID);
+            var response = await client.GetByUserIdAsync(SharedStatuses.Taarrof.TaarrofUser.ID);
             if (await response.CheckApiResponse("OPP00|RES00|RES-1|RES02"))
                 UserDataVm = UserDataVm = response.ResultObject;
         }

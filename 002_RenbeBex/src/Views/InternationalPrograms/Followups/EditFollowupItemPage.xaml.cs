@@ -84,7 +84,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
                 {
                     // The shown item is changed in place and not restored, so a failed insert
                     // leaves the new FilePath on it.
-                    FollowupFile.CreatedBy = (long)IbdaUser.ID;
+                    FollowupFile.CreatedBy = IbdaUser.ID;
                     FollowupFile.FilePath = uploadResult.Item2;
                     ApiResult result = null;
                     switch (FollowupFile)
@@ -119,7 +119,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
                     // Cleared before the call and kept cleared even when the delete fails.
                     FollowupFile.FilePath = null;
                     // An item with no ID is sent as 0.
-                    var result = await _followupsClient.DeleteLinkProgramStudentFollowupFilesAsync(FollowupFile.ID ?? 0, (long)IbdaUser.ID);
+                    var result = await _followupsClient.DeleteLinkProgramStudentFollowupFilesAsync(FollowupFile.ID ?? 0, IbdaUser.ID);
 
 
                     if (await result.CheckApiResponse<JToken>("OPP00|RES00|RES-1|RES02"))
@@ -198,7 +198,7 @@ namespace RenbeBex.Views.InternationalPrograms.Followups
             {
                 await ServiceCaller.CallServiceFunction(async () =>
                 {
-                    FollowupFile.CreatedBy = (long)IbdaUser.ID;
+                    FollowupFile.CreatedBy = IbdaUser.ID;
                     // The answer is sent as the text "Yes" or "No" in FilePath, through the same
                     // insert calls as an upload.
                     FollowupFile.FilePath = FollowupFile.YesNoAnswer ? "Yes" : "No";

@@ -74,7 +74,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
         {
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                var response = await _advisoryMeetingsSchedualeClient.UpdateUserAdvisoryMeetingsSchedualeDetailsExcuseAsync(selectedSession.ID, (long)SharedStatuses.Ibda.IbdaUser.ID);
+                var response = await _advisoryMeetingsSchedualeClient.UpdateUserAdvisoryMeetingsSchedualeDetailsExcuseAsync(selectedSession.ID, SharedStatuses.Ibda.IbdaUser.ID);
                 if (await SharedCommands.CheckApiResponse(response))
                 {
                     await Acr.UserDialogs.UserDialogs.Instance.NewAlertAsync(TranslateExtension.Translate("The session has been cancelled."), null, TranslateExtension.Translate("OK"));
@@ -109,7 +109,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
             // The list is fetched and assigned before base.OnAppearing runs.
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                var listResponse = await _client.GetUserAdvisoryMeetingsSchedualesDetailsAsync(-1, (long)SharedStatuses.Ibda.IbdaUser.ID);
+                var listResponse = await _client.GetUserAdvisoryMeetingsSchedualesDetailsAsync(-1, SharedStatuses.Ibda.IbdaUser.ID);
                 if (await SharedCommands.CheckApiResponse(listResponse))
                 {
                     // When the response check fails, the previous list stays bound.

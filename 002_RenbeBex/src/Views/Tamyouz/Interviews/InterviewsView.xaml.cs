@@ -133,7 +133,7 @@ namespace RenbeBex.Views.Tamyouz.Interviews
             {
                 // This reloads on every appearance, so returning from BookInterview shows the
                 // booked or changed appointment.
-                var listResponse = await _manageInterviewsClient.LoadUserInterviewsSchedualeAsync((long)SharedStatuses.Ibda.IbdaUser.ID);
+                var listResponse = await _manageInterviewsClient.LoadUserInterviewsSchedualeAsync(SharedStatuses.Ibda.IbdaUser.ID);
 
                 if (await SharedCommands.CheckApiResponse(listResponse))
                 {

@@ -216,7 +216,7 @@ namespace RenbeBex.Views.Tamyouz.Payments
             await ServiceCaller.CallServiceFunction<int>(async () =>
             {
                 RegisterationClient client = new RegisterationClient();
-                var registrationResponse = await client.GetStudentRegisterationAsync((long)SharedStatuses.Ibda.IbdaUser.ID);
+                var registrationResponse = await client.GetStudentRegisterationAsync(SharedStatuses.Ibda.IbdaUser.ID);
 
                 // When the response is rejected, the previous registration stays in place.
                 if (!await SharedCommands.CheckApiResponse(registrationResponse, "OPP00|RES00|RES-1|RES02"))
