@@ -153,8 +153,7 @@ namespace RenbeBex.Helpers.Converters
             var p = (parameter as string ?? "1;0;0;false;0").Split(';');
             double Num(int i) => double.Parse(p[i], CultureInfo.InvariantCulture);
             var scroll = Math.Min(Math.Max(System.Convert.ToDouble(value ?? 0d) - Num(4), 0), Num(2));
-            var result = Num(1) + Num(0) * (bool.Parse(p[3]) ? -scroll : scroll);
-            return result;
+            return Num(1) + Num(0) * (bool.Parse(p[3]) ? -scroll : scroll);
         }
     }
 }

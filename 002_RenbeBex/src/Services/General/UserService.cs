@@ -19,14 +19,12 @@ namespace RenbeBex.Services.General
         {
             return await  ServiceCaller.CallServiceFunction(async () =>
             {
-                ApiResultG<User> resultResponse = await "https://api.portal.example"
+                return await "https://api.portal.example"
                .AppendPathSegment("/UserProfile/api/Login/Login")
                .SetQueryParam("username", username?.Trim())
                .SetQueryParam("password", password?.Trim())
                    .WithHeader("Accept", "application/json")
                .GetJsonAsync<ApiResultG<User>>();
-
-                return resultResponse;
             }, true, "Login ... Processing".Translate(), null, true);
         }
 
@@ -36,13 +34,12 @@ namespace RenbeBex.Services.General
             return
                 await ServiceCaller.CallServiceFunction(async () =>
                 {
-                    ApiResultG<User> resultResponse = await "https://api.portal.example"
+                    return await "https://api.portal.example"
                         .AppendPathSegment("/UserProfile/api/Users/GetByEmailOrIdentity")
                         .SetQueryParam("emailOrIdentity", usernameOrId)
                         .WithHeader("Accept", "application/json")
 
                         .GetJsonAsync<ApiResultG<User>>();
-                    return resultResponse;
                 }, true, "Searching...".Translate(), null, true);
         }
 
@@ -50,13 +47,11 @@ namespace RenbeBex.Services.General
         public async Task<ApiResultG<NominatorData>> GetNominatorByUserId(long taarrofUserId)
         {
 
-            ApiResultG<NominatorData> resultResponse = await "https://api.portal.example"
+            return await "https://api.portal.example"
                 .AppendPathSegment("/Taarrof/api/Nominators/GetNominatorByUserId")
                 .SetQueryParam("userId", taarrofUserId)
                 .WithHeader("Accept", "application/json")
                 .GetJsonAsync<ApiResultG<NominatorData>>();
-
-            return resultResponse;
         }
 
         public async Task<bool> CheckIfAnsweredSurvey( long userid, int serviceId)

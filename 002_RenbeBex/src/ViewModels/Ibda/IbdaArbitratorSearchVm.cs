@@ -137,8 +137,7 @@ namespace RenbeBex.ViewModels.Ibda
             // into the typed list.
             if (result.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
             {
-                var projectsCounts = JsonConvert.DeserializeObject<System.Collections.Generic.List<ArbitratorAssignProjectsCount>>(result.ResultObject.ToString());
-                return projectsCounts;
+                return JsonConvert.DeserializeObject<System.Collections.Generic.List<ArbitratorAssignProjectsCount>>(result.ResultObject.ToString());
             }
             return new System.Collections.Generic.List<ArbitratorAssignProjectsCount>();
         }

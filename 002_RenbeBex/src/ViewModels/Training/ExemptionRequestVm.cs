@@ -90,7 +90,7 @@ namespace RenbeBex.ViewModels.Training
 
         public async Task<bool> SendRequest()
         {
-            var result = await ServiceCaller.CallServiceFunction(async () =>
+            return await ServiceCaller.CallServiceFunction(async () =>
             {
 
 
@@ -143,12 +143,9 @@ namespace RenbeBex.ViewModels.Training
 
                 // Any of these pipe-separated codes counts as success. The same list is used by
                 // update and cancel.
-                var requestFinished = await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02", "Exemption Request sent successfully".Translate());
-
-                return requestFinished;
+                return await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02", "Exemption Request sent successfully".Translate());
 
             });
-            return result;
         }
 
         private async Task<Registeration> GetOldRegistration()
@@ -162,36 +159,30 @@ namespace RenbeBex.ViewModels.Training
 
         public async Task<bool> UpdateOldRequest()
         {
-            var result = await ServiceCaller.CallServiceFunction(async () =>
+            return await ServiceCaller.CallServiceFunction(async () =>
             {
 
                 // Sends the request as it stands, with no document check and no status change.
                 var response = await _exemptFeeRequestsClient.UpdateExemptionRequestAsync(ExemptFeeRequest);
 
-                var requestFinished = await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
-
-                return requestFinished;
+                return await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
 
             });
-            return result;
 
         }
 
         public async Task<bool> CancelOldRequest()
         {
 
-            var result = await ServiceCaller.CallServiceFunction(async () =>
+            return await ServiceCaller.CallServiceFunction(async () =>
             {
 
                 // The request is cancelled by its registration; a request without one sends 0.
                 var response = await _exemptFeeRequestsClient.CancelExemptionRequestAsync(ExemptFeeRequest.RegistrationID.GetValueOrDefault(), Ibda.IbdaUser.ID);
 
-                var requestFinished = await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
-
-                return requestFinished;
+                return await SharedCommands.CheckApiResponse<JToken>(response, "OPP00|RES00|RES-1|RES02");
 
             });
-            return result;
 
         }
 

@@ -252,8 +252,7 @@ namespace RenbeBex.Views.InternationalPrograms
                     showSuccessMessage: true, errorMessageAction: SetErrorMessage);
             // Registration counts as open only when the check passes and MoreDetails is exactly
             // "1".
-            bool checkApiResponse = responseCheck && registrationIsOpenResponse.MoreDetails == "1";
-            return checkApiResponse;
+            return responseCheck && registrationIsOpenResponse.MoreDetails == "1";
         }
 
 

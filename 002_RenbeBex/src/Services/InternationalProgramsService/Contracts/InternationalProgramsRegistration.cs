@@ -392,8 +392,7 @@ namespace RenbeBex.Services.InternationalProgramsService.Contracts
                 return new LookupListResultG();
             }
 
-            var result = await _lookupService.GetEducationalAdministrationByAreaId(SchoolArea.Id, isMale);
-            return result;
+            return await _lookupService.GetEducationalAdministrationByAreaId(SchoolArea.Id, isMale);
         };
 
         [JsonIgnore]
@@ -407,8 +406,7 @@ namespace RenbeBex.Services.InternationalProgramsService.Contracts
                 await Application.Current.MainPage.DisplayAlert("Error".Translate(), "Please select the School's Administration Area first".Translate(), "OK".Translate());
                 return new LookupListResultG();
             }
-            var result = await _lookupService.GetCitiesForTaarrof(Area.Id);
-            return result;
+            return await _lookupService.GetCitiesForTaarrof(Area.Id);
         };
 
         [JsonIgnore]
