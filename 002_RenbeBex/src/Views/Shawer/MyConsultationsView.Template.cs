@@ -4,7 +4,7 @@ namespace RenbeBex.Views.Shawer
 {
     public partial class MyConsultationsView
     {
-        /// <summary>The rows of ConsultationsList (.4's card template, its buttons bound to this view); the empty label hides the list.</summary>
+        /// <summary>The rows of ConsultationsList (the card template of MyConsultationsView.ConsultationCell.cs, its buttons bound to this view); the empty label hides the list.</summary>
         private void AttachRowTemplate()
         {
             ConsultationsList.ItemTemplate = new DataTemplate(new ConsultationCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate);

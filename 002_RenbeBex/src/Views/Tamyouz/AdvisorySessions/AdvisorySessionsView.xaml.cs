@@ -18,7 +18,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
     public partial class AdvisorySessionsView : ContentPage
     {
         /// <summary>
-        /// The page built in AdvisorySessionsView.2 is its own BindingContext, so the commands and
+        /// The page built in AdvisorySessionsView.Layout.cs is its own BindingContext, so the commands and
         /// AdvisorySessions are read from this page.
         /// </summary>
         private readonly Registeration _registration;
