@@ -21,11 +21,6 @@ namespace RenbeBex.Views.ResearchSupport
 {
 	public partial class MyRequestsView : ContentPage
 	{
-        /// <summary>
-        /// Bound by name from InitializeComponent, so renaming it breaks the list binding. Adds and
-        /// removes refresh the list. Assigning a new collection does not, because the setter raises
-        /// no property change.
-        /// </summary>
 
         #region Mapper
         #region Mapper To Financial RES
