@@ -449,7 +449,7 @@ namespace RenbeBex.ViewModels.Bebras
 
                 // If survey 11 was already answered, the questions are hidden and HowKnowAnswers
                 // keeps its previous value.
-                var alreadyAnswered = await userService.CheckIfAnsweredSurvey(CurrentAppUser.ID, 11);
+                var alreadyAnswered = await userService.CheckIfAnsweredSurvey(CurrentAppUser.ID, (int)ServicesEnum.Bebras);
                 if (alreadyAnswered)
                 {
                     HasQuestions = false;
@@ -549,7 +549,7 @@ namespace RenbeBex.ViewModels.Bebras
                     {
                         UserService userService = new UserService();
                         var UserAnswerDto = new UserAnswerDto();
-                        UserAnswerDto.ServiceId = 11;
+                        UserAnswerDto.ServiceId = (int)ServicesEnum.Bebras;
                         UserAnswerDto.UserId = (int)CurrentAppUser.ID;
                         UserAnswerDto.UserAnswerDetails = new List<UserAnswerDetails>();
                         var selectedAnswers = HowKnowAnswers.Where(a => a.IsSelected).ToList();

@@ -119,7 +119,7 @@ namespace RenbeBex.ViewModels.Ibda
 
             // Survey id 5 is the one answered in SendRequest. Once it has been answered, the
             // survey is hidden and HowKnowAnswers is left unset.
-            if (await question_service.CheckIfAnsweredSurvey(CurrentAppUser.ID, 5))
+            if (await question_service.CheckIfAnsweredSurvey(CurrentAppUser.ID, (int)ServicesEnum.Ibdaa))
                 HasQuestions = false;
             else
             {
@@ -200,7 +200,7 @@ namespace RenbeBex.ViewModels.Ibda
                                     // This uses the same survey id checked in InitializeDate, so a
                                     // successful send hides the survey next time. Every selected
                                     // answer is recorded against question 1.
-                                    answers.ServiceId = 5;
+                                    answers.ServiceId = (int)ServicesEnum.Ibdaa;
                                     answers.UserId = (int)CurrentAppUser.ID;
                                     answers.UserAnswerDetails = new List<UserAnswerDetails>();
                                     foreach (var item in HowKnowAnswers.Where(a => a.IsSelected == true).ToList())

@@ -470,7 +470,7 @@ namespace RenbeBex.ViewModels.Kangaroo
             try
             {
                 var service = new UserService();
-                bool AnsweredSurvey = await service.CheckIfAnsweredSurvey(CurrentAppUser.ID, 7);
+                bool AnsweredSurvey = await service.CheckIfAnsweredSurvey(CurrentAppUser.ID, (int)SurveyType.Kangaroo);
                 if (AnsweredSurvey) { HasQuestions = false; return; }
                 var questions = await service.GetSurveyQuestions();
                 if (questions?.Any() == true)
@@ -504,7 +504,7 @@ namespace RenbeBex.ViewModels.Kangaroo
                 if (HowKnowAnswers == null || !HowKnowAnswers.Any(a => a.IsSelected)) return;
                 var service = new UserService();
                 var dto = new UserAnswerDto();
-                dto.ServiceId = 7;
+                dto.ServiceId = (int)SurveyType.Kangaroo;
                 dto.UserId = (int)CurrentAppUser.ID;
                 dto.UserAnswerDetails = new List<UserAnswerDetails>();
                 foreach (var item in HowKnowAnswers.Where(a => a.IsSelected).ToList())

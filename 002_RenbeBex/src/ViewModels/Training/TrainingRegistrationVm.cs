@@ -548,7 +548,7 @@ namespace RenbeBex.ViewModels.Training
             return await ServiceCaller.CallWithLoading(async () =>
             {
                 var service = new UserService();
-                bool result = await service.CheckIfAnsweredSurvey(User.ID, 3);
+                bool result = await service.CheckIfAnsweredSurvey(User.ID, (int)ServicesEnum.Training);
 
 				if (result)
 				{
@@ -588,7 +588,7 @@ namespace RenbeBex.ViewModels.Training
                 UserAnswerDto request = new UserAnswerDto();
                 // ServiceId 3 matches the survey ID passed to CheckIfAnsweredSurvey in
                 // HasSurveyAsync.
-                request.ServiceId = 3;
+                request.ServiceId = (int)ServicesEnum.Training;
                 request.UserId = (int)CurrentAppUser.ID;
                 request.UserAnswerDetails = new List<UserAnswerDetails>();
                 var howKnowAnswers = HowKnowAnswers.Where(a => a.IsSelected).ToList();

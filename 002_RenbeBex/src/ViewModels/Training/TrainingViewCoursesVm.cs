@@ -1019,7 +1019,7 @@ namespace RenbeBex.ViewModels.Training
             return await ServiceCaller.CallWithLoading(async () =>
             {
                 var userService = new UserService();
-                bool result = await userService.CheckIfAnsweredSurvey(User.ID, 3);//3=training service that this survey is required for
+                bool result = await userService.CheckIfAnsweredSurvey(User.ID, (int)ServicesEnum.Training);
                 if (result)
                 {
                     RemoveStep(StepsKeys.Survey);
@@ -1053,7 +1053,7 @@ namespace RenbeBex.ViewModels.Training
 
                 var userService = new UserService();
                 var UserAnswerDto = new UserAnswerDto();
-                UserAnswerDto.ServiceId = 3;
+                UserAnswerDto.ServiceId = (int)ServicesEnum.Training;
                 UserAnswerDto.UserId = (int)CurrentAppUser.ID;
 
 

@@ -1079,7 +1079,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
         {            try
             {
                 UserService userService = new UserService();
-                var hasAnswer = await userService.CheckIfAnsweredSurvey(CurrentAppUser.ID, 2);
+                var hasAnswer = await userService.CheckIfAnsweredSurvey(CurrentAppUser.ID, (int)ServicesEnum.Tamayoz);
                 if (hasAnswer)
                 {
                     HasQuestions = false;
@@ -1134,7 +1134,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
                
                 var answer = new RenbeBex.Services.General.Surveys.UserAnswerDto
                 {
-                    ServiceId = 2,
+                    ServiceId = (int)ServicesEnum.Tamayoz,
                     UserId = (int)CurrentAppUser.ID,
                     UserAnswerDetails = new List<RenbeBex.Services.General.Surveys.UserAnswerDetails>()
                 };
