@@ -34,7 +34,7 @@ namespace RenbeBex.ViewModels.Home
         public bool IsAnnouncementsEmpty => Announcements == null || Announcements.Count == 0;
 
         public ICommand ChangeToServicesTab => new Command(async () =>
-            await SharedStatuses.TabsContainer?.ChangeCurrentTabTo(new ServicesListTab(), 3));
+            await SharedStatuses.TabsContainer?.ChangeCurrentTabTo(new ServicesListTab(), (int)Enums.Tabs.Services));
 
         public async Task LoadServices()
         {

@@ -139,8 +139,8 @@ namespace RenbeBex.Views.Home
             {
                 SharedStatuses.TabsContainer.HideMenuAction();
             }
-            // The services list opens as a new page in tab index 3.
-            SharedStatuses.TabsContainer?.ChangeCurrentTabTo(new ServicesListTab(), 3);
+            // The services list opens as a new page in the services tab.
+            SharedStatuses.TabsContainer?.ChangeCurrentTabTo(new ServicesListTab(), (int)Enums.Tabs.Services);
         }
 
         private async void ShareApp(Object obj)

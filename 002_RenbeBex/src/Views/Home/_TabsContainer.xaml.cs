@@ -56,7 +56,7 @@ namespace RenbeBex.Views.Home
                             ShowOrHideMenu();
                             break;
                         case CompleteProfileTabIndex:
-                            await ChangeCurrentTabTo(new _CompleteProfileTabs(), 1);
+                            await ChangeCurrentTabTo(new _CompleteProfileTabs(), CompleteProfileTabIndex);
                             break;
                         case ServicesTabIndex:
                             await ChangeCurrentTabTo(new ServicesListTab(), ServicesTabIndex);
