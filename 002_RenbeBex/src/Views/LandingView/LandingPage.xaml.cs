@@ -157,7 +157,7 @@ namespace RenbeBex.Views.LandingView
         private async Task LoadDynamicContentForIntroService(ServiceType service)
         {
             ServicesClient sClient = new ServicesClient();
-            var response = await sClient.GetServiceContentsByContentTypeAsync((int)service, 1);
+            var response = await sClient.GetServiceContentsByContentTypeAsync((int)service, (int)ContentType.DynamicHtmlContent);
             // On any failure or empty result, the web view stays empty and the header keeps its
             // login_bg placeholder.
             if (await SharedCommands.CheckApiResponse(response, ignoredValidationStatuses: "RES00|RES-1") && response.ResultObject != null && response.ResultObject.Count > 0 && response.ResultObject != null)
@@ -166,11 +166,11 @@ namespace RenbeBex.Views.LandingView
                 if (safe != null)
                 {
                     var content = safe.Contents;
-                    // The content with type 2 is used as the header image source, not as web view
+                    // The ServiceFeatures content is used as the header image source, not as web view
                     // text.
-                    var desc = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 2)?.Contents;
-                    var benefits = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 3)?.Contents;
-                    var termsAndConds = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 4)?.Contents;
+                    var desc = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServiceFeatures)?.Contents;
+                    var benefits = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServicePoints)?.Contents;
+                    var termsAndConds = safe.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServiceConditions)?.Contents;
 
                     // Null parts concatenate as empty strings, so missing benefits or terms just
                     // leave blank lines.

@@ -166,7 +166,7 @@ public partial class OldLandingPage
     private async Task LoadDynamicContentForIntroService(ServiceType service)
     {
         var client = new ServicesClient();
-        var response = await client.GetServiceContentsByContentTypeAsync((int)service, 1);
+        var response = await client.GetServiceContentsByContentTypeAsync((int)service, (int)ContentType.DynamicHtmlContent);
         var isValid = await SharedCommands.CheckApiResponse(response);
         if (isValid && response.ResultObject is not null && response.ResultObject.Count > 0 && response.ResultObject != null)
         {
@@ -174,9 +174,9 @@ public partial class OldLandingPage
             if (item is not null)
             {
                 var title = item.Contents;
-                var imageUrl = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 2)?.Contents;
-                var Subtitle = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 3)?.Contents;
-                var notes = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == 4)?.Contents;
+                var imageUrl = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServiceFeatures)?.Contents;
+                var Subtitle = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServicePoints)?.Contents;
+                var notes = item.Services.ServicesContents.FirstOrDefault(c => c.ContentTypeId == (int)ContentType.ServiceConditions)?.Contents;
                 // A missing content type gives null, which appends as empty. For example, title
                 // "A", no subtitle and notes "N" give "A\n\nN\n".
                 string contents = string.Empty;
