@@ -766,7 +766,7 @@ namespace RenbeBex.ViewModels.Ibda
                     ProjectData.ProjectTitle = _project.ProjectName;
 
                     // A project that was already sent stays editable only in releases mode, or
-                    // when its status ID is 11 and registration is still open. Any other sent
+                    // when it is NominatedForFinalFiltering and registration is still open. Any other sent
                     // project is read-only and cannot be sent again. An unsent project is editable
                     // exactly while registration is open, and it can always be sent.
                     if (_project.IsSend)
@@ -779,7 +779,7 @@ namespace RenbeBex.ViewModels.Ibda
                         {
 
                             CanSendToArbt = false;
-                            if (_project.ProjectStatusID == 11)
+                            if (_project.ProjectStatusID == (int)ProjectStatuses.NominatedForFinalFiltering)
                             {
                                 CanPrintIbdaCard = true;
                             }
@@ -787,7 +787,7 @@ namespace RenbeBex.ViewModels.Ibda
                             {
                                 CanPrintIbdaCard = false;
                             }
-                            if (_project.ProjectStatusID == 11)
+                            if (_project.ProjectStatusID == (int)ProjectStatuses.NominatedForFinalFiltering)
                             {
                                 if (registerationEnabled)
                                 {

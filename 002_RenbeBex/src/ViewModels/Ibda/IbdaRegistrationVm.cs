@@ -939,13 +939,13 @@ namespace RenbeBex.ViewModels.Ibda
                                 Name = _project.SummerProgramName
                             };
                         }
-                        // A sent project can no longer be sent. It is printable only at status 11,
-                        // and editable only at status 11 while isClosed is true. An unsent project
+                        // A sent project can no longer be sent. It is printable only when
+                        // NominatedForFinalFiltering, and editable only then while isClosed is true. An unsent project
                         // stays sendable and its editing follows isClosed alone.
                         if ( _project.IsSend )
                         {
                             CanSendToArbt = false;
-                            if (_project.ProjectStatusID == 11)
+                            if (_project.ProjectStatusID == (int)ProjectStatuses.NominatedForFinalFiltering)
                             {
                                 CanPrintIbdaCard = true;
                             }
@@ -954,7 +954,7 @@ namespace RenbeBex.ViewModels.Ibda
                                 CanPrintIbdaCard = false;
                             }
 
-                            if (_project.ProjectStatusID == 11)
+                            if (_project.ProjectStatusID == (int)ProjectStatuses.NominatedForFinalFiltering)
                             {
                                 if (isClosed)
                                 {

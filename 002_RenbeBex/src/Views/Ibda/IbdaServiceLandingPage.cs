@@ -347,9 +347,9 @@ namespace RenbeBex.Views.Ibda
 
 
                                     // The complete-project command is added only when
-                                    // ProjectStatusID is 14 or higher, alongside the project
+                                    // ProjectStatusID is PendingApprovalOfScientificCommittee or later, alongside the project
                                     // command already added above.
-                                    if (projectExists.ProjectStatusID == 19 || projectExists.ProjectStatusID >= 14)
+                                    if (projectExists.ProjectStatusID == (int)ProjectStatuses.PendingAttachedProjectForms || projectExists.ProjectStatusID >= (int)ProjectStatuses.PendingApprovalOfScientificCommittee)
                                     {
                                         commands.Add(new CommandData(OpenCompleteProjectPage, "إستكمال بيانات المشروع"));
                                     }
