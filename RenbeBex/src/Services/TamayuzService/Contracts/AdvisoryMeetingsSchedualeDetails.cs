@@ -25,7 +25,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
         public RenbeBex.Services.CommonContracts.LookupValue AppointmentStatus { get; set; }
 
         [JsonIgnore]
-        public bool IsAvailable => AppointmentStatus.Id == 1;
+        public bool IsAvailable => AppointmentStatus.Id == (int)AppointmentStatusType.Available;
 
 
         [JsonIgnore]

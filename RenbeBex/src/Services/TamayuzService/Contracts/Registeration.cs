@@ -550,7 +550,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 
 		public void ResetAttachedComments()
 		{
-			if (RegisterationStatus.Id == 2)
+			if (RegisterationStatus.Id == (int)RegisterationStatusType.Registered)
 				foreach (var item in  UserAttachmentList)
 				{
 					item.AttachmentRejectReason = string.Empty;
@@ -720,7 +720,7 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 		{
 			get
 			{
-				return RegisterationStatus != null && RegisterationStatus.Id == 11;
+				return RegisterationStatus != null && RegisterationStatus.Id == (int)RegisterationStatusType.AcceptedFinialy;
 			}
 
 		}

@@ -23,10 +23,10 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 	public LookupValue AppointmentStatus { get; set; }
 
 	/// <summary>
-	/// Requires AppointmentStatus to be non-null. Only status id 1 counts as available.
+	/// Requires AppointmentStatus to be non-null. Only Available counts as available.
 	/// </summary>
 	[JsonIgnore]
-	public bool IsAvailable => AppointmentStatus.Id == 1;
+	public bool IsAvailable => AppointmentStatus.Id == (int)AppointmentStatusType.Available;
 
 	[JsonIgnore]
 	public Color Color										
@@ -66,9 +66,9 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 		get
 		{
 			// Counts from today's midnight. A start at tomorrow 00:00 gives 1.0 and passes, while
-			// today at 23:00 gives 0.96 and fails. Status id 3 always blocks.
+			// today at 23:00 gives 0.96 and fails. FinishedOrExpired always blocks.
 			return  AppointmentStartDate.Subtract(DateTime.Today).TotalDays >= 1 && 
-                    AppointmentStatus.Id != 3;
+                    AppointmentStatus.Id != (int)AppointmentStatusType.FinishedOrExpired;
         }
 	}
 

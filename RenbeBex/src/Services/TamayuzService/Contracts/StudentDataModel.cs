@@ -72,10 +72,10 @@ namespace RenbeBex.Services.TamayuzService.Contracts
 		public int? RegisterationID { get; set; }
 
         [JsonIgnore]
-        public bool IsFile => Prerequisit.ValueType.Id == 4;
+        public bool IsFile => Prerequisit.ValueType.Id == (int)PrerequisitesValuesType.Attachments;
 
         [JsonIgnore]
-        public bool IsDate => Prerequisit.ValueType.Id == 3;
+        public bool IsDate => Prerequisit.ValueType.Id == (int)PrerequisitesValuesType.DateTime;
 
         DateTime _dateValue = DateTime.MinValue;
 
