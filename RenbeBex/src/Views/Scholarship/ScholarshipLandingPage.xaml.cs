@@ -145,8 +145,8 @@ namespace RenbeBex.Views.Scholarship
 		    // When there is no registration or registration is closed, CanUploadRequirements keeps
 		    // its previous value, which starts as false.
 		    if (_oldRegistration != null && !IsRegistrationClosed)
-			    CanUploadRequirements = _oldRegistration._RegisterationStatus.Id == 1 ||
-			                            _oldRegistration._RegisterationStatus.Id == 2;
+			    CanUploadRequirements = _oldRegistration._RegisterationStatus.Id == (int)RegisterationStatus.Registered ||
+			                            _oldRegistration._RegisterationStatus.Id == (int)RegisterationStatus.Nominated;
 	    }
 	    
 	    private async Task CheckRegistrationButton()

@@ -133,8 +133,8 @@ namespace RenbeBex.Views.Scholarship
             // current value.
             if (_oldRegistration != null && !IsRegistrationClosed)
             {
-                CanUploadRequirements = _oldRegistration._RegisterationStatus.Id == 1 ||
-                                        _oldRegistration._RegisterationStatus.Id == 2;
+                CanUploadRequirements = _oldRegistration._RegisterationStatus.Id == (int)RegisterationStatus.Registered ||
+                                        _oldRegistration._RegisterationStatus.Id == (int)RegisterationStatus.Nominated;
             }
         }
 

@@ -84,9 +84,9 @@ namespace RenbeBex.Views.Sofraa
             }
             else
             {
-                // Status 1 lets the student edit; any other status only shows the data, and above
-                // 1 the requests list is added too.
-                var regStatus = model.RegistrationStatusID == 1 ? "Modify the registry" : "Registration data";
+                // Saved lets the student edit; any other status only shows the data, and above
+                // Saved the requests list is added too.
+                var regStatus = model.RegistrationStatusID == (int)SofraaRegistrationStatuses.Saved ? "Modify the registry" : "Registration data";
                 commands.Add(new CommandData() { SelectedCommand = new AsyncCommand(OpenRegistrationPageAsync), Title = regStatus.Translate() });
                 if (model.RegistrationStatusID > 1)
                 {

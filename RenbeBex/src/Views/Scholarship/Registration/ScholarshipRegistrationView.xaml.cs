@@ -71,9 +71,9 @@ namespace RenbeBex.Views.Scholarship.Registration
             Registration.Mobile = Registration.UserId.Mobile;
 
 
-            // Only an existing registration whose account status Id is 1 can be edited in place;
+            // Only an existing registration whose account status is Active can be edited in place;
             // any other status leads to a fresh save.
-            IsEdit = Registration._AccountStatus.Id == 1;
+            IsEdit = Registration._AccountStatus.Id == (int)AccountStatus.Active;
 
 
             // The user's own email and mobile act as a fallback when the stored user record has
@@ -153,9 +153,9 @@ namespace RenbeBex.Views.Scholarship.Registration
                 };
                 ApiResultG<Newtonsoft.Json.Linq.JToken> response;
 
-                // Updating needs both edit mode and an account status of 1 at save time; in every
+                // Updating needs both edit mode and an Active account status at save time; in every
                 // other case the entry is posted as a new registration.
-                if (IsEdit && Registration._AccountStatus.Id == 1)
+                if (IsEdit && Registration._AccountStatus.Id == (int)AccountStatus.Active)
                 {
                     response = await _registrationClient.UpdateRegistrationAsync(Registration);
                 }

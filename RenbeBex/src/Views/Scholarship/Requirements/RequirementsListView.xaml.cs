@@ -31,9 +31,9 @@ namespace RenbeBex.Views.Scholarship.Requirements
         }
 
         /// <summary>
-        /// Only status id 1 allows editing; this hides Send and is passed on to each details page.
+        /// Only the Registered status allows editing; this hides Send and is passed on to each details page.
         /// </summary>
-        public bool CanEdit => _oldRegistration._RegisterationStatus.Id == 1;
+        public bool CanEdit => _oldRegistration._RegisterationStatus.Id == (int)RegisterationStatus.Registered;
         public IAsyncCommand<Prerequisite> OpenDetailsCommand =>
             new AsyncCommand<Prerequisite>(async prerequisite =>
              {

@@ -31,7 +31,7 @@ namespace RenbeBex.Views.Scholarship.Requirements
             IsEditEnabled = isEditEnabled;
             Prerequisite = prerequisite;
             InitializeComponent();
-            IsExam = prerequisite.Type.Id == 1;
+            IsExam = prerequisite.Type.Id == (int)PrerequisitType.Exam;
             // Not awaited, so the constructor returns at once and Item stays null until the
             // response arrives.
             LoadItem(prerequisite.Id);
