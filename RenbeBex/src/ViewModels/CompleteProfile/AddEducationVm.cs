@@ -139,9 +139,9 @@ namespace RenbeBex.ViewModels.CompleteProfile
                     }
 
                     // This reads this instance's EducationStatus, not vm's, and it must be
-                    // non-null. Any status other than Id 1 requires a graduation year and a
+                    // non-null. Any status other than Current requires a graduation year and a
                     // certificate.
-                    if (EducationStatus.Id != 1)
+                    if (EducationStatus.Id != (int)EducationStatusEnum.Current)
                     {
                         if (vm.SchoolEducationVm.GraduationYear == null)
                             addressError.AppendLine(TranslateExtension.Translate("* Graduation year must be chosen "));
@@ -153,10 +153,10 @@ namespace RenbeBex.ViewModels.CompleteProfile
 
                     break;
                 case 2:
-                    // A scholarship side is required for study types 2 and 3. A null study type
+                    // A scholarship side is required for study outside and inside the Kingdom. A null study type
                     // skips the check.
                     if (vm.UniversityEducation.UniversityStudyType != null)
-                        if ((vm.UniversityEducation.UniversityStudyType.Id == 2 || vm.UniversityEducation.UniversityStudyType.Id == 3) && !Validator.IsFilled(vm.UniversityEducation.ScholarshipsSide))
+                        if ((vm.UniversityEducation.UniversityStudyType.Id == (int)UniversityStudyTypeEnum.OutSideKingdom || vm.UniversityEducation.UniversityStudyType.Id == (int)UniversityStudyTypeEnum.InsideKingdom) && !Validator.IsFilled(vm.UniversityEducation.ScholarshipsSide))
                             addressError.AppendLine(TranslateExtension.Translate("* The destination must be introduced "));
 
                     if (vm.UniversityEducation.Country == null)
@@ -191,15 +191,15 @@ namespace RenbeBex.ViewModels.CompleteProfile
                         vm.UniversityEducation.UniversityJoiningYear = new LookupValue { Id = -1 };
                     }
 
-                    // Status 1 and status 2 each need a graduation year, with different messages.
+                    // Current and status 2 each need a graduation year, with different messages.
                     // A null status skips both checks.
-                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 1 && vm.UniversityEducation.GraduationYear == null)
+                    if (vm.EducationStatus != null && vm.EducationStatus.Id == (int)EducationStatusEnum.Current && vm.UniversityEducation.GraduationYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* You must choose the expected year of graduation "));
                     else if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && vm.UniversityEducation.GraduationYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* Academic graduation year must be selected "));
 
-                    // The year of study is asked for only while still studying (status 1).
-                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 1 && vm.UniversityEducation.StudyYear == null)
+                    // The year of study is asked for only while still studying (Current).
+                    if (vm.EducationStatus != null && vm.EducationStatus.Id == (int)EducationStatusEnum.Current && vm.UniversityEducation.StudyYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* The year of study must be chosen "));
 
                     // Runs only for status 2 with a filled Degree and a MaxDegree. Both values are
@@ -212,7 +212,7 @@ namespace RenbeBex.ViewModels.CompleteProfile
                     // Follows the university rules, but has no joining-year, study-year or
                     // grade-limit checks, and it requires a certificate for status 2.
                     if (vm.GraduateStudiesEducation.UniversityStudyType != null)
-                        if ((vm.GraduateStudiesEducation.UniversityStudyType.Id == 2 || vm.GraduateStudiesEducation.UniversityStudyType.Id == 3) && !Validator.IsFilled(vm.GraduateStudiesEducation.ScholarshipsSide))
+                        if ((vm.GraduateStudiesEducation.UniversityStudyType.Id == (int)UniversityStudyTypeEnum.OutSideKingdom || vm.GraduateStudiesEducation.UniversityStudyType.Id == (int)UniversityStudyTypeEnum.InsideKingdom) && !Validator.IsFilled(vm.GraduateStudiesEducation.ScholarshipsSide))
                             addressError.AppendLine(TranslateExtension.Translate("* The destination must be introduced "));
 
                     if (vm.GraduateStudiesEducation.Country == null)
@@ -238,7 +238,7 @@ namespace RenbeBex.ViewModels.CompleteProfile
                     else if (vm.GraduateStudiesEducation.Specialization != null && vm.GraduateStudiesEducation.Specialization.Id == -1 && !Validator.IsFilled(vm.GraduateStudiesEducation.OtherSpecialization))
                         addressError.AppendLine(TranslateExtension.Translate("* University specialization must be introduced "));
 
-                    if (vm.EducationStatus != null && vm.EducationStatus.Id == 1 && vm.GraduateStudiesEducation.GraduationYear == null)
+                    if (vm.EducationStatus != null && vm.EducationStatus.Id == (int)EducationStatusEnum.Current && vm.GraduateStudiesEducation.GraduationYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* You must choose the expected year of graduation "));
                     else if (vm.EducationStatus != null && vm.EducationStatus.Id == 2 && vm.GraduateStudiesEducation.GraduationYear == null)
                         addressError.AppendLine(TranslateExtension.Translate("* Academic graduation year must be selected "));
