@@ -166,35 +166,27 @@ namespace RenbeBex.Behaviors
                 var actualHeight = PanelToAnimate.Children.Sum(x => x.Height) + AddToHeight.GetValue();
 
                 // If the measured height matches the remembered one, no second resize is needed.
-                if (actualHeight == _panelHeight)
+                if (actualHeight != _panelHeight)
                 {
-                    if (IconToToggle != null)
+                    // The measured height is capped. For example, a measured 300 with MaxHeight 250
+                    // opens the panel to 250.
+                    if (MaxHeight != null && MaxHeight < actualHeight)
                     {
-                        await Task.Delay(100);
-                        IconToToggle.FadeTo(1, 250);
+                        actualHeight = MaxHeight.Value;
                     }
 
-                    return;
+                    await UiHelper.AnimateProperty(PanelToAnimate, _panelHeight, actualHeight, value =>
+                    {
+                        PanelToAnimate.HeightRequest = value;
+                    }, AnimationDuration);
+
+                    // The capped height is remembered so the next opening goes straight to it.
+                    _panelHeight = actualHeight;
+
+                    // This runs after the final height is set, on top of the call made in
+                    // AnimatePanel.
+                    AfterAnimateAction?.Invoke();
                 }
-
-                // The measured height is capped. For example, a measured 300 with MaxHeight 250
-                // opens the panel to 250.
-                if (MaxHeight != null && MaxHeight < actualHeight)
-                {
-                    actualHeight = MaxHeight.Value;
-                }
-
-                await UiHelper.AnimateProperty(PanelToAnimate, _panelHeight, actualHeight, value =>
-                {
-                    PanelToAnimate.HeightRequest = value;
-                }, AnimationDuration);
-
-                // The capped height is remembered so the next opening goes straight to it.
-                _panelHeight = actualHeight;
-
-                // This runs after the final height is set, on top of the call made in
-                // AnimatePanel.
-                AfterAnimateAction?.Invoke();
 
                 if (IconToToggle != null)
                 {
