@@ -103,10 +103,6 @@ namespace RenbeBex.Services
                             HttpClient.DefaultRequestHeaders.Add("Authorization", _token);
                             return true;
                         }
-                        else
-                        {
-                            continue;
-                        }
                     }
                     catch (Exception ex)
                     {
