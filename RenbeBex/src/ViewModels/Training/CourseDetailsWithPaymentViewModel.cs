@@ -184,54 +184,45 @@ namespace RenbeBex.ViewModels.Training
         {
             await ServiceCaller.CallServiceFunction(async () =>
             {
-                try
-                {
-                    var coursesResponse = await _studentsCoursesClient.GetMyCoursesAsync(CourseId, RegId);
-                    if (coursesResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
-                        if (coursesResponse.ResultObject.Any())
+                var coursesResponse = await _studentsCoursesClient.GetMyCoursesAsync(CourseId, RegId);
+                if (coursesResponse.ResultCode == GenericAPIResultEnum.Founded.ResultCode)
+                    if (coursesResponse.ResultObject.Any())
+                    {
+                        // Only the first returned course is used, even if the service returns
+                        // more than one.
+                        var course = coursesResponse.ResultObject.FirstOrDefault();
+
+                        // Buttons are computed before CurrentCourse is assigned, so
+                        // SetCourseActionButtons must work from its argument rather than from
+                        // CurrentCourse.
+                        course = await SetCourseActionButtons(course);
+
+                        if (course.CourseClasses.Any())
                         {
-                            // Only the first returned course is used, even if the service returns
-                            // more than one.
-                            var course = coursesResponse.ResultObject.FirstOrDefault();
-
-                            // Buttons are computed before CurrentCourse is assigned, so
-                            // SetCourseActionButtons must work from its argument rather than from
-                            // CurrentCourse.
-                            course = await SetCourseActionButtons(course);
-
-                            if (course.CourseClasses.Any())
-                            {
-                                CourseClassesString = string.Join(Environment.NewLine, course.CourseClasses.Select(a => { return a.EducationalClassName; }).ToList());
-                            }
-
-                            var result = await _studentsCoursesClient.GenerateAvailableCoursesForStudentDetailedAsync(course.CourseID,
-                                   SharedStatuses.Ibda.IbdaUser.ID,
-                                   TrackId,
-                                   course.ProgramID, RegId);
-
-                            // Terms are copied only when the detailed call returns an object.
-                            // Otherwise they keep the values from the first call.
-                            if (result.ResultObject != null)
-                            {
-                                course.TermsAndConditionsUrl = result.ResultObject.TermsAndConditionsUrl;
-                                course.ConditionAndTermsText = result.ResultObject.ConditionAndTermsText;
-                            }
-
-                            CurrentCourse = course;
-
-                            // This runs after CurrentCourse is assigned because the lookup uses
-                            // its StudentCourseID.
-                            var paymentDetailsResponse = await _paymentClient.GetStudentCoursePaymentsAsync(CurrentCourse.StudentCourseID);
-                            this.PaymentDetails = paymentDetailsResponse.ResultObject;
+                            CourseClassesString = string.Join(Environment.NewLine, course.CourseClasses.Select(a => { return a.EducationalClassName; }).ToList());
                         }
-                    return 0;
-                }
-                catch (Exception e)
-                {
-                    Crashes.TrackError(e);
-                    await UserDialogs.Instance.NewAlertAsync("There was a problem accessing the service and getting a correct result.".Translate(), "Error".Translate(), "OK".Translate());
-                    return 0;
-                }
+
+                        var result = await _studentsCoursesClient.GenerateAvailableCoursesForStudentDetailedAsync(course.CourseID,
+                               SharedStatuses.Ibda.IbdaUser.ID,
+                               TrackId,
+                               course.ProgramID, RegId);
+
+                        // Terms are copied only when the detailed call returns an object.
+                        // Otherwise they keep the values from the first call.
+                        if (result.ResultObject != null)
+                        {
+                            course.TermsAndConditionsUrl = result.ResultObject.TermsAndConditionsUrl;
+                            course.ConditionAndTermsText = result.ResultObject.ConditionAndTermsText;
+                        }
+
+                        CurrentCourse = course;
+
+                        // This runs after CurrentCourse is assigned because the lookup uses
+                        // its StudentCourseID.
+                        var paymentDetailsResponse = await _paymentClient.GetStudentCoursePaymentsAsync(CurrentCourse.StudentCourseID);
+                        this.PaymentDetails = paymentDetailsResponse.ResultObject;
+                    }
+                return 0;
             });
         }
 
