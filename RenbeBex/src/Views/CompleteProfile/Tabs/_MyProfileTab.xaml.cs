@@ -259,23 +259,20 @@ namespace RenbeBex.Views.CompleteProfile.Tabs
                     // BannerIsShown at its previous value, which is false on first load.
                     if (settingsDto is not null)
                         BannerIsShown = settingsDto.FeatureIsEnabled && settingsDto.ShowBanner;
-                    // The binding context is set only after BannerIsShown has its final value.
-                    // This is what lets the header bind BannerIsShown and
-                    // OpenGradesAnnouncementCommand on this view.
-                    BindingContext = this;
-                    // MenuItems builds a new list and new Notes command on every read, so it is
-                    // read once here.
-                    ListItems.ItemsSource = MenuItems;
-                    ListItems.IsVisible = true;
                 }
                 catch (Exception ex)
                 {
                     System.Diagnostics.Debug.WriteLine(ex);
                     UserDialogs.Instance.HideLoading();
-                    BindingContext = this;
-                    ListItems.ItemsSource = MenuItems;
-                    ListItems.IsVisible = true;
                 }
+                // The binding context is set only after BannerIsShown has its final value.
+                // This is what lets the header bind BannerIsShown and
+                // OpenGradesAnnouncementCommand on this view.
+                BindingContext = this;
+                // MenuItems builds a new list and new Notes command on every read, so it is
+                // read once here.
+                ListItems.ItemsSource = MenuItems;
+                ListItems.IsVisible = true;
             });
         }
     }
