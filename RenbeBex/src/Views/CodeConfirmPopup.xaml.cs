@@ -40,11 +40,6 @@ namespace RenbeBex.Views
             BindingContext = viewModel;
             InitializeComponent();
         }
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            var viewModel = BindingContext as StudentDataEditVM;
-        }
         protected override void OnAppearing()
         {
             base.OnAppearing();

@@ -21,12 +21,6 @@ namespace RenbeBex.Views.LandingView
             InitializeComponent();
         }
 
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            var val = BindingContext;
-        }
-
         public ICommand ShowHideMenu => new AsyncCommand(async () =>
         {
             // Runs on the UI thread because the animations and visibility changes touch views.

@@ -41,12 +41,6 @@ namespace RenbeBex.Views.LandingView
             InitializeComponent();
         }
 
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            var x = this.BindingContext;
-        }
-
         public bool IsMenuOpened { get; private set; }
 
         public string AlertMessage
