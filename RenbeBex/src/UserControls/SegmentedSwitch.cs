@@ -153,7 +153,7 @@ namespace RenbeBex.UserControls
                 return;
             // With no items the white background frame is skipped, but the selection frame and an
             // empty grid are still added.
-            if (Items != null && Items.Any())
+            if (Items.Any())
                 AddMainFrame();
             AddSelectionFrame();
             AddItemsGrid();
