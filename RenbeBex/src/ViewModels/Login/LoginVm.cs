@@ -193,13 +193,10 @@ namespace RenbeBex.ViewModels.Login
                         {
                             vm.RegistrationData.MobileNumber = userResponse.ResultObject.Mobile;
                             vm.VerificationData.Nationality = userResponse.ResultObject.Nationality;
-                            if (userResponse.ResultObject.BirthDate != null)
-                            {
-                                vm.VerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
-                            }
                             vm.NoIdentityVerificationData.Nationality = userResponse.ResultObject.Nationality;
                             if (userResponse.ResultObject.BirthDate != null)
                             {
+                                vm.VerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
                                 vm.NoIdentityVerificationData.BirthDate = userResponse.ResultObject.BirthDate.Value.Date;
                             }
                         }
