@@ -229,7 +229,7 @@ namespace RenbeBex.Views.Tamyouz.AdvisorySessions
                 TimeSlots = null;
                 return;
             }
-            var slots = await GetTimeSlotsList(SelectedPeriod.Id, interviewer?.Id);
+            var slots = await GetTimeSlotsList(SelectedPeriod.Id, interviewer.Id);
             if (request == _timeSlotsRequest)
                 TimeSlots = slots;
         }
