@@ -52,16 +52,18 @@ namespace RenbeBex.Tests.Ibda
         static string Words(int n) => string.Join(" ", Enumerable.Repeat("خلية", n));
         JObject Project(int id) => B.Store.Find("ibda-projects", "ProjectID", id);
 
-        [Fact] // from home: the data confirmation, the terms and the survey, then the landing offers the project
+        [Fact] // from home: the data confirmation, the terms and the survey (with its other way typed), then the landing offers the project
         public void Register()
         {
             Menu();
             S.Tap("Registration");
             S.Tick("AgreementCheckBox"); S.Tap("Confirm");
             Assert.IsType<StartRegistrationView>(S.Page);
-            S.Tick("AgreeCheckBox"); S.Tap("المدرسة");
+            S.Tick("AgreeCheckBox"); S.Tap("المدرسة"); S.Tap("أخرى"); S.Type("Write here", "نشرة المعلم");
             S.Tap("إرسال");
             Assert.NotNull(B.Store.Find("ibda-registrations", "UserID", 1));
+            var answers = B.Store.Table("SurveyAnswers").Single(a => (int)a["UserId"] == 1 && (int)a["ServiceId"] == (int)ServicesEnum.Ibdaa)["UserAnswerDetails"];
+            Assert.Equal("نشرة المعلم", (string)answers.Single(d => (int)d["AnswerId"] == 17)["Other"]);   // the other way, as typed
             Assert.Contains(Stand.Popups(), p => p is ThankYouWithRatingPopup);
             Stand.PopPopup(); S.Settle(); S.Tap("2");
             Assert.Contains("تسجيل المشروع", S.Render());

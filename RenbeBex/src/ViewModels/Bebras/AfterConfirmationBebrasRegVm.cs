@@ -559,7 +559,8 @@ namespace RenbeBex.ViewModels.Bebras
                             {
                                 AnswerId = item.Id
                                 ,
-                                QuestionId = 1
+                                QuestionId = 1,
+                                Other = item.Id == 17 ? OtherHowDidYouKnow : null
                             });
                         }
                         await userService.SurveySendAnswer(UserAnswerDto);

@@ -208,7 +208,8 @@ namespace RenbeBex.ViewModels.Ibda
                                         answers.UserAnswerDetails.Add(new UserAnswerDetails()
                                         {
                                             AnswerId = item.Id,
-                                            QuestionId = 1
+                                            QuestionId = 1,
+                                            Other = item.Id == 17 ? OtherHowDidYouKnow : null
                                         });
                                     }
 

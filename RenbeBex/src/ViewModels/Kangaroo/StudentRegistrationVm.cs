@@ -512,7 +512,8 @@ namespace RenbeBex.ViewModels.Kangaroo
                     dto.UserAnswerDetails.Add(new UserAnswerDetails()
                     {
                         AnswerId = item.Id,
-                        QuestionId = 1
+                        QuestionId = 1,
+                        Other = item.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
                 await service.SurveySendAnswer(dto);

@@ -925,7 +925,8 @@ namespace RenbeBex.ViewModels.Mawhoob
                     model.UserAnswerDetails.Add(new UserAnswerDetails()
                     {
                         AnswerId = answer.Id,
-                        QuestionId = 1
+                        QuestionId = 1,
+                        Other = answer.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
                 await userService.SurveySendAnswer(model);

@@ -597,7 +597,8 @@ namespace RenbeBex.ViewModels.Training
                     request.UserAnswerDetails.Add(new UserAnswerDetails
                     {
                         AnswerId = howKnowAnswer.Id,
-                        QuestionId = 1
+                        QuestionId = 1,
+                        Other = howKnowAnswer.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
 

@@ -1022,7 +1022,8 @@ namespace RenbeBex.Views.Sofraa.Registration
                     request.UserAnswerDetails.Add(new UserAnswerDetails()
                     {
                         AnswerId = answer.Id,
-                        QuestionId = (int)QuestionId.HowDidYouKnow
+                        QuestionId = (int)QuestionId.HowDidYouKnow,
+                        Other = answer.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
 

@@ -1144,7 +1144,8 @@ namespace RenbeBex.Views.Tamyouz.Registration
                     answer.UserAnswerDetails.Add(new RenbeBex.Services.General.Surveys.UserAnswerDetails
                     {
                         AnswerId = item.Id,
-                        QuestionId = 1
+                        QuestionId = 1,
+                        Other = item.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
                

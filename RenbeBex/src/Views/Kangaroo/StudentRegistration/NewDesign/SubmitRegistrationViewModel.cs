@@ -215,6 +215,7 @@ namespace RenbeBex.Views.Kangaroo.StudentRegistration.NewDesign
                     {
                         AnswerId = item.Id,
                         QuestionId = 1,
+                        Other = item.Id == 17 ? OtherHowDidYouKnow : null
                     });
                 }
                 await userService.SurveySendAnswer(userAnswer);
