@@ -35,7 +35,7 @@ namespace Backend
         /// <summary>The name of a code (a status, an attachment type) in its list of profile-lookups.json.</summary>
         private JToken ProfileCodeName(string list, JToken code) => ProfileData(list).FirstOrDefault(x => (string)x["Code"] == (string)code)?["ArabicName"];
 
-        /// <summary>Fills each name of the record from its lookup (a school's id is its SchoolId plus ID, as the app builds it),
+        /// <summary>Fills each name of the record from its lookup (a school by its SchoolId),
         /// its status name, and its attachments' names and statuses (the user may delete one until the staff publish it).</summary>
         private JObject ProfileNames(JObject o)
         {
@@ -47,7 +47,7 @@ namespace Backend
             }
             foreach (var (id, name, lookup) in ProfileNamed.Where(n => o.Value<long?>(n.Id) is long v && v > 0))
             {
-                var row = ProfileData(lookup).FirstOrDefault(x => x.Value<long>("ID") + (x.Value<long?>("SchoolId") ?? 0) == o.Value<long>(id));
+                var row = ProfileData(lookup).FirstOrDefault(x => (x.Value<long?>("SchoolId") ?? x.Value<long>("ID")) == o.Value<long>(id));
                 if (row != null) o[name] = row["ArabicName"] ?? row["Name"] ?? row["FieldName"] ?? row["SchoolName"];
             }
             var user = Store.Find("Users", "ID", o.Value<long?>("UserID") ?? 0);

@@ -51,8 +51,9 @@ namespace RenbeBex.Tests.Profile
             Open();
             Do("tap Educational and Career info Follow ups", "tap Follow up on educational data", "tap Add educational follow-up", "tap على رأس الدراسة",
                "choose Country: المملكة العربية السعودية", "choose Area: منطقة الرياض", "choose City: الرياض", "choose Educational department: إدارة تعليم الرياض",
-               "choose School stage: Secondary", "choose School: ثانوية الرياض الأولى", "choose Class: Grade 11", "tap save", "answer OK", "tap Public education");
-            Shows("ثانوية الرياض الأولى");
+               "choose School stage: Secondary", "choose School: ثانوية الملز", "choose Class: Grade 11", "tap save", "answer OK", "tap Public education");
+            Shows("ثانوية الملز");   // named by its own id: its SchoolId and ID add up to those of ثانوية الرياض الأولى
+            Assert.Equal(90, (int)Rows("ProfileSchoolEducation").Single()["LK_schoolsDB_SchoolID"]);
             Assert.Equal("الثاني الثانوي", (string)Rows("ProfileSchoolEducation").Single()["ClassName"]);
             Do("tap Modification", "choose Class: Grade 12", "tap save", "answer OK");
             Assert.Equal("الثالث الثانوي", (string)Rows("ProfileSchoolEducation").Single()["ClassName"]);

@@ -408,12 +408,11 @@ namespace RenbeBex.Views.CompleteProfile.Followups.FollowUpEducation
                         TaarrofUser.Gender ? 1 : 0, AddEducationVm.SchoolEducationVm.EducationalLevel.Id);
                     if (result?.ResultObject != null)
                     {
-                        // The lookup Id is built from SchoolId and Id, not taken from either one
-                        // alone. Any code that maps a selected item back to a school must use the
-                        // same combination.
+                        // The lookup Id is the school's SchoolId, which the record keeps as
+                        // LK_schoolsDB_SchoolID.
                         IEnumerable<LookupValue> schoolsInfo = result.ResultObject.Select(i => new LookupValue
                         {
-                            Id = i.SchoolId + i.Id,
+                            Id = i.SchoolId,
                             Name = i.SchoolName
                         });
                         return new LookupListResultG
