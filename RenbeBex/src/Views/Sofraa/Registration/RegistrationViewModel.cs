@@ -318,7 +318,8 @@ namespace RenbeBex.Views.Sofraa.Registration
                     await ValidateEducationalInfo2Async();
                     if (ValidationsList.Any())
                         return;
-                    await SaveEducationInfoAsync();
+                    if (!await SaveEducationInfoAsync())
+                        return;
                 }
 
                 // Reached only when the current step's checks and saves have all passed.
