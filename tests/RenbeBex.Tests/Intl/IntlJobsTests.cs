@@ -167,6 +167,18 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
+        [Fact] // a partial exemption declined stays declined when a later exemption answer is given
+        public void SofraaDeclinedPartialExemptionIsKept()
+        {
+            Open();
+            var vm = SofraaWizard();
+            Shows("الضمان الاجتماعي");
+            Reply("ابناء الشهداء", "Yes"); PickFile("الملفات الثبوتية");
+            Reply("الإعفاء الجزئي", "No"); Reply("بصك شرعي", "Yes");
+            Next(vm, 1);
+            Assert.Null((string)Row("intl-SofraaExemptions", "RegistrationID", Row("intl-SofraaRegistrations", "UserID", U)["RegistrationId"])["ExemptionStatusCode"]);
+        }
+
         [Fact] // sending needs the pledge ticked (Send stays disabled until then)
         public void SofraaSendNeedsTheTerms()
         {

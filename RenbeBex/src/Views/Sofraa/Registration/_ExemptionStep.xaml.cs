@@ -23,12 +23,15 @@ namespace RenbeBex.Views.Sofraa.Registration
 			if(e.PropertyName == nameof(YesNoSelection.IsYes))
 			{
 				var vm = BindingContext as RegistrationViewModel; 
-				// Any "yes" among the four answers sets both flags. All "no" or unanswered clears
-				// them, overwriting the partial-exemption answer bound to NeedExamption.
-				var show = vm.NeedExamption = vm.ExemptModel.IsFamiliesRegisteredInSocialSecurity == true
+				// Any "yes" among the four answers shows the partial-exemption question, answered
+				// yes when it appears; all "no" or unanswered hides it and clears the answer. While
+				// it stays shown, the user's answer (NeedExamption) is kept.
+				var show = vm.ExemptModel.IsFamiliesRegisteredInSocialSecurity == true
 												|| vm.ExemptModel.IsHavingLegalStatusAsInsolvencyInstrument == true
 												|| vm.ExemptModel.IsRelatedToCharities == true
 												|| vm.ExemptModel.IsSonsOfMartyrs == true;
+				if (show != vm.ShowExamption)
+					vm.NeedExamption = show;
 				vm.ShowExamption = show;
 			}
 		}
