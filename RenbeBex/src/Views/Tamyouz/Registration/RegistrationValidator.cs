@@ -145,8 +145,8 @@ namespace RenbeBex.Views.Tamyouz.Registration
                      .When(x => Validator.IsFilled(x.InventionsOrScientificResearch))
                      .WithMessage("It has to be entered\u00A0Inventions or Scientific Research\u00A0In English".Translate());
 
-                     RuleFor(x => x.InventionsOrScientificResearch).Must(Validator.ValidEnglishInput)
-                     .When(x => Validator.IsFilled(x.InventionsOrScientificResearch))
+                     RuleFor(x => x.NationalInternationalContestsAndAward).Must(Validator.ValidEnglishInput)
+                     .When(x => Validator.IsFilled(x.NationalInternationalContestsAndAward))
                      .WithMessage("It has to be entered\u00A0National and International Contests and Award\u00A0In English".Translate());
                      RuleFor(x => x.GradePercentageOf10TH).Must(Validator.ValidPercentage).WithMessage("10 must be enter the grade percentage".Translate());
                      RuleFor(x => x.GradePercentageOf9TH).Must(Validator.ValidPercentage).WithMessage("9 must be enter the grade percentage".Translate());
