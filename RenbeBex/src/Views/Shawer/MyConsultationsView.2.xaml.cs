@@ -74,6 +74,7 @@ namespace RenbeBex.Views.Shawer
             Children.Add(EmptyListLabel);
 
             ConsultationsList.SetBinding(ListView.ItemsSourceProperty, "Consultations");
+            ConsultationsList.ItemTemplate = new DataTemplate(new ConsultationCellTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             ConsultationsList.VerticalScrollBarVisibility = ScrollBarVisibility.Never;
             ConsultationsList.SeparatorVisibility = SeparatorVisibility.None;
             ConsultationsList.RowHeight = (int)((IMarkupExtension)new SizeIntExtension { Value = 220 }).ProvideValue(null);
