@@ -155,10 +155,9 @@ namespace RenbeBex.Services.CompleteProfileService
         public Task<ApiResultG<UsersRelationShips[]>> GetUsersRelationShipsAsync(long userId, int? parentTypesId) => Get<UsersRelationShips[]>(new { userId, parentTypesId });
     }
 
-    /// <summary>A school of Lookups/GetSchools: its row ID and the ministry's SchoolId.</summary>
+    /// <summary>A school of Lookups/GetSchools: the ministry's SchoolId and its name.</summary>
     public class SchoolInfo
     {
-        [Newtonsoft.Json.JsonProperty("ID")] public int Id { get; set; }
         public int SchoolId { get; set; }
         public string SchoolName { get; set; }
     }
