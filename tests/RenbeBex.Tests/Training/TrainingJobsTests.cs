@@ -204,21 +204,26 @@ namespace RenbeBex.Tests.Training
             Assert.Contains("رقم طلب الاسترجاع", _s.Render());   // the refund asked for shows with the course
         }
 
-        [Fact] // route B: the move's bank step raises no other popup
+        [Fact] // route B: the move's bank step raises no other popup; a move first left at that step is sent once
         public void MoveMyCourseToAnother()
         {
             PhysicsCamp();
             Details();
-            Tap("Relocate Request", "Chemistry camp");
-            Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
-            Tap("Chemistry camp", "Relocate request");
-            Assert.Contains("القيمة المطلوب سدادها", _s.Render());   // nothing was paid, so nothing is refunded
-            _s.Tick(N(@"check \[ \]"));
-            Tap(N(@"tap:\s*\n\s*""Relocate request"""), "IBAN");
+            for (var leftFirst = 1; leftFirst >= 0; leftFirst--)
+            {
+                Tap("Relocate Request", "Chemistry camp");
+                Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
+                Tap("Chemistry camp", "Relocate request");
+                Assert.Contains("القيمة المطلوب سدادها", _s.Render());   // nothing was paid, so nothing is refunded
+                _s.Tick(N(@"check \[ \]"));
+                Tap(N(@"tap:\s*\n\s*""Relocate request"""), "IBAN");
+                if (leftFirst == 1) { _s.Back(); _s.Back(); Details(); }   // closed at the bank step, then opened again
+            }
             BankData("تم تقديم طلب النقل");
             Assert.DoesNotContain(Stand.Popups(), p => p is CancelCoursePopup);
             Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
             Assert.Equal(102, (int)Last("TrainingStudentCourses")["CourseID"]);
+            Assert.Single(B.Calls, c => c.Contains("RelocateStudentCourse"));
         }
 
         [Fact] // route A (Local programs): the relocation wizard opens past the answered survey

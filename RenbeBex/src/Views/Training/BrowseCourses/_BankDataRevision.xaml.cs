@@ -25,8 +25,6 @@ namespace RenbeBex.Views.Training.BrowseCourses
             Vm.Initialized(true);
             // Must follow InitializeComponent, which is what creates BtnSaveChanges.
             BtnSaveChanges.TappedCommand = Vm.SaveCommand;
-            // The wizard goes on (CoursesRealocationVm) once the account is saved.
-            MessagingCenter.Subscribe<Application>(this, "BankDataSaved", s => MessagingCenter.Send(Application.Current, "BankDataSavedWizard"));
             
         }
         

@@ -13,9 +13,12 @@ namespace RenbeBex.Views.Training.CourseDetails
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RealocatePopup : PopupPage
 	{
+		private readonly CoursesRealocationVm _vm;
+
 		public RealocatePopup (CoursesRealocationVm vm)
 		{
 			InitializeComponent ();
+			_vm = vm;
 		
             LytContent.Children.Add(new TrainingViewCoursesViewPop(vm));
         }
@@ -26,6 +29,8 @@ namespace RenbeBex.Views.Training.CourseDetails
             // Set before base.OnAppearing so the embedded course list sees popup mode.
             SharedStatuses.ItemsSelectorIsPopup = true;
             base.OnAppearing();
+            // While shown, a saved bank account (the wizard's bank step) moves this wizard on.
+            MessagingCenter.Subscribe<Application>(this, "BankDataSaved", s => MessagingCenter.Send(Application.Current, "BankDataSavedWizard"));
         }
 
         protected override void OnDisappearing()
@@ -34,6 +39,9 @@ namespace RenbeBex.Views.Training.CourseDetails
             // non-popup.
             SharedStatuses.ItemsSelectorIsPopup = false;
             SharedStatuses.CurrentPopUp = null;
+            // A closed wizard no longer reacts to a later saved bank account.
+            MessagingCenter.Unsubscribe<Application>(this, "BankDataSaved");
+            MessagingCenter.Unsubscribe<Application>(_vm, "BankDataSavedWizard");
             base.OnDisappearing();
         }
 
