@@ -500,7 +500,7 @@ namespace RenbeBex.Views.InternationalPrograms.Payment
                     var invoiceTask = _paymentClient.GetStudentPaymentInstructionsForSADADAsync(CurrentUser.ID);
 
 
-                    if (await SharedCommands.CheckApiResponse(invoiceTask.Result, showErrorMessage: false))
+                    if (await SharedCommands.CheckApiResponse(await invoiceTask, showErrorMessage: false))
                     {
                         // A null invoice from the service doesn't overwrite the one already shown.
                         if (invoiceTask.Result.ResultObject != null)
