@@ -262,6 +262,8 @@ namespace RenbeBex.Views.Kangaroo
                         if (getUserTypeTask.Result?.ResultObject != null)
                         {
                             _userType = (KangarooUserType) getUserTypeTask.Result.ResultObject;
+                            // A user type found clears an earlier load's "no actions"; NotAllowed sets it again.
+                            IsNoActionsAvailable = false;
                             
                             switch (_userType)
                             {
