@@ -51,7 +51,7 @@ namespace RenbeBex.Tests.Tamayuz
         public void Dispose() { while (Stand.Popups().Any()) { Stand.PopPopup(); _s?.Settle(); } }
         private JObject Reg => B.Store.Table("TamayuzRegistrations").LastOrDefault();
 
-        [Fact] // a draft saved, then completed and sent
+        [Fact] // a draft saved, then completed (the attachments step saves its files) and sent
         public void RegisterForTheProgram()
         {
             Open();
@@ -74,7 +74,9 @@ namespace RenbeBex.Tests.Tamayuz
             _s.Type("13", "3.9");
             _s.Type("16", "3.8");
             _s.Tap("18");      // next: the attachments
-            _s.Tap("10");      // next: the terms
+            Attach("3");       // the ID
+            _s.Tap("10");      // next: the terms, the attachments step saved with its files
+            Assert.Contains(Reg["UserAttachmentList"], a => (string)a["AttachmentTypeCode"] == "AFT02");
             _s.Tick("3");
             _s.Tap("المدرسة");   // how I knew of the program
             _s.Tap("Send");

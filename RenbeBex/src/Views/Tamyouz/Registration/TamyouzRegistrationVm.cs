@@ -620,7 +620,7 @@ namespace RenbeBex.Views.Tamyouz.Registration
             BindRegisterationFromDegreesList();
 
             // add all attachments
-            if (CurrentIndex == 3) Registration.AddAllAttachments();
+            if (CurrentIndex == 2) Registration.AddAllAttachments();
 
 
             ApiResultG<JToken> saveResponse;
