@@ -396,8 +396,7 @@ namespace RenbeBex.Views.Tamyouz
 
 
         /// <summary>
-        /// registration and its RegisterationStatus must be non-null, since both branches read the
-        /// status.
+        /// registration must be non-null; a registration with no status gives a null status name.
         /// </summary>
         private async Task<AlertsOtherDetails> GetOtherDetails(Registeration registration)
         {
@@ -418,7 +417,7 @@ namespace RenbeBex.Views.Tamyouz
                     {
                         otherDetails = new AlertsOtherDetails
                         {
-                            RegistrationStatus = registration.RegisterationStatus.EnglishName,
+                            RegistrationStatus = registration.RegisterationStatus?.EnglishName,
                             CurrentYear = periods.FirstOrDefault(x => x.IsCurrent)?.Name,
                             StudentRegistrationYear = periods.FirstOrDefault(x => x.ID == registrationPeriodId)?.Name
                         };
@@ -428,7 +427,7 @@ namespace RenbeBex.Views.Tamyouz
                 // instead of EnglishName, and both years become the current calendar year.
                 return otherDetails ?? new AlertsOtherDetails()
                 {
-                    RegistrationStatus = registration.RegisterationStatus.Name,
+                    RegistrationStatus = registration.RegisterationStatus?.Name,
                     CurrentYear = DateTime.Today.Year.ToString(),
                     StudentRegistrationYear = DateTime.Today.Year.ToString()
                 };

@@ -88,7 +88,7 @@ namespace RenbeBex.Views.Tamyouz.Alerts
                     if (years != null)
                         _alertsOtherDetails = new AlertsOtherDetails
                         {
-                            RegistrationStatus = registration.RegisterationStatus.EnglishName,
+                            RegistrationStatus = registration.RegisterationStatus?.EnglishName,
                             CurrentYear = years.FirstOrDefault(x => x.IsCurrent)?.Name,
                             StudentRegistrationYear = years.FirstOrDefault(x => x.ID == registrationPeriodId)?.Name
                         };
@@ -99,7 +99,7 @@ namespace RenbeBex.Views.Tamyouz.Alerts
                 // next open tries the service again.
                 return _alertsOtherDetails ?? new AlertsOtherDetails
                 {
-                    RegistrationStatus = registration.RegisterationStatus.EnglishName,
+                    RegistrationStatus = registration.RegisterationStatus?.EnglishName,
                     CurrentYear = DateTime.Today.Year.ToString(),
                     StudentRegistrationYear = DateTime.Today.Year.ToString(),
                 };
