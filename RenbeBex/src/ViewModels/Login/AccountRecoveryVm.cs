@@ -457,6 +457,7 @@ namespace RenbeBex.ViewModels.Login
                         SendCodeRecovery.Type = RecoveryMethodType.Email;
                         RecoveryMethodType = RecoveryMethodType.Email;
                     }
+                    else return false;
                     break;
                 // Mobile
                 case 2:
@@ -465,6 +466,7 @@ namespace RenbeBex.ViewModels.Login
                         SendCodeRecovery.Type = RecoveryMethodType.Mobile;
                         RecoveryMethodType = RecoveryMethodType.Mobile;
                     }
+                    else return false;
                     break;
                 // Identity
                 case 3:
