@@ -167,6 +167,15 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
+        [Fact] // a draft saved from the first step, before the last step's answers exist
+        public void SofraaDraftFromTheFirstStep()
+        {
+            Open();
+            SofraaWizard();
+            S.Tap("حفظ");
+            Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
+        }
+
         [Fact] // a partial exemption declined stays declined when a later exemption answer is given
         public void SofraaDeclinedPartialExemptionIsKept()
         {

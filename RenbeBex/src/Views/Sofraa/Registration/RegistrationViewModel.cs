@@ -842,11 +842,11 @@ namespace RenbeBex.Views.Sofraa.Registration
         // Save stage and move to next stage
         private async Task SubmitAsync(int status)
         {
-            // Runs the step-5 checks even for a draft save from an earlier step. A draft therefore
-            // needs a country and the ten-year answer before anything is saved.
+            // The step-5 checks run only on step 5, so a draft from an earlier step saves without
+            // its country and ten-year answer.
             ValidationsList.Clear();
 
-            await ValidateEducationalInfo2Async();
+            if (CurrentIndex == 4) await ValidateEducationalInfo2Async();
             if (ValidationsList.Any())
                 return;
 
