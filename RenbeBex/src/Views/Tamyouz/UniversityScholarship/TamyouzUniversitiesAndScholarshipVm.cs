@@ -272,7 +272,7 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
                 }
 
                 // The loop stops at the first failed add. Universities added before the failure
-                // are still in allDesired and are still confirmed below.
+                // are then not confirmed below, and the step stays.
                 var errorOccured = false;
                 var allDesired = new List<UserDesiredUniversity>();
                 foreach (var university in universities)
@@ -304,11 +304,10 @@ namespace RenbeBex.Views.Tamyouz.UniversityScholarship
                     }
                 }
 
-                // Moving on after adds depends on the confirmation call. When nothing was added,
-                // either because nothing was selected or because the first add failed, the step
-                // moves on only if there was no error. With an empty selection it moves on without
-                // calling the server.
-                if (allDesired.HasAny())
+                // Moving on after adds depends on the confirmation call, made only when every add
+                // succeeded. Otherwise the step moves on only if there was no error. With an empty
+                // selection it moves on without calling the server.
+                if (allDesired.HasAny() && !errorOccured)
                 {
                     // Confirm sending universities
                     var confirmationResponse = await _client.ConfirmUserDesiredesUniversitiesAsync(allDesired.ToArray(), _registration.ID);
