@@ -167,12 +167,16 @@ namespace RenbeBex.Tests.Intl
             Assert.Contains(Get(new SofaraaServiceLandingPage().LoadCommandsFunction), c => c.Title == "Modify the registry".Translate());
         }
 
-        [Fact] // a draft saved from the first step, before the last step's answers exist
-        public void SofraaDraftFromTheFirstStep()
+        [Fact] // a draft saved from the second step, before the last step's answers exist
+        public void SofraaDraftFromAnEarlierStep()
         {
             Open();
-            SofraaWizard();
+            var vm = SofraaWizard();
+            foreach (var q in new[] { "الضمان الاجتماعي", "الجمعيات الخيرية", "ابناء الشهداء", "بصك شرعي" }) Reply(q, "No");
+            Next(vm, 1);
             S.Tap("حفظ");
+            Wait(() => S.Page is ThankYouPage);
+            Assert.IsType<ThankYouPage>(S.Page);
             Assert.Equal(1, (int)Row("intl-SofraaRegistrations", "UserID", U)["RegistrationStatusID"]);
         }
 
