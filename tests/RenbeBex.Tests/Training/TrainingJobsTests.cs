@@ -209,7 +209,7 @@ namespace RenbeBex.Tests.Training
         {
             PhysicsCamp();
             Details();
-            for (var leftFirst = 1; leftFirst >= 0; leftFirst--)
+            void ToTheBankStep()
             {
                 Tap("Relocate Request", "Chemistry camp");
                 Assert.True(Stand.Popups().LastOrDefault() is RealocatePopup, Shown);
@@ -217,8 +217,10 @@ namespace RenbeBex.Tests.Training
                 Assert.Contains("القيمة المطلوب سدادها", _s.Render());   // nothing was paid, so nothing is refunded
                 _s.Tick(N(@"check \[ \]"));
                 Tap(N(@"tap:\s*\n\s*""Relocate request"""), "IBAN");
-                if (leftFirst == 1) { _s.Back(); _s.Back(); Details(); }   // closed at the bank step, then opened again
             }
+            ToTheBankStep();
+            _s.Back(); _s.Back(); Details();   // closed at the bank step, then opened again
+            ToTheBankStep();
             BankData("تم تقديم طلب النقل");
             Assert.DoesNotContain(Stand.Popups(), p => p is CancelCoursePopup);
             Assert.Equal("CRS07", (string)B.Store.Table("TrainingStudentCourses")[0]["StatusCode"]);
